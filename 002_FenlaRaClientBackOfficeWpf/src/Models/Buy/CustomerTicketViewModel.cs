@@ -1,0 +1,95 @@
+using System.Windows;
+using FenlaRa.Client.BackOffice.Wpf.Classes;
+using FenlaRa.Client.BackOffice.Wpf.Classes.Enum;
+using FenlaRa.Client.BackOffice.Wpf.Classes.Extension;
+using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
+using FenlaRa.Client.BackOffice.Wpf.Classes.KeyboardHelper;
+using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
+
+using CODE.Framework.Wpf.Mvvm;
+
+using FenlaRa.Client.BackOffice.Wpf.Models.CurrencyViewer;
+using FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting;
+using FenlaRa.Client.BackOffice.Wpf.RetailModels.Category;
+using FenlaRa.Service.Contracts.BackOffice.Information;
+using FenlaRa.Service.Contracts.BackOffice.Information.Customer;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice;
+using FenlaRa.Service.Contracts.BackOffice.Information.Material;
+using FenlaRa.Service.Contracts.BackOffice.Information.Materials;
+using FenlaRa.Service.Contracts.BackOffice.Information.Ticket;
+using FenlaRa.Service.Contracts.BackOffice.Setting.Ticket;
+using FenlaRa.Service.Contracts.BackOffice.Transaction.Common;
+using FenlaRa.Service.Contracts.BackOffice.Yard.View;
+
+
+namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
+{
+    /// <summary>
+    /// Keyboard model for ticket entry; TextCmd records which text box has focus by name.
+    /// </summary>
+    public class CustomerTicketViewModel : VirtualKeyboardViewModel
+    {
+
+
+
+        private string _textBox = string.Empty;
+
+        public CustomerTicketViewModel() : base()
+        {
+           Actions.Add(new CloseCurrentViewAction(this, "Close", true));
+            TextCmd = new ViewAction("", false, (a, o) => SetFocusedTextBox(o));
+        }
+
+        private void SetFocusedTextBox(object o)
+        {
+            // Command parameters that are not strings leave Focused null.
+            Focused = o as string;
+
+        }
+
+        
+
+        public string Focused { get; set; }
+
+        public IViewAction TextCmd { get; set; }
+
+        /// <summary>
+        /// The getter raises a change notification for the property named by Focused, then always
+        /// returns an empty string.
+        /// </summary>
+        public string TextBox
+        {
+            get
+            {
+                NotifyChanged(Focused);
+                return string.Empty;
+
+            }
+           
+        } 
+
+        /// <summary>
+        /// TextBox1 and TextBox2 share one field, so writing either changes both.
+        /// </summary>
+        public string TextBox1
+        {
+            get { return _textBox; }
+            set
+            {
+                _textBox = value;
+            }
+        }
+
+        public string TextBox2
+        {
+            get { return _textBox; }
+            set { _textBox = value; }
+        }
+        public bool IsTextBox1 { get; set; }
+
+        public bool IsTextbox2 { get; set; }
+
+    }
+
+}

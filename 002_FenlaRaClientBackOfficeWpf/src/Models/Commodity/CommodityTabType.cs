@@ -1,0 +1,7 @@
+namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
+{
+    public enum CommodityTabType
+    {
+        General, InventoryUpdating, GovernmentReporting, MenuButton, Loyalty, Price, Image
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.ObjectModel;
+using FenlaRa.Client.BackOffice.Wpf.Classes;
+using FenlaRa.Client.BackOffice.Wpf.Models.Email.Models;
+
+namespace FenlaRa.Client.BackOffice.Wpf.Models.Report.Models
+{
+    /// <summary>
+    /// Holds every template tile and the ones the user picked; both lists start empty, never null.
+    /// </summary>
+    public class ReportTemplateLookupModel : ViewModelLite
+    {
+        private ObservableCollection<ReportTemplateTile> _reportTemplateTileList;
+        private ObservableCollection<ReportTemplateTile> _selectedReportTemplateTileList;
+
+        public ReportTemplateLookupModel()
+        {
+            ReportTemplateTileList = new ObservableCollection<ReportTemplateTile>();
+            SelectedReportTemplateTileList = new ObservableCollection<ReportTemplateTile>();
+        }
+
+        public ObservableCollection<ReportTemplateTile> ReportTemplateTileList
+        {
+            get { return _reportTemplateTileList; }
+            // Replacing a list raises a change notice, but adding to or removing from the current
+            // list relies on the collection's own notices.
+            set { _reportTemplateTileList = value; NotifyChanged("ReportTemplateTileList"); }
+        }
+        public ObservableCollection<ReportTemplateTile> SelectedReportTemplateTileList
+        {
+            get { return _selectedReportTemplateTileList; }
+            set { _selectedReportTemplateTileList = value; NotifyChanged("SelectedReportTemplateTileList"); }
+        }
+    }
+}

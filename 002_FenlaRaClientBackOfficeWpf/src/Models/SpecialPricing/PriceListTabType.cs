@@ -1,0 +1,7 @@
+namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
+{
+    public enum PriceListTabType
+    {
+        General, Maintenance
+    }
+}

@@ -1,0 +1,7 @@
+namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Interfaces
+{
+    public interface ICommand<out T>
+    {
+        T Execute();
+    }
+}

@@ -1,0 +1,11 @@
+using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Args;
+using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Response;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Interfaces
+{
+    public interface IReportCommand<T> : ICommand<ReportResponse>, ICommandFactory<ReportArgs,ReportResponse> where T : BaseResponse
+    {
+        T GetReportInformation();
+    }
+}

@@ -1,0 +1,7 @@
+namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Interfaces
+{
+    public interface ICommand : ICommandFactory
+    {
+        void Execute();
+    }
+}

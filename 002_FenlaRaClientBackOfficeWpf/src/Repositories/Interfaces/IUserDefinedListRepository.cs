@@ -1,0 +1,10 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using System;
+
+namespace FenlaRa.Client.BackOffice.Wpf.Repositories.Interfaces
+{
+    public interface IUserDefinedListRepository
+    {
+        void GetUserDefinedListValueCollection(GetUserDefinedListValueCollectionRequest request, Action<BaseResponse> onComplete, Action<BaseResponse> onError, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
+    }
+}

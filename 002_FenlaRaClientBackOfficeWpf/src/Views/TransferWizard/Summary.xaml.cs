@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using CODE.Framework.Wpf.Mvvm;
+using FenlaRa.BackOffice.Utilities;
+using FenlaRa.Client.BackOffice.Wpf.ViewModels.Contract;
+using FenlaRa.Client.BackOffice.Wpf.Views.Display;
+
+namespace FenlaRa.Client.BackOffice.Wpf.Views.TransferWizard
+{
+       public partial class TransferSummary : View
+     {
+            public TransferSummary()
+        {
+            // Creates the nested _containerView and its _weightGrid; both fields are null before
+            // this call.
+            InitializeComponent();
+        }
+    }
+}

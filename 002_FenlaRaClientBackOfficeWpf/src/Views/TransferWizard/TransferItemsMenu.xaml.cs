@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using CODE.Framework.Wpf.Layout;
+using CODE.Framework.Wpf.Mvvm;
+using FenlaRa.Client.BackOffice.Wpf.Helpers;
+using FenlaRa.Client.BackOffice.Wpf.ViewModels.TransferWizard;
+
+namespace FenlaRa.Client.BackOffice.Wpf.Views.TransferWizard
+{
+       public partial class TransferItemsMenu : View
+     {
+            public TransferItemsMenu()
+        {
+            // Creates LayoutRoot and its ItemDetails and PackMenu grids; those named fields stay
+            // null until this runs.
+            InitializeComponent();
+        }
+    }
+}

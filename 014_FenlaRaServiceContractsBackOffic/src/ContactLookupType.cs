@@ -1,0 +1,22 @@
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// An enumerator defining contact lookup types
+    /// </summary>
+    public enum ContactLookupType
+    {
+        /// <summary>
+        /// Blank lines only group members; values still run 0 to 7 in order.
+        /// </summary>
+        PayTo,
+        BillTo,
+        Carrier,
+
+        Customer,
+        CustomerToMerge,
+        CustomerToKeep,
+
+        SellTo,
+        Dispatch
+    }
+}

@@ -1,0 +1,13 @@
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// No payload; the result is carried by the base response.
+    /// </summary>
+    public class DeleteCommodityResponse : FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BaseResponse
+    {
+        public DeleteCommodityResponse()
+            : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using System.Collections.Generic;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Request for the aged payables report, driven only by its parameter list.
+    /// </summary>
+    public class GetAgedPayablesReportRequest : BaseRequest
+    {
+        public GetAgedPayablesReportRequest()
+        {
+            // Starts empty, so the request can be sent with no parameters.
+            Parameters = new List<ReportParameterInformation>();
+        }
+
+        [System.Runtime.Serialization.DataMemberAttribute(IsRequired = true)]
+        public List<ReportParameterInformation> Parameters { get; set; }
+    }
+}

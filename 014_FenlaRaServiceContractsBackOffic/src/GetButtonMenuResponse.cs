@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Holds the requested menu.
+    /// </summary>
+    public class GetButtonMenuResponse : FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BaseResponse
+    {
+        public GetButtonMenuResponse()
+            : base()
+        {
+            // Starts as an empty MenuInformation, so Menu is never null on a new response.
+            Menu = new MenuInformation();
+        }
+
+        [DataMember(IsRequired = true)]
+        public MenuInformation Menu { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Carries no filters beyond the base request members.
+    /// </summary>
+    public class GetCustomerComboListsForScannerRequest : BaseRequest
+    {
+        public GetCustomerComboListsForScannerRequest()
+            : base()
+        { }
+    }
+}

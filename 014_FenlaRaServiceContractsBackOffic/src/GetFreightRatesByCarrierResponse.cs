@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.Information;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Carrier freight rates. The list starts empty.
+    /// </summary>
+    public class GetFreightRatesByCarrierResponse : BaseResponse
+    {
+        public GetFreightRatesByCarrierResponse()
+        {
+            Rates = new List<FreightRateInformation>();
+        }
+
+        [DataMember(IsRequired = true)]
+        public List<FreightRateInformation> Rates { get; set; }
+    }
+}

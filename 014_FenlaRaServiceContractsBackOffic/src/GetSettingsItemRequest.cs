@@ -1,0 +1,23 @@
+using System;
+using System.Runtime.Serialization;
+using System.ServiceModel;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Request for one settings item, identified by Id.
+    /// </summary>
+    public class GetSettingsItemRequest : BaseRequest
+    {
+        public GetSettingsItemRequest() :
+            base()
+        {
+            // Guid.Empty is only the unset default.
+            this.Id = Guid.Empty;
+        }
+
+        [DataMember(IsRequired = true)]
+        public Guid Id { get; set; }
+    }
+}

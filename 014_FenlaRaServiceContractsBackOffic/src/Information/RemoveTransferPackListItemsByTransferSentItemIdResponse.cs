@@ -1,0 +1,14 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice.Information
+{
+    /// <summary>
+    /// Carries only the base response fields.
+    /// </summary>
+    public class RemoveTransferPackListItemsByTransferSentItemIdResponse : BaseResponse
+    {
+        public RemoveTransferPackListItemsByTransferSentItemIdResponse()
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    public class PrepaidPosiCheckResponse : BaseResponse
+    {
+        /// <summary>
+        /// Adds no fields; its constructor sets nothing.
+        /// </summary>
+        public PrepaidPosiCheckResponse()
+        {
+        }
+    }
+}

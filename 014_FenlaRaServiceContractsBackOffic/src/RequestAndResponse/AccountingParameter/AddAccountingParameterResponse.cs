@@ -1,0 +1,9 @@
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.AccountingParameter
+{
+    /// <summary>
+    /// Carries only the base response fields.
+    /// </summary>
+    public class AddAccountingParameterResponse : BaseResponse
+    {
+    }
+}

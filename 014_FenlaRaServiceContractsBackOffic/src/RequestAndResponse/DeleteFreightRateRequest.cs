@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+	/// <summary>
+	/// Deletes the freight rate with this id.
+	/// </summary>
+	[DataContract]
+	public class DeleteFreightRateRequest : BaseRequest
+	{
+		public DeleteFreightRateRequest()
+		{
+			// Guid.Empty until the caller sets it.
+			FreightRateId = Guid.Empty;
+		}
+
+		[DataMember(IsRequired = true)]
+		public Guid FreightRateId { get; set; }
+	}
+}

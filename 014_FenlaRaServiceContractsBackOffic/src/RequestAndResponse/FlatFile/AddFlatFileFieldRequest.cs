@@ -1,0 +1,12 @@
+using FenlaRa.Service.Contracts.BackOffice.Information.FlatFile;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FlatFile
+{
+    /// <summary>
+    /// Sends the flat file field to add through AddRequest.
+    /// </summary>
+    public class AddFlatFileFieldRequest : AddRequest<FlatFileFieldInformation>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using FenlaRa.Service.Contracts.BackOffice.Information.FlatFile;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FlatFile
+{
+    /// <summary>
+    /// The field to update travels in UpdateRequest.Information.
+    /// </summary>
+    public class UpdateFlatFileFieldRequest : UpdateRequest<FlatFileFieldInformation>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using FenlaRa.MiddleTier;
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FlatFile
+{
+    /// <summary>
+    /// Carries only the base response fields.
+    /// </summary>
+    public class UpdateFlatFileTemplateFieldResponse : BaseResponse
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+    /// <summary>
+    /// Same shape as the general-ledger payments response.
+    /// </summary>
+    public class GetCashPaymentsResponse : GetGeneralLedgerPaymentsResponse
+    {
+        
+    }
+}

@@ -1,0 +1,16 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+    /// <summary>
+    /// Adds nothing to the general ledger payments response; it only gives the deductions call its
+    /// own type.
+    /// </summary>
+    public class GetPaymentMethodDeductionsResponse : GetGeneralLedgerPaymentsResponse
+    {
+        public GetPaymentMethodDeductionsResponse()
+            : base()
+        { }
+    }
+}

@@ -1,0 +1,31 @@
+#region
+
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using System.ServiceModel;
+using FenlaRa.Service.Contracts.BackOffice.Information;
+using FenlaRa.Service.Contracts.BackOffice.Information.Report;
+
+#endregion
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+    /// <summary>
+    /// Asks for the voided tickets report, filtered by generic report parameters.
+    /// </summary>
+    public class GetVoidedTicketReportRequest : BaseRequest
+    {
+        public GetVoidedTicketReportRequest()
+        {
+            // Starts as an empty list so callers can add parameters without a null check.
+            Parameters = new List<ReportParameterInformation>();
+        }
+
+        /// <summary>
+        ///     Gets or sets the parameters.
+        /// </summary>
+        /// <value>The parameters.</value>
+        [DataMember(IsRequired = true)]
+        public List<ReportParameterInformation> Parameters { get; set; }
+    }
+}

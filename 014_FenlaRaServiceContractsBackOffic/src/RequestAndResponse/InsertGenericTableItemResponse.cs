@@ -1,0 +1,9 @@
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+    /// <summary>
+    ///     Insert Generic Table Item Response
+    /// </summary>
+    public class InsertGenericTableItemResponse : BaseResponse
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+    /// <summary>
+    /// Has no members of its own; only the BaseResponse fields come back.
+    /// </summary>
+    public class RecalculateInvoiceResponse : BaseResponse
+    {
+        public RecalculateInvoiceResponse()
+        {
+        }
+    }
+}

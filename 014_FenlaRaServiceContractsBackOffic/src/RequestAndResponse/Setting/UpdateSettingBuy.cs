@@ -1,0 +1,28 @@
+using System;
+using System.Runtime.Serialization;
+
+using FenlaRa.Service.Contracts.BackOffice.Information.Settings;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting
+{
+    /// <summary>
+    /// Sends new buy settings in Information for the setting record named by SettingId.
+    /// </summary>
+    public class UpdateSettingBuyRequest : UpdateRequest<SettingBuyInformation>
+    {
+        #region public DataContracts
+        
+        /// <summary>
+        /// SettingId 
+        /// </summary>
+        [DataMember]
+        public Guid SettingId { get; set; }
+        
+        #endregion
+    }
+
+    public class UpdateSettingBuyResponse : BaseResponse
+    {
+    }
+}

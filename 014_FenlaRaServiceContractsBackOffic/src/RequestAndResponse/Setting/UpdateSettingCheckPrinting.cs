@@ -1,0 +1,26 @@
+using System;
+
+using FenlaRa.Service.Contracts.BackOffice.Information.Settings;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting
+{
+    /// <summary>
+    /// Sends new check printing settings in Information for the setting record named by SettingId.
+    /// </summary>
+    public class UpdateSettingCheckPrintingRequest : UpdateRequest<SettingCheckPrintingInformation>
+    {
+        #region public DataContracts
+        
+        /// <summary>
+        /// SettingId 
+        /// </summary>
+        public Guid SettingId { get; set; }
+        
+        #endregion
+    }
+
+    public class UpdateSettingCheckPrintingResponse : BaseResponse
+    {
+    }
+}

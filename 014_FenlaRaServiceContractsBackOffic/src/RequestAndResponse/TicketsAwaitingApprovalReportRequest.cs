@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Report;
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+    /// <summary>
+    /// Defines a request object used by <see cref="ITicketsAwaitingApprovalReportRequestHandler"/> to process a "TicketsAwaitingApprovalReportRequest"
+    /// </summary>
+    public class TicketsAwaitingApprovalReportRequest : BaseRequest
+    {
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public TicketsAwaitingApprovalReportRequest()
+        {
+            // Parameters are read by position: index 0 is YardId and index 1 is HeadId.
+            Parameters = new List<ReportParameterInformation>();
+        }
+
+        /// <summary>
+        /// Report parameters, 0=YardId, 1=HeadId
+        /// </summary>
+        [DataMember(IsRequired = true)]
+        public List<ReportParameterInformation> Parameters { get; set; }
+    }
+}

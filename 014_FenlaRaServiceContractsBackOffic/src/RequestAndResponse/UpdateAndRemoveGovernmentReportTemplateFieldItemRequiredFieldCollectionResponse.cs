@@ -1,0 +1,9 @@
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+    /// <summary>
+    /// Carries no data beyond the base response outcome.
+    /// </summary>
+    public class UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollectionResponse : BaseResponse
+    {
+    }
+}

@@ -1,0 +1,14 @@
+#region
+
+
+#endregion
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+    /// <summary>
+    /// Carries no data beyond the base response outcome.
+    /// </summary>
+    public class UpdateClientRegistryResponse : BaseResponse
+    {
+    }
+}

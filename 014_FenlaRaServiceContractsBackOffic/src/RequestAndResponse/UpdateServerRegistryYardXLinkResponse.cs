@@ -1,0 +1,14 @@
+#region
+
+
+#endregion
+
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
+{
+    /// <summary>
+    ///     Basic Update Server Registry Yard XLink Response
+    /// </summary>
+    public class UpdateServerRegistryYardXLinkResponse : BaseResponse
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.WorkOrder
+{
+    /// <summary>
+    /// class AddWorkOrderTaskImageResponse
+    /// </summary>
+    public class AddWorkOrderTaskImageResponse : BaseResponse
+    {
+    }
+}

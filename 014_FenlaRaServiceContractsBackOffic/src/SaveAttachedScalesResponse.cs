@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice.Information.BackOfficeAccount;
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// No fields beyond BaseResponse.
+    /// </summary>
+    [DataContract]
+    public class SaveAttachedScalesResponse : BaseResponse
+    {
+        public SaveAttachedScalesResponse()
+        {
+        }
+
+    }
+}

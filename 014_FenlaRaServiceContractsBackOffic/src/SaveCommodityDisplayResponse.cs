@@ -1,0 +1,12 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Save reply that adds nothing to the base response.
+    /// </summary>
+    public class SaveCommodityDisplayResponse : BaseResponse
+    {
+       
+    }
+}

@@ -1,0 +1,13 @@
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+	/// <summary>
+	/// No payload; the outcome travels in the base response.
+	/// </summary>
+	public class SaveCustomerToTicketApprovalsResponse : RequestAndResponse.BaseResponse
+	{
+        public SaveCustomerToTicketApprovalsResponse()
+        {
+
+        }
+    }
+}

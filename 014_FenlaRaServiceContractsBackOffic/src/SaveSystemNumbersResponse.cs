@@ -1,0 +1,14 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    public class SaveSystemNumbersResponse : BaseResponse
+    {
+        /// <summary>
+        /// Carries no data of its own; the outcome comes through BaseResponse.
+        /// </summary>
+        public SaveSystemNumbersResponse()
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// No payload; the result is carried by the base response.
+    /// </summary>
+    public class SaveTaxTypesResponse : FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BaseResponse
+    {
+        public SaveTaxTypesResponse()
+            : base()
+        {
+
+        }
+    }
+}

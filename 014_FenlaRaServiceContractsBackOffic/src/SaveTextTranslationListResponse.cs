@@ -1,0 +1,8 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    public class SaveTextTranslationListResponse : BaseResponse
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    public class SaveVoidReasonResponse : BaseResponse
+    {
+        /// <summary>
+        /// Carries no data of its own; the outcome comes through BaseResponse.
+        /// </summary>
+        public SaveVoidReasonResponse()
+        {
+           
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice.Information;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Matching contracts. The list starts empty, never null.
+    /// </summary>
+    public class SearchContractResponse : BaseResponse
+    {
+        public SearchContractResponse()
+        {
+            Contracts = new List<ContractListInformation>();
+        }
+        [DataMember(IsRequired = true)]
+        public List<ContractListInformation> Contracts { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Only two states are kept: Closed or Void. With no explicit values, Closed is 0 and Void is
+    /// 1.
+    /// </summary>
+    public enum TicketApprovalStatus { Closed, Void }
+}

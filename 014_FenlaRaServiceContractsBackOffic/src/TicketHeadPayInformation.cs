@@ -1,0 +1,27 @@
+using System.Runtime.Serialization;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Bundles a ticket head with the customer to pay and the ticket's own customer. These may be
+    /// two different records, and every reference starts null.
+    /// </summary>
+    [DataContract]
+    public class TicketHeadPayInformation
+    {
+        public TicketHeadPayInformation()
+        {
+            // Consumers must null-check each reference, because the constructor assigns none of
+            // them.
+            TicketHead = null;
+            PayToCustomer = null;
+            Customer = null;
+        }
+
+        public MiddleTier.TicketHead TicketHead { get; set; }
+
+        public MiddleTier.Customer PayToCustomer { get; set; }
+
+        public MiddleTier.Customer Customer { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// No payload; the outcome travels in the base response.
+    /// </summary>
+    public class UpdatePurchaseItemResponse : RequestAndResponse.BaseResponse
+    {
+        public UpdatePurchaseItemResponse()
+        {
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    /// <summary>
+    /// Request to void a card payment on payable lines. It has the same shape as the cheque void.
+    /// </summary>
+    public class VoidAccountPayableCreditCardFromApLineRequest : SessionUpdateRequest
+    {
+        public VoidAccountPayableCreditCardFromApLineRequest()
+        {
+            // A fresh random id is set here too, so the real line id must be set by the caller.
+            ApLineId = System.Guid.NewGuid(); //Variable to Void Line id
+            ApLineItemsToVoid = new List<AccountPayableLineItemInformation>(); //list of line item to void
+            CashDrawerId = Guid.Empty; //variable to have the cash drawer void id
+            YardId = Guid.Empty; //variable to have the yard void id
+            // A string receipt number, starting empty.
+            ReceiptNumber = string.Empty; //variable for receipt number
+            SessionItemType = 0;
+        }
+        [System.Runtime.Serialization.DataMemberAttribute(IsRequired = true)]
+        public Guid ApLineId { get; set; } //variable to have the line item void id
+        [System.Runtime.Serialization.DataMemberAttribute(IsRequired = true)]
+        public List<AccountPayableLineItemInformation> ApLineItemsToVoid { get; set; }//list of void line item
+        [System.Runtime.Serialization.DataMemberAttribute(IsRequired = true)]
+        public Guid CashDrawerId { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute(IsRequired = true)]
+        public string ReceiptNumber { get; set; } //variable to get the receipt number
+        [System.Runtime.Serialization.DataMemberAttribute(IsRequired = true)]
+        public Guid YardId { get; set; }//variable to have the yard void id
+    }
+}
