@@ -10,7 +10,8 @@ namespace FenlaRa.Devices
     public enum DeviceType
     {
         Unknown,
-        FingerPrintReader
+        FingerPrintReader,
+        SignaturePad
     }
 
     /// <summary>
@@ -31,6 +32,8 @@ namespace FenlaRa.Devices
 
     public interface IFingerPrintReader : IDevice
     {
+        bool Captured { get; set; }
+        bool Connected { get; set; }
         event EventHandler<EventArgs> FingerPrintImageChanged;
 
         void StartLiveFeed();

@@ -54,8 +54,8 @@ namespace FenlaRa.Devices
         {
             // The Topaz limits are lower than the Wacom ones, 550 and 400 against 950 and 500.
             this.Name = "TopazSignaturePad";
-            this.StringParser.MaxCharacters = 550;
-            this.StringParser.MaxCharactersSignature = 400;
+            StringParser.MaxCharacters = 550;
+            StringParser.MaxCharactersSignature = 400;
             // The control is static, so each new pad replaces the one any earlier instance was
             // using.
             TopazSignaturePad.SigPlusNet = new SigPlusNET();
@@ -207,7 +207,7 @@ namespace FenlaRa.Devices
             {
                 // Next is ignored on the last page, so a press there never advances past the final
                 // form.
-                if ((TopazSignaturePad.SigPlusNet.KeyPadQueryHotSpot((int)ButtonStates.BUTTON_NEXT_PRESSED) > 0) && (!this.StringParser.IsLastPage))
+                if ((TopazSignaturePad.SigPlusNet.KeyPadQueryHotSpot((int)ButtonStates.BUTTON_NEXT_PRESSED) > 0) && (!StringParser.IsLastPage))
                 {
                     this.PenTimer.Stop();
                     TopazSignaturePad.SigPlusNet.ClearSigWindow((int)PreDefinedWindow.SIG_ONE);

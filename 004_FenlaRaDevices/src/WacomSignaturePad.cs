@@ -124,8 +124,8 @@ namespace FenlaRa.Devices
 
             this.PenData = new List<IPenData>();
             this.ConvertedPenData = new List<System.Windows.Point>();
-            this.StringParser.MaxCharacters = 950;
-            this.StringParser.MaxCharactersSignature = 500;
+            StringParser.MaxCharacters = 950;
+            StringParser.MaxCharactersSignature = 500;
 
             // A 5 px black pen, frozen so that the Dispatcher-invoked drawing can use it from
             // other threads.
@@ -139,6 +139,29 @@ namespace FenlaRa.Devices
 
 
         #region Connection / Initialisation
+        /// <summary>
+        /// Takes the first STU pad on USB, connects to it and listens for its pen data.
+        /// </summary>
+        public override void InitializeDevice()
+        {
+            var usbDevices = new UsbDevices();
+            if (usbDevices.Count == 0)
+            {
+                LoggingMediator.Log("WacomSignaturePad: No Wacom STU device found.", LogEventType.Information);
+                return;
+            }
+
+            this.Device = usbDevices[0];
+            this.Tablet = new Tablet();
+            this.Connect();
+            this.Tablet.onPenData += this.OnPenData;
+        }
+
+        public override void Disconnect()
+        {
+            this.Tablet?.disconnect();
+        }
+
         public override void Connect()
         {
             // A nonzero error code is logged and rethrown as an Exception carrying its category,
