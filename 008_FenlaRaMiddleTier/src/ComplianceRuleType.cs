@@ -1,0 +1,9 @@
+namespace FenlaRa.MiddleTier
+{
+    using System;
+    
+    public partial class ComplianceRuleType
+    {
+        public System.Guid Id { get; set; }
+    }
+}
