@@ -2,10 +2,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
 {
     using System;
 
-using EntityContext;
     using System.Runtime.Serialization;
     using System.ServiceModel;
-    using FenlaRa.Middletier;
 
     /// <summary>
     /// Printer choice for one check account, linking a settings record to a check account. Both

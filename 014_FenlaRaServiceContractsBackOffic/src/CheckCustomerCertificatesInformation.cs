@@ -2,10 +2,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
 {
     using System;
 
-using EntityContext;
     using System.Runtime.Serialization;
     using System.ServiceModel;
-    using FenlaRa.Middletier;
 
     /// <summary>
     /// Certificate status for a customer and certificate type. ExpirationDate stays null when

@@ -1,11 +1,8 @@
 namespace FenlaRa.Service.Contracts.BackOffice
 {
     using System;
-using EntityContext;
     using System.Runtime.Serialization;
     using System.ServiceModel;
-    using FenlaRa.Middletier;
-    using FenlaRa.GeneralLedger.Object;
 
     /// <summary>
     /// One check register line joining a payable check to its ticket, ticket item and GL account.

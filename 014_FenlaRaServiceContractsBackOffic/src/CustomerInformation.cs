@@ -101,6 +101,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
             CheckZip = string.Empty;
             CheckAccountNumber = string.Empty;
             CheckRoutingNumber = string.Empty;
+            PayToCompany = string.Empty;
+            PayToFirstName = string.Empty;
+            PayToLastName = string.Empty;
             EmployerName = string.Empty;
             EmployerAddress1 = string.Empty;
             EmployerAddress2 = string.Empty;
@@ -375,6 +378,15 @@ namespace FenlaRa.Service.Contracts.BackOffice
 
         [DataMember(IsRequired=true)]
         public string CheckRoutingNumber { get; set; }
+
+        [DataMember(IsRequired=true)]
+        public string PayToCompany { get; set; }
+
+        [DataMember(IsRequired=true)]
+        public string PayToFirstName { get; set; }
+
+        [DataMember(IsRequired=true)]
+        public string PayToLastName { get; set; }
 
         [DataMember(IsRequired=true)]
         public string EmployerName { get; set; }

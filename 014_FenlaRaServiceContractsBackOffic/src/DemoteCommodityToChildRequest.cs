@@ -18,7 +18,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             CommodityId = Guid.Empty;
             ParentId = Guid.Empty;
             // Necessary for information to be passed back into the proper workflow.
-            base.SessionItemType = (int)BackOfficeSessionType.CommodityDemotedToChild;
+            base.SessionItemType = (int)BackOffice.SessionItemType.CommodityDemotedToChild;
         }
 
         [DataMember(IsRequired = true)]

@@ -18,7 +18,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             InventoryId = Guid.Empty;
             ParentId = Guid.Empty;
             // Necessary for information to be passed back into the proper workflow.
-            base.SessionItemType = (int)BackOfficeSessionType.InventoryDemotedToChild;
+            base.SessionItemType = (int)BackOffice.SessionItemType.InventoryDemotedToChild;
         }
 
         [DataMember(IsRequired = true)]

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.Information.BackOffice;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

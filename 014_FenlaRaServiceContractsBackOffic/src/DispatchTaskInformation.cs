@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using CODE.Framework.Core.Utilities;
 using FenlaRa.MiddleTier;
-using FenlaRa.GeneralLedger.Objects.Globalization;
 using System.Collections.Generic;
 
 namespace FenlaRa.Service.Contracts.BackOffice

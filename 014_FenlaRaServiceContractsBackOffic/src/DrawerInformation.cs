@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.DataAccessLayer.Core;
-using FenlaRa.HelperLibrary;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

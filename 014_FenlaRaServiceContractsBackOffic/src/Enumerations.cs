@@ -408,7 +408,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
     public enum InvoiceStatus
     {
         Closed,
-        Void
+        Void,
+        Open
     }
 
     public enum WorkOrderStatus
@@ -906,7 +907,13 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Customer = 14,
         Yard = 15,
         DispatchContainer = 16,
-        TransferPackList = 17
+        TransferPackList = 17,
+        CommodityDemotedToChild = 18,
+        InventoryDemotedToChild = 19,
+        BatchPayment = 20,
+        CommodityOption = 21,
+        TripPlanning = 22,
+        Empty = 23
     }
 
     #endregion Scalar Session

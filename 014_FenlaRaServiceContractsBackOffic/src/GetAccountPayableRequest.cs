@@ -1,11 +1,7 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.Service.Contracts.BackOffice.Errors;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.MiddleTier;
-using FenlaRa.DailyMill.Entity;
-using FenlaRa.DataAccess.Framework;
-using FenlaRa.DataAccess.QueryHelpers;
 
 
 namespace FenlaRa.Service.Contracts.BackOffice

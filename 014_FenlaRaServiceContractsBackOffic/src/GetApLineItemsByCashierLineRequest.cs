@@ -1,8 +1,5 @@
-using FenlaRa.BusinessObjects.BaseObjects;
-using FenlaRa.Service.Contracts.BackOffice.Errors;
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.DataAccess.Framework;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using FenlaRa.Service.Contracts.BackOffice.Errors;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.DailyMill.Entity;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using FenlaRa.Service.Contracts.BackOffice.Errors;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.MiddleTier;
-using FenlaRa.DailyMill.Entity;
-using FenlaRa.DataAccess.Framework;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using FenlaRa.MiddleTier;
-using FenlaRa.DailyMill.Entity;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -38,7 +38,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             AccountTypeId = Guid.Empty;
             YardIds = new List<Guid>();
             CurrencyId = null;
-            SessionItemType = (int)ClientSessionType.BatchPayment;
+            SessionItemType = (int)BackOffice.SessionItemType.BatchPayment;
             IsServiceSideValidator = true;
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.MiddleTier.Lookup;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -15,7 +15,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             Id = Guid.Empty;
             // The session item type is fixed to CommodityOption so the session update is recorded
             // against commodity options.
-            SessionItemType = SessionItemType.CommodityOption;
+            SessionItemType = (int)BackOffice.SessionItemType.CommodityOption;
         }
 
         [DataMember(IsRequired = true)]

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.MiddleTier.Enumerations;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
 
 namespace FenlaRa.Service.Contracts.BackOffice

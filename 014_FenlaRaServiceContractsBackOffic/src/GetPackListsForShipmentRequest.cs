@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.Service.Contracts.BackOffice.Interfaces;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Service.Contracts.BackOffice

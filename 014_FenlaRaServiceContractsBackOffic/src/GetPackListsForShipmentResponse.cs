@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.Information;
-using FenlaRa.Service.Contracts.BackOffice.Interfaces;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -1,5 +1,4 @@
 using System;
-using FenlaRa.Service.Contracts.BackOffice.Errors;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using System.Runtime.Serialization;
 

@@ -17,7 +17,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 
             // Tags the session update with the shipment lock type so the base request refers to
             // shipments.
-            SessionItemType = ItemLock.ItemLockTypeEnum.Shipment;
+            SessionItemType = (int)BackOffice.SessionItemType.ShipmentHead;
         }
 
         /// <summary>

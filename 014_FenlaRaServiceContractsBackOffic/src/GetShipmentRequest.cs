@@ -14,7 +14,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             // Guid.Empty is only the unset default, so callers must set Id.
             Id = Guid.Empty;
 
-            SessionItemType = ItemLock.ItemLockTypeEnum.Shipment;
+            SessionItemType = (int)BackOffice.SessionItemType.ShipmentHead;
         }
 
         [DataMember(IsRequired = true)] public Guid Id { get; set; }

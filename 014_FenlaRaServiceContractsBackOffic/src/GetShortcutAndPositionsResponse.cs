@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using FenlaRa.MiddleTier.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -1,4 +1,3 @@
-using FenlaRa.MiddleTier.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -1,6 +1,5 @@
 using System;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.GeneralLedger.Objects.Helper;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
 

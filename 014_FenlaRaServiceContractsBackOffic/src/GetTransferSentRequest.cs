@@ -1,6 +1,5 @@
 using System;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.MiddleTier.Contracts;
 using System.Runtime.Serialization;
 
 namespace FenlaRa.Service.Contracts.BackOffice
@@ -19,7 +18,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 			IncludePackList = false;
             // Marks the session item as a transfer; every transfer session request in this set
             // sets the same type.
-            this.SessionItemType = (int)ItemTypeEnum.Transfer;
+            this.SessionItemType = (int)BackOffice.SessionItemType.TransferSent;
 		}
 
 		[DataMember(IsRequired = true)]

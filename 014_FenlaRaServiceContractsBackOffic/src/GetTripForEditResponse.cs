@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using FenlaRa.Service.Contracts.BackOffice.BaseItems;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -11,7 +11,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             // Sets SkipSessionValidation, where the planning request sets IsServiceSideValidator
             // instead. Both use the TripPlanning session type.
             SkipSessionValidation = true;
-			SessionItemType = SessionTypes.TripPlanning;
+			SessionItemType = (int)BackOffice.SessionItemType.TripPlanning;
         }
 
         [DataMember(IsRequired = true)]

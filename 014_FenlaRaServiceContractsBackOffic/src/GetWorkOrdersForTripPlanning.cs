@@ -25,7 +25,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             // Inherited settings: marks this request with IsServiceSideValidator and the
             // TripPlanning session type.
             IsServiceSideValidator = true;
-            SessionItemType = SessionTypes.TripPlanning;
+            SessionItemType = (int)BackOffice.SessionItemType.TripPlanning;
         }
 
         [DataMember(IsRequired = true)]

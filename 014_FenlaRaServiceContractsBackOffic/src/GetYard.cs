@@ -3,6 +3,7 @@ using System.Linq;
 using System.Security.Principal;
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {
@@ -22,7 +23,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 			Id = Guid.Empty;
 			// Marks this request as touching a yard item in the session. Every yard request based
 			// on SessionUpdateRequest sets the same type.
-			SessionItemType = (int)SessionItemTypeName.Yard;
+			SessionItemType = (int)BackOffice.SessionItemType.Yard;
 		}
 
 		[DataMember(IsRequired = true)]

@@ -4,6 +4,7 @@ using System.Security.Principal;
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.Information;
+using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {
@@ -22,7 +23,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 			// Guid.Empty means no yard chosen; the session item type marks this as a yard item, as
 			// GetYardRequest does.
 			Id = Guid.Empty;
-			SessionItemType = (int)SessionItemTypeName.Yard;
+			SessionItemType = (int)BackOffice.SessionItemType.Yard;
 		}
 
 		[DataMember(IsRequired = true)]

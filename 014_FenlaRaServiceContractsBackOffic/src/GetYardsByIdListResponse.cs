@@ -1,6 +1,7 @@
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -33,7 +33,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             InventoryItem = new InventoryInformation();
             // Fixes the session type in the constructor; a deserialized request keeps whatever
             // value was sent, since constructors are not run.
-            this.SessionItemType = (int)FenlaRa.Enums.FenlaRaEditSessionType.Inventory;
+            this.SessionItemType = (int)BackOffice.SessionItemType.Inventory;
         }
 
         [DataMember(IsRequired = true)]

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using FenlaRa.MiddleTier;
-using FenlaRa.Common;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using FenlaRa.Common;
 using FenlaRa.MiddleTier;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.Common;
 using FenlaRa.MiddleTier;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -15,7 +15,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             Id = Guid.Empty;
             // Deserialized requests keep the sent value; this default applies only to objects
             // built in code.
-            this.SessionItemType = (int)FenlaRa.Enums.FenlaRaEditSessionType.SalesInvoice;
+            this.SessionItemType = (int)BackOffice.SessionItemType.Invoice;
         }
 
         [DataMember(IsRequired = true)]
@@ -38,7 +38,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         public SaveInvoiceRequest()
         {
             Invoice = new InvoiceInformation();
-            this.SessionItemType = (int)FenlaRa.Enums.FenlaRaEditSessionType.SalesInvoice;
+            this.SessionItemType = (int)BackOffice.SessionItemType.Invoice;
         }
 
         [DataMember(IsRequired = true)]
@@ -59,7 +59,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             InvoiceId = Guid.Empty;
             // Defaults to false, so a request left unset marks the invoice unpaid.
             IsPaid = false;
-            this.SessionItemType = (int)FenlaRa.Enums.FenlaRaEditSessionType.SalesInvoice;
+            this.SessionItemType = (int)BackOffice.SessionItemType.Invoice;
         }
 
         [DataMember(IsRequired = true)]

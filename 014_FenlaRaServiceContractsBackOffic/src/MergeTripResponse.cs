@@ -1,5 +1,4 @@
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.BaseItems;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

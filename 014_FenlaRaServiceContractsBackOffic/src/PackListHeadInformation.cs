@@ -25,7 +25,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             Units = 0;
             // Stored as an int so the contract does not expose the enum type; a new list starts as
             // Pending.
-            PackListStatus = (int) PackListStatuses.Pending;
+            PackListStatus = (int) BackOffice.PackListStatus.Held;
             // Starts empty rather than null, so callers can add items without a null check.
             Items = new List<PackListItemInformation>();
             ShipmentNumber = null;

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using CODE.Framework.Services.Contracts;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Runtime.Serialization;
-using FenlaRa.Objects.BackOffice;
-using FenlaRa.System;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.Information.BackOfficeAccount;
 namespace FenlaRa.Service.Contracts.BackOffice
 {
     /// <summary>

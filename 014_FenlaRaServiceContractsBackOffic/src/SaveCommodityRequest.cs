@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using FenlaRa.MiddleTier.BackOffice;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {
@@ -21,7 +20,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             this.Commodity = new CommodityInformation();
             // Marks the session item as a commodity, so the request needs no extra setup before
             // sending.
-            this.SessionItemType = (int)EntityTypes.Commodity;
+            this.SessionItemType = (int)BackOffice.SessionItemType.Commodity;
         }
     }   
 }

@@ -1,4 +1,3 @@
-using FenlaRa.MiddleTier.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.Information;
-using FenlaRa.Service.Contracts.BackOffice.Interfaces;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {
@@ -20,7 +19,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             ReturnNewId = false;
             // The type is sent as an int cast from ClientSessionType, so the enum values must stay
             // in line with the service.
-            SessionItemType = (int) ClientSessionType.Contract;
+            SessionItemType = (int) BackOffice.SessionItemType.ContractHead;
         }
         [DataMember(IsRequired = true)]
         public ContractHeadInformation Contract { get; set; }

@@ -1,7 +1,6 @@
 using System;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using System.Runtime.Serialization;
-using FenlaRa.Service.Contracts.BackOffice.Interfaces;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -22,7 +22,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 
             DateDelivered = null;
 
-            SessionItemType = ItemLock.ItemLockTypeEnum.Shipment;
+            SessionItemType = (int)BackOffice.SessionItemType.ShipmentHead;
         }
 
         [DataMember(IsRequired = true)] public List<ShipmentItemInformation> ShipmentItems { get; set; }

@@ -15,7 +15,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             // False by default; the caller sets it explicitly to void an existing ticket.
             VoidExistingTicket = false;
 
-            SessionItemType = ItemLock.ItemLockTypeEnum.Shipment;
+            SessionItemType = (int)BackOffice.SessionItemType.ShipmentHead;
         }
 
         /// <summary>

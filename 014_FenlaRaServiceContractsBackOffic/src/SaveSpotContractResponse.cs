@@ -1,6 +1,5 @@
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using System.Runtime.Serialization;
-using FenlaRa.Service.Contracts.BackOffice.Interfaces;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

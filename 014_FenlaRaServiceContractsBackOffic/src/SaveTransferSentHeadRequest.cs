@@ -1,5 +1,4 @@
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.MiddleTier.Contracts;
 using System.Runtime.Serialization;
 
 namespace FenlaRa.Service.Contracts.BackOffice
@@ -14,7 +13,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 		{
 			Transfer = new TransferSentHeadInformation();
             // Marks the session item as a transfer.
-            this.SessionItemType = (int)ItemTypeEnum.Transfer;
+            this.SessionItemType = (int)BackOffice.SessionItemType.TransferSent;
 		}
 
 		[DataMember(IsRequired = true)]

@@ -1,5 +1,4 @@
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.MiddleTier.Contracts;
 using System.Runtime.Serialization;
 
 namespace FenlaRa.Service.Contracts.BackOffice
@@ -17,7 +16,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 			// Stays null unless the caller sends a pack list with the transfer.
 			TransferPackList = null;
             // Marks the session item as a transfer.
-            this.SessionItemType = (int)ItemTypeEnum.Transfer;
+            this.SessionItemType = (int)BackOffice.SessionItemType.TransferSent;
 		}
 
 		[DataMember(IsRequired = true)]

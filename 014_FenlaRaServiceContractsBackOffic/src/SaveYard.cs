@@ -2,6 +2,7 @@ using System.Security.Principal;
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.Information;
+using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {
@@ -20,7 +21,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 			// Starts with an empty YardInformation so callers can fill members in place. The
 			// session type marks this as a yard update.
 			Yard = new YardInformation();
-			SessionItemType = (int)SessionItemTypeName.Yard;
+			SessionItemType = (int)BackOffice.SessionItemType.Yard;
 		}
 
 		[DataMember(IsRequired = true)]

@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.Information.BelmeVexService;
+using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {
@@ -30,7 +31,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 			LiveFeedCameraExemptList = new List<LiveFeedCameraExemptInformation>();
 			ApplicationImages = new List<ApplicationImageInformation>();
 			// Marks the save as a yard session item, matching the other yard requests.
-			SessionItemType = (int)SessionItemTypeName.Yard;
+			SessionItemType = (int)BackOffice.SessionItemType.Yard;
 		}
 
 		[DataMember(IsRequired = true)]

@@ -1,10 +1,8 @@
 namespace FenlaRa.Service.Contracts.BackOffice
 {
     using System;
-using EntityContext;
     using System.Runtime.Serialization;
     using System.ServiceModel;
-    using FenlaRa.Middletier;
 
 
     /// <summary>

@@ -32,7 +32,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             DatePaid = null;
             // DateTimeIn is not nullable, so every ticket has an entry time. It defaults to now
             // from DateHelper.
-            DateTimeIn = FenlaRa.MiddleTier.DateHelper.Now();
+            DateTimeIn = DateHelper.Now();
             DateTimeOut = null;
             DeliveryVehicle = string.Empty;
             DueDate = null;

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using FenlaRa.MiddleTier;
 using FenlaRa.GeneralLedger.Objects;
-using ObjectLibrary = FenlaRa.MiddleTier.ObjectLibrary;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

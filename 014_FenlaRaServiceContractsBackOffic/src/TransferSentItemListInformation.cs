@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.Security;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Abstracts;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -1,4 +1,3 @@
-using WelsaVo.FenlaRa.MiddleTier;
 
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.Service.Contracts.BackOffice.Errors;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -1,6 +1,5 @@
 using System;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.MiddleTier.Contracts;
 using System.Runtime.Serialization;
 
 namespace FenlaRa.Service.Contracts.BackOffice
@@ -18,7 +17,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 			VoidExistingTicket = false;
 			VoidReason = new VoidReasonInformation();
             // Marks the session item as a transfer.
-            this.SessionItemType = (int)ItemTypeEnum.Transfer;
+            this.SessionItemType = (int)BackOffice.SessionItemType.TransferSent;
 		}
 
 		[DataMember(IsRequired = true)]

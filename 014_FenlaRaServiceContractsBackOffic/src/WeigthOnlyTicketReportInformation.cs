@@ -1,5 +1,4 @@
 using System;
-using FenlaRa.GeneralLedger.Objects.Helper;
 using System.Runtime.Serialization;
 
 namespace FenlaRa.Service.Contracts.BackOffice

@@ -5,11 +5,8 @@ using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts;
 using FenlaRa.Service;
-using FenlaRa.Service.Security.Contracts.BackOffice;
-using FenlaRa.Service.Security;
 using System.Collections;
 
-using CODE.Framework.Services.Contracts;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

@@ -20,7 +20,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 			WorkOrder = new WorkOrderInformation();
 			// Marks the session item as a work order so the save goes through the work order lock;
 			// the enum is sent as its int value.
-			SessionItemType = (int)ItemLockEnum.WorkOrder;
+			SessionItemType = (int)BackOffice.SessionItemType.WorkOrder;
 		}
 
 		/// <summary>
@@ -68,7 +68,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 			WorkOrders = new List<WorkOrderTripQuickInformation>();
             RelatedTasks = new List<DispatchTaskInformation>();
 			// Uses the work order lock type, the same as the save and get requests.
-			SessionItemType = (int)ItemLockEnum.WorkOrder;
+			SessionItemType = (int)BackOffice.SessionItemType.WorkOrder;
 		}
 
 		/// <summary>
@@ -145,7 +145,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             // Guid.Empty means no work order chosen yet.
             WorkOrderId = Guid.Empty;
             // Even this plain get is a session request tagged with the work order lock type.
-            SessionItemType = (int)ItemLockEnum.WorkOrder;
+            SessionItemType = (int)BackOffice.SessionItemType.WorkOrder;
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             // taking the lock.
             Lock = true;
             // Uses the work order lock type, the same as the save request.
-            SessionItemType = (int)ItemLockEnum.WorkOrder;
+            SessionItemType = (int)BackOffice.SessionItemType.WorkOrder;
         }
 		/// <summary>
         /// The Id of the WorkOrder to be edited

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.DataAccess.Framework;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {

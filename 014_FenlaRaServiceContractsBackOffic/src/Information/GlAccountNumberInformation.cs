@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using FenlaRa.BackOffice.Objects;
-using FenlaRa.MiddleTier.Objects.Interface;
 
 namespace FenlaRa.Service.Contracts.BackOffice.Information
 {

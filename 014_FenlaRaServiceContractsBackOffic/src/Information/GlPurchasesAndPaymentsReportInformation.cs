@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using FenlaRa.BackOffice.Objects;
 using FenlaRa.GeneralLedger.Objects;
 
 namespace FenlaRa.Service.Contracts.BackOffice.Information

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
 
 namespace FenlaRa.Service.Contracts.BackOffice.Information
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FenlaRa.GeneralLedger.Objects.Helper;
 using System.Runtime.Serialization;
 
 namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.Information.Report;
-using FenlaRa.Service.Contracts.BackOffice.Information.TransactionReportDataInformation;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
 
 namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse

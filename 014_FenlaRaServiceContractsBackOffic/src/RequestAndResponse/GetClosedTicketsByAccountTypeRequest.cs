@@ -21,7 +21,7 @@ namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
 			EndDate = DateHelper.Now();
 			// Null leaves the currency unspecified; a Guid here selects one currency.
 			CurrencyId = null;
-			SessionItemType = SessionItemType.Empty;
+			SessionItemType = (int)BackOffice.SessionItemType.Empty;
 			// Marks this request for validation on the service side.
 			IsServiceSideValidator = true;
 		}

@@ -1,4 +1,3 @@
-using FenlaRa.MiddleTier.Contracts;
 
 namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
 {

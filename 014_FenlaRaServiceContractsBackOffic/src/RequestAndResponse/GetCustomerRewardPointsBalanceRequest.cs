@@ -1,5 +1,4 @@
 using System;
-using FenlaRa.MiddleTier.Contracts;
 using System.Runtime.Serialization;
 
 namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse

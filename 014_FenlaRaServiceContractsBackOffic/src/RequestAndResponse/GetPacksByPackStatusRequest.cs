@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
-using FenlaRa.Service.Contracts.BackOffice.Resources;
 
 namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 
-using FenlaRa.GeneralLibrary;
 
 namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using FenlaRa.GeneralLedger.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice.Information.Mobile;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
 

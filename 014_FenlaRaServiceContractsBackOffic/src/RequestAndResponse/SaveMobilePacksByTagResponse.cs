@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using FenlaRa.GeneralLedger.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice.Information.Mobile;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Other;
 

@@ -2,9 +2,6 @@ namespace FenlaRa.Service.Contracts.BackOffice.Information.Session
 {
     using System;
     using System.Collections.Generic;
-    using Entity;
-    using Service.Contracts.Enums;
-    using Service.Contracts.XmlDenormalization;
     using System.Runtime.Serialization;
     using FenlaRa.Service.Contracts.BackOffice.Information.Shared;
 

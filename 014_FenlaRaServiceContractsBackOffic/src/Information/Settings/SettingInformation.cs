@@ -2,7 +2,6 @@ namespace FenlaRa.Service.Contracts.BackOffice.Information.Settings
 {
     using System;
     using System.Runtime.Serialization;
-    using Entity;
     using Shared;
 
     /// <summary>

@@ -49,5 +49,12 @@ namespace FenlaRa.Service.Contracts.BackOffice.Information.Yard
     /// </summary>
     public class YardInformation : BasicYardInformation
     {
+        public YardInformation()
+        {
+            Memo = string.Empty;
+        }
+
+        [DataMember(IsRequired = true)]
+        public string Memo { get; set; }
     }
 }

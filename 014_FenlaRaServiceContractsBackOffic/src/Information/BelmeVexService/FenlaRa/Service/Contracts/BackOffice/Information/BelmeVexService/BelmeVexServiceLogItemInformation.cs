@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace FenlaRa.Service.Contracts.BackOffice.Information.BelmeVexService.FenlaRa.Service.Contracts.BackOffice.Information.BelmeVexService
+namespace FenlaRa.Service.Contracts.BackOffice.Information.BelmeVexService
 {
     /// <summary>
     /// One logged transaction from a dealer-service run. It is linked to its run through

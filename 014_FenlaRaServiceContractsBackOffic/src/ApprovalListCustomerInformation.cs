@@ -1,0 +1,25 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class ApprovalListCustomerInformation
+    {
+        public ApprovalListCustomerInformation()
+        {
+            CustomerId = Guid.Empty;
+            ListId = Guid.Empty;
+            NameDisplay = string.Empty;
+        }
+
+        [DataMember(IsRequired = true)]
+        public Guid CustomerId { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public Guid ListId { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string NameDisplay { get; set; }
+    }
+}

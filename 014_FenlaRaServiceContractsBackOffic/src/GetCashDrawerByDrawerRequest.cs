@@ -1,0 +1,24 @@
+using System;
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class GetCashDrawerByDrawerRequest : BaseRequest
+    {
+        public GetCashDrawerByDrawerRequest()
+        {
+            DrawerId = Guid.Empty;
+        }
+
+        [DataMember(IsRequired = true)]
+        public Guid DrawerId { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DateTime StartDate { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DateTime EndDate { get; set; }
+    }
+}

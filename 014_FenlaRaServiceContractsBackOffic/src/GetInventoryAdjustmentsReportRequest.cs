@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class GetInventoryAdjustmentsReportRequest : BaseRequest
+    {
+        public GetInventoryAdjustmentsReportRequest()
+        {
+            Parameters = new List<ReportParameterInformation>();
+        }
+
+        [DataMember(IsRequired = true)]
+        public List<ReportParameterInformation> Parameters { get; set; }
+    }
+}

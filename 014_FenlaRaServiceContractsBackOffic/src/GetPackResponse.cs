@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class GetPackResponse : BaseResponse
+    {
+        public GetPackResponse()
+        {
+            Pack = new PackInformation();
+        }
+
+        [DataMember(IsRequired = true)]
+        public PackInformation Pack { get; set; }
+    }
+}

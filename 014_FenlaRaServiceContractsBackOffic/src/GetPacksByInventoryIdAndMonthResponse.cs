@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class GetPacksByInventoryIdAndMonthResponse : BaseResponse
+    {
+        public GetPacksByInventoryIdAndMonthResponse()
+        {
+            Packs = new List<PackInformation>();
+        }
+
+        [DataMember(IsRequired = true)]
+        public List<PackInformation> Packs { get; set; }
+    }
+}

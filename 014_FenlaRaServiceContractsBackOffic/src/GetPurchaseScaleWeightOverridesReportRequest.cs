@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class GetPurchaseScaleWeightOverridesReportRequest : BaseRequest
+    {
+        public GetPurchaseScaleWeightOverridesReportRequest()
+        {
+            Parameters = new List<ReportParameterInformation>();
+        }
+
+        [DataMember(IsRequired = true)]
+        public List<ReportParameterInformation> Parameters { get; set; }
+    }
+}

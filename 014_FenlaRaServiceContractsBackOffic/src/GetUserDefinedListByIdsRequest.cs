@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class GetUserDefinedListByIdsRequest : BaseRequest
+    {
+        public GetUserDefinedListByIdsRequest()
+        {
+            Ids = new List<Guid>();
+        }
+
+        [DataMember(IsRequired = true)]
+        public List<Guid> Ids { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class GetYardAccountingSystemResponse : BaseResponse
+    {
+        [DataMember(IsRequired = true)]
+        public AccountingSystemType AccountingSystemType { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class ReceiptReprintInformation : QuickReceiptReprintInformation
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    [DataContract]
+    public class SaveDrawerRequest : BaseRequest
+    {
+        public SaveDrawerRequest()
+        {
+            Drawer = new DrawerInformation();
+        }
+
+        [DataMember(IsRequired = true)]
+        public DrawerInformation Drawer { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FenlaRa.Service.Contracts.BackOffice
+{
+    public enum WorkOrderStatusType
+    {
+        Scheduled
+    }
+}
