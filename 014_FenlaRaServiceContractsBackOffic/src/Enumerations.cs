@@ -63,7 +63,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// indicates the payment (ticket) is void.
         /// The payment is no longer valid.
         /// </summary>
-        Void = 2
+        Void = 2,
+        Open = 3,
+        Created = 4,
+        InProcess = 5,
+        NoStatus = 6
     }
 
     public enum SettlementStatus
@@ -92,7 +96,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Invoice = 4,
         WriteOff = 5,
         TransferredToAccounting = 7,
-        CreditCard = 8
+        CreditCard = 8,
+        CheckCash = 9,
+        CCDebit = 10
     }
 
     public enum UserApplicationType
@@ -402,7 +408,14 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ScaleId,
         ServiceHistoryValue,
         BuyCustomerType,
-        PickCustomerIndustry
+        PickCustomerIndustry,
+        // control types of the rules' parameter lists
+        CheckBox, CheckBoxBool, CheckBoxItem, CheckBoxList, CheckboxSelectMultipleRuleCommodity,
+        Commodities, Commodity, Description, DescriptionTextBox, DescriptionTextBoxMulti, DropDown,
+        Enumeration, GridList, Label, LabelDetailMultiLinedReadOnly, LabelReadOnly, Multi, MultiLineText,
+        MultiSelectDropdown, MultiSelectGridItem, RadioButton, RadioButtonSelectSingleValueList,
+        RuleMultiYardSelect, Selector, String, TextBox, TextBoxItem, TextBoxItemMultiLine, TextValue, Yard,
+        Checkbox = CheckBox
     }
 
     public enum InvoiceStatus
@@ -694,9 +707,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// <summary>
         /// identify wether this is a replicated environment determines whether we use filescata2 or filescata1
         /// </summary>
-        Is_Replicated_Environment
+        Is_Replicated_Environment,
 
         #endregion
+
+        DatabaseName = Database_Name
     }
 
     #endregion
@@ -1393,7 +1408,18 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Printing,
         Disclaimer,
         System,
-        TicketItem
+        TicketItem,
+        Close,
+        Disclosure,
+        Extended,
+        Information,
+        MiscellaneousRuleRequirements,
+        None,
+        PrintDocument,
+        PurchaseItem,
+        TransactionChecking,
+        User,
+        Warning
     }
 
     public enum RuleDisplayOn
@@ -1404,7 +1430,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Form = 1,
         SignaturePad = 2,
-        Screen = 4
+        Screen = 4,
+        Documents = 8,
+        Weigh = 16,
+        Ticket = 32,
+        TareWeight = 64,
+        GradeWeight = 128
     }
 
     public enum RuleEvaluationStatus
@@ -1416,7 +1447,20 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Warning,
         StopTransaction,
         FormAction,
-        CertificateRequired
+        CertificateRequired,
+        Success,
+        SpecialCase,
+        EvaluationFailed,
+        Failed,
+        Pass,
+        Allow,
+        Deny,
+        ManagerApproval,
+        Issue,
+        AcceptAndContinue,
+        Fail = Failed,
+        Failure = Failed,
+        Passed = Pass
     }
 
     public enum RuleEventType
@@ -1463,7 +1507,25 @@ namespace FenlaRa.Service.Contracts.BackOffice
         AfterPayMultiLineItem = 100,
 
         [Description("Event responsible for AP Line Item creation")]
-        ApLineItemsCreation = 110
+        ApLineItemsCreation = 110,
+
+        [Description("Before Saving a Ticket")] BeforeSavingTicket = 120,
+        [Description("Saving a Ticket")] SaveTicket = 130,
+        [Description("Saving a Transaction")] SaveTransaction = 140,
+        [Description("Holding a Transaction")] HoldTransaction = 150,
+        [Description("Closing a Transaction")] CloseTransaction = 160,
+        [Description("Closing a Ticket")] CloseTicket = 170,
+        [Description("Evaluating a Close")] EvaluateClose = 180,
+        [Description("Cash Received")] CashReceived = 190,
+        [Description("Check Received")] CheckReceived = 200,
+        [Description("Paying")] OnPay = 210,
+        [Description("Changing the Delivery Vehicle")] ChangeDeliveryVehicle = 220,
+        [Description("Weighing a Ticket Out")] WeighTicketOut = 230,
+        [Description("Evaluating Purchase Item Rules")] EvaluatePurchaseItemRules = 240,
+        [Description("Evaluating Sale Item Rules")] EvaluateSaleItemRules = 250,
+        [Description("Evaluating Purchase Ticket Print Rules")] EvaluatePurchaseTicketPrintRules = 260,
+        [Description("Evaluating Sale Ticket Printing Rules")] EvaluateSaleTicketPrintingRules = 270,
+        [Description("Evaluating Certificate Payment Type")] EvaluateCertificatePaymentType = 280
     }
 
     public enum ScanMobilePacksOptions

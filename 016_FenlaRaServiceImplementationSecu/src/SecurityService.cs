@@ -9,6 +9,9 @@ using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.Security.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.User;
+using FenlaRa.Service.Contracts.Security.Information;
+using YardListInformation = FenlaRa.Service.Contracts.Security.YardListInformation;
 
 namespace FenlaRa.Service.Implementation.Security
 {
@@ -177,6 +180,34 @@ namespace FenlaRa.Service.Implementation.Security
             {
                 LoggingMediator.Log(exc);
                 return new GetUserEmailResponse { Success = false, FailureInformation = "Could not get user email" };
+            }
+        }
+
+        public GetUsersResponse GetUsers(GetUsersRequest request)
+        {
+            try
+            {
+                var response = new GetUsersResponse();
+                using (var context = new FenlaRaEntities())
+                {
+                    response.Users = context.Users.OrderBy(user => user.UserName).Select(user =>
+                        new UserListInformation
+                        {
+                            Id = user.Id,
+                            UserName = user.UserName,
+                            FirstName = user.FirstName,
+                            LastName = user.LastName,
+                            IsDisabled = user.IsDisabled,
+                            IsDispatchUser = request.ForDispatch
+                        }).ToList();
+                }
+                response.Success = true;
+                return response;
+            }
+            catch (Exception exc)
+            {
+                LoggingMediator.Log(exc);
+                return new GetUsersResponse { Success = false, FailureInformation = "Could not get users" };
             }
         }
 
@@ -1096,6 +1127,34 @@ namespace FenlaRa.Service.Implementation.Security
             }
         }
 
+
+        public GetUserRoleCollectionResponse GetUserRoleCollection(GetUserRoleCollectionRequest request)
+        {
+            try
+            {
+                var response = new GetUserRoleCollectionResponse();
+                using (var context = new FenlaRaEntities())
+                {
+                    response.InformationCollection = context.UserPositionYardXLinks.Where(link => link.UserId == request.UserId)
+                        .Join(context.RoleAndPositionXLinks, link => link.PostionId, roleXPos => roleXPos.PositionId, (link, roleXPos) =>
+                            new UserRoleInformation
+                            {
+                                UserId = link.UserId,
+                                YardId = link.YardId,
+                                RoleType = roleXPos.Role.RoleType,
+                                RoleTypeNumber = roleXPos.Role.RoleTypeNumber,
+                                RoleName = roleXPos.Role.Name
+                            }).ToList();
+                }
+                response.Success = true;
+                return response;
+            }
+            catch (Exception exc)
+            {
+                LoggingMediator.Log(exc);
+                return new GetUserRoleCollectionResponse { Success = false, FailureInformation = "Error retrieving user roles." };
+            }
+        }
 
         public AutoCompleteSuggestionsResponse GetUserAutoCompleteSuggestions(AutoCompleteSuggestionsRequest request)
         {
