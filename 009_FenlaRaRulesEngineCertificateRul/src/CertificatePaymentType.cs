@@ -137,18 +137,18 @@ namespace FenlaRa.RulesEngine.CertificateRules
                         request.TicketInfo.LineItems.Sum(l => l.ExtendedAmount);
                     decimal purchaseAmountAssigned =
                         request.TicketInfo.LineItems.Sum(l => l.ExtendedAmountInAssignedCurrency);
-                    // The seed already holds every line's ExtendedAmount. Only tax from Issued
-                    // lines is added on top, so non-issued lines count without their tax. For
-                    // example, lines of 100 (Issued, tax 8) and 50 (not issued, tax 4) give 158.
+                    // The seed already holds every line's ExtendedAmount. Only tax from live (status 0)
+                    // lines is added on top, so void lines count without their tax. For
+                    // example, lines of 100 (live, tax 8) and 50 (void, tax 4) give 158.
                     purchaseAmount = request.TicketInfo.LineItems
-                        .Where(line => line.TicketItemStatus == TicketItemStatus.Issued)
+                        .Where(line => line.TicketItemStatus == (int)TicketItemStatus.Closed)
                         .Aggregate(purchaseAmount,
                             (current1, item) =>
                                 current1 +
                                 item.LineItemTax.Aggregate(decimal.Zero,
                                     (current, taxItem) => current + taxItem.TaxAmount));
                     purchaseAmountAssigned = request.TicketInfo.LineItems
-                        .Where(line => line.TicketItemStatus == TicketItemStatus.Issued)
+                        .Where(line => line.TicketItemStatus == (int)TicketItemStatus.Closed)
                         .Aggregate(purchaseAmountAssigned,
                             (current1, item) =>
                                 current1 + item.LineItemTax.Aggregate(decimal.Zero,
@@ -218,7 +218,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                                         response.Success = false;
                                         response.FailureInformation = "Purchase Certificate missing!";
                                         ruleInformation.RuleStatus = RuleEvaluationStatus.Deny;
-                                        ruleInformation.PaymentMethod = PaymentMethod.NotSet;
+                                        ruleInformation.PaymentMethod = PaymentMethod.None;
                                         ruleInformation.RuleMessage = "Scan Certificate Now";
                                         response.PaymentRules.Add(ruleInformation);
                                         return;
@@ -275,7 +275,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                                 response.Success = false;
                                 response.FailureInformation = "Purchase Certificate missing!";
                                 ruleInformation.RuleStatus = RuleEvaluationStatus.Deny;
-                                ruleInformation.PaymentMethod = PaymentMethod.NotSet;
+                                ruleInformation.PaymentMethod = PaymentMethod.None;
                                 ruleInformation.RuleMessage = "Scan Certificate Now";
                                 response.PaymentRules.Add(ruleInformation);
                                 return;
@@ -466,7 +466,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
             }
             else if (credit)
             {
-                return PaymentMethod.Credit;
+                return PaymentMethod.EZCash;
             }
 
             //If none of them are allowed, default to the customer or yard payment method

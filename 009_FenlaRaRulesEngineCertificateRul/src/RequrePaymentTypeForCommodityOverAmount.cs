@@ -81,7 +81,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
             Name = "Payment Rule";
             Description = "Require a specific payment type for amounts over threshold with optional hold days (based on Commodity)";
             Category = RuleCategory.User;
-            AllowedEvents = new System.Collections.Generic.List< RuleEventType >(){ RuleEventType.BeforeTicketClose };         
+            AllowedEvents = new System.Collections.Generic.List< RuleEventType >(){ RuleEventType.BeforeCloseTicket };         
             DisallowedEvents = new List<RuleEventType>();
             ParameterList = BuildParameters();
         }
@@ -186,8 +186,8 @@ namespace FenlaRa.RulesEngine.CertificateRules
                     decimal allAssigned = request.TicketInfo.LineItems.Select(line => line).Sum(l => l.ExtendedAmountInAssignedCurrency);
 
                     //add tax (not all lineitems are taxed because we need exclude AP lines, coince, etc.
-                    all = request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == TicketItemStatus.Original).Aggregate(all, (current, item) => current + (item.LineItemTax.Aggregate(decimal.Zero, (current1, taxItem) => current1 + taxItem.TaxAmount)));
-                    allAssigned = request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == TicketItemStatus.Original).Aggregate(allAssigned, (current, item) => current + (item.LineItemTax.Aggregate(decimal.Zero, (current1, taxItem) => current1 + taxItem.TaxAmountInAssignedCurrency)));
+                    all = request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == (int)TicketItemStatus.Closed).Aggregate(all, (current, item) => current + (item.LineItemTax.Aggregate(decimal.Zero, (current1, taxItem) => current1 + taxItem.TaxAmount)));
+                    allAssigned = request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == (int)TicketItemStatus.Closed).Aggregate(allAssigned, (current, item) => current + (item.LineItemTax.Aggregate(decimal.Zero, (current1, taxItem) => current1 + taxItem.TaxAmountInAssignedCurrency)));
 
                     //make sure pay to is in the database
                     var query = from customer in db.Customers where customer.Id == request.TicketInfo.PayToId select new { customer.FirstName, customer.LastName, customer.Company, customer.Address1, customer.Address2, customer.City, customer.State, customer.Zip, customer.PaymentMethodId };

@@ -126,9 +126,9 @@ namespace FenlaRa.RulesEngine.CommonRules
         /// </summary>
         public static List<int> GetAllowedEventsValues(List<RuleEventType> allowedEvents)
         {
-            // NonSpecfic means every event, so it expands to every RuleEventType value, itself
+            // All means every event, so it expands to every RuleEventType value, itself
             // included, whatever else the list holds.
-            if (allowedEvents.Contains(RuleEventType.NonSpecfic))
+            if (allowedEvents.Contains(RuleEventType.All))
             {
                 var eventTypes = new List<int>();
                 var ruleEvents = EnumSupport.GetEnumForBinding<RuleEventType>();

@@ -77,9 +77,9 @@ namespace FenlaRa.RulesEngine.CommonRules
             Name = "<<Rule Name>>";
             Description = "<<Rule Description>>";
             Category = RuleCategory.Information;
-            // NonSpecfic makes the rule apply to every event type, as GetAllowedEventsValues
+            // All makes the rule apply to every event type, as GetAllowedEventsValues
             // expands it.
-            AllowedEvents = new List<RuleEventType> { RuleEventType.NonSpecfic };
+            AllowedEvents = new List<RuleEventType> { RuleEventType.All };
             DisallowedEvents = new List<RuleEventType>();
             ParameterList = BuildParameters();
         }

@@ -166,12 +166,12 @@ namespace FenlaRa.RulesEngine.MichiganRules
                     // chosen commodities, where the ticket has an AP line paid today. The paid
                     // date is compared by year, month and day because LINQ to Entities does not
                     // translate DateTime.Date.
-                    var items = dbContext.TicketItems.Where(itm => itm.TicketHead.PayToId == request.TicketInfo.PayToId && commodidityIds.Contains(itm.CommodityId) && (itm.TicketHead.TicketStatus == (int)TicketStatus.Closed || itm.TicketHead.TicketStatus == (int)TicketStatus.Voided) && itm.TicketHead.AccountPayableLineItems.Any(ap => ap.PaidDate != null && ap.PaidDate.Value.Year == date.Year && ap.PaidDate.Value.Month == date.Month && ap.PaidDate.Value.Day == date.Day)).ToList();
+                    var items = dbContext.TicketItems.Where(itm => itm.TicketHead.PayToId == request.TicketInfo.PayToId && commodidityIds.Contains(itm.CommodityId) && (itm.TicketHead.TicketStatus == (int)TicketHeaderStatus.Closed || itm.TicketHead.TicketStatus == (int)TicketHeaderStatus.Void) && itm.TicketHead.AccountPayableLineItems.Any(ap => ap.PaidDate != null && ap.PaidDate.Value.Year == date.Year && ap.PaidDate.Value.Month == date.Month && ap.PaidDate.Value.Day == date.Day)).ToList();
                     var litems = request.TicketInfo.LineItems.Select(line => line.Commodity.Id).ToList();
                     // This is the same query narrowed to commodities that also appear on this
                     // ticket. Its sum becomes itemsTotalForDay, which is added to this ticket's
                     // qualifying total further down.
-                    var itemsMatchingLineItems = dbContext.TicketItems.Where(itm => itm.TicketHead.PayToId == request.TicketInfo.PayToId && commodidityIds.Contains(itm.CommodityId) && litems.Contains(itm.CommodityId) && (itm.TicketHead.TicketStatus == (int)TicketStatus.Closed || itm.TicketHead.TicketStatus == (int)TicketStatus.Voided) && itm.TicketHead.AccountPayableLineItems.Any(ap => ap.PaidDate != null && ap.PaidDate.Value.Year == date.Year && ap.PaidDate.Value.Month == date.Month && ap.PaidDate.Value.Day == date.Day)).ToList();
+                    var itemsMatchingLineItems = dbContext.TicketItems.Where(itm => itm.TicketHead.PayToId == request.TicketInfo.PayToId && commodidityIds.Contains(itm.CommodityId) && litems.Contains(itm.CommodityId) && (itm.TicketHead.TicketStatus == (int)TicketHeaderStatus.Closed || itm.TicketHead.TicketStatus == (int)TicketHeaderStatus.Void) && itm.TicketHead.AccountPayableLineItems.Any(ap => ap.PaidDate != null && ap.PaidDate.Value.Year == date.Year && ap.PaidDate.Value.Month == date.Month && ap.PaidDate.Value.Day == date.Day)).ToList();
                     decimal itemsTotalForDay = 0;
                     // Today's paid history alone can cross the threshold, even if this ticket's
                     // own qualifying amount is small.
@@ -196,9 +196,9 @@ namespace FenlaRa.RulesEngine.MichiganRules
                     // base for the default-method remainder.
                     var originalTotalAmount = request.TicketInfo.LineItems.Select(line => line).Sum(l => l.ExtendedAmount);
                     var originalConvertedTotalAmount = request.TicketInfo.LineItems.Select(line => line).Sum(l => l.ExtendedAmountInAssignedCurrency);
-                    // Tax is added only for lines whose status is Weighed.
-                    originalTotalAmount = request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == TicketItemStatus.Weighed).Aggregate(originalTotalAmount, (current1, item) => current1 + item.LineItemTax.Aggregate(decimal.Zero, (current, taxItem) => current + taxItem.TaxAmount));
-                    originalConvertedTotalAmount = request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == TicketItemStatus.Weighed).Aggregate(originalConvertedTotalAmount, (current1, item) => current1 + item.LineItemTax.Aggregate(decimal.Zero, (current, taxItem) => current + taxItem.TaxAmountInAssignedCurrency));
+                    // Tax is added only for lines whose status is 0 (not void).
+                    originalTotalAmount = request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == (int)TicketItemStatus.Closed).Aggregate(originalTotalAmount, (current1, item) => current1 + item.LineItemTax.Aggregate(decimal.Zero, (current, taxItem) => current + taxItem.TaxAmount));
+                    originalConvertedTotalAmount = request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == (int)TicketItemStatus.Closed).Aggregate(originalConvertedTotalAmount, (current1, item) => current1 + item.LineItemTax.Aggregate(decimal.Zero, (current, taxItem) => current + taxItem.TaxAmountInAssignedCurrency));
 
 
                     // Now get the payee information
@@ -292,7 +292,7 @@ namespace FenlaRa.RulesEngine.MichiganRules
                                                       PayToZip = payeeInformation.Zip,
                                                       YardId = request.TicketInfo.YardId,
                                                       CashierId = null,                                      
-                                                      RequirePayMethod = RequireType.None,
+                                                      RequirePayMethod = 0,
                                                       UserId = request.TicketInfo.UserId,
                                                       CurrencyId = request.TicketInfo.CurrencyId
                                                   };
@@ -331,7 +331,7 @@ namespace FenlaRa.RulesEngine.MichiganRules
                                                       PayToZip = payeeInformation.Zip,
                                                       YardId = request.TicketInfo.YardId,
                                                       CashierId = null,
-                                                      RequirePayMethod = RequireType.None,
+                                                      RequirePayMethod = 0,
                                                       UserId = request.TicketInfo.UserId,
                                                       CurrencyId = request.TicketInfo.CurrencyId
                                                   };
@@ -382,7 +382,7 @@ namespace FenlaRa.RulesEngine.MichiganRules
                                                         PayToZip = payeeInformation.Zip,
                                                         YardId = request.TicketInfo.YardId,
                                                         CashierId = null,
-                                                        RequirePayMethod = RequireType.None,
+                                                        RequirePayMethod = 0,
                                                         UserId = request.TicketInfo.UserId,
                                                         CurrencyId = request.TicketInfo.CurrencyId
                                                     };

@@ -78,7 +78,7 @@ namespace FenlaRa.GeneralLedger.FlatFile.Helpers
  
                                               public class DynamicClass 
                                               {{
-                                                  public string Execute(Enumerations.GeneralledgerObjectType type, 
+                                                  public string Execute(FenlaRa.GeneralLedger.Objects.Enumerations.GeneralledgerObjectType type, 
                                                                         object cellValue, 
                                                                         bool isDebit, 
                                                                         FlatFileArgsBase parameters, 

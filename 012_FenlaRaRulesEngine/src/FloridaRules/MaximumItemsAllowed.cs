@@ -201,8 +201,8 @@ namespace FenlaRa.RulesEngine.FloridaRules
                     // database would double it on a re-save. Void and expired tickets never count
                     // toward the cap.
                     var ticketItemList = ctx.TicketItems.Where(item => request.TicketInfo.CustomerId == item.TicketHead.CustomerId &&
-                                                                            item.TicketHead.TicketStatus != (int)TicketStatusType.Void &&
-                                                                            item.TicketHead.TicketStatus != (int)TicketStatusType.Expired &&
+                                                                            item.TicketHead.TicketStatus != (int)TicketHeaderStatus.Void &&
+                                                                            item.TicketHead.TicketStatus != (int)TicketHeaderStatus.Expired &&
                                                                             item.TicketHeadId != request.TicketInfo.Id &&
                                                                             item.TicketHead.DateClosed > startDate &&
                                                                             commodityIds.Contains(item.CommodityId) &&

@@ -6,7 +6,7 @@ namespace FenlaRa.GeneralLedger.Objects.Helpers
 {
     /// <summary>
     /// Builds and reads the transfer log. A document stands for its root element; a null element
-    /// is passed over, and lookups on it give null.
+    /// is passed over, and lookups on it find nothing.
     /// </summary>
     public static class XmlHelper
     {
@@ -50,15 +50,11 @@ namespace FenlaRa.GeneralLedger.Objects.Helpers
             return container.Descendants().FirstOrDefault(e => attributes.All(a => (string)e.Attribute(a.Key) == a.Value));
         }
 
-        /// <summary>
-        /// Null when no element has the name.
-        /// </summary>
         public static IEnumerable<XElement> GetElementsByName(this XContainer container, string name)
         {
-            if (container == null) return null;
+            if (container == null) return Enumerable.Empty<XElement>();
 
-            var elements = container.Descendants(name).ToList();
-            return elements.Any() ? elements : null;
+            return container.Descendants(name).ToList();
         }
 
         public static string GetAttribute(this XElement element, string name)

@@ -40,7 +40,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
             // The rule acts only on line creation, where it splits, and on pay, where it blocks.
             AllowedEvents = new List<RuleEventType>
                             {
-                                RuleEventType.OnCreateAPLineItems,
+                                RuleEventType.ApLineItemsCreation,
                                 RuleEventType.OnPay
                             };
             DisallowedEvents = new List<RuleEventType>();

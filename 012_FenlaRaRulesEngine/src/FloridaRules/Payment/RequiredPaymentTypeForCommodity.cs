@@ -197,13 +197,13 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                     var totalOfTicket = request.TicketInfo.LineItems.Select(line => line).Sum(l => l.ExtendedAmount);
                     var totalOfTicketInAssignedCurrency = request.TicketInfo.LineItems.Select(line => line).Sum(l => l.ExtendedAmountInAssignedCurrency);
                     // The ticket total sums the extended amounts of all lines but adds tax only
-                    // from lines with status Ok.
+                    // from lines with status 0 (not void).
                     totalOfTicket =
-                        request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == TicketItemStatus.Ok).Aggregate(totalOfTicket,
+                        request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == (int)TicketItemStatus.Closed).Aggregate(totalOfTicket,
                             (current1, item) => current1 + item.LineItemTax.Aggregate(decimal.Zero, (current, taxItem) => current + taxItem.TaxAmount))
                         ;
                     totalOfTicketInAssignedCurrency =
-                        request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == TicketItemStatus.Ok).Aggregate(totalOfTicketInAssignedCurrency,
+                        request.TicketInfo.LineItems.Where(x => x.TicketItemStatus == (int)TicketItemStatus.Closed).Aggregate(totalOfTicketInAssignedCurrency,
                             (current1, item) => current1 + item.LineItemTax.Aggregate(decimal.Zero, (current, taxItem) => current + taxItem.TaxAmountInAssignedCurrency))
                         ;
 
@@ -348,7 +348,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                             context.TicketItems.Where(
                                 x =>
                                     x.TicketHead.CustomerId == request.TicketInfo.CustomerId &&
-                                    x.TicketItemStatus != (int)TicketItemStatus.Inactive && ((x.TicketHead.DateClosed >= dayStart && x.TicketHead.DateClosed <= endDate) ||  x.TicketHeadId == request.TicketInfo.Id) && 
+                                    x.TicketItemStatus != (int)TicketItemStatus.Void && ((x.TicketHead.DateClosed >= dayStart && x.TicketHead.DateClosed <= endDate) ||  x.TicketHeadId == request.TicketInfo.Id) && 
                                     commodityIds.Contains(x.CommodityId)).ToList();
 
                         if (tktItems.Any())

@@ -12,7 +12,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
     public class ListIdHelper
     {
         
-        public static string GetAccountListId(string accountName, XElement log)
+        public static string GetAccountListId(string accountName, XElement log = null)
         {
             string accountNameListId;
             // Trimmed name drives the cache key and match, while the untrimmed name is what gets
@@ -84,7 +84,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
             }
         }
 
-        public static string GetClassCodeListId(string classCode, XElement log)
+        public static string GetClassCodeListId(string classCode, XElement log = null)
         {
             string classCodeListId;
             var tempClassCode = classCode.Trim();
@@ -141,7 +141,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
             }
         }
 
-        public static string GetItemInventoryListId(string itemName,XElement log)
+        public static string GetItemInventoryListId(string itemName,XElement log = null)
         {
             string itemNameListId;
             var tempItemName = itemName.Trim();
@@ -190,7 +190,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
             }
         }
 
-        public static string GetItemNonInventoryListId(string itemName, XElement log)
+        public static string GetItemNonInventoryListId(string itemName, XElement log = null)
         {
             string itemNameListId;
             var tempItemName = itemName.Trim();
@@ -239,7 +239,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
 
        
 
-        public static string GetVendorRefListId(string vendorName, XElement log)
+        public static string GetVendorRefListId(string vendorName, XElement log = null)
         {
             string vendorRefListId;
             var tempVendorName = vendorName.Trim();
@@ -290,7 +290,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
             }
         }
 
-        public static string GetTaxCodeListId(string taxCode, XElement log)
+        public static string GetTaxCodeListId(string taxCode, XElement log = null)
         {
             string taxCodeListId;
             var tempTaxCode = taxCode.Trim();
@@ -338,7 +338,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
             }
         }
                 
-        public static string GetItemListId(string itemName, XElement itemLog)
+        public static string GetItemListId(string itemName, XElement itemLog = null)
         {
             var tempItemName = itemName.Trim();
             // Inventory items are tried first; non-inventory items are searched only when no

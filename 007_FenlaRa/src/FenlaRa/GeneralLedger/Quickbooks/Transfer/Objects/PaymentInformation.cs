@@ -18,5 +18,6 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
         /// </summary>
         public float ExchangeRate { get; set; }
         public XElement Log { get; set; }
+        public SDKBatch SdkBatch { get; set; }
     }
 }
