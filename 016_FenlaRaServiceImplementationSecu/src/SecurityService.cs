@@ -443,7 +443,7 @@ namespace FenlaRa.Service.Implementation.Security
                             userName = request.UserInfo.UserName;
                             request.UserInfo.SetPassword = string.Empty;
                         }
-                        var encriptedPin = SecurityHelper.EncryptString(string.IsNullOrEmpty(request.UserInfo.LockPinNumber)? userName : request.UserInfo.SetLockPinNumber, PasswordKey);
+                        var encriptedPin = SecurityHelper.EncryptString(string.IsNullOrEmpty(request.UserInfo.SetLockPinNumber)? userName : request.UserInfo.SetLockPinNumber, PasswordKey);
                         if (context.Users.Any(x => x.UserName == request.UserInfo.UserName))
                         {
                             return new SaveUserAndPositionsAndYardResponse { Success = false, FailureInformation = "User Name is not available " };
@@ -751,7 +751,7 @@ namespace FenlaRa.Service.Implementation.Security
                         foreach (var roleid in roles)
                         {
                             var roleInformation = new RoleInformation();
-                            Mapper.Map(context.Roles.Where(r => r.Id == roleid), roleInformation);
+                            Mapper.Map(context.Roles.Where(r => r.Id == roleid).FirstOrDefault(), roleInformation);
                             userPositionsAndRoles.Roles.Add(roleInformation);
                         }
                         var positionInformation =(context.Positions.Where(pos => pos.Id == id).Select(
