@@ -10,6 +10,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Quickbooks,
         Mas90,
-        FlatFile
+        FlatFile,
+        Self,
+        QuickBooks = Quickbooks
     }
 }

@@ -9,6 +9,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Value 0 is the default, set in the transfer log constructor.
         /// </summary>
         Check_Number,
-        Date
+        Date,
+        CheckNumber = Check_Number,
+        Dates = Date,
+        PaidDateRange = Date
     }
 }

@@ -12,6 +12,18 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Yard,
         YardLocation,
         Container,
-        Truck
+        Truck,
+        Address,
+        BlockAndLot,
+        City,
+        Miscellaneous,
+        None,
+        PlainIcon,
+        CustomerAddress = Customer,
+        CustomerLocation = Customer,
+        Dispatch = Yard,
+        Location = Customer,
+        YardContainer = Container,
+        YardTruck = Truck
     }
 }

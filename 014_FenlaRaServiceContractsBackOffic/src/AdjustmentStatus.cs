@@ -9,6 +9,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// No Open member, so value 0 is Closed.
         /// </summary>
         Closed,
-        Void
+        Void,
+        Invalid
     }
 }

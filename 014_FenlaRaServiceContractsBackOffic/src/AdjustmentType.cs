@@ -15,6 +15,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Shipment,
         Pack,
         Movement,
-        Transfer
+        Transfer,
+        Correction,
+        Invalid
     }
 }

@@ -11,5 +11,10 @@ namespace FenlaRa.Service.Contracts.BackOffice
         BuyBackground,
         StandardImageForPayTicket,
         SignaturePadImage,
+        BackgroundImage = BuyBackground,
+        LogoImageLarge = SignaturePadImage,
+        PayTicketImage = StandardImageForPayTicket,
+        PayTicketStandardImage = StandardImageForPayTicket,
+        SignaturePadLogo = SignaturePadImage,
     }
 }

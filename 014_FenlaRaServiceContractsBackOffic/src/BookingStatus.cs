@@ -10,6 +10,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Open,
         Finished,
-        Void
+        Void,
+        CreatedAwaitingApproval,
+        Voided = Void
     }
 }

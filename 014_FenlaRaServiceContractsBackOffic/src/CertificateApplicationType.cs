@@ -9,5 +9,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Only one member, so 0 is always Texas_Compliance.
         /// </summary>
         Texas_Compliance,
+        BelmeVex,
+        ScrapSale,
+        TexasDps = Texas_Compliance,
+        TexasDPS = Texas_Compliance,
     }
 }

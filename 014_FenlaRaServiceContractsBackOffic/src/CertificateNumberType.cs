@@ -10,6 +10,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Customer_Number,
         Drivers_License,
-        Auto_Generate
+        Auto_Generate,
+        Cert = Auto_Generate,
+        Customer = Customer_Number,
+        CustomerNumber = Customer_Number,
+        Id = Drivers_License,
+        IdNumber = Drivers_License,
+        Next = Auto_Generate
     }
 }

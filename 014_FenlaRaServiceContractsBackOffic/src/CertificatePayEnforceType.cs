@@ -11,6 +11,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Purchase,
         Cash,
         EZCash,
-        Check
+        Check,
+        EnforceCash = Cash,
+        EnforceCheck = Check,
+        EnforceEzCash = EZCash,
+        EzCash = EZCash,
+        Ignore = Purchase
     }
 }

@@ -11,5 +11,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Pending,
         Active,
         Inactive,
+        OnHold,
+        Current = Active,
+        Loaded = Active,
+        New = Pending,
+        NotPrinted = Pending,
+        Open = Pending,
     }
 }

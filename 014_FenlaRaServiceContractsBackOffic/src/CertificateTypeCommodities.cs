@@ -11,6 +11,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         None = 0,
         Single = 1,
         Many,
-        All
+        All,
+        Metal,
+        WastePaper
     }
 }

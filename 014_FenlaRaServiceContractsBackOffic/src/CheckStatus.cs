@@ -10,6 +10,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Open,
         Paid,
-        Void
+        Void,
+        Cleared = Paid,
+        InTransit = Open,
+        Printed = Open
     }
 }

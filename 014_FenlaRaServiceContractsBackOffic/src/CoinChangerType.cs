@@ -9,6 +9,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Ordinal values; append new types at the end.
         /// </summary>
         Serial,
-        USB
+        USB,
+        Usb = USB
     }
 }

@@ -10,6 +10,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Not_Attached,
         Attached_to_PC,
-        Attached_to_ATM
+        Attached_to_ATM,
+        None = Not_Attached
     }
 }

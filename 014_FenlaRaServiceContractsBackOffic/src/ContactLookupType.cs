@@ -17,6 +17,29 @@ namespace FenlaRa.Service.Contracts.BackOffice
         CustomerToKeep,
 
         SellTo,
-        Dispatch
+        Dispatch,
+        ActiveCustomers,
+        Addresses,
+        Both,
+        BuyCompanies,
+        ByTypeAndKeywordAndCustomerType,
+        Company,
+        CompanyOnly,
+        ContractorsOnly,
+        CustomerLocation,
+        OnlyCompanyAndShipper,
+        SameYardPaysOut,
+        Seller,
+        SellToOrPayTo,
+        ShipFrom,
+        Unknown,
+        VendorAndBuyers,
+        c = Customer,
+        ca = Carrier,
+        CarriersOnly = Carrier,
+        CustomerOnly = Customer,
+        CustomersOnly = Customer,
+        FreightCarrier = Carrier,
+        pt = PayTo
     }
 }

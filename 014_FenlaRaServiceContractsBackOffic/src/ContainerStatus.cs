@@ -12,6 +12,13 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Closed,
         Void,
         OffSite,
-        OnShipment
+        OnShipment,
+        Placed,
+        Shipped,
+        Tolled,
+        Open,
+        Pending,
+        Deleted = Void,
+        OnHold = Held
     }
 }

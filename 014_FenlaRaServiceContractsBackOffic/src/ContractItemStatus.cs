@@ -11,6 +11,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
          /// No Open member; Closed is 0.
          /// </summary>
          Closed,
-         Void
+         Void,
+         InEffect,
+         New,
+         Initial = New
     }
 }

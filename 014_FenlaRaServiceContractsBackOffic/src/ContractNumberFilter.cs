@@ -13,6 +13,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Invoice,
         Shipment,
         Packing_List,
-        Inventory_Tag
+        Inventory_Tag,
+        ShippingContractNbr = Contract
     }
 }

@@ -9,6 +9,34 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Loose is 0 and so is the default.
         /// </summary>
         Loose,
-        Packed
+        Packed,
+        ByWeight,
+        Container,
+        Containerized,
+        Contract,
+        Customer,
+        Default,
+        Destination,
+        Direct,
+        DomesticTruckBolCopy,
+        Export,
+        FreightTransfer,
+        Inbound,
+        Item,
+        LessThanTruckload,
+        None,
+        Origin,
+        PackList,
+        PackListTruck,
+        Purchase,
+        Scale,
+        Scrap,
+        Sell,
+        Shipment,
+        Standard,
+        StockItems,
+        Truck,
+        Truckload,
+        Wood
     }
 }

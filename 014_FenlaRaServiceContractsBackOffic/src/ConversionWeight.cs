@@ -18,6 +18,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
         EA,
         ST,
         NT,
-        MT
+        MT,
+        Actual,
+        PerPound,
+        TN,
+        Ton,
+        Tons
     }
 }

@@ -18,6 +18,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Sell_To,
         Dispatch,
         Account_Type,
-        Pay_To_Only
+        Pay_To_Only,
+        ByNameOrBusinessName,
+        CustomerYard,
+        DisplayName,
+        PhoneNumber,
+        SmartSearch
     }
 }

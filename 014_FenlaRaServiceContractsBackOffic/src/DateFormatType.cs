@@ -11,6 +11,10 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Days,
         Weeks,
         Months,
-        Years
+        Years,
+        Day = Days,
+        Month = Months,
+        Week = Weeks,
+        Year = Years
     }
 }

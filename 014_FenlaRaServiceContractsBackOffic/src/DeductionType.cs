@@ -10,6 +10,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Weight,
         Dollar,
-        Percent
+        Percent,
+        DollarValue = Dollar,
+        PercentageByDollarValue = Percent,
+        WeightValue = Weight
     }
 }

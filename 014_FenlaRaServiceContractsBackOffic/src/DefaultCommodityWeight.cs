@@ -9,6 +9,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Weight is 0 and so is the default.
         /// </summary>
         Weight,
-        Percent
+        Percent,
+        PerItem
     }
 }

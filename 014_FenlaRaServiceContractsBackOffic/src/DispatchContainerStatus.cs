@@ -10,6 +10,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Available,
         Deployed,
-        Void
+        Void,
+        Active,
+        InRepair
     }
 }

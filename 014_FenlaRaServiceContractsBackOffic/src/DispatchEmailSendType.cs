@@ -10,6 +10,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Work_Order,
         Task,
-        Trip
+        Trip,
+        Order = Work_Order
     }
 }

@@ -9,6 +9,10 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Mi is 0 and so is the default.
         /// </summary>
         Mi,
-        Ki
+        Ki,
+        Kilometer = Ki,
+        Kilometers = Ki,
+        Mile = Mi,
+        Miles = Mi
     }
 }

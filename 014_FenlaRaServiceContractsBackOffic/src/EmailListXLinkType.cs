@@ -10,6 +10,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Contract,
         BatchReportEmail,
-        Dispatch
+        Dispatch,
+        SalesOrder
     }
 }

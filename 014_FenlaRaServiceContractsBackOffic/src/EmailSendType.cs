@@ -11,6 +11,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         TO,
         CC,
         BCC,
-        ReplyTo
+        ReplyTo,
+        To = TO
     }
 }

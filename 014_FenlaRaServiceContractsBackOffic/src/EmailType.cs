@@ -11,6 +11,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Custom, 
         Customer,
         Yard,
-        User
+        User,
+        DispatchReminderReceiveMaterialEmail,
+        License,
+        NewUser,
+        Unknown,
+        None
     }
 }

@@ -11,6 +11,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         None,
         Demo,
         Standard,
-        Universal
+        Universal,
+        Direct
     }
 }

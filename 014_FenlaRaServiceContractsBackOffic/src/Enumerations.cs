@@ -19,7 +19,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// members would swap these values.
         /// </summary>
         Ticket,
-        Button
+        Button,
+        DisplayReceiptDescription
     }
 
     #endregion
@@ -37,7 +38,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         A,
         B,
-        C
+        C,
+        Unknown
     }
 
     #endregion
@@ -67,7 +69,14 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Open = 3,
         Created = 4,
         InProcess = 5,
-        NoStatus = 6
+        NoStatus = 6,
+        Ak = 7,
+        NotIntiated = 8,
+        Pending = 9,
+        OpenHold = 10,
+        None = NoStatus,
+        PaidInFull = Paid,
+        Unpaid = Open
     }
 
     public enum SettlementStatus
@@ -78,7 +87,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Closed = 0,
         Paid = 1,
-        Void = 2
+        Void = 2,
+        Pending = 3,
+        Completed = Paid
     }
 
     public enum PaymentMethod
@@ -98,7 +109,14 @@ namespace FenlaRa.Service.Contracts.BackOffice
         TransferredToAccounting = 7,
         CreditCard = 8,
         CheckCash = 9,
-        CCDebit = 10
+        CCDebit = 10,
+        Adjustment = 11,
+        Coupon = 12,
+        EPayables = 13,
+        IxnorelPrepayCreditCard = 14,
+        PayByOffice = 15,
+        ServiceCharge = 16,
+        CheckPayment = 17
     }
 
     public enum UserApplicationType
@@ -128,7 +146,29 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Ticket_Number,
         Bill_Count,
         Truck_Gross,
-        Truck_Tare
+        Truck_Tare,
+        Accurate,
+        Bucket,
+        GrossFinancialInterest,
+        GrossOnly,
+        GrossTare,
+        NoQuantity,
+        SetWeight,
+        TareOnly,
+        Unit,
+        Disposition_Deduction,
+        Net,
+        Percent_Deduction,
+        Pre_Weigh,
+        Count = Bill_Count,
+        Gross = Gross_Weight,
+        GrossWeight = Gross_Weight,
+        Tare = Tare_Weight,
+        TareWeight = Tare_Weight,
+        Truck = Truck_weight,
+        Dollar_Deduction = Deduct_Dollar,
+        Truck_Weigh = Truck_weight,
+        Weight_Deduction = Deduct_Weight
     }
 
     /// <summary>
@@ -150,13 +190,16 @@ namespace FenlaRa.Service.Contracts.BackOffice
         PriceList,
         Tier,
         PurchaseOrder,
-        Quote
+        Quote,
+        Normal,
+        Special
     }
 
     public enum PayBalanceType
     {
         Cash,
-        WriteOff
+        WriteOff,
+        None
     }
 
     public enum CheckFilterOption
@@ -207,7 +250,23 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Dispatch = 5,
         MultiYard = 6,
         Accounting = 8,
-        Mapping = 19
+        Mapping = 19,
+        BackOfficeMultiYardReports = 20,
+        Dock = 21,
+        FenlaRa = 22,
+        Inventory = 23,
+        InventoryMultiYard = 24,
+        Multiple_Scale = 25,
+        MultipleDatabaseSupport = 26,
+        MultipleYardsManagement = 27,
+        Vendor = 28,
+        Yard = 29,
+        Yardscape = 30,
+        Backoffice_MultiYard = MultiYard,
+        GeneralLedger = Accounting,
+        GeneralLedgerTransferToAccountingSoftware = Accounting,
+        MultipleYards = MultiYard,
+        SellModule = Sell
     }
 
     public enum QuoteCommodityUpdateType
@@ -230,7 +289,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         Receipt_Number,
         Ticket_Number,
-        Date
+        Date,
+        None,
+        DateRange = Date,
+        ReceiptNumber = Receipt_Number,
+        TicketNumber = Ticket_Number
     }
 
     public enum ParameterCustomerFilter
@@ -263,7 +326,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
     public enum BelmeVexServiceType
     {
         Ohio_Dps,
-        Leads_Online
+        Leads_Online,
+        None,
+        LeadsOnline = Leads_Online,
+        Ohio = Ohio_Dps,
+        OhioDps = Ohio_Dps
     }
 
     public enum LeadsOnlineTransferOptions
@@ -415,7 +482,270 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Enumeration, GridList, Label, LabelDetailMultiLinedReadOnly, LabelReadOnly, Multi, MultiLineText,
         MultiSelectDropdown, MultiSelectGridItem, RadioButton, RadioButtonSelectSingleValueList,
         RuleMultiYardSelect, Selector, String, TextBox, TextBoxItem, TextBoxItemMultiLine, TextValue, Yard,
-        Checkbox = CheckBox
+        AccountingAccountType,
+        AccountingManagerSelector,
+        AccountManager,
+        AccountType,
+        ActualDate,
+        ActualEndDate,
+        ActualMultipleEntities,
+        AddDelete,
+        AdHocControl,
+        BookingNumber,
+        BookingsSelector,
+        Bool,
+        Boolean,
+        BooleanBox,
+        BooleanValue,
+        ButtonEndDate,
+        ButtonStartDate,
+        BuyParameterPostAsRadioButton,
+        BuyParameterPostToRadioButton,
+        Calendar,
+        CalendarEnd,
+        CashDrawerControl,
+        Cashier,
+        CertificateTypeSelector,
+        CheckCommodities,
+        CheckingAccountId,
+        CheckingAccountSelector,
+        CheckInventory,
+        CheckList,
+        CheckYards,
+        ColorPicker,
+        ComboboxList,
+        CommodityGroupPick,
+        CommodityGroupSelector,
+        Container,
+        ContainerSelector,
+        ContainerStatusSelector,
+        ContainerTypeSelector,
+        ContractSelect,
+        CurrentMonth,
+        CustomerDateFilter,
+        CustomerIndustryPick,
+        CustomerIndustrySelector,
+        CustomerList,
+        CustomerSelector,
+        CustomerState,
+        CustomerStatisticsFilter,
+        CustomerTypeFilter,
+        DatabaseList,
+        Date,
+        Date1,
+        Date2,
+        Date3,
+        DateBox,
+        DateEnd,
+        DateEndControl,
+        DateFieldControl,
+        DatePicker,
+        DateRangeControl1,
+        DateRangeControl2,
+        DateRangeControl3,
+        DateStartControl,
+        DateTime,
+        DateTimeBox,
+        DateTimeMax,
+        DateTimeMin,
+        DateTimePicker,
+        DateTimePicker2,
+        DateTimePickerBefore,
+        DateTimePickerSince,
+        DateTypeFilter,
+        ddlInventoryGroup,
+        ddlMenu,
+        ddlMultipleCertificateType,
+        ddlMultipleCommodity,
+        ddlMultipleContainerTypes,
+        ddlMultipleInventory,
+        ddlMultiplePackStatus,
+        ddlMultiplePaymentType,
+        ddlMultipleVoidTypes,
+        ddlTransactionType,
+        ddlTruck,
+        ddlTruckStatus,
+        ddlTruckType,
+        DefaultYard,
+        DisabledTextBox,
+        DispatchContainerId,
+        DisplayImage,
+        DisplayText,
+        Drawer,
+        DrawerId,
+        Drawers,
+        DrawerSelector,
+        DrawerTypes,
+        Driver,
+        DriverSelector,
+        DropDownButtonList,
+        EndDateFieldControl,
+        EndDatePicker,
+        Enum,
+        FilteredDateFieldControl,
+        FilteredIdList,
+        FixedValueSelected,
+        FreeformList,
+        FromToDates,
+        GenericList,
+        GraphTime,
+        Guid,
+        GuidControl,
+        GuidEdit,
+        GuidValue,
+        Hidden,
+        HiddenControl,
+        HiddenField,
+        HiddenFilter,
+        HiddenGuid,
+        HiddenImage,
+        HiddenMemo,
+        HiddenReportHack,
+        HiddenTextBox,
+        InformationSelector,
+        Inventory,
+        InventoryActivityDateBetweenControl,
+        InventoryActivityDateBetweenCurrentControl,
+        InventoryGroupList,
+        InventoryGroupMultiOptionsControl,
+        InventoryGroupSelector,
+        InventoryId,
+        InventoryList,
+        InventoryLookup,
+        InventoryMonth,
+        InventoryMonthList,
+        InventoryMonths,
+        InventoryMultiOptionsControl,
+        InventorySearchType,
+        InventorySelector,
+        InventoryType,
+        InvoiceTransferStatus,
+        InvoiceView,
+        ListViewSelection,
+        Memo,
+        MemoBox,
+        MemoField,
+        MenuSelector,
+        MultiCertificateType,
+        MultiDropDownList,
+        MultiLineString,
+        MultiLineTextBox,
+        MultipleLineTextBox,
+        MultiRequiredList,
+        MultiSelect,
+        MultiSelectCheckBoxes,
+        MultiSelectIdBox,
+        MultiValues,
+        None,
+        Notes,
+        NotVisible,
+        Number,
+        NumBox,
+        OptionPicker,
+        PACKGUID,
+        PackingList,
+        PackStatus,
+        PackStatusControl,
+        PaymentTypeSelector,
+        PeriodicTotalsFilt,
+        Printer,
+        PrinterName,
+        QuickDates,
+        QuickDates1,
+        QuickDates2,
+        QuickDates3,
+        QuickDatesMonth,
+        QuickDatesPredefined,
+        RangeDateTimePicker,
+        ReportData,
+        RichText,
+        ScaleLocation,
+        ScalePurchaseFilter,
+        SelectYard,
+        ServiceHistoryFilter,
+        ShipmentInvoiceStatus,
+        ShipmentListView,
+        SingleSelectYard,
+        SlicerDropdown,
+        SortFilter,
+        StandardDatePicker,
+        StringList,
+        TextBlock,
+        TextBoxSingleLineCannotEdit,
+        TextControl,
+        TextMultiline,
+        TextMultiLinebyPoint,
+        TextOnly,
+        TextType,
+        TicketNumberBox,
+        TicketNumberList,
+        ToDate,
+        TransactionTypeFilter,
+        TruckSelector,
+        TruckStatusSelector,
+        TruckTypeSelector,
+        UnReferencedText,
+        User,
+        UserSelector,
+        VoidFilter,
+        WorkOrderStatus,
+        WorkOrderStatusSelector,
+        YardCheckbox,
+        YardId,
+        YardList,
+        YardLocation,
+        YardLocations,
+        YardLocationSelector,
+        YardName,
+        YardOptionsControl,
+        YardPicker,
+        YardSelector,
+        Checkbox = CheckBox,
+        AccountManagerPicker = PickAccountManager,
+        BuyCustomerTypeFilter = BuyCustomerType,
+        CertificateTypesFilter = PickCertificateType,
+        CheckAccount = PickCheckAccount,
+        CommoditySortFilter = CommoditySort,
+        CompanyTypeFilter = CompanyType,
+        ComparativeDateRangeEnd = ComparativeEndDate,
+        ComparativeDateRangeStart = ComparativeStartDate,
+        ContainerFilter = PickContainer,
+        ContainerStatus = ContainerStatusList,
+        ContainerStatusFilter = ContainerStatusList,
+        ContainerTypeFilter = PickContainerType,
+        CurrencyId = Currency,
+        CurrencyRate = Currency,
+        CustomerName = PickCustomer,
+        DrawerFilter = PickDrawer,
+        DriversFilter = PickDriver,
+        GeneralLedgerChecksCommand = GlChecks,
+        GeneralLedgerPostPurchasedByCommand = GlPostPurchasesBy,
+        GeneralLedgerPostPurchasedToCommand = GlPostPurchasesTo,
+        GlChecksFilter = GlChecks,
+        GlPostPurchasesByFilter = GlPostPurchasesBy,
+        GlPostPurchasesToFilter = GlPostPurchasesTo,
+        GroupYardParentFilter = GroupYardParent,
+        InventoryGroup = PickInventoryGroup,
+        Multiline = MultiLine,
+        ParameterAccountTypeAutoCompleteFilter = PickAccountType,
+        ParameterAgedPayablesFilter = AgedPayablesFilter,
+        ParameterCommodityGroupAutoCompleteFilter = CommodityGroup,
+        ParameterCommoditySortFilter = CommoditySort,
+        ParameterCustomerDateType = CustomerListDateFilter,
+        ParameterCustomerFilter = CustomerFilter,
+        ParameterCustomerRankingValue = CustomerRankingValue,
+        ParameterEndDateNoFilter = EndDateNoFilter,
+        ParameterServiceHistory = ServiceHistoryValue,
+        ParameterText = Text,
+        ParameterUserDefinedOptionsAutoCompleteFilter = PickCustomerIndustry,
+        PeriodicTotalsFilter = PeriodicTotalsGroup,
+        ServiceHistorySelect = ServiceHistoryValue,
+        Time_DateFilter = DateFilter,
+        Time_EndDate = EndDate,
+        WorkOrderStatusFilter = WorkOrderStatusList,
+        YARD = Yard,
+        Yards = PickYard,
+        HiddenTextbox = HiddenTextBox
     }
 
     public enum InvoiceStatus
@@ -429,18 +759,23 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         Closed,
         Void,
+        Inactive,
+        Verified,
     }
 
     public enum PosiPayReportRangeType
     {
         Date_Range,
-        Check_Number_Range
+        Check_Number_Range,
+        CheckRange = Check_Number_Range,
+        DateRange = Date_Range
     }
 
     public enum PurchaseOrderStatus
     {
         Closed,
-        Void
+        Void,
+        Unknown
     }
 
     public enum TimePeriod
@@ -474,7 +809,26 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ThisYear,
         LastYear,
         ThreeDays,
-        FiveDays
+        FiveDays,
+        CurrentQuarter,
+        Custom,
+        Last10,
+        Last30,
+        Last60,
+        Last7,
+        Last90,
+        LastQuarter,
+        Next3Days,
+        NextWeek,
+        Open,
+        ToDate,
+        YearToDate,
+        None,
+        All = AllDates,
+        Current_Month = ThisMonth,
+        CurrentMonth = ThisMonth,
+        CurrentWeek = ThisWeek,
+        Forever = AllDates
     }
 
     public enum RoleType
@@ -598,13 +952,128 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Mobile_Buy,
         Mobile_Reports,
         Mobile_Dispatch,
-        Mobile_Admin
+        Mobile_Admin,
+        Admin,
+        AllowDeductDollarAmount,
+        AllowDeductPercentage,
+        BackOfficeProcessing,
+        BuyerCanAddPacks,
+        CreateContract,
+        DeductionWeight,
+        ModifyWOFlag,
+        OpenShipmentChangeAfterExportFile,
+        RestrictAddingInventoryPacks,
+        ShipmentAddEdit,
+        TransferCreationApprove,
+        AccessButtonMenuDesigner = Button_Menu_Designer,
+        AddContractShipping = Shipment_Maintenance,
+        AddShipmentToBooking = Shipment_Maintenance,
+        Administrator = See_Admin_Menu,
+        AllowEditPrice = Can_Change_Prices,
+        AssignPermissions = Assign_Role,
+        BackOffice = Back_Office_Menu,
+        BackOfficeAdministrator = Back_Office_Menu,
+        Booking = Unlock_Booking,
+        BookingTransfer = Unlock_Transfer,
+        Buy_AddEditTicketApproval = Modify_Ticket_Approval,
+        Buy_CanRemoveApproval = Remove_Ticket_Approval,
+        BuyPackCreate = Create_New_Pack,
+        BypassVoidReasons = Bypass_Void_Reasons,
+        CanEditShipment = Shipment_Maintenance,
+        CanViewOnlyAssignedSettings = Can_View_Only_Assigned_Settings,
+        CheckoutPackList = Unlock_PackList,
+        CheckoutUnlockIndividualItems = Unlock_Trip,
+        CheckoutUnlockWorkOrder = Unlock_WorkOrder,
+        ClearShipment = Clear_Container_Shipments,
+        ContainerEdit = Container_Maintenance,
+        ContractEntryAndInquiry = Contract_List,
+        ContractMaintenance = Contract_Maintenance,
+        ContractUpdateRole = Contract_Maintenance,
+        CreateNewTicket = Create_New_Tickets,
+        CreatePackSorting = PackList_Maintenance,
+        CurrencyListMaintenance = Currency_Maintenance,
+        CustomerMaster = Customer_Master_File,
+        DispatchMaster = Dispatch_Master,
+        DispatchProcessing = Dispatch_Processing,
+        EditContractListing = Contract_Maintenance,
+        EditContractVoid_83 = Void_Contract,
+        EditInvoiceVoidInvoiceTab_84 = Void_Invoice,
+        EditLanguages = Edit_Languages,
+        EditorAndDesignerCommoditiesManage = Units_Of_Measure_Edits,
+        EditorAndDesignerHoldDescriptions = Edit_Hold_Descriptions,
+        EditorAndDesignerRewards = Reward_Maintenance,
+        EditorAndDesignerScreenLayoutType1 = User_Defined_List_Display,
+        EditorAndDesignerScreenLayoutType2 = User_Defined_List_Edit,
+        EditPrices = Can_Change_Prices,
+        EditPricing = Transfer_Pricing,
+        EditUserDefinedLists = User_Defined_List_Edit,
+        EnableEditShipFrom = Edit_Ship_From,
+        ExportImportInventoryPrice = Export_And_Import_Inventory_Price,
+        ExportImportPurchasePrice = Export_And_Import_Purchase_Price,
+        FunctionMaintenance = Dispatch_Task_Functions,
+        ImportExportCommodityPricing = Export_And_Import_Purchase_Price,
+        ImportExportInventoryPricing = Export_And_Import_Inventory_Price,
+        IncomingUpdateRole = Shipment_Maintenance,
+        InventoryAdjustmentsMoves = Inventory_Adjustments,
+        InventoryBeGinningRoll = Roll_Inventory,
+        InventoryCorrectNegativeInventory = Correct_Inventory_Negatives,
+        InventoryMaster = Inventory_Master,
+        InventoryProcessmenu = Inventory_Processing,
+        InventoryVoid = Void_Pack,
+        LocalComputerSettingsMaintenance = Local_Computer_Settings,
+        MaintainShipment = Shipment_Maintenance,
+        MaintenanceClassFeCommonList = Commodity_Maintenance,
+        MaintenanceDrawers = Drawer_Maintenance,
+        MaintenanceMaintenance = Add_Role,
+        MaintenanceNumbersNuIii = Customer_Master_File,
+        MaintenanceTransfer = Shipping_Menu,
+        MaintenanceUserDbi = User_Menu,
+        PackCreation = Create_New_Pack,
+        PacketScrap = Unlock_Pack,
+        PackListMaintenance = PackList_Maintenance,
+        PackUnlockPackList = Unlock_PackList,
+        Pay = Pay_Tickets,
+        PayTicket = Pay_Tickets,
+        SalesTaxMaintenance = Sales_Tax,
+        SHIPMENT = Shipment_Maintenance,
+        ShipmentMaintenance = Shipment_Maintenance,
+        Shipping = Unlock_Shipment,
+        ShippingMenuFeatureAvailable = Shipping_Menu,
+        SiteContractVoid = Void_Contract,
+        SpotContract = Spot_Contract,
+        SystemVariables = System_Variables_Menu,
+        Ticket_Void_Administration = Void_Tickets,
+        Ticketing = Unlock_Ticket,
+        TransactionControlItem = Ticket_Item_Rules,
+        TransactionControlPayment = Payment_Rules,
+        TransactionDisclaimer = Disclaimer_Rules,
+        TransactionInformationDocuments = Inventory_Menu,
+        TransactionInformationScrapyardLoadTruck = Yard_Information,
+        TransactionScrapBuy = Scrap_Buying,
+        TransferCreationVoidRequest = Void_Transfer,
+        TransferMaintenance = Yard_to_Yard_Transfer,
+        TransferSentEditPricing = Transfer_Pricing,
+        TripMaintenance = Trip_Planning,
+        UnlockContract = Unlock_Booking,
+        UnlockShipment = Unlock_Shipment,
+        UnlockTickets = Unlock_Ticket,
+        UnlockTransfer = Unlock_Transfer,
+        UnlockTrip = Unlock_Trip,
+        ViewBuyDashboard = View_Buy_Dashboard,
+        ViewDispatch = Dispatch_Menu,
+        ViewPaidTickets = View_Paid_Tickets,
+        VoidContainer = Void_Container,
+        VoidContract = Void_Contract,
+        Yard2YardTransfer = Yard_to_Yard_Transfer,
+        YardLocations = Yard_Location_Maintenance,
+        YardToYardTransferAvailable = Yard_to_Yard_Transfer
     }
 
     public enum SpecialPricingBasis
     {
         CustNo,
-        PayTo
+        PayTo,
+        Customer
     }
 
     public enum GetCommodityWithMenuItems
@@ -620,7 +1089,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
     public enum SpecialPriceType
     {
         Buy,
-        Sell
+        Sell,
+        Sale = Sell
     }
 
     public enum SelectionOutputType
@@ -629,7 +1099,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
         TextWithFixedFields,
         Excel,
         CSV,
-        XML
+        XML,
+        Csv = CSV,
+        ExcelSpreadsheet = Excel,
+        TextWithDelimiters = Text,
+        TextWithFixedLength = TextWithFixedFields,
+        XmlOutput = XML
     }
 
     #region System Variable Enumarations
@@ -708,10 +1183,18 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// identify wether this is a replicated environment determines whether we use filescata2 or filescata1
         /// </summary>
         Is_Replicated_Environment,
+        AccountingSystemFileName,
+        DataBaseVersion,
 
         #endregion
 
-        DatabaseName = Database_Name
+        DatabaseName = Database_Name,
+        EmailUserName = EmailUsername,
+        GeneralLedgerMappingFileName = General_Ledger_FileName,
+        IsReplicatedEnvironment = Is_Replicated_Environment,
+        RenumberPacksOff = Renumber_Packs_Off,
+        UpdateDirectoryPath = Update_Path,
+        UpdateUrl = Update_Url
     }
 
     #endregion
@@ -723,7 +1206,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Image,
         Thumbprint,
         Signature,
-        Document_Scan
+        Document_Scan,
+        Certificate
     }
 
     #endregion Service Enomerations
@@ -732,7 +1216,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
 
     public enum ProcedureType
     {
-        Close
+        Close,
+        Buy
     }
 
     #endregion Pick List Procedures
@@ -765,7 +1250,20 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Agreement,
         YardLocation,
         Certificate,
-        PurchaseOrder
+        PurchaseOrder,
+        Movement,
+        Settlement,
+        Bol = BillOfLading,
+        CertificateNumber = Certificate,
+        DisposeContainer = DispatchContainer,
+        InvAdj = InventoryAdjustment,
+        InventoryPack = Tag,
+        InventoryTransaction = InventoryAdjustment,
+        PackList = PackingList,
+        PermitNumber = Certificate,
+        SalesInvoice = Invoice,
+        TicketHead = Ticket,
+        TicketNumber = Ticket
     }
 
     #endregion DrawerTransaction Methods
@@ -793,7 +1291,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Up,
         Down,
-        Half
+        Half,
+        ToNearest,
+        NoDirection
     }
 
     #endregion BusinessTransaction
@@ -857,7 +1357,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         Low,
         Medium,
-        High
+        High,
+        Normal = Medium
     }
 
     #endregion
@@ -895,7 +1396,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// <summary>
         /// Partial session.
         /// </summary>
-        Edit_Partial = 2
+        Edit_Partial = 2,
+        Normal = Edit_Release
     }
 
     public enum SessionItemType
@@ -994,7 +1496,10 @@ namespace FenlaRa.Service.Contracts.BackOffice
     public enum ShipmentItemStatus
     {
         Closed,
-        Void
+        Void,
+        Active,
+        Pending,
+        Shipped
     }
     #region Main.vb Drawer Transactions 
     /// <summary>
@@ -1081,7 +1586,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ShipTo,
         ShipFrom,
         BillTo,
-        Carrier
+        Carrier,
+        Sold,
+        Origin = ShipFrom
     }
 
     #endregion Shipment Methods
@@ -1092,7 +1599,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Held,
         Completed,
         Billed,
-        Void
+        Void,
+        Active,
+        Confirmed,
+        New,
+        Complete = Completed,
+        Voided = Void
     }
 
     public enum ShipmentStatus
@@ -1115,7 +1627,31 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// <summary>
         /// Shipment is Void
         /// </summary>
-        Void
+        Void,
+        Active,
+        Complete,
+        Confirmed,
+        Inbound,
+        NotShipped,
+        Open,
+        Preview,
+        Printed,
+        Probable,
+        Shipped,
+        AwaitingFinalFreight,
+        In_Progress,
+        New,
+        Out,
+        Pending,
+        Saved,
+        Started,
+        CLSD = Closed,
+        HOLD = Held,
+        Invoice = Billed,
+        Voided = Void,
+        Completed = Complete,
+        Invoiced = Billed,
+        OnHold = Held
     }
 
     /// <summary>
@@ -1144,7 +1680,10 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// <summary>
         /// It cannot be used on a shipment or deleted.
         /// </summary>
-        Void
+        Void,
+        Active,
+        Complete,
+        OPEN
     }
 
     /// <summary>
@@ -1177,6 +1716,13 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// It has been attached to a transfer.
         /// </summary>
         Transferred,
+        Active,
+        Available,
+        OnHand,
+        Pending,
+        Processed,
+        Sold,
+        Hold = Held,
     }
 
     public enum ShipmentInvoiceStatusFilter
@@ -1192,7 +1738,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
     public enum SignatureType
     {
         USB,
-        Mobile
+        Mobile,
+        Usb = USB
     }
 
     public enum CompanyType
@@ -1229,7 +1776,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Dump_container,
         Empty_container,
         Cross_state_lines,
-        Load_container
+        Load_container,
+        Travel,
+        TruckMovement,
+        Container_Load = Load_container,
+        DropOff = Dropoff_container,
+        Pickup = Pickup_container
     }
 
     public enum InventoryActivityReportFilter
@@ -1246,7 +1798,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         Contract_Description,
         Item_Description,
-        Tag_Description
+        Tag_Description,
+        None,
+        OneAtATime,
+        ResetOnEachShipment,
+        Never = None,
+        NoPrint = None
     }
 
     public enum InvoiceTransferStatusFilter
@@ -1267,7 +1824,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Add,
         Update,
-        Void
+        Void,
+        Purchase,
+        Regular
     }
 
     public enum ItemLockEnum
@@ -1283,7 +1842,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ItemIsLocked,
         ItemUnlockedByAdministrator,
         ItemIsLockedByCurrentUserOnSameWorkstation,
-        ItemIsLockedByCurrentUserOnDifferentWorkstation
+        ItemIsLockedByCurrentUserOnDifferentWorkstation,
+        Locked = ItemIsLocked,
+        UnLocked = ItemIsNotLocked
     }
 
     public enum JoinType
@@ -1317,7 +1878,14 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Bookings,
         PackList,
         Work_Orders,
-        Trips
+        Trips,
+        Booking = Bookings,
+        Pack = Packs,
+        Shipment = Shipments,
+        Ticket = Tickets,
+        Transfer = Transfer_Sent,
+        Trip = Trips,
+        WorkOrder = Work_Orders
     }
 
     public enum LogAction
@@ -1339,7 +1907,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
     public enum MenuType
     {
         Commodity,
-        Inventory
+        Inventory,
+        ButtonMenu,
+        Point,
+        Unset,
+        ForInventory = Inventory
     }
 
     public enum PackAction
@@ -1359,7 +1931,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Day_of_Week,
         Day_of_Month,
         End_of_Month,
-        Hold_For_Payment
+        Hold_For_Payment,
+        DaysBack,
+        DaysBackFromEndOfMonth,
+        DayOfWeek = Day_of_Week,
+        EndOfMonth = End_of_Month
     }
 
     public enum PeriodicTotalsGroup
@@ -1383,7 +1959,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Week,
         Month,
         Quarter,
-        Year
+        Year,
+        Unknown
     }
 
     public enum RewardPointsLogAction
@@ -1419,7 +1996,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
         PurchaseItem,
         TransactionChecking,
         User,
-        Warning
+        Warning,
+        CompositeCommodity,
+        Parking,
+        SaleCommodity,
+        PaymentRules = Payment,
+        TicketItemRule = TicketItem
     }
 
     public enum RuleDisplayOn
@@ -1435,7 +2017,15 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Weigh = 16,
         Ticket = 32,
         TareWeight = 64,
-        GradeWeight = 128
+        GradeWeight = 128,
+        BillOfLading = 256,
+        Capture = 512,
+        ClosingTicket = 1024,
+        None = 0,
+        Receipt = 2048,
+        Report = 4096,
+        TransactionReceipt = 8192,
+        ValueReceipt = 16384
     }
 
     public enum RuleEvaluationStatus
@@ -1458,9 +2048,24 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ManagerApproval,
         Issue,
         AcceptAndContinue,
+        ActionFailed,
+        BlockAndResolve,
+        DoNothing,
+        Error,
+        Hold,
+        Might,
+        Must,
+        NoRulesToEvaluateError,
+        RuleBreakError,
+        Valid,
         Fail = Failed,
         Failure = Failed,
-        Passed = Pass
+        Passed = Pass,
+        Abort = StopTransaction,
+        Continue = AcceptAndContinue,
+        MissingCertificates = CertificateRequired,
+        Reject = Deny,
+        Stop = StopTransaction
     }
 
     public enum RuleEventType
@@ -1525,7 +2130,32 @@ namespace FenlaRa.Service.Contracts.BackOffice
         [Description("Evaluating Sale Item Rules")] EvaluateSaleItemRules = 250,
         [Description("Evaluating Purchase Ticket Print Rules")] EvaluatePurchaseTicketPrintRules = 260,
         [Description("Evaluating Sale Ticket Printing Rules")] EvaluateSaleTicketPrintingRules = 270,
-        [Description("Evaluating Certificate Payment Type")] EvaluateCertificatePaymentType = 280
+        [Description("Evaluating Certificate Payment Type")] EvaluateCertificatePaymentType = 280,
+        AfterApTicketHeadMaintenanceScreenLoaded = 290,
+        AllowCertificatesStatus = 300,
+        AtPrintOrSign = 310,
+        CertificateAllowed = 320,
+        CloseFreightTicket = 330,
+        CustomerReceiptAfterHoldTicket = 340,
+        DeleteAP = 350,
+        LoadTicket = 360,
+        OnPrintReceipt = 370,
+        OnReceiptExisting = 380,
+        OnSettle = 390,
+        PayTicketDisclaimer = 400,
+        ProcessTicketList = 410,
+        ProcessToCompletion = 420,
+        ReceiptTicket = 430,
+        SalesClose = 440,
+        SignatureDisclaimer = 450,
+        TicketItemValidate = 460,
+        TicketPayBeforeTransactionSave = 470,
+        TransactionReceipt = 480,
+        CommodityBasedTransactionFee = 490,
+        None = 500,
+        ParkingTransactionFee = 510,
+        SaleCommodity = 520,
+        ClosingTicket = CloseTicket
     }
 
     public enum ScanMobilePacksOptions
@@ -1555,7 +2185,14 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// every implicit value up to SameAsStartDate, and only those after it keep their numbers.
         /// </summary>
         CustomerFaceImageCamera,
-        MobilePicturesCamera
+        MobilePicturesCamera,
+        CloseTicket = CloseTicketCamera,
+        CustomerFaceImage = CustomerFaceImageCamera,
+        Document = DocumentCamera,
+        Identification = IdentificationCamera,
+        MobilePictures = MobilePicturesCamera,
+        PayTicket = PayTicketCamera,
+        PdfCapture = CameraPdf
     }
 
     /// <summary>
@@ -1571,6 +2208,10 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Started,
         Completed,
         Void,
-        Delayed
+        Delayed,
+        Pending,
+        Cancelled,
+        Future_Scheduled,
+        Complete = Completed
     }
 }

@@ -9,6 +9,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Yard is 0 and so is the default.
         /// </summary>
         Yard,
-        Customer_Default
+        Customer_Default,
+        Any,
+        OnHold,
+        Customer = Customer_Default
     }
 }

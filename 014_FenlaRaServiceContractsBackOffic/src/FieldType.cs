@@ -12,6 +12,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         DateTime,
         Number,
         Boolean,
-        Guid
+        Guid,
+        Date,
+        NoMapping,
+        UserDefinedList
     }
 }

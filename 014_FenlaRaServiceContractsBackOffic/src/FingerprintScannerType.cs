@@ -9,6 +9,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// IP is 0 and so is the default.
         /// </summary>
         IP,
-        USB
+        USB,
+        IpAddress = IP,
+        Usb = USB
     }
 }

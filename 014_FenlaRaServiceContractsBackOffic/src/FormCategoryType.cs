@@ -14,6 +14,13 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Other,
         Bill_of_Lading,
         General_Ledger,
-        Mailing
+        Mailing,
+        Payment,
+        Police,
+        Printing,
+        Scrap,
+        Weight,
+        Yard,
+        GeneralLedger = General_Ledger
     }
 }

@@ -37,6 +37,26 @@ namespace FenlaRa.Service.Contracts.BackOffice
         DispatchAgreement,
         VinReport,
         ContainerTag,
-        MailingLabel
+        MailingLabel,
+        AddRemoveForm = AddRemove,
+        CashierReceiptForm = CashierReceipt,
+        ContainerTagForm = ContainerTag,
+        DeliveryTicketForm = DeliveryTicket,
+        DispatchAgreementForm = DispatchAgreement,
+        DispatchTripTicketForm = DispatchTripTicket,
+        DispatchWorkOrderForm = DispatchWorkOrder,
+        HoldShipmentForm = HoldShipment,
+        HoldTagForm = HoldTag,
+        InventoryTagForm = InventoryTag,
+        InvoiceForm = Invoice,
+        PackingListForm = PackingList,
+        PoliceForm = PoliceTicket,
+        RemittanceAdviceForm = RemittanceAdvice,
+        SalesInvoiceForm = SalesInvoice,
+        SalesOrderForm = SalesOrder,
+        ScalePurchaseForm = ScalePurchaseTicket,
+        VinForm = VinReport,
+        WeightOnlyForm = WeightOnlyTicket,
+        YardForm = YardTicket
     }
 }

@@ -14,6 +14,13 @@ namespace FenlaRa.Service.Contracts.BackOffice
         With_Signature,
         With_Dialog,
         Skip_On_Pay,
-        Include_Picture_Page
+        Include_Picture_Page,
+        NONE,
+        AllowPdf = Pdf_to_Jpegger,
+        AllowSorted = Allow_Sort,
+        DialogBeforePrint = With_Dialog,
+        OnlyBuyPictures = Include_Picture_Page,
+        PrintWithSignature = With_Signature,
+        Sections = Two_Sections
     }
 }

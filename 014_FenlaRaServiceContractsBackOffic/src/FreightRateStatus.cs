@@ -12,6 +12,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Open,
         Expired,
-        Void
+        Void,
+        Active
     }
 }

@@ -19,6 +19,10 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ExchangeGainLoss,
         SalesTax,
         PaymentMethodDeduction,
-        CreditCard
+        CreditCard,
+        Debit,
+        ExchangeRateGainLoss = ExchangeGainLoss,
+        EzCash = EZCash,
+        WriteOffAccount = WriteOff
     }
 }

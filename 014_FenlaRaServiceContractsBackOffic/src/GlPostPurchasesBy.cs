@@ -9,6 +9,10 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Value 0 is the default.
         /// </summary>
         General_Ledger_Account_Code,
-        Inventory_Item
+        Inventory_Item,
+        Contract,
+        Zero,
+        GlCode = General_Ledger_Account_Code,
+        Item = Inventory_Item
     }
 }

@@ -9,6 +9,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Inventory is 0 and so is the default.
         /// </summary>
         Inventory,
-        Cost_of_Goods_Sold
+        Cost_of_Goods_Sold,
+        CostOfGoodsSold = Cost_of_Goods_Sold
     }
 }

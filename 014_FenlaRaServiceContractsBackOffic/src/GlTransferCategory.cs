@@ -10,6 +10,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Bill,
         Payment,
-        Invoice
+        Invoice,
+        Void
     }
 }

@@ -16,6 +16,11 @@ namespace FenlaRa.Service.Contracts.BackOffice
         EZCash,
         Invoice,
         PaymentMethodDeduction,
-        CreditCard
+        CreditCard,
+        CreditCardPayment = CreditCard,
+        EzCashPayment = EZCash,
+        PurchaseAdjustmentItem = PurchaseAdjustment,
+        PurchaseItem = Purchase,
+        WriteOffPayment = WriteOff
     }
 }

@@ -9,6 +9,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// GovernmentReport is 0 and so is the default.
         /// </summary>
         GovernmentReport,
-        PosiPayCheck
+        PosiPayCheck,
+        PreReports,
+        PosiPay = PosiPayCheck
     }
 }

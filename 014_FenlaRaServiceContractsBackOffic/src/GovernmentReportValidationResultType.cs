@@ -10,6 +10,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Valid,
         Invalid,
-        InvalidButNotRequired
+        InvalidButNotRequired,
+        None,
+        NotApplicable,
+        Completed = Valid,
+        Error = Invalid,
+        Success = Valid,
+        Warning = InvalidButNotRequired
     }
 }

@@ -10,6 +10,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         TicketHead,
         TicketItem,
-        Customer
+        Customer,
+        FieldRequired,
+        GovernmentReportLineItem = TicketItem,
+        GovernmentReportTicket = TicketHead
     }
 }

@@ -7,5 +7,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
     /// Only two states are kept: Closed or Void. With no explicit values, Closed is 0 and Void is
     /// 1.
     /// </summary>
-    public enum TicketApprovalStatus { Closed, Void }
+    public enum TicketApprovalStatus { Closed, Void, Approved, Pending, Deleted = Void }
 }

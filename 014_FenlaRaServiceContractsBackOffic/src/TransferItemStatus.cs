@@ -6,5 +6,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
     /// <summary>
     /// Closed is 0 and Void is 1, the same layout as the other item-status enums.
     /// </summary>
-    public enum TransferItemStatus { Closed, Void }
+    public enum TransferItemStatus { Closed, Void, Default, New }
 }

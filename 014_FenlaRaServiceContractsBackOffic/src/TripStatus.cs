@@ -12,6 +12,14 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Cancelled = 3,
         Rescheduled = 4,
         Deployed = 5,
-        Merged = 6
+        Merged = 6,
+        Draft = 7,
+        NotAccepted = 8,
+        Open = 9,
+        WorkOrdersIssued = 10,
+        Emergency = 11,
+        Pending = 12,
+        InProgress = 13,
+        Scheduled = 14
     }
 }

@@ -12,6 +12,9 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         Schema = 1,
         Data = 2,
-        Drop = 4
+        Drop = 4,
+        Finalization = 8,
+        SingleServerStructure = 16,
+        Structure = Schema
     }
 }

@@ -1,7 +1,7 @@
 namespace FenlaRa.Service.Contracts.BackOffice
 {
     /// <summary>
-    /// Numbered 0 to 10 by position, so new targets go at the end.
+    /// Numbered from 0 by position, so new targets go at the end.
     /// </summary>
-    public enum VoidType { TicketHead, ShipmentHead, Pack, TransferSentHead, Container, ContractHead, Booking, InvoiceHead, Trip, WorkOrder, PurchaseOrder }
+    public enum VoidType { TicketHead, ShipmentHead, Pack, TransferSentHead, Container, ContractHead, Booking, InvoiceHead, Trip, WorkOrder, PurchaseOrder, Adjustment, Excision, LoadActivity, Payable, PayableBatch, PayableCheck, Receipt, ReceiptLine, Unknown, BookingEntry = Booking, Buy = TicketHead, Contract = ContractHead, Invoice = InvoiceHead, InvoiceVoid = InvoiceHead, PackEntry = Pack, Shipment = ShipmentHead, Ticket = TicketHead, Transfer = TransferSentHead, TransferSent = TransferSentHead }
 }

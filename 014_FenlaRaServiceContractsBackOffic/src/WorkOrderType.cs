@@ -3,5 +3,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
     /// <summary>
     /// Ticket is 0 and Shipment is 1.
     /// </summary>
-    public enum WorkOrderType { Ticket, Shipment }
+    public enum WorkOrderType { Ticket, Shipment, Buy, DispatchOrder, HaulingOrder, Sell }
 }

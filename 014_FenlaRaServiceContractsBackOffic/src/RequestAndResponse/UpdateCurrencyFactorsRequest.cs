@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using FenlaRa.GeneralLedger.Objects;
 
 #endregion
 
@@ -20,7 +19,7 @@ namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
             //Assign Defaults
             YardId = Guid.Empty;
             // An empty list is a valid value, meaning no factors are sent.
-            CurrencyInformationList = new List<CurrencyInformation>();
+            CurrencyInformationList = new List<GeneralLedger.Objects.CurrencyInformation>();
         }
 
         /// <summary>
@@ -28,7 +27,7 @@ namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
         /// </summary>
         /// <value>The currency information list.</value>
         [DataMember(IsRequired = true)]
-        public List<CurrencyInformation> CurrencyInformationList { get; set; }
+        public List<GeneralLedger.Objects.CurrencyInformation> CurrencyInformationList { get; set; }
 
         /// <summary>
         ///     Gets or sets the yard id.

@@ -47,6 +47,16 @@ namespace FenlaRa.Service.Contracts.BackOffice.Information.Shared
         }
 
         /// <summary>
+        /// Initializes a new instance with only the asynchronous action; no completion or failure
+        /// handler is set.
+        /// </summary>
+        /// <param name="asyncAction">the asynchronous action.</param>
+        public AsyncProcessInformation(Func<BaseResponse> asyncAction)
+        {
+            this.AsyncAction = asyncAction;
+        }
+
+        /// <summary>
         /// Gets or sets the asynchronous action.
         /// </summary>
         /// <value>
