@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
+using FenlaRa.Client.BackOffice.Wpf.Models;
 using FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.ViewModels.Commands.Generic;
 namespace FenlaRa.Client.BackOffice.Wpf
 {
     /// <summary>

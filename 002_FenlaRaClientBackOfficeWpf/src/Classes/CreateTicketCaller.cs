@@ -34,7 +34,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 
         internal abstract void Create();
 
-        protected CreateTicketCaller(FreightTicketData data, AdvanceTicketData adv)
+        protected CreateTicketCaller(FreightTicketData data, AdvanceTicketData adv = null)
         {
             Data = data;
             AdvanceData = adv;

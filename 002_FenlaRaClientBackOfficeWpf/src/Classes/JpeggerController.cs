@@ -232,7 +232,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             return _processor.GetBytes(client,
                                        call,
                                        new byte[] {0xFF, 0xD9},
-                                       delay: 1000,
+                                       timeout: 1000,
                                        hasExpectedLength: expectedLength > 0,
                                        expectedLength: expectedLength);
         }

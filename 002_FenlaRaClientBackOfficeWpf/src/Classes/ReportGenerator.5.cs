@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Data;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Reporting;
-using FenlaRa.Client.BackOffice.Wpf.Models.Common;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
-using FenlaRa.Client.BackOffice.Wpf.Models.Report.CashierWideReceiptReportModel;
-using FenlaRa.Client.BackOffice.Wpf.Models.Report.ScaleTicketReportModel;
+using static FenlaRa.Client.BackOffice.Wpf.Models.Report.CashierWideReceiptReportModel;
+using static FenlaRa.Client.BackOffice.Wpf.Models.Report.ScaleTicketReportModel;
 using FenlaRa.Service.Contracts.BackOffice;
 using Telerik.Reporting;
 using Telerik.Reporting.Processing;
@@ -174,13 +172,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 			}
 			catch (Exception)
 			{
-				MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingCode.Error_Reading_File).Text);
+				MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Error_Reading_File).Text);
 			}
 
 			return result;
 		}
 
-		Controller.Notification(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingCode.Error_Reading_File).Text); 
+		Controller.Notification(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Error_Reading_File).Text); 
 		return null;
 	}
 
@@ -260,13 +258,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 			}
 			catch (Exception)
             {
-                MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingCode.Error_Reading_File).Text);
+                MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Error_Reading_File).Text);
             }
 
 			return result;
 		}
 		
-		Controller.Notification(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingCode.Error_Reading_File).Text);
+		Controller.Notification(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Error_Reading_File).Text);
 
 		return null;
 	}

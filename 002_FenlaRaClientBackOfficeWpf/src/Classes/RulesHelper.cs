@@ -6,6 +6,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
     using System.Windows;
     using CODE.Framework.Core.Utilities;
     using CODE.Framework.Wpf.Mvvm;
+    using MessageBoxResult = System.Windows.MessageBoxResult;
     using Helpers;
     using FenlaRa.Service.Contracts.BackOffice;
     using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;

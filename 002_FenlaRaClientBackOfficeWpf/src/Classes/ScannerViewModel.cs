@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using CODE.Framework.Wpf.Mvvm;
+using FenlaRa.Client.BackOffice.Wpf.Models;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
@@ -594,7 +595,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                         // scanned value. First throws if this text code is missing, and the outer
                         // catch then reports a generic conversion error. The trailing 15 is passed
                         // to the message box helper as it stands.
-                        MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == ApplicationTextTranslationData.BindingCodeEnumerated.CUSTOMERHAIRCOLORMESSAGE).Text.Replace("<item>", scanViewModel.HairColor), "", MessageBoxButtons.YesNoCancel, MessageBoxImages.Question,
+                        MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.AddNewHairItemMessage).Text.Replace("<item>", scanViewModel.HairColor), "", MessageBoxButtons.YesNoCancel, MessageBoxImages.Question,
                             r =>
                             {
                                 if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
@@ -621,7 +622,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                 {
                     if (!string.IsNullOrEmpty(scanViewModel.EyeColor))
                     {
-                        MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == ApplicationTextTranslationData.BindingCodeEnumerated.CUSTOMEREYECOLORMESSAGE).Text.Replace("<item>", scanViewModel.EyeColor), "", MessageBoxButtons.YesNoCancel, MessageBoxImages.Question,
+                        MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.AddNewEyeColorItemMessage).Text.Replace("<item>", scanViewModel.EyeColor), "", MessageBoxButtons.YesNoCancel, MessageBoxImages.Question,
                             r =>
                             {
                                 if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
@@ -644,7 +645,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                 {
                     if (!string.IsNullOrEmpty(scanViewModel.Sex))
                     {
-                        MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == ApplicationTextTranslationData.BindingCodeEnumerated.CUSTOMERGENDERMESSAGE).Text.Replace("<item>", scanViewModel.Sex), "", MessageBoxButtons.YesNoCancel, MessageBoxImages.Question,
+                        MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.AddNewGenderItemMessage).Text.Replace("<item>", scanViewModel.Sex), "", MessageBoxButtons.YesNoCancel, MessageBoxImages.Question,
                             r =>
                             {
                                 if (r.ModelMessageBox.Result == MessageBoxResults.Yes)

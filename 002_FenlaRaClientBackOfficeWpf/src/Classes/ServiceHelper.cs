@@ -7,6 +7,7 @@ using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Sessions;
+using FenlaRa.Service.Contracts.Security;
 using FenlaRa.SqLite.Helpers;
 using System;
 using System.Collections;
@@ -94,6 +95,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                 }
             }
             return response;
+        }
+
+        public BaseResponse Call(Expression<Func<IBackOfficeService, BaseResponse>> expression, bool bypassDateConversion = false, List<IViewAction> invalidSessionActions = null)
+        {
+            return Call<IBackOfficeService>(expression, bypassDateConversion, invalidSessionActions);
+        }
+
+        public BaseResponse Call(Expression<Func<ISecurityService, BaseResponse>> expression, bool bypassDateConversion = false, List<IViewAction> invalidSessionActions = null)
+        {
+            return Call<ISecurityService>(expression, bypassDateConversion, invalidSessionActions);
         }
 
         private void ClearSession(object result)

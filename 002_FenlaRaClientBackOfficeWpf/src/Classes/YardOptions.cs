@@ -599,7 +599,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     }
                     else
                     {
-                        MessageBoxHelper.Show("Unable to connect Jpegger. Please check your configuration", messageBoxImage: CODE.Framework.Wpf.Mvvm.MessageBoxImages.Error);
+                        MessageBoxHelper.Show("Unable to connect Jpegger. Please check your configuration", icon: CODE.Framework.Wpf.Mvvm.MessageBoxImages.Error);
                     }
                 }), status: CODE.Framework.Wpf.Mvvm.ModelStatus.Busy);
         }

@@ -1,6 +1,7 @@
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Update;
+using FenlaRa.Client.Helpers.Extensions;
 using FenlaRa.Service.Contracts.BackOffice;
 using System;
 using System.Linq;
@@ -16,7 +17,6 @@ using OperationalStatus = System.Net.NetworkInformation.OperationalStatus;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
-using FenlaRa.Client.BackOffice.Wpf.Views.Customer;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models
 {

@@ -11,7 +11,6 @@ using System.Windows.Data;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Themes;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit;
@@ -24,6 +23,7 @@ using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using Settings = FenlaRa.Client.BackOffice.Wpf.Properties.Settings;
+using FormParameterModel = FenlaRa.Client.BackOffice.Wpf.Models.Report.FormParameterModel;
 using FolderBrowserDialog = System.Windows.Forms.FolderBrowserDialog;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using DialogResult = System.Windows.Forms.DialogResult;
@@ -1336,11 +1336,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             var menuInfoList = buttonMenuListInformationList.ToList();
             BuyMenuList.Clear();
             InventoryMenuList.Clear();
-            foreach (var menu in menuInfoList.Where(m => m.Type == "Home screen" && m.MenuType == ButtonMenuType.ScrapBuy))
+            foreach (var menu in menuInfoList.Where(m => m.Type == "Home screen" && m.MenuType == (int)MenuType.Commodity))
             {
                 BuyMenuList.Add(new MenuDataViewModel {Id = menu.Id, Name = menu.Description});
             }
-            foreach (var menu in menuInfoList.Where(m => m.Type == "Home screen" && m.MenuType == ButtonMenuType.Inventory))
+            foreach (var menu in menuInfoList.Where(m => m.Type == "Home screen" && m.MenuType == (int)MenuType.Inventory))
             {
                 InventoryMenuList.Add(new MenuDataViewModel {Id = menu.Id, Name = menu.Description});
             }

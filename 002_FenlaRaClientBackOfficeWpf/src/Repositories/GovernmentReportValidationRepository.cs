@@ -18,7 +18,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
     {
         private readonly RepositoryProcessor _processor;
 
-        public GovernmentReportValidationRepository(RepositoryProcessor processor)
+        public GovernmentReportValidationRepository(RepositoryProcessor processor = null)
         {
             // With no processor given, one is made with no view model, so every call still has a
             // processor to run on.
@@ -32,8 +32,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void GetGovernmentReportValidationResultsAsync(
             GetGovernmentReportValidationResultsRequest request,
-            Action<BaseResponse> onComplete,
-            Action<BaseResponse> onError,
+            Action<BaseResponse> onComplete = null,
+            Action<BaseResponse> onError = null,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {
@@ -50,8 +50,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void UpdateGovernmentReportValidationValue(
             UpdateGovernmentReportValidationValueRequest request,
-            Action<BaseResponse> onComplete,
-            Action<BaseResponse> onError,
+            Action<BaseResponse> onComplete = null,
+            Action<BaseResponse> onError = null,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {
@@ -68,8 +68,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void RemoveGovernmentReportInvalidRequiredFieldLogs(
             RemoveGovernmentReportInvalidRequiredFieldLogsRequest request,
-            Action<BaseResponse> onComplete,
-            Action<BaseResponse> onError,
+            Action<BaseResponse> onComplete = null,
+            Action<BaseResponse> onError = null,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {

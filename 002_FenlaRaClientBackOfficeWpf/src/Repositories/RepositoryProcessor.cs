@@ -40,17 +40,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
 
         public void AddProcess(
             Func<BaseResponse> action,
-            Action<BaseResponse> onComplete,
-            Action<BaseResponse> onError,
+            Action<BaseResponse> onComplete = null,
+            Action<BaseResponse> onError = null,
             bool isPartOfGroupRun = false)
         {
-            // With cancelOnError off, a failing call in a group does not stop the rest, and each
+            // With continueOnError on, a failing call in a group does not stop the rest, and each
             // reports through its own onError.
             var asyncProcessInfo = new AsyncProcessInformation(
                 action,
                 onComplete,
                 onError,
-                cancelOnError: false);
+                continueOnError: true);
 
             if (isPartOfGroupRun)
             {

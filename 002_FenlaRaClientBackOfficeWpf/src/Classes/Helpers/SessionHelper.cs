@@ -18,7 +18,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
         /// Single-item overload; a null itemId keeps the item list already on the session instead
         /// of clearing it.
         /// </summary>
-        public static CurrentSessionInformation ProcessSession(CurrentSession session, Guid? itemId, ViewModel model, int sessionType = 0)
+        // Generic in the model so that a call with a null item id binds here, not to the list overload.
+        public static CurrentSessionInformation ProcessSession<TModel>(CurrentSession session, Guid? itemId, TModel model, int sessionType = 0) where TModel : ViewModel
         {
             if (session == null) 
             {

@@ -4,10 +4,11 @@ using System.Text;
 using System.Threading.Tasks;
 using System.ComponentModel.DataAnnotations;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Client.BackOffice.Wpf.Classes.CustomAttributes;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
 {
+    // Inside the namespace so these attributes win over the DataAnnotations ones of the same name.
+    using FenlaRa.Client.BackOffice.Wpf.Classes.CustomAttributes;
     /// <summary>
     /// Batch trailer line, record type 8, closing one batch; its counts and totals are read back by
     /// NachaFile when the file trailer is built.

@@ -4,10 +4,11 @@ using System.Text;
 using System.Threading.Tasks;
 using System.ComponentModel.DataAnnotations;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Client.BackOffice.Wpf.Classes.CustomAttributes;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
 {
+    // Inside the namespace so these attributes win over the DataAnnotations ones of the same name.
+    using FenlaRa.Client.BackOffice.Wpf.Classes.CustomAttributes;
     /// <summary>
     /// Batch header line, record type 5, opening one batch; its OriginatingDfiIdentification is
     /// also reused in every entry trace number.

@@ -5,10 +5,11 @@ using System.Text;
 using System.Threading.Tasks;
 using System.ComponentModel.DataAnnotations;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Client.BackOffice.Wpf.Classes.CustomAttributes;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
 {
+    // Inside the namespace so these attributes win over the DataAnnotations ones of the same name.
+    using FenlaRa.Client.BackOffice.Wpf.Classes.CustomAttributes;
     /// <summary>
     /// Payment entry line, record type 6; it keeps a reference to its batch because the trace
     /// number needs the batch's originating DFI value.

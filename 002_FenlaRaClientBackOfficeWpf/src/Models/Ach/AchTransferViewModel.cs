@@ -24,6 +24,7 @@ using Application = System.Windows.Application;
 using FtpWebRequest = System.Net.FtpWebRequest;
 using MessageBox = System.Windows.MessageBox;
 using MessageBoxButtons = CODE.Framework.Wpf.Mvvm.MessageBoxButtons;
+using YardListInformation = FenlaRa.Service.Contracts.Security.YardListInformation;
 // ReSharper disable StringIndexOfIsCultureSpecific.1
 // ReSharper disable PossibleMultipleEnumeration
 

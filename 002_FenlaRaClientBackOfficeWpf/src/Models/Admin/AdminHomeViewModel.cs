@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Controls;
 using FenlaRa.Client.BackOffice.Wpf.Views.Admin;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.Security;

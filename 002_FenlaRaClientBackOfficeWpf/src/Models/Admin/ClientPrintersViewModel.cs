@@ -4,8 +4,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
     using System.Collections.Generic;
 
     using CODE.Framework.Wpf.Mvvm;
-    using CODE.Framework.Wpf.Utilities;
-
+    
     using FenlaRa.Client.BackOffice.Wpf.Classes;
     using FenlaRa.Service.Contracts.BackOffice;
     using FenlaRa.Service.Contracts.BackOffice.Information;

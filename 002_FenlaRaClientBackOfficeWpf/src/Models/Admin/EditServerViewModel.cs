@@ -6,6 +6,7 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
+using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
@@ -179,7 +180,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
       AsyncWorker.Execute(() =>
           GetSystemVariable(new GetSystemVariableRequest()
           {
-            VariableType = SystemVariable.ReplicatedEnvironment
+            VariableType = (int)SystemVariableType.IsReplicatedEnvironment
           }),
         response =>
         {

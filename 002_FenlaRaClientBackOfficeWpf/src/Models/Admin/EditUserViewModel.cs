@@ -277,7 +277,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin {
             var response = GetYardList(new GetYardListRequest());
             if (response.Success) {
                 List<YardListDataViewModel> dataviewModel = new List<YardListDataViewModel>();
-                foreach (YardListInformation item in response.Yards) {
+                foreach (var item in response.Yards) {
                     YardListDataViewModel data = new YardListDataViewModel();
                     Mapper.Map(item, data);
                     dataviewModel.Add(data);

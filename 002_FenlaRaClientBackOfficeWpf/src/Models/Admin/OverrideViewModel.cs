@@ -1,3 +1,5 @@
+using FenlaRa.Client.BackOffice.Wpf.Classes;
+
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
 {
     #region Class: OverrideViewModel

@@ -10,7 +10,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
     using global::FenlaRa.Service.Contracts.Security;
     using Classes;
     using CODE.Framework.Core.Utilities;
-    using Controls;
 
     public class ViewUsersViewModel : SearchViewModel
     {
@@ -171,8 +170,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
 
         public void LoadRolesPermissions()
         {
-            _addUserPermission = Helper.LoadRolePermission(Role.AddUsers);
-            _editUserPermission = Helper.LoadRolePermission(Role.EditUsers);
+            _addUserPermission = Helper.LoadRolePermission((int)RoleType.Add_Users);
+            _editUserPermission = Helper.LoadRolePermission((int)RoleType.Edit_Users);
         }
 
         /// <summary>

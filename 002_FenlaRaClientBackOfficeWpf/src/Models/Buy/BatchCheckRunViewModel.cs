@@ -3,14 +3,12 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Messaging;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Security;
 using FenlaRa.Client.BackOffice.Wpf.Models.Currency;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.TicketPay;
 using FenlaRa.Client.BackOffice.Wpf.Models.Yard;
-using FenlaRa.Client.BackOffice.Wpf.Views.Yard;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Check;
 using FenlaRa.Service.Contracts.Security;
@@ -415,7 +413,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                         },
                     new ReportParameterViewModel {ParameterName = "StartDate", ParameterType = ReportParameterControlTypes.Date, DateValue = Date, IsFilter = true},
                     new ReportParameterViewModel {ParameterName = "EndDate", ParameterType = ReportParameterControlTypes.Date, DateValue = Date, IsFilter = true},
-                    new ReportParameterViewModel{ParameterName = "DateFilter", ParameterType = ReportParameterControlTypes.Enum, EnumValue = (int)DateFilterTypes.All, IsFilter = true}
+                    new ReportParameterViewModel{ParameterName = "DateFilter", ParameterType = ReportParameterControlTypes.Enum, EnumValue = (int)QuickDateType.All, IsFilter = true}
                 };
 
             Helper.PreviewReportById(Helper.LoadInternalReport("BatchCheckTicketApproval").ReportId,
@@ -551,7 +549,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     {
                         if (response.Success)
                         {
-                            foreach (YardListInformation yard in response.Yards.GroupBy(y => y.Id)
+                            foreach (Service.Contracts.Security.YardListInformation yard in response.Yards.GroupBy(y => y.Id)
                                                                          .Select(y => y.First())
                                                                          .OrderBy(y => y.Name))
                             {

@@ -4,27 +4,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
-using CODE.Framework.Wpf.Layout.Base;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Mvvm.Commands;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Device;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.BeforeCloseTicketRule;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
-using FenlaRa.Client.BackOffice.Wpf.Models.MainMenu;
-using FenlaRa.Client.BackOffice.Wpf.Models.Product;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
-using FenlaRa.Client.BackOffice.Wpf.Models.TareWeightItem;
-using FenlaRa.Client.BackOffice.Wpf.Models.ThirdPartyTicketSearch;
-using FenlaRa.Client.BackOffice.Wpf.Models.TicketHeld;
 using FenlaRa.Client.BackOffice.Wpf.Models.TicketPay;
-using FenlaRa.Client.BackOffice.Wpf.Models.WorkOrderTicket;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.RuleEvaluatedData;
 
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
@@ -129,7 +118,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         {
             // True when no line is Approved, and also when LineItems is empty. Either case stops
             // the pay before the cash drawer is touched.
-            if (LineItems.All(x => x.TicketItemStatus != TicketItemStatus.Approved))
+            if (LineItems.All(x => x.TicketItemStatus != (int)TicketItemStatus.Approved))
             {
                 StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.NoApprovedLineItemsToPay), ApplicationStatus.Error, DispatcherPriority.ApplicationIdle);
                 return;
@@ -333,10 +322,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     TicketInfo.TrailerState = string.Empty;
                 }
 
-                // Saves the ticket with only the vehicle portion refreshed. The toolbar and detail
-                // grid are left as they are.
                 var ticketInformation = GetTicketInformation();
-                UpdateTicket(ticketInformation, updateToolbar: false, updateDetail: false, updateVehicleInfo: true);
+                UpdateTicket(ticketInformation);
             }
             var addresses = GetCustomerAddresses(new GetCustomerAddressesRequest
             {
@@ -397,7 +384,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             var model = args.ViewResult.Model as Shared.CustomerAddressLookupViewModel;
             if (model != null && !model.IsCancel)
             {
-                CustomerAddressDataViewModel address = model.SelectedAddress;
+                Shared.CustomerAddressDataViewModel address = model.SelectedAddress;
                 // Default and Primary addresses, matched by substring of AddressType, are stored
                 // as a null CustomerAddressId and only fill the display text. The ticket then
                 // falls back to the customer's main address, and only other types are linked by
@@ -436,7 +423,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         {
             // Also fails on an empty LineItems list. The message asks for one line item, but the
             // check looks for an Approved one.
-            if (LineItems.All(x => x.TicketItemStatus != TicketItemStatus.Approved))
+            if (LineItems.All(x => x.TicketItemStatus != (int)TicketItemStatus.Approved))
             {
                 StatusMessageHelper.Show("You must have at least 1 line item in order to close the ticket.", ApplicationStatus.Error, DispatcherPriority.ApplicationIdle);
                 return;
@@ -446,7 +433,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             // weight, so lines in other statuses never block the close.
             if (!this.TicketInfo.IsTruckPercent && ComputerSettings.IsTareWeightRequired)
             {
-                if (this.LineItems.Any(i => !i.HasTareWeightBeenEntered && i.TicketItemStatus == TicketItemStatus.Approved))
+                if (this.LineItems.Any(i => !i.HasTareWeightBeenEntered && i.TicketItemStatus == (int)TicketItemStatus.Approved))
                 {
                     MessageBoxHelper.ShowWarning("All items must have a tare weight entered.", "Tare Weight Required");
                     return;

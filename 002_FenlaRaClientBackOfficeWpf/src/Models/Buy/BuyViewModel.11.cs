@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using System.Printing;
 using System.Windows;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
@@ -12,26 +11,14 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.Device;
-using FenlaRa.Client.BackOffice.Wpf.Models.EFilTransaction;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.Validation;
 using FenlaRa.Client.BackOffice.Wpf.Models.Validation.Model;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.ECustomerApprovalModels;
-using FenlaRa.Service.Contracts.BackOffice.Enums;
-using FenlaRa.Service.Contracts.BackOffice.Enums.FormStringPlaceholders;
-using FenlaRa.Service.Contracts.BackOffice.Enums.Ticket;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.Information.GovernmentReport;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.AppPay;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Conversion;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.CurrencyConversionLogEntry;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportInvalidRequiredFieldLog;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.LicensePlate;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.SubTaskTicket;
-using FenlaRa.Service.Contracts.BackOffice.TicketSubTaskModels;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
     public partial class BuyViewModel : TouchActionViewModel, IViewModelExtended, IHaveKeyboardControl {
@@ -74,7 +61,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                                 }));
                                 // ApplicationIdle priority shows the question only after pending
                                 // UI work for the current customer load has finished.
-                                MessageBoxHelper.ShowQuestion("There are " + response.TicketCount + " held tickets for this customer. Would you like to:", "Customer Held Tickets", buttons: buttons, priority: DispatcherPriority.ApplicationIdle);
+                                MessageBoxHelper.ShowQuestion("There are " + response.TicketCount + " held tickets for this customer. Would you like to:", "Customer Held Tickets", actions: buttons, priority: DispatcherPriority.ApplicationIdle);
                             } else {
                                 if (ComputerSettings.WarnNoDeliveryVehicle) {
                                     ShowVehicleInfoView(true);

@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Linq.Expressions;
-using System.Printing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -16,32 +15,20 @@ using CODE.Framework.Wpf.Mvvm;
 using DocumentFormat.OpenXml.ExtendedProperties;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Computers.Scanner.ScanEngine.ScaleReader;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Dialogs;
-using FenlaRa.Client.BackOffice.Wpf.Classes.DockingExplorer;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Email;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Mapping;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Printing;
-using FenlaRa.Client.BackOffice.Wpf.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Helpers.GovernmentReport;
 using FenlaRa.Client.BackOffice.Wpf.Models.Admin;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.CommodityDetails;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Truckload;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Validation;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting;
-using FenlaRa.Client.BackOffice.Wpf.Models.ItemType;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
 using FenlaRa.Client.BackOffice.Wpf.Repositories;
 using FenlaRa.Client.BackOffice.Wpf.Repositories.Interfaces;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.Security;
-using FenlaRaService;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReport;
-using FenlaRa.Client.BackOffice.Wpf.Helpers.MessageBoardHelper;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 {
@@ -119,7 +106,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         private void DisplayCustomerMessage(CustomerMessageDataModel message)
         {
-            Controller.Action("Customer", "CustomerMessage", new JustShowIt<CustomerMessageDataModel>(message));
+            Controller.Action("Customer", "CustomerMessage", new { msg = message });
         }
         #endregion
 
@@ -191,7 +178,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 StatusMessageHelper.Show("Please set a Buy Menu Id for this Profile.", ApplicationStatus.Error);
                 Controller.CloseViewForModel(this);
-                Controller.Action("LocalComputerSettings", "Edit", new ItemById<Guid>(ComputerSettings.Id));
+                Controller.Action("LocalComputerSettings", "Edit", new { id = ComputerSettings.Id });
             }
 
             if (ComputerSettings.CreateWeightOnlyTickets)
@@ -426,7 +413,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             var sinks = new ViewResultEventSinks();
             sinks.ViewClosed += ViewTicketClosed;
-            Controller.Action("Buy", "TicketList", new PassBack<TicketHeaderStatus>(TicketHeaderStatus.OnHold), sinks);
+            Controller.Action("Buy", "TicketList", new { ticketStatus = TicketHeaderStatus.OnHold }, sinks);
         }
 
         private void ViewClosedTicket()
@@ -439,7 +426,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             var sinks = new ViewResultEventSinks();
             sinks.ViewClosed += ViewTicketClosed;
-            Controller.Action("Buy", "TicketList", new PassBack<TicketHeaderStatus>(TicketHeaderStatus.Closed), sinks);
+            Controller.Action("Buy", "TicketList", new { ticketStatus = TicketHeaderStatus.Closed }, sinks);
         }
         #endregion
 
@@ -469,7 +456,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 }
             }
 
-            Controller.Action("Buy", "TicketInfo", new PassIn<TicketDataViewModel>(TicketInfo), sinks);
+            Controller.Action("Buy", "TicketInfo", new { ticket = TicketInfo }, sinks);
         }
 
         private void ViewTicketInfoClosed(object sender, ViewResultEventArgs args)
@@ -499,7 +486,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 foreach (var lineItem in LineItems)
                 {
                     SelectedLineItem = lineItem;
-                    OverridePrice(sendUpdateMessage: true);
+                    OverridePrice();
                 }
 
                 SelectedLineItem = currentItem;
@@ -519,7 +506,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 foreach (var lineItem in LineItems)
                 {
-                    OverridePrice(lineItem: lineItem);
+                    OverridePrice(lineitem: lineItem);
                 }
             }
 
@@ -531,9 +518,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             }
 
             var ticketInformation = GetTicketInformation();
-            // The ticket is saved with priceOverridden set, because the lines may just have been
-            // re-priced above.
-            UpdateTicket(ticketInformation, priceOverridden: true);
+            UpdateTicket(ticketInformation);
 
             if (updatePackCustomer)
             {

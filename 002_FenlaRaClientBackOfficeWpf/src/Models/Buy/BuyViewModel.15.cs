@@ -1,61 +1,22 @@
-using MixerTicket;
-using FenlaRa.GeneralLedger.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using CashDrawerHelper;
-using CODE.Framework.Core.Resources;
 using CODE.Framework.Core.Utilities;
-using CODE.Framework.Wpf.Layouts;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Controls;
-using FenlaRa.Client.BackOffice.Wpf.Features.UserControls.Messages;
 using FenlaRa.Client.BackOffice.Wpf.Models.Admin;
-using FenlaRa.Client.BackOffice.Wpf.Models.Dashboard.RemoteLocationManagement;
-using FenlaRa.Client.BackOffice.Wpf.Models.Dashboard.RunningWeight;
-using FenlaRa.Client.BackOffice.Wpf.Models.PackFlow;
-using FenlaRa.Client.BackOffice.Wpf.Models.Printing;
-using FenlaRa.Client.BackOffice.Wpf.Models.Purchasing.Category;
-using FenlaRa.Client.BackOffice.Wpf.Models.RuleEngineInformation;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
-using FenlaRa.Client.BackOffice.Wpf.Models.Shipping.OptionsManagement;
-using FenlaRa.Client.BackOffice.Wpf.Models.Shopping;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
 using FenlaRa.Devices;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.API.BackOfficeCore;
-using FenlaRa.Service.Contracts.BackOffice.API.BackOfficeCore.Messages;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.Information.Session;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.Personnel;
-using FenlaRa.Service.Contracts.Purchasing;
-using FenlaRa.Service.Contracts.Purchasing.Buy.Part;
-using FenlaRa.Service.Contracts.Purchasing.Buy.Part.Reward;
-using FenlaRa.Service.Contracts.Purchasing.Commodity;
-using FenlaRa.Service.Contracts.Purchasing.Price;
-using FenlaRa.Service.Contracts.Purchasing.Price.Part;
-using FenlaRa.Service.Contracts.Purchasing.Price.Part.Rule;
-using FenlaRa.Service.Contracts.Purchasing.Price.Part.Rule.Part.DataManagement;
-using FenlaRa.Service.Contracts.Purchasing.Price.Part.Rule.Part.DataManagement.Part;
-using FenlaRa.Service.Contracts.Purchasing.Price.Part.Rule.Part.DataManagement.Part.Operator;
-using FenlaRa.Service.Contracts.Purchasing.Price.Part.Rule.Part.DataManagement.Part.Operator.Part;
-using FenlaRa.Service.Contracts.Purchasing.Price.Part.Rule.Part.Response;
-using FenlaRa.Service.Contracts.Purchasing.Price.Part.Yard;
-using FenlaRa.Service.Contracts.Purchasing.Price.Part.Yard.Part;
-using FenlaRa.Service.Contracts.Purchasing.Ticket;
 using FenlaRa.Service.Contracts.Security;
-using FenlaRa.Service.Contracts.Security.Options;
-using FenlaRa.MiddleTier.Ebay;
-using ApiCustomer = FenlaRa.Service.Contracts.BackOffice.API.BackOfficeCore.Messages.Customer;
-using Customer = FenlaRa.GeneralLedger.Data.Customer;
-using FenlaRa.Service.Contracts.BackOffice.Order;
-using ElmahService;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 {
@@ -66,14 +27,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             if (TicketInfo.FreightTicket == null) return;
             // Paid or partially paid freight tickets cannot be edited. They have to be voided and
             // recreated.
-            if (TicketInfo.FreightTicket.TicketStatus == TicketHeaderStatus.PartiallyPaid || TicketInfo.FreightTicket.TicketStatus == TicketHeaderStatus.Paid)
+            if (TicketInfo.FreightTicket.TicketStatus == (int)TicketHeaderStatus.PartiallyPaid || TicketInfo.FreightTicket.TicketStatus == (int)TicketHeaderStatus.Paid)
             {
                 MessageBoxHelper.ShowWarning($"Freight ticket has been paid or partially paid already. Please void freight ticket: #{TicketInfo.FreightTicket.TicketNumber} and create another one.", Helper.GetTextOptionsText(TextBindingName.FreightTicket), MessageBoxButtons.OK);
                 return;
             }
             var events = new ViewResultEventSinks();
             events.ViewClosed += GetEditFreightClosed;
-            Controller.Action("Buy", "BuyModal", new BuyModel(TicketInfo.FreightTicket.TicketHeadId), events);
+            Controller.Action("Buy", "BuyModal", new { ticketId = TicketInfo.FreightTicket.TicketHeadId }, events);
         }
 
         private void GetEditFreightClosed(object sender, ViewResultEventArgs args)
@@ -199,7 +160,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 GetFreightRateResults(new FreightTicketInfo(relatedTicketId,freight,callBack), arg);
             };
 
-            Controller.Action("Shipping", "SelectRate", new ClassParameter<List<FreightRateInformation>>(popup), events);
+            Controller.Action("Shipping", "SelectRate", new { rates = popup }, events);
 
         }
 
@@ -323,7 +284,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     ReferenceId = TicketInfo.Id
                 }
             };
-            Controller.Action("VirtualKeyboard", "TruckWeight", new ClassParameter<ScaleParameters>(scaleInfo), events);
+            Controller.Action("VirtualKeyboard", "TruckWeight", new { scaleParameters = scaleInfo }, events);
         }
 
 
@@ -415,16 +376,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         private void ViewPaidTicket()
         {
             var ticketInfo = GetTicketInformation();
-            var ruleResult = RulesHelper.EvaluateRules(RuleEventType.OnReceiptExisting, ticketInfo,stopOnWarning: false);
-            // Only a failed rule result stops the lookup. Warnings do not stop it, because
-            // stopOnWarning is false.
+            var ruleResult = RulesHelper.EvaluateRules(RuleEventType.OnReceiptExisting, ticketInfo);
+            // Only a failed rule result stops the lookup. Warnings do not stop it.
             if (ruleResult.StatusLevel == RuleEvaluationStatus.Failed)
             {
                 return;
             }
             var events = new ViewResultEventSinks();
             events.ViewClosed += ViewPaidTicketClosed;
-            Controller.Action("Buy", "TicketList", new StatusParameter(TicketHeaderStatus.Paid), events);
+            Controller.Action("Buy", "TicketList", new { ticketStatus = TicketHeaderStatus.Paid }, events);
         }
 
         private void ViewPaidTicketClosed(object sender, ViewResultEventArgs args)
@@ -441,7 +401,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     ApplyDefaultLayout(false);
                     var events = new ViewResultEventSinks();
                     events.ViewClosed += EditPaidTicketClosed;
-                    Controller.Action("Buy", "EditPaid", new TicketViewModel(ticket.Id), events);
+                    Controller.Action("Buy", "EditPaid", new { id = ticket.Id }, events);
                 }
             }
         }
@@ -505,7 +465,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     LoadTicket(ticket.Id);
                     var ticketInfo = GetTicketInformation();
                     // The rules run after the load, so they see the loaded ticket.
-                    RulesHelper.EvaluateRules(RuleEventType.OnReceiptExisting, ticketInfo,stopOnWarning: false);
+                    RulesHelper.EvaluateRules(RuleEventType.OnReceiptExisting, ticketInfo);
                 }
             }
         }
@@ -520,7 +480,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             InitializeTicketInfo();
             LoadTicket(ticketId,session:session);
             var ticketInfo = GetTicketInformation();
-            RulesHelper.EvaluateRules(RuleEventType.OnReceiptExisting, ticketInfo,stopOnWarning: false);
+            RulesHelper.EvaluateRules(RuleEventType.OnReceiptExisting, ticketInfo);
         }
 
         private void ViewEditDetails()
@@ -543,7 +503,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 SelectedItemId = SelectedLineItem != null ? SelectedLineItem.Id : Guid.Empty
             };
 
-            Controller.Action("Buy", "EditDetails", new ClassParameter<EditDetailsDataViewModel>(itemInfo), events);
+            Controller.Action("Buy", "EditDetails", new { editDetails = itemInfo }, events);
         }
 
         private void ViewEditDetailsClosed(object sender, ViewResultEventArgs args)
@@ -605,7 +565,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             TotalExtendedAmount = 0;
             // Only active items count toward the totals. Other items stay in LineItems but are not
             // refreshed here.
-            foreach (var item in LineItems.Where(item => item.TicketItemStatus == TicketItemStatus.Active))
+            foreach (var item in LineItems.Where(item => item.TicketItemStatus == (int)TicketItemStatus.Active))
             {
                 // Each tax entry is rounded to 2 places before summing, so the line tax is a sum
                 // of rounded amounts.

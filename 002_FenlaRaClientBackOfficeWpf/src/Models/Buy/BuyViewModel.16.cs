@@ -6,32 +6,13 @@ using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Enums;
-using FenlaRa.Client.BackOffice.Wpf.Classes.ExcelDragon;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.LineItemDragon;
-using FenlaRa.Client.BackOffice.Wpf.Classes.ReportDragon;
-using FenlaRa.Client.BackOffice.Wpf.Models.ByPound;
-using FenlaRa.Client.BackOffice.Wpf.Models.CommodityManagement;
-using FenlaRa.Client.BackOffice.Wpf.Models.Counts;
-using FenlaRa.Client.BackOffice.Wpf.Models.CustomerManagement;
-using FenlaRa.Client.BackOffice.Wpf.Models.Devices;
-using FenlaRa.Client.BackOffice.Wpf.Models.DirectedMediaAlerts;
-using FenlaRa.Client.BackOffice.Wpf.Models.JobPosting;
-using FenlaRa.Client.BackOffice.Wpf.Models.LabelPrinter;
-using FenlaRa.Client.BackOffice.Wpf.Models.QuickCash;
-using FenlaRa.Client.BackOffice.Wpf.Models.SystemSettings;
-using FenlaRa.Client.BackOffice.Wpf.Models.TicketManagement;
-using FenlaRa.Client.BackOffice.Wpf.Models.TicketManagement.Common;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
-using FenlaRa.Client.BackOffice.Wpf.Models.YardLayout;
 using FenlaRa.Client.Helpers;
 using FenlaRa.GeneralLedger.Objects;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.Responses;
 using FenlaRa.Service.Contracts.Security;
-using TicketPackDataViewModel = FenlaRa.Client.BackOffice.Wpf.Models.LineItemDragon.TicketPackDataViewModel;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
     public partial class BuyViewModel : TouchActionViewModel, IViewModelExtended, IHaveKeyboardControl {

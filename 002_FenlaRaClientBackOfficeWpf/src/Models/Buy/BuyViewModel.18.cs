@@ -5,53 +5,18 @@ using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.APIs.CreditCard;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Args;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Enums;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.SysConfig;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.AddonModules.ReferralEarning;
-using FenlaRa.Client.BackOffice.Wpf.Models.BuySellExceptions;
-using FenlaRa.Client.BackOffice.Wpf.Models.CheckRemittance;
-using FenlaRa.Client.BackOffice.Wpf.Models.CurrencyRateFinder;
-using FenlaRa.Client.BackOffice.Wpf.Models.DeletedLineItemReasons;
-using FenlaRa.Client.BackOffice.Wpf.Models.DrillDown;
-using FenlaRa.Client.BackOffice.Wpf.Models.QRPackTransaction;
 using FenlaRa.Client.BackOffice.Wpf.Models.Quote;
-using FenlaRa.Client.BackOffice.Wpf.Models.TicketHistory;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Customer;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Location;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TicketPayment;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TicketPaymentCardTransaction;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
 using FenlaRa.Service.Contracts.Security;
-using Shared.PayPal.Objects;
-using Shared.PayPal.Objects.XClasses;
-using FenlaRa.Shared.Extensions;
-using ItemWorklistInformation = FenlaRa.Service.Contracts.BackOffice.ItemWorklistInformation;
 using LicenseModuleInformation = FenlaRa.Service.Contracts.BackOffice.LicenseModuleInformation;
-using MobilePayPalPreApprovalRequestInformation = FenlaRa.Service.Contracts.BackOffice.MobilePayPalPreApprovalRequestInformation;
-using MobilePayPalPreApprovalResponseInformation = FenlaRa.Service.Contracts.BackOffice.MobilePayPalPreApprovalResponseInformation;
-using PayPalDiscountInformation = FenlaRa.Service.Contracts.BackOffice.PayPalDiscountInformation;
-using PayPalItemInformation = FenlaRa.Service.Contracts.BackOffice.PayPalItemInformation;
-using PayPalMobilePaymentInformation = FenlaRa.Service.Contracts.BackOffice.PayPalMobilePaymentInformation;
-using PayPalPaymentMethodType = FenlaRa.Service.Contracts.BackOffice.PayPalPaymentMethodType;
-using PayPalPaymentResponseInformation = FenlaRa.Service.Contracts.BackOffice.PayPalPaymentResponseInformation;
-using PayPalReceiverInformation = FenlaRa.Service.Contracts.BackOffice.PayPalReceiverInformation;
-using PayPalReceiverType = FenlaRa.Service.Contracts.BackOffice.PayPalReceiverType;
 using System.Windows.Threading;
 using System.Windows;
-using CODE.Framework.Wpf.Mvvm.Interfaces;
-using FenlaRa.Service.Contracts.BackOffice.Classes;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.CashPrinter;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Quote;
-using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard.QuoteValues;
-using FenlaRa.Client.BackOffice.Wpf.Models.Quote.ValueQuote;
-using FenlaRa.Service.Contracts.BackOffice.OtherBuySideModels;
-using FenlaRa.Client.BackOffice.Wpf.AddOnModels;
 using System.Windows.Interop;
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 {
@@ -78,11 +43,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 // not on the "tier" list, when the line was priced by hand, during a ticket load,
                 // or when a special price comes from the same list the line already uses. A line
                 // flagged for repricing always takes the response price.
-                bool useManualPrice = ((response.PriceType == PriceType.Normal && item.PriceList.ToLower() != "tier" || item.WasPricedManually) || isTicketLoad || (response.PriceType == PriceType.Special && response.ListName == item.PriceList)) && !item.IsRepriceRequired;
+                bool useManualPrice = ((response.PriceType == (int)PriceType.Normal && item.PriceList.ToLower() != "tier" || item.WasPricedManually) || isTicketLoad || (response.PriceType == (int)PriceType.Special && response.ListName == item.PriceList)) && !item.IsRepriceRequired;
 
                 // A quote price always replaces the line price, even when the rule above would
                 // keep the manual price.
-                if (response.PriceType == PriceType.Quote)
+                if (response.PriceType == (int)PriceType.Quote)
                 {
                     useManualPrice = false;
                 }
@@ -95,7 +60,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 item.Commodity.UnitOfMeasure = useManualPrice ? item.UnitOfMeasure : response.UnitOfMeasureCode;
                 // Only a special price with a description that actually replaces the line price
                 // changes the printed description.
-                if (response.PriceType==PriceType.Special && !useManualPrice && !string.IsNullOrEmpty(response.Description))
+                if (response.PriceType==(int)PriceType.Special && !useManualPrice && !string.IsNullOrEmpty(response.Description))
                 {
                     item.PrintDescription = response.Description;
                     // Setting this flag makes later passes keep this price and description instead
@@ -127,7 +92,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 if (!item.WasPricedManually)
                 {
                     //Since we have overridden the price in this method, we want to change the price list text as well.
-                    item.PriceList = response.OverridePrice ? response.ListName : TextOptions.TextList.First(t => t.BindingCodeEnum == TicketCodeBindingEnum.PriceList_Special).Text;
+                    item.PriceList = response.OverridePrice ? response.ListName : TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PriceList_Special).Text;
                     // An empty unit id in the response means there is no unit to apply, so the
                     // line keeps the unit set earlier.
                     if(response.UnitOfMeasureId !=Guid.Empty && !useManualPrice)
@@ -136,7 +101,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 else
                 {
                     //since the user has manually changed (or validated) the price we want to change the price list text to Manual
-                    item.PriceList = TextOptions.TextList.First(t => t.BindingCodeEnum == TicketCodeBindingEnum.PriceList_Manual).Text;
+                    item.PriceList = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PriceList_Manual).Text;
                 }
 
 
@@ -274,7 +239,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 return;
             if (TicketInfo.TicketNumber == 0)
                 return;
-            Controller.Action("Buy", "MobileImaging", new MobileImagingRequestInformation<JpeggerCameraCaptureInformation>(new JpeggerCameraCaptureInformation
+            Controller.Action("Buy", "MobileImaging", new { capturedata = new JpeggerCameraCaptureInformation
             {
                 SpecifyJpeggerTable = "Images",
                 ReferenceId = TicketInfo.Id,
@@ -285,7 +250,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 Location = YardOptions.JpeggerLocationCode,
                 EventCode = "UPLOAD",
                 CustomerName = TicketInfo.Company
-            }));
+            } });
         }
         #endregion
         #region Display
@@ -312,7 +277,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             };
             // The choice made in the view is applied in GetPriceOverrideClosed once the view
             // closes.
-            Controller.Action("VirtualKeyboard", "PriceOverride", new PriceOverrideRequestInformation<PriceLookupDataViewModel>(pola), viewResultEventSinks);
+            Controller.Action("VirtualKeyboard", "PriceOverride", new { priceLookupDataViewModel = pola }, viewResultEventSinks);
         }
         /// <summary>
         /// Model Closed after special price viewing.
@@ -335,7 +300,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 string priceListText = Helper.GetTextOptionsText(TextBindingName.PriceList_Manual);
                 string description = string.Empty;
 
-                if (model.SelectedPriceListItem != null && model.Price == model.SelectedPriceListItem.Price && model.SelectedPriceListItem.PriceType == PriceType.Special)
+                if (model.SelectedPriceListItem != null && model.Price == model.SelectedPriceListItem.Price && model.SelectedPriceListItem.PriceType == (int)PriceType.Special)
                 {
                     if (!string.IsNullOrEmpty(model.SelectedPriceListItem.ListName))
                     {
@@ -471,7 +436,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 ViewResultEventSinks viewResultEventSinks = new ViewResultEventSinks();
                 viewResultEventSinks.ViewClosed = CustomerVehicleListClosed;
-                Controller.Action("Buy", "CustomerVehicleList", new CustomerVehicleListRequestInformation<List<QuickCustomerVehicleDataViewModel>>(VehicleList), viewResultEventSinks);
+                Controller.Action("Buy", "CustomerVehicleList", new { vehicleList = VehicleList }, viewResultEventSinks);
             }
         }
 

@@ -1,42 +1,26 @@
 using System;
 using System.Linq;
 using CODE.Framework.Core.Utilities;
-using CODE.Framework.Services.Contracts;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Authorization;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting;
 using FenlaRa.Client.BackOffice.Wpf.Models.Procedure;
 using FenlaRa.Client.BackOffice.Wpf.Models.Quote;
-using FenlaRa.Client.BackOffice.Wpf.Models.ScaleCalibration;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
 using FenlaRa.Client.BackOffice.Wpf.Models.Yard;
 using FenlaRa.Client.BackOffice.Wpf.Repositories;
-using FenlaRa.Client.BackOffice.Wpf.Repositories.ScaleCalibration;
-using FenlaRa.Client.BackOffice.Wpf.UserControls;
-using FenlaRa.Devices.LicensePlate;
 using FenlaRa.GeneralLedger;
 using FenlaRa.GeneralLedger.Objects;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.GovernmentReporting;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.Information.Customer;
-using FenlaRa.Service.Contracts.BackOffice.Information.Materials;
-using FenlaRa.Service.Contracts.BackOffice.Information.Ticket;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.Setting.Ticket;
-using FenlaRa.Service.Contracts.BackOffice.Shipping;
-using FenlaRa.Service.Contracts.BackOffice.Transaction.Common;
-using FenlaRa.Service.Contracts.BackOffice.Yard.View;
 using FenlaRa.Service.Contracts.Security;
 using FenlaRa.SqLite;
 using Telerik.Reporting;
-using CommunityDayCashCalculator = FenlaRa.Client.BackOffice.Wpf.Models.CommunityDayConfigurations.CommunityDayCashCalculator;
-using CommunityDayCommodityCalculator = FenlaRa.Client.BackOffice.Wpf.Models.CommunityDayConfigurations.CommunityDayCommodityCalculator;
-using CommunityDayTicketCalculator = FenlaRa.Client.BackOffice.Wpf.Models.CommunityDayConfigurations.CommunityDayTicketCalculator;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 {
@@ -50,8 +34,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         {
             AsyncWorker.Execute(() =>
                                 {
-                                    var addPermission = Helper.LoadRolePermission((int)UserRolePermissionOption.AddCommoditiesInventory);
-                                    var deletePermission = Helper.LoadRolePermission((int)UserRolePermissionOption.InventoryManagement);
+                                    var addPermission = Helper.LoadRolePermission((int)RoleType.Create_New_Pack);
+                                    var deletePermission = Helper.LoadRolePermission((int)RoleType.Inventory_Master);
                                     var license = YardOptions.LicenseList.FirstOrDefault(t => t.SoftwareType == SoftwareModule.Inventory);
                                     var hasLicense = license != null && license.HasLicense;
 

@@ -251,7 +251,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 // The session, including its item ids, is prepared through the session helper
                 // before it is posted, and the same model and session ids are then used for the
                 // clear request.
-                var request = new SaveTransferPackListRequest
+                var request = new SaveTicketRequest
                     {
                         CurrentSession = SessionHelper.ProcessSession(CurrentSession, CurrentSession.ItemIds, this, 0)
                     };

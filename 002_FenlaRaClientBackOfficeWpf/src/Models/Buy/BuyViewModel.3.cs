@@ -10,34 +10,17 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities.Extensions;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.TouchFramework;
-using Excel;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.CaptureDeviceHelpers;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Controls.Scrap;
-using FenlaRa.Client.BackOffice.Wpf.DAL;
-using FenlaRa.Client.BackOffice.Wpf.Models.DialerSettings;
 using FenlaRa.Client.BackOffice.Wpf.Models.Inventory;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
-using FenlaRa.Client.BackOffice.Wpf.Models.Ticket;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
-using FenlaRa.Client.Helpers.Services;
-using FenlaRa.Devices.Capture;
-using FenlaRa.Devices.Capture.Classes;
-using FenlaRa.Devices.Rendering;
-using FenlaRa.Devices.Scales;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Input;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Commodity;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Inventory;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Miscellaneous;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Payment;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TicketMaintenance;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Transaction;
 using FenlaRa.Service.Contracts.Security;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
@@ -322,7 +305,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
       get
       {
         return SelectedLineItem != null
-          && SelectedLineItem.TicketItemStatus == TicketItemStatus.Voided;
+          && SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Voided;
       }
     }
 
@@ -666,12 +649,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         CanInventory();
 
         // Other item statuses leave the remove and unvoid buttons as they were.
-        if (SelectedLineItem.TicketItemStatus == TicketItemStatus.Voided)
+        if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Voided)
         {
           RemoveCommodityButtonVisibility = Visibility.Collapsed;
           UnvoidCommodityButtonVisibility = Visibility.Visible;
         }
-        else if (SelectedLineItem.TicketItemStatus == TicketItemStatus.Active)
+        else if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Active)
         {
           RemoveCommodityButtonVisibility = Visibility.Visible;
           UnvoidCommodityButtonVisibility = Visibility.Collapsed;

@@ -4,18 +4,14 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
-using CODE.Framework.Services.Contracts;
 using CODE.Framework.Wpf.Layout;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Globalization;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
-using FenlaRa.Client.BackOffice.Wpf.Models.Tare;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Interfaces;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
@@ -346,7 +342,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         {
             // Void lines are not counted. isQuantity picks whether the sum is of Quantity or of
             // NetWeight. For example, two lines of 1200 and 800 on the same order item give 2000.
-            return LineItems.Where(itm => itm.TicketItemStatus != (int)LineItemStatus.Void && itm.PurchaseOrderItemId == purchaseOrderCommId).Sum(i => isQuantity? i.Quantity : i.NetWeight);
+            return LineItems.Where(itm => itm.TicketItemStatus != (int)TicketItemStatus.Void && itm.PurchaseOrderItemId == purchaseOrderCommId).Sum(i => isQuantity? i.Quantity : i.NetWeight);
         }
 
         #endregion

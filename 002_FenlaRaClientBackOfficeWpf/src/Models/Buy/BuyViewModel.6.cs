@@ -9,21 +9,12 @@ using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Frm.WorkOrders;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers.CommodityWeight;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.MoneyDetails;
-using FenlaRa.Client.BackOffice.Wpf.Models.Common;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.Dispatch;
-using FenlaRa.Client.BackOffice.Wpf.Models.Frm.Shipping;
-using FenlaRa.Client.BackOffice.Wpf.Models.HaulingWorkOrder;
 using FenlaRa.Client.BackOffice.Wpf.Models.Quote;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
 using FenlaRa.Client.BackOffice.Wpf.Repositories;
-using FenlaRa.Client.BackOffice.Wpf.Views.WorkOrder;
-using FenlaRa.Client.BackOffice.Wpf.Views.WorkOrder.WorkOrderDetails;
-using FenlaRa.Console.Client.BackOffice.Wpf.Views.Buy.History;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information.Session;
 
@@ -72,7 +63,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 a.convertQtUom,
                 a.weightUsed,
                 convertQtWt = UnitConverter.ConvertToUnit(a.qts.WeightRemaining, a.convertQtUom, a.convertLtUom)
-            }).Where(a => a.comms.TicketItemStatus != LineItemTransactionStatus.Void).Select( a => new {a.qts, a.comms, a.convertLtUom, a.convertQtUom, a.weightUsed, a.convertQtWt, isValid = (a.weightUsed <= (a.convertQtWt + a.weightUsed)), a.comms.PrintDescription}).ToList().Where(q => !q.isValid);
+            }).Where(a => a.comms.TicketItemStatus != (int)TicketItemStatus.Void).Select( a => new {a.qts, a.comms, a.convertLtUom, a.convertQtUom, a.weightUsed, a.convertQtWt, isValid = (a.weightUsed <= (a.convertQtWt + a.weightUsed)), a.comms.PrintDescription}).ToList().Where(q => !q.isValid);
 
             foreach (var commodity in commoditiesThatAreOver)
             {
@@ -138,7 +129,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             WorkOrderListDataViewModel wo = workorder.SelectedWorkOrder;
             
-            if (workorder.SelectedWorkOrder.WorkOrderType == WorkOrderType.DispatchOrder)
+            if (workorder.SelectedWorkOrder.WorkOrderType == (int)WorkOrderType.DispatchOrder)
             {
                 var tktItms = new ObservableCollection<TicketItemModel>();
                 if (wo.CommodityIds.Any())
@@ -188,18 +179,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                         PayToId = wo.CustomerId,
                         YardId = YardOptions.YardId,
                         TicketNumber = GetNextNumber2(),
-                        TicketStatus = DocumentStatus.Open,
+                        TicketStatus = (int)TicketHeaderStatus.Open,
                         TicketItemModels = tktItms,
                         RelatedWorkOrderId = wo.Id
                 };
 
                 CreateDispatchOrderTicket(th, wo);
             }
-            else if (workorder.SelectedWorkOrder.WorkOrderType == WorkOrderType.HaulingOrder)
+            else if (workorder.SelectedWorkOrder.WorkOrderType == (int)WorkOrderType.HaulingOrder)
             {
                 // Hauling orders do not create a buy ticket here. They start a shipment for the
                 // work order's customer instead.
-                CODE.Framework.Wpf.Mvvm.Controller.Action("Shipping", "AddShipmentFromDispatchWorkOrder", new FromDispatchData<Guid, Guid>(workorder.SelectedWorkOrder.CustomerId, workorder.SelectedWorkOrder.Id));
+                CODE.Framework.Wpf.Mvvm.Controller.Action("Shipping", "AddShipmentFromDispatchWorkOrder", new { customerId = workorder.SelectedWorkOrder.CustomerId, dispatchWorkOrderId = workorder.SelectedWorkOrder.Id });
             }
         }
 
@@ -222,7 +213,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         {
             // The session is set up for the new ticket id before saving. Both the save and the
             // ticket view rely on it.
-            CurrentSessionInformation currentSession = SessionHelper.ProcessSession(new CurrentSession() { ModelId = Guid.NewGuid() }, ticketHead.Id, this, TicketType.Buy);
+            CurrentSessionInformation currentSession = SessionHelper.ProcessSession(new CurrentSession() { ModelId = Guid.NewGuid() }, ticketHead.Id, this, (int)SessionType.Edit);
 
             ticketHead.CurrencyId = YardOptions.CurrencyId;
 
@@ -258,7 +249,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         private void UpdateWorkOrder(WorkOrderListDataViewModel wo, Guid ticketHeadId, CurrentSessionInformation newSession)
         {
-            var response = DispatchHelper.UpdateWorkOrderStatus(wo.Id, wo.WorkOrderStatus);
+            var response = DispatchHelper.UpdateWorkOrderStatus(wo.Id, (WorkOrderStatus)wo.WorkOrderStatus);
 
             if (response.Success)
             {
@@ -394,7 +385,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 // computer settings editor is opened.
                 StatusMessageHelper.Show("Please set a Buy Menu for this Profile.", ApplicationStatus.Error, DispatcherPriority.ApplicationIdle);
                 CODE.Framework.Wpf.Mvvm.Controller.CloseViewForModel(this);
-                CODE.Framework.Wpf.Mvvm.Controller.Action("LocalComputerSettings", "Edit", new EditModelLookupData<Guid>(ComputerSettings.Id));
+                CODE.Framework.Wpf.Mvvm.Controller.Action("LocalComputerSettings", "Edit", new { id = ComputerSettings.Id });
             }
         }
 

@@ -9,15 +9,11 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Utilities;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.OpenBuys;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TicketItems;
-using Attachment = FenlaRa.Service.Contracts.BackOffice.Attachment;
 
 // ReSharper disable ExplicitCallerInfoArgument
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
@@ -298,7 +294,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                     var sink = new ViewResultEventSinks();
                     sink.ViewClosed += HoldTicketClosed;
-                    Controller.Action("VirtualKeyboard", "Keyboard", new iv<string>(TicketInfo.Description), sink);
+                    Controller.Action("VirtualKeyboard", "Keyboard", new { description = TicketInfo.Description }, sink);
                     return;
             }
             // The status is set to Held before the ticket is built, so the BeforeHoldTicket rules
@@ -306,7 +302,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             TicketInfo.TicketStatus = TicketHeaderStatus.Held;
 
             var ticketheader = GetTicketInformation();
-            RuleEvaluationResults ruleEvaluation = RulesHelper.EvaluateRules(RuleEventType.BeforeHoldTicket, ticketheader,
+            EvaluateRulesResponse ruleEvaluation = RulesHelper.EvaluateRules(RuleEventType.BeforeHoldTicket, ticketheader,
                                                                              null, false);
                 
             // A failed rule stops the hold, but TicketStatus stays Held on the screen's
@@ -358,7 +354,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                                 var sink = new ViewResultEventSinks();
                                                 sink.ViewClosed += HoldTicketClosed;
                                                 Controller.Action("VirtualKeyboard", "Keyboard",
-                                                                    new iv<string>(TicketInfo.Description),
+                                                                    new { description = TicketInfo.Description },
                                                                     sink);
                                             }, timeout: 15, owningModelStatus: null,
                                             priority: DispatcherPriority.ApplicationIdle);
@@ -372,7 +368,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 TicketInfo.TicketStatus = TicketHeaderStatus.Held;
 
                 var ticketheader = GetTicketInformation();
-                RuleEvaluationResults ruleEvaluation = RulesHelper.EvaluateRules(RuleEventType.BeforeHoldTicket, ticketheader,
+                EvaluateRulesResponse ruleEvaluation = RulesHelper.EvaluateRules(RuleEventType.BeforeHoldTicket, ticketheader,
                                                                              null, false);
                 if (ruleEvaluation.StatusLevel == RuleEvaluationStatus.ActionFailed)
                 {

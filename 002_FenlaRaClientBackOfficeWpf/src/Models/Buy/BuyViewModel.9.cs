@@ -64,7 +64,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 // Only active reward commodities count toward the points being taken back.
                 decimal rewards =
-                    LineItems.Where(itm => itm.TicketItemStatus == TicketItemStatuses.Active && itm.Commodity.IsReward).Sum(
+                    LineItems.Where(itm => itm.TicketItemStatus == (int)TicketItemStatus.Active && itm.Commodity.IsReward).Sum(
                         item => item.PointsAwarded);
 
                 // Restoring the balance for a cancelled ticket. The two reward terms cancel, so
@@ -116,8 +116,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             // An advance that has already become a receivable or payable cannot be edited from
             // here.
-            if(TicketInfo.AdvanceTicket.TicketStatus == TicketHeaderStatus.AccountsReceivable ||
-                TicketInfo.AdvanceTicket.TicketStatus == TicketHeaderStatus.AccountsPayable)
+            if(TicketInfo.AdvanceTicket.TicketStatus == (int)TicketHeaderStatus.AccountsReceivable ||
+                TicketInfo.AdvanceTicket.TicketStatus == (int)TicketHeaderStatus.AccountsPayable)
             {
                 MessageBoxHelper.ShowWarning(Helper.GetTextOptionsText(TextBindingName.Buy_AdvanceTicketAlreadyUsed).Replace("<ticket>", TicketInfo.AdvanceTicket.TicketNumber.ToString()), Helper.GetTextOptionsText(TextBindingName.Buy_AdvanceTicketAlreadyUsed));
                 return;
@@ -125,7 +125,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             // The modal's close handler decides whether the advance still exists.
             var sinks = new ViewResultEventSinks { ViewClosed = GetEditAdvanceClosed };
-            Controller.Action("Buy", "BuyModal", new bs<Guid>(TicketInfo.AdvanceTicket.TicketHeadId), sinks);
+            Controller.Action("Buy", "BuyModal", new { ticketId = TicketInfo.AdvanceTicket.TicketHeadId }, sinks);
         }
 
         private void GetEditAdvanceClosed(object sender, ViewResultEventArgs args)
@@ -208,7 +208,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                         var request = new SaveTicketRequest { Ticket = ticket, TicketHeadId = ticket.Id, VoidCorrespondingPacks = voidCorrespondingPacks };
                                         // The session is tracked as an Update for the ticket on
                                         // screen and as an UpdateList otherwise.
-                                        request.CurrentSession = SessionHelper.ProcessSession(CurrentSession, ticket.Id, this, isCurrentTicket ? SessionTrackingType.Update : SessionTrackingType.UpdateList );
+                                        request.CurrentSession = SessionHelper.ProcessSession(CurrentSession, ticket.Id, this, isCurrentTicket ? (int)SessionType.Edit : (int)SessionType.Edit_Release );
                                         return SaveTicket(request);
                                     },
                                     response =>
@@ -218,10 +218,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                                     EnableUpdateControls();
                                                     CheckApproval(ticket.CustomerId, ticket.Id);
                                                     ValidateTicket(TicketInfo, true);
-                                                    ServiceHelper.ProcessType(ticket);
+                                                    ServiceHelper.ProcessType(ticket, false);
                                                     if (ticket.TicketStatus == TicketHeaderStatus.Buy)
                                                         {
-                                                            var advanceItems = ticket.LineItems.Where(itm => itm.IsAdvance && itm.TicketItemStatus != TicketItemStatuses.Inactive).ToList();
+                                                            var advanceItems = ticket.LineItems.Where(itm => itm.IsAdvance && itm.TicketItemStatus != (int)TicketItemStatus.Void).ToList();
                                                             // The receivable prompt appears only for a Buy
                                                             // ticket with active advance items, no advance
                                                             // already created in this view, and no linked

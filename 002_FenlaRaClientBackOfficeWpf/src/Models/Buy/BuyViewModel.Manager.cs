@@ -6,59 +6,23 @@ using System.Windows.Interop;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Theme.Metro;
-using CODE.Framework.Wpf.Theme.Metro.Controls.Dialogs;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Context;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.BelmeVexClasses;
-using FenlaRa.Client.BackOffice.Wpf.Menu;
 using FenlaRa.Client.BackOffice.Wpf.Models.Admin;
-using FenlaRa.Client.BackOffice.Wpf.Models.Admin.EmailSetting;
-using FenlaRa.Client.BackOffice.Wpf.Models.Admin.Line;
-using FenlaRa.Client.BackOffice.Wpf.Models.Admin.Setup;
-using FenlaRa.Client.BackOffice.Wpf.Models.Admin.Testing;
-using FenlaRa.Client.BackOffice.Wpf.Models.Admin.ViewSource;
 using FenlaRa.Client.BackOffice.Wpf.Models.Buy;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.BadDebt;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.BadDebtPayment;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Commodity;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Deduction;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Split;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Ticket;
-using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Ticket.Type;
-using FenlaRa.Client.BackOffice.Wpf.Models.Credit;
-using FenlaRa.Client.BackOffice.Wpf.Models.History;
-using FenlaRa.Client.BackOffice.Wpf.Models.Reward.PayoutInformation;
-using FenlaRa.Client.BackOffice.Wpf.Models.Settings;
-using FenlaRa.Client.BackOffice.Wpf.Models.Ticket.Modals;
-using FenlaRa.Client.BackOffice.Wpf.Models.Verify;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
-using FenlaRa.Client.BackOffice.Wpf.Views.Authentication;
-using FenlaRa.Client.BackOffice.Wpf.Views.Buy;
-using FenlaRa.Client.BackOffice.Wpf.Views.Shared.Verify;
 using FenlaRa.Client.Helpers;
-using FenlaRa.Devices.Printer;
-using FenlaRa.Devices.Receipt;
 using FenlaRa.Email;
 using FenlaRa.Service.Contracts;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Information.Email.Payload;
 using FenlaRa.Service.Contracts.BackOffice.Information.Session;
-using FenlaRa.Service.Contracts.Security.Information.Transaction;
 using BelmeVexService;
-using BelmeVexService.InfoClasses;
 using FenlaRa.MiddleTier;
-using FenlaRa.MiddleTier.Receipt.Thermal;
-using FenlaRa.MiddleTier.RouterStation;
 using Telerik.Reporting;
 using Telerik.Reporting.Processing;
 using WindowsInput;
 using System.Data;
 using FenlaRa.Service.Contracts.Security;
-using FenlaRa.Service.Contracts.Security.Request;
-using FenlaRa.Service.Contracts.Security.Response;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 {
@@ -255,7 +219,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 int weightQ = 0, quantityQ = 0;
                 foreach (var deduction in line.LineItemDeduction)
                 {
-                    if (deduction.TicketItemDeductionStatus == TicketItemDeductionStatus.NotVoided)
+                    if (deduction.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.NotVoided)
                     {
                         if (deduction.DeductDollarAmountDescription != string.Empty)
                             quantityQ++;
@@ -289,7 +253,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             }
 
             //Color Ticket Item 
-            foreach (var lineItem in LineItems.Where(item => item.TicketItemStatus == TicketItemStatus.Voided))
+            foreach (var lineItem in LineItems.Where(item => item.TicketItemStatus == (int)TicketItemStatus.Voided))
             {
                 lineItem.Color = GetBrushFromResource("Item-Background-1");
                 ClearItemDeductions(lineItem);
@@ -530,11 +494,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         public void VoidTicketItem(bool synced = false)
         {
             // Voiding is idempotent: an item that is already voided sends no request.
-            if (SelectedLineItem.TicketItemStatus == TicketItemStatus.Voided)
+            if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Voided)
             {
                 return;
             }
-            SelectedLineItem.TicketItemStatus = TicketItemStatus.Voided;
+            SelectedLineItem.TicketItemStatus = (int)TicketItemStatus.Voided;
             var lineItem = new LineItemInformation();
             Mapper.Map(SelectedLineItem, lineItem);
 
@@ -544,7 +508,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             //Set Void the Deductions
             foreach (var lineDeduction in LineItemsDeduction.Where(d => d.TicketItemId == SelectedLineItem.Id))
             {
-                lineDeduction.TicketItemDeductionStatus = TicketItemDeductionStatus.Voided;
+                lineDeduction.TicketItemDeductionStatus = (int)TicketItemDeductionStatus.Voided;
                 var deductionLine = new LineItemDeductionInformation();
                 Mapper.Map(lineDeduction, deductionLine);
                 lineItem.LineItemDeduction.Add(deductionLine);

@@ -1,26 +1,15 @@
 using System.Windows;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Enum;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Extension;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.KeyboardHelper;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
 
 using CODE.Framework.Wpf.Mvvm;
 
-using FenlaRa.Client.BackOffice.Wpf.Models.CurrencyViewer;
 using FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting;
-using FenlaRa.Client.BackOffice.Wpf.RetailModels.Category;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.Information.Customer;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Information.Material;
-using FenlaRa.Service.Contracts.BackOffice.Information.Materials;
-using FenlaRa.Service.Contracts.BackOffice.Information.Ticket;
-using FenlaRa.Service.Contracts.BackOffice.Setting.Ticket;
-using FenlaRa.Service.Contracts.BackOffice.Transaction.Common;
-using FenlaRa.Service.Contracts.BackOffice.Yard.View;
 
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy

@@ -7,13 +7,10 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using CODE.Framework.Core.Extensions;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Utilities;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Events;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Admin;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
@@ -25,7 +22,6 @@ using Telerik.Reporting;
 using Color = System.Drawing.Color;
 using Microsoft.Office.Interop.Excel;
 using FenlaRa.Client.BackOffice.Wpf.Models.Dispatch;
-using FenlaRa.Service.Contracts.BackOffice.Export;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 {
@@ -138,7 +134,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             var contactId = contactLookupType == ContactLookupType.Carrier ? CarrierId : (contactLookupType == ContactLookupType.Customer ? CustomerId : PayToId);
 
-            Controller.Action("Customer", "EditModal", new CompanyLookupRequest<Guid>(contactId), sinks);
+            Controller.Action("Customer", "EditModal", new { id = contactId }, sinks);
         }
 
         /// <summary>
@@ -179,7 +175,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         {
             var sinks = new ViewResultEventSinks();
             sinks.ViewClosed += VinEditClose;
-            Controller.Action("Buy", "VinEditPaid", new VinLookupRequest<Guid>(SelectedLineItem.Id), sinks);
+            Controller.Action("Buy", "VinEditPaid", new { ticketItemsId = SelectedLineItem.Id }, sinks);
         }
 
         /// <summary>
@@ -522,7 +518,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         {
             var sinks = new ViewResultEventSinks();
             sinks.ViewClosed += EditCustomerClosed;
-            Controller.Action("Customer", "EditModal", new CompanyLookupRequest<Guid>(CustomerId), sinks);
+            Controller.Action("Customer", "EditModal", new { id = CustomerId }, sinks);
         }
 
         /// <summary>
@@ -566,7 +562,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             updateRequest.CurrentSession = SessionHelper.ProcessSession(CurrentSession, CurrentSession.ItemIds, this);
             SessionHelper.PostServiceClearSession(updateRequest, CurrentSession.ModelId, CurrentSession.SessionId);
 
-            Controller.Action("TicketPay", "PayTicket", new TicketHeadIdRequest<Guid>(TicketId));
+            Controller.Action("TicketPay", "PayTicket", new { ticketId = TicketId });
         }
 
         /// <summary>
@@ -1075,7 +1071,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             Mapper.Map(this, DeliveryVehicle);
             sinks.ViewClosed += EditVehicleViewModelClosed;
-            Controller.Action("Buy", "EditVehicle", new IncomingVehicleRequest<DeliveryVehicleDataViewModel>(DeliveryVehicle), sinks);
+            Controller.Action("Buy", "EditVehicle", new { transportationInfo = DeliveryVehicle }, sinks);
         }
 
         /// <summary>
@@ -1222,7 +1218,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         /// </summary>
         private void LoadRolePermissions()
         {
-            _canUnlock = Helper.LoadRolePermission(SecurityAction.PaidTicketEditUnlock);
+            _canUnlock = Helper.LoadRolePermission((int)RoleType.Unlock_Ticket);
         }
 
         static GetTicketWithReceiptsResponse GetTicketWithReceipts(GetTicketWithReceiptsRequest request)
@@ -1614,7 +1610,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 return;
             }
-            Controller.Action("Buy", "ManualCameraCapture", new ViewParameter<JpeggerCameraCaptureInformation>(new JpeggerCameraCaptureInformation
+            Controller.Action("Buy", "ManualCameraCapture", new { capturedata = new JpeggerCameraCaptureInformation
                 {
                     IpAddress = YardOptions.JpeggerIpAddress,
                     ReferenceId = TicketId,
@@ -1623,7 +1619,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     Location = YardOptions.JpeggerLocationCode,
                     EventCode = Description,
                     CustomerName = (!String.IsNullOrEmpty(FirstName) && !String.IsNullOrEmpty(LastName)) ? FirstName + LastName : Company
-                }));
+                } });
         }
     }
 }

@@ -5,7 +5,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
     using System.Collections.ObjectModel;
     using System.Linq;
     using Classes;
-    using Service.Contracts.StandardModels;
 
     /// <summary>
     /// Edit Vehicle Model

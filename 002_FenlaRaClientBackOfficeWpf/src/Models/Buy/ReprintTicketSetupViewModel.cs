@@ -2,33 +2,30 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.IO;
+using System.Xml;
 using Microsoft.Win32;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Core.Utilities.Extensions;
 using FenlaRa.Client.BackOffice.Wpf.Models.Buy;
-using FenlaRa.Client.BackOffice.Wpf.Views.Transactions;
 using CODE.Framework.Services.Client;
 using CODE.Framework.Wpf.Controls;
 using CODE.Framework.Wpf.Mvvm;
 using Telerik.Reporting;
 using Telerik.Reporting.Processing;
 using Telerik.ReportViewer.Wpf;
-using FenlaRa.MiddleTier.BusinessObjects;
-using FenlaRa.MiddleTier.BusinessObjects.Partners;
-using FenlaRa.MiddleTier.Extensions.Buy;
+using Telerik.Reporting.XmlSerialization;
+using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.Security;
 using FenlaRa.Client.Helpers;
-using FenlaRa.Client.Helpers.Helpers;
-using CODE.Framework.Services.Contracts;
-using FenlaRa.Client.BackOffice.Wpf.Views.ThirdPartyPrinting;
-using FenlaRa.Client.BackOffice.Wpf.Models.ThirdParty;
 using Excel = Microsoft.Office.Interop.Excel;
 
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 {
+	using Report = Telerik.Reporting.Report;
+
 	public partial class ReprintTicketSetupViewModel : ViewModel
 	{
 
@@ -337,6 +334,37 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 			return saveFile;
 		}
 
+
+		/// <summary>
+		/// Loads both report definitions from their files and binds them to the ticket: the header
+		/// feeds the main report and the line items feed the detail sub report.
+		/// </summary>
+		private void LoadReportFromDisk()
+		{
+			try
+			{
+				var readerSettings = new XmlReaderSettings { IgnoreWhitespace = true };
+				using (var xmlReader = XmlReader.Create(TicketFilePath, readerSettings))
+					TicketReport = (Report)new ReportXmlSerializer().Deserialize(xmlReader);
+				using (var xmlReader = XmlReader.Create(TicketFilePathDetail, readerSettings))
+					TicketReportDetail = (Report)new ReportXmlSerializer().Deserialize(xmlReader);
+
+				TicketDataSource.DataSource = new TicketReprintReportModel(TicketId);
+				TicketDataSource.DataMember = "GetTicketHeaderData";
+				TicketReport.DataSource = TicketDataSource;
+
+				TicketDetailDataSource.DataSource = TicketDataSource.DataSource;
+				TicketDetailDataSource.DataMember = "GetTicketLineItemData";
+				TicketReportDetail.DataSource = TicketDetailDataSource;
+
+				((SubReport)TicketReport.Items.Find("subReport1", true)[0]).ReportSource = TicketReportDetail;
+			}
+			catch (Exception)
+			{
+				if (string.IsNullOrEmpty(TicketFilePath) || string.IsNullOrEmpty(TicketFilePathDetail))
+					MessageBoxHelper.Show("Cannot Initialize Report File Path for printing. \n Check your configuration settings");
+			}
+		}
 
 		private void LoadPrinters()
 		{

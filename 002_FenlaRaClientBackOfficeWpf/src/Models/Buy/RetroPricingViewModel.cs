@@ -597,7 +597,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             RetroPricingModel = new RetroPricingModel
             {
                 //Quick Dates
-                QuickDateList = new QuickDate().GetDefaultList().ConvertToObservableType<QuickDate, QuickDateTile>(),
+                QuickDateList = new QuickDate().GetDefaultList(this).ConvertToObservableType<QuickDate, QuickDateTile>(),
 
                 //Account Tile
                 SelectedAccountTiles = new ObservableCollection<AccountTile>()
@@ -894,7 +894,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     Company = ticket.Company
                 });
 
-                foreach (var lineItem in ticket.LineItems.Where(li => li.TicketItemStatus == TicketItemStatus.Active))
+                foreach (var lineItem in ticket.LineItems.Where(li => li.TicketItemStatus == (int)TicketItemStatus.Active))
                 {
                     var item = lineItem.ConvertToType<LineItemInformation, TicketItemModel>();
                     // The loaded price and unit are kept as the baseline for detecting adjustment.

@@ -935,7 +935,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 return;
             }
-            Controller.Action("Shared","PurchaseTicket", new HardTypedWrapper<Guid>(SelectedTicket.TicketId));
+            Controller.Action("Shared","PurchaseTicket", new { ticketId = SelectedTicket.TicketId });
 
         }
         

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.Security;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
@@ -238,7 +237,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 // The Empty member exists only as a placeholder and is left out of the states
                 // offered for selection.
-                return EnumSupport.GetEnumForBinding<AbbreviatedUSTerritoriesandStates>().Where(e => e.Value != AbbreviatedUSTerritoriesandStates.Empty).ToList();
+                return EnumSupport.GetEnumForBinding<AbbreviatedUSTerritoriesandStates>().Where(e => e.Value != (int)AbbreviatedUSTerritoriesandStates.Empty).ToList();
             }
         }
 
@@ -479,7 +478,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                     // The question is queued at application-idle priority, so the
                                     // notifications below run first and the screen shows Year1
                                     // while the user decides.
-                                    MessageBoxHelper.ShowQuestion("What is the model year of the vehicle?", "Model Year Discrepancy", buttons: new List<ViewAction>
+                                    MessageBoxHelper.ShowQuestion("What is the model year of the vehicle?", "Model Year Discrepancy", actions: new List<ViewAction>
                                     {
                                         new MessageBoxViewAction(response.DecodedVehicleIdentificationNumber.Year1.ToString(), false, (x, y) =>
                                         {

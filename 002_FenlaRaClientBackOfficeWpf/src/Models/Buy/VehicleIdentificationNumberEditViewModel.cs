@@ -10,17 +10,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
-using CODE.Framework.Services.Contracts;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Landing;
 using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
-using FenlaRa.Client.BackOffice.Wpf.Notification.Vehicle;
-using FenlaRa.Client.BackOffice.Wpf.Notification.Vin;
-using FenlaRa.Client.BackOffice.Wpf.Shares;
-using FenlaRa.Client.BackOffice.Wpf.Views.Buy;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
@@ -586,7 +580,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
       get
       {
         // The None value is left out, so the state picker never offers it.
-        return EnumSupport.GetEnumForBinding<AbbreviatedUSTerritoriesandStates>().Where(e => e.Value != AbbreviatedUSTerritoriesandStates.None).ToList();
+        return EnumSupport.GetEnumForBinding<AbbreviatedUSTerritoriesandStates>().Where(e => e.Value != (int)AbbreviatedUSTerritoriesandStates.None).ToList();
       }
     }
 

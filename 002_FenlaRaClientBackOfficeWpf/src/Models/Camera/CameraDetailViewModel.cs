@@ -2,8 +2,6 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
 
-using CODE.Framework.Core.Collections.Generic;
-using CODE.Framework.Core.Collections.ObjectModel;
 
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Camera

@@ -14,7 +14,6 @@ using CODE.Framework.Wpf.Mvvm;
 using System.Collections.Generic;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
-using Helper = FenlaRa.Client.BackOffice.Wpf.Classes.Helper;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Camera
 {

@@ -10,7 +10,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Models.Commodity;
 using FenlaRa.Client.BackOffice.Wpf.Models.Dispatch;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
-using FenlaRa.Client.BackOffice.Wpf.Views.BaseViews;
 using FenlaRa.Client.BackOffice.Wpf.Controllers;
 using FenlaRa.Service.Contracts.BackOffice;
 

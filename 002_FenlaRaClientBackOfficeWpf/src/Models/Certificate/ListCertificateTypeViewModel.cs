@@ -5,6 +5,7 @@ using System.Linq;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
+using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
@@ -86,7 +87,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                            // Edit only runs while a row is selected, because its
                                            // can-execute check requires SelectedCertificateType to
                                            // be non-null.
-                                           var result = Controller.Action("Certificate", "CertificateTypeEdit", new IdInputClass<Guid>(SelectedCertificateType.Id)).Result as ViewResult;
+                                           var result = Controller.Action("Certificate", "CertificateTypeEdit", new ActionParameter<Guid>(SelectedCertificateType.Id)).Result as ViewResult;
                                            if (result != null)
                                                result.ViewClosed += (s, e) => RefreshData();
                                        },

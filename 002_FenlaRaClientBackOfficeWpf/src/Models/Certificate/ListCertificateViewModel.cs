@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Mvvm.Interfaces;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;

@@ -84,7 +84,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         var newCertDataModel = new CertificateNeededQuickListDataModel
         {
           RelatedCertificate = certResponse.Certificate,
-          IsPending = certResponse.Certificate.Status == CertificateStatus.Pending
+          IsPending = certResponse.Certificate.Status == (int)CertificateStatus.Pending
         };
 
         // The new certificate takes commodity, restriction and description from the first listed

@@ -11,9 +11,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
    using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
    using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
    using System.Windows.Media;
+   using TextOptions = FenlaRa.Client.BackOffice.Wpf.TextOptions;
    using CODE.Framework.Core.Utilities;
    using CODE.Framework.Core.Utilities.Extensions;
-   using FenlaRa.Client.BackOffice.Wpf.Views.Commodity;
    using FenlaRa.Client.Helpers.Extensions;
    using FenlaRa.Service.Contracts.BackOffice;
    using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;

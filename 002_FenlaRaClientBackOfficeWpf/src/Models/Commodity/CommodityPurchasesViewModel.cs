@@ -317,7 +317,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
 
         public void LoadSelectedTicket()
         {
-           CODE.Framework.Wpf.Mvvm.Controller.Action("Shared", "PurchaseTicket", new SimpleValue<Guid>(SelectedTicket.Id), null); 
+           CODE.Framework.Wpf.Mvvm.Controller.Action("Shared", "PurchaseTicket", new ActionParameter<Guid>(SelectedTicket.Id), null); 
 
         }
 

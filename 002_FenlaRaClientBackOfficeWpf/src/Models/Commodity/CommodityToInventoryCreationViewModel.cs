@@ -66,11 +66,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
             LoadExistingInventoryParent();
             // Each action's caption is looked up by its binding code; First throws if a code has
             // no entry in the text list.
-            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.MarkAll).Text, false, (a, o) => CheckAll()));
-            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.UnmarkAll).Text, false, (a, o) => UncheckAll()));
-            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Save).Text, false, (a, o) => ValidateAllParent()));
-            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Remove).Text, false, (a, o) => Remove()));
-            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, (a, o) => FenlaRa.Client.BackOffice.Wpf.Classes.ViewModelExtensions.Cancel(this)));
+            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.MarkAll).Text, false, (a, o) => CheckAll()));
+            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.UnmarkAll).Text, false, (a, o) => UncheckAll()));
+            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Save).Text, false, (a, o) => ValidateAllParent()));
+            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Remove).Text, false, (a, o) => Remove()));
+            Actions.Add(new ViewAction(FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, (a, o) => FenlaRa.Client.BackOffice.Wpf.Classes.ViewModelExtensions.Cancel(this)));
         }
 
         /// <summary>

@@ -16,7 +16,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Inventory;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
-using FenlaRa.Client.BackOffice.Wpf.Models.Utility;
 using FenlaRa.GeneralLedger.Objects;
 using FenlaRa.Service.Contracts.BackOffice;
 using ExtensionMethods = FenlaRa.Client.BackOffice.Wpf.Classes.ExtensionMethods;
@@ -924,7 +923,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                 AsyncWorker.Execute(() => GetPacksByContractItem(new GetPacksByContractItemRequest
                 {
                     ContractItemIds = Contract.ContractItems.Select(item => item.Id).ToList(),
-                    CurrentSession = SessionHelper.ProcessSession(CurrentSession, null, this, 0)
+                    CurrentSession = SessionHelper.ProcessSession(CurrentSession, (Guid?)null, this, 0)
                 }),
                 response =>
                 {

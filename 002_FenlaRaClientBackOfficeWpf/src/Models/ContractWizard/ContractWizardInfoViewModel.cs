@@ -7,7 +7,6 @@ using System.Windows.Media;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Extensions;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Buy;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
@@ -563,7 +562,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 
         private void GetContainerResults(object sender, ViewResultEventArgs args)
         {
-            if (!(args.ViewResult.Model is ContainerLookupViewModel model)) return;
+            if (!(args.ViewResult.Model is Shipping.ContainerLookupViewModel model)) return;
             if (model.SelectedContainer == null)
             {
                 Shipment.ContainerNumber = "";

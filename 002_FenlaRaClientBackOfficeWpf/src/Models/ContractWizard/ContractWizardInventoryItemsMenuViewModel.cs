@@ -6,7 +6,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
-using FenlaRa.Client.BackOffice.Wpf.Models.Shipping.Container;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
 using FenlaRa.Service.Contracts;

@@ -234,7 +234,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             // message rather than sending to a default printer.
             if (printerName == null || string.IsNullOrEmpty(printerName))
             {
-                Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.YouMustSelectAPrinter).Text);
+                Classes.Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.YouMustSelectAPrinter).Text);
                 return;
             }
 
@@ -296,7 +296,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             // CreateInvoiceImplementation treats as "no currencies".
             if (!r.Success)
             {
-                Helpers.MessageBoxHelper.ShowError(r.FailureInformation);
+                Classes.Helpers.MessageBoxHelper.ShowError(r.FailureInformation);
                 return ret;
             }
 
@@ -310,7 +310,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             var availableCurrencyList = AvailableCurrencies();
             if (!availableCurrencyList.Any())
             {
-                Helpers.MessageBoxHelper.Show("No available currencies at this time.");
+                Classes.Helpers.MessageBoxHelper.Show("No available currencies at this time.");
                 return;
             }
             // With one currency there is no prompt; with several, each button carries its own
@@ -325,7 +325,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                     actions.Add(new MessageBoxViewAction(currency.Code, false, (a, o) => GetTaxes(send)));
                 }
                 actions.Add(new MessageBoxViewAction("Cancel", false, (a, o) => { }));
-                Helpers.MessageBoxHelper.Show("Select Invoice Currency", "Invoice", actions: actions);
+                Classes.Helpers.MessageBoxHelper.Show("Select Invoice Currency", "Invoice", actions: actions);
             }
             else
             {
@@ -383,7 +383,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             var _invoiceNumber = GetInvoiceNumber();
             if (_invoiceNumber == null)
             {
-                Helpers.MessageBoxHelper.Show("Error retrieving invoice number");
+                Classes.Helpers.MessageBoxHelper.Show("Error retrieving invoice number");
                 return;
             }
 
@@ -433,7 +433,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             if (response.Success)
                 return response.NextNumber;
 
-            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+            Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
             return null;
         }
 
@@ -453,7 +453,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             if (response.Success)
                 nextNumber = response.NextNumber;
             else
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
 
             return nextNumber;
         }
@@ -495,7 +495,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                                 success =>
                                 {
                                     if (!success)
-                                        Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.PdfToJeggerFailure));
+                                        Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.PdfToJeggerFailure));
                                     // Set only in the completion callback, so a Refresh that
                                     // arrives while the save is still running starts another save.
                                     // A failed pass leaves this false and the next Refresh tries
@@ -553,7 +553,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             // loop still counts it as success.
             if (!response.Success)
             {
-                Helpers.StatusMessageHelper.Show(response.FailureInformation);
+                Classes.Helpers.StatusMessageHelper.Show(response.FailureInformation);
                 return;
             }
 
@@ -575,7 +575,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
         public void SingleFileCapture(JpeggerInformation jpeggerInformation)
         {
             if (!Classes.Jpegger.SingleFileCapture(jpeggerInformation))
-                Helpers.StatusMessageHelper.Show(Classes.Helper.GetTextOptionsText(TextBindingName.JpeggerImagingFailure), ApplicationStatus.Ready);
+                Classes.Helpers.StatusMessageHelper.Show(Classes.Helper.GetTextOptionsText(TextBindingName.JpeggerImagingFailure), ApplicationStatus.Ready);
         }
     }
 }

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using Excel;
 
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
@@ -13,7 +12,6 @@ using FenlaRa.Client.BackOffice.Wpf.Models.Inventory;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard

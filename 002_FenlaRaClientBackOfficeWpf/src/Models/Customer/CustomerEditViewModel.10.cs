@@ -10,17 +10,14 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.AutoComplete;
 using FenlaRa.Client.BackOffice.Wpf.Models.Certificate;
-using FenlaRa.Client.BackOffice.Wpf.Models.The;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
-using FenlaRa.Client.BackOffice.Wpf.Models.Wait;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.Security.Information;
 using FenlaRa.MiddleTier;
-using ValueType = FenlaRa.Service.Contracts.BackOffice.ValueType;
+using ValueType = FenlaRa.Service.Contracts.BackOffice.SpecialPriceType;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
 {

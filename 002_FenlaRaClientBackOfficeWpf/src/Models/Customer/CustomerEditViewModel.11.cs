@@ -15,7 +15,6 @@ using Button = System.Windows.Controls.Button;
 using ContactInformation = FenlaRa.Service.Contracts.BackOffice.ContactInformation;
 using System.Collections.Generic;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Enums;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReport;
 

@@ -9,19 +9,11 @@ using System.Windows.Media;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.DataProxies.Customer;
-using FenlaRa.Client.BackOffice.Wpf.DataProxies.TicketApproval;
-using FenlaRa.Client.BackOffice.Wpf.DataProxies.UserDefined;
-using FenlaRa.Client.BackOffice.Wpf.Dialogs;
-using FenlaRa.Client.BackOffice.Wpf.Extensions;
 using FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval;
-using FenlaRa.Client.BackOffice.Wpf.Services;
-using FenlaRa.Client.Constants;
 using FenlaRa.Client.Helpers;
 using FenlaRa.Email;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.Security;
-using System.Printing;
 using System.Linq.Expressions;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer

@@ -8,7 +8,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Reporting;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Service.Contracts.Security;
 

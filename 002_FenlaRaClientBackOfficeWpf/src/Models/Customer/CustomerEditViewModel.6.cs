@@ -10,7 +10,6 @@ using ScannerUtility;
 using ScannerUtility.Models;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Enums;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval;
 using FenlaRa.Service.Contracts.BackOffice;
@@ -336,7 +335,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
       // unsaved check runs. This happens whichever way the view is then closed.
       if (DeleteUpdate)
       {
-        Delete(OldCustomerId, forceDelete: true, companyChange: true);
+        Delete(OldCustomerId, true, false);
       }
       // The prompt only appears for a customer that has an Id, has not been saved, and has at
       // least one of first name, last name or company filled in. Every other case closes the view
@@ -358,7 +357,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                                                      (action, model) =>
                                                        {
                                                          if (IsNewCustomer)
-                                                           Delete(Id, forceDelete: true, companyChange: true);
+                                                           Delete(Id, true, false);
                                                          Controller.CloseViewForModel(this);
                                                        })
                           };

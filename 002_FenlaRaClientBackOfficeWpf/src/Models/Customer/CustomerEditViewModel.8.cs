@@ -14,7 +14,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Certificate;
 using FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval;
-using FenlaRa.Client.BackOffice.wpf.Models.WireTransferType;
 using FenlaRa.Client.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;

@@ -129,7 +129,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                             CustomerId = price.CustomerId,
                             PriceListId = price.PriceListId,
                             Ranking = price.Ranking,
-                            SpecialPriceTypeId = price.SpecialPriceTypeId
+                            SpecialPriceTypeId = (SpecialPriceType)price.SpecialPriceTypeId
                         });
                     }
                     
@@ -141,7 +141,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                             CustomerId = price.CustomerId,
                             PriceListId = price.PriceListId,
                             Ranking = price.Ranking,
-                            SpecialPriceTypeId = price.SpecialPriceTypeId
+                            SpecialPriceTypeId = (SpecialPriceType)price.SpecialPriceTypeId
                         });
                     }
                     

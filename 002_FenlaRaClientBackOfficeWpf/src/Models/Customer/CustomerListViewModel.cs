@@ -9,12 +9,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
 
     using FenlaRa.Client.BackOffice.Wpf.Classes;
     using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-    using FenlaRa.Client.BackOffice.Wpf.Models.Other;
     using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
     using FenlaRa.Client.BackOffice.Wpf.Repositories;
-    using FenlaRa.Client.BackOffice.Wpf.Services;
     using FenlaRa.Service.Contracts.BackOffice;
-    using FenlaRa.Service.Contracts.BackOffice.Enums;
 
     public class CustomerListViewModel : SearchViewModel
     {
@@ -227,7 +224,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 return;
             }
 
-            var result = Controller.Action("Customer", "Edit", new KeyParameter<Guid>(this.SelectedCustomer.Id), null).Result as ViewResult;
+            var result = Controller.Action("Customer", "Edit", new ActionParameter<Guid>(this.SelectedCustomer.Id), null).Result as ViewResult;
             if (result != null)
             {
                 // Reloads after the edit view closes so changes appear in the list.

@@ -1,5 +1,6 @@
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
+using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.Common;
 using FenlaRa.Client.BackOffice.Wpf.Models.Dispatch;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Repositories;
@@ -30,10 +30,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
         /// LoadActions picks the template and buttons from it. ContactType must be set before
         /// AutoShowAll, because ShowAll reads it to choose the request shape.
         /// </summary>
-        public CustomerLookupViewModel(ContactLookupType contactType, bool validateIdImage, bool activeOnly, DispatchCustomerLookupFilter? filter = null, Guid? yardId = null, Guid? tripId = null, Guid? payToID = null) : base(AutoCompleteType.Customer, false)
+        public CustomerLookupViewModel(ContactLookupType contactType, bool validateIdImage = false, bool activeOnly = false, DispatchCustomerLookupFilter? dispatchCustomerLookupFilterType = null, Guid? yardId = null, Guid? tripId = null, Guid? customerId = null) : base(AutoCompleteType.Customer, false)
         {
             CustomerImageLoadQueue = new ConcurrentQueue<Guid>();
-            LookupFilter = filter;
+            LookupFilter = dispatchCustomerLookupFilterType;
             _loadedYardId = yardId;
             _loadedTripId = tripId;
             ShouldHideMultiYard = !ComputerSettings.FilterCustomerSearchByYard;
@@ -45,7 +45,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             // For FreightCarrier, SellToOrPayTo and Dispatch this starts a show-all right away, so
             // the list fills without the user typing anything.
             AutoShowAll(contactType);
-            RelatedCustId = payToID;
+            RelatedCustId = customerId;
             // When a pay-to id is passed, a second show-all filtered by RelatedPayToId is started
             // as well. Both requests read the same _page value.
             if (RelatedCustId.HasValue)
@@ -74,7 +74,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
         public DataTemplate CustomerStyleTemplate { get; set; }
         public ViewAction SelectCustomerCommand { get; set; }
 
-        public CustomerAddressDataViewModel SelectedAddress { get; set; }
+        public Shared.CustomerAddressDataViewModel SelectedAddress { get; set; }
 
         /// <summary>
         /// Any non-empty Id enables the actions that are gated on _actionsEnabled (the agreements

@@ -10,9 +10,6 @@ using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Models.Buy;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
-using FenlaRa.Client.BackOffice.Wpf.Models.Shared.ControlHelper;
-using FenlaRa.Client.BackOffice.Wpf.Resources;
-using FenlaRa.Client.BackOffice.Wpf.Views.Yard;
 using FenlaRa.Service.Contracts;
 using FenlaRa.Service.Contracts.BackOffice;
 using TicketListInformation = FenlaRa.Service.Contracts.BackOffice.TicketListInformation;
@@ -207,7 +204,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             resultSink.ViewClosed += RefreshCustomerInfo;
            
             Controller.Action("Customer", "CustomerLookup",
-                              new GenericParameter<ContactLookupType>(contactLookupType), resultSink
+                              new ActionParameter<ContactLookupType>(contactLookupType), resultSink
                 );
         }
 
@@ -260,7 +257,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             // SelectedTicket.Id is read without a check here. The command guarding this call is
             // enabled only when a ticket with a non-empty Id is selected.
             Controller.Action("Shared", "PurchaseTicket",
-                              new GenericParameter<Guid>(SelectedTicket.Id), null);
+                              new ActionParameter<Guid>(SelectedTicket.Id), null);
         }
 
         #endregion Public methods

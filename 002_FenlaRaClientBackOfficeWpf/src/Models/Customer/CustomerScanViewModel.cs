@@ -434,7 +434,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
         {
             if (ImageFull == null)
                 return;
-            Controller.Action("Shared", "CropImage", new CropImage<BitmapImage>(ImageFull), new ViewResultEventSinks()
+            Controller.Action("Shared", "CropImage", new ActionParameter<BitmapImage>(ImageFull), new ViewResultEventSinks()
             {
                 ViewClosed = GetCropClosed
             });

@@ -9,7 +9,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
     using CODE.Framework.Wpf.Mvvm;
     using Classes;
     using Classes.Helpers;
-    using Models.Shared;
+    using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
     using FenlaRa.Service.Contracts.BackOffice;
     using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
     using FenlaRa.Service.Contracts.Security;
@@ -834,9 +834,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             if (report != null && report.ReportId != Guid.Empty)
             {
                 var id = report.ReportId;
-                var parms = new List<Models.Report.ReportParameterViewModel>
+                var parms = new List<FenlaRa.Client.BackOffice.Wpf.Models.Report.ReportParameterViewModel>
                 {
-                    new Models.Report.ReportParameterViewModel
+                    new FenlaRa.Client.BackOffice.Wpf.Models.Report.ReportParameterViewModel
                     {
                         // The report is filtered to this order's Id, and the parameter is shown
                         // read-only.

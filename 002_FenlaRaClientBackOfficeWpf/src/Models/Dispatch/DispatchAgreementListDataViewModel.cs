@@ -83,7 +83,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 // First throws if the text list has no entry for this binding code, so a missing
                 // translation fails the whole list row rather than showing a blank label.
                 return string.Format(
-                    Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.Commodity).Text + ": {0}",
+                    FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.Commodity).Text + ": {0}",
                     Commodity);
             }
         }
@@ -95,7 +95,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 // The stored int is cast to the contract's PriorityType enum, so the enum name is
                 // shown; a value with no matching member prints as the bare number.
                 return string.Format(
-                    Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.Priority).Text + ": {0}",
+                    FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.Priority).Text + ": {0}",
                     (Service.Contracts.BackOffice.PriorityType)PriorityType);
             }
         }
@@ -105,7 +105,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             get
             {
                 return string.Format(
-                    Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.SearchBeginDate).Text + ": {0}",
+                    FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.SearchBeginDate).Text + ": {0}",
                     BeginDate);
             }
         }
@@ -115,7 +115,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             get
             {
                 return string.Format(
-                    Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.SearchEndDate).Text + ": {0}",
+                    FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.SearchEndDate).Text + ": {0}",
                     EndDate);
             }
         }

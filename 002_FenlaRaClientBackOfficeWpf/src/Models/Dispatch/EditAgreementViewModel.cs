@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Threading;
+using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
@@ -15,6 +16,9 @@ using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
 using FenlaRa.Service.Contracts.Security;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using CustomerAddressDataViewModel = FenlaRa.Client.BackOffice.Wpf.Models.Shared.CustomerAddressDataViewModel;
+using YardListInformation = FenlaRa.Service.Contracts.BackOffice.YardListInformation;
+using SharedBindingTexts = FenlaRa.Service.Contracts.BackOffice.TextBindingName;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 {

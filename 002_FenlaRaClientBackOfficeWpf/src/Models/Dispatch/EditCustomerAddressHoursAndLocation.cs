@@ -337,9 +337,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
       var coordinates = addresses;
 
-      // When the helper reports OutsideZone, the user gets a warning and no map window opens.
+      // When the helper reports Unavailable, the user gets a warning and no map window opens.
       if (
-        MapHelper.RestServicesNeeded(coordinates.First()) == MapRestServicesNeeded.OutsideZone)
+        MapHelper.RestServicesNeeded(coordinates.First()) == MappingAvailability.Unavailable)
       {
         MessageBoxHelper.Show(FenlaRa.Client.BackOffice.Wpf.Classes.Helper.GetTextOptionsText(TextBindingName.NeedAddressToDisplayMap), "", MessageBoxButtons.OK, MessageBoxImages.Warning);
         return;

@@ -25,7 +25,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
   using FenlaRa.Service.Contracts.Security;
 
   using BackOfficeServices = FenlaRa.Service.Contracts.BackOffice;
-  using TextOptions = FenlaRa.Client.BackOffice.Wpf.Classes.TextOptions;
+  using TextOptions = FenlaRa.Client.BackOffice.Wpf.TextOptions;
+  using CustomerAddressDataViewModel = FenlaRa.Client.BackOffice.Wpf.Models.Shared.CustomerAddressDataViewModel;
 
   #endregion
   /// <summary>
@@ -775,9 +776,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
       
       var restNotNeeded = MapHelper.RestServicesNeeded(ids.First());
 
-      // When the helper reports that no lookup is needed, only a message is shown and the map does
+      // When the helper reports the location unavailable, only a message is shown and the map does
       // not open.
-      if (restNotNeeded == MapCoordinateRestServices.NoServicesNeeded)
+      if (restNotNeeded == MappingAvailability.Unavailable)
       {
         MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.NoMapMarkerMayExistYet));
         return;

@@ -10,7 +10,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Mapping;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Printing;
-using FenlaRa.Service.Contracts.BackOffice.DataContracts;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.Security;
 

@@ -8,11 +8,11 @@ using CODE.Framework.Services.Client;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Mapping;
-using FenlaRa.Client.BackOffice.Wpf.Interfaces;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     public class ListYardLocationViewModel : SearchViewModel
     {
         private bool _hasMapping;

@@ -9,7 +9,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Components;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
@@ -154,7 +153,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
         private void LoadStateList()
         {
-            foreach (var vm in StatesList.Where(st => st.Value != AbbreviatedUSTerritoriesandStates.NullValueDoNotUse))
+            foreach (var vm in StatesList.Where(st => st.Value != (int)AbbreviatedUSTerritoriesandStates.NullValueDoNotUse))
             {
                 StateList.Add(new EnumExtendedClass<AbbreviatedUSTerritoriesandStates>(vm.ItemType));
             }

@@ -7,12 +7,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch {
         /// setter can still assign null later.
         /// </summary>
         public MapDataModel() {
-            ExistingDirections = new List<ViewModels.Dispatch.DirectionsViewModel>();
+            ExistingDirections = new List<DirectionsViewModel>();
             Start = string.Empty;
             End = string.Empty;
         }
 
-        public List<ViewModels.Dispatch.DirectionsViewModel> ExistingDirections { get; set; }
+        public List<DirectionsViewModel> ExistingDirections { get; set; }
         public string Start { get; set; }
         public string End { get; set; }
 

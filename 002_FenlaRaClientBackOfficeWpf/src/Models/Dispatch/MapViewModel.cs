@@ -18,7 +18,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Mvvm.Views;
 using Microsoft.Maps.MapControl.WPF;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
@@ -28,10 +27,11 @@ using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
 using FenlaRa.Service.Contracts.BackOffice;
 using Telerik.Windows.Controls;
-using Location = Microsoft.Maps.MapControl.WPF.Location;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 {
+    using Location = Microsoft.Maps.MapControl.WPF.Location;
+    using CustomerAddressDataViewModel = FenlaRa.Client.BackOffice.Wpf.Models.Shared.CustomerAddressDataViewModel;
 // ReSharper disable ConvertToAutoProperty
     public class MapViewModel : StandardViewModel, IViewModelExtended
     {

@@ -29,7 +29,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
             // Each setter below already calls _parent.UpdateTotals(), so building a row refreshes
             // the parent's totals several times before the row is in the parent's list.
-            State = AbbreviatedUSTerritoriesandStates.Alabama;
+            State = AbbreviatedUSTerritoriesandStates.AL;
 
             Mileage = 0;
             Sequence = 1;

@@ -19,6 +19,8 @@ using FenlaRa.Service.Contracts.BackOffice.Information.WorkOrder;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.Security;
 using TaskStatus = FenlaRa.Service.Contracts.BackOffice.TaskStatus;
+using FenlaRa.Client.BackOffice.Wpf.Models.WorkOrder;
+using YardListInformation = FenlaRa.Service.Contracts.Security.YardListInformation;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 {
@@ -117,7 +119,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
         public bool EditDate
         {
-            get { return SelectedTrip != null && SelectedTrip.TripStatus != (int)TripStatus.Canceled && SelectedTrip.TripStatus != (int)TripStatus.NotAccepted && SelectedTrip.TripStatus != (int)TripStatus.Completed; }
+            get { return SelectedTrip != null && SelectedTrip.TripStatus != (int)TripStatus.Cancelled && SelectedTrip.TripStatus != (int)TripStatus.NotAccepted && SelectedTrip.TripStatus != (int)TripStatus.Completed; }
         }
 
         ViewAction _editTasksCmd;

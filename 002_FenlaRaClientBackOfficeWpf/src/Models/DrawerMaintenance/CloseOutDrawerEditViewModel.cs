@@ -10,7 +10,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
     using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     using FenlaRa.Client.BackOffice.Wpf.Models.Report;
     using FenlaRa.Client.BackOffice.Wpf.Models.User;
-    using FenlaRa.Client.BackOffice.Wpf.Models.Vendor;
     using FenlaRa.Service.Contracts.BackOffice;
 
     /// <summary>

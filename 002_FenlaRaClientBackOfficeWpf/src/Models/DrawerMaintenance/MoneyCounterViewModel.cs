@@ -32,7 +32,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
            
 
             Actions.Add(new ViewAction(@"Cancel",
-               customActivationMethod: (a, o) => Cancel()));
+               customActivationMethod: (a, o) => this.Cancel()));
 
             CopyListOfLineItems(denominationList);
             // A non-zero total passed in replaces the sum just worked out from the copied lines;
@@ -136,7 +136,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
         {
             var lastScaleSelected = new ScaleOptionDataViewModel();
            
-            var ticketData = new Models.Buy.JpeggerCaptureDataModel();
+            var ticketData = new Buy.JpeggerCaptureDataModel();
 
             // The keypad opens through the scale dialog in count mode, seeded with the selected
             // line's current count.
@@ -146,7 +146,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
 
                 lastScaleSelected.Value = SelectedDenomination.Count;
 
-                Shared.ScaleHelperViewModel.CallScale(new ScaleParameters { ScaleStyle = scaleStyle, LastScaleSelected = lastScaleSelected, TicketData = ticketData, GrossOrQuantityValue = grossOrQuantityValue }, ScaleCallback);
+                ScaleHelperViewModel.CallScale(new ScaleParameters { ScaleStyle = scaleStyle, LastScaleSelected = lastScaleSelected, TicketData = ticketData, GrossOrQuantityValue = grossOrQuantityValue }, ScaleCallback);
 
             
         }

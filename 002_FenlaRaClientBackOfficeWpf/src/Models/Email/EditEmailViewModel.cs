@@ -363,7 +363,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
                 {
                     if (response.Success)
                     {
-                        StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == ApplicationTextTranslationData.EmailAdd).Text, ApplicationStatus.Ready, DispatcherPriority.ApplicationIdle);
+                        StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EmailSavedStatus).Text, ApplicationStatus.Ready, DispatcherPriority.ApplicationIdle);
                         ClearInformation();
                         GetEmails();
                     }
@@ -413,7 +413,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
                 {
                     if (response.Success)
                     {
-                        StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == ApplicationTextTranslationData.EmailDelete).Text, ApplicationStatus.Ready, DispatcherPriority.ApplicationIdle);
+                        StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EmailDeletedStatus).Text, ApplicationStatus.Ready, DispatcherPriority.ApplicationIdle);
                         ClearInformation();
                         GetEmails();
                     }
@@ -426,7 +426,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
         private void DeleteEmailRequest()
         {
             MessageBoxHelper.Show(
-                string.Format(TextOptions.TextList.First(t => t.BindingCodeEnum == ApplicationTextTranslationData.DeleteEmail).Text, SelectedEmail.Email.Name),
+                string.Format(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EmailDeleteConfirmation).Text, SelectedEmail.Email.Name),
                 messageBoxButton: MessageBoxButtons.YesNo,
                 messageBoxImage: MessageBoxImages.Question,
                 closedAction: DeleteEmailConfirmed, priority: DispatcherPriority.ApplicationIdle);
@@ -577,7 +577,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
                 @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z";
             var result =  System.Text.RegularExpressions.Regex.IsMatch(emailAddress, patternStrict, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             if (!result)
-                StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == ApplicationTextTranslationData.EmailNotValid).Text, ApplicationStatus.Ready, DispatcherPriority.ApplicationIdle);
+                StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EmailInvalidStatus).Text, ApplicationStatus.Ready, DispatcherPriority.ApplicationIdle);
 
             return result;
         }
@@ -637,7 +637,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
                 {
                     if (response.Success)
                     {
-                        StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == ApplicationTextTranslationData.EmailAdd).Text, ApplicationStatus.Ready, DispatcherPriority.ApplicationIdle);
+                        StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EmailSavedStatus).Text, ApplicationStatus.Ready, DispatcherPriority.ApplicationIdle);
                         ClearInformation();
                         if (ById)
                             GetEmail();

@@ -14,7 +14,6 @@ using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.TranslatedText;
 using FenlaRa.Service.Contracts.Security;
 using FenlaRa.Service.Contracts.Security.RequestAndResponse;
 using System.Windows.Controls;

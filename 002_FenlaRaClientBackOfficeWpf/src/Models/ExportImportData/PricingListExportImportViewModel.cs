@@ -13,7 +13,7 @@ using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Spreadsheet;
-using Excel;
+using ExcelDataReader;
 using Microsoft.Office.Interop.Excel;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
@@ -23,6 +23,7 @@ using FenlaRa.Service.Contracts.Security;
 using Application = Microsoft.Office.Interop.Excel.Application;
 using Colors = System.Windows.Media.Colors;
 using PropertyDescriptor = System.ComponentModel.PropertyDescriptor;
+using YardListInformation = FenlaRa.Service.Contracts.BackOffice.YardListInformation;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
 {
@@ -954,8 +955,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
                     {
                         // The first sheet row has to hold the column names, because every row
                         // lookup below is by header name.
-                        reader.IsFirstRowAsColumnNames = true;
-                        DataSet result = reader.AsDataSet();
+                        DataSet result = reader.AsDataSet(new ExcelDataSetConfiguration { ConfigureDataTable = r => new ExcelDataTableConfiguration { UseHeaderRow = true } });
                         if (result == null)
                         {
                             _errorString.Add(string.Format("Unable to read in the file, {0}, as an excel file", file));
@@ -1022,8 +1022,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
                 {
                     using (IExcelDataReader reader = fileExtension.ToLowerInvariant() == ".xls" ? ExcelReaderFactory.CreateBinaryReader(stream) : ExcelReaderFactory.CreateOpenXmlReader(stream))
                     {
-                        reader.IsFirstRowAsColumnNames = true;
-                        DataSet result = reader.AsDataSet();
+                        DataSet result = reader.AsDataSet(new ExcelDataSetConfiguration { ConfigureDataTable = r => new ExcelDataTableConfiguration { UseHeaderRow = true } });
                         if (result == null)
                         {
                             _errorString.Add(string.Format("Unable to read in the file, {0}, as an excel file", file));
@@ -1101,8 +1100,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
                 {
                     using (IExcelDataReader reader = fileExtension.ToLowerInvariant() == ".xls" ? ExcelReaderFactory.CreateBinaryReader(stream) : ExcelReaderFactory.CreateOpenXmlReader(stream))
                     {
-                        reader.IsFirstRowAsColumnNames = true;
-                        DataSet result = reader.AsDataSet();
+                        DataSet result = reader.AsDataSet(new ExcelDataSetConfiguration { ConfigureDataTable = r => new ExcelDataTableConfiguration { UseHeaderRow = true } });
                         if (result == null)
                         {
                             _errorString.Add(string.Format("Unable to read in the file, {0}, as an excel file", file));

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Commands.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information.FlatFile;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;

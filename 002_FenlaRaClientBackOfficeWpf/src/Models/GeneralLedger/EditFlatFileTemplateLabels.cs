@@ -1,12 +1,10 @@
 using System.Windows.Threading;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Commands.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information.FlatFile;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FlatFile;
-using FenlaRa.Service.Contracts.BackOffice.Strings;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger {
     /// <summary>

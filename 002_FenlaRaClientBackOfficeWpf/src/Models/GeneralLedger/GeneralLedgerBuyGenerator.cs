@@ -114,7 +114,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
                     var truncated = new GlPurchasesAndPaymentsReportInformation
                     {
                         Category = "FenlaRa WriteOff Payments",
-                        GlType = GeneralLedgerInformationPostTypes.WriteOffPayment,
+                        GlType = (int)GlTransferItemType.WriteOffPayment,
                         WriteOffPayToCompany = item.WriteOffPayToCompany,
                         WriteOffPaidDate = item.WriteOffPaidDate,
                         WriteOffAmountPaid =
@@ -140,12 +140,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
 
                 // Only kiosk (EzCash) payment rows with a cash remainder give an extra
                 // cash-payment row, carrying CashRemainderPaid as the cash amount paid.
-                if (item.GlType == GeneralLedgerInformationPostTypes.EzCashPayment && item.CashRemainderPaid != decimal.Zero)
+                if (item.GlType == (int)GlTransferItemType.EzCashPayment && item.CashRemainderPaid != decimal.Zero)
                 {
                     var remainder = new GlPurchasesAndPaymentsReportInformation
                     {
                         Category = "FenlaRa Cash Payments",
-                        GlType = GeneralLedgerInformationPostTypes.CashPayment,
+                        GlType = (int)GlTransferItemType.CashPayment,
                         CashId = item.CashId,
                         CashPayToCompany = item.CashPayToCompany,
                         CashPaidDate = item.CashPaidDate,

@@ -8,8 +8,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Xml.Linq;
-using CODE.Framework.Wpf.Theme.Metro.StandardViews;
-using Image = CODE.Framework.Wpf.Theme.Metro.StandardViews.Image;
+using FenlaRa.GeneralLedger.Objects.Helpers;
+using Image = System.Windows.Controls.Image;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
 {

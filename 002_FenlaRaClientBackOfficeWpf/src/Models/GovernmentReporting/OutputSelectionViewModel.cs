@@ -1,8 +1,6 @@
-using FenlaRa.Client.BackOffice.Wpf.Commands.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting.Model;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FileSelectionOrder = FenlaRa.Service.Contracts.BackOffice.FileSelectionOrder;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FenlaRa.Service.Contracts.BackOffice;
-using Text = FenlaRa.Service.Contracts.BackOffice.Strings.Text;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting {
     /// <summary>

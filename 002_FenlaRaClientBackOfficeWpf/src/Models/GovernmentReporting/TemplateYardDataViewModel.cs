@@ -3,7 +3,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Client.BackOffice.Wpf.Commands.Helpers;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting {
     /// <summary>

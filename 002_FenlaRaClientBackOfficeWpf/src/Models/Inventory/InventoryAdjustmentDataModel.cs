@@ -82,7 +82,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
 			// This resolves to the Pound or Ton entry according to the yard's scale setting. It is
 			// null when UnitList has no such entry.
-			_yardUnit = UnitList.FirstOrDefault(unit => unit.CodeValue == (YardOptions.DefaultScaleWeight == DefaultScaleWeight.Pounds ? ConversionWeight.Pound.ToString() : ConversionWeight.Ton.ToString()));
+			_yardUnit = UnitList.FirstOrDefault(unit => unit.CodeValue == (YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB ? ConversionWeight.LB.ToString() : ConversionWeight.Ton.ToString()));
 
 			// Each row gets a fresh Id, and the scale uses it as the weight log reference.
 			Id = Guid.NewGuid();
@@ -243,7 +243,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 // Enum.Parse throws if the unit text is not a ConversionWeight name, so UnitList
                 // code values and scale units must match those names.
                 var tu = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), _unitOfMeasure);
-                var yu = YardOptions.DefaultScaleWeight == DefaultScaleWeight.Pounds ? ConversionWeight.Pound : ConversionWeight.Ton;
+                var yu = YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB ? ConversionWeight.LB : ConversionWeight.Ton;
                 // AdjustmentAverageCost is kept in the yard's scale unit (Pound or Ton). This
                 // converts it into the unit chosen for the line. Assigning AverageCost also reruns
                 // RecalculateCost, so Cost and SuggestedCost follow the new unit.

@@ -11,11 +11,9 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
-using FenlaRa.Client.BackOffice.Wpf.Models.Security;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.Security;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 {
@@ -485,7 +483,7 @@ Positive weights increase loose inventory.";
             // made.
             if (ComputerSettings.ScaleDataList.Count == 0)
             {
-                Controller.Notification(FenlaRa.Client.BackOffice.Wpf.Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ScaleSetup).Text.Replace("<br>", Environment.NewLine));
+                Controller.Notification(FenlaRa.Client.BackOffice.Wpf.TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ScaleSetup).Text.Replace("<br>", Environment.NewLine));
                 return;
             }
             // The current loose weight is passed as the starting value for the scale dialog.
@@ -569,7 +567,7 @@ Positive weights increase loose inventory.";
             // Compared with the from parameter: true means the source side.
             const bool updateFrom = true;
             if (MovementAdjustment == null) return;
-            var defaultUnit = UnitList.FirstOrDefault(u => u.CodeValue == (YardOptions.DefaultScaleWeight == DefaultScaleWeight.Pounds ? ConversionWeight.LB.ToString() : ConversionWeight.TN.ToString()));
+            var defaultUnit = UnitList.FirstOrDefault(u => u.CodeValue == (YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB ? ConversionWeight.LB.ToString() : ConversionWeight.TN.ToString()));
             // Uses the item's default unit if UnitList has it; otherwise pounds or tons according
             // to the yard's default scale weight setting.
             var unit = UnitList.FirstOrDefault(u => u.CodeValue == inventory.DefaultUnitOfMeasure) ?? defaultUnit;
@@ -592,7 +590,7 @@ Positive weights increase loose inventory.";
                     CostUnitOfMeasure = unit.CodeValue,
                     LooseWeight = Decimal.Zero,
                     UserId = FenlaRaPrincipal.CurrentUserId,
-                    AdjustmentType = AdjustmentType.Movement,
+                    AdjustmentType = (int)AdjustmentType.Movement,
                     SelectedDate = DateTime.Now.Date,
                     SelectedTime = DateTime.Now,
                 });
@@ -623,7 +621,7 @@ Positive weights increase loose inventory.";
                     CostUnitOfMeasure = unit.CodeValue,
                     LooseWeight = Decimal.Zero,
                     UserId = FenlaRaPrincipal.CurrentUserId,
-                    AdjustmentType = AdjustmentType.Movement,
+                    AdjustmentType = (int)AdjustmentType.Movement,
                     SelectedDate = DateTime.Now.Date,
                     SelectedTime = DateTime.Now,
                 });
@@ -659,7 +657,7 @@ Positive weights increase loose inventory.";
         /// </summary>
         private void Add()
         {
-            var defaultUnit = UnitList.FirstOrDefault(u => u.CodeValue == (YardOptions.DefaultScaleWeight == DefaultScaleWeight.Pounds ? ConversionWeight.LB.ToString() : ConversionWeight.TN.ToString()));
+            var defaultUnit = UnitList.FirstOrDefault(u => u.CodeValue == (YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB ? ConversionWeight.LB.ToString() : ConversionWeight.TN.ToString()));
             var unit = UnitList.FirstOrDefault(u => u.CodeValue == SelectedInventory.DefaultUnitOfMeasure) ?? defaultUnit;
             YardListDataViewModel yard = YardCollection.FirstOrDefault(y => y.Id == SelectedInventory.YardId);
             InventoryAdjustmentDataModel adjustment = new InventoryAdjustmentDataModel(null, false)
@@ -673,7 +671,7 @@ Positive weights increase loose inventory.";
                 CostUnitOfMeasure = unit.CodeValue,
                 LooseWeight = Decimal.Zero,
                 UserId = FenlaRaPrincipal.CurrentUserId,
-                AdjustmentType = AdjustmentType.Correction,
+                AdjustmentType = (int)AdjustmentType.Correction,
                 SelectedDate = _loadedInventoryTime == null ? DateTime.Now.Date : _loadedInventoryTime.Value.Date,
                 SelectedTime = _loadedInventoryTime == null ? DateTime.Now : Convert.ToDateTime(_loadedInventoryTime.Value.ToLongTimeString()),
                 YardName = (yard == null ? "" : yard.Name),
@@ -696,7 +694,7 @@ Positive weights increase loose inventory.";
                 UserId = FenlaRaPrincipal.CurrentUserId,
                 SelectedDate = DateTime.Now.Date,
                 SelectedTime = DateTime.Now,
-                AdjustmentType = AdjustmentType.Movement,
+                AdjustmentType = (int)AdjustmentType.Movement,
                 CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear),
                 IsMovement = true
             };
@@ -908,7 +906,7 @@ Positive weights increase loose inventory.";
                     // A null description is sent as an empty string.
                     if (result.AdjustmentDescription == null)
                         result.AdjustmentDescription = string.Empty;
-                    result.AdjustmentType = AdjustmentType.Correction;
+                    result.AdjustmentType = (int)AdjustmentType.Correction;
                     request.InventoryAdjustments.Add(result);
                 }
             }
@@ -918,7 +916,7 @@ Positive weights increase loose inventory.";
                 Mapper.Map(selectedAdjustmentOnly, result);
                 if (result.AdjustmentDescription == null)
                     result.AdjustmentDescription = string.Empty;
-                result.AdjustmentType = AdjustmentType.Correction;
+                result.AdjustmentType = (int)AdjustmentType.Correction;
                 request.InventoryAdjustments.Add(result);
             }
 
@@ -992,13 +990,13 @@ Positive weights increase loose inventory.";
                 var request1 = new InventoryAdjustmentInformation
                 {
                     Id = MovementAdjustment.Id,
-                    AdjustmentStatus = AdjustmentStatus.Void,
+                    AdjustmentStatus = (int)AdjustmentStatus.Void,
                     UserId = userId
                 };
                 var request2 = new InventoryAdjustmentInformation
                 {
                     Id = MovementAdjustment.AssociateId.Value,
-                    AdjustmentStatus = AdjustmentStatus.Void,
+                    AdjustmentStatus = (int)AdjustmentStatus.Void,
                     UserId = userId
                 };
                 request.InventoryAdjustments.Add(request1);
@@ -1124,7 +1122,7 @@ Positive weights increase loose inventory.";
         public void Cancel()
         {
 
-            MessageBoxHelper.Show(TranslateText(TextBindingName.CancelInventoryConfirmation), TranslateText(TextBindingName.Attention),
+            MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.CancelInventoryConfirmation), Helper.GetTextOptionsText(TextBindingName.Attention),
                                   MessageBoxButtons.YesNoCancel, MessageBoxImages.Information, (MessageBoxResult x) =>
                                   {
                                       if (x.ModelMessageBox.Result == MessageBoxResults.Yes)
@@ -1159,7 +1157,7 @@ Positive weights increase loose inventory.";
         private void Delete()
         {
             if (SelectedAdjustment == null) return;
-            SelectedAdjustment.AdjustmentStatus = AdjustmentStatus.Void;
+            SelectedAdjustment.AdjustmentStatus = (int)AdjustmentStatus.Void;
             SaveAdjustment(0, SelectedAdjustment);
         }
 
@@ -1275,7 +1273,7 @@ Positive weights increase loose inventory.";
             AsyncWorker.Execute(() => GetInventoryAdjustments(new GetInventoryAdjustmentsRequest
                 {
                     InventoryId = SelectedInventory.Id,
-                    AdjustmentType = AdjustmentType.Correction,
+                    AdjustmentType = (int)AdjustmentType.Correction,
                     BeginningDate = CurrentInventoryDateTime
                 }),
                 (GetInventoryAdjustmentsResponse response) =>
@@ -1349,7 +1347,7 @@ Positive weights increase loose inventory.";
             AsyncWorker.Execute(() => GetInventoryAdjustment(new GetInventoryAdjustmentRequest
             {
                 AdjustmentId = adjustmentId,
-                AdjustmentType = AdjustmentType.Correction
+                AdjustmentType = (int)AdjustmentType.Correction
             }),
                 (GetInventoryAdjustmentResponse response) =>
                 {
@@ -1411,7 +1409,7 @@ Positive weights increase loose inventory.";
             AsyncWorker.Execute(() => GetInventoryAdjustment(new GetInventoryAdjustmentRequest
             {
                 AdjustmentId = _adjustmentId,
-                AdjustmentType = AdjustmentType.Movement
+                AdjustmentType = (int)AdjustmentType.Movement
             }),
                 (GetInventoryAdjustmentResponse response) =>
                 {

@@ -11,6 +11,8 @@ using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Service.Contracts.BackOffice;
 using Mapper = CODE.Framework.Core.Utilities.Mapper;
+using InventoryAdjustmentType = FenlaRa.Service.Contracts.BackOffice.AdjustmentType;
+using InventoryStatus = FenlaRa.Service.Contracts.BackOffice.AdjustmentStatus;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 {
@@ -276,9 +278,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                         // Enum.Parse throws if the movement's unit text is not a ConversionWeight
                         // member name.
                         var convFrom = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), mv.UnitOfMeasure);
-                        var convTo = YardOptions.DefaultScaleWeight == DefaultScaleWeight.Pound
-                            ? ConversionWeight.Pound
-                            : ConversionWeight.KiloGram;
+                        var convTo = YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB
+                            ? ConversionWeight.LB
+                            : ConversionWeight.KG;
 
                         var loose = UnitConverter.ConvertToUnit(mv.LooseWeight, convTo, convFrom);
                         InitialCumulativeLoose = InitialCumulativeLoose + loose;
@@ -370,9 +372,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 UnitList.FirstOrDefault(
                     unit =>
                     unit.CodeValue ==
-                    (YardOptions.DefaultScaleWeight == DefaultScaleWeight.Pound
-                         ? ConversionWeight.Pound.ToString()
-                         : ConversionWeight.KiloGram.ToString()));
+                    (YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB
+                         ? ConversionWeight.LB.ToString()
+                         : ConversionWeight.KG.ToString()));
 
             var invUnit =
                 UnitList.FirstOrDefault(unit => unit.CodeValue == inventory.DefaultUnitOfMeasure) ??
@@ -561,7 +563,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                                         UnitList.FirstOrDefault(
                                             unit =>
                                             unit.CodeValue ==
-                                            (YardOptions.DefaultScaleWeight == DefaultScaleWeight.Pound
+                                            (YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB
                                                  ? "LB"
                                                  : "KG"));
 

@@ -9,7 +9,6 @@ using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Enumerations;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Service.Contracts.BackOffice;
@@ -208,7 +207,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             sink.ViewClosed += CloneFormClosed;
             // The clone screen receives this model as its parameter; once it closes, the parent
             // info is cleared and the related list reloaded.
-            Controller.Action("Inventory", "Edit", new ModelParameter<InventoryEditModel>(Model), sink);
+            Controller.Action("Inventory", "Edit", new ModelParameter<InventoryEditViewModel>(this), sink);
         }
 
         public void Delete()
@@ -579,7 +578,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         private DefaultScaleWeight GetYardDefaultUnit()
         {
             // Lb is the fallback for both an unselected yard and a failed lookup.
-            var selectedYard = DefaultScaleWeight.Lb;
+            var selectedYard = DefaultScaleWeight.LB;
             if (Model.YardId == Guid.Empty)
                 return selectedYard;
 
@@ -671,7 +670,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         /// </summary>
         private void LoadCloneInventoryData(InventoryEditViewModel clone)
         {
-            Mapper.Map(clone, Model);
+            Mapper.Map(clone.Model, Model);
             Model.YardId = Guid.Empty;
             Model.IsParentItem = false;
             Model.DeleteEnabled = true;

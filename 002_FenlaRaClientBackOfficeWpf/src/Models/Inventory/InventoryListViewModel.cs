@@ -14,7 +14,6 @@ using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.Helpers.Extensions;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.Security;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 {

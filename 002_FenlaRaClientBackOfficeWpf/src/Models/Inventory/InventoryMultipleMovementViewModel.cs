@@ -13,6 +13,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using Mapper = CODE.Framework.Core.Utilities.Mapper;
+using InventoryAdjustmentStatus = FenlaRa.Service.Contracts.BackOffice.AdjustmentStatus;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 {
@@ -643,7 +644,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         Movement.FromAdjustments.Add(newFromAdjustment);
       }
 
-      ConversionWeight scaleWeight = YardOptions.DefaultScaleWeight == DefaultScaleWeight.Pounds ? ConversionWeight.Pounds : ConversionWeight.Tons;
+      ConversionWeight scaleWeight = YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB ? ConversionWeight.LB : ConversionWeight.Tons;
       // The source unit must be the name of a ConversionWeight member, or Enum.Parse throws and
       // nothing is saved.
       var unit = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), baseAdjustment.UnitOfMeasure);

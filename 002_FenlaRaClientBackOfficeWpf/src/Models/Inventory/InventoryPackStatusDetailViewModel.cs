@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using System.Printing;
 using System.Windows.Data;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
@@ -103,7 +102,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             get
             {
                 // Any unit other than Pounds is labelled "Kg".
-                return YardOptions.DefaultScaleWeight == DefaultScaleWeight.Pounds ? "Lb" : "Kg";
+                return YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB ? "Lb" : "Kg";
             }
         }
 

@@ -19,6 +19,7 @@ using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Repositories;
 using FenlaRa.Service.Contracts.BackOffice;
+using FenlaRa.Client.BackOffice.Wpf.ViewModels.AdjustmentReason_AdjustmentReason;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 {

@@ -17,7 +17,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
     using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
     using FenlaRa.Service.Contracts.BackOffice;
     using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-    using FenlaRa.Service.Contracts.Security;
+    using TextOptions = FenlaRa.Client.BackOffice.Wpf.TextOptions;
 
     /// <summary>
     /// Inventory Status view model

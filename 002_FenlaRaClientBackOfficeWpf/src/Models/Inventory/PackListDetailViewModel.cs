@@ -44,32 +44,32 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             LoadData();
 
             // When a pack is selected, the preview narrows the report to that pack's tag number.
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.FULLSIZE_TELERIK_REPORTS)).Text, false, (a, o) => PreviewHistory(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Preview"));
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.BUTTON_CLOSE)).Text, false, (a, o) => Controller.CloseViewForModel(this), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane"));
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.FULLSIZE_TELERIK_REPORTS)).Text, false, (a, o) => PreviewHistory(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Preview"));
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.BUTTON_CLOSE)).Text, false, (a, o) => Controller.CloseViewForModel(this), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane"));
         }
 
         #region Binding Source
 
-        public string ViewTitle { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.PACK_PROCESS_STATUS)).Text; } }
-        public string StatusDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.Status)).Text; } }
-        public string PackTypeDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.Pack)).Text; } }
-        public string DescriptionDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.Description)).Text; } }
-        public string TagNumberDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.Tag)).Text; } }
-        public string ProcessedDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.PROCESSED)).Text; } }
-        public string SoldDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.SOLD)).Text; } }
-        public string VoidDateDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.VoidDate)).Text; } }
-        public string GrossDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.Gross)).Text; } }
-        public string TareDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.Tare)).Text; } }
-        public string QuantityDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.QUANTITY)).Text; } }
-        public string NetDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.Net)).Text; } }
-        public string LocationDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.Location)).Text; } }
-        public string RowDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.ROW)).Text; } }
-        public string BeginningDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.BEGINNING)).Text; } }
-        public string PurchasedDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.PURCHASED)).Text; } }
-        public string ShippedDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.SHIPPED)).Text; } }
-        public string AvailableDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (FenlaRa.BackOffice.Framework.PrecompiledTextBinding.AVAILABLE)).Text; } }
-        public string CodeDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.Code)).Text; } }
-        public string CurrentInventoryMonthDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (Service.Contracts.BackOffice.PrecompiledTextBinding.CurrentInventoryMonth)).Text; } }
+        public string ViewTitle { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.PACK_PROCESS_STATUS)).Text; } }
+        public string StatusDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Status)).Text; } }
+        public string PackTypeDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Pack)).Text; } }
+        public string DescriptionDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Description)).Text; } }
+        public string TagNumberDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Tag)).Text; } }
+        public string ProcessedDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.PROCESSED)).Text; } }
+        public string SoldDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.SOLD)).Text; } }
+        public string VoidDateDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.VoidDate)).Text; } }
+        public string GrossDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Gross)).Text; } }
+        public string TareDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Tare)).Text; } }
+        public string QuantityDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.QUANTITY)).Text; } }
+        public string NetDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Net)).Text; } }
+        public string LocationDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Location)).Text; } }
+        public string RowDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.ROW)).Text; } }
+        public string BeginningDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.BEGINNING)).Text; } }
+        public string PurchasedDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.PURCHASED)).Text; } }
+        public string ShippedDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.SHIPPED)).Text; } }
+        public string AvailableDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.AVAILABLE)).Text; } }
+        public string CodeDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Code)).Text; } }
+        public string CurrentInventoryMonthDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.CurrentInventoryMonth)).Text; } }
         public string InventoryCode { get; set; }
         public string PrintDescription { get; set; }
 

@@ -149,7 +149,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings
             }
         }
 
-        public SearchViewModel Search
+        public Edit.SearchViewModel Search
         {
             get { return _search; }
             set
@@ -467,7 +467,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings
             General = new GeneralViewModel(_settingsId);
             General.Alert += GeneralAlert;
             General.LoadHandler += OnGeneralLoad;
-            Search = new SearchViewModel(_settingsId);
+            Search = new Edit.SearchViewModel(_settingsId);
             Buy = new BuyViewModel(_settingsId);
             Sell = new SellViewModel(_settingsId);
             Peripherals = new PeripheralsViewModel(_settingsId);
@@ -844,7 +844,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings
         private ViewActionLite _makeUserSettingsCommand;
         private PeripheralsViewModel _peripherals;
         private PrintingViewModel _printing;
-        private SearchViewModel _search;
+        private Edit.SearchViewModel _search;
         private LocalComputerSettingsTabItem _selectedTab;
         private SellViewModel _sell;
         private ICollection<LocalComputerSettingsTabItem> _tabCollection;

@@ -11,7 +11,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Views;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.Security.Enums;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Location
 {

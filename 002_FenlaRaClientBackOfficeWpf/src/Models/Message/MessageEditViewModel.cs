@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Media;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
-using CODE.Framework.Services.Contracts;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;

@@ -7,12 +7,7 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.Information.Report;
-using FenlaRa.Service.Contracts.BackOffice.Requests.Report;
-using FenlaRa.Service.Contracts.BackOffice.Responses.Report;
-using FenlaRa.Service.Contracts.BackOffice.Responses.Shared;
 using System.Windows;
-using FenlaRa.Service.Contracts.BackOffice.PagedList.Interfaces;
-using FilteredListObjects = FenlaRa.Service.Contracts.BackOffice.Information.Shared.FilteredListObjects;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 {
@@ -707,12 +702,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 NotifyChanged("PackStatus");
             }
         }
-
-        /// <summary>
-        ///   Gets or sets the parameters for the currently selected report
-        /// </summary>
-        public ObservableCollection<ReportParameterViewModel> Parameters { get; set; }
-
 
         /// <summary>
         /// Enabling the inputs collapses the multi-yard selection and disabling them shows it, so

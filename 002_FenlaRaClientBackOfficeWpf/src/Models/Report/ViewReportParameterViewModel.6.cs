@@ -9,12 +9,9 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Models.Currency;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.Yard;
-using FenlaRa.Client.BackOffice.Wpf.Models.Alert;
-using FenlaRa.GeneralLedger.Objects;
 using FenlaRa.Service.Contracts.BackOffice;
 using System.ComponentModel;
 using System.Linq;
-using CODE.Framework.Wpf.Utilities;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 {

@@ -3,15 +3,12 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
-using FenlaRa.Client.BackOffice.Wpf.Views.Report.QuickDate;
 using FenlaRa.Client.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Information.HardwareDevice;
 using FenlaRa.Service.Contracts.BackOffice.Information.Report;
 using FenlaRa.Service.Contracts.BackOffice.Information.Shared;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Report;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TextOption;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
 using System;
 using System.Collections.Generic;
@@ -19,21 +16,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
-using CODE.Framework.Wpf.Utilities;
 using System.Windows.Controls;
-using FenlaRa.Client.BackOffice.Wpf.Classes.FenlaRaServices;
 using FenlaRa.Client.BackOffice.Wpf.Models.Yard;
 using FenlaRa.Client.BackOffice.Wpf.Views;
-using FenlaRa.Client.BackOffice.Wpf.Views.HardwareDevice;
-using FenlaRa.Client.BackOffice.Wpf.Views.Report;
 using FenlaRa.Devices;
 using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
-using FenlaRa.Service.Contracts.BackOffice.Information.TextOption;
-using FenlaRa.Service.Contracts.BackOffice.Interfaces.Client;
-using FenlaRa.Client.BackOffice.Wpf.Views.Setup.DrawersSetup;
-using FenlaRa.Client.BackOffice.Wpf.Views.SetupDesk.Drawer;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.RegisterSetup;
-using FenlaRa.Client.BackOffice.Wpf.Models.Setup.DrawersSetup;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 {

@@ -11,30 +11,19 @@ using CODE.Framework.Wpf.Mvvm;
 using Telerik.Reporting;
 using Telerik.ReportViewer.Wpf;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Models.Accounting;
-using FenlaRa.Client.BackOffice.Wpf.Models.Billing;
 using FenlaRa.Client.BackOffice.Wpf.Models.Certificate;
 using FenlaRa.Client.BackOffice.Wpf.Models.Commodity;
-using FenlaRa.Client.BackOffice.Wpf.Models.Container;
-using FenlaRa.Client.BackOffice.Wpf.Models.Contract;
-using FenlaRa.Client.BackOffice.Wpf.Models.CounterOffer;
 using FenlaRa.Client.BackOffice.Wpf.Models.Currency;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.Dispatch;
-using FenlaRa.Client.BackOffice.Wpf.Models.Receiving;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
 using FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder;
 using FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Args;
-using FenlaRa.Client.BackOffice.Wpf.Service;
-using FenlaRa.Client.BackOffice.Wpf.Views.Shared;
-using FenlaRa.Client.BackOffice.Wpf.Views.System;
 using FenlaRa.Client.Helpers;
 using FenlaRa.Client.Helpers.Extensions;
-using FenlaRa.Report;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Certificate;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service .Contracts.Security;
 
@@ -161,27 +150,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         /// single source the report run reads from.
         /// </summary>
         public ObservableCollection<ReportParameterViewModel> Parameters { get; set; }
-
-        public ObservableCollection<QuickDate> QuickDates { get; set; }
-        public ObservableCollection<QuickDate> QuickDates2 { get; set; }
-        public ObservableCollection<QuickDate> QuickDates3 { get; set; }
-        public ObservableCollection<QuickDate> QuickDatesCompare { get; set; }
-
-        public Guid ReportId { get; set; }
-
-        public string ReportName { get; set; }
-
-        /// <summary>
-        /// These preset selections are plain auto-properties. Setting them to null when dates stop
-        /// matching raises no change notification by itself.
-        /// </summary>
-        public QuickDate SelectedQuickDate { get; set; }
-
-        public QuickDate SelectedQuickDateCompare { get; set; }
-
-        public QuickDate SelectedQuickDate2 { get; set; }
-
-        public QuickDate SelectedQuickDate3 { get; set; }
 
         public ViewReportParameterViewModel()
         {

@@ -2,9 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Utilities;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Views.RulesEngine;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine

@@ -8,15 +8,8 @@ using System.Windows.Media;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Devices;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.Common;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
-using FenlaRa.Client.BackOffice.Wpf.Models.Commercial;
-using FenlaRa.Client.BackOffice.Wpf.Models.Purchasing;
-using FenlaRa.Client.BackOffice.Wpf.Models.Security;
-using FenlaRa.Client.BackOffice.Wpf.Models.System;
-using FenlaRa.Client.BackOffice.Wpf.Classes.DataSource;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using CODE.Framework.Wpf.Layout;
 

@@ -185,7 +185,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 {
                     return AddressType;
                 }
-                return Classes.TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.MnuDefault).Text;
+                return TextOptions.TextList.First(t => t.BindingCodeEnum == Service.Contracts.BackOffice.TextBindingName.MnuDefault).Text;
             }
         }
 

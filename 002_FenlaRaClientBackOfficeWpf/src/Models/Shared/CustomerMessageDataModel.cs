@@ -6,23 +6,11 @@ using System.Windows.Media;
 using CODE.Framework.Services.Client;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Devices;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Settings;
-using FenlaRa.Client.BackOffice.Wpf.Models.Common;
-using FenlaRa.Client.BackOffice.Wpf.Models.Cashier;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
-using FenlaRa.Client.BackOffice.Wpf.Models.Purchasing;
-using FenlaRa.Client.BackOffice.Wpf.Models.Commercial;
-using FenlaRa.Client.BackOffice.Wpf.Models.ScaleMaster;
-using FenlaRa.Client.BackOffice.Wpf.WCFServiceReference;
-using FenlaRa.Client.BackOffice.Wpf.Models.System;
-using FenlaRa.Client.BackOffice.Wpf.Resources;
 using WindowsInput;
-using FenlaRa.Client.BackOffice.Wpf.Classes.DevicesWeb;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Client.BackOffice.Wpf.Views.PurchasingView;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 {

@@ -6,7 +6,6 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
-using FenlaRa.Client.BackOffice.Wpf.Views.Reporting;
 using FenlaRa.Service.Contracts.BackOffice;
 using CODE.Framework.Core.Utilities;
 

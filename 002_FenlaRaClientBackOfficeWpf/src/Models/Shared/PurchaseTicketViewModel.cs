@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Threading;
 
+using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
@@ -1082,7 +1083,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 
             // Only EzCheckCash payments whose receipt number parses as an int ask for a barcode.
             // Every other payment prints with barcode "0".
-            if (SelectedCashierTransactLineItem.PaymentMethod == (int)PaymentMethodType.EzCheckCash)
+            if (SelectedCashierTransactLineItem.PaymentMethod == (int)PaymentMethod.EzCash)
             {
                 var receiptNo = 0;
                 if (int.TryParse(SelectedCashierTransactLineItem.ReceiptNumber, out receiptNo))
@@ -1305,7 +1306,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 return;
             }
 
-            if (SelectedCashierTransactLineItem.PaymentMethod == (int)PaymentMethodType.EzCheckCash)
+            if (SelectedCashierTransactLineItem.PaymentMethod == (int)PaymentMethod.EzCash)
             {
                 var receiptNo = 0;
                 if (Int32.TryParse(SelectedCashierTransactLineItem.ReceiptNumber, out receiptNo))
@@ -1648,7 +1649,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 
         private void LoadRolePermissions()
         {
-            _canUnlockTicket = Helper.LoadRolePermission(RolePermissionType.UnlockTicket);
+            _canUnlockTicket = Helper.LoadRolePermission((int)RoleType.Unlock_Ticket);
 
             // This is one of four counted load steps, together with LoadTicket,
             // LoadAccountsPayable and LoadAccountInformation. Whichever step raises _loadCount to
@@ -1718,7 +1719,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                         // Only active deductions that carry a non-empty weight description are
                         // added to the line's DeductWeight. The sum starts from whatever value
                         // Mapper.Map put there.
-                        foreach (var deduction in responseLineItem.LineItemDeduction.Where(deduction => deduction.TicketItemDeductionStatus == TicketItemDeductionStatuses.Active).Where(deduction => deduction.DeductWeightDescription != string.Empty))
+                        foreach (var deduction in responseLineItem.LineItemDeduction.Where(deduction => deduction.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Active).Where(deduction => deduction.DeductWeightDescription != string.Empty))
                         {
                             lineItem.DeductWeight += deduction.DeductWeight;
                         }
@@ -1882,7 +1883,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                         Mapper.Map(cashierLineInfo, cashierLine);
                         // Only check payments get a View Check option. The check rows are matched
                         // to the cashier line later, in ViewCheck.
-                        if (cashierLine.PaymentMethod == (int)PaymentMethodType.Check)
+                        if (cashierLine.PaymentMethod == (int)PaymentMethod.Check)
                             cashierLine.IsViewCheckEnabled = true;
                         CashierTransactionLineItems.Add(cashierLine);
                     }

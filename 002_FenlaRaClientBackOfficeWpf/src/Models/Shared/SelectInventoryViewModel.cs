@@ -7,7 +7,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.Modules;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 {

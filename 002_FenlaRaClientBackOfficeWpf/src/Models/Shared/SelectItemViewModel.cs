@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Admin;
-using FenlaRa.Client.BackOffice.Wpf.Classes.BuildingMaterialOrdering;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Models.Admin;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Admin;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Admin.Users;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Shared;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 {

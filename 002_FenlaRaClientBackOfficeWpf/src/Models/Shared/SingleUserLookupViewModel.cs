@@ -7,7 +7,6 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Admin;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.CustomServiceFaultExceptions;
 using FenlaRa.Service.Contracts.Security;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared

@@ -2,7 +2,6 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Shared;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 {

@@ -3,10 +3,8 @@ using System.ComponentModel;
 using System.Globalization;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.ServiceItems;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Common;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using CODE.Framework.Wpf.Mvvm;
 
@@ -116,7 +114,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             events.ViewClosed += GetInventoryClosed;
             // Inventory is looked up for the current yard, and the result arrives only through the
             // close callback.
-            Controller.Action("Shared", "InventoryLookupAll", new bp<Guid>(YardOptions.YardId), events);
+            Controller.Action("Shared", "InventoryLookupAll", new { yardId = YardOptions.YardId }, events);
         }
 
         private void GetInventoryClosed(object sender, ViewResultEventArgs args)

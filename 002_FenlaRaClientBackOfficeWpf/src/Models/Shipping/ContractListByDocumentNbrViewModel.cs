@@ -410,7 +410,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // LoadContract returns an empty ShipmentContractInformation when the call fails, after
             // showing the error. The modal still opens with that object's ContractId.
             var contract = LoadContract(this.SelectedContract.Id);
-            var result = Controller.Action("Shipping", "AddShipmentModal", new CallContext<Guid>(contract.ContractId)).Result
+            var result = Controller.Action("Shipping", "AddShipmentModal", new { contractId = contract.ContractId }).Result
                    as ViewResult;
 
             if (result != null)

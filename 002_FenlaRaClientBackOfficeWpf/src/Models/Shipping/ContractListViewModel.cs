@@ -707,7 +707,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     {
                         // Yards returned more than once are reduced to one per Id and then sorted
                         // by name.
-                        foreach (YardListInformation yard in response.Yards.GroupBy(y => y.Id).Select(y => y.First()).OrderBy(y => y.Name))
+                        foreach (var yard in response.Yards.GroupBy(y => y.Id).Select(y => y.First()).OrderBy(y => y.Name))
                         {
                             var yDataViewModel = new YardListDataViewModel();
                             Mapper.Map(yard, yDataViewModel);

@@ -302,7 +302,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         /// </summary>
         public int HeldShipments
         {
-            get { return ShipmentCollection.Count(c => c.ShipmentStatus == ShipmentStatus.Held); }
+            get { return ShipmentCollection.Count(c => c.ShipmentStatus == (int)ShipmentStatus.Held); }
             set { _heldShipments = value; }
         }
 
@@ -1020,10 +1020,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                 // Confirmed or printed shipments show green once their pictures
                                 // are sent, and yellow with black text while they are not. All
                                 // other shipments use the standard background.
-                                if ((s.ShipmentStatus == ShipmentStatus.Confirmed || s.ShipmentStatus == ShipmentStatus.Printed)
+                                if ((s.ShipmentStatus == (int)ShipmentStatus.Confirmed || s.ShipmentStatus == (int)ShipmentStatus.Printed)
                                     && s.JpeggerPicturesSent)
                                     shipmentTile.TileBackgroundBrush = GetBrushFromResource("CODE.Framework-Application-Green");
-                                else if ((s.ShipmentStatus == ShipmentStatus.Confirmed || s.ShipmentStatus == ShipmentStatus.Printed)
+                                else if ((s.ShipmentStatus == (int)ShipmentStatus.Confirmed || s.ShipmentStatus == (int)ShipmentStatus.Printed)
                                     && !s.JpeggerPicturesSent)
                                 {
                                     shipmentTile.TileBackgroundBrush = GetBrushFromResource("CODE.Framework-Application-Yellow");
@@ -1212,7 +1212,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // The whole view model is mapped onto the request, including the date properties that
             // are combined from their day and time parts.
             Mapper.Map(this, request.Booking);
-            if (VoidReason != null && request.Booking.Status == BookingStatus.Voided)
+            if (VoidReason != null && request.Booking.Status == (int)BookingStatus.Voided)
             {
                 request.Booking.VoidReason = VoidReason.ConvertToType<VoidReasonDataModel, VoidReasonInformation>();
             }

@@ -7,9 +7,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using CODE.Framework.Services.Client;
 using CODE.Framework.Wpf.Layout;
-using CODE.Framework.Wpf.LayoutParsing;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Utilities;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
@@ -1131,11 +1129,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                         // pictures were sent. They turn yellow, with black text, when booked and
                         // pictures are not yet sent. All other statuses use the standard
                         // background.
-                        if ((info.ShipmentStatus == ShipmentStatus.Open || info.ShipmentStatus == ShipmentStatus.Complete) && (!info.BookingId.HasValue || info.JpeggerPicturesSent))
+                        if ((info.ShipmentStatus == (int)ShipmentStatus.Open || info.ShipmentStatus == (int)ShipmentStatus.Complete) && (!info.BookingId.HasValue || info.JpeggerPicturesSent))
                         {
                             tile.TileBackgroundBrush = GetBrushFromResource("CODE.Framework-Application-Green");
                         }
-                        else if ((info.ShipmentStatus == ShipmentStatus.Open || info.ShipmentStatus == ShipmentStatus.Complete) && (!info.JpeggerPicturesSent && info.BookingId.HasValue))
+                        else if ((info.ShipmentStatus == (int)ShipmentStatus.Open || info.ShipmentStatus == (int)ShipmentStatus.Complete) && (!info.JpeggerPicturesSent && info.BookingId.HasValue))
                         {
                             tile.TileBackgroundBrush = GetBrushFromResource("CODE.Framework-Application-Yellow");
                             tile.ForegroundBrush = new SolidColorBrush(Colors.Black);
@@ -1283,7 +1281,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             var request = new SaveContainerRequest { CurrentSession = SessionHelper.ProcessSession(CurrentSession, Id, this) };
             Mapper.Map(this, request.Container);
             // The void reason is attached only when the mapped status is Deleted.
-            if(VoidReason != null && request.Container.ContainerStatus == ContainerStatus.Deleted)
+            if(VoidReason != null && request.Container.ContainerStatus == (int)ContainerStatus.Deleted)
             {
                 request.Container.VoidReason = VoidReason.ConvertToType<VoidReasonDataModel, VoidReasonInformation>();
             }

@@ -39,7 +39,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // every switch.
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Save).Text, false, o => Presave(), a => EditItemVisibility == Visibility.Visible) { Icon = "CODE.Framework-Icon-Save", IsDismissButton = false, Significance = ViewActionSignificance.Normal, IsSecure = false });
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Add).Text, false, o => AddMaterial(), a => EditItemVisibility == Visibility.Collapsed) { Icon = "CODE.Framework-Icon-Add", IsDismissButton = false, Significance = ViewActionSignificance.Normal, IsSecure = false });
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Exit).Text, false, o => this.CloseViewForModel()) { Icon = "CODE.Framework-Icon-ClosePane", IsSecure = false });
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Exit).Text, false, o => Controller.CloseViewForModel(this)) { Icon = "CODE.Framework-Icon-ClosePane", IsSecure = false });
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, o => this.Cancel()) { Icon = "CODE.Framework-Icon-ClosePane", IsSecure = false });
             GetInventoryCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.GetInventory).Text, false, o => GetInventory());
         }
@@ -272,7 +272,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             events.ViewClosed += GetInventoryClosed;
             // The lookup is scoped to the current YardId, and its choice arrives through
             // GetInventoryClosed.
-            Controller.Action("Shared", "InventoryLookupAll", new ActionParameters<Guid>(YardId), events);
+            Controller.Action("Shared", "InventoryLookupAll", new { yardId = YardId }, events);
         }
 
         private void GetInventoryClosed(object sender, ViewResultEventArgs args)

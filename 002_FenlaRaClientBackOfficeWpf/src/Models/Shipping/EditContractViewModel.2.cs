@@ -9,20 +9,15 @@ using System.Windows.Threading;
 
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.CustomControls;
-using FenlaRa.Client.BackOffice.Wpf.Classes.UserDefinedControls;
 using FenlaRa.Client.BackOffice.Wpf.Controllers;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Email;
 using FenlaRa.Client.BackOffice.Wpf.Models.Inventory;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
-using FenlaRa.Client.BackOffice.Wpf.Models.Settings.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Client.BackOffice.Wpf.DesignTime.DropDown;
-using FenlaRa.Client.BackOffice.Wpf.Models.Items;
 
 using CODE.Framework.Wpf.Mvvm;
 using CODE.Framework.Core.Utilities;
@@ -45,7 +40,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
                     HandleChangeShipmentContractModel(model);
                 }
             })};
-            Controller.Action("Shipping", "ChangeShipmentContract", new gg<Guid, List<Guid>>(ContractHeadData.Id, bolList.ToList()), results);
+            Controller.Action("Shipping", "ChangeShipmentContract", new { currentContractId = ContractHeadData.Id, shipmentIdCollection = bolList.ToList() }, results);
         }
 
         private void CreateInvoiceImplementation() {
@@ -74,7 +69,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
         private void EditEmailLists() {
             var results = new ViewResultEventSinks();
             results.ViewClosed += EditEmailListsClosed;
-            Controller.Action("Email", "EmailListLookup", new gh<Guid, EmailListXLinkType, bool>(_contractId, EmailListXLinkType.Contract, true), results);
+            Controller.Action("Email", "EmailListLookup", new { id = _contractId, type = EmailListXLinkType.Contract, isMultiSelect = true }, results);
         }
 
         private void EditEmailListsClosed(object sender, ViewResultEventArgs e) {
@@ -197,14 +192,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
                 }
             })};
 
-            Controller.Action("Shipping", "EditPackListModal", new gi<Guid, PackListContractInfo>(SelectedPackList.Id, new PackListContractInfo {
+            Controller.Action("Shipping", "EditPackListModal", new { id = SelectedPackList.Id, contractInfo = new PackListContractInfo {
                 ContractId = ContractHeadData.Id,
                 UnitOfMeasure = ContractHeadData.UnitOfMeasure,
                 UnitOfMeasureId = ContractHeadData.UnitOfMeasureId,
                 ContractItems = salePackList,
                 AllowAdditionalItems = ContractHeadData.AllowAddMaterials,
                 YardId = ContractHeadData.YardId
-            }), results);
+            } }, results);
         }
 
         private void EditPackResults(object sender, ViewResultEventArgs args) {
@@ -225,7 +220,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
             })};
             // This call goes through FenlaRaController and passes this view model, unlike the
             // other dialogs here, which use Controller.
-            FenlaRaController.Action("Shipping", "EditShipmentModal", new gc<Guid, Guid>(SelectedShipment.Id, ContractHeadData.Id), results, this);
+            FenlaRaController.Action("Shipping", "EditShipmentModal", new { id = SelectedShipment.Id, contractId = ContractHeadData.Id }, results, this);
         }
 
         private void EditShipmentResults(object sender, ViewResultEventArgs args) {
@@ -289,7 +284,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
             }
             var results = new ViewResultEventSinks();
             results.ViewClosed += GetBillToAddressResults;
-            Controller.Action("Customer", "CustomerAddressLookup", new bl<Guid, string>(ContractHeadData.BillToId, ContractHeadData.BillToCompany), results);
+            Controller.Action("Customer", "CustomerAddressLookup", new { customerId = ContractHeadData.BillToId, company = ContractHeadData.BillToCompany }, results);
         }
 
         /// <summary>Bills to customer address results.</summary>
@@ -319,7 +314,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
         private void GetBillToCustomer() {
             var results = new ViewResultEventSinks();
             results.ViewClosed += GetBillToCustomerResults;
-            Controller.Action("Customer", "CustomerLookupActiveOnly", new bg<ContactLookupType>(ContactLookupType.CompanyOnly), results);
+            Controller.Action("Customer", "CustomerLookupActiveOnly", new { contactLookupType = ContactLookupType.CompanyOnly }, results);
         }
 	}
 }

@@ -5,17 +5,11 @@ using System.Linq.Expressions;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using FenlaRa.Client.BackOffice.Wpf.ChildWindows.Lookup;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Events;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.ContractWindows;
-using FenlaRa.Client.BackOffice.Wpf.GlobalControls;
-using FenlaRa.Client.BackOffice.Wpf.Models.Lookup;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
-using FenlaRa.Client.BackOffice.Wpf.SharedWindows.Lookup;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.Security;
@@ -116,7 +110,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
           {
             // Disabled yards are dropped and duplicates by Id collapse to the first one, so each
             // yard appears once in the list.
-            foreach (YardListInformation yard in response.Yards.Where(y => !y.IsDisabled).GroupBy(y => y.Id).Select(y => y.First()))
+            foreach (var yard in response.Yards.Where(y => !y.IsDisabled).GroupBy(y => y.Id).Select(y => y.First()))
             {
               YardListDataViewModel dataModel = new YardListDataViewModel();
               Mapper.Map(yard, dataModel);

@@ -102,9 +102,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                     }
 
                                     // A void reason is sent only when one is set and the mapped
-                                    // status is Voided. The status is cast to the service's Status
+                                    // status is Void. The status is cast to the service's ContractStatus
                                     // enum for the comparison.
-                                    if (ContractHeadData.VoidReason != null && (FenlaRa.Service.Contracts.BackOffice.Status)request.Contract.ContractStatus == FenlaRa.Service.Contracts.BackOffice.Status.Voided)
+                                    if (ContractHeadData.VoidReason != null && (ContractStatus)request.Contract.ContractStatus == ContractStatus.Void)
                                     {
                                         request.Contract.VoidReason = ContractHeadData.VoidReason.ConvertToType<VoidReasonDataModel, VoidReasonInformation>();
 
@@ -227,7 +227,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             // The status is set and the invoice Id is added to the session items before
             // ProcessSession, so the processed session includes this invoice.
-            SelectedInvoice.InvoiceStatus = Status.Voided;
+            SelectedInvoice.InvoiceStatus = (int)InvoiceStatus.Void;
             CurrentSession.ItemIds.Add(SelectedInvoice.Id);
             var request = new SaveInvoiceRequest()
                 {

@@ -10,7 +10,6 @@ using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using CODE.Framework.Core.Utilities;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 {

@@ -15,11 +15,7 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Args;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Visitors;
 using FenlaRa.Client.BackOffice.Wpf.Models.Inventory;
-using FenlaRa.Client.BackOffice.Wpf.PopupWindows.NewPack;
-using FenlaRa.Client.BackOffice.Wpf.PopupWindows.SelectContractItem;
-using FenlaRa.Client.BackOffice.Wpf.RestService.Responses;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Package;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
@@ -287,8 +283,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
                     Controller.Action("Shipping",
                                       "SelectContractItem",
-                                      new PickItemRequestArgs<List<PackListContractItemInfo>, Guid>(items,
-                                                              SelectedPack.Id),
+                                      new { itemList = items, packid = SelectedPack.Id },
                                       eventSinks);
                 }
                 else
@@ -420,7 +415,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                         };
                     // The session is stamped inside the worker delegate, so it reflects the
                     // session at the time of the call.
-                    request.CurrentSession = SessionHelper.ProcessSession(CurrentSession, null, this);
+                    request.CurrentSession = SessionHelper.ProcessSession(CurrentSession, (Guid?)null, this);
                     return GetPacksByContractItem(request);
                 };
 
@@ -458,7 +453,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
             Controller.Action("Inventory",
                               "NewPackMenu",
-                              new PackMenuArgs<List<Guid>, bool>(ItemInfoCollection.Select(item => item.InventoryId).ToList(), ContractAllowsAdditionalItems),
+                              new { inventoryIds = ItemInfoCollection.Select(item => item.InventoryId).ToList(), allowAdditionalItems = ContractAllowsAdditionalItems },
                               eventSinks);
         }
 
@@ -694,7 +689,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                         InventoryCode = inventoryInformation.Code,
                         ContractHeadId = ContractHeadId,
                         UnitOfMeasureId = getUnitsResponse.UnitsofMeasure != null ? getUnitsResponse.UnitsofMeasure.Id : ContractUnitOfMeasureId,
-                        ContractItemStatus = ContractItemStatus.InEffect,
+                        ContractItemStatus = (int)ContractItemStatus.InEffect,
                         UnitOfMeasure = getUnitsResponse.UnitsofMeasure != null ? getUnitsResponse.UnitsofMeasure.Code : ContractUnitOfMeasure, // capture it here so I can pass it on
                         Description = inventoryInformation.PrintDescription,
                         Price = inventoryInformation.Price,
@@ -858,7 +853,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                             IsSaved = true,
                             Id = item.Id,
                             ContractHeadId = item.ContractHeadId,
-                            ContractItemStatus = item.ContractItemStatus,
+                            ContractItemStatus = (ContractItemStatus)item.ContractItemStatus,
                             DateCreated = item.DateCreated,
                             Description = item.Description,
                             ExpectedShipments = item.ExpectedShipments,
@@ -1059,8 +1054,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
                 Controller.Action("Shipping",
                                   "SelectContractItem",
-                                  new PickItemRequestArgs<List<PackListContractItemInfo>, Guid>(itemCount,
-                                                          viewModel.PackInfo.Id),
+                                  new { itemList = itemCount, packid = viewModel.PackInfo.Id },
                                   eventSinks);
             }
             else if(itemCount.Count == 1)

@@ -82,7 +82,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }
             var results = new ViewResultEventSinks();
             results.ViewClosed += EditCustomerClosed;
-            Controller.Action("Customer", "EditModal", new QueryStringData<Guid>(ShipFromId.Value), results);
+            Controller.Action("Customer", "EditModal", new { id = ShipFromId.Value }, results);
         }
 
         void EditCustomerClosed(object sender, ViewResultEventArgs args)
@@ -117,7 +117,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             var results = new ViewResultEventSinks();
             results.ViewClosed += GetShipFromCustomerResults;
             // The lookup only offers active customers and is not narrowed by contact type.
-            Controller.Action("Customer", "CustomerLookupActiveOnly", new ValueData<ContactLookupType>(ContactLookupType.Unknown),
+            Controller.Action("Customer", "CustomerLookupActiveOnly", new { contactLookupType = ContactLookupType.Unknown },
                               results);
         }
 

@@ -6,7 +6,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Service.Contracts.BackOffice;
 using System.Collections.ObjectModel;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Models.Container;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping

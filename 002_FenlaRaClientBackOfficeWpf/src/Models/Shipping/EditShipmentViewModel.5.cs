@@ -12,22 +12,11 @@ using System.Windows.Threading;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.BackgroundRunners;
-using FenlaRa.Client.BackOffice.Wpf.Classes.HandTerminals;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.Options;
-using FenlaRa.Client.BackOffice.Wpf.Models.Popup;
-using FenlaRa.Client.BackOffice.Wpf.Models.Status;
-using FenlaRa.Client.BackOffice.Wpf.ProxyExtensions;
-using FenlaRa.Devices.ScaleSupport;
-using FenlaRa.Devices.ScaleSupport.Definitions;
 using FenlaRa.GeneralLedger.Objects;
-using FenlaRa.MiddleTier.Classes.CustomerListing;
-using FenlaRa.MiddleTier.Classes.ErrorMessages;
 using FenlaRa.Service.Contracts.BackOffice;
 using Telerik.Reporting;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using Container = FenlaRa.Service.Contracts.BackOffice.Container;
 
 // ReSharper disable PossibleInvalidOperationException
 

@@ -12,7 +12,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.UnitsOfMeasure;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
-using FenlaRa.Client.BackOffice.Wpf.Reports;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.Security;

@@ -7,15 +7,12 @@ using System.Linq.Expressions;
 using System.Runtime.Serialization;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
-using CODE.Framework.Core.Utilities.Printing;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.Copy;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.Dispatch;
-using FenlaRa.Client.BackOffice.Wpf.Models.Product;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Service.Contracts;
@@ -68,7 +65,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 request.VoidExistingTicket = voidTicket;
                 // The void reason is sent only when the mapped status is Void, so a reason left
                 // from an earlier attempt does not go out on a normal save.
-                if (VoidReason != null && request.Shipment.ShipmentStatus == ShipmentStatus.Void)
+                if (VoidReason != null && request.Shipment.ShipmentStatus == (int)ShipmentStatus.Void)
                 {
                     request.Shipment.VoidReason = VoidReason.ConvertToType<VoidReasonDataModel, VoidReasonInformation>();
                 }
@@ -186,11 +183,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // the head status.
             ShipmentStatus = ShipmentStatus.Void;
             VoidedByUserId = FenlaRaPrincipal.CurrentUserId;
-            ShipmentItems.ForEach(item => item.ShipmentItemStatus = ShipmentItemStatus.Void);
+            ShipmentItems.ForEach(item => item.ShipmentItemStatus = (int)ShipmentItemStatus.Void);
             PreSave();
         }
 
-        private void OnWorkOrderLookupClosed(object sender, ViewResultEventArgs args)
+        private void WorkOrderLookupClosed(object sender, ViewResultEventArgs args)
         {
             var selectedWorkOrder = args.ViewResult.Model as LookupWorkOrderForBuyViewModel;
             // A non-lookup result or a cancelled lookup leaves the current work order link as it

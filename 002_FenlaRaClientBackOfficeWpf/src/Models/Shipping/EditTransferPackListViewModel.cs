@@ -328,7 +328,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     TransferSentItemIds = ItemInfoCollection.Select(item => item.Id).ToList(),
                     TransferPackListId = Id,
                     CurrentSession =
-                        Classes.Helpers.SessionHelper.ProcessSession(CurrentSession, null, this)
+                        Classes.Helpers.SessionHelper.ProcessSession(CurrentSession, (Guid?)null, this)
                 };
                 return GetPacksByTransferSentItems(request);
             }, response =>
@@ -460,6 +460,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 }, this);
             }
             else LoadDefaults();
+        }
+
+        // A transfer pack list loads through GetTransferPackingList in LoadPackList, never from a GetPackingListResponse.
+        protected override void LoadPackListImplementation(GetPackingListResponse response)
+        {
         }
 
         protected override void NewPack()
@@ -707,7 +712,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     InventoryItemIds = Transfer.Items.Select(item => item.InventoryId).ToList(),
                     TransferPackListItemIds = Items.Select(item => item.Id).ToList(),
                     CurrentSession =
-                        Classes.Helpers.SessionHelper.ProcessSession(CurrentSession, null, this)
+                        Classes.Helpers.SessionHelper.ProcessSession(CurrentSession, (Guid?)null, this)
                 };
                 return GetPacksByInventoryItem(request);
             }, response =>
@@ -1110,7 +1115,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     GrossWeight = decimal.Zero,
                     TareWeight = decimal.Zero,
                     NetWeight = decimal.Zero,
-                    ItemStatus = ContractTransferSentItem.Open,
+                    ItemStatus = (int)TransferItemStatus.Default,
                     MarginCost = decimal.Zero,
                     ScaleUnitOfMeasureId = Transfer.ScaleUnitOfMeasureId,
                     ScaleUnitOfMeasure = Transfer.ScaleUnitOfMeasure ?? string.Empty,

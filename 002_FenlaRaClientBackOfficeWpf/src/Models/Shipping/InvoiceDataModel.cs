@@ -34,7 +34,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             InvoiceNumber = 0;
             DateCreated = DateTime.Now;
             InvoiceDate = DateTime.Now;
-            InvoiceStatus = (int) BackOfficeEnums.InvoiceStatusTypeCode.Active;
+            InvoiceStatus = (int) FenlaRa.Service.Contracts.BackOffice.InvoiceStatus.Open;
             Printed = false;
             AmountDue = 0;
             DueDate = null;
@@ -168,9 +168,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 // First throws if the yes/no text entry is missing from TextOptions.TextList.
                 if (!IsTransferred)
-                    return TextOptions.TextList.First(t => t.BindingCodeEnum == BackOfficeEnums.TextNoId).Text;
+                    return TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.No).Text;
 
-                return TextOptions.TextList.First(t => t.BindingCodeEnum == BackOfficeEnums.TextYesId).Text;
+                return TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Yes).Text;
             }
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Utilities;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
 
@@ -32,7 +31,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             DateCreated = DateTime.Now;
             SealNumber = string.Empty;
             Units = 0;
-            PackListStatus = (int) BackOfficeEnums.PackListTypeCode.Created;
+            PackListStatus = (int) FenlaRa.Service.Contracts.BackOffice.PackListStatus.Active;
             Items = new List<PackListItemDataModel>();
         }
 
@@ -99,7 +98,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 // First throws if the units text entry is missing from TextOptions.TextList.
                 return Units + " " +
-                       TextOptions.TextList.First(t => t.BindingCodeEnum == BackOfficeEnums.TextUnits).Text;
+                       TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Units).Text;
             }
         }
 

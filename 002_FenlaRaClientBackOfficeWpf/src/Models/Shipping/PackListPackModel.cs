@@ -55,8 +55,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             TareWeight = 0;
             NetWeight = 0;
             Quantity = 0;
-            // A new pack starts in the Created status.
-            PackStatus = (int) BackOfficeEnums.PackStatusTypeCode.Created;
+            // A new pack starts in the Active status.
+            PackStatus = (int) FenlaRa.Service.Contracts.BackOffice.PackStatus.Active;
         }
 
         public Guid Id

@@ -7,12 +7,9 @@ using System.Linq;
 using System.Windows;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Mvvm.Interfaces.ViewModel;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Interface;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
-using FenlaRa.Client.BackOffice.Wpf.Models.Shared.Options;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 

@@ -9,7 +9,6 @@ using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Service.Contracts.BackOffice;
 using System.Collections.Generic;
 using System.Linq;
-using CODE.Framework.Wpf.Mvvm.Data;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 {

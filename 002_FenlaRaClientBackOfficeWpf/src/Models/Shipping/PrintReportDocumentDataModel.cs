@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing.Printing;
 using System.Linq;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 
@@ -34,7 +33,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 case ShipmentDocument.PackingList:
                     // First throws when no translation entry has this binding code.
-                    DocumentTitle = TextOptions.TextList.First(t =>t.BindingCodeEnum == TranslationEnumerations.Packing_List).Text;
+                    DocumentTitle = TextOptions.TextList.First(t =>t.BindingCodeEnum == TextBindingName.PackingList).Text;
                     DocumentType = document;
                     IsEnabled = ComputerSettings.PackingListIsPrint;
                     ReportId = ComputerSettings.PackingListReportId;
@@ -44,7 +43,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     PrintCopies = ComputerSettings.PackingListPrintCopies;
                     break;
                 case ShipmentDocument.DeliveryTicket:
-                    DocumentTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TranslationEnumerations.Delivery_Ticket).Text;
+                    DocumentTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.DeliveryTicket).Text;
                     DocumentType = document;
                     IsEnabled = ComputerSettings.DeliveryTicketIsPrint;
                     ReportId = ComputerSettings.DeliveryTicketReportId;
@@ -52,7 +51,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     PrintCopies = ComputerSettings.DeliveryTicketPrintCopies;
                     break;
                 case ShipmentDocument.BillOfLading:
-                    DocumentTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TranslationEnumerations.Bill_Of_Lading).Text;
+                    DocumentTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.BillOfLading).Text;
                     DocumentType = document;
                     IsEnabled = ComputerSettings.BillOfLadingIsPrint;
                     //If print is not enabled for the bill of lading I don't need to go any further
@@ -69,7 +68,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     PrintCopies = billtoprint.PrintCopies;
                     break;
                 case ShipmentDocument.SalesInvoice:
-                    DocumentTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TranslationEnumerations.Sales_Invoice).Text;
+                    DocumentTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SalesInvoice).Text;
                     DocumentType = document;
                     IsEnabled = ComputerSettings.SalesInvoiceIsPrint;
                     ReportId = ComputerSettings.SalesInvoiceReportId;
@@ -78,7 +77,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     break;
                 case ShipmentDocument.SalesOrder:
 
-                    DocumentTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TranslationEnumerations.Sales_Order).Text;
+                    DocumentTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SalesOrder).Text;
                     DocumentType = document;
                     IsEnabled = ComputerSettings.SalesOrderIsPrint;
                     ReportId = ComputerSettings.SalesOrderReportId;

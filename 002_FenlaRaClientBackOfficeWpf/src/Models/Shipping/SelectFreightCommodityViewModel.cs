@@ -7,7 +7,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
     using CODE.Framework.Core.Utilities;
     using CODE.Framework.Wpf.Mvvm;
     using BelmeVexService;
-    using FenlaRa.MiddleTier.BackOffice;
     using FenlaRa.Service.Contracts.BackOffice;
     using Classes;
 

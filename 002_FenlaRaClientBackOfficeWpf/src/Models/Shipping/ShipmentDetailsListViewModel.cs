@@ -379,7 +379,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 // First() throws if a shipment item's ContractItemId has no match in
                 // ContractItemCollection, which holds only contract items for this shipment's
                 // YardId.
-                item.ContractHeadConversionWeight = ContractItemCollection.First(x => x.Id == item.ContractItemId).UnitOfMeasure.GetConversionWeightEnum();
+                item.ContractHeadConversionWeight = UnitOfMeasureHelper.GetConversionWeightEnum(ContractItemCollection.First(x => x.Id == item.ContractItemId).UnitOfMeasure);
                 // When ShipmentStatus is 2 the item keeps the price it was loaded with. For any
                 // other status the price is reset from the contract item.
                 if (ShipmentStatus != 2)
@@ -447,10 +447,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }
             if(ComputerSettings.AllowSellPictureAccess)
             {
-                Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.ViewPix), false, (action, o) => ViewPix(), "CODE.Framework-Icon-Pictures"));
+                Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.ViewPix), false, (action, o) => ViewPix(), brushResourceKey: "CODE.Framework-Icon-Pictures"));
             }
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.SaveAndClose), false, (action, o) => Save(), "CODE.Framework-Icon-Save"));
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Undo), false, (action, o) => this.Cancel(), "CODE.Framework-Icon-Undo"));
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.SaveAndClose), false, (action, o) => Save(), brushResourceKey: "CODE.Framework-Icon-Save"));
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Undo), false, (action, o) => this.Cancel(), brushResourceKey: "CODE.Framework-Icon-Undo"));
         }
 
         private void LoadData()

@@ -1,6 +1,5 @@
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Enumerations;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
@@ -126,7 +125,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // returns.
             if (!IsPrinted && IsFirstClose)
             {
-                Helpers.MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.AllDocumentsNotPrinted), Helper.GetTextOptionsText(TextBindingName.Print),
+                Classes.Helpers.MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.AllDocumentsNotPrinted), Helper.GetTextOptionsText(TextBindingName.Print),
                                      MessageBoxButtons.YesNo, MessageBoxImages.Information, m =>
                                      {
                                          if (m.ModelMessageBox.Result == MessageBoxResults.Yes)
@@ -184,7 +183,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }
             else
             {
-                Helpers.MessageBoxHelper.Show("Email documents to assigned recipients?", Helper.GetTextOptionsText(TextBindingName.Email), MessageBoxButtons.YesNo, MessageBoxImages.Information,
+                Classes.Helpers.MessageBoxHelper.Show("Email documents to assigned recipients?", Helper.GetTextOptionsText(TextBindingName.Email), MessageBoxButtons.YesNo, MessageBoxImages.Information,
                                      m =>
                                      {
                                          if (m.ModelMessageBox.Result == MessageBoxResults.Yes)
@@ -200,10 +199,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                 {
                                     if (!response.Success)
                                     {
-                                        Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.FailedEmail), ApplicationStatus.Warning);
+                                        Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.FailedEmail), ApplicationStatus.Warning);
                                         return;
                                     }
-                                    Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.EmailSuccess));
+                                    Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.EmailSuccess));
                                 });
         }
 
@@ -275,7 +274,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 if (!success)
                 {
-                    Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.CaptureFailed), ApplicationStatus.Error);
+                    Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.CaptureFailed), ApplicationStatus.Error);
                 }
             });
         }
@@ -336,7 +335,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         public void SingleFileCapture(JpeggerInformation jpeggerInformation)
         {
             if (!Jpegger.SingleFileCapture(jpeggerInformation))
-                Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.PdfNotFound));
+                Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.PdfNotFound));
         }
 
         private SendEmailResponse SendEmail()
@@ -542,7 +541,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
             if (string.IsNullOrEmpty(printer))
             {
-                Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PrinterNotFound).Text);
+                Classes.Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PrinterNotFound).Text);
                 return;
             }
 
@@ -591,7 +590,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }
             else
             {
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
             }
             return currencies;
         }
@@ -608,7 +607,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // and a successful call that returned no currencies; both cases stop here.
             if (!currencies.Any())
             {
-                Helpers.MessageBoxHelper.Show("No available currencies at this time.", "", MessageBoxButtons.Ok);
+                Classes.Helpers.MessageBoxHelper.Show("No available currencies at this time.", "", MessageBoxButtons.Ok);
                 return;
             }
 
@@ -630,7 +629,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                                                                    // Do Nothing.
                                                                                }));
 
-                Helpers.MessageBoxHelper.Show("Select Invoice Currency", "Invoice", MessageBoxButtons.Ok, responses: currencyList);
+                Classes.Helpers.MessageBoxHelper.Show("Select Invoice Currency", "Invoice", MessageBoxButtons.Ok, actions: currencyList);
                 return;
             }
             GetTaxes(currencies.First().Id);

@@ -6,7 +6,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
-using FenlaRa.Service.Contracts.BackOffice.Information.Ticket;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Service.Contracts.BackOffice.Information.TicketHead;
@@ -111,7 +110,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
       //show
       ViewResultEventSinks eventSinks = new ViewResultEventSinks();
       eventSinks.ViewClosed += SearchTicketsClosed;
-      Controller.Action("Shipping", "ShipmentToTicketAssociationTicketSearch", new ModelParameter<Guid>(Model.CustomerId), eventSinks);
+      Controller.Action("Shipping", "ShipmentToTicketAssociationTicketSearch", new { customerId = Model.CustomerId }, eventSinks);
     }
 
     /// <summary>

@@ -8,7 +8,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
     using Helpers.Extensions;
     using Repositories;
     using Service.Contracts.BackOffice;
-    using Service.Contracts.BackOffice.Authentication.Request;
     using Service.Contracts.BackOffice.RequestAndResponse.Other;
     using System;
     using System.Collections.Concurrent;

@@ -90,7 +90,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     // Uses First, so a missing text entry for this code throws instead of showing
                     // a fallback message. The message fills "<value>" with the off-by amount and
                     // unit, e.g. "35 LB".
-                    MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextOptions.OutOfToleranceReboxItemsMessage).Text
+                    MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.OutOfToleranceReboxItemsMessage).Text
                         .Replace("<br>", System.Environment.NewLine)
                         .Replace("<value>", itemCheck.ShipmentOffBy + " " + transfer.UnitOfMeasure), "", MessageBoxButtons.OK,
                         MessageBoxImages.Warning);

@@ -532,12 +532,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                                     UnitOfMeasure = t.UnitOfMeasure,
                                                     ScaleUnitOfMeasure = t.ScaleUnitOfMeasure,
                                                     Description = t.Description,
-                                                    ShipmentType = t.ShipmentType,
+                                                    ShipmentType = (ContractShipmentType)t.ShipmentType,
                                                     Materials = t.Items.OrderByDescending(itm => itm.NetWeight).Select(itm => itm.Description).ToList(),
                                                     BookingNumber = t.BookingNumber,
                                                     OrderNumber = t.OrderNumber,
                                                     InternalTransferNumber = t.InternalTransferNumber,
-                                                    Status = t.TransferStatus,
+                                                    Status = (TransferSentStatus)t.TransferStatus,
                                                     TimeExpectedDate = t.ExpectedDate,
                                                     DayExpectedDate = t.ExpectedDate
                                                 };

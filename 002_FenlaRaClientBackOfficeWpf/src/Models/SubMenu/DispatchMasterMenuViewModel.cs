@@ -5,7 +5,6 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Controllers;
-using FenlaRa.Service.Contracts.BackOffice.GeneralLedger;
 using FenlaRa.Service.Contracts.Security;
 using System.Collections.ObjectModel;
 using FenlaRa.Service.Contracts.BackOffice;

@@ -26,6 +26,10 @@ using System.Windows.Data;
 using System.Windows.Threading;
 using AddressType = FenlaRa.Service.Contracts.BackOffice.AddressType;
 using Timer = System.Timers.Timer;
+using CustomerAddressDataViewModel = FenlaRa.Client.BackOffice.Wpf.Models.Shared.CustomerAddressDataViewModel;
+using SecurityPermission = FenlaRa.Service.Contracts.BackOffice.RoleType;
+using DispatchTaskType = FenlaRa.Service.Contracts.BackOffice.InternalTaskType;
+using DispatchWorkOrderStatus = FenlaRa.Service.Contracts.BackOffice.WorkOrderStatus;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
 {

@@ -3,7 +3,6 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.Security;
-using RelayCommand = CODE.Framework.Wpf.Mvvm.RelayCommand;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
 {

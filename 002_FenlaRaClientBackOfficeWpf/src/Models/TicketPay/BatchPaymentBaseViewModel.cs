@@ -379,7 +379,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var sink = new ViewResultEventSinks();
             sink.ViewClosed += GetCustomerClosed;
 
-            Controller.Action("Customer", "CustomerLookupActiveOnly", new ViewActionParameter<ContactLookupType>(ContactLookupType.Customer), sink);
+            Controller.Action("Customer", "CustomerLookupActiveOnly", new { contactLookupType = ContactLookupType.Customer }, sink);
         }
 
         /// <summary>
@@ -902,7 +902,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                             ViewResultEventSinks sink = new ViewResultEventSinks();
                             sink.ViewClosed += SelectSettlementClosed;
 
-                            Controller.Action("TicketPay", "SelectSettlement", new ViewActionParameter<List<SettlementInformation>>(response.SettlementList), sink);
+                            Controller.Action("TicketPay", "SelectSettlement", new { settlementList = response.SettlementList }, sink);
                         }
                     }
                     else
@@ -1047,7 +1047,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         private void DisplayCustomerMessage(CustomerMessageDataModel message)
         {
             Controller.Action("Customer", "CustomerMessage",
-               new ViewActionParameter<CustomerMessageDataModel>(message));
+               new { msg = message });
         }
         /// <summary>
         /// Applies the customer picked in the lookup. A cancelled lookup or a null selection leaves
@@ -1285,7 +1285,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var sink = new ViewResultEventSinks();
             sink.ViewClosed += PayByCheckClosed;
 
-            Controller.Action("TicketPay", "PayByCheck", new ViewActionParameter<CheckPaymentModel>(payCheckModel), sink);
+            Controller.Action("TicketPay", "PayByCheck", new { checkPaymentInfo = payCheckModel }, sink);
         }
 
         /// <summary>
@@ -1894,7 +1894,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             }
             else
             {
-                roundDirection = (int)CurrencyRounding.NoDirection;
+                roundDirection = (int)RoundTicket.NoDirection;
             }
             var paybatch = new AccountPayableCashierInformation
             {

@@ -16,13 +16,10 @@ using CODE.Framework.Services.Client;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Currency;
 using FenlaRa.Client.Helpers.Extensions;
-using CODE.Framework.Services.Contracts;
 
 using CODE.Framework.Wpf.Layout;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using System.Windows.Threading;
-using FenlaRa.Client.BackOffice.Wpf.Classes.MessageBoxResults;
-using FenlaRa.Client.BackOffice.Wpf.Models.PostPayment;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 {

@@ -397,7 +397,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
             // Passes the current selection so the lookup opens with those yards checked. With
             // none, no parameter is sent.
-            if (SelectedYardCollection.Any()) Controller.Action("Yard", "YardLookupMultiSelect", new Parameter<ObservableCollection<YardListDataViewModel>>(SelectedYardCollection), sinks);
+            if (SelectedYardCollection.Any()) Controller.Action("Yard", "YardLookupMultiSelect", new { preselected = SelectedYardCollection }, sinks);
             else Controller.Action("Yard", "YardLookupMultiSelect", null, sinks);
         }
 
@@ -544,7 +544,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
         private void LoadQuickDates()
         {
-            QuickDates = new QuickDate().GetDefaultList(this, includeNone: false).ConvertToObservableType<QuickDate, QuickDate>();
+            QuickDates = new QuickDate().GetDefaultList(this).ConvertToObservableType<QuickDate, QuickDate>();
             // Defaults to the ToDate entry. The SelectedQuickDate setter also marks that entry as
             // selected.
             SelectedQuickDate = QuickDates.FirstOrDefault(qd => qd.QdType == QuickDateType.ToDate);

@@ -1,4 +1,5 @@
 using System.Windows;
+using MessageBoxResult = System.Windows.MessageBoxResult;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;

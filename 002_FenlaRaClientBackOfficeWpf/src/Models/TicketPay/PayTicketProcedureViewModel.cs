@@ -7,11 +7,8 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Extensions;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.Address;
 using FenlaRa.Client.BackOffice.Wpf.Models.Update;
-using FenlaRa.Client.BackOffice.Wpf.Screens.TicketPay;
 using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
 

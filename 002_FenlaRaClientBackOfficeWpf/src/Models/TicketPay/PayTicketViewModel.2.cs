@@ -5,16 +5,13 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
-using DataObjects;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.SecurityServiceReference;
 using FenlaRa.Client.Helpers;
-using FenlaRa.MiddleTier.Business;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Certificate;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Threading;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Mvvm.Commands;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Events;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Admin;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
-using FenlaRa.Model;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
@@ -89,7 +86,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 	                {
 	                    // Check payments belong to accounting and are refused here as well, this
 	                    // time by the cashier line's method returned from the service.
-	                    if (response.CashierPaymentMethod == PaymentMethod.Check)
+	                    if (response.CashierPaymentMethod == (int)PaymentMethod.Check)
 	                    {
 	                        StatusMessageHelper.Show("Can't void payments that are tranferred to accounting", ApplicationStatus.Warning);
 	                        return;
@@ -357,7 +354,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 var events = new ViewResultEventSinks();
                 events.ViewClosed += AdminOverrideClose;
-                Controller.Action("Admin", "Override", new ActionParameters<RoleType>(RoleType.Pay), events);
+                Controller.Action("Admin", "Override", new { roleIdentifier = RoleType.Pay }, events);
             }
             else
             {

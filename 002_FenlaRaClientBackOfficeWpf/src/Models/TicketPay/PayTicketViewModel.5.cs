@@ -11,20 +11,10 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Interfaces;
-using FenlaRa.Client.BackOffice.Wpf.Models.Cashiering;
-using FenlaRa.Client.BackOffice.Wpf.Models.ManageCash;
-using FenlaRa.Client.BackOffice.Wpf.Models.Reports;
 using FenlaRa.Client.BackOffice.Wpf.Models.Update;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
-using FenlaRa.Client.BackOffice.Wpf.ViewModelHelpers;
-using FenlaRa.Client.BackOffice.Wpf.ViewModelHelpers.Scanner;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.Session;
-using FenlaRa.Utility.Scanner.Classes.Jpegger;
-using FenlaRa.Client.BackOffice.Wpf.Models.ManageCash.Deposit;
 
 
 #endregion
@@ -127,7 +117,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
             // Every interface other than ExtASCII goes through the FingerprintWebCall view; the
             // receipt number is drawn when that view closes.
-            if (ComputerSettings.FingerprintScannerInterface != (int)FingerprintScannerInterface.ExtASCII)
+            if (ComputerSettings.FingerprintScannerInterface != UsbFingerprintScannerInterface)
             {
 
                 var eventClosed = new ViewResultEventSinks { ViewClosed = (a, o) => PayTicketThumbprintReaderClosed(a, o, isManualCapture) };
@@ -317,7 +307,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var sig = ComputerSettings.SignatureAtPay && ComputerSettings.UsbSignatureEnabled;
             // Fingerprints are taken here only for the ExtASCII interface; other interfaces were
             // already captured before the receipt number was drawn.
-            var thumb = ComputerSettings.FingerprintCaptureAtPay && ComputerSettings.FingerprintScannerInterface == (int)FingerprintScannerInterface.ExtASCII;
+            var thumb = ComputerSettings.FingerprintCaptureAtPay && ComputerSettings.FingerprintScannerInterface == UsbFingerprintScannerInterface;
             var pic = ComputerSettings.DoesCashierCameraPause && !string.IsNullOrEmpty(ComputerSettings.CustomerFaceImageCamera);
             CaptureSigPrintAndPic(sig, thumb, pic, false);
         }

@@ -11,35 +11,13 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.UiCommands.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Models.AccountReceivable;
-using FenlaRa.Client.BackOffice.Wpf.Models.AddCheckingAccount;
-using FenlaRa.Client.BackOffice.Wpf.Models.AddSafeInventory;
-using FenlaRa.Client.BackOffice.Wpf.Models.AddTrustInventory;
-using FenlaRa.Client.BackOffice.Wpf.Models.AddVendor;
-using FenlaRa.Client.BackOffice.Wpf.Models.ApAdjust;
-using FenlaRa.Client.BackOffice.Wpf.Models.Attachments;
-using FenlaRa.Client.BackOffice.Wpf.Models.Cashier;
 using FenlaRa.Client.BackOffice.Wpf.Models.Home;
 using FenlaRa.Client.BackOffice.Wpf.Models.Inventory;
-using FenlaRa.Client.BackOffice.Wpf.Models.Lookup;
-using FenlaRa.Client.BackOffice.Wpf.Models.LookupEntryBase;
-using FenlaRa.Client.BackOffice.Wpf.Models.MCWT;
-using FenlaRa.Client.BackOffice.Wpf.Models.RemoveRule;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
-using FenlaRa.Client.BackOffice.Wpf.Models.RuleMessage;
-using FenlaRa.Client.BackOffice.Wpf.Models.Transactions.AdjustPurchase;
-using FenlaRa.Client.BackOffice.Wpf.Models.TruckScale;
-using FenlaRa.Client.BackOffice.Wpf.Models.UpdateItemDescription;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
-using FenlaRa.Client.BackOffice.Wpf.Models.ViewPayables;
-using FenlaRa.Client.BackOffice.Wpf.ViewModels.CreditCardSettings;
 using FenlaRa.Client.Helpers;
-using FenlaRa.GeneralLedger.Objects.PreTransactions;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Extended;
 using FenlaRa.Service.Contracts.BackOffice.Information;
-using FenlaRa.Service.Contracts.BackOffice.InformationObjects;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.Security;
 
@@ -307,7 +285,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     // no line is still New, even if an unallocated amount remains.
                     if (YardOptions.EnableCashAutoPay || YardOptions.EnableEzCashAutoPay || YardOptions.EnableCheckAutoPay)
                     {
-                        if (ApLineItems.All(l => l.PaymentStatus!=PaymentStatusType.New))
+                        if (ApLineItems.All(l => l.PaymentStatus!=PaymentStatus.NotIntiated))
                         {
                             UnlockTicket(false);
                             ClearSession(request, CurrentSession.SessionId);
@@ -315,7 +293,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     }
                     // The view closes only when every line is settled and nothing is left
                     // unallocated.
-                    if (ApLineItems.All(l => l.PaymentStatus != PaymentStatusType.New) && UnallocatedAmount == 0)
+                    if (ApLineItems.All(l => l.PaymentStatus != PaymentStatus.NotIntiated) && UnallocatedAmount == 0)
                     {
                         UnlockTicket(false); 
                      Controller.CloseViewForModel(this);

@@ -11,9 +11,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Enums;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Models.AccountPayable;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.GeneralLedger.Objects;
@@ -43,14 +41,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var reportId = ComputerSettings.InvoiceReportId;
             if (!reportId.HasValue)
             {
-                Helpers.MessageBoxHelper.ShowError("No receipt form template selected to print");
+                MessageBoxHelper.ShowError("No receipt form template selected to print");
                 return;
             }
 
             var printer = ComputerSettings.InvoicePrinter;
             if (string.IsNullOrEmpty(printer))
             {
-                Helpers.MessageBoxHelper.ShowError("Printer configuration for Invoice is invalid");
+                MessageBoxHelper.ShowError("Printer configuration for Invoice is invalid");
                 return;
             }
 
@@ -134,14 +132,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var reportId = ComputerSettings.CashierReceiptReportId;
             if (!reportId.HasValue)
             {
-                Helpers.MessageBoxHelper.ShowError("No receipt form template selected to print");
+                MessageBoxHelper.ShowError("No receipt form template selected to print");
                 return;
             }
 
             var printer = ComputerSettings.CashierReceiptPrinter;
             if (string.IsNullOrEmpty(printer))
             {
-                Helpers.MessageBoxHelper.ShowError("Printer configuration for Receipt is invalid");
+                MessageBoxHelper.ShowError("Printer configuration for Receipt is invalid");
                 return;
             }
 
@@ -291,7 +289,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 if (string.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
-                    Helpers.MessageBoxHelper.ShowError(
+                    MessageBoxHelper.ShowError(
                          "Configuration for Mobile Signature jpegger camera is invalid");
 
                     return;
@@ -309,7 +307,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 if (string.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
-                    Helpers.MessageBoxHelper.ShowError(
+                    MessageBoxHelper.ShowError(
                         "Configuration for USB Signature Jpegger camera is invalid.");
                     return;
                 }
@@ -321,7 +319,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 if (string.IsNullOrEmpty(ComputerSettings.SignaturePadIpAddress) ||
                     ComputerSettings.SignaturePadIpPort == 0)
                 {
-                    Helpers.MessageBoxHelper.ShowError(
+                    MessageBoxHelper.ShowError(
                         "Configuration for Signature jpegger ip address and port is invalid");
                     return;
                 }
@@ -359,7 +357,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                                 }
                             })
                     };
-                    Helpers.MessageBoxHelper.ShowQuestion("Signature Capture failed. How would you like to proceed?", "Signature Fail", actions: actionsSig);
+                    MessageBoxHelper.ShowQuestion("Signature Capture failed. How would you like to proceed?", "Signature Fail", actions: actionsSig);
                 }
             }
         }
@@ -481,7 +479,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                        SaveForm();
                }));
 
-            Helpers.MessageBoxHelper.ShowQuestion(
+            MessageBoxHelper.ShowQuestion(
                     "Jpegger Camera Capture failed. How would you like to proceed?",
                     "Jpegger Camera Fail", actions: action);
         }
@@ -492,8 +490,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         /// </summary>
         public void LoadRolePermissions()
         {
-           _canVoidPayment = Helper.LoadRolePermission((int)RoleOptions.VoidPayment);
-           _canUnlockTicket = Helper.LoadRolePermission((int)RoleOptions.UnlockTicket);
+           _canVoidPayment = Helper.LoadRolePermission((int)RoleType.Void_Payments);
+           _canUnlockTicket = Helper.LoadRolePermission((int)RoleType.Unlock_Ticket);
         }
 
         /// <summary>

@@ -4,16 +4,9 @@ using System.Windows;
 using System.Windows.Threading;
 using CODE.Framework.Wpf.Layout;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Utilities;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Printing;
-using FenlaRa.Client.BackOffice.Wpf.Printing.DataModels;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
-using FenlaRa.Client.BackOffice.Wpf.Reporting.BackOffice;
-using FenlaRa.Client.BackOffice.Wpf.Services;
-using FenlaRa.Devices.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.Security;
 

@@ -7,11 +7,9 @@ using System.Windows.Input;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Converters;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.Currency;
-using FenlaRa.Client.BackOffice.Wpf.Models.Scale;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Client.BackOffice.Wpf.Models.Yard;
@@ -299,7 +297,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 return;
             }
 
-            CustomerListDataViewModel customer = ExtensionMethods.ConvertToType<CustomerListInformation, CustomerListDataViewModel>(Helper.GetCustomerListInfo(customerEditViewModel.Id));
+            CustomerListDataViewModel customer = Classes.ExtensionMethods.ConvertToType<CustomerListInformation, CustomerListDataViewModel>(Helper.GetCustomerListInfo(customerEditViewModel.Id));
 
             if (customer == null)
             {
@@ -591,7 +589,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             // Old image, ticket locks and line items are cleared before the request, so nothing
             // from an earlier load is shown or held while it runs.
             CertificateImage = null;
-            UnlockTickets(refreshLayout: true);
+            UnlockTickets();
             SelectedApLineItems.SafeClear();
             ApLineItemCollection.SafeClear();
 
@@ -602,7 +600,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     var request = new GetApLineItemsByCustomerRequest
                     {
                         CustomerId = SelectedCustomer.Id,
-                        YardList = ExtensionMethods.ConvertListType<YardListDataViewModel, YardListInformation>(
+                        YardList = Classes.ExtensionMethods.ConvertListType<YardListDataViewModel, Service.Contracts.BackOffice.YardListInformation>(
                                 SelectedYardCollection),
                         CurrencyId = SelectedCurrency.Id,
                         CurrentSession = SessionHelper.ProcessSession(CurrentSession, null, this),
@@ -672,7 +670,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             // The paid ticket ids must be collected before LoadData, because LoadData clears
             // SelectedApLineItems.
             List<Guid> tixIds = SelectedApLineItems.Select(lineitem => lineitem.TicketHeadId).ToList();
-            UnlockTickets(ticketIdList: tixIds, refreshLayout: true);
+            UnlockTickets(tickets: tixIds);
             LockScreenHelper.UnlockScreen();
 
             // The list is reloaded unless a caller set IsLoadSkippedAfterPayment, for example when

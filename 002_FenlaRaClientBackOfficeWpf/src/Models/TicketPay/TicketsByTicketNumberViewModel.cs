@@ -9,7 +9,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Buy;
 using FenlaRa.Client.BackOffice.Wpf.Models.Certificate;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
-using FenlaRa.Client.BackOffice.Wpf.Models.TicketReturn;
 using FenlaRa.Client.BackOffice.Wpf.Models.Update;
 using FenlaRa.Client.Helpers.Extensions;
 using FenlaRa.Service.Contracts.BackOffice;

@@ -5,7 +5,6 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Models.Inventory;
 using FenlaRa.Client.BackOffice.Wpf.Models.Location;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
-using FenlaRa.Client.BackOffice.Wpf.Models.TransferReceived;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard

@@ -19,7 +19,6 @@ using ViewResultEventSinks = CODE.Framework.Wpf.Mvvm.ViewResultEventSinks;
 using ModelStatus = CODE.Framework.Wpf.Mvvm.ModelStatus;
 using ApplicationStatus = CODE.Framework.Wpf.Mvvm.ApplicationStatus;
 using ViewResultEventArgs = CODE.Framework.Wpf.Mvvm.ViewResultEventArgs;
-using NotificationViewModel = CODE.Framework.Wpf.Mvvm.NotificationViewModel;
 using MessageBoxResult = CODE.Framework.Wpf.Mvvm.MessageBoxResult;
 using TransferSentStatus = FenlaRa.Service.Contracts.BackOffice.TransferSentStatus;
 

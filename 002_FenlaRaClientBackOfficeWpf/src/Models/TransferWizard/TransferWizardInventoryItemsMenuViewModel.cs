@@ -366,7 +366,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
 
                 Controller.CloseViewForModel(this);
                 Controller.Action("LocalComputerSettings", "Edit",
-                                  dm: new DataModelParameter<Guid>(ComputerSettings.Id));
+                                  new { id = ComputerSettings.Id });
 
                 return;
             }
@@ -586,7 +586,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 TicketCurrencyHandler = null
             };
 
-            Controller.Action("VirtualKeyboard", "PriceOverrideInventory", dm: new DataModelParameter<PriceLookupDataViewModel>(data), brokeredParameters: sinks);
+            Controller.Action("VirtualKeyboard", "PriceOverrideInventory", new { priceLookupDataViewModel = data }, sinks);
         }
 
         /// <summary>
@@ -642,7 +642,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 UnitOfMeasure = SelectedTransferItem.UnitOfMeasure
             };
 
-            Controller.Action("VirtualKeyboard", "PriceOverrideInventory", dm: new DataModelParameter<PriceLookupInventoryDataViewModel>(data), brokeredParameters: sinks);
+            Controller.Action("VirtualKeyboard", "PriceOverrideInventory", new { priceLookupDataViewModel = data }, sinks);
         }
 
         /// <summary>

@@ -11,20 +11,14 @@ using CODE.Framework.Services.Client;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Messages;
 using FenlaRa.Client.BackOffice.Wpf.Models.Inventory;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.Security;
-using FenlaRa.Service.Contracts.BackOffice.Data;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using CODE.Framework.Wpf.Mvvm.Interfaces;
 using CODE.Framework.Core.Utilities;
-using FenlaRa.SqLite.BackOffice.Data.Operations;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Objects;
-using FenlaRa.Service.Contracts.BackOffice.Data.Objects;
 
 #endregion
 
@@ -332,9 +326,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                     new MessageBoxViewAction("No",  false, (a, o) => { })
                 };
 
-               Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CloseConfirmation).Text.Replace("<type>", TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Transfer).Text),
+               Classes.Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CloseConfirmation).Text.Replace("<type>", TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Transfer).Text),
                     TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SecurityConfirmationRequired).Text, priority: DispatcherPriority.ApplicationIdle,
-                    image: MessageBoxImages.Exclamation, actions: messageBoxActions);
+                    icon: MessageBoxImages.Exclamation, actions: messageBoxActions);
             }
             else
             {
@@ -444,7 +438,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                {
                    if (!response.Success && !supressError)
                    {
-                       Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
+                       Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
                    }
                }, status: ModelStatus.Silent);
         }
@@ -506,7 +500,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             // again; failures marked to suppress the message still close the view.
             if (!response.Success && !response.SuppressMessage)
             {
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
+                Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
                 return;
             }
 
@@ -531,7 +525,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             var response = UnlockPack(new UnlockPackRequest() { PackId = packId });
             if (!response.Success && !supressError)
             {
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
+                Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
             }
         }
 
@@ -569,7 +563,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                         // text; '#' in that text marks line breaks.
                         if (!response.Success || !string.IsNullOrEmpty(response.FailureInformation))
                         {
-                            Helpers.MessageBoxHelper.Show(response.FailureInformation.Replace("#","\r\n"), priority: DispatcherPriority.ApplicationIdle, image: MessageBoxImages.Error);
+                            Classes.Helpers.MessageBoxHelper.Show(response.FailureInformation.Replace("#","\r\n"), priority: DispatcherPriority.ApplicationIdle, icon: MessageBoxImages.Error);
                         }
                     }, status: ModelStatus.Silent);
         }

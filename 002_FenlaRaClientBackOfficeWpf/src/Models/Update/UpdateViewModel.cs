@@ -4,7 +4,7 @@ using System.Windows;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Exceptions;
+using static FenlaRa.Client.BackOffice.Wpf.Classes.Exceptions;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
@@ -302,7 +302,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 			{
 				var result = new IsSystemLockedResponse();
 
-				var getResponse = GetSystemVariable(new GetSystemVariableRequest { VariableType = SystemVariablesType.SystemLocked });
+				var getResponse = GetSystemVariable(new GetSystemVariableRequest { VariableType = (int)SystemVariableType.SystemLock });
 				if(getResponse.Success)
 				{
 					if(getResponse.SystemVariable != null)
@@ -314,7 +314,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 					}
 					else
 						//This shouldn't be needed
-						InsertSystemVariable(new InsertSystemVariableRequest { SystemVariablesInformation = new SystemVariablesInformation { Name = "SystemLock", Value = "false", VariableType = SystemVariablesType.SystemLocked } });
+						InsertSystemVariable(new InsertSystemVariableRequest { SystemVariablesInformation = new SystemVariablesInformation { Name = "SystemLock", Value = "false", VariableType = (int)SystemVariableType.SystemLock } });
 				}
 				else
 					throw new InvalidOperationException(getResponse.FailureInformation);
@@ -385,7 +385,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 			{
 				SystemVariable = new SystemVariablesInformation
 				{
-					VariableType = SystemVariablesType.SystemLocked,
+					VariableType = (int)SystemVariableType.SystemLock,
 					Value = applyLock ? "True" : "False"
 				}
 			});

@@ -2,12 +2,9 @@ using System.Linq;
 using System.Windows;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Data.Tablet;
-using FenlaRa.Client.BackOffice.Wpf.UserControls.Utility;
 using FenlaRa.Devices;
 using FenlaRa.Service.Contracts.Security;
 using CODE.Framework.Wpf.Mvvm;
-using FenlaRa.SqLite.Constants;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.User
 {

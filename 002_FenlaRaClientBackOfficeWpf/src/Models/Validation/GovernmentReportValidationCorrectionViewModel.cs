@@ -9,9 +9,7 @@ using System.Windows.Threading;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Buy;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Scales;
 using FenlaRa.Client.BackOffice.Wpf.Models.Buy;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer.Models;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
@@ -26,7 +24,6 @@ using FenlaRa.Service.Contracts.BackOffice.Information.GovernmentReport;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReport;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Ticket;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Weight;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
 {
@@ -268,7 +265,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
 
       // Void items are left out, and the rest are shown in Sequence order. An item is added before
       // its validation is requested, so the result handler can find it by Id.
-      foreach (var item in response.InformationCollection.Where(t => t.TicketItemStatus != TicketItemStatus.Void).OrderBy(t => t.Sequence))
+      foreach (var item in response.InformationCollection.Where(t => t.TicketItemStatus != (int)TicketItemStatus.Void).OrderBy(t => t.Sequence))
       {
         var model = item.ConvertToType<TicketItemInformation, TicketItemModel>();
 

@@ -4,11 +4,9 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Models.Validation.Model;
 using FenlaRa.Client.BackOffice.Wpf.Repositories;
 using FenlaRa.Client.BackOffice.Wpf.Repositories.Interfaces;
-using FenlaRa.Service.Contracts.BackOffice.Criteria.Ticket.TicketHead;
 using FenlaRa.Service.Contracts.BackOffice.Information.TicketHead;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportInvalidRequiredFieldLog;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Ticket;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Viper;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -177,23 +175,23 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
             // Error wins, otherwise any Warning, otherwise None.
             if (CorrectionViewModel.TicketHeadInvalidResultCollection.Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error)
                 || CorrectionViewModel.TicketItemCollection.SelectMany(i => i.ValidationResultCollection).Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error))
-                ticket.GovernmentReportValidationResultType = FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error;
+                ticket.GovernmentReportValidationResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error;
             else if (CorrectionViewModel.TicketHeadInvalidResultCollection.Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Warning)
                 || CorrectionViewModel.TicketItemCollection.SelectMany(i => i.ValidationResultCollection).Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Warning))
             {
-                ticket.GovernmentReportValidationResultType = FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Warning;
+                ticket.GovernmentReportValidationResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Warning;
                 // A ticket that has only warnings left keeps its warning logs; only the logs of
                 // Error type are removed for it.
                 _validationRepository.RemoveGovernmentReportInvalidRequiredFieldLogs(new RemoveGovernmentReportInvalidRequiredFieldLogsRequest
                 {
                     TicketHeadId = CorrectionViewModel.TicketHead.Id,
                     RemoveAll = false,
-                    ResultType = FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error
+                    ResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error
                 });
             }
             else
             {
-                ticket.GovernmentReportValidationResultType = FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.None;
+                ticket.GovernmentReportValidationResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.None;
                 // With no errors or warnings left, all invalid-field logs for the ticket are
                 // removed.
                 _validationRepository.RemoveGovernmentReportInvalidRequiredFieldLogs(new RemoveGovernmentReportInvalidRequiredFieldLogsRequest

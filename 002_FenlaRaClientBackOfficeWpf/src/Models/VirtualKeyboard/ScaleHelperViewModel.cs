@@ -1,7 +1,6 @@
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard;
-using FenlaRa.Client.BackOffice.Wpf.Views.VirtualKeyboard;
 using System;
 using System.Windows;
 using FenlaRa.Client.BackOffice.Wpf.Models;
@@ -32,7 +31,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 }
             };
 
-            var parameters = new ParameterBag<ScaleParameters>(scaleParameters);
+            var parameters = new { scaleParameters = scaleParameters };
             // The view is looked up by the names "VirtualKeyboard" and "Scale", so renaming either
             // breaks this call.
             Controller.Action("VirtualKeyboard", "Scale", parameters, sinks);

@@ -10,7 +10,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
     using CODE.Framework.Core.Utilities;
     using CODE.Framework.Wpf.Mvvm;
     using FenlaRa.Client.BackOffice.Wpf.Classes;
-    using FenlaRa.Client.BackOffice.Wpf.Classes.VirtualKeyboard;
     using FenlaRa.Service.Contracts.BackOffice;
 
     /// <summary>Scale Read view model</summary>

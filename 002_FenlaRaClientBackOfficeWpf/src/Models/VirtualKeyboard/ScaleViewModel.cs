@@ -1361,7 +1361,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 // for short scale only. if a scale has only one entry. it will warn user but it will allow her. still to select the other scale for tare
                 if (ScaleData != null && ScaleData.IsShortScale == true && WeightCollection.Count < 2)
                 {
-                    MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingEnum.ScaleTareScaleNotSelected).Text,
+                    MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ScaleTareScaleNotSelected).Text,
                                           showResult: result =>
                                           {
                                               if (result.ModelMessageBox.Result == MessageBoxResults.No)
@@ -1424,7 +1424,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 {
                     // Any error while capturing shows as a notice instead of stopping OK. The log
                     // update above has already been started.
-                    Controller.Notification(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingEnum.GeneralScaleJpeggerConnectFailure).Text);
+                    Controller.Notification(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.GeneralScaleJpeggerConnectFailure).Text);
                 }
             }
         }

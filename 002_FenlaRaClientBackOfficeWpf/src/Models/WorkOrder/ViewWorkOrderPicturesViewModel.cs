@@ -9,7 +9,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information.WorkOrder;
 using ViewModel = CODE.Framework.Wpf.Mvvm.ViewModel;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Jpegger;
 using FenlaRa.Client.Helpers.Extensions;
 using System.Windows.Threading;
 using System.Windows;

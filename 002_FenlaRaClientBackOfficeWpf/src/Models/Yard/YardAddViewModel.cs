@@ -1901,7 +1901,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 		/// </summary>
 		private void LoadRolePermission()
 		{
-			_acctEditPermission = Helper.LoadRolePermission((int)PermissionsScreen.AccountUpdate);
+			_acctEditPermission = Helper.LoadRolePermission((int)RoleType.Change_Checking_Account);
 		}
 
 		/// <summary>

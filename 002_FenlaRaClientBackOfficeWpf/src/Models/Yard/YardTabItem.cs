@@ -1,5 +1,4 @@
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.ViewModels.Yard;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 {

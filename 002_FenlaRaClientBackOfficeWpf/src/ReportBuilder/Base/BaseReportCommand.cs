@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using Telerik.Reporting;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Base
 {
@@ -12,6 +14,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Base
         public void AddCustomParameters(Report report, IEnumerable<KeyValuePair<string, object>> parameters)
         {
             ParameterHelper.AddCustom(report, parameters);
+        }
+
+        public Type CommandType => GetType();
+
+        protected static bool IsGivenResponseSuccessful(BaseResponse response)
+        {
+            return response != null && response.Success;
         }
     }
 }

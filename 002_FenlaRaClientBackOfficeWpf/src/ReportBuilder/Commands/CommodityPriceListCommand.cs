@@ -26,8 +26,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
             // and falls through to the populated null response below.
             var response =
                 new ServiceHelper().Call<FenlaRa.Service.Contracts.BackOffice.IBackOfficeService>(
-                    service => service.CommodityPriceListReport(request),
-                    callWhenDown: null) as GetCommodityPriceListReportResponse;
+                    service => service.CommodityPriceListReport(request)) as GetCommodityPriceListReportResponse;
 
             // Callers always get a response object, never null; its Success flag is what they must
             // check.

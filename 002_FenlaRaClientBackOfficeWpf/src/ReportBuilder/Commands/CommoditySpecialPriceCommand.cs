@@ -28,8 +28,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
         {
             var response =
                 new ServiceHelper().Call<FenlaRa.Service.Contracts.BackOffice.IBackOfficeService>(
-                    service => service.CommoditySpecialPriceReport(request),
-                    callWhenDown: null) as CommoditySpecialPriceReportResponse;
+                    service => service.CommoditySpecialPriceReport(request)) as CommoditySpecialPriceReportResponse;
 
             return response ?? ServiceHelper.PopulateNullResponse<CommoditySpecialPriceReportResponse>();
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Args;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Base;

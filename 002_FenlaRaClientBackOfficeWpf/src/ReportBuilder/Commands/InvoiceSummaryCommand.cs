@@ -9,7 +9,6 @@ using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Args;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers;
 using System.Linq;
 using FenlaRa.Client.Helpers.Extensions;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
 
 namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
 {

@@ -7,7 +7,6 @@ using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Args;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
 
 namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
 {

@@ -8,7 +8,6 @@ using System;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Args;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers;
 using FenlaRa.Client.Helpers.Extensions;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
 
 namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
 {

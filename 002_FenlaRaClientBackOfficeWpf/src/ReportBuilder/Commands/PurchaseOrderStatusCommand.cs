@@ -7,7 +7,6 @@ using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Base;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Interfaces;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Response;
-using FenlaRa.Client.BackOffice.Wpf.Report_Gateway;
 using FenlaRa.Client.BackOffice.Wpf.Views;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;

@@ -8,7 +8,6 @@ using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Args;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Base;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Interfaces;
-using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Interfaces.Factory;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Response;
 using FenlaRa.Client.Helpers.Extensions;
 using FenlaRa.Service.Contracts.BackOffice;

@@ -62,7 +62,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
             {
                 // The dynamic result means Success and DatabasePath are bound at run time, so a
                 // missing member fails only when it is read.
-                dynamic sqLiteResponse = SqLiteHelper.GenerateDatabase(typeof (SqLiteHelper),CommandName, Args.DataSource);
+                dynamic sqLiteResponse = SqLiteHelper.GenerateDatabase(CommandName, Args.DataSource);
 
                 if (sqLiteResponse.Success)
                 {

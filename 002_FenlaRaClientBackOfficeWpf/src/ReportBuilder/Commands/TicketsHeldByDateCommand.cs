@@ -45,7 +45,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
 
       if (Args.HasDataSource)
       {
-        dynamic sqLiteResponse = SqLiteHelper.GenerateDatabase(typeof(SqLiteHelper),CommandName, Args.DataSource);
+        dynamic sqLiteResponse = SqLiteHelper.GenerateDatabase(CommandName, Args.DataSource);
 
         if (sqLiteResponse.Success)
         {

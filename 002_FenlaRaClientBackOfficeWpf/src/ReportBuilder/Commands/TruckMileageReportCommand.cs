@@ -1,6 +1,5 @@
 using System.Linq;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Core;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Base;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Interfaces;

@@ -1,17 +1,13 @@
 using System;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using FenlaRa.Client.BackOffice.Wpf.Properties;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Args;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Base;
-using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Factories;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Interfaces;
 using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Response;
-using FenlaRa.MiddleTier.Common.Helper;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.General.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
 {

@@ -11,9 +11,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers
     /// <summary>
     /// Writes report data to CSV when the parameters name a target file.
     /// </summary>
-    public class CsvHelper
+    public static class CsvHelper
     {
-        public static void HandleParameterIfExists<T>(List<ReportParameterInformation> reportParameterInformationList, IList<T> data)
+        public static void HandleParameterIfExists<T>(this List<ReportParameterInformation> reportParameterInformationList, IList<T> data)
         {
             // Only a parameter named exactly "CSV" triggers export, and its TextValue is the
             // output file path.

@@ -4,7 +4,6 @@ using System.Reflection;
 using CODE.Framework.Core.Utilities;
 using FenlaRa.SqLite;
 using FenlaRa.SqLite.Helpers;
-using EnvironmentHelper = CODE.Framework.Core.Utilities.EnvironmentHelper;
 
 namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers
 {

@@ -6,7 +6,6 @@ using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Args;
 using FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Interfaces;
-using FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Setters;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands

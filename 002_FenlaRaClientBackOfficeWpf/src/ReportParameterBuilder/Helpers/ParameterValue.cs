@@ -10,7 +10,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Helpers
     /// Static helpers that look up a report parameter by control type. Each one uses the first
     /// match, so any later parameter of the same type is ignored.
     /// </summary>
-    public class ParameterValue
+    public static class ParameterValue
     {
         public static T GetEnum<T>(IEnumerable<ReportParameterViewModel> parameters, ReportParameterControlTypes type) where T : struct, IConvertible
         {
@@ -115,7 +115,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Helpers
             }
             return parameter?.TextValue;
         }
-        public static void SetText(IEnumerable<ReportParameterViewModel> parameters, ReportParameterControlTypes type)
+        public static void SetText(this IEnumerable<ReportParameterViewModel> parameters, ReportParameterControlTypes type)
         {
             var parameter = parameters.FirstOrDefault(model => model.ParameterType == type);
             int numberOfCustomers = 0;
@@ -126,7 +126,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Helpers
                 parameter.TextValue = int.TryParse(parameter.TextValue, out numberOfCustomers) ? parameter.TextValue : "0";
             }
         }
-        public static void SetEnumValue(IEnumerable<ReportParameterViewModel> parameters, ReportParameterControlTypes type, Enum value)
+        public static void SetEnumValue(this IEnumerable<ReportParameterViewModel> parameters, ReportParameterControlTypes type, Enum value)
         {
             var parameter = parameters.FirstOrDefault(model => model.ParameterType == type);
 

@@ -8,7 +8,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
         /// Carries one progress notice from a running transfer; Type tells the listener whether the
         /// run is starting, updating, finished or finished as a test.
         /// </summary>
-        public BelmeVexServiceTransferEventArgs(BelmeVexServiceTransferEventTypes type, string message, string title)
+        public BelmeVexServiceTransferEventArgs(BelmeVexServiceTransferEventTypes type, string message = "", string title = "")
         {
             Type = type;
             Message = message;

@@ -8,7 +8,6 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BelmeVexService;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.User;
-using FenlaRa.Service.Contracts.BackOffice.SearchCriteria;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
 {

@@ -80,7 +80,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            Helpers.MessageBoxHelper.ShowWarning(
+            MessageBoxHelper.ShowWarning(
                 Helper.GetTextOptionsText(TextBindingName.Warning1799),
                 Helper.GetTextOptionsText(TextBindingName.Warning1800),
                 MessageBoxButtons.YesNo,
@@ -98,13 +98,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
         {
             // Only Active items count; EA and LD items are counted by quantity, so a weight with
             // zero quantity on them is the suspicious case.
-            if (!Model.LineItems.Any(item => item.TicketItemStatus == TicketItemStatus.Active && (item.UnitOfMeasure == "EA" || item.UnitOfMeasure == "LD") && item.Quantity == 0 && item.NetWeight != 0))
+            if (!Model.LineItems.Any(item => item.TicketItemStatus == (int)TicketItemStatus.Active && (item.UnitOfMeasure == "EA" || item.UnitOfMeasure == "LD") && item.Quantity == 0 && item.NetWeight != 0))
             {
                 Next();
                 return;
             }
             //// if the weight is more than 0 and Unit of measure is EA... then warn...
-            Helpers.MessageBoxHelper.ShowWarning(
+            MessageBoxHelper.ShowWarning(
                 Helper.GetTextOptionsText(TextBindingName.Warning428),
                 Helper.GetTextOptionsText(TextBindingName.Warning431),
                 MessageBoxButtons.YesNo,
@@ -122,14 +122,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
         {
             // The mirror of the previous check: for weight-based units (not EA or LD) a quantity
             // with zero net weight is flagged.
-            if (!Model.LineItems.Any(item => item.TicketItemStatus == TicketItemStatus.Active && (item.UnitOfMeasure != "EA" && item.UnitOfMeasure != "LD" && item.Quantity != 0 && item.NetWeight == 0)))
+            if (!Model.LineItems.Any(item => item.TicketItemStatus == (int)TicketItemStatus.Active && (item.UnitOfMeasure != "EA" && item.UnitOfMeasure != "LD" && item.Quantity != 0 && item.NetWeight == 0)))
             {
                 Next();
 
                 return;
             }
 
-            Helpers.MessageBoxHelper.ShowWarning(
+            MessageBoxHelper.ShowWarning(
                 TextOptions.TextList.First(t => (int) t.BindingCodeEnum == (int) TextBindingName.Warning429).Text,
                 TextOptions.TextList.First(t => (int) t.BindingCodeEnum == (int) TextBindingName.Warning430).Text,
                 MessageBoxButtons.YesNo,
@@ -152,8 +152,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            if (Model.LineItems.Count(i => i.TareWeight == 0 && i.UnitOfMeasure != "EA" && i.TicketItemStatus == TicketItemStatus.Active) > 0)
-                Helpers.MessageBoxHelper.ShowWarning(
+            if (Model.LineItems.Count(i => i.TareWeight == 0 && i.UnitOfMeasure != "EA" && i.TicketItemStatus == (int)TicketItemStatus.Active) > 0)
+                MessageBoxHelper.ShowWarning(
                     "One or more items has zero tare weight, would you like to add?",
                     "Zero Tare Weight",
                     MessageBoxButtons.YesNo,
@@ -179,13 +179,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            if (!Model.LineItems.Any(i => i.ExtendedAmountInAssignedCurrency == 0 && i.TicketItemStatus == TicketItemStatus.Active))
+            if (!Model.LineItems.Any(i => i.ExtendedAmountInAssignedCurrency == 0 && i.TicketItemStatus == (int)TicketItemStatus.Active))
             {
                 Next();
 
                 return;
             }
-            Helpers.MessageBoxHelper.ShowWarning(
+            MessageBoxHelper.ShowWarning(
                 "One or more items has zero value, would you like to add?",
                 "Zero Value",
                 MessageBoxButtons.YesNo,
@@ -212,7 +212,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            Helpers.MessageBoxHelper.ShowWarning(
+            MessageBoxHelper.ShowWarning(
                 "No Delivery Vehicle has been entered, would you like to enter one now?",
                 "Delivery Vehicle",
                 MessageBoxButtons.YesNo,
@@ -292,7 +292,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                             else
                             {
                                 // On failure the error is shown and the queue is not advanced.
-                                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                                MessageBoxHelper.ShowError(response.FailureInformation);
                             }
                         }
                     }));
@@ -309,7 +309,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 })
             );
 
-            Helpers.MessageBoxHelper.ShowWarning(
+            MessageBoxHelper.ShowWarning(
                 "Customer has no reward tier assigned, Assign now?",
                 "No Rewards",
                 actions: actions);
@@ -360,7 +360,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                         // advancing.
                         if (response.Success == false)
                         {
-                            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                            MessageBoxHelper.ShowError(response.FailureInformation);
                             return;
                         }
                         HandleGetCustomerAgeResponse(response);
@@ -402,7 +402,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                     })
                 };
 
-            Helpers.MessageBoxHelper.ShowWarning(
+            MessageBoxHelper.ShowWarning(
                 "This Customer is either under 18 years old or has no birthdate on record",
                 "Delivery Vehicle",
                 actions: actions);
@@ -430,7 +430,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                         // A failed verification shows the error and the close stops here.
                         if (response.Success == false)
                         {
-                            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                            MessageBoxHelper.ShowError(response.FailureInformation);
                             return;
                         }
                         HandleVerifyIdResponse(response);
@@ -449,14 +449,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             // treated as expired.
             if (response.Exists && response.Expired)
             {
-                Helpers.MessageBoxHelper.ShowWarning(
+                MessageBoxHelper.ShowWarning(
                     "ID Is Expired Update Now?",
                     "Expired ID",
                     MessageBoxButtons.YesNo,
                     r =>
                     {
                         if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
-                            Controller.Action("Customer", "EditModal", new W<Guid>(Model.TicketInfo.CustomerId), null);
+                            Controller.Action("Customer", "EditModal", new { id = Model.TicketInfo.CustomerId }, null);
                         else
                             Next();
                     });
@@ -514,7 +514,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                                 var certificateTypeName = Model.TicketInfo.CertificatesNeeded.FirstOrDefault(x => x.Id == result.CertificateTypeId).Description;
                                 if (!result.CertificateExist)
                                 {
-                                    Helpers.MessageBoxHelper.ShowWarning(
+                                    MessageBoxHelper.ShowWarning(
                                         "No " + certificateTypeName + " for this customer, enter one now?",
                                         certificateTypeName + " Missing",
                                         MessageBoxButtons.YesNo,
@@ -522,12 +522,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                                         r =>
                                         {
                                             if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
-                                                Controller.Action("Customer", "EditModal", new W<Guid>(Model.TicketInfo.PayToId), null);
+                                                Controller.Action("Customer", "EditModal", new { id = Model.TicketInfo.PayToId }, null);
                                         });
                                 }
                                 else if (result.IsExpired)
                                 {
-                                    Helpers.MessageBoxHelper.ShowWarning(
+                                    MessageBoxHelper.ShowWarning(
                                         certificateTypeName + " expired on " + result.ExpirationDate.Value.ToString("dd/MM/yyyy") + ", Update Now?",
                                         "Certificate Expired",
                                         MessageBoxButtons.YesNo,
@@ -535,7 +535,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                                         r =>
                                         {
                                             if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
-                                                Controller.Action("Customer", "EditModal", new W<Guid>(Model.TicketInfo.PayToId), null);
+                                                Controller.Action("Customer", "EditModal", new { id = Model.TicketInfo.PayToId }, null);
                                         });
                                 }
                             }
@@ -653,7 +653,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
         {
             var resultEventSinks = new ViewResultEventSinks();
             resultEventSinks.ViewClosed += CloseTicketThumbprintReaderClosed;
-            var closedResult = Controller.Action("ProgramOptions", "FingerprintWebCall", new W2<JpeggerCameraCaptureInformation, Guid>(captureInfo, Model.TicketInfo.CustomerId), resultEventSinks).Result as ViewResult;
+            var closedResult = Controller.Action("ProgramOptions", "FingerprintWebCall", new { cameraCaptureInfo = captureInfo, customerid = Model.TicketInfo.CustomerId }, resultEventSinks).Result as ViewResult;
             if (closedResult != null && (closedResult.Model != null))
             {
                 var viewModel = closedResult.Model as FingerprintWebViewModel;
@@ -688,7 +688,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             {
                 if (string.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
-                    Helpers.MessageBoxHelper.Show("Configuration for Mobile Signature Jpegger camera is invalid");
+                    MessageBoxHelper.Show("Configuration for Mobile Signature Jpegger camera is invalid");
                     return;
                 }
 
@@ -700,13 +700,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 var existingSigResultEventSinks = new ViewResultEventSinks();
                 existingSigResultEventSinks.ViewClosed += MobileSignatureClosed;
                 // Returns at once; the procedure resumes from MobileSignatureClosed.
-                Controller.Action("ProgramOptions", "MobileSignatureClose", new W2<long, string>(ticketNo, Model.PadDisclaimer), existingSigResultEventSinks);
+                Controller.Action("ProgramOptions", "MobileSignatureClose", new { ticketnbr = ticketNo, disclaimer = Model.PadDisclaimer }, existingSigResultEventSinks);
                 return;
             }
 
             if (string.IsNullOrEmpty(ComputerSettings.SignaturePadIpAddress) || ComputerSettings.SignaturePadIpPort == 0)
             {
-                Helpers.MessageBoxHelper.Show("Configuration for Signature jpegger ip address and port is invalid");
+                MessageBoxHelper.Show("Configuration for Signature jpegger ip address and port is invalid");
 
                 return;
             }
@@ -724,7 +724,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                                     new MessageBoxViewAction("Skip Signature", false, (a, o) => JpeggerCameraCapture() )             
                                 };
 
-                Helpers.MessageBoxHelper.Show("Signature Capture failed. How would you like to proceed?", "Signature Fail", actions: actions);
+                MessageBoxHelper.Show("Signature Capture failed. How would you like to proceed?", "Signature Fail", actions: actions);
             }
         }
 
@@ -768,7 +768,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 var resultEventSinks = new ViewResultEventSinks();
                 resultEventSinks.ViewClosed += ((s, args) =>
                 {
-                    var viewModel = args.ViewResult.Model as Models.TicketPay.CaptureSignatureFingerprintAndPictureViewModel;
+                    var viewModel = args.ViewResult.Model as TicketPay.CaptureSignatureFingerprintAndPictureViewModel;
                     if (viewModel != null)
                     {
                         // Closing the combined view any other way leaves the procedure stopped.
@@ -781,18 +781,20 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 });
 
                 Controller.Action("TicketPay", "CaptureSignatureFingerprintAndPicture",
-                    new W6<bool, bool, bool, Guid, long, long, Guid, string, string, string, JpeggerCameraCaptureInformation>(signatureAtClose && mobileSignatureEnabled,
-                    fingerPrintAtClose && webFingerPrintReader,
-                    false,
-                    Model.TicketInfo.Id,
-                    Model.TicketInfo.TicketNumber,
-                    Model.TicketInfo.ReceiptNumber,
-                    Model.TicketInfo.CustomerId,
-                    !string.IsNullOrEmpty(Model.TicketInfo.Company) ? Model.TicketInfo.Company : Model.TicketData.CompanyName,
-                    Model.TotalExtendedAmount.ToString(),
-                    Model.PadDisclaimer,
-                    fingerprintJpegger
-                    ), resultEventSinks);
+                    new
+                    {
+                        enableSignature = signatureAtClose && mobileSignatureEnabled,
+                        enableFingerprint = fingerPrintAtClose && webFingerPrintReader,
+                        enablePicture = false,
+                        ticketHeadId = Model.TicketInfo.Id,
+                        ticketNumber = Model.TicketInfo.TicketNumber,
+                        receiptNumber = Model.TicketInfo.ReceiptNumber,
+                        customerId = Model.TicketInfo.CustomerId,
+                        customerName = !string.IsNullOrEmpty(Model.TicketInfo.Company) ? Model.TicketInfo.Company : Model.TicketData.CompanyName,
+                        amount = Model.TotalExtendedAmount.ToString(),
+                        disclaimer = Model.PadDisclaimer,
+                        fingerPrintCaptureInfo = fingerprintJpegger
+                    }, resultEventSinks);
                 return;
             }
 
@@ -849,7 +851,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                     new MessageBoxViewAction("Skip", false, (a, o) => Next() )
                 };
 
-                Helpers.MessageBoxHelper.Show("Jpegger Camera Capture failed. How would you like to proceed?", "Jpegger Camera Fail", actions: actions);
+                MessageBoxHelper.Show("Jpegger Camera Capture failed. How would you like to proceed?", "Jpegger Camera Fail", actions: actions);
                 return;
             }
 
@@ -869,7 +871,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
 
             if (!viewModel.Success)
-                Helpers.MessageBoxHelper.Show(viewModel.FailureInformation);
+                MessageBoxHelper.Show(viewModel.FailureInformation);
 
             // Next is held back only when the user cancels; a failed read is reported but closing
             // still continues.
@@ -900,7 +902,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             }
             else
             {
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                MessageBoxHelper.ShowError(response.FailureInformation);
             }
 
             return result;
@@ -946,7 +948,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             }
             else
             {
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                MessageBoxHelper.ShowError(response.FailureInformation);
             }
 
             return ok;

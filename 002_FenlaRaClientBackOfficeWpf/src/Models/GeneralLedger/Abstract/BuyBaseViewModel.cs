@@ -293,8 +293,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
         /// </summary>
         private void MarkInvalidPurchaseTransferData()
         {
-            var purchaseCollection = ReportData.Where(d => d.GlType == GlTransferItemType.PurchaseItem).ToList();
-            var purchaseAdjustmentCollection = ReportData.Where(d => d.GlType == GlTransferItemType.PurchaseAdjustmentItem).ToList();
+            var purchaseCollection = ReportData.Where(d => d.GlType == (int)GlTransferItemType.PurchaseItem).ToList();
+            var purchaseAdjustmentCollection = ReportData.Where(d => d.GlType == (int)GlTransferItemType.PurchaseAdjustmentItem).ToList();
 
             // Only purchase and adjustment rows are handled here. If there are none, no log entry
             // is written.
@@ -525,31 +525,31 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
                         case GeneralledgerObjectType.Purchase:
                             // A fresh list is built here because CompletePurchaseTransfer removes
                             // rows from it, and ReportData itself must stay untouched.
-                            var purchases = data.Where(d => d.GlType == GlTransferItemType.PurchaseItem).ToList();
+                            var purchases = data.Where(d => d.GlType == (int)GlTransferItemType.PurchaseItem).ToList();
                             CompletePurchaseTransfer(glId, purchases, item, false);
                             break;
                         case GeneralledgerObjectType.Adjustment:
-                            var adjustments = data.Where(d => d.GlType == GlTransferItemType.PurchaseAdjustmentItem).ToList();
+                            var adjustments = data.Where(d => d.GlType == (int)GlTransferItemType.PurchaseAdjustmentItem).ToList();
                             CompletePurchaseTransfer(glId, adjustments, item, true);
                             break;
                         case GeneralledgerObjectType.Cash:
-                            var cash = data.Where(d => d.GlType == GlTransferItemType.CashPayment).ToList();
+                            var cash = data.Where(d => d.GlType == (int)GlTransferItemType.CashPayment).ToList();
                             CompleteObjectTransfer<CashPayment>(glId, cash, item, GlTransferItemType.CashPayment);
                             break;
                         case GeneralledgerObjectType.WriteOff:
-                            var writeOff = data.Where(d => d.GlType == GlTransferItemType.WriteOffPayment).ToList();
+                            var writeOff = data.Where(d => d.GlType == (int)GlTransferItemType.WriteOffPayment).ToList();
                             CompleteObjectTransfer<WriteOffPayment>(glId, writeOff, item, GlTransferItemType.WriteOffPayment);
                             break;
                         case GeneralledgerObjectType.Check:
-                            var checks = data.Where(d => d.GlType == GlTransferItemType.CheckPayment).ToList();
+                            var checks = data.Where(d => d.GlType == (int)GlTransferItemType.CheckPayment).ToList();
                             CompleteCheckTransfer(glId, checks, item);
                             break;
                         case GeneralledgerObjectType.EzCash:
-                            var ezCash = data.Where(d => d.GlType == GlTransferItemType.EzCashPayment).ToList();
+                            var ezCash = data.Where(d => d.GlType == (int)GlTransferItemType.EzCashPayment).ToList();
                             CompleteObjectTransfer<EzCashPayment>(glId, ezCash, item, GlTransferItemType.EzCashPayment);
                             break;
                         case GeneralledgerObjectType.CreditCard:
-                            var creditCard = data.Where(d => d.GlType == GlTransferItemType.CreditCardPayment).ToList();
+                            var creditCard = data.Where(d => d.GlType == (int)GlTransferItemType.CreditCardPayment).ToList();
                             CompleteObjectTransfer<CreditCardPayment>(glId, creditCard, item, GlTransferItemType.CreditCardPayment);
                             break;
                     }

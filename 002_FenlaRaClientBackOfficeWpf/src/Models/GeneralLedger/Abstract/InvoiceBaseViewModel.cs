@@ -12,6 +12,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
     using FenlaRa.GeneralLedger.Objects;
     using FenlaRa.GeneralLedger.Objects.BaseClasses;
     using FenlaRa.GeneralLedger.Objects.Enumerations;
+    using FenlaRa.GeneralLedger.Objects.Helpers;
     using FenlaRa.GeneralLedger.Objects.Interfaces;
     
     using FenlaRa.Service.Contracts.BackOffice;
@@ -110,7 +111,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
                         InvoiceNumber = inv.InvoiceNumber.ToString(CultureInfo.InvariantCulture),
                         ContractNumber = inv.ContractNumber,
                         PONumber = inv.PONumber,
-                        CustomerInformation = new CustomerInformation
+                        CustomerInformation = new FenlaRa.GeneralLedger.Objects.CustomerInformation
                             {
                                 CustomerNumber = inv.CustomerInformation.CustomerNumber,
                                 FirstName = inv.CustomerInformation.FirstName,

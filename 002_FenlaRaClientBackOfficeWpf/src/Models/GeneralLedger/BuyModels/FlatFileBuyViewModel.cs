@@ -15,7 +15,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.BuyModels
     using GeneralLedger.Abstract;
     using FenlaRa.Client.Helpers;
     using FenlaRa.Client.Helpers.Extensions;
-    using FenlaRa.GeneralLedger.Abstract;
+    using FenlaRa.GeneralLedger.Objects.Helpers;
     using FenlaRa.GeneralLedger.Objects;
     using FenlaRa.GeneralLedger.Objects.Args;
     using FenlaRa.GeneralLedger.Objects.Enumerations;
@@ -243,7 +243,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.BuyModels
         {
             try
             {
-                var fileExtension = Parameters.FileType == FileType.CSV ? ".csv" : ".txt";
+                var fileExtension = Parameters.FileType == FileType.Csv ? ".csv" : ".txt";
                 // The folder and name are joined with a backslash, so a trailing separator in
                 // FilePath produces a doubled one.
                 var path = $"{Parameters.FilePath}\\{Parameters.FileName}";
@@ -340,7 +340,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.BuyModels
             {
                 var cellInfo = new CellInformation()
                 {
-                    DefaultFieldType = item.DefaultValueType,
+                    DefaultFieldType = (FenlaRa.GeneralLedger.Objects.Enumerations.FieldType)item.DefaultValueType,
                     DefaultValue = item.DefaultValue,
                     Expression = item.Expression,
                     FlatFileType = FlatFileType.Buy,

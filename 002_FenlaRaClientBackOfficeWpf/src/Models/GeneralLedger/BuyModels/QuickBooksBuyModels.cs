@@ -10,6 +10,7 @@ using FenlaRa.Client.Helpers;
 using FenlaRa.GeneralLedger.Objects;
 using FenlaRa.GeneralLedger.Objects.Args;
 using FenlaRa.GeneralLedger.Objects.BaseClasses;
+using FenlaRa.GeneralLedger.Objects.Helpers;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.Information.Shared;

@@ -5,9 +5,7 @@ using System.Xml.Serialization;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Composite;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.Security.Enums;
 using FenlaRa.GeneralLedger.Objects.Enumerations;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.InvoiceModels

@@ -212,7 +212,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.InvoiceModels
             {
                 var cell = new CellInformation
                 {
-                    DefaultFieldType = field.DefaultValueType,
+                    DefaultFieldType = (FenlaRa.GeneralLedger.Objects.Enumerations.FieldType)field.DefaultValueType,
                     DefaultValue = field.DefaultValue,
                     Expression = field.Expression,
                     FlatFileType = FlatFileType.Quickbooks,

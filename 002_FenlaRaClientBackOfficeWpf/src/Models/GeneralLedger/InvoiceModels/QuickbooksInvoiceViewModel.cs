@@ -7,6 +7,7 @@ using FenlaRa.Client.Helpers;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.GeneralLedger.Objects;
 using FenlaRa.GeneralLedger.Objects.Args;
+using FenlaRa.GeneralLedger.Objects.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 using FenlaRa.Service.Contracts.BackOffice;

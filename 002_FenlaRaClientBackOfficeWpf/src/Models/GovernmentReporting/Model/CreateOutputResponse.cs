@@ -1,6 +1,5 @@
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using IPPObjects = FenlaRa.Service.Contracts.BackOffice.Information.IPP;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting.Model {
     /// <summary>

@@ -119,8 +119,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit {
             // Both updates always go together, even when only the name or only a module flag was
             // edited; each request carries the full current values for its part.
             return new List<AsyncProcessInformation> {
-                new AsyncProcessInformation(UpdateSettingModules, null, null, false),
-                new AsyncProcessInformation(UpdateSetting, null, null, false)
+                new AsyncProcessInformation(UpdateSettingModules),
+                new AsyncProcessInformation(UpdateSetting)
             };
         }
 

@@ -14,6 +14,7 @@ using FenlaRa.Service.Contracts.BackOffice.Information.Shared;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Report;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting;
+using FormParameterInformation = FenlaRa.Service.Contracts.BackOffice.Information.Form.FormParameterInformation;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit
 {

@@ -44,7 +44,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit
         {
             get
             {
-                return EnumSupport.GetEnumForBinding<CustomerSearchFilter>().Where(i => i.Value != CustomerSearchFilter.CustomerYard).ToList();
+                return EnumSupport.GetEnumForBinding<CustomerSearchFilter>().Where(i => i.ItemType != CustomerSearchFilter.CustomerYard).ToList();
             }
         }
 

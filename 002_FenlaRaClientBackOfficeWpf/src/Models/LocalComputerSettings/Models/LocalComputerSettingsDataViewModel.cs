@@ -3,7 +3,6 @@ using System.Printing;
 using System.Windows;
 using System.Windows.Markup;
 using CODE.Framework.Wpf.Mvvm;
-using FenlaRa.Client.BackOffice.Wpf.Models.Reports.Models;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Models

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Service.Contracts.BackOffice;
-using Utility = FenlaRa.Client.Helpers.Utility;
 using System.Windows.Media;
 using System.Windows;
 using FenlaRa.Service.Contracts.BackOffice.Information.GovernmentReport;

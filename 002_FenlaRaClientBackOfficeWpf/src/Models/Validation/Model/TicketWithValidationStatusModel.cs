@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
-using Utility = FenlaRa.Client.Helpers.Utility;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation.Model
 {

@@ -1,0 +1,34 @@
+using System;
+using CODE.Framework.Core.Utilities;
+using FenlaRa.Service.Contracts.BackOffice;
+using FenlaRa.Service.Contracts.BackOffice.Information;
+
+namespace FenlaRa.Client.BackOffice.Wpf.Classes
+{
+    /// <summary>
+    /// Sends mail through the business service, which holds the mail settings.
+    /// </summary>
+    public class EmailHelper
+    {
+        public static SendEmailResponse SendEmailFromServer(EmailSendInformation email)
+        {
+            var request = new SendEmailRequest { Email = email };
+            return new ServiceHelper().Call(service => service.SendEmail(request)) as SendEmailResponse
+                   ?? ServiceHelper.PopulateNullResponse<SendEmailResponse>();
+        }
+
+        /// <summary>
+        /// Logs the error and mails its details; a failed send is only logged.
+        /// </summary>
+        public void Send(Exception exception, string subject)
+        {
+            LoggingMediator.Log(exception);
+            var response = SendEmailFromServer(new EmailSendInformation
+            {
+                Subject = string.IsNullOrEmpty(subject) ? exception.Message : subject,
+                Body = Environment.MachineName + Environment.NewLine + exception
+            });
+            if (!response.Success) LoggingMediator.Log(response.FailureInformation);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace FenlaRa.Client.BackOffice.Wpf.Classes
+{
+    public static class EnumHelper
+    {
+        /// <summary>
+        /// One entry per member in declaration order; the display text is the member name, so it
+        /// parses back with Enum.Parse.
+        /// </summary>
+        public static IEnumerable<EnumInformation> GetEnumInformation<T>() where T : struct
+        {
+            return Enum.GetValues(typeof(T)).Cast<object>().Select(v => new EnumInformation { Value = Convert.ToInt32(v), DisplayText = v.ToString() }).ToList();
+        }
+    }
+
+    public class EnumInformation
+    {
+        public int Value { get; set; }
+        public string DisplayText { get; set; }
+    }
+}

@@ -1,0 +1,42 @@
+using FenlaRa.Client.BackOffice.Wpf.Classes;
+using FenlaRa.Service.Contracts.BackOffice;
+
+namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
+{
+    /// <summary>
+    ///     Base of the contract wizard pages: every page shares the wizard's info model.
+    /// </summary>
+    public abstract class ContractWizardPageViewModelBase : TouchActionViewModel
+    {
+        private bool _isCurrentPage;
+
+        protected ContractWizardPageViewModelBase(ContractWizardInfoDataModel info)
+        {
+            Info = info;
+        }
+
+        public ContractWizardInfoDataModel Info { get; private set; }
+
+        public bool IsCurrentPage
+        {
+            get { return _isCurrentPage; }
+            set
+            {
+                if (value == _isCurrentPage) return;
+                _isCurrentPage = value;
+                NotifyChanged("IsCurrentPage");
+            }
+        }
+
+        public abstract WizardPageType PageType { get; }
+        public abstract string DisplayName { get; }
+        public abstract long ContractNumber { get; }
+        public abstract long ShipmentNumber { get; }
+        internal abstract ContractShipmentType DataRelatedShipmentType { get; }
+
+        internal abstract bool IsValid();
+        internal abstract bool CanSkip();
+        internal abstract bool Update();
+        internal abstract void Refresh();
+    }
+}

@@ -1,0 +1,11 @@
+using CODE.Framework.Wpf.Mvvm;
+
+namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
+{
+    /// <summary>
+    /// Screen model of the multi-type trip scheduler; the first commit holds no view for it.
+    /// </summary>
+    public class TripMultiTypeScheduleViewModel : ViewModel
+    {
+    }
+}
