@@ -12,7 +12,7 @@ namespace FenlaRa.Client.Helpers
         /// Applies XML serialization without overrides.
         /// </summary>
         /// <param name="obj">The obj.</param>
-        public static string XmlSerialize<T>(T obj)
+        public static string XmlSerialize<T>(this T obj)
         {
             return XmlSerialize(obj, null);
         }
@@ -22,7 +22,7 @@ namespace FenlaRa.Client.Helpers
         /// </summary>
         /// <param name="obj">The obj.</param>
         /// <param name="overrides">The overrides.</param>
-        public static string XmlSerialize<T>(T obj, XmlAttributeOverrides overrides)
+        public static string XmlSerialize<T>(this T obj, XmlAttributeOverrides overrides)
         {
             var ser = new XmlSerializer(typeof(T), overrides);
 
@@ -36,7 +36,7 @@ namespace FenlaRa.Client.Helpers
             }
         }
 
-        public static T XmlDeserialize<T>(string str) where T : class
+        public static T XmlDeserialize<T>(this string str) where T : class
         {
             var xs = new XmlSerializer(typeof(T));
             using (var memoryStream = new StringReader(str))

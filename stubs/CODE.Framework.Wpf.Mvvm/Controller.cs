@@ -185,14 +185,15 @@ namespace CODE.Framework.Wpf.Mvvm
         /// <summary>Set by the shell: shows a status line on the UI thread.</summary>
         internal static Action<string, ApplicationStatus> StatusSink;
 
-        /// <summary>Shows a message box with the standard buttons (or the given actions) and reports the answer to onComplete.</summary>
+        /// <summary>Shows a message box with the standard buttons (or the given actions), and the model as extra content, and reports the answer to onComplete.</summary>
         public static MessageBoxResult Message(string messageBoxText = "", string caption = "Notice", MessageBoxButtons buttons = MessageBoxButtons.OK,
-            MessageBoxImages icon = MessageBoxImages.Information, Action<MessageBoxResult> onComplete = null, IEnumerable<IViewAction> actions = null)
+            MessageBoxImages icon = MessageBoxImages.Information, Action<MessageBoxResult> onComplete = null, IEnumerable<IViewAction> actions = null,
+            object model = null)
         {
-            var model = new MessageBoxViewModel { Text = messageBoxText, Caption = caption, Icon = icon, OnComplete = onComplete };
-            model.SetActions(buttons, actions);
-            var result = new MessageBoxResult { Model = model, ViewTitle = caption, IsModal = true, View = ViewHost.MessageBoxView(model) };
-            result.View.DataContext = model;
+            var messageBoxModel = new MessageBoxViewModel { Text = messageBoxText, Caption = caption, Icon = icon, OnComplete = onComplete, Content = model };
+            messageBoxModel.SetActions(buttons, actions);
+            var result = new MessageBoxResult { Model = messageBoxModel, ViewTitle = caption, IsModal = true, View = ViewHost.MessageBoxView(messageBoxModel) };
+            result.View.DataContext = messageBoxModel;
             ViewHost.Show(result, true);
             onComplete?.Invoke(result);
             return result;

@@ -12,6 +12,7 @@ namespace CODE.Framework.Wpf.Mvvm
         public string Text { get { return _text; } set { _text = value; NotifyChanged("Text"); } }
         public string Caption { get { return _caption; } set { _caption = value; NotifyChanged("Caption"); } }
         public MessageBoxImages Icon { get; set; }
+        public object Content { get; set; }
         public MessageBoxResults Result { get; set; } = MessageBoxResults.None;
         public Action<MessageBoxResult> OnComplete { get; set; }
 
@@ -71,6 +72,15 @@ namespace CODE.Framework.Wpf.Mvvm
         public CloseCurrentViewAction(object model, string caption = "Close", bool beginGroup = false, string category = "")
             : base(caption, beginGroup, (a, o) => Controller.CloseViewForModel(model), null, "", "", category, 0, false, true,
                 ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane")
+        {
+        }
+    }
+
+    /// <summary>An action that shuts the application down.</summary>
+    public class ApplicationShutdownViewAction : ViewAction
+    {
+        public ApplicationShutdownViewAction(string caption = "Shut Down", bool beginGroup = false, string category = "")
+            : base(caption, beginGroup, (a, o) => System.Windows.Application.Current.Shutdown(), null, "", "", category, 0, false, true)
         {
         }
     }

@@ -70,6 +70,7 @@ namespace CODE.Framework.Wpf.Mvvm
             ShortcutModifiers = specialKey ?? modifiers;
             IsSecure = secure;
             Tooltip = First(toolTip, statusText);
+            Id = id;
         }
 
         // The constructors below take handlers that get only the command parameter, as many call sites pass them. Each ends
@@ -118,6 +119,7 @@ namespace CODE.Framework.Wpf.Mvvm
         public event PropertyChangedEventHandler PropertyChanged;
         public event EventHandler CanExecuteChanged;
 
+        public string Id { get; set; }
         public string Caption { get { return _caption; } set { _caption = value; NotifyChanged("Caption"); } }
         public bool BeginGroup { get; set; }
         public string Category { get; set; }

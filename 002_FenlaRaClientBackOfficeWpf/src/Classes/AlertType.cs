@@ -95,5 +95,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         /// Add new members after this one so existing values stay the same.
         /// </summary>
         CorrectValidation,
+        View,
+        ActionsEnabledDisabled,
+        LastFiveMinutes,
+        FlatFileTemplateChanged,
+        FlatFileTemplateSave,
+        MakeChanged = VehicleMakeChanged,
     }
 }

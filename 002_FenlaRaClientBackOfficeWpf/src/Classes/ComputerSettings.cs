@@ -2245,11 +2245,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             // returned code.
             var selectedWeightType = YardOptions.DefaultScaleWeight;
             var value = selectedWeightType.ToString();
-            // If ToString gives an empty result, the code falls back to the P member of
+            // If ToString gives an empty result, the code falls back to the LB (pounds) member of
             // DefaultScaleWeight.
             if (!string.IsNullOrEmpty(value))
                 return value;
-            return DefaultScaleWeight.P.ToString();
+            return DefaultScaleWeight.LB.ToString();
         }
         #endregion Methods
 

@@ -148,7 +148,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     {
                         
                         // First throws if no text with this code is loaded.
-                        StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == ApplicationTextTranslationCode.TicketCreateSaveCompleted).Text);
+                        StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.TicketCreateSaveCompleted).Text);
 
                         // The ticket is reloaded so the printed ticket and rules see the saved
                         // number and values. If the load fails, CreatedTicket is null and
@@ -231,7 +231,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     yardMemoText += rule.RuleMessage + "\r\n";
                 if (rule.PrintOn.Contains(RuleDisplayOn.ValueReceipt))
                     footNoteText += rule.RuleMessage + "\r\n";
-                if (rule.PrintOn.Contains(RuleDisplayOn.FormDisclaimer))
+                if (rule.PrintOn.Contains(RuleDisplayOn.Form))
                     formDiscliamerText += rule.RuleMessage + "\r\n" ;
 
             }

@@ -26,6 +26,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             get { return Convert.ToInt32(ItemType); }
         }
 
+        public string Display
+        {
+            get { return ItemType.ToString(); }
+        }
+
         public bool IsChecked
         {
             get { return _isChecked; }

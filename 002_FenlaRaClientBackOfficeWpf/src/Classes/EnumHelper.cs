@@ -12,13 +12,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         /// </summary>
         public static IEnumerable<EnumInformation> GetEnumInformation<T>() where T : struct
         {
-            return Enum.GetValues(typeof(T)).Cast<object>().Select(v => new EnumInformation { Value = Convert.ToInt32(v), DisplayText = v.ToString() }).ToList();
+            return Enum.GetValues(typeof(T)).Cast<object>().Select(v => new EnumInformation { EnumValue = v, DisplayText = v.ToString() }).ToList();
         }
     }
 
     public class EnumInformation
     {
-        public int Value { get; set; }
+        public object EnumValue { get; set; }
         public string DisplayText { get; set; }
     }
 }

@@ -66,6 +66,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             return returnList;
         }
 
+        public static ObservableCollection<T> ConvertToObservableType<T>(this IEnumerable<T> from)
+        {
+            return new ObservableCollection<T>(from);
+        }
+
         public static List<TTo> ConvertListType<TFrom, TTo>(this IEnumerable<TFrom> from, MappingOptions mappingOptions = null) where TTo : new()
         {
             var returnList = new List<TTo>();
@@ -128,6 +133,46 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                 return false;
             
             return unit.ToLowerInvariant() == "ea" || unit.ToLowerInvariant() == "ld";
+        }
+
+        public static DateTime GetStartOfDay(this DateTime date)
+        {
+            return date.Date;
+        }
+
+        /// <summary>
+        /// The last tick of the day, so a range ending here takes in the whole day.
+        /// </summary>
+        public static DateTime GetEndOfDay(this DateTime date)
+        {
+            return date.Date.AddDays(1).AddTicks(-1);
+        }
+
+        public static string FormatWith(this string format, params object[] args)
+        {
+            return string.Format(format, args);
+        }
+
+        public static System.Drawing.Bitmap GetBitmapFromByteArray(this byte[] bytes)
+        {
+            return new System.Drawing.Bitmap(new System.IO.MemoryStream(bytes));
+        }
+
+        /// <summary>
+        /// The image encoded as a JPEG.
+        /// </summary>
+        public static byte[] GetByteArrayFromImage(this System.Drawing.Image image)
+        {
+            using (var stream = new System.IO.MemoryStream())
+            {
+                image.Save(stream, System.Drawing.Imaging.ImageFormat.Jpeg);
+                return stream.ToArray();
+            }
+        }
+
+        public static void Log(this Exception exception, LogEventType type = LogEventType.Exception)
+        {
+            LoggingMediator.Log(exception, type);
         }
     }
 }

@@ -112,7 +112,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                                                               TareWeight = Data.TareWeight,
                                                               NetWeight = Data.GrossWeight - Data.TareWeight,
 
-                                                              TicketItemStatus = TicketItemStatus.WeighComplete,
+                                                              TicketItemStatus = (int)TicketItemStatus.WeighComplete,
                                                               Commodity = commodity,
                                                               PrintDescription = commodity.PrintDescription,
                                                               UnitOfMeasure = Data.FreightRate.UnitOfMeasure,

@@ -112,7 +112,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                 GrossWeight = Data.GrossWeight,
                 TareWeight = Data.TareWeight,
                 NetWeight = Data.GrossWeight - Data.TareWeight,
-                TicketItemStatus = TicketItemStatus.Unknown,
+                TicketItemStatus = (int)TicketItemStatus.Unknown,
                 Commodity = commodityList,
                 PrintDescription = commodityList.PrintDescription,
                 UnitOfMeasure = Data.FreightRate.UnitOfMeasure,

@@ -104,7 +104,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                                Id = Guid.NewGuid(),
                                GrossWeight = Data.GrossWeight,
                                TareWeight = Data.TareWeight,
-                               TicketItemStatus = TicketItemStatus.WeighComplete,
+                               TicketItemStatus = (int)TicketItemStatus.WeighComplete,
                                Commodity = _commodity,
                                PrintDescription = _commodity.PrintDescription,
                                UnitOfMeasure = Data.FreightRate.UnitOfMeasure

@@ -494,10 +494,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 
         #region Collections and views
 
-        public static void ConvertEnumerableToObservable<T>(IEnumerable<T> source, ObservableCollection<T> destination)
+        /// <summary>
+        /// Adds a copy of each item, mapped by like-named properties, to the collection.
+        /// </summary>
+        public static void ConvertEnumerableToObservable<TFrom, TTo>(this IEnumerable<TFrom> source, ObservableCollection<TTo> destination) where TTo : new()
         {
             foreach (var item in source)
-                destination.Add(item);
+            {
+                var to = new TTo();
+                if (Mapper.Map(item, to))
+                    destination.Add(to);
+            }
         }
 
         /// <summary>

@@ -103,11 +103,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             return new JpeggerResponseParser().Parse<EzCashResponse>(reply).Any(r => r.Success);
         }
 
-        private static EzCashResponse EzCashCall(string call, long receiptNumber, decimal amount, DateTime date)
+        private static EzCashResponse EzCashCall(string call, string receiptNumber, decimal amount, DateTime date)
         {
             var information = new JpeggerInformation
             {
-                Receipt_Nbr = receiptNumber.ToString(CultureInfo.InvariantCulture),
+                Receipt_Nbr = receiptNumber,
                 Amount = amount.ToString("0.00", CultureInfo.InvariantCulture),
                 Event_Code = date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
                 Location = YardOptions.JpeggerLocationCode
@@ -282,15 +282,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 
         public static EzCashResponse EzCash(long receiptNumber, decimal amount, DateTime paidDate)
         {
-            return EzCashCall("EZCASH", receiptNumber, amount, paidDate);
+            return EzCashCall("EZCASH", receiptNumber.ToString(CultureInfo.InvariantCulture), amount, paidDate);
         }
 
-        public static EzCashResponse EzCashInquire(long receiptNumber, decimal amount, DateTime paidDate)
+        public static EzCashResponse EzCashInquire(string receiptNumber, decimal amount, DateTime paidDate)
         {
             return EzCashCall("EZCASHINQUIRE", receiptNumber, amount, paidDate);
         }
 
-        public static EzCashResponse EzCashVoid(long receiptNumber, decimal amount, DateTime paidDate)
+        public static EzCashResponse EzCashVoid(string receiptNumber, decimal amount, DateTime paidDate)
         {
             return EzCashCall("EZCASHVOID", receiptNumber, amount, paidDate);
         }

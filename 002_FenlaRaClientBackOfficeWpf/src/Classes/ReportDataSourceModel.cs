@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Exceptions;
 using Telerik.Reporting;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes

@@ -1,14 +1,8 @@
 using CODE.Framework.Services.Client;
-using FenlaRa.Client.BackOffice.Wpf.ScalesInterface;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TransferObjects;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TransferObjects.InventoryTransaction;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TransferObjects.InventoryTransaction.Details;
 using FenlaRa.Service.Contracts.Security;
-using FenlaRa.Service.Contracts.Security.TransferObjects;
 using FenlaRa;
-using FenlaRa.Client.BackOffice.Wpf.Windows.ScaleTicket;
 using FenlaRa.Client.Helpers;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes

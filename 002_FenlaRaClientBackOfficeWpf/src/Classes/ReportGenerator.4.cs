@@ -1,5 +1,4 @@
 using CODE.Framework.Services.Client;
-using FenlaRa.Client.Helpers.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 

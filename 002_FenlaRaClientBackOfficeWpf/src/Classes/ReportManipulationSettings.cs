@@ -1,6 +1,5 @@
 using System.Data;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Exceptions;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes
 {

@@ -107,6 +107,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             return Call<ISecurityService>(expression, bypassDateConversion, invalidSessionActions);
         }
 
+        public TResponse Call<TService, TResponse>(Expression<Func<TService, BaseResponse>> expression, bool bypassDateConversion = false, List<IViewAction> invalidSessionActions = null) where TService : class where TResponse : BaseResponse
+        {
+            return Call<TService>(expression, bypassDateConversion, invalidSessionActions) as TResponse;
+        }
+
         private void ClearSession(object result)
         {
             var sessionHandler = new SessionHandler();

@@ -3,7 +3,6 @@ using System.Windows;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Util;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes
 {

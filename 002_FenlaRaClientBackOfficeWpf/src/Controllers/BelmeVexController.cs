@@ -1,9 +1,7 @@
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex;
-using FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Rollup;
 using FenlaRa.Service.Contracts.Security;
-using FenlaRa.Service.Contracts.BackOffice.BelmeVex;
 using FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer;
 using System.Collections.Generic;
 

@@ -5,6 +5,7 @@ using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Models.Dispatch;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
 using FenlaRa.Client.BackOffice.Wpf.Models.SubMenu;
+using FenlaRa.Client.BackOffice.Wpf.Models.WorkOrder;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information.WorkOrder;
 

@@ -1,12 +1,9 @@
 using System;
 using CODE.Framework.Wpf.Mvvm;
-using FenlaRa.Client.BackOffice.Wpf.Models.CheckPrint;
 using FenlaRa.Client.BackOffice.Wpf.Models.Customer;
 using FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger;
 using FenlaRa.Client.BackOffice.Wpf.Models.Inventory;
 using FenlaRa.Client.BackOffice.Wpf.Models.Location;
-using FenlaRa.Client.BackOffice.Wpf.Models.OtherDealers;
-using FenlaRa.Client.BackOffice.Wpf.Models.Part;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Controllers

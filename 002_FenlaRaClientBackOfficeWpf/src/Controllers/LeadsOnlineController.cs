@@ -1,8 +1,6 @@
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Models.LeadsOnline;
-using FenlaRa.Client.BackOffice.Wpf.Models.PaymentHistory;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
-using FenlaRa.Client.BackOffice.Wpf.Models.Ticket;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Controllers
 {

@@ -15,9 +15,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
 
         public ActionResult Add()
         {
-            // Add and Edit share the "Edit" view; the parameterless constructor gives a new
-            // message.
-            return View("Edit", new MessageEditViewModel(), checkForChanges: false);
+            // Add and Edit share the "Edit" view; Guid.Empty gives a new message.
+            return View("Edit", new MessageEditViewModel(Guid.Empty), checkForChanges: false);
         }
 
         public ActionResult Edit(Guid id)

@@ -6,6 +6,7 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Client.BackOffice.Wpf.Repositories;
+using FenlaRa.Client.BackOffice.Wpf.ViewModels.AdjustmentReason_AdjustmentReason;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Controllers

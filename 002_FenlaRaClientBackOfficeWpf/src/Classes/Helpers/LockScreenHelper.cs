@@ -4,7 +4,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
     /// Lets one payment run at a time: CanExecute takes the lock when it is free, UnlockScreen
     /// releases it.
     /// </summary>
-    public static class LockScreenHelper
+    public class LockScreenHelper
     {
         private static readonly object Sync = new object();
         private static bool _isLocked;

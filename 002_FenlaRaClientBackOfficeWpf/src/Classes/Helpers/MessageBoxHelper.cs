@@ -9,8 +9,9 @@ using MessageBoxResult = CODE.Framework.Wpf.Mvvm.MessageBoxResult;
 namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
 {
     /// <summary>
-    /// Shows CODE Framework message boxes on the UI thread. The timeout is how many seconds the
-    /// call waits for the dispatcher to start showing the box.
+    /// Shows CODE Framework message boxes on the UI thread, with an optional control under the
+    /// text. The timeout is how many seconds the call waits for the dispatcher to start showing
+    /// the box.
     /// </summary>
     public static class MessageBoxHelper
     {
@@ -18,7 +19,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
             Action<MessageBoxResult> callback = null, int timeout = 15, IEnumerable<IViewAction> actions = null, FrameworkElement contentControl = null,
             DispatcherPriority priority = DispatcherPriority.Normal)
         {
-            var showAction = new Action(() => Controller.Message(message, caption, buttons, icon, callback, actions));
+            var showAction = new Action(() => Controller.Message(message, caption, buttons, icon, callback, actions, contentControl));
             if (Application.Current == null)
             {
                 showAction();
@@ -27,7 +28,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
             Application.Current.Dispatcher.Invoke(showAction, priority, CancellationToken.None, TimeSpan.FromSeconds(timeout));
         }
 
-        public static void ShowError(string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.OK, Action<MessageBoxResult> callback = null,
+        public static void ShowError(this string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.OK, Action<MessageBoxResult> callback = null,
             int timeout = 15, IEnumerable<IViewAction> actions = null, FrameworkElement contentControl = null, DispatcherPriority priority = DispatcherPriority.Normal)
         {
             Show(message, caption, buttons, MessageBoxImages.Error, callback, timeout, actions, contentControl, priority);
@@ -51,7 +52,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
             Show(message, caption, buttons, MessageBoxImages.Information, callback, timeout, actions, contentControl, priority);
         }
 
-        public static void ShowQuestion(string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.YesNo, Action<MessageBoxResult> callback = null,
+        public static void ShowQuestion(this string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.YesNo, Action<MessageBoxResult> callback = null,
             int timeout = 15, IEnumerable<IViewAction> actions = null, FrameworkElement contentControl = null, DispatcherPriority priority = DispatcherPriority.Normal)
         {
             Show(message, caption, buttons, MessageBoxImages.Question, callback, timeout, actions, contentControl, priority);

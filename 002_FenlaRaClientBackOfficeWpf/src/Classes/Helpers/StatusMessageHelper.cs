@@ -12,7 +12,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
         /// Shows a status message on the UI thread, blocking the caller until the dispatcher runs
         /// it at the given priority.
         /// </summary>
-        public static void Show(string message, ApplicationStatus status = ApplicationStatus.Ready, DispatcherPriority dispatcherPriority = DispatcherPriority.ApplicationIdle)
+        public static void Show(this string message, ApplicationStatus status = ApplicationStatus.Ready, DispatcherPriority dispatcherPriority = DispatcherPriority.ApplicationIdle)
         {
             try
             {

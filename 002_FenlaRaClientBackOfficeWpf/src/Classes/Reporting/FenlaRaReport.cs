@@ -6,7 +6,6 @@ using System.Management;
 using System.Text;
 using CODE.Framework.Core.Utilities;
 using FenlaRa.Client.Helpers;
-using FenlaRa.MiddleTier.Controllers;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using Telerik.Reporting.Expressions;

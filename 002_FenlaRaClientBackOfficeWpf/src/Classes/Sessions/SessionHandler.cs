@@ -1,4 +1,3 @@
-using CODE.Framework.Core.Utilities.Properties;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Args;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;

@@ -102,13 +102,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // A rule may target several outputs at once, so the same message can land in the
             // pop-up, the form and the pad.
             foreach (var rule in evaluatedRules.PrintDocumentRules) {
-                if (rule.PrintOn.Contains(RuleDisplayOn.PopUp)) { //print only if intended for the PopUp
+                if (rule.PrintOn.Contains(RuleDisplayOn.Screen)) { //print only if intended for the PopUp
                     message += rule.RuleMessage + "\r\n";
                 }
-                if (rule.PrintOn.Contains(RuleDisplayOn.TicketForm)) { //print only if intended for the Form
+                if (rule.PrintOn.Contains(RuleDisplayOn.Form)) { //print only if intended for the Form
                     FormDisclaimer += rule.RuleMessage + "\r\n";
                 }
-                if (rule.PrintOn.Contains(RuleDisplayOn.SigPad)) { //print only if intended for the Pad
+                if (rule.PrintOn.Contains(RuleDisplayOn.SignaturePad)) { //print only if intended for the Pad
                     PadDisclaimer += rule.RuleMessage + "\r\n";
                 }
             }

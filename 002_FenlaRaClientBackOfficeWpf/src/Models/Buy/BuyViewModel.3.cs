@@ -110,7 +110,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         Guid customerId = TicketInfo.CustomerId;
         LoadFreightCommodityIntoLineItem(viewModel.SelectedFreightCommodity.Id,
           customerId, weight,
-          ConversionWeight.Pounds.ToString(),
+          ConversionWeight.LB.ToString(),
           viewModel.SelectedFreightCommodity.ScalePrice);
         // A new line was loaded, so the return skips the price refresh below, which only the
         // existing-line branch needs.

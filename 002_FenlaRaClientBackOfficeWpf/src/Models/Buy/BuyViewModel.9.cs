@@ -441,7 +441,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 {
                     FormDisclaimer += rule.RuleMessage + "\r\n";
                 }
-                if (rule.PrintOn.Contains(RuleDisplayOn.Pad))
+                if (rule.PrintOn.Contains(RuleDisplayOn.SignaturePad))
                 {
                     PadDisclaimer += rule.RuleMessage + "\r\n";
                 }
@@ -475,7 +475,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 {
                     FormDisclaimer += rule.RuleMessage + "\r\n";
                 }
-                if (rule.PrintOn.Contains(RuleDisplayOn.Pad))
+                if (rule.PrintOn.Contains(RuleDisplayOn.SignaturePad))
                 {
                     PadDisclaimer += rule.RuleMessage + "\r\n";
                 }

@@ -662,7 +662,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             // Joins the messages of every print document rule shown on Print, each followed by a
             // newline. For example, "A" and "B" become "A\nB\n". With no such rules the result is
             // empty.
-            var message = rule.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Print)).
+            var message = rule.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Documents)).
                                   Aggregate(string.Empty, (current, item) => current + (item.RuleMessage + Environment.NewLine));
 
             Guid? reportId = ComputerSettings.CashierReceiptReportId;
@@ -798,7 +798,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 return;
             }
 
-            var message = rule.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Print)).
+            var message = rule.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Documents)).
                                                   Aggregate(string.Empty, (current, item) => current + (item.RuleMessage + Environment.NewLine));
 
             byte[] imageSignature = null;
@@ -891,7 +891,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 return;
             }
-            var message = rule.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Print)).
+            var message = rule.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Documents)).
                                                   Aggregate(string.Empty, (current, item) => current + (item.RuleMessage + Environment.NewLine));
 
             Guid? reportId = ComputerSettings.ScalePurchaseTicketReportId;

@@ -407,7 +407,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // Matching rule messages are joined with each one followed by CRLF. Example: two
             // messages "A" and "B" give "A\r\nB\r\n". An empty rule list gives an empty
             // disclaimer.
-            var printDocRuleMessages = response.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Tickets))
+            var printDocRuleMessages = response.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Ticket))
                 .Aggregate("", (current, item) => current + item.RuleMessage + "\r\n");
 
             foreach (var payableItem in payables) {
@@ -487,7 +487,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             if (response.StatusLevel == RuleEvaluationStatus.Continue) {
                 return;
             }
-            var ruleDisclamer = response.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Tickets))
+            var ruleDisclamer = response.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Ticket))
                 .Aggregate("", (current, item) => current + item.RuleMessage + "\r\n");
 
             if (ComputerSettings.ScalePurchaseTicketReportId == null) {
@@ -653,7 +653,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             if (response.StatusLevel == RuleEvaluationStatus.Continue) {
                 return;
             }
-            var printDocRuleMessages = response.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Tickets))
+            var printDocRuleMessages = response.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Ticket))
                 .Aggregate("", (current, item) => current + item.RuleMessage + "\r\n");
             foreach (var payableItem in payables) {
                 int? checkNumber = payableItem.CheckNumber;

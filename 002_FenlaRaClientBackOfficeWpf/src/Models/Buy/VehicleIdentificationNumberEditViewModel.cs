@@ -16,6 +16,7 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Service.Contracts.BackOffice;
+using FenlaRa.Service.Contracts.BackOffice.Information.Yard;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
 

@@ -189,7 +189,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 		{
 			if (!ComputerSettings.OcrScannerEnabled)
 			{
-				Helpers.StatusMessageHelper.Show("No OCR scanner configured!", ApplicationStatus.Error);
+				Classes.Helpers.StatusMessageHelper.Show("No OCR scanner configured!", ApplicationStatus.Error);
 				return;
 			}
 			// The scanner is cleared before the scan view opens, and ReloadScanner is passed to
@@ -266,14 +266,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 				{
 					if (response.Success)
 					{
-						Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.Saved));
+						Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.Saved));
 						// Marks the certificate as loaded, which turns off Editable and switches
 						// which buttons are visible.
 						IsLoaded = true;
 					}
 					else
 					{
-						Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+						Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
 					}
 				}, this, ModelStatus.Saving);
 		}
@@ -300,11 +300,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 				{
 					if (response.Success)
 					{
-						Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.Saved));
+						Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.Saved));
 					}
 					else
 					{
-						Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+						Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
 					}
 				}, this, ModelStatus.Saving);
 		}
@@ -564,7 +564,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 					new SaveCertificateRequest { Certificate = cert});
 				if (response.Success)
 				{
-					Helpers.StatusMessageHelper.Show("Cash card created successfully");
+					Classes.Helpers.StatusMessageHelper.Show("Cash card created successfully");
 					// Refresh is called directly here, unlike RefreshData, which checks it for
 					// null first.
 					Refresh();	

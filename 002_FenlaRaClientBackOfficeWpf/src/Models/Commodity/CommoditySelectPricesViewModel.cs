@@ -23,7 +23,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
         private void Cancel()
         {
             // First throws if either translated text is missing from TextList.
-            Helpers.MessageBoxHelper.ShowQuestion(TextOptions.TextList.First(t => t.BindingCodeEnum == FenlaRa.Service.Contracts.BackOffice.TextBindingName.DoYouWantToCancelTheseChanges ).Text, TextOptions.TextList.First(t => t.BindingCodeEnum == FenlaRa.Service.Contracts.BackOffice.TextBindingName.Cancel).Text, MessageBoxButtons.YesNoCancel, x =>
+            Classes.Helpers.MessageBoxHelper.ShowQuestion(TextOptions.TextList.First(t => t.BindingCodeEnum == FenlaRa.Service.Contracts.BackOffice.TextBindingName.DoYouWantToCancelTheseChanges ).Text, TextOptions.TextList.First(t => t.BindingCodeEnum == FenlaRa.Service.Contracts.BackOffice.TextBindingName.Cancel).Text, MessageBoxButtons.YesNoCancel, x =>
             {  
                 {
                     // Only Yes drops the changes; No or Cancel leaves the dialog open with the

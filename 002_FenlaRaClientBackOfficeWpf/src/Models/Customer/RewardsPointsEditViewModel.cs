@@ -257,14 +257,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                     }
                     else
                     {
-                        Helpers.MessageBoxHelper.ShowError(localOverrideResponse.FailureInformation);
+                        Classes.Helpers.MessageBoxHelper.ShowError(localOverrideResponse.FailureInformation);
                     }
                 });
         }
 
         private void ApplyChangeWarning()
         {
-            Helpers.MessageBoxHelper.Show(
+            Classes.Helpers.MessageBoxHelper.Show(
                 "You are about to recalculate the selected customer's reward points " +
                 (OverrideAllTickets ? string.Empty : "from " + DateFrom.ToShortDateString()) +
                 " and override the customer's award balance. Do you want to continue?",
@@ -505,7 +505,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                                         }
                                         else
                                         {
-                                            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                                            Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                                         }
 
                                         IsLoading = false;
@@ -554,7 +554,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                                         }
                                         else
                                         {
-                                            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                                            Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                                         }
 
                                         IsLoading = false;

@@ -344,7 +344,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings
                             Controller.CloseViewForModel(this);
                             break;
                     }
-                }, DispatcherPriority.ApplicationIdle);
+                }, priority: DispatcherPriority.ApplicationIdle);
 
                 return;
             }

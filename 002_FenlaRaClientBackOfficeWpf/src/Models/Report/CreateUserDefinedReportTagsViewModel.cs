@@ -29,6 +29,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _codeValue = value;
                 NotifyChanged("CodeValue");
+                InvalidateAllActions();
             }
         }
 

@@ -31,6 +31,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _name = value;
                 NotifyChanged("Name");
+                InvalidateAllActions();
             }
         }
 

@@ -46,6 +46,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _selectedReport = value;
                 NotifyChanged("SelectedReport");
+                InvalidateAllActions();
             }
         }
 

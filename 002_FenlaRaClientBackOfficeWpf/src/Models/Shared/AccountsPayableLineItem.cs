@@ -17,7 +17,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             ReceiptNo = String.Empty;
             PayToCompany = String.Empty;
             PayToName = String.Empty;
-            PaymentMethod = FenlaRa.Service.Contracts.BackOffice.PaymentMethod.Invalid;
+            PaymentMethod = FenlaRa.Service.Contracts.BackOffice.PaymentMethod.None;
             PaidAmount = decimal.Zero;
             AmountDue = decimal.Zero;
             PaymentStatus = FenlaRa.Service.Contracts.BackOffice.PaymentStatus.Unknown;

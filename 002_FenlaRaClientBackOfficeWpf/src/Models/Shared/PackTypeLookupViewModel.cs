@@ -200,7 +200,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 }
                 else
                 {
-                    Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                    Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                 }
                 this.ShowProgress = false;
             });

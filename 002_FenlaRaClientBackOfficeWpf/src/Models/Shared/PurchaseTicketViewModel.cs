@@ -1083,7 +1083,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 
             // Only EzCheckCash payments whose receipt number parses as an int ask for a barcode.
             // Every other payment prints with barcode "0".
-            if (SelectedCashierTransactLineItem.PaymentMethod == (int)PaymentMethod.EzCash)
+            if (SelectedCashierTransactLineItem.PaymentMethod == (int)PaymentMethod.EZCash)
             {
                 var receiptNo = 0;
                 if (int.TryParse(SelectedCashierTransactLineItem.ReceiptNumber, out receiptNo))
@@ -1306,7 +1306,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 return;
             }
 
-            if (SelectedCashierTransactLineItem.PaymentMethod == (int)PaymentMethod.EzCash)
+            if (SelectedCashierTransactLineItem.PaymentMethod == (int)PaymentMethod.EZCash)
             {
                 var receiptNo = 0;
                 if (Int32.TryParse(SelectedCashierTransactLineItem.ReceiptNumber, out receiptNo))

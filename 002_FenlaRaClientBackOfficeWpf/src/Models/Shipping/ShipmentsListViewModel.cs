@@ -228,8 +228,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                             var data = jpeggerController.GetImage(image.Blob_Id, true);
                             if (data != null && data.Count() > 0)
                             {
-                                var imageHelper = new Classes.Helpers.ImageHelper();
-                                response.Image = imageHelper.GetBitmapImage(data);
+                                response.Image = Classes.Helper.GetBitmapImageFromByteArray(data);
                                 response.Success = true;
                             }
                             break;

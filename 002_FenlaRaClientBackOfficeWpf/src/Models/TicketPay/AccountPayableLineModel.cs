@@ -68,7 +68,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             this.VoidedByUserId = default(System.Nullable<System.Guid>);
             this.PayAfterDate = default(System.Nullable<System.DateTime>);
             this.CreatedDate = DateTime.Now;
-            this.RequiredPayMethod = PaymentMethod.Undefined;
+            this.RequiredPayMethod = PaymentMethod.None;
             this.UserId = Guid.Empty;
             this.VoidCashierId = default(Guid?);
             this.CurrencyId = default(Guid?);
@@ -105,7 +105,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 // The mail marker is shown only for unpaid lines that need mailing and are paid by
                 // Check or EZPayCash.
-                return this.MailRequired && !this.PaymentStatus.Equals(PaymentStatus.Paid) && (this.PaymentMethod.Equals(PaymentMethod.Check) || this.PaymentMethod.Equals(PaymentMethod.EZPayCash)) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+                return this.MailRequired && !this.PaymentStatus.Equals(PaymentStatus.Paid) && (this.PaymentMethod.Equals(PaymentMethod.Check) || this.PaymentMethod.Equals(PaymentMethod.EZCash)) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
             }
         }
 
@@ -139,7 +139,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 // Check and EZPayCash are not allowed for a negative amount. The line falls back
                 // to Cash and shows an alert instead of keeping the requested method.
-                if (this.AmountDue < 0 && (value == PaymentMethod.EZPayCash || value == PaymentMethod.Check))
+                if (this.AmountDue < 0 && (value == PaymentMethod.EZCash || value == PaymentMethod.Check))
                 {
                     StatusMessageHelper.Show("Negative amounts can only be received as cash, credit card, invoice, or write off.", CODE.Framework.Wpf.Mvvm.ApplicationStatus.Alert, System.Windows.Threading.DispatcherPriority.ApplicationIdle);
                     this._paymentMethod = PaymentMethod.Cash;
@@ -495,12 +495,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 List<PaymentMethod> methods = EnumSupport.GetEnumForBinding<PaymentMethod>().Select(item => item.ItemType).ToList();
 
                 //Remove undefined
-                methods.Remove(PaymentMethod.Undefined);
+                methods.Remove(PaymentMethod.None);
 
                 //remove based on preferences
                 if (!YardOptions.AllowEzCashPay || !ComputerSettings.EzCashEnabled)
                 {
-                    methods.Remove(PaymentMethod.EZPayCash);    
+                    methods.Remove(PaymentMethod.EZCash);    
                 }
 
 
@@ -527,7 +527,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
                 if (!YardOptions.EnableCreditCardPayment)
                 {
-                    methods.Remove(PaymentMethod.CCP);
+                    methods.Remove(PaymentMethod.CreditCard);
                 }
 
                 // CheckPayment is hidden while nothing has been paid on the line.

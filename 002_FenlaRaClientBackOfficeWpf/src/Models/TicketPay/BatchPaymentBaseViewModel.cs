@@ -1338,7 +1338,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             // This rounds a total that may already have been rounded in
             // PaySelectedPaymentMethodImplementation. RoundAmount is then overwritten with only
             // this step's difference.
-            var nearestPayout = Helper.RoundPayment(PaymentMethod.EzCash, PaymentBatch.TotalAmount);
+            var nearestPayout = Helper.RoundPayment(PaymentMethod.EZCash, PaymentBatch.TotalAmount);
             PaymentBatch.RoundAmount = nearestPayout - PaymentBatch.TotalAmount;
             PaymentBatch.TotalAmount = nearestPayout;
 
@@ -1400,9 +1400,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         private decimal GetPaymentMethodDeduction()
         {
             decimal deduction = 0;
-            if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.EzCash || SelectedPaymentMethod.PaymentMethod == PaymentMethod.Cash)
+            if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.EZCash || SelectedPaymentMethod.PaymentMethod == PaymentMethod.Cash)
             {
-                deduction = SelectedPaymentMethod.PaymentMethod == PaymentMethod.EzCash
+                deduction = SelectedPaymentMethod.PaymentMethod == PaymentMethod.EZCash
                     ? YardOptions.EZCashPaymentDeduction*-1
                     : YardOptions.CashPaymentDeduction*-1;
             }
@@ -1419,7 +1419,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             if (PaymentBatch.TotalAmount < 0)
             {
                 if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.Check 
-                    || SelectedPaymentMethod.PaymentMethod == PaymentMethod.EzCash)
+                    || SelectedPaymentMethod.PaymentMethod == PaymentMethod.EZCash)
                 {
                     StatusMessageHelper.Show(
                         "Negative amounts can only be received as cash, credit card, invoice, or write off.", ApplicationStatus.Error);
@@ -1480,7 +1480,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             PaymentBatch.RoundAmount = 0;
             // EzCash with PayBalanceType 0 keeps cents here, because PayByEzCashSelected rounds
             // and then splits the cents off as a cash remainder.
-            if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.EzCash && YardOptions.PayBalanceType == 0)
+            if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.EZCash && YardOptions.PayBalanceType == 0)
             {
                 // do not round to even dollar
                 PaymentBatch.RoundAmount = 0;
@@ -1621,7 +1621,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                            case PaymentMethod.Check:
                                PayByCheckSelected();
                                break;
-                           case PaymentMethod.EzCash:
+                           case PaymentMethod.EZCash:
                                PayByEzCashSelected(deduction);
                                break;
                            case PaymentMethod.Invoice:
@@ -1859,7 +1859,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 evaluateRulesResponse.StatusLevel == RuleEvaluationStatus.Valid)
             {
                 if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.Cash ||
-                    SelectedPaymentMethod.PaymentMethod == PaymentMethod.EzCash)
+                    SelectedPaymentMethod.PaymentMethod == PaymentMethod.EZCash)
                 {
                     var message = new StringBuilder();
                     foreach (var paymentRule in evaluateRulesResponse.PaymentRules)
@@ -1888,7 +1888,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 roundDirection = YardOptions.CashRoundDirection;
             }
-            else if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.EzCash)
+            else if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.EZCash)
             {
                 roundDirection = YardOptions.EzCashRoundDirection;
             }

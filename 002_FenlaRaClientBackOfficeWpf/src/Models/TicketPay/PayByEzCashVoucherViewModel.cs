@@ -433,7 +433,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             CurrentSession = new CurrentSession { ModelId = Guid.NewGuid() };
 
             // The payment method is fixed to EzCash for this screen.
-            SelectedPaymentMethod = new PaymentMethodModel { PaymentMethod = PaymentMethod.EzCash };
+            SelectedPaymentMethod = new PaymentMethodModel { PaymentMethod = PaymentMethod.EZCash };
 
             // The license check runs synchronously. Quick dates and customer groups are loaded
             // after it, and the groups arrive asynchronously.

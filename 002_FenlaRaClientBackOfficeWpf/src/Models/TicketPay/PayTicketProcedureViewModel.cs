@@ -183,7 +183,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 {
                     Model.FormDisclaimer += rule.RuleMessage + "\r\n";
                 }
-                if (rule.PrintOn.Contains(RuleDisplayOn.SignatureSlate))
+                if (rule.PrintOn.Contains(RuleDisplayOn.SignaturePad))
                 {
                     Model.PadDisclaimer += rule.RuleMessage + "\r\n";
                 }

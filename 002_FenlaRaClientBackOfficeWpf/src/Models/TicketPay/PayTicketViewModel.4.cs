@@ -153,7 +153,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                             VoidPaidLine(apLinesToVoid);
                         });
             }
-            else if(SelectedApLineItem.PaymentMethod == PaymentMethod.EzCash)
+            else if(SelectedApLineItem.PaymentMethod == PaymentMethod.EZCash)
             {
                 // The card is inquired before the void so its initial and available amounts are
                 // known for the messages below.

@@ -322,9 +322,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var deduction = 0M;
             if (SelectedApLineItem != null)
             {
-                if (SelectedApLineItem.PaymentMethod == PaymentMethod.EzCash || SelectedApLineItem.PaymentMethod == PaymentMethod.Cash)
+                if (SelectedApLineItem.PaymentMethod == PaymentMethod.EZCash || SelectedApLineItem.PaymentMethod == PaymentMethod.Cash)
                 {
-                    deduction = SelectedApLineItem.PaymentMethod == PaymentMethod.EzCash ? YardOptions.EZCashPaymentDeduction * -1 : YardOptions.CashPaymentDeduction * -1;
+                    deduction = SelectedApLineItem.PaymentMethod == PaymentMethod.EZCash ? YardOptions.EZCashPaymentDeduction * -1 : YardOptions.CashPaymentDeduction * -1;
                 }
             }
             return deduction;
@@ -338,7 +338,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             // carry on.
             if (ruleEvalResponse.StatusLevel == RuleEvaluationStatus.NoRulesToEvaluateError)
             {
-                if (SelectedApLineItem.PaymentMethod == PaymentMethod.Cash || SelectedApLineItem.PaymentMethod == PaymentMethod.EzCash)
+                if (SelectedApLineItem.PaymentMethod == PaymentMethod.Cash || SelectedApLineItem.PaymentMethod == PaymentMethod.EZCash)
                 {
                     return;
                 }
@@ -420,7 +420,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     case PaymentMethod.ServiceCharge:
                         PayByCashSelected(viewModel.DeductionAmount, true);
                         break;
-                    case PaymentMethod.EzCash:
+                    case PaymentMethod.EZCash:
                         PayByEzCashSelected(viewModel.DeductionAmount);
                         break;
                     case PaymentMethod.Invoice:
@@ -467,7 +467,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var rulesResponse = RulesHelper.EvaluateRules(RuleEventType.OnSettle, _apLineItemsToValidate, _selectedAplineItemToValidate);
             if (rulesResponse.StatusLevel == RuleEvaluationStatus.NoRulesToEvaluateError)
             {
-                if (SelectedApLineItem.PaymentMethod == PaymentMethod.Cash || SelectedApLineItem.PaymentMethod == PaymentMethod.EzCash)
+                if (SelectedApLineItem.PaymentMethod == PaymentMethod.Cash || SelectedApLineItem.PaymentMethod == PaymentMethod.EZCash)
                 {
                     var ruleMessage = new StringBuilder();
                     foreach (var paymentRule in rulesResponse.PaymentRules)

@@ -130,7 +130,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 // override the mapped values.
                 Mapper.Map(SelectedApLineItem, request.ApLineItemInfo);
                 if (SelectedApLineItem.PaymentMethod == PaymentMethod.Cash ||
-                    SelectedApLineItem.PaymentMethod == PaymentMethod.EzCash)
+                    SelectedApLineItem.PaymentMethod == PaymentMethod.EZCash)
                 {
                     request.ApLineItemInfo.PaidAmount = RoundedCashPayment;
                     // Cash and EzCash each have their own rounding direction in the yard options.
@@ -139,7 +139,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                         request.RoundAction = YardOptions.CashRoundDirection;
                     }
 
-                    else if (SelectedApLineItem.PaymentMethod == PaymentMethod.EzCash)
+                    else if (SelectedApLineItem.PaymentMethod == PaymentMethod.EZCash)
                     {
                         request.RoundAction = YardOptions.EzCashRoundDirection;
                     }

@@ -392,7 +392,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 // PaymentMethod.Unknown means there is no method to show, and the label is left
                 // empty; any other value is shown by its enum name.
-                if (LastPaymentMethod != PaymentMethod.Unknown)
+                if (LastPaymentMethod != PaymentMethod.None)
                 {
                     return string.Format("Last Payment Method: {0}", LastPaymentMethod.ToString());
                 }

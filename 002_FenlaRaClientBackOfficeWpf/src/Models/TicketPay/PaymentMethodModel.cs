@@ -8,7 +8,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
         public PaymentMethodModel()
         {
-            PaymentMethod = PaymentMethod.NOT_SELECTED;
+            PaymentMethod = PaymentMethod.None;
         }
 
         public override string ToString()

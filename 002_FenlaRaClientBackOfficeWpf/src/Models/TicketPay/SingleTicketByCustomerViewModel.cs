@@ -19,7 +19,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
     /// </summary>
     public class SingleTicketByCustomerViewModel : CurrencyBaseViewModel
     {
-        private PaymentMethod _customerDefaultPaymentMethod = PaymentMethod.NotSelected;
+        private PaymentMethod _customerDefaultPaymentMethod = PaymentMethod.None;
         /// <summary>
         /// Starts as an empty customer, not null, so the display getters and CustomerSelected can
         /// dereference it before any lookup.

@@ -680,7 +680,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
             // A check is printed only for AP check payments, using the check id returned by the
             // save.
-            if(SelectedPaymentMethod.PaymentMethod == PaymentMethod.ApCheck)
+            if(SelectedPaymentMethod.PaymentMethod == PaymentMethod.Check)
                 PrintApCheck(response.CheckId); 
 
             if(SelectedPaymentMethod.PaymentMethod == PaymentMethod.Invoice)

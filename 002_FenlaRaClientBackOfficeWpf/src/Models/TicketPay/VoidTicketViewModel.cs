@@ -222,7 +222,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                                         // check and credit card payments go straight to
                                         // VoidTicket, which routes check and credit card to their
                                         // own service calls.
-                                        if (PaymentMethod == PaymentMethod.EzCash)
+                                        if (PaymentMethod == PaymentMethod.EZCash)
                                         {
                                             // The customer's company name is used if present;
                                             // otherwise first and last name joined by a space.

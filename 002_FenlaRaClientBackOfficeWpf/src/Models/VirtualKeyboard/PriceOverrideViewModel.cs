@@ -675,7 +675,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 return true;
 
             var selectedValue = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), SelectedCommodityUnit.CodeValue);
-            var priceInDecimal = UnitConverter.ConvertToUnit(Price, selectedValue, ConversionWeight.Lb);
+            var priceInDecimal = UnitConverter.ConvertToUnit(Price, selectedValue, ConversionWeight.LB);
 
             return priceInDecimal <= _maxPriceInLb;
         }

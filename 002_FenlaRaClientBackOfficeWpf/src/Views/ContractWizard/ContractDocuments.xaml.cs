@@ -1,11 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using CODE.Framework.Services.Contracts;
 using CODE.Framework.Wpf.Layout;
 using CODE.Framework.Wpf.Mvvm;
-using FenlaRa.Client.BackOffice.Wpf.ViewModels.Contract;
-using FenlaRa.Client.BackOffice.Wpf.Views.Display;
 using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Views.ContractWizard

@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using CODE.Framework.Wpf.Layout;
 using CODE.Framework.Wpf.Mvvm;
-using CODE.Framework.Wpf.Theme.Metro.Extensions;
-using FenlaRa.Client.BackOffice.Wpf.ViewModels.Contract;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Views.ContractWizard
 {

@@ -2,9 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using CODE.Framework.Wpf.Mvvm;
-using FenlaRa.BackOffice.Utilities;
-using FenlaRa.Client.BackOffice.Wpf.ViewModels.Contract;
-using FenlaRa.Client.BackOffice.Wpf.Views.Display;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Views.TransferWizard
 {

@@ -2,10 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using CODE.Framework.Wpf.Layout;
-using FenlaRa.Client.BackOffice.Wpf.Services;
 using CODE.Framework.Wpf.Mvvm;
-using FenlaRa.Client.BackOffice.Wpf.ViewModels.TransferWizard;
-using FenlaRa.Client.BackOffice.Wpf.Views.Payables;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Views.TransferWizard
 {

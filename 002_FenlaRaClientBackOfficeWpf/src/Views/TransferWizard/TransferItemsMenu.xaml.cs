@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using CODE.Framework.Wpf.Layout;
 using CODE.Framework.Wpf.Mvvm;
-using FenlaRa.Client.BackOffice.Wpf.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.ViewModels.TransferWizard;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Views.TransferWizard
 {

@@ -210,7 +210,7 @@ namespace FenlaRa.Client.BackOffice
                     return decimal.Zero;
                 }
 
-                if (SelectedLineItem.TicketItemStatus == TicketItemStatus.NotVoided)
+                if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.NotVoided)
                 {
                     return SelectedLineItem.DeductDollarAmount;
                 }
@@ -257,7 +257,7 @@ namespace FenlaRa.Client.BackOffice
                     return decimal.Zero;
                 }
 
-                if (SelectedLineItem.TicketItemStatus == TicketItemStatus.NotVoided)
+                if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.NotVoided)
                 {
                     return SelectedLineItem.DeductWeight;
                 }
@@ -275,7 +275,7 @@ namespace FenlaRa.Client.BackOffice
                 }
 
                 // Writes through only to a line that is not voided.
-                if (SelectedLineItem.TicketItemStatus == TicketItemStatus.NotVoided)
+                if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.NotVoided)
                 {
                     SelectedLineItem.DeductWeight = _deductWeight;
                 }
@@ -757,7 +757,7 @@ namespace FenlaRa.Client.BackOffice
         {
             // The line is marked voided and kept in VoidItems, but it leaves LineItems, so totals
             // and allocation no longer count it.
-            SelectedLineItem.TicketItemStatus = TicketItemStatus.IsVoided;
+            SelectedLineItem.TicketItemStatus = (int)TicketItemStatus.IsVoided;
             VoidItems.Add(SelectedLineItem);
             LineItems.Remove(SelectedLineItem);
             NotifyChanged(string.Empty);
@@ -1008,7 +1008,7 @@ namespace FenlaRa.Client.BackOffice
         {
             // Voided lines are skipped, so they are never shown or counted in allocation. Copies
             // are made so edits stay on these copies until save.
-            foreach (LineItemDataViewModel item in items.Where(item => item.TicketItemStatus == TicketItemStatus.NotVoided))
+            foreach (LineItemDataViewModel item in items.Where(item => item.TicketItemStatus == (int)TicketItemStatus.NotVoided))
             {
                 var lineItem = new LineItemDataViewModel
                                                   {

@@ -10,7 +10,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
     {
         private Service.Contracts.BackOffice.BasicCustomerInformation _customerInformation;
         private VinModel _vinModel;
-        private Service.Contracts.BackOffice.YardInformation _yardInformation;
+        private Service.Contracts.BackOffice.Information.Yard.YardInformation _yardInformation;
   
         public Service.Contracts.BackOffice.BasicCustomerInformation CustomerInformation
         {
@@ -32,7 +32,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             }
         }
 
-        public Service.Contracts.BackOffice.YardInformation YardInformation
+        public Service.Contracts.BackOffice.Information.Yard.YardInformation YardInformation
         {
             get { return _yardInformation; }
             set
