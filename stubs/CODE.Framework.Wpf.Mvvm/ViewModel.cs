@@ -1,6 +1,7 @@
 // Stands in for CODE Framework (CODE.Framework.Wpf.Mvvm), an outside application framework not served by any registry.
 using System;
 using System.ComponentModel;
+using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Media;
 
@@ -48,6 +49,13 @@ namespace CODE.Framework.Wpf.Mvvm
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        public void NotifyChanged<T>(Expression<Func<T>> property)
+        {
+            NotifyChanged((property.Body as MemberExpression)?.Member.Name ?? string.Empty);
+        }
+
+        public void RaiseClosingEvent() => RaiseClosing();
 
         public void InvalidateAllActions()
         {

@@ -93,10 +93,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             return ItemOrError(Call<GetContractItemResponse>(service => service.GetContractItem(request)), r => r.ContractItem);
         }
 
-        public static ContractHeadInformation GetContractShipmentInfo(Guid contractId)
+        public static ShipmentContractInformation GetContractShipmentInfo(Guid contractId)
         {
-            var request = new GetContractRequest { Id = contractId, HeaderOnly = true };
-            return ItemOrError(Call<GetContractResponse>(service => service.GetContract(request)), r => r.Contract);
+            var request = new GetContractForShipmentInfoRequest { ContractId = contractId, YardId = YardOptions.YardId };
+            return ItemOrError(Call<GetContractForShipmentInfoResponse>(service => service.GetContractForShipmentInfo(request)), r => r.ShipmentContractData);
         }
 
         public static FreightRateDataModel GetFreightRate(Guid freightRateId)

@@ -25,6 +25,7 @@ using Microsoft.Win32;
 using Renci.SshNet;
 using Renci.SshNet.Common;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
+using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Email;
 using FenlaRa.Client.BackOffice.Wpf.Models.Email.Models;
 using FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting.Model;

@@ -514,7 +514,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             }
             // The barcode lookup runs only for EzCash payments when direct EzCash is off, and only
             // when the receipt number parses as an int.
-            if (SelectedReceipt.PaymentMethod == PaymentMethod.EzCash && !ComputerSettings.EzCashDirectEnabled)
+            if (SelectedReceipt.PaymentMethod == PaymentMethod.EZCash && !ComputerSettings.EzCashDirectEnabled)
             {
 
                 int recieptNumber;
@@ -633,7 +633,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     tickets.Append(t + " ");
                 }
             }
-            if (SelectedReceipt.PaymentMethod == PaymentMethod.EzCash && !ComputerSettings.EzCashDirectEnabled)
+            if (SelectedReceipt.PaymentMethod == PaymentMethod.EZCash && !ComputerSettings.EzCashDirectEnabled)
             {
 
                 int recieptNumber;
@@ -682,7 +682,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     tickets.Append(t + " ");
                 }
             }
-            if (SelectedReceipt.PaymentMethod == PaymentMethod.EzCash && !ComputerSettings.EzCashDirectEnabled)
+            if (SelectedReceipt.PaymentMethod == PaymentMethod.EZCash && !ComputerSettings.EzCashDirectEnabled)
             {
 
                 int recieptNumber;

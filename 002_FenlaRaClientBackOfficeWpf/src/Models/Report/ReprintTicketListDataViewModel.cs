@@ -28,9 +28,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             MiddleName = string.Empty;
             LastName = string.Empty;
             YardName = string.Empty;
-            // PaymentMethod starts at its Null member rather than at whichever method the enum
+            // PaymentMethod starts at its None member rather than at whichever method the enum
             // lists first.
-            PaymentMethod = PaymentMethod.Null;
+            PaymentMethod = PaymentMethod.None;
             AmountPaid = 0M;
             CashRemainderPaid = 0M;
         }

@@ -52,10 +52,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             set
             {
                 _customerDefaultPaymentMethod = value;
-                // Only the display text is notified. DefaultPaymentMethodDisplay must be defined
-                // in another part of this class.
+                // Only the display text is notified.
                 NotifyChanged(() => DefaultPaymentMethodDisplay);
             }
+        }
+
+        public string DefaultPaymentMethodDisplay
+        {
+            get { return CustomerDefaultPaymentMethod == PaymentMethod.None ? string.Empty : CustomerDefaultPaymentMethod.ToString().Replace("_", " "); }
         }
 
         public CustomerListDataViewModel SelectedCustomer

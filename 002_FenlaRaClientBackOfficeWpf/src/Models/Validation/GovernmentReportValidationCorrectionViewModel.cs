@@ -211,14 +211,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
     /// </summary>
     private void Validate()
     {
-      _validationRepository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest(){RefId = _ticketHeadId, Type = GovernmentReportValidationType.TicketHead}, HandleTicketHeadValidationResultsResponse, repositoryProcessor: null, blockingRequest: false);
+      _validationRepository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest(){RefId = _ticketHeadId, Type = GovernmentReportValidationType.TicketHead}, HandleTicketHeadValidationResultsResponse);
 
       // Items get validated here as well as when they are first loaded. On the initial load, each
       // item is therefore requested twice. The second response clears and rebuilds the first one's
       // results.
       foreach (var ticketItem in TicketItemCollection)
       {
-        _validationRepository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest(){ Type = GovernmentReportValidationType.TicketItem, RefId = ticketItem.Id}, HandleTicketItemValidationResultsResponse, repositoryProcessor: null, blockingRequest: false);
+        _validationRepository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest(){ Type = GovernmentReportValidationType.TicketItem, RefId = ticketItem.Id}, HandleTicketItemValidationResultsResponse);
       }
     }
 
@@ -271,7 +271,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
 
         TicketItemCollection.Add(model);
 
-        _validationRepository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest() { Type = GovernmentReportValidationType.TicketItem, RefId = item.Id }, HandleTicketItemValidationResultsResponse, repositoryProcessor: null, blockingRequest: false);
+        _validationRepository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest() { Type = GovernmentReportValidationType.TicketItem, RefId = item.Id }, HandleTicketItemValidationResultsResponse);
       }
     }
 
