@@ -517,7 +517,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
 
         private void DeleteDisclaimer()
         {
-            Helpers.MessageBoxHelper.Show(
+            MessageBoxHelper.Show(
                 Helper.GetTextOptionsText(TextBindingName.ButtonMakerDeleteMenuConfirm),
                 "Delete Menu", MessageBoxButtons.YesNo, MessageBoxImages.Stop,
                 x =>
@@ -555,7 +555,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             }
             else
             {
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation, "Menu Deletion Error");
+                MessageBoxHelper.ShowError(response.FailureInformation, "Menu Deletion Error");
             }
         }
 
@@ -739,7 +739,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             if (response.Success)
                 SetMenuButtons(response.Menu);
             else
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                MessageBoxHelper.ShowError(response.FailureInformation);
         }
 
         private async void LoadCommodityGroupComboList()
@@ -769,7 +769,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             }
             else
             {
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                MessageBoxHelper.ShowError(response.FailureInformation);
             }
         }
 
@@ -798,7 +798,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             }
             else
             {
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                MessageBoxHelper.ShowError(response.FailureInformation);
             }
         }
 
@@ -855,7 +855,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             }
             else
             {
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                MessageBoxHelper.ShowError(response.FailureInformation);
             }
         }
 
@@ -865,7 +865,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             // is saved and reselected.
             if (SelectedMenu == null || SelectedMenu.Id == Guid.Empty)
             {
-                Helpers.StatusMessageHelper.Show("Select a menu to preview", ApplicationStatus.Warning);
+                StatusMessageHelper.Show("Select a menu to preview", ApplicationStatus.Warning);
 
                 return;
             }
@@ -887,7 +887,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
 
             if (string.IsNullOrEmpty(ModelName))
             {
-                Helpers.MessageBoxHelper.ShowError("Please set a name for the menu and try again.", "Name Not Set");
+                MessageBoxHelper.ShowError("Please set a name for the menu and try again.", "Name Not Set");
 
                 return;
             }
@@ -925,7 +925,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             if (response.Success)
                 LoadMenus();
             else
-                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                MessageBoxHelper.ShowError(response.FailureInformation);
         }
 
         private Task<SaveButtonMenuResponse> SaveButtonMenu(SaveButtonMenuRequest request)
@@ -1059,7 +1059,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
                 }
                 else
                 {
-                    Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                    MessageBoxHelper.ShowError(response.FailureInformation);
                 }
             }, this);
         }
@@ -1093,7 +1093,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
                 }
                 else
                 {
-                    Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                    MessageBoxHelper.ShowError(response.FailureInformation);
                 }
             }, this);
         }

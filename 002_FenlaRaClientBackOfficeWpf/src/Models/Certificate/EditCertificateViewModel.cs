@@ -1529,7 +1529,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 if (String.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
                     Classes.Helpers.MessageBoxHelper.Show("Configuration for Mobile Signature jpegger camera is invalid");
-                    _lockScreenHelper.UnlockScreen();
+                    LockScreenHelper.UnlockScreen();
                     return;
                 }
 
@@ -1548,7 +1548,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 if (String.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
                     Classes.Helpers.MessageBoxHelper.Show("Configuration for USB Signature Jpegger camera is invalid.");
-                    _lockScreenHelper.UnlockScreen();
+                    LockScreenHelper.UnlockScreen();
                     return;
                 }
                 var eventSinks = new ViewResultEventSinks();
@@ -1579,7 +1579,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 if (string.IsNullOrEmpty(ComputerSettings.SignaturePadIpAddress) || ComputerSettings.SignaturePadIpPort == 0)
                 {
                     Classes.Helpers.MessageBoxHelper.Show("Configuration for Signature jpegger ip address and port is invalid");
-                    _lockScreenHelper.UnlockScreen();
+                    LockScreenHelper.UnlockScreen();
                     return;
                 }
                
@@ -1598,7 +1598,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                          false,
                                          (a, o) =>
                                              {
-                                                _lockScreenHelper.UnlockScreen();
+                                                LockScreenHelper.UnlockScreen();
                                              }),
                                      new MessageBoxViewAction(
                                          "Skip Signature",
@@ -1621,7 +1621,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             var model = args.ViewResult.Model as MobileSignatureViewModel;
             if (model == null)
             {
-                _lockScreenHelper.UnlockScreen();
+                LockScreenHelper.UnlockScreen();
                 return;
             }
 
@@ -1633,7 +1633,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             }
             else
             {
-                _lockScreenHelper.UnlockScreen();
+                LockScreenHelper.UnlockScreen();
                 StatusMessageHelper.Show(Classes.Helper.GetTextOptionsText(TextBindingName.SignatureFail), ApplicationStatus.Warning);
             }
         }
@@ -2176,7 +2176,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                   (a, o) =>
                                       {
                                           PrintApp();
-                                          _lockScreenHelper.UnlockScreen();
+                                          LockScreenHelper.UnlockScreen();
                                       }),
                               new MessageBoxViewAction(
                                   Classes.Helper.GetTextOptionsText(TextBindingName.Card),
@@ -2184,7 +2184,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                   (a, o) =>
                                       {
                                           PrintCard();
-                                          _lockScreenHelper.UnlockScreen();
+                                          LockScreenHelper.UnlockScreen();
                                       }),
                               new MessageBoxViewAction(
                                   Classes.Helper.GetTextOptionsText(TextBindingName.Both),
@@ -2193,7 +2193,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                       {
                                           PrintApp();
                                           PrintCard();
-                                          _lockScreenHelper.UnlockScreen();
+                                          LockScreenHelper.UnlockScreen();
                                       }),
                                   new MessageBoxViewAction(
                                   Classes.Helper.GetTextOptionsText(TextBindingName.MailingLabel),
@@ -2201,14 +2201,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                   (a, o) =>
                                   {
                                       PrintMailingLabel();
-                                      _lockScreenHelper.UnlockScreen();
+                                      LockScreenHelper.UnlockScreen();
                                   }),
                                   new MessageBoxViewAction(
                                   Classes.Helper.GetTextOptionsText(TextBindingName.DontPrint),
                                   false,
                                   (a, o) =>
                                       {
-                                          _lockScreenHelper.UnlockScreen();
+                                          LockScreenHelper.UnlockScreen();
                                       })
                           };
             if (Certificate != null)

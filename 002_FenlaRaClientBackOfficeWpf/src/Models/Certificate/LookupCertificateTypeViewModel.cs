@@ -72,7 +72,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         {
             // A null or mistyped service reply is replaced by a populated null response, so
             // callers can read Success without a null check.
-            var response = new ServiceHelper().Call<IBackOfficeService>((x => x.GetCertificateTypesByIds(request)), customErrorMessage: null) as GetCertificateTypesByIdsResponse ?? ServiceHelper.PopulateNullResponse<GetCertificateTypesByIdsResponse>();
+            var response = new ServiceHelper().Call<IBackOfficeService>((x => x.GetCertificateTypesByIds(request))) as GetCertificateTypesByIdsResponse ?? ServiceHelper.PopulateNullResponse<GetCertificateTypesByIdsResponse>();
             return response;
         }
 
@@ -188,7 +188,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         /// </summary>
         private static GetCertificateTypesResponse GetCertificateTypeList(GetCertificateTypesRequest request)
         {
-            var response = new ServiceHelper().Call<IBackOfficeService>((x => x.GetCertificateTypes(request)), customErrorMessage: null) as GetCertificateTypesResponse ?? ServiceHelper.PopulateNullResponse<GetCertificateTypesResponse>();
+            var response = new ServiceHelper().Call<IBackOfficeService>((x => x.GetCertificateTypes(request))) as GetCertificateTypesResponse ?? ServiceHelper.PopulateNullResponse<GetCertificateTypesResponse>();
             return response;
         }
         private void ShowAllMethod()
@@ -207,7 +207,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         /// </summary>
         private static SearchCertificateTypeResponse SearchCertificateType(SearchCertificateTypeRequest request)
         {
-            var response = new ServiceHelper().Call<IBackOfficeService>((x => x.SearchCertificateType(request)), customErrorMessage: null) as SearchCertificateTypeResponse ?? ServiceHelper.PopulateNullResponse<SearchCertificateTypeResponse>();
+            var response = new ServiceHelper().Call<IBackOfficeService>((x => x.SearchCertificateType(request))) as SearchCertificateTypeResponse ?? ServiceHelper.PopulateNullResponse<SearchCertificateTypeResponse>();
             return response;
         }
         private void TriggerSearchMethod()

@@ -157,7 +157,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                                   }));
         }
 
-        MessageBoxHelper.ShowQuestion("Please Select a Certificate Type to Add:", "Add New Certificate", menuList: menuList);
+        MessageBoxHelper.ShowQuestion("Please Select a Certificate Type to Add:", "Add New Certificate", actions: menuList);
       }
     }
 

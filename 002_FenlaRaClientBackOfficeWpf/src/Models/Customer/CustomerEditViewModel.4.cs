@@ -121,15 +121,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 message: Helper.GetTextOptionsText((TextBindingName)TextOption.TEXT_BINDING_6945),
                 caption: Helper.GetTextOptionsText((TextBindingName)TextOption.TEXT_BINDING_6944),
                 buttons: MessageBoxButtons.YesNo,
-                images: MessageBoxImages.Question,
-                results: result =>
+                icon: MessageBoxImages.Question,
+                callback: result =>
                          {
                              // Any answer other than Yes, including the dialog closing after its
                              // 15-second timeout, leaves the image in place.
                              if (result.ModelMessageBox.Result == MessageBoxResults.Yes)
                                 DeleteImageImplementation();
                          },
-                timeOutSec: 15);
+                timeout: 15);
         }
 
         private void DeleteImageImplementation()

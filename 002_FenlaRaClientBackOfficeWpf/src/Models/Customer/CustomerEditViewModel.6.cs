@@ -65,7 +65,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
         return;
 
       // The removal request is sent only after an explicit Yes.
-      MessageBoxHelper.ShowQuestion("Are you sure you want to remove the customer from this approval?", "Remove Approval", results: (r) =>
+      MessageBoxHelper.ShowQuestion("Are you sure you want to remove the customer from this approval?", "Remove Approval", callback: (r) =>
       {
         if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
           RemoveApprovalImplementation();
@@ -362,7 +362,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                                                        })
                           };
 
-            MessageBoxHelper.Show("Any edits have not been saved. How would you like to proceed?", "Save Customer?", images: MessageBoxImages.Question, items: actions);
+            MessageBoxHelper.Show("Any edits have not been saved. How would you like to proceed?", "Save Customer?", icon: MessageBoxImages.Question, actions: actions);
         }
         else
         {

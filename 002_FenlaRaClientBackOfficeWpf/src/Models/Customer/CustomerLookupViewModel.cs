@@ -411,7 +411,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                                 Controller.CloseViewForModel(this);
                             })
                         };
-                        MessageBoxHelper.Show("This customer is missing some requirements. How would you like to proceed?", "Customer Requirements", MessageBoxButtons.OK, MessageBoxImages.Question, viewActions: actions);
+                        MessageBoxHelper.Show("This customer is missing some requirements. How would you like to proceed?", "Customer Requirements", MessageBoxButtons.OK, MessageBoxImages.Question, actions: actions);
                     }
                     else
                     {

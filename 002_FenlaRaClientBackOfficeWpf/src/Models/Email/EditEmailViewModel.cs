@@ -427,9 +427,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
         {
             MessageBoxHelper.Show(
                 string.Format(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EmailDeleteConfirmation).Text, SelectedEmail.Email.Name),
-                messageBoxButton: MessageBoxButtons.YesNo,
-                messageBoxImage: MessageBoxImages.Question,
-                closedAction: DeleteEmailConfirmed, priority: DispatcherPriority.ApplicationIdle);
+                buttons: MessageBoxButtons.YesNo,
+                icon: MessageBoxImages.Question,
+                callback: DeleteEmailConfirmed, priority: DispatcherPriority.ApplicationIdle);
         }
 
         private void GetEmail()

@@ -62,8 +62,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger {
                 }
 
                 Close(false);
-            }, buttonText: Helper.GetTextOptionsText(TextBindingName.Ok));
-            CancelCommand = new ViewActionLite(a => { Close(true); }, buttonText: Helper.GetTextOptionsText(TextBindingName.Ok));
+            }, caption: Helper.GetTextOptionsText(TextBindingName.Ok));
+            CancelCommand = new ViewActionLite(a => { Close(true); }, caption: Helper.GetTextOptionsText(TextBindingName.Ok));
         }
 
         /// <summary>

@@ -264,7 +264,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Home
             }
             catch (Exception)
             {
-              MessageBoxHelper.Show("Could not run shortcut", MessageBoxImages: MessageBoxImages.Error);
+              MessageBoxHelper.Show("Could not run shortcut", icon: MessageBoxImages.Error);
             }
           })
           {

@@ -413,7 +413,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
                     };
                     MessageBoxHelper.Show("Warning: Changing this Report Description from " + OldDescription +
                                           " to " + _reportDescription + " will change values on all previous transactional reports as well. Change value?",
-                        "Warning: Reporting Changes!", actionList: viewActions, messageBoxImages: MessageBoxImages.Warning);
+                        "Warning: Reporting Changes!", actions: viewActions, icon: MessageBoxImages.Warning);
                 }
             }
         }

@@ -205,7 +205,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
         if (!response.Success)
         {
           // The failure text is used as both the message and the caption.
-          MessageBoxHelper.ShowError(response.FailureInformation, response.FailureInformation, progressPriority: DispatcherPriority.ApplicationIdle);
+          MessageBoxHelper.ShowError(response.FailureInformation, response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
           return;
         }
 

@@ -176,8 +176,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine
         public bool IsDirty { get; set; }
         
         /// <summary>
-        /// The call turns off ServiceHelper's own message box; failures are shown by the callbacks
-        /// instead.
+        /// ServiceHelper shows no message box; failures are shown by the callbacks.
         /// </summary>
         private static GetRuleEventResponse GetRuleEvent(GetRuleEventRequest request)
         {
@@ -186,8 +185,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine
             (
                 (FenlaRa.Service.Contracts.BackOffice.IBackOfficeService
                 service) =>
-                    service.GetRuleEvent(request),
-                    useMessageBox: false
+                    service.GetRuleEvent(request)
             );
 
             response = result as GetRuleEventResponse;
@@ -226,8 +224,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine
             (
                 (FenlaRa.Service.Contracts.BackOffice.IBackOfficeService
                 service) =>
-                    service.GetRules(request),
-                    useMessageBox: false
+                    service.GetRules(request)
             );
 
             response = result as GetRulesResponse;
@@ -314,8 +311,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine
             (
                 (FenlaRa.Service.Contracts.BackOffice.IBackOfficeService
                 service) =>
-                    service.SaveRuleEvent(request),
-                    useMessageBox: false
+                    service.SaveRuleEvent(request)
             );
 
             response = result as SaveRuleEventResponse;

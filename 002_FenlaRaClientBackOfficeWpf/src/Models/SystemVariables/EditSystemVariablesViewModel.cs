@@ -15,6 +15,7 @@ using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.User;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Implementation.Security;
 using MessageBox = System.Windows.Forms.MessageBox;
 
 #endregion
@@ -169,7 +170,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
             var decryptedPassword = "";
 
             if ( !string.IsNullOrEmpty( p ) )
-                decryptedPassword = SecurityHelper.DecryptString( p, EncryptionHelper.PasswordKey );
+                decryptedPassword = SecurityHelper.DecryptString( p, SecurityService.PasswordKey );
 
             return decryptedPassword;
         }
@@ -191,7 +192,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
             var encryptedPassword = string.Empty;
 
             if ( !string.IsNullOrEmpty( p ) )
-                encryptedPassword = SecurityHelper.EncryptString( p, EncryptionHelper.PasswordKey );
+                encryptedPassword = SecurityHelper.EncryptString( p, SecurityService.PasswordKey );
 
             return encryptedPassword;
         }

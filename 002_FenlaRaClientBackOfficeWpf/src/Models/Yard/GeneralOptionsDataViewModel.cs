@@ -130,7 +130,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
       CurrentInventoryMonth = string.Empty;
       CurrentInventoryYear = string.Empty;
       InventoryFirstInFirstOut = false;
-      DefaultScaleWeight = DefaultScaleWeight.Pounds;
+      DefaultScaleWeight = DefaultScaleWeight.LB;
       RoundLoyaltyRewards = false;
       // The array holds one char per VoidType name, indexed by the enum's integer value. A new
       // array is filled with '\0', which GetIsForceVoidReason reads as false, so every document

@@ -265,7 +265,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
             }
 
             if (!canTransactions)
-                Helpers.MessageBoxHelper.ShowError(errorMessage.ToString(), "BelmeVex Service Transfer Error");
+                MessageBoxHelper.ShowError(errorMessage.ToString(), "BelmeVex Service Transfer Error");
 
             return canTransactions;
         }
@@ -614,7 +614,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        Helpers.MessageBoxHelper.ShowError("Unable to read in start receipt number.", "Start Receipt Number Error");
+                        MessageBoxHelper.ShowError("Unable to read in start receipt number.", "Start Receipt Number Error");
                         return null;
                     }
                     if (long.TryParse(EndReceiptNumber, out tempReceiptNumber))
@@ -627,7 +627,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        Helpers.MessageBoxHelper.ShowError("Unable to read in end receipt number.", "End Receipt Number Error");
+                        MessageBoxHelper.ShowError("Unable to read in end receipt number.", "End Receipt Number Error");
                         return null;
                     }
                     break;
@@ -643,7 +643,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        Helpers.MessageBoxHelper.ShowError("Unable to read in start ticket number.", "Start Ticket Number Error");
+                        MessageBoxHelper.ShowError("Unable to read in start ticket number.", "Start Ticket Number Error");
                         return null;
                     }
                     if (long.TryParse(EndTicketNumber, out tempTicketNumber))
@@ -656,7 +656,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        Helpers.MessageBoxHelper.ShowError("Unable to read in end ticket number.", "End Ticket Number Error");
+                        MessageBoxHelper.ShowError("Unable to read in end ticket number.", "End Ticket Number Error");
                         return null;
                     }
                     break;
@@ -668,7 +668,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
 
                     if (StartDate > EndDate)
                     {
-                        Helpers.MessageBoxHelper.ShowError("The start date should be before the end date.", "Date Search Error");
+                        MessageBoxHelper.ShowError("The start date should be before the end date.", "Date Search Error");
                         return null;
                     }
                     break;
@@ -813,7 +813,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                             if (RetryTransfer != null)
                                 RetryTransfer(this, new BelmeVexServiceTransferEventArgs(BelmeVexServiceTransferEventArgs.BelmeVexServiceTransferEventTypes.Completed, string.Empty));
 
-                            Helpers.MessageBoxHelper.Show("There are no log items with errors to retry.", "BelmeVex Service Log Items");
+                            MessageBoxHelper.Show("There are no log items with errors to retry.", "BelmeVex Service Log Items");
                         }
                         else
                         {
@@ -886,7 +886,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                                     }
                                     else
                                     {
-                                        Helpers.MessageBoxHelper.ShowError("Error gathering transactions from database. \n\n" + transactionResponse.FailureInformation, "BelmeVex Service Transactions Error");
+                                        MessageBoxHelper.ShowError("Error gathering transactions from database. \n\n" + transactionResponse.FailureInformation, "BelmeVex Service Transactions Error");
 
                                         _retryLog = false;
 
@@ -898,7 +898,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        Helpers.MessageBoxHelper.ShowError("Error gathering log items. \n\n" + logItemsResponse.FailureInformation, "BelmeVex Service Log Items Error");
+                        MessageBoxHelper.ShowError("Error gathering log items. \n\n" + logItemsResponse.FailureInformation, "BelmeVex Service Log Items Error");
 
                         _retryLog = false;
 
@@ -959,7 +959,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
             {
                 // The count message appears only when the save succeeds. A failed save shows
                 // nothing here.
-                Helpers.MessageBoxHelper.Show(string.Format("{0} of {1} transactions submitted.", paidTransactions.Count(x => !x.HasErrors), paidTransactions.Count), "Transactions Submitted");
+                MessageBoxHelper.Show(string.Format("{0} of {1} transactions submitted.", paidTransactions.Count(x => !x.HasErrors), paidTransactions.Count), "Transactions Submitted");
             }
         }
 
@@ -998,7 +998,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                         {
                             if (!transactionResponse.Transactions.Any())
                             {
-                                Helpers.MessageBoxHelper.ShowWarning("No transactions were found.", "Zero Transactions");
+                                MessageBoxHelper.ShowWarning("No transactions were found.", "Zero Transactions");
 
                                 if (Transfer != null)
                                     Transfer(this, new BelmeVexServiceTransferEventArgs(BelmeVexServiceTransferEventArgs.BelmeVexServiceTransferEventTypes.Completed, string.Empty));
@@ -1076,7 +1076,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                         }
                         else
                         {
-                            Helpers.MessageBoxHelper.ShowError("Error gathering transactions from database. \n\n" + transactionResponse.FailureInformation, "BelmeVex Service Transactions Error");
+                            MessageBoxHelper.ShowError("Error gathering transactions from database. \n\n" + transactionResponse.FailureInformation, "BelmeVex Service Transactions Error");
 
                             if (Transfer != null)
                                 Transfer(this, new BelmeVexServiceTransferEventArgs(BelmeVexServiceTransferEventArgs.BelmeVexServiceTransferEventTypes.Completed, string.Empty));
@@ -1135,7 +1135,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
             // As with SaveLog, the count message appears only after a successful update.
             if (response.Success)
             {
-                Helpers.MessageBoxHelper.Show(string.Format("{0} of {1} transactions submitted.", paidTransactions.Count(x => !x.HasErrors), paidTransactions.Count), "Transactions Submitted");
+                MessageBoxHelper.Show(string.Format("{0} of {1} transactions submitted.", paidTransactions.Count(x => !x.HasErrors), paidTransactions.Count), "Transactions Submitted");
             }
         }
 
