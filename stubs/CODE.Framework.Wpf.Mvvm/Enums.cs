@@ -25,7 +25,7 @@ namespace CODE.Framework.Wpf.Mvvm
 
     public enum MessageBoxImages
     {
-        None, Information, Question, Warning, Error, Exclamation = Warning, Stop = Error, Hand = Error, Asterisk = Information,
+        None, Information, Question, Warning, Error, Exclamation, Stop, Hand, Asterisk,
         Info = Information, Informational = Information, ExclamationPoint = Warning, WarningQuestion = Question, UserQuestion = Question
     }
 
