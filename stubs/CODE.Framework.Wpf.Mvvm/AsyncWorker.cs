@@ -12,7 +12,7 @@ namespace CODE.Framework.Wpf.Mvvm
     /// <summary>Runs work off the UI thread and hands its result to a completion method on the UI thread.</summary>
     public static class AsyncWorker
     {
-        private static readonly Dictionary<string, CancellationTokenSource> Continuous = new Dictionary<string, CancellationTokenSource>();
+        private static readonly Dictionary<Guid, CancellationTokenSource> Continuous = new Dictionary<Guid, CancellationTokenSource>();
 
         public static void Execute<TResult>(Func<TResult> worker, Action<TResult> completeMethod, IModelStatus model = null,
             ModelStatus status = ModelStatus.Loading, IModelStatus disableUi = null, IModelStatus bindableStatus = null,
@@ -47,7 +47,7 @@ namespace CODE.Framework.Wpf.Mvvm
         }
 
         /// <summary>Repeats the worker every interval until StopContinuousProcess is called with the same process id.</summary>
-        public static void Execute<TResult>(Func<TResult> worker, Action<TResult> completeMethod, TimeSpan interval, string processId,
+        public static void Execute<TResult>(Func<TResult> worker, Action<TResult> completeMethod, TimeSpan interval, Guid processId,
             ThreadPriority priority = ThreadPriority.Normal)
         {
             var cancel = new CancellationTokenSource();
@@ -66,7 +66,7 @@ namespace CODE.Framework.Wpf.Mvvm
             thread.Start();
         }
 
-        public static void StopContinuousProcess(string processId)
+        public static void StopContinuousProcess(Guid processId)
         {
             lock (Continuous)
             {

@@ -86,7 +86,7 @@ namespace CODE.Framework.Wpf.Mvvm
         private string _text9;
         private string _text10;
         private string _number1;
-        private Brush _image1;
+        private Brush _image1, _image2;
         private Brush _logo1;
 
         public virtual string Text1 { get { return _text1; } set { _text1 = value; NotifyChanged("Text1"); } }
@@ -101,6 +101,7 @@ namespace CODE.Framework.Wpf.Mvvm
         public virtual string Text10 { get { return _text10; } set { _text10 = value; NotifyChanged("Text10"); } }
         public virtual string Number1 { get { return _number1; } set { _number1 = value; NotifyChanged("Number1"); } }
         public virtual Brush Image1 { get { return _image1; } set { _image1 = value; NotifyChanged("Image1"); } }
+        public virtual Brush Image2 { get { return _image2; } set { _image2 = value; NotifyChanged("Image2"); } }
         public virtual Brush Logo1 { get { return _logo1; } set { _logo1 = value; NotifyChanged("Logo1"); } }
     }
 }

@@ -356,7 +356,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                                 Controller.Action("VirtualKeyboard", "Keyboard",
                                                                     new { description = TicketInfo.Description },
                                                                     sink);
-                                            }, timeout: 15, owningModelStatus: null,
+                                            }, timeout: 15,
                                             priority: DispatcherPriority.ApplicationIdle);
             }
             else
@@ -575,7 +575,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 if (!response.Success)
                 {
-                    StatusMessageHelper.Show(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
+                    StatusMessageHelper.Show(response.FailureInformation, dispatcherPriority: DispatcherPriority.ApplicationIdle);
                 }
             });
         }

@@ -411,8 +411,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                           {
                                               if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
                                                   RemoveCommodityImplementation();
-                                          },
-                                          okButtonContent: null, cancelButtonContent: null);
+                                          });
         }
 
         /// <summary>

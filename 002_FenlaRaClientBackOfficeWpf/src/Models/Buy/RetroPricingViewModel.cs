@@ -125,7 +125,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         /// <returns>GetClosedTicketsByAccountTypeResponse.</returns>
         private static GetClosedTicketsByAccountTypeResponse GetClosedTicketsByAccountType(GetClosedTicketsByAccountTypeRequest request)
         {
-            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.GetClosedTicketsByAccountType(request), disableErrorHandling: false) as GetClosedTicketsByAccountTypeResponse;
+            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.GetClosedTicketsByAccountType(request)) as GetClosedTicketsByAccountTypeResponse;
             if (response == null)
             {
                 response = ServiceHelper.PopulateNullResponse<GetClosedTicketsByAccountTypeResponse>();
@@ -142,7 +142,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         /// <returns>GetUnitConversionResponse.</returns>
         private static GetUnitConversionResponse GetUnitConversion(GetUnitConversionRequest request)
         {
-            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.GetUnitConversion(request), disableErrorHandling: false) as GetUnitConversionResponse;
+            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.GetUnitConversion(request)) as GetUnitConversionResponse;
             if (response == null)
             {
                 response = ServiceHelper.PopulateNullResponse<GetUnitConversionResponse>();
@@ -159,7 +159,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         /// <returns>GetUserDefinedListValuesQuickInformationResponse.</returns>
         private static GetUserDefinedListValuesQuickInformationResponse GetUserDefinedListValuesQuickInformation(GetUserDefinedListValuesQuickInformationRequest request)
         {
-            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.GetUserDefinedListValuesQuickInformation(request), disableErrorHandling: false) as GetUserDefinedListValuesQuickInformationResponse;
+            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.GetUserDefinedListValuesQuickInformation(request)) as GetUserDefinedListValuesQuickInformationResponse;
             if (response == null)
             {
                 response = ServiceHelper.PopulateNullResponse<GetUserDefinedListValuesQuickInformationResponse>();
@@ -170,7 +170,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         private static GetYardsPermissionResponse GetYardsPermission(GetYardsPermissionRequest request)
         {
-            var response = new ServiceHelper().Call<ISecurityService>(service => service.GetYardsPermission(request), disableErrorHandling: false) as GetYardsPermissionResponse;
+            var response = new ServiceHelper().Call<ISecurityService>(service => service.GetYardsPermission(request)) as GetYardsPermissionResponse;
             if (response == null)
             {
                 response = ServiceHelper.PopulateNullResponse<GetYardsPermissionResponse>();
@@ -302,7 +302,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 // a line separator, which becomes a new line here.
                 if (!response.Success || !string.IsNullOrEmpty(response.FailureInformation))
                 {
-                    MessageBoxHelper.Show(response.FailureInformation.Replace("#", Environment.NewLine), iconType: MessageBoxImages.Informational);
+                    MessageBoxHelper.Show(response.FailureInformation.Replace("#", Environment.NewLine), icon: MessageBoxImages.Informational);
                 }
             });
         }
@@ -314,7 +314,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         /// <param name="request"> The request. </param>
         private static SaveInventoryAdjustmentFromLineItemResponse SaveInventoryAdjustmentFromLineItem(SaveInventoryAdjustmentFromLineItemRequest request)
         {
-            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.SaveInventoryAdjustmentFromLineItem(request), disableErrorHandling: false) as SaveInventoryAdjustmentFromLineItemResponse;
+            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.SaveInventoryAdjustmentFromLineItem(request)) as SaveInventoryAdjustmentFromLineItemResponse;
             if (response == null)
             {
                 response = ServiceHelper.PopulateNullResponse<SaveInventoryAdjustmentFromLineItemResponse>();
@@ -351,7 +351,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         /// <param name="request"> The request. </param>
         private static RecalculateStaticInventoryResponse RecalculateStaticInventory(RecalculateStaticInventoryRequest request)
         {
-            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.RecalculateStaticInventory(request), disableErrorHandling: false) as RecalculateStaticInventoryResponse;
+            var response = new ServiceHelper().Call<IBackOfficeService>(service => service.RecalculateStaticInventory(request)) as RecalculateStaticInventoryResponse;
             if (response == null)
             {
                 response = ServiceHelper.PopulateNullResponse<RecalculateStaticInventoryResponse>();

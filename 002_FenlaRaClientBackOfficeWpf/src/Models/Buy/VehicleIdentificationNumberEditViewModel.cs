@@ -324,7 +324,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         })
       };
 
-      MessageBoxHelper.ShowQuestion("Print or Preview the report", "Print", MessageBoxButtons.OK, messageBoxActions: messageBoxActions);
+      MessageBoxHelper.ShowQuestion("Print or Preview the report", "Print", MessageBoxButtons.OK, actions: messageBoxActions);
     }
 
     /// <summary>

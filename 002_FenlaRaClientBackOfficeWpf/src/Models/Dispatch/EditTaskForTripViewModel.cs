@@ -616,7 +616,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 				  new MessageBoxViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel), false, delegate { }),
 				};
 
-				MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.MessageOverLoadTaskQuestion), Helper.GetTextOptionsText(TextBindingName.Task), MessageBoxButtons.OK, MessageBoxImages.Question, buttons: buttons);
+				MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.MessageOverLoadTaskQuestion), Helper.GetTextOptionsText(TextBindingName.Task), MessageBoxButtons.OK, MessageBoxImages.Question, actions: buttons);
 			}
 			else SetSelectedTaskFunctionImplementation(function);
 		}

@@ -159,7 +159,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
 		private void LoadActions()
 		{
-			Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.New).Text,
+			Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.New).Text, false,
 										(action, data) =>
 										{
 
@@ -176,7 +176,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
 										},
 										iconResourceKey: "CODE.Framework-Icon-Add"));
-			Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Edit).Text,
+			Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Edit).Text, false,
 										(action, data) =>
 										{
 											// Runs only while SelectedAgreement is non-null,
@@ -190,7 +190,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 										},
 										(action, data) => SelectedAgreement != null,
 										iconResourceKey: "CODE.Framework-Icon-Edit"));
-			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel),
+			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel), false,
 										(action, data) =>
 										{
 											Controller.CloseViewForModel(this);

@@ -306,12 +306,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
     public void Cancel()
     {
       MessageBoxHelper.Show(TextOptions.TextList.First(t => (int)t.BindingCodeEnum == (int)TextBindingName.ConfirmCancelMessage).Text,
-                                        TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ConfirmCancelMessageTitle).Text, result: x =>
+                                        TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ConfirmCancelMessageTitle).Text, callback: x =>
                                         {
                                           if (x.ModelMessageBox.Result == MessageBoxResults.Yes)
                                             Controller.CloseViewForModel(this);
                                         },
-                                        buttons: MessageBoxButtons.YesNo, image: MessageBoxImages.Question);
+                                        buttons: MessageBoxButtons.YesNo, icon: MessageBoxImages.Question);
     }
 
     private void AddMaterial()

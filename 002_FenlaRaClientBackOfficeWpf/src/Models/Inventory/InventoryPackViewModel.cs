@@ -1320,7 +1320,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                            })
                 };
 
-                MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.cPackHoldJeepCentral).Replace("<count>", count.ToString()).Replace("<br>", Environment.NewLine), "", buttons: buttons);
+                MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.cPackHoldJeepCentral).Replace("<count>", count.ToString()).Replace("<br>", Environment.NewLine), "", actions: buttons);
                 return;
             }
 

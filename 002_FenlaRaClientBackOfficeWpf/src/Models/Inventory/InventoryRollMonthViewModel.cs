@@ -195,7 +195,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             };
             // The text box is passed in as the message box's trigger control so it is shown inside
             // the prompt. The prompt closes on its own after 15 seconds.
-            MessageBoxHelper.Show("Please enter the GUID ID of the inventory you would like to pre roll or hit lookup to search", "Pre Roll Inventory", MessageBoxButtons.OK, MessageBoxImages.Question, okAction: null, autoCloseTimeSeconds: 15, customActions: actions, triggerControl: _inventoryIdBox);
+            MessageBoxHelper.Show("Please enter the GUID ID of the inventory you would like to pre roll or hit lookup to search", "Pre Roll Inventory", MessageBoxButtons.OK, MessageBoxImages.Question, callback: null, timeout: 15, actions: actions, contentControl: _inventoryIdBox);
         }
         private void TestPreRoll(Guid id)
         {
@@ -298,7 +298,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                             {
                                 MessageBoxHelper.Show("Pre roll detected inventory negative issues. Fix issues now?",
                                     "Inventory Problem", MessageBoxButtons.YesNo,
-                                    MessageBoxImages.Question, okAction: r =>
+                                    MessageBoxImages.Question, callback: r =>
                                     {
                                         if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
                                         {
@@ -345,7 +345,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
             MessageBoxHelper.Show("Inventory issues corrected. Roll month now?",
             "Inventory Roll", MessageBoxButtons.YesNo,
-            MessageBoxImages.Question, okAction: r =>
+            MessageBoxImages.Question, callback: r =>
             {
                 if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
                 {

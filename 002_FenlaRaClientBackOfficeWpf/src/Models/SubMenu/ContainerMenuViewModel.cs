@@ -84,9 +84,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
             // action left.
             if (_containerEdit)
             {
-                MenuCollection.Add(new MenuModel { Title = Classes.Helper.GetTextOptionsText(TextBindingName.AddContainers), OnClickCommand = new ViewActionLite(action: o => Controller.Action("Shipping", "AddContainer"), cssClass: "") });
-                MenuCollection.Add(new MenuModel { Title = Classes.Helper.GetTextOptionsText(TextBindingName.ContainerHeld), OnClickCommand = new ViewActionLite(action: o => Controller.Action("Shipping", "ContainerListHeld"), cssClass: "") });
-                MenuCollection.Add(new MenuModel { Title = Classes.Helper.GetTextOptionsText(TextBindingName.ContainerList), OnClickCommand = new ViewActionLite(action: o => Controller.Action("Shipping", "ContainerList"), cssClass: "") });
+                MenuCollection.Add(new MenuModel { Title = Classes.Helper.GetTextOptionsText(TextBindingName.AddContainers), OnClickCommand = new ViewActionLite(execute: o => Controller.Action("Shipping", "AddContainer")) });
+                MenuCollection.Add(new MenuModel { Title = Classes.Helper.GetTextOptionsText(TextBindingName.ContainerHeld), OnClickCommand = new ViewActionLite(execute: o => Controller.Action("Shipping", "ContainerListHeld")) });
+                MenuCollection.Add(new MenuModel { Title = Classes.Helper.GetTextOptionsText(TextBindingName.ContainerList), OnClickCommand = new ViewActionLite(execute: o => Controller.Action("Shipping", "ContainerList")) });
             }
         }
 

@@ -531,8 +531,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
         MessageBoxHelper.ShowQuestion(
           "Customer is currently not a Dispatch customer.  Would you like to add the selected customer to be one?",
           "Add To Dispatch",
-          optionalButtons: MessageBoxButtons.YesNoCancel,
-          optionalAction: async x =>
+          buttons: MessageBoxButtons.YesNoCancel,
+          callback: async x =>
           {
             if (x.ModelMessageBox.Result == MessageBoxResults.Yes)
             {

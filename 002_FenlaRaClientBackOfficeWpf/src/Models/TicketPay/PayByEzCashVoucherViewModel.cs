@@ -320,7 +320,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     ClearAllImplementation();
                     // Shown at ApplicationIdle priority, so the box appears after pending UI work
                     // has run.
-                    MessageBoxHelper.ShowError(response.FailureInformation, "GetApLineItemByDateRange Error", handlingPriority: DispatcherPriority.ApplicationIdle);
+                    MessageBoxHelper.ShowError(response.FailureInformation, "GetApLineItemByDateRange Error", priority: DispatcherPriority.ApplicationIdle);
                 }
             });
         }
@@ -379,7 +379,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 else
                 {
                     ClearAllImplementation();
-                    MessageBoxHelper.ShowError(response.FailureInformation, "GetApLineItemByTicketRange Error", handlingPriority: DispatcherPriority.ApplicationIdle);
+                    MessageBoxHelper.ShowError(response.FailureInformation, "GetApLineItemByTicketRange Error", priority: DispatcherPriority.ApplicationIdle);
                 }
             });
         }

@@ -134,7 +134,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                       });
                     messages.Insert(messages.Count, cancelVa);
                     Classes.Helpers.MessageBoxHelper.ShowError(Helper.GetTextOptionsText(TextBindingName.YouMustAddACertificateOfType) + ": " + certType.CodeValue + " " + Helper.GetTextOptionsText(TextBindingName.For) + " " + certType.CommodityDescription,
-                                                Helper.GetTextOptionsText(TextBindingName.CertificateIsRequired), dispatcherPriority: DispatcherPriority.ApplicationIdle, actions: messages);
+                                                Helper.GetTextOptionsText(TextBindingName.CertificateIsRequired), priority: DispatcherPriority.ApplicationIdle, actions: messages);
                     // Only one prompt is shown per group, because each button either leaves the
                     // screen or starts a flow that runs the rules again.
                     break;
@@ -373,7 +373,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                           {
                             if (!response.Success)
                               Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation, "Error",
-                                                          dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                                                          priority: DispatcherPriority.ApplicationIdle);
                           }, null, ModelStatus.Busy);
     }
 
@@ -425,10 +425,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
     {
       // After a service failure the screen closes only once the user dismisses the error.
       Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation, Helper.GetTextOptionsText(TextBindingName.UnableToPay),
-                                  action: r =>
+                                  callback: r =>
                                   {
                                     Controller.CloseViewForModel(this);
-                                  }, dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                                  }, priority: DispatcherPriority.ApplicationIdle);
     }
   }
 }

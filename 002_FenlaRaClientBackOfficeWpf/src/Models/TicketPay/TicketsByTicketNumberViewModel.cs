@@ -187,7 +187,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     {
                         MessageBoxHelper.Show("Ticket is missing certificate(s). Would you like to View certificates applied to this payable?",
                                        Helper.GetTextOptionsText(TextBindingName.AttendantAlertMessage), MessageBoxButtons.YesNoCancel, MessageBoxImages.Question,
-                                       resultCallback: m =>
+                                       callback: m =>
                                            {
                                                if (m.ModelMessageBox.Result == MessageBoxResults.Yes)
                                                {

@@ -237,7 +237,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                                             VoidTicket(false);
                                     }
                                     else
-                                        MessageBoxHelper.ShowError(response.FailureInformation, dispatcherPriority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+                                        MessageBoxHelper.ShowError(response.FailureInformation, priority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
                                 }, this, ModelStatus.Busy);
 
         }
@@ -280,9 +280,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                                             {
                                                 if (y.ModelMessageBox.Result == MessageBoxResults.Yes)
                                                     VoidTicket();
-                                            }, dispatcherPriority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+                                            }, priority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
                             }
-                        }, dispatcherPriority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+                        }, priority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
                 }
                 else
                 {
@@ -316,7 +316,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                                 {
                                     VoidTicket();
                                 }
-                            }, dispatcherPriority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+                            }, priority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
                         return;
                     }
 
@@ -339,7 +339,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                                             true,
                                             ezCashInquireResponse.InitialAmount,
                                             ezCashInquireResponse.AvailableAmount);
-                                }, dispatcherPriority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+                                }, priority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
                         return;
                     }
 
@@ -361,7 +361,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                                         true,
                                         ezCashInquireResponse.InitialAmount,
                                         ezCashInquireResponse.AvailableAmount);
-                            }, dispatcherPriority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+                            }, priority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
                         return;
                     }
 
@@ -383,8 +383,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                                     {
                                         if (y.ModelMessageBox.Result == MessageBoxResults.OK)
                                             VoidTicket(false, true, ezCashInquireResponse.InitialAmount, ezCashInquireResponse.AvailableAmount);
-                                    }, dispatcherPriority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
-                        }, dispatcherPriority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+                                    }, priority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+                        }, priority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
                 }
             }
             else
@@ -442,7 +442,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
                             VoidTicket(false);
                         }
-                    }, dispatcherPriority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+                    }, priority: System.Windows.Threading.DispatcherPriority.ApplicationIdle);
             }
         }
 

@@ -1362,14 +1362,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 if (ScaleData != null && ScaleData.IsShortScale == true && WeightCollection.Count < 2)
                 {
                     MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ScaleTareScaleNotSelected).Text,
-                                          showResult: result =>
+                                          callback: result =>
                                           {
                                               if (result.ModelMessageBox.Result == MessageBoxResults.No)
                                               {
                                                   Close();
                                               }
                                           }
-                        , buttons: MessageBoxButtons.YesNoCancel, image: MessageBoxImages.Warning);
+                        , buttons: MessageBoxButtons.YesNoCancel, icon: MessageBoxImages.Warning);
                 }
                 else
                 {
