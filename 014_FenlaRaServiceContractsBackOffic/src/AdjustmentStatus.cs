@@ -10,6 +10,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Closed,
         Void,
-        Invalid
+        Invalid,
+        Active = Closed,
+        Original = Closed
     }
 }

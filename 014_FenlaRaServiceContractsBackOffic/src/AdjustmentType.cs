@@ -17,6 +17,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Movement,
         Transfer,
         Correction,
-        Invalid
+        Invalid,
+        BeginningInventory = Correction
     }
 }

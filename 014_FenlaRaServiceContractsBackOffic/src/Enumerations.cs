@@ -761,6 +761,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Void,
         Inactive,
         Verified,
+        Completed,
     }
 
     public enum PosiPayReportRangeType
@@ -1499,7 +1500,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Void,
         Active,
         Pending,
-        Shipped
+        Shipped,
+        Inactive
     }
     #region Main.vb Drawer Transactions 
     /// <summary>
@@ -1779,6 +1781,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Load_container,
         Travel,
         TruckMovement,
+        None,
         Container_Load = Load_container,
         DropOff = Dropoff_container,
         Pickup = Pickup_container

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
@@ -6,5 +7,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
     [DataContract]
     public class GetCashDrawerBalanceRequest : BaseRequest
     {
+        public GetCashDrawerBalanceRequest()
+        {
+            CashDrawerId = Guid.Empty;
+        }
+
+        [DataMember(IsRequired = true)]
+        public Guid CashDrawerId { get; set; }
     }
 }

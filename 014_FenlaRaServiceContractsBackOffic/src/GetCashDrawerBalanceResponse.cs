@@ -6,5 +6,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
     [DataContract]
     public class GetCashDrawerBalanceResponse : BaseResponse
     {
+        [DataMember(IsRequired = true)]
+        public decimal Balance { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
@@ -6,5 +7,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
     [DataContract]
     public class GetCustomerUpdateListInformationRequest : BaseRequest
     {
+        public GetCustomerUpdateListInformationRequest()
+        {
+            Id = Guid.Empty;
+        }
+
+        [DataMember(IsRequired = true)]
+        public Guid Id { get; set; }
     }
 }

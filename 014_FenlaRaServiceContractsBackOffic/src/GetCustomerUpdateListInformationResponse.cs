@@ -6,5 +6,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
     [DataContract]
     public class GetCustomerUpdateListInformationResponse : BaseResponse
     {
+        public GetCustomerUpdateListInformationResponse()
+        {
+            Customer = new CustomerUpdateListInformation();
+        }
+
+        [DataMember(IsRequired = true)]
+        public CustomerUpdateListInformation Customer { get; set; }
     }
 }

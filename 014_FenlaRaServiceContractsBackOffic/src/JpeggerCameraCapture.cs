@@ -34,5 +34,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
             
 		}
 
+        [DataMember(IsRequired = true)]
+        public byte[] LiveCaptureCamera { get; set; }
+
 	}
 }

@@ -6,5 +6,12 @@ namespace FenlaRa.Service.Contracts.BackOffice
     [DataContract]
     public class SaveLocationRequest : BaseRequest
     {
+        public SaveLocationRequest()
+        {
+            Location = new LocationInformation();
+        }
+
+        [DataMember(IsRequired = true)]
+        public LocationInformation Location { get; set; }
     }
 }

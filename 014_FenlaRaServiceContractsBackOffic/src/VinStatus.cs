@@ -6,5 +6,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
     /// <summary>
     /// Closed is 0 and Void is 1.
     /// </summary>
-    public enum VinStatus { Closed, Void, Manual }
+    public enum VinStatus { Closed, Void, Manual, DNEToState }
 }

@@ -56,5 +56,26 @@ namespace FenlaRa.Service.Contracts.BackOffice.Information.Yard
 
         [DataMember(IsRequired = true)]
         public string Memo { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string YardName { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string DealerIdentifier { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string Address1 { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string Address2 { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string City { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string State { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string Zip { get; set; }
     }
 }
