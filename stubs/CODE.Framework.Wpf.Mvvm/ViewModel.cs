@@ -105,3 +105,15 @@ namespace CODE.Framework.Wpf.Mvvm
         public virtual Brush Logo1 { get { return _logo1; } set { _logo1 = value; NotifyChanged("Logo1"); } }
     }
 }
+
+namespace CODE.Framework.Wpf.Mvvm
+{
+    public static class ViewModelNotificationExtensions
+    {
+        public static void NotifyChanged<TModel>(this TModel model, Expression<Func<TModel, object>> property) where TModel : ViewModel
+        {
+            var body = property.Body is UnaryExpression unary ? unary.Operand : property.Body;
+            model.NotifyChanged((body as MemberExpression)?.Member.Name ?? string.Empty);
+        }
+    }
+}
