@@ -1,15 +1,9 @@
 namespace FenlaRa.MiddleTier
 {
     using System;
-    using System.Collections.Generic;
     
     public partial class BelmeVexServiceLog
     {
-        public BelmeVexServiceLog()
-        {
-            this.BelmeVexServiceLogItems = new HashSet<BelmeVexServiceLogItem>();
-        }
-    
         public System.Guid Id { get; set; }
         public System.Guid BelmeVexServiceId { get; set; }
         public System.Guid UserId { get; set; }
@@ -23,7 +17,6 @@ namespace FenlaRa.MiddleTier
         public int BelmeVexServiceFilter { get; set; }
     
         public virtual BelmeVexService BelmeVexService { get; set; }
-        public virtual ICollection<BelmeVexServiceLogItem> BelmeVexServiceLogItems { get; set; }
         public virtual User User { get; set; }
     }
 }

@@ -11,7 +11,5 @@ namespace FenlaRa.MiddleTier
         public System.DateTime PaidDate { get; set; }
         public bool HasErrors { get; set; }
         public string Errors { get; set; }
-    
-        public virtual BelmeVexServiceLog BelmeVexServiceLog { get; set; }
     }
 }

@@ -8,22 +8,9 @@ namespace FenlaRa.MiddleTier
         public Commodity()
         {
             this.CertificateTypeCommodityXLinks = new HashSet<CertificateTypeCommodityXLink>();
-            this.CommodityImages = new HashSet<CommodityImage>();
-            this.CommodityPriceLogs = new HashSet<CommodityPriceLog>();
-            this.CommodityPricings = new HashSet<CommodityPricing>();
-            this.CommodityRewards = new HashSet<CommodityReward>();
             this.DispatchAgreements = new HashSet<DispatchAgreement>();
             this.DispatchContainers = new HashSet<DispatchContainer>();
-            this.DispatchWorkOrders = new HashSet<DispatchWorkOrder>();
             this.FreightRates = new HashSet<FreightRate>();
-            this.InventoryCommodityXLinks = new HashSet<InventoryCommodityXLink>();
-            this.MenuButtons = new HashSet<MenuButton>();
-            this.MultiYardParentItemXLinks = new HashSet<MultiYardParentItemXLink>();
-            this.PriceListValues = new HashSet<PriceListValue>();
-            this.PurchaseOrderItems = new HashSet<PurchaseOrderItem>();
-            this.QuoteCommodityXLinks = new HashSet<QuoteCommodityXLink>();
-            this.TicketItemLogs = new HashSet<TicketItemLog>();
-            this.TicketItems = new HashSet<TicketItem>();
         }
     
         public System.Guid Id { get; set; }
@@ -66,29 +53,10 @@ namespace FenlaRa.MiddleTier
         public decimal WIPCost { get; set; }
     
         public virtual ICollection<CertificateTypeCommodityXLink> CertificateTypeCommodityXLinks { get; set; }
-        public virtual ICollection<CommodityImage> CommodityImages { get; set; }
-        public virtual ICollection<CommodityPriceLog> CommodityPriceLogs { get; set; }
-        public virtual ICollection<CommodityPricing> CommodityPricings { get; set; }
-        public virtual ICollection<CommodityReward> CommodityRewards { get; set; }
         public virtual ICollection<DispatchAgreement> DispatchAgreements { get; set; }
         public virtual ICollection<DispatchContainer> DispatchContainers { get; set; }
-        public virtual ICollection<DispatchWorkOrder> DispatchWorkOrders { get; set; }
         public virtual ICollection<FreightRate> FreightRates { get; set; }
-        public virtual ICollection<InventoryCommodityXLink> InventoryCommodityXLinks { get; set; }
-        public virtual ICollection<MenuButton> MenuButtons { get; set; }
-        public virtual ICollection<MultiYardParentItemXLink> MultiYardParentItemXLinks { get; set; }
-        public virtual ICollection<PriceListValue> PriceListValues { get; set; }
-        public virtual ICollection<PurchaseOrderItem> PurchaseOrderItems { get; set; }
-        public virtual ICollection<QuoteCommodityXLink> QuoteCommodityXLinks { get; set; }
-        public virtual ICollection<TicketItemLog> TicketItemLogs { get; set; }
-        public virtual ICollection<TicketItem> TicketItems { get; set; }
         public virtual UnitsOfMeasure UnitsOfMeasure { get; set; }
-        public virtual UnitsOfMeasure UnitsOfMeasure1 { get; set; }
         public virtual UserDefinedListValue UserDefinedListValue { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue1 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue2 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue3 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue4 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue5 { get; set; }
     }
 }

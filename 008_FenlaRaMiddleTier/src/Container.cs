@@ -1,15 +1,9 @@
 namespace FenlaRa.MiddleTier
 {
     using System;
-    using System.Collections.Generic;
     
     public partial class Container
     {
-        public Container()
-        {
-            this.ShipmentHeads = new HashSet<ShipmentHead>();
-        }
-    
         public System.Guid Id { get; set; }
         public System.Guid YardId { get; set; }
         public Nullable<System.Guid> CustomerId { get; set; }
@@ -31,7 +25,6 @@ namespace FenlaRa.MiddleTier
     
         public virtual Customer Customer { get; set; }
         public virtual Inventory Inventory { get; set; }
-        public virtual ICollection<ShipmentHead> ShipmentHeads { get; set; }
         public virtual UnitsOfMeasure UnitsOfMeasure { get; set; }
         public virtual User User { get; set; }
         public virtual Yard Yard { get; set; }

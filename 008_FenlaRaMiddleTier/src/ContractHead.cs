@@ -10,8 +10,6 @@ namespace FenlaRa.MiddleTier
             this.ContractItems = new HashSet<ContractItem>();
             this.ContractNotes = new HashSet<ContractNote>();
             this.FreightRates = new HashSet<FreightRate>();
-            this.PackListHeads = new HashSet<PackListHead>();
-            this.ShipmentHeads = new HashSet<ShipmentHead>();
         }
     
         public System.Guid Id { get; set; }
@@ -64,23 +62,11 @@ namespace FenlaRa.MiddleTier
         public virtual ICollection<ContractItem> ContractItems { get; set; }
         public virtual ICollection<ContractNote> ContractNotes { get; set; }
         public virtual Customer Customer { get; set; }
-        public virtual Customer Customer1 { get; set; }
-        public virtual Customer Customer2 { get; set; }
         public virtual CustomerAddress CustomerAddress { get; set; }
-        public virtual CustomerAddress CustomerAddress1 { get; set; }
         public virtual ICollection<FreightRate> FreightRates { get; set; }
-        public virtual ICollection<PackListHead> PackListHeads { get; set; }
-        public virtual PaymentTerm PaymentTerm { get; set; }
-        public virtual ICollection<ShipmentHead> ShipmentHeads { get; set; }
         public virtual UnitsOfMeasure UnitsOfMeasure { get; set; }
         public virtual User User { get; set; }
-        public virtual User User1 { get; set; }
         public virtual UserDefinedListValue UserDefinedListValue { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue1 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue2 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue3 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue4 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue5 { get; set; }
         public virtual Yard Yard { get; set; }
     }
 }

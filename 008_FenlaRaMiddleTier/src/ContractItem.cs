@@ -7,7 +7,6 @@ namespace FenlaRa.MiddleTier
     {
         public ContractItem()
         {
-            this.PackListItems = new HashSet<PackListItem>();
             this.ShipmentItems = new HashSet<ShipmentItem>();
         }
     
@@ -29,7 +28,6 @@ namespace FenlaRa.MiddleTier
     
         public virtual ContractHead ContractHead { get; set; }
         public virtual Inventory Inventory { get; set; }
-        public virtual ICollection<PackListItem> PackListItems { get; set; }
         public virtual ICollection<ShipmentItem> ShipmentItems { get; set; }
         public virtual UnitsOfMeasure UnitsOfMeasure { get; set; }
     }

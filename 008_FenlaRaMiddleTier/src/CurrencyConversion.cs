@@ -10,6 +10,5 @@ namespace FenlaRa.MiddleTier
         public decimal ConversionFactor { get; set; }
     
         public virtual Currency Currency { get; set; }
-        public virtual Currency Currency1 { get; set; }
     }
 }

@@ -9,15 +9,8 @@ namespace FenlaRa.MiddleTier
         {
             this.Containers = new HashSet<Container>();
             this.ContractItems = new HashSet<ContractItem>();
-            this.InventoryAdjustmentLockings = new HashSet<InventoryAdjustmentLocking>();
             this.InventoryAdjustments = new HashSet<InventoryAdjustment>();
-            this.InventoryCommodityXLinks = new HashSet<InventoryCommodityXLink>();
-            this.MenuButtons = new HashSet<MenuButton>();
-            this.MultiYardParentInventoryXLinks = new HashSet<MultiYardParentInventoryXLink>();
-            this.PackLogs = new HashSet<PackLog>();
             this.Packs = new HashSet<Pack>();
-            this.TransferReceivedItems = new HashSet<TransferReceivedItem>();
-            this.TransferSentItems = new HashSet<TransferSentItem>();
         }
     
         public System.Guid Id { get; set; }
@@ -62,29 +55,11 @@ namespace FenlaRa.MiddleTier
     
         public virtual ICollection<Container> Containers { get; set; }
         public virtual ICollection<ContractItem> ContractItems { get; set; }
-        public virtual ICollection<InventoryAdjustmentLocking> InventoryAdjustmentLockings { get; set; }
         public virtual ICollection<InventoryAdjustment> InventoryAdjustments { get; set; }
-        public virtual ICollection<InventoryCommodityXLink> InventoryCommodityXLinks { get; set; }
         public virtual Location Location { get; set; }
-        public virtual LocationRow LocationRow { get; set; }
-        public virtual ICollection<MenuButton> MenuButtons { get; set; }
-        public virtual ICollection<MultiYardParentInventoryXLink> MultiYardParentInventoryXLinks { get; set; }
-        public virtual ICollection<PackLog> PackLogs { get; set; }
         public virtual ICollection<Pack> Packs { get; set; }
-        public virtual ICollection<TransferReceivedItem> TransferReceivedItems { get; set; }
-        public virtual ICollection<TransferSentItem> TransferSentItems { get; set; }
         public virtual UnitsOfMeasure UnitsOfMeasure { get; set; }
-        public virtual UnitsOfMeasure UnitsOfMeasure1 { get; set; }
-        public virtual UnitsOfMeasure UnitsOfMeasure2 { get; set; }
         public virtual UserDefinedListValue UserDefinedListValue { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue1 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue2 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue3 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue4 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue5 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue6 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue7 { get; set; }
-        public virtual UserDefinedListValue UserDefinedListValue8 { get; set; }
         public virtual Yard Yard { get; set; }
     }
 }

@@ -41,9 +41,7 @@ namespace FenlaRa.MiddleTier
         public decimal CumulativeCost { get; set; }
     
         public virtual Inventory Inventory { get; set; }
-        public virtual ShipmentItem ShipmentItem { get; set; }
         public virtual TicketItem TicketItem { get; set; }
-        public virtual TransferReceivedItem TransferReceivedItem { get; set; }
         public virtual TransferSentItem TransferSentItem { get; set; }
         public virtual User User { get; set; }
     }

@@ -1,18 +1,9 @@
 namespace FenlaRa.MiddleTier
 {
     using System;
-    using System.Collections.Generic;
     
     public partial class InvoiceHead
     {
-        public InvoiceHead()
-        {
-            this.AccountsPayableCashiers = new HashSet<AccountsPayableCashier>();
-            this.InvoiceHeadSalesTaxXLinks = new HashSet<InvoiceHeadSalesTaxXLink>();
-            this.ShipmentHeads = new HashSet<ShipmentHead>();
-            this.VoidInvoiceShipmentItems = new HashSet<VoidInvoiceShipmentItem>();
-        }
-    
         public System.Guid Id { get; set; }
         public System.Guid CustomerId { get; set; }
         public System.Guid YardId { get; set; }
@@ -40,11 +31,7 @@ namespace FenlaRa.MiddleTier
         public decimal CurrencyFactor { get; set; }
         public string TaxCode { get; set; }
     
-        public virtual ICollection<AccountsPayableCashier> AccountsPayableCashiers { get; set; }
         public virtual Customer Customer { get; set; }
-        public virtual ICollection<InvoiceHeadSalesTaxXLink> InvoiceHeadSalesTaxXLinks { get; set; }
-        public virtual ICollection<ShipmentHead> ShipmentHeads { get; set; }
-        public virtual ICollection<VoidInvoiceShipmentItem> VoidInvoiceShipmentItems { get; set; }
         public virtual Yard Yard { get; set; }
     }
 }

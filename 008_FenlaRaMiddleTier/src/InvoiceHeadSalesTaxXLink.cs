@@ -10,7 +10,6 @@ namespace FenlaRa.MiddleTier
         public decimal TaxAmount { get; set; }
         public decimal TaxPercent { get; set; }
     
-        public virtual InvoiceHead InvoiceHead { get; set; }
         public virtual SalesTax SalesTax { get; set; }
     }
 }

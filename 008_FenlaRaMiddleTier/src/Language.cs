@@ -7,14 +7,12 @@ namespace FenlaRa.MiddleTier
     {
         public Language()
         {
-            this.ApplicationTextBindingLanguageXLinks = new HashSet<ApplicationTextBindingLanguageXLink>();
             this.GeneralOptions = new HashSet<GeneralOption>();
         }
     
         public System.Guid Id { get; set; }
         public string Language1 { get; set; }
     
-        public virtual ICollection<ApplicationTextBindingLanguageXLink> ApplicationTextBindingLanguageXLinks { get; set; }
         public virtual ICollection<GeneralOption> GeneralOptions { get; set; }
     }
 }

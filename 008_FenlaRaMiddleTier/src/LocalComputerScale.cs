@@ -7,7 +7,6 @@ namespace FenlaRa.MiddleTier
     {
         public LocalComputerScale()
         {
-            this.LocalComputerScaleLogs = new HashSet<LocalComputerScaleLog>();
             this.TicketHeads = new HashSet<TicketHead>();
         }
     
@@ -48,8 +47,6 @@ namespace FenlaRa.MiddleTier
         public bool IsDisabled { get; set; }
         public bool IsShortScale { get; set; }
     
-        public virtual ICollection<LocalComputerScaleLog> LocalComputerScaleLogs { get; set; }
-        public virtual ScaleMake ScaleMake { get; set; }
         public virtual Setting Setting { get; set; }
         public virtual ICollection<TicketHead> TicketHeads { get; set; }
         public virtual UnitsOfMeasure UnitsOfMeasure { get; set; }

@@ -44,7 +44,6 @@ namespace FenlaRa.MiddleTier
         public bool IsDisabled { get; set; }
         public bool IsShortScale { get; set; }
     
-        public virtual LocalComputerScale LocalComputerScale { get; set; }
         public virtual Setting Setting { get; set; }
         public virtual UnitsOfMeasure UnitsOfMeasure { get; set; }
         public virtual User User { get; set; }

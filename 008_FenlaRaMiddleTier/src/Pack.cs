@@ -1,19 +1,9 @@
 namespace FenlaRa.MiddleTier
 {
     using System;
-    using System.Collections.Generic;
     
     public partial class Pack
     {
-        public Pack()
-        {
-            this.PackListItems = new HashSet<PackListItem>();
-            this.PackLogs = new HashSet<PackLog>();
-            this.TicketItems = new HashSet<TicketItem>();
-            this.TransferPackListItems = new HashSet<TransferPackListItem>();
-            this.TransferReceivedItems = new HashSet<TransferReceivedItem>();
-        }
-    
         public System.Guid Id { get; set; }
         public System.Guid InventoryId { get; set; }
         public System.Guid YardId { get; set; }
@@ -47,15 +37,7 @@ namespace FenlaRa.MiddleTier
         public virtual Customer Customer { get; set; }
         public virtual Inventory Inventory { get; set; }
         public virtual Location Location { get; set; }
-        public virtual LocationRow LocationRow { get; set; }
-        public virtual ICollection<PackListItem> PackListItems { get; set; }
-        public virtual ICollection<PackLog> PackLogs { get; set; }
-        public virtual ICollection<TicketItem> TicketItems { get; set; }
-        public virtual ICollection<TransferPackListItem> TransferPackListItems { get; set; }
-        public virtual ICollection<TransferReceivedItem> TransferReceivedItems { get; set; }
         public virtual User User { get; set; }
-        public virtual User User1 { get; set; }
-        public virtual User User2 { get; set; }
         public virtual UserDefinedListValue UserDefinedListValue { get; set; }
         public virtual Yard Yard { get; set; }
     }

@@ -6,7 +6,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
     public enum CertificateApplicationType
     {
         /// <summary>
-        /// Only one member, so 0 is always Texas_Compliance.
+        /// Texas_Compliance is 0 and so is the default.
         /// </summary>
         Texas_Compliance,
         BelmeVex,

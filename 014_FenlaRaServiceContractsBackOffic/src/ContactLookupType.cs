@@ -6,7 +6,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
     public enum ContactLookupType
     {
         /// <summary>
-        /// Blank lines only group members; values still run 0 to 7 in order.
+        /// Blank lines only group members; values still run from 0 in order.
         /// </summary>
         PayTo,
         BillTo,

@@ -1404,7 +1404,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
     public enum SessionItemType
     {
         /// <summary>
-        /// Every member has an explicit value from 0 to 17 in sequence. Keep each number fixed so
+        /// Every member has an explicit value from 0 to 23 in sequence. Keep each number fixed so
         /// that a session item type sent as an integer resolves to the same kind on client and
         /// server.
         /// </summary>
@@ -1605,8 +1605,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Active,
         Confirmed,
         New,
-        Complete = Completed,
-        Voided = Void
+        Complete = Completed
     }
 
     public enum ShipmentStatus
@@ -1836,7 +1835,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         /// <summary>
         /// The members are numbered 0 to 6 in order, so ItemDoesNotExist is the default for an
-        /// unset field. The last two separate a lock held by the current user on the same
+        /// unset field. Values 5 and 6 separate a lock held by the current user on the same
         /// workstation from one held on a different workstation.
         /// </summary>
         ItemDoesNotExist,
@@ -2117,23 +2116,23 @@ namespace FenlaRa.Service.Contracts.BackOffice
         [Description("Event responsible for AP Line Item creation")]
         ApLineItemsCreation = 110,
 
-        [Description("Before Saving a Ticket")] BeforeSavingTicket = 120,
-        [Description("Saving a Ticket")] SaveTicket = 130,
-        [Description("Saving a Transaction")] SaveTransaction = 140,
-        [Description("Holding a Transaction")] HoldTransaction = 150,
-        [Description("Closing a Transaction")] CloseTransaction = 160,
-        [Description("Closing a Ticket")] CloseTicket = 170,
-        [Description("Evaluating a Close")] EvaluateClose = 180,
-        [Description("Cash Received")] CashReceived = 190,
-        [Description("Check Received")] CheckReceived = 200,
-        [Description("Paying")] OnPay = 210,
-        [Description("Changing the Delivery Vehicle")] ChangeDeliveryVehicle = 220,
-        [Description("Weighing a Ticket Out")] WeighTicketOut = 230,
-        [Description("Evaluating Purchase Item Rules")] EvaluatePurchaseItemRules = 240,
-        [Description("Evaluating Sale Item Rules")] EvaluateSaleItemRules = 250,
-        [Description("Evaluating Purchase Ticket Print Rules")] EvaluatePurchaseTicketPrintRules = 260,
-        [Description("Evaluating Sale Ticket Printing Rules")] EvaluateSaleTicketPrintingRules = 270,
-        [Description("Evaluating Certificate Payment Type")] EvaluateCertificatePaymentType = 280,
+        BeforeSavingTicket = 120,
+        SaveTicket = 130,
+        SaveTransaction = 140,
+        HoldTransaction = 150,
+        CloseTransaction = 160,
+        CloseTicket = 170,
+        EvaluateClose = 180,
+        CashReceived = 190,
+        CheckReceived = 200,
+        OnPay = 210,
+        ChangeDeliveryVehicle = 220,
+        WeighTicketOut = 230,
+        EvaluatePurchaseItemRules = 240,
+        EvaluateSaleItemRules = 250,
+        EvaluatePurchaseTicketPrintRules = 260,
+        EvaluateSaleTicketPrintingRules = 270,
+        EvaluateCertificatePaymentType = 280,
         AfterApTicketHeadMaintenanceScreenLoaded = 290,
         AllowCertificatesStatus = 300,
         AtPrintOrSign = 310,

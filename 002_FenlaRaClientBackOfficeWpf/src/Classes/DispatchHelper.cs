@@ -16,12 +16,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
     /// </summary>
     public static class DispatchHelper
     {
-        private static T Call<T>(System.Linq.Expressions.Expression<Func<IBackOfficeService, Service.Contracts.BackOffice.RequestAndResponse.BaseResponse>> expression)
-            where T : Service.Contracts.BackOffice.RequestAndResponse.BaseResponse
-        {
-            return new ServiceHelper().Call(expression) as T ?? ServiceHelper.PopulateNullResponse<T>();
-        }
-
         /// <summary>
         /// Whether the yard is licensed for mapping.
         /// </summary>
@@ -54,21 +48,21 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         public static YardLocationListInformation GetDefaultYardLocation(Guid yardId)
         {
             var request = new GetDefaultYardLocationForYardRequest { YardId = yardId };
-            var response = Call<GetDefaultYardLocationForYardResponse>(service => service.GetDefaultYardLocationForYard(request));
+            var response = Helper.Call<GetDefaultYardLocationForYardResponse>(service => service.GetDefaultYardLocationForYard(request));
             return response.Success ? response.YardLocation : null;
         }
 
         public static YardLocationInformation GetYardLocation(Guid locationId)
         {
             var request = new GetYardLocationRequest { LocationId = locationId };
-            var response = Call<GetYardLocationResponse>(service => service.GetYardLocation(request));
+            var response = Helper.Call<GetYardLocationResponse>(service => service.GetYardLocation(request));
             return response.Success ? response.Location : null;
         }
 
         public static CustomerAddressInformation GetCustomerLocation(Guid customerAddressId)
         {
             var request = new GetCustomerAddressRequest { Id = customerAddressId };
-            var response = Call<GetCustomerAddressResponse>(service => service.GetCustomerAddress(request));
+            var response = Helper.Call<GetCustomerAddressResponse>(service => service.GetCustomerAddress(request));
             return response.Success ? response.Address : null;
         }
 
@@ -79,31 +73,31 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         public static CustomerAddressInformation GetCustomerDefaultLocation(Guid customerId)
         {
             var request = new GetCustomerAddressesRequest { CustomerId = customerId, IncludeDefault = true };
-            var response = Call<GetCustomerAddressesResponse>(service => service.GetCustomerAddresses(request));
+            var response = Helper.Call<GetCustomerAddressesResponse>(service => service.GetCustomerAddresses(request));
             return response.Success ? response.Addresses.FirstOrDefault(a => a.AddressTypeUdlvId == Guid.Empty) : null;
         }
 
         public static UpdateWorkOrderTripInfoResponse UpdateWorkOrderTripInfo(List<WorkOrderTripQuickInformation> workOrders, CurrentSessionInformation session, bool isServiceSideValidator)
         {
             var request = new UpdateWorkOrderTripInfoRequest { WorkOrders = workOrders, CurrentSession = session, IsServiceSideValidator = isServiceSideValidator };
-            return Call<UpdateWorkOrderTripInfoResponse>(service => service.UpdateWorkOrderTripInfo(request));
+            return Helper.Call<UpdateWorkOrderTripInfoResponse>(service => service.UpdateWorkOrderTripInfo(request));
         }
 
         public static UpdateWorkOrderStatusResponse UpdateWorkOrderStatus(Guid workOrderId, WorkOrderStatus status)
         {
             var request = new UpdateWorkOrderStatusRequest { WorkOrderId = workOrderId, Status = (int)status };
-            return Call<UpdateWorkOrderStatusResponse>(service => service.UpdateWorkOrderStatus(request));
+            return Helper.Call<UpdateWorkOrderStatusResponse>(service => service.UpdateWorkOrderStatus(request));
         }
 
         public static ScheduleTripResponse ScheduleTripQuick(ScheduleTripRequest request)
         {
-            return Call<ScheduleTripResponse>(service => service.ScheduleTrip(request));
+            return Helper.Call<ScheduleTripResponse>(service => service.ScheduleTrip(request));
         }
 
         public static List<WorkOrderTaskImageInformation> GetWorkOrderImagesByTrip(Guid tripId)
         {
             var request = new GetWorkOrderImagesByTripIdRequest { TripId = tripId };
-            var response = Call<GetWorkOrderImagesByTripIdResponse>(service => service.GetWorkOrderImagesByTripId(request));
+            var response = Helper.Call<GetWorkOrderImagesByTripIdResponse>(service => service.GetWorkOrderImagesByTripId(request));
             return response.Success ? response.Images : new List<WorkOrderTaskImageInformation>();
         }
 

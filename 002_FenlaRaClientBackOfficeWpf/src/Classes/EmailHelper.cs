@@ -13,8 +13,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         public static SendEmailResponse SendEmailFromServer(EmailSendInformation email)
         {
             var request = new SendEmailRequest { Email = email };
-            return new ServiceHelper().Call(service => service.SendEmail(request)) as SendEmailResponse
-                   ?? ServiceHelper.PopulateNullResponse<SendEmailResponse>();
+            return Helper.Call<SendEmailResponse>(service => service.SendEmail(request));
         }
 
         /// <summary>

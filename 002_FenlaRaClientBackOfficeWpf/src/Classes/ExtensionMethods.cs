@@ -163,11 +163,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         /// </summary>
         public static byte[] GetByteArrayFromImage(this System.Drawing.Image image)
         {
-            using (var stream = new System.IO.MemoryStream())
-            {
-                image.Save(stream, System.Drawing.Imaging.ImageFormat.Jpeg);
-                return stream.ToArray();
-            }
+            return CODE.Framework.Core.Utilities.Extensions.ImageExtensions.ToByteArray(image, System.Drawing.Imaging.ImageFormat.Jpeg);
         }
 
         public static void Log(this Exception exception, LogEventType type = LogEventType.Exception)

@@ -8,7 +8,6 @@ using System.Windows.Media.Imaging;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
-using FenlaRa.Client.BackOffice.Wpf.Classes.Printing;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shipping;
 using FenlaRa.Service.Contracts.BackOffice;
@@ -43,7 +42,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 
         #region Service look-ups
 
-        private static T Call<T>(System.Linq.Expressions.Expression<Func<IBackOfficeService, BaseResponse>> expression) where T : BaseResponse
+        internal static T Call<T>(System.Linq.Expressions.Expression<Func<IBackOfficeService, BaseResponse>> expression) where T : BaseResponse
         {
             return new ServiceHelper().Call(expression) as T ?? ServiceHelper.PopulateNullResponse<T>();
         }
@@ -499,12 +498,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         /// </summary>
         public static void ConvertEnumerableToObservable<TFrom, TTo>(this IEnumerable<TFrom> source, ObservableCollection<TTo> destination) where TTo : new()
         {
-            foreach (var item in source)
-            {
-                var to = new TTo();
-                if (Mapper.Map(item, to))
-                    destination.Add(to);
-            }
+            destination.AddRange(source.ConvertListType<TFrom, TTo>());
         }
 
         /// <summary>

@@ -22,24 +22,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         /// </summary>
         public static JpeggerCameraCaptureResponse JpeggerCameraCaptureResponse { get; private set; }
 
-        private static T Call<T>(System.Linq.Expressions.Expression<Func<IBackOfficeService, BaseResponse>> expression) where T : BaseResponse
-        {
-            return new ServiceHelper().Call(expression) as T ?? ServiceHelper.PopulateNullResponse<T>();
-        }
-
         #region Captures through the business service
 
         /// <summary>
         /// Has the service capture the camera (or the file named in the capture data) into Jpegger.
-        /// Without a payment the capture is not tied to a receipt; a capture that is not automatic
-        /// is stored as manual.
+        /// A capture marked as not a payment is not tied to a receipt; a capture that is not
+        /// automatic is stored as manual.
         /// </summary>
-        public static bool JpeggerCamera(JpeggerCameraCaptureInformation captureInfo, bool isPayment = false, bool isAutomatic = true)
+        public static bool JpeggerCamera(JpeggerCameraCaptureInformation captureInfo, bool isPayment = true, bool isAutomatic = true)
         {
             if (!isPayment) captureInfo.ReceiptNumber = 0;
             if (!isAutomatic) captureInfo.IsManual = 1;
             var request = new JpeggerCameraCaptureRequest { CaptureData = captureInfo, YardId = YardOptions.YardId };
-            JpeggerCameraCaptureResponse = Call<JpeggerCameraCaptureResponse>(service => service.JpeggerCameraCapture(request));
+            JpeggerCameraCaptureResponse = Helper.Call<JpeggerCameraCaptureResponse>(service => service.JpeggerCameraCapture(request));
             if (!JpeggerCameraCaptureResponse.Success) LoggingMediator.Log(JpeggerCameraCaptureResponse.FailureInformation);
             return JpeggerCameraCaptureResponse.Success;
         }
@@ -47,23 +42,23 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         public static bool JpeggerCameraScan(JpeggerCameraCaptureInformation captureInfo)
         {
             var request = new JpeggerCameraCaptureRequest { CaptureData = captureInfo, YardId = YardOptions.YardId, IsScan = true };
-            JpeggerCameraCaptureResponse = Call<JpeggerCameraCaptureResponse>(service => service.JpeggerCameraCapture(request));
+            JpeggerCameraCaptureResponse = Helper.Call<JpeggerCameraCaptureResponse>(service => service.JpeggerCameraCapture(request));
             return JpeggerCameraCaptureResponse.Success;
         }
 
         public static GetJpeggerCameraListResponse GetJpeggerCameraList(GetJpeggerCameraListRequest request)
         {
-            return Call<GetJpeggerCameraListResponse>(service => service.GetJpeggerCameraList(request));
+            return Helper.Call<GetJpeggerCameraListResponse>(service => service.GetJpeggerCameraList(request));
         }
 
         public static GetJpeggerReferenceResponse GetJpeggerReference(GetJpeggerReferenceRequest request)
         {
-            return Call<GetJpeggerReferenceResponse>(service => service.GetJpeggerReference(request));
+            return Helper.Call<GetJpeggerReferenceResponse>(service => service.GetJpeggerReference(request));
         }
 
         public static GetJpeggerReferenceImageResponse GetJpeggerReferenceImage(GetJpeggerReferenceImageRequest request)
         {
-            return Call<GetJpeggerReferenceImageResponse>(service => service.GetJpeggerReferenceImage(request));
+            return Helper.Call<GetJpeggerReferenceImageResponse>(service => service.GetJpeggerReferenceImage(request));
         }
 
         /// <summary>
@@ -327,7 +322,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             var numbers = ticketIds.Select(id =>
             {
                 var request = new GetTicketHeadRequest { Id = id };
-                var response = Call<GetTicketHeadResponse>(service => service.GetTicketHead(request));
+                var response = Helper.Call<GetTicketHeadResponse>(service => service.GetTicketHead(request));
                 return response.Success && response.TicketInfo != null ? response.TicketInfo.TicketNumber.ToString(CultureInfo.InvariantCulture) : null;
             }).Where(n => n != null);
             return MultiViewer.Open(YardOptions.YardId, MultiViewerConstants.Get_images_by_ticket_nbr_suspect, string.Join(",", numbers));
@@ -338,7 +333,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             var numbers = packIds.Select(id =>
             {
                 var request = new GetPackRequest { PackId = id, SkipSessionValidation = true };
-                var response = Call<GetPackResponse>(service => service.GetPack(request));
+                var response = Helper.Call<GetPackResponse>(service => service.GetPack(request));
                 return response.Success && response.Pack != null ? response.Pack.TagNumber.ToString(CultureInfo.InvariantCulture) : null;
             }).Where(n => n != null);
             return MultiViewer.Open(YardOptions.YardId, MultiViewerConstants.Get_invtags_by_ticket_nbr_suspect, string.Join(",", numbers));
@@ -347,7 +342,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         public static bool ViewPicturesByShipmentId(List<Guid> shipmentIds)
         {
             var request = new GetShipmentsByIdListRequest { ShipmentIdList = shipmentIds };
-            var response = Call<GetShipmentsByIdListResponse>(service => service.GetShipmentsByIdList(request));
+            var response = Helper.Call<GetShipmentsByIdListResponse>(service => service.GetShipmentsByIdList(request));
             if (!response.Success)
             {
                 MessageBoxHelper.ShowError(response.FailureInformation);

@@ -81,7 +81,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         public string CardStatus { get; set; }
         public decimal InitialAmount { get; set; }
         public decimal AvailableAmount { get; set; }
-        public decimal CashRemainderPaid { get; set; }
         public bool PartialPay { get; set; }
         public bool Rejected { get; set; }
     }

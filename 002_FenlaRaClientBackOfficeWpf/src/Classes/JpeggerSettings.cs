@@ -1,4 +1,3 @@
-using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.JpeggerSettings;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes

@@ -1,5 +1,4 @@
 using System;
-using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes

@@ -46,11 +46,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                 _lastWasSearch = false;
                 ShowAll();
             });
-            ShowAllParentCommand = new ViewAction("Show All Parents", false, (a, o) =>
-            {
-                _lastWasSearch = false;
-                ShowAllParent();
-            });
             SelectAllYardsCommand = new ViewAction("Select All Yards", false, (a, o) => SelectAllYards());
             ClearAllYardsCommand = new ViewAction("Clear All Yards", false, (a, o) => ClearAllYards());
             if (!loadsOwnYards)
@@ -63,8 +58,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
 
         public bool AllowOneCharacterSearch { get; set; }
 
-        public bool IsCancel { get; set; }
-
         public bool ShouldHideMultiYard { get; set; }
 
         public CustomerSearchFilter SelectedCustomerSearchFilter { get; set; }
@@ -72,8 +65,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         public ViewAction SearchCommand { get; set; }
 
         public ViewAction ShowAllCommand { get; set; }
-
-        public ViewAction ShowAllParentCommand { get; set; }
 
         public ViewAction SelectAllYardsCommand { get; set; }
 

@@ -20,8 +20,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
 
         public void GetBasicCustomerInformation(
             GetBasicCustomerInformationRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {
@@ -35,8 +35,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
 
         public void GetIdentificationFullImage(
             GetIdentificationFullImageRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {

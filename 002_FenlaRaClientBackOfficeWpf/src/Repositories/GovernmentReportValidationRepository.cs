@@ -32,8 +32,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void GetGovernmentReportValidationResultsAsync(
             GetGovernmentReportValidationResultsRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {
@@ -50,8 +50,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void UpdateGovernmentReportValidationValue(
             UpdateGovernmentReportValidationValueRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {
@@ -68,8 +68,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void RemoveGovernmentReportInvalidRequiredFieldLogs(
             RemoveGovernmentReportInvalidRequiredFieldLogsRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {

@@ -15,7 +15,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
     {
         private readonly RepositoryProcessor _processor;
 
-        public JpeggerSettingsRepository(RepositoryProcessor processor = null)
+        public JpeggerSettingsRepository(RepositoryProcessor processor)
         {
             _processor = processor ?? new RepositoryProcessor(null);
         }
@@ -26,8 +26,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void GetIsJpeggerYardIdUsedAsync(
             GetIsJpeggerYardIdUsedRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {

@@ -40,8 +40,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
 
         public void AddProcess(
             Func<BaseResponse> action,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             bool isPartOfGroupRun = false)
         {
             // With continueOnError on, a failing call in a group does not stop the rest, and each

@@ -24,8 +24,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void GetTicketItemCollectionAsync(
             GetTicketItemCollectionRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {
@@ -37,8 +37,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         }
         public void GetTicketHeadAsync(
             GetTicketHeadRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {
@@ -53,8 +53,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void GetTicketsWithValidationStatusByDateRange(
             GetTicketsWithValidationStatusByDateRangeRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {
@@ -69,8 +69,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void UpdateTicketHeadVehicle(
             UpdateTicketHeadVehicleRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {

@@ -14,7 +14,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
     {
         private readonly RepositoryProcessor _processor;
 
-        public UserDefinedListRepository(RepositoryProcessor processor = null)
+        public UserDefinedListRepository(RepositoryProcessor processor)
         {
             _processor = processor ?? new RepositoryProcessor(null);
         }
@@ -25,8 +25,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories
         /// </summary>
         public void GetUserDefinedListValueCollection(
             GetUserDefinedListValueCollectionRequest request,
-            Action<BaseResponse> onComplete = null,
-            Action<BaseResponse> onError = null,
+            Action<BaseResponse> onComplete,
+            Action<BaseResponse> onError,
             RepositoryProcessor processor = null,
             bool isPartOfGroupRun = false)
         {

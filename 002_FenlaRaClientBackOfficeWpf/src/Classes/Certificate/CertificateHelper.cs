@@ -37,8 +37,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Certificate
         public static SaveCertificateImageResponse SaveCertificateImage(Guid certificateId, byte[] image)
         {
             var request = new SaveCertificateImageRequest { CertificateImage = new CertificateImageInformation { CertificateId = certificateId, CertificateImage = image } };
-            return new ServiceHelper().Call(service => service.SaveCertificateImage(request)) as SaveCertificateImageResponse
-                   ?? ServiceHelper.PopulateNullResponse<SaveCertificateImageResponse>();
+            return Helper.Call<SaveCertificateImageResponse>(service => service.SaveCertificateImage(request));
         }
 
         /// <summary>

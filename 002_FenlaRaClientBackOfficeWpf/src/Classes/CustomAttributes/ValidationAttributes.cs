@@ -16,10 +16,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.CustomAttributes
     {
         private readonly bool _isRequired;
 
-        public RequiredAttribute() : this(true)
-        {
-        }
-
         public RequiredAttribute(bool isRequired)
         {
             _isRequired = isRequired;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Args;
 using FenlaRa.Service.Contracts.BackOffice.Information.Shared;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
 {

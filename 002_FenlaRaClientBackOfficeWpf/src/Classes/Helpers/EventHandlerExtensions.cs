@@ -7,11 +7,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
         /// <summary>
         /// Raises the event when it has handlers.
         /// </summary>
-        public static void Fire(this EventHandler handler, object sender, EventArgs e)
-        {
-            if (handler != null) handler(sender, e);
-        }
-
         public static void Fire<T>(this EventHandler<T> handler, object sender, T e)
         {
             if (handler != null) handler(sender, e);

@@ -20,6 +20,7 @@ using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     public class DesignViewModel : TouchActionViewModel
     {
         private const string HOME_MENU = "Home screen";
@@ -517,7 +518,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
 
         private void DeleteDisclaimer()
         {
-            MessageBoxHelper.Show(
+            Helpers.MessageBoxHelper.Show(
                 Helper.GetTextOptionsText(TextBindingName.ButtonMakerDeleteMenuConfirm),
                 "Delete Menu", MessageBoxButtons.YesNo, MessageBoxImages.Stop,
                 x =>
@@ -555,7 +556,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             }
             else
             {
-                MessageBoxHelper.ShowError(response.FailureInformation, "Menu Deletion Error");
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation, "Menu Deletion Error");
             }
         }
 
@@ -739,7 +740,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             if (response.Success)
                 SetMenuButtons(response.Menu);
             else
-                MessageBoxHelper.ShowError(response.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
         }
 
         private async void LoadCommodityGroupComboList()
@@ -769,7 +770,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             }
             else
             {
-                MessageBoxHelper.ShowError(response.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
             }
         }
 
@@ -798,7 +799,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             }
             else
             {
-                MessageBoxHelper.ShowError(response.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
             }
         }
 
@@ -855,7 +856,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             }
             else
             {
-                MessageBoxHelper.ShowError(response.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
             }
         }
 
@@ -865,7 +866,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             // is saved and reselected.
             if (SelectedMenu == null || SelectedMenu.Id == Guid.Empty)
             {
-                StatusMessageHelper.Show("Select a menu to preview", ApplicationStatus.Warning);
+                Helpers.StatusMessageHelper.Show("Select a menu to preview", ApplicationStatus.Warning);
 
                 return;
             }
@@ -887,7 +888,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
 
             if (string.IsNullOrEmpty(ModelName))
             {
-                MessageBoxHelper.ShowError("Please set a name for the menu and try again.", "Name Not Set");
+                Helpers.MessageBoxHelper.ShowError("Please set a name for the menu and try again.", "Name Not Set");
 
                 return;
             }
@@ -925,7 +926,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             if (response.Success)
                 LoadMenus();
             else
-                MessageBoxHelper.ShowError(response.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
         }
 
         private Task<SaveButtonMenuResponse> SaveButtonMenu(SaveButtonMenuRequest request)
@@ -1059,7 +1060,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
                 }
                 else
                 {
-                    MessageBoxHelper.ShowError(response.FailureInformation);
+                    Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                 }
             }, this);
         }
@@ -1093,7 +1094,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
                 }
                 else
                 {
-                    MessageBoxHelper.ShowError(response.FailureInformation);
+                    Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                 }
             }, this);
         }

@@ -21,6 +21,7 @@ using Controller = CODE.Framework.Wpf.Mvvm.Controller;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 {
+	using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 	public class CertificateListDataViewModel : StandardViewModel
 	{
 		/// <summary>
@@ -189,7 +190,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 		{
 			if (!ComputerSettings.OcrScannerEnabled)
 			{
-				Classes.Helpers.StatusMessageHelper.Show("No OCR scanner configured!", ApplicationStatus.Error);
+				Helpers.StatusMessageHelper.Show("No OCR scanner configured!", ApplicationStatus.Error);
 				return;
 			}
 			// The scanner is cleared before the scan view opens, and ReloadScanner is passed to
@@ -266,14 +267,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 				{
 					if (response.Success)
 					{
-						Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.Saved));
+						Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.Saved));
 						// Marks the certificate as loaded, which turns off Editable and switches
 						// which buttons are visible.
 						IsLoaded = true;
 					}
 					else
 					{
-						Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+						Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
 					}
 				}, this, ModelStatus.Saving);
 		}
@@ -300,11 +301,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 				{
 					if (response.Success)
 					{
-						Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.Saved));
+						Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.Saved));
 					}
 					else
 					{
-						Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+						Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
 					}
 				}, this, ModelStatus.Saving);
 		}
@@ -564,7 +565,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 					new SaveCertificateRequest { Certificate = cert});
 				if (response.Success)
 				{
-					Classes.Helpers.StatusMessageHelper.Show("Cash card created successfully");
+					Helpers.StatusMessageHelper.Show("Cash card created successfully");
 					// Refresh is called directly here, unlike RefreshData, which checks it for
 					// null first.
 					Refresh();	

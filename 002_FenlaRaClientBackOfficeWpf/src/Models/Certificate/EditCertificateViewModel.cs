@@ -56,7 +56,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         private bool _isMale;
         private bool _isFemale;
         private CertificateTypeListDataViewModel _selectedCertificateType;
-        private LockScreenHelper _lockScreenHelper = new LockScreenHelper();
         private string _imageGuid;
         private string _imageTable;
         private string _padDisclaimer = "By signing this document, you are declaring you are the person described on this Application";

@@ -3,6 +3,7 @@ using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     public class CommoditySelectPricesViewModel:ViewModel
     {
         public CommoditySelectPricesViewModel()
@@ -23,7 +24,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
         private void Cancel()
         {
             // First throws if either translated text is missing from TextList.
-            Classes.Helpers.MessageBoxHelper.ShowQuestion(TextOptions.TextList.First(t => t.BindingCodeEnum == FenlaRa.Service.Contracts.BackOffice.TextBindingName.DoYouWantToCancelTheseChanges ).Text, TextOptions.TextList.First(t => t.BindingCodeEnum == FenlaRa.Service.Contracts.BackOffice.TextBindingName.Cancel).Text, MessageBoxButtons.YesNoCancel, x =>
+            Helpers.MessageBoxHelper.ShowQuestion(TextOptions.TextList.First(t => t.BindingCodeEnum == FenlaRa.Service.Contracts.BackOffice.TextBindingName.DoYouWantToCancelTheseChanges ).Text, TextOptions.TextList.First(t => t.BindingCodeEnum == FenlaRa.Service.Contracts.BackOffice.TextBindingName.Cancel).Text, MessageBoxButtons.YesNoCancel, x =>
             {  
                 {
                     // Only Yes drops the changes; No or Cancel leaves the dialog open with the

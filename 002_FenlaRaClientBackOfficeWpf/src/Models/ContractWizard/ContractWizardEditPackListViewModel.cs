@@ -923,7 +923,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                 AsyncWorker.Execute(() => GetPacksByContractItem(new GetPacksByContractItemRequest
                 {
                     ContractItemIds = Contract.ContractItems.Select(item => item.Id).ToList(),
-                    CurrentSession = SessionHelper.ProcessSession(CurrentSession, (Guid?)null, this, 0)
+                    CurrentSession = SessionHelper.ProcessSession(CurrentSession, null, this, 0)
                 }),
                 response =>
                 {

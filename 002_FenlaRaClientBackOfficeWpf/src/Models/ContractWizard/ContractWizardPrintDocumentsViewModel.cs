@@ -17,6 +17,7 @@ using FenlaRa.Service.Contracts.BackOffice;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     public class ContractWizardPrintDocumentsViewModel : ContractWizardPageViewModelBase
     {
         public bool HasFormPdfsBeenSaved { get; set; }
@@ -234,7 +235,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             // message rather than sending to a default printer.
             if (printerName == null || string.IsNullOrEmpty(printerName))
             {
-                Classes.Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.YouMustSelectAPrinter).Text);
+                Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.YouMustSelectAPrinter).Text);
                 return;
             }
 
@@ -296,7 +297,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             // CreateInvoiceImplementation treats as "no currencies".
             if (!r.Success)
             {
-                Classes.Helpers.MessageBoxHelper.ShowError(r.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(r.FailureInformation);
                 return ret;
             }
 
@@ -310,7 +311,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             var availableCurrencyList = AvailableCurrencies();
             if (!availableCurrencyList.Any())
             {
-                Classes.Helpers.MessageBoxHelper.Show("No available currencies at this time.");
+                Helpers.MessageBoxHelper.Show("No available currencies at this time.");
                 return;
             }
             // With one currency there is no prompt; with several, each button carries its own
@@ -325,7 +326,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                     actions.Add(new MessageBoxViewAction(currency.Code, false, (a, o) => GetTaxes(send)));
                 }
                 actions.Add(new MessageBoxViewAction("Cancel", false, (a, o) => { }));
-                Classes.Helpers.MessageBoxHelper.Show("Select Invoice Currency", "Invoice", actions: actions);
+                Helpers.MessageBoxHelper.Show("Select Invoice Currency", "Invoice", actions: actions);
             }
             else
             {
@@ -383,7 +384,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             var _invoiceNumber = GetInvoiceNumber();
             if (_invoiceNumber == null)
             {
-                Classes.Helpers.MessageBoxHelper.Show("Error retrieving invoice number");
+                Helpers.MessageBoxHelper.Show("Error retrieving invoice number");
                 return;
             }
 
@@ -433,7 +434,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             if (response.Success)
                 return response.NextNumber;
 
-            Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
             return null;
         }
 
@@ -453,7 +454,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             if (response.Success)
                 nextNumber = response.NextNumber;
             else
-                Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
 
             return nextNumber;
         }
@@ -495,7 +496,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                                 success =>
                                 {
                                     if (!success)
-                                        Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.PdfToJeggerFailure));
+                                        Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.PdfToJeggerFailure));
                                     // Set only in the completion callback, so a Refresh that
                                     // arrives while the save is still running starts another save.
                                     // A failed pass leaves this false and the next Refresh tries
@@ -553,7 +554,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             // loop still counts it as success.
             if (!response.Success)
             {
-                Classes.Helpers.StatusMessageHelper.Show(response.FailureInformation);
+                Helpers.StatusMessageHelper.Show(response.FailureInformation);
                 return;
             }
 
@@ -575,7 +576,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
         public void SingleFileCapture(JpeggerInformation jpeggerInformation)
         {
             if (!Classes.Jpegger.SingleFileCapture(jpeggerInformation))
-                Classes.Helpers.StatusMessageHelper.Show(Classes.Helper.GetTextOptionsText(TextBindingName.JpeggerImagingFailure), ApplicationStatus.Ready);
+                Helpers.StatusMessageHelper.Show(Classes.Helper.GetTextOptionsText(TextBindingName.JpeggerImagingFailure), ApplicationStatus.Ready);
         }
     }
 }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Windows.Media.Imaging;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
@@ -25,12 +23,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                         if (response == null || !response.Success || response.ImageInformation == null || response.ImageInformation.Image == null || response.ImageInformation.Image.Length == 0) return;
                         try
                         {
-                            var image = new BitmapImage();
-                            image.BeginInit();
-                            image.CacheOption = BitmapCacheOption.OnLoad;
-                            image.StreamSource = new MemoryStream(response.ImageInformation.Image);
-                            image.EndInit();
-                            row.IdImage = image;
+                            row.IdImage = Helper.GetBitmapImageFromByteArray(response.ImageInformation.Image);
                         }
                         catch (System.Exception)
                         {

@@ -35,7 +35,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 NotifyChanged("");
                 InvalidateAllActions();
             };
-            Controller.Action("Customer", "CustomerLookup", new bg<ContactLookupType>(ContactLookupType.Customer), sinks);
+            Controller.Action("Customer", "CustomerLookup", new { contactLookupType = ContactLookupType.Customer }, sinks);
         }
 
         private void Merge()

@@ -15,6 +15,7 @@ using System.Windows.Threading;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     /// <summary>
     /// Screen model for picking a customer through paged search and then recalculating that
     /// customer's reward points. CustomerSearchVisibility switches between the search list and the
@@ -257,14 +258,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                     }
                     else
                     {
-                        Classes.Helpers.MessageBoxHelper.ShowError(localOverrideResponse.FailureInformation);
+                        Helpers.MessageBoxHelper.ShowError(localOverrideResponse.FailureInformation);
                     }
                 });
         }
 
         private void ApplyChangeWarning()
         {
-            Classes.Helpers.MessageBoxHelper.Show(
+            Helpers.MessageBoxHelper.Show(
                 "You are about to recalculate the selected customer's reward points " +
                 (OverrideAllTickets ? string.Empty : "from " + DateFrom.ToShortDateString()) +
                 " and override the customer's award balance. Do you want to continue?",
@@ -505,7 +506,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                                         }
                                         else
                                         {
-                                            Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                                            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                                         }
 
                                         IsLoading = false;
@@ -554,7 +555,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                                         }
                                         else
                                         {
-                                            Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                                            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                                         }
 
                                         IsLoading = false;

@@ -21,7 +21,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
         private decimal _endingBalance;
         private decimal _cashOverorShort;
         private decimal _cashRemoved;
-        LockScreenHelper _lockScreen = new LockScreenHelper();
         private bool _isPreview;
         private Action _previewAction;
         string _cashInDrawerTitle = "CashInDrawerTitle";

@@ -11,6 +11,7 @@ using CODE.Framework.Core.Utilities;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     /// <summary>
     /// Dialog listing user-defined pack types loaded from the back-office service, filterable by
     /// search text.
@@ -200,7 +201,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 }
                 else
                 {
-                    Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                    Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                 }
                 this.ShowProgress = false;
             });

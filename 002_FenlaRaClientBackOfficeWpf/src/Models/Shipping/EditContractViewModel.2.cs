@@ -314,7 +314,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
         private void GetBillToCustomer() {
             var results = new ViewResultEventSinks();
             results.ViewClosed += GetBillToCustomerResults;
-            Controller.Action("Customer", "CustomerLookupActiveOnly", new { contactLookupType = ContactLookupType.CompanyOnly }, results);
+            Controller.Action("Customer", "CustomerLookupActiveOnly", new bg<ContactLookupType>(ContactLookupType.CompanyOnly), results);
         }
 	}
 }

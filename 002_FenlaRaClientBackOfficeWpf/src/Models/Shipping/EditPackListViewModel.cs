@@ -415,7 +415,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                         };
                     // The session is stamped inside the worker delegate, so it reflects the
                     // session at the time of the call.
-                    request.CurrentSession = SessionHelper.ProcessSession(CurrentSession, (Guid?)null, this);
+                    request.CurrentSession = SessionHelper.ProcessSession(CurrentSession, null, this);
                     return GetPacksByContractItem(request);
                 };
 

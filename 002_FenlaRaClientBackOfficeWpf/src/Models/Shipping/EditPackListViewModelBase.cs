@@ -1072,7 +1072,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 SearchString = InternalPackNumber,
             };
             // A null item id is passed because no pack is known before the search.
-            request.CurrentSession = SessionHelper.ProcessSession(CurrentSession, (Guid?)null, this);
+            request.CurrentSession = SessionHelper.ProcessSession(CurrentSession, null, this);
             var response = GetPackBySearchString(request);
 
             if (response.Success)

@@ -328,7 +328,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     TransferSentItemIds = ItemInfoCollection.Select(item => item.Id).ToList(),
                     TransferPackListId = Id,
                     CurrentSession =
-                        Classes.Helpers.SessionHelper.ProcessSession(CurrentSession, (Guid?)null, this)
+                        Classes.Helpers.SessionHelper.ProcessSession(CurrentSession, null, this)
                 };
                 return GetPacksByTransferSentItems(request);
             }, response =>
@@ -712,7 +712,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     InventoryItemIds = Transfer.Items.Select(item => item.InventoryId).ToList(),
                     TransferPackListItemIds = Items.Select(item => item.Id).ToList(),
                     CurrentSession =
-                        Classes.Helpers.SessionHelper.ProcessSession(CurrentSession, (Guid?)null, this)
+                        Classes.Helpers.SessionHelper.ProcessSession(CurrentSession, null, this)
                 };
                 return GetPacksByInventoryItem(request);
             }, response =>

@@ -13,6 +13,7 @@ using System.Windows;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     public class ShipmentDocumentsPrintViewModel : ViewModel
     {
         private readonly bool _invoiceMill;
@@ -125,7 +126,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // returns.
             if (!IsPrinted && IsFirstClose)
             {
-                Classes.Helpers.MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.AllDocumentsNotPrinted), Helper.GetTextOptionsText(TextBindingName.Print),
+                Helpers.MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.AllDocumentsNotPrinted), Helper.GetTextOptionsText(TextBindingName.Print),
                                      MessageBoxButtons.YesNo, MessageBoxImages.Information, m =>
                                      {
                                          if (m.ModelMessageBox.Result == MessageBoxResults.Yes)
@@ -183,7 +184,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }
             else
             {
-                Classes.Helpers.MessageBoxHelper.Show("Email documents to assigned recipients?", Helper.GetTextOptionsText(TextBindingName.Email), MessageBoxButtons.YesNo, MessageBoxImages.Information,
+                Helpers.MessageBoxHelper.Show("Email documents to assigned recipients?", Helper.GetTextOptionsText(TextBindingName.Email), MessageBoxButtons.YesNo, MessageBoxImages.Information,
                                      m =>
                                      {
                                          if (m.ModelMessageBox.Result == MessageBoxResults.Yes)
@@ -199,10 +200,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                 {
                                     if (!response.Success)
                                     {
-                                        Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.FailedEmail), ApplicationStatus.Warning);
+                                        Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.FailedEmail), ApplicationStatus.Warning);
                                         return;
                                     }
-                                    Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.EmailSuccess));
+                                    Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.EmailSuccess));
                                 });
         }
 
@@ -274,7 +275,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 if (!success)
                 {
-                    Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.CaptureFailed), ApplicationStatus.Error);
+                    Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.CaptureFailed), ApplicationStatus.Error);
                 }
             });
         }
@@ -335,7 +336,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         public void SingleFileCapture(JpeggerInformation jpeggerInformation)
         {
             if (!Jpegger.SingleFileCapture(jpeggerInformation))
-                Classes.Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.PdfNotFound));
+                Helpers.StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.PdfNotFound));
         }
 
         private SendEmailResponse SendEmail()
@@ -541,7 +542,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
             if (string.IsNullOrEmpty(printer))
             {
-                Classes.Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PrinterNotFound).Text);
+                Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PrinterNotFound).Text);
                 return;
             }
 
@@ -590,7 +591,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }
             else
             {
-                Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
             }
             return currencies;
         }
@@ -607,7 +608,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // and a successful call that returned no currencies; both cases stop here.
             if (!currencies.Any())
             {
-                Classes.Helpers.MessageBoxHelper.Show("No available currencies at this time.", "", MessageBoxButtons.Ok);
+                Helpers.MessageBoxHelper.Show("No available currencies at this time.", "", MessageBoxButtons.Ok);
                 return;
             }
 
@@ -629,7 +630,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                                                                    // Do Nothing.
                                                                                }));
 
-                Classes.Helpers.MessageBoxHelper.Show("Select Invoice Currency", "Invoice", MessageBoxButtons.Ok, actions: currencyList);
+                Helpers.MessageBoxHelper.Show("Select Invoice Currency", "Invoice", MessageBoxButtons.Ok, actions: currencyList);
                 return;
             }
             GetTaxes(currencies.First().Id);

@@ -228,7 +228,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                             var data = jpeggerController.GetImage(image.Blob_Id, true);
                             if (data != null && data.Count() > 0)
                             {
-                                response.Image = Classes.Helper.GetBitmapImageFromByteArray(data);
+                                var imageHelper = new Classes.Helpers.ImageHelper();
+                                response.Image = imageHelper.GetBitmapImage(data);
                                 response.Success = true;
                             }
                             break;

@@ -21,6 +21,7 @@ using CODE.Framework.Wpf.Mvvm;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     /// <summary>
     /// Model for Ticket Pay
     /// </summary>
@@ -41,14 +42,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var reportId = ComputerSettings.InvoiceReportId;
             if (!reportId.HasValue)
             {
-                MessageBoxHelper.ShowError("No receipt form template selected to print");
+                Helpers.MessageBoxHelper.ShowError("No receipt form template selected to print");
                 return;
             }
 
             var printer = ComputerSettings.InvoicePrinter;
             if (string.IsNullOrEmpty(printer))
             {
-                MessageBoxHelper.ShowError("Printer configuration for Invoice is invalid");
+                Helpers.MessageBoxHelper.ShowError("Printer configuration for Invoice is invalid");
                 return;
             }
 
@@ -132,14 +133,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var reportId = ComputerSettings.CashierReceiptReportId;
             if (!reportId.HasValue)
             {
-                MessageBoxHelper.ShowError("No receipt form template selected to print");
+                Helpers.MessageBoxHelper.ShowError("No receipt form template selected to print");
                 return;
             }
 
             var printer = ComputerSettings.CashierReceiptPrinter;
             if (string.IsNullOrEmpty(printer))
             {
-                MessageBoxHelper.ShowError("Printer configuration for Receipt is invalid");
+                Helpers.MessageBoxHelper.ShowError("Printer configuration for Receipt is invalid");
                 return;
             }
 
@@ -289,7 +290,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 if (string.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
-                    MessageBoxHelper.ShowError(
+                    Helpers.MessageBoxHelper.ShowError(
                          "Configuration for Mobile Signature jpegger camera is invalid");
 
                     return;
@@ -307,7 +308,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 if (string.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
-                    MessageBoxHelper.ShowError(
+                    Helpers.MessageBoxHelper.ShowError(
                         "Configuration for USB Signature Jpegger camera is invalid.");
                     return;
                 }
@@ -319,7 +320,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 if (string.IsNullOrEmpty(ComputerSettings.SignaturePadIpAddress) ||
                     ComputerSettings.SignaturePadIpPort == 0)
                 {
-                    MessageBoxHelper.ShowError(
+                    Helpers.MessageBoxHelper.ShowError(
                         "Configuration for Signature jpegger ip address and port is invalid");
                     return;
                 }
@@ -357,7 +358,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                                 }
                             })
                     };
-                    MessageBoxHelper.ShowQuestion("Signature Capture failed. How would you like to proceed?", "Signature Fail", actions: actionsSig);
+                    Helpers.MessageBoxHelper.ShowQuestion("Signature Capture failed. How would you like to proceed?", "Signature Fail", actions: actionsSig);
                 }
             }
         }
@@ -479,7 +480,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                        SaveForm();
                }));
 
-            MessageBoxHelper.ShowQuestion(
+            Helpers.MessageBoxHelper.ShowQuestion(
                     "Jpegger Camera Capture failed. How would you like to proceed?",
                     "Jpegger Camera Fail", actions: action);
         }

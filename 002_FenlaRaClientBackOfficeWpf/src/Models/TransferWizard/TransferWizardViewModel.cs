@@ -24,6 +24,7 @@ using CODE.Framework.Core.Utilities;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     /// <summary>
     ///     This models the data and operations necessary for the transfer wizard
     /// </summary>
@@ -326,7 +327,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                     new MessageBoxViewAction("No",  false, (a, o) => { })
                 };
 
-               Classes.Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CloseConfirmation).Text.Replace("<type>", TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Transfer).Text),
+               Helpers.MessageBoxHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CloseConfirmation).Text.Replace("<type>", TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Transfer).Text),
                     TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SecurityConfirmationRequired).Text, priority: DispatcherPriority.ApplicationIdle,
                     icon: MessageBoxImages.Exclamation, actions: messageBoxActions);
             }
@@ -438,7 +439,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                {
                    if (!response.Success && !supressError)
                    {
-                       Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
+                       Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
                    }
                }, status: ModelStatus.Silent);
         }
@@ -500,7 +501,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             // again; failures marked to suppress the message still close the view.
             if (!response.Success && !response.SuppressMessage)
             {
-                Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
                 return;
             }
 
@@ -525,7 +526,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             var response = UnlockPack(new UnlockPackRequest() { PackId = packId });
             if (!response.Success && !supressError)
             {
-                Classes.Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
             }
         }
 
@@ -563,7 +564,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                         // text; '#' in that text marks line breaks.
                         if (!response.Success || !string.IsNullOrEmpty(response.FailureInformation))
                         {
-                            Classes.Helpers.MessageBoxHelper.Show(response.FailureInformation.Replace("#","\r\n"), priority: DispatcherPriority.ApplicationIdle, icon: MessageBoxImages.Error);
+                            Helpers.MessageBoxHelper.Show(response.FailureInformation.Replace("#","\r\n"), priority: DispatcherPriority.ApplicationIdle, icon: MessageBoxImages.Error);
                         }
                     }, status: ModelStatus.Silent);
         }

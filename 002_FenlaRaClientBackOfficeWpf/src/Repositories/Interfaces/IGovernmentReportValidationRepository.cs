@@ -7,9 +7,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories.Interfaces
 {
     public interface IGovernmentReportValidationRepository
     {
-        void GetGovernmentReportValidationResultsAsync(GetGovernmentReportValidationResultsRequest request, Action<BaseResponse> onComplete = null, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
+        void GetGovernmentReportValidationResultsAsync(GetGovernmentReportValidationResultsRequest request, Action<BaseResponse> onComplete, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
 
-        void UpdateGovernmentReportValidationValue(UpdateGovernmentReportValidationValueRequest request, Action<BaseResponse> onComplete = null, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
+        void UpdateGovernmentReportValidationValue(UpdateGovernmentReportValidationValueRequest request, Action<BaseResponse> onComplete, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
 
         void RemoveGovernmentReportInvalidRequiredFieldLogs(RemoveGovernmentReportInvalidRequiredFieldLogsRequest request, Action<BaseResponse> onComplete = null, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
     }

@@ -6,6 +6,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories.Interfaces
 {
     interface IJpeggerSettingsRepository
     {
-        void GetIsJpeggerYardIdUsedAsync(GetIsJpeggerYardIdUsedRequest request, Action<BaseResponse> onComplete = null, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
+        void GetIsJpeggerYardIdUsedAsync(GetIsJpeggerYardIdUsedRequest request, Action<BaseResponse> onComplete, Action<BaseResponse> onError, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
     }
 }

@@ -7,9 +7,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories.Interfaces
 {
     public interface ITicketRepository
     {
-        void GetTicketItemCollectionAsync(GetTicketItemCollectionRequest request, Action<BaseResponse> onComplete = null, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
-        void GetTicketHeadAsync(GetTicketHeadRequest request, Action<BaseResponse> onComplete = null, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
-        void GetTicketsWithValidationStatusByDateRange(GetTicketsWithValidationStatusByDateRangeRequest request, Action<BaseResponse> onComplete = null, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
-        void UpdateTicketHeadVehicle(UpdateTicketHeadVehicleRequest request, Action<BaseResponse> onComplete = null, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
+        void GetTicketItemCollectionAsync(GetTicketItemCollectionRequest request, Action<BaseResponse> onComplete, Action<BaseResponse> onError, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
+        void GetTicketHeadAsync(GetTicketHeadRequest request, Action<BaseResponse> onComplete, Action<BaseResponse> onError, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
+        void GetTicketsWithValidationStatusByDateRange(GetTicketsWithValidationStatusByDateRangeRequest request, Action<BaseResponse> onComplete, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
+        void UpdateTicketHeadVehicle(UpdateTicketHeadVehicleRequest request, Action<BaseResponse> onComplete, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
     }
 }

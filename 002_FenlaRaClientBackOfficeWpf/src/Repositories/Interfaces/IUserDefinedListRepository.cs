@@ -5,6 +5,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Repositories.Interfaces
 {
     public interface IUserDefinedListRepository
     {
-        void GetUserDefinedListValueCollection(GetUserDefinedListValueCollectionRequest request, Action<BaseResponse> onComplete = null, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
+        void GetUserDefinedListValueCollection(GetUserDefinedListValueCollectionRequest request, Action<BaseResponse> onComplete, Action<BaseResponse> onError = null, RepositoryProcessor processor = null, bool isPartOfGroupRun = false);
     }
 }

@@ -21,6 +21,7 @@ using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.User;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     /// <summary>
     /// Backs the screen that collects paid tickets for a receipt, ticket or date range, converts
     /// them into state belmevex reports, and either test-validates them or submits them and
@@ -265,7 +266,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
             }
 
             if (!canTransactions)
-                MessageBoxHelper.ShowError(errorMessage.ToString(), "BelmeVex Service Transfer Error");
+                Helpers.MessageBoxHelper.ShowError(errorMessage.ToString(), "BelmeVex Service Transfer Error");
 
             return canTransactions;
         }
@@ -614,7 +615,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        MessageBoxHelper.ShowError("Unable to read in start receipt number.", "Start Receipt Number Error");
+                        Helpers.MessageBoxHelper.ShowError("Unable to read in start receipt number.", "Start Receipt Number Error");
                         return null;
                     }
                     if (long.TryParse(EndReceiptNumber, out tempReceiptNumber))
@@ -627,7 +628,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        MessageBoxHelper.ShowError("Unable to read in end receipt number.", "End Receipt Number Error");
+                        Helpers.MessageBoxHelper.ShowError("Unable to read in end receipt number.", "End Receipt Number Error");
                         return null;
                     }
                     break;
@@ -643,7 +644,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        MessageBoxHelper.ShowError("Unable to read in start ticket number.", "Start Ticket Number Error");
+                        Helpers.MessageBoxHelper.ShowError("Unable to read in start ticket number.", "Start Ticket Number Error");
                         return null;
                     }
                     if (long.TryParse(EndTicketNumber, out tempTicketNumber))
@@ -656,7 +657,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        MessageBoxHelper.ShowError("Unable to read in end ticket number.", "End Ticket Number Error");
+                        Helpers.MessageBoxHelper.ShowError("Unable to read in end ticket number.", "End Ticket Number Error");
                         return null;
                     }
                     break;
@@ -668,7 +669,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
 
                     if (StartDate > EndDate)
                     {
-                        MessageBoxHelper.ShowError("The start date should be before the end date.", "Date Search Error");
+                        Helpers.MessageBoxHelper.ShowError("The start date should be before the end date.", "Date Search Error");
                         return null;
                     }
                     break;
@@ -813,7 +814,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                             if (RetryTransfer != null)
                                 RetryTransfer(this, new BelmeVexServiceTransferEventArgs(BelmeVexServiceTransferEventArgs.BelmeVexServiceTransferEventTypes.Completed, string.Empty));
 
-                            MessageBoxHelper.Show("There are no log items with errors to retry.", "BelmeVex Service Log Items");
+                            Helpers.MessageBoxHelper.Show("There are no log items with errors to retry.", "BelmeVex Service Log Items");
                         }
                         else
                         {
@@ -886,7 +887,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                                     }
                                     else
                                     {
-                                        MessageBoxHelper.ShowError("Error gathering transactions from database. \n\n" + transactionResponse.FailureInformation, "BelmeVex Service Transactions Error");
+                                        Helpers.MessageBoxHelper.ShowError("Error gathering transactions from database. \n\n" + transactionResponse.FailureInformation, "BelmeVex Service Transactions Error");
 
                                         _retryLog = false;
 
@@ -898,7 +899,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     }
                     else
                     {
-                        MessageBoxHelper.ShowError("Error gathering log items. \n\n" + logItemsResponse.FailureInformation, "BelmeVex Service Log Items Error");
+                        Helpers.MessageBoxHelper.ShowError("Error gathering log items. \n\n" + logItemsResponse.FailureInformation, "BelmeVex Service Log Items Error");
 
                         _retryLog = false;
 
@@ -959,7 +960,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
             {
                 // The count message appears only when the save succeeds. A failed save shows
                 // nothing here.
-                MessageBoxHelper.Show(string.Format("{0} of {1} transactions submitted.", paidTransactions.Count(x => !x.HasErrors), paidTransactions.Count), "Transactions Submitted");
+                Helpers.MessageBoxHelper.Show(string.Format("{0} of {1} transactions submitted.", paidTransactions.Count(x => !x.HasErrors), paidTransactions.Count), "Transactions Submitted");
             }
         }
 
@@ -998,7 +999,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                         {
                             if (!transactionResponse.Transactions.Any())
                             {
-                                MessageBoxHelper.ShowWarning("No transactions were found.", "Zero Transactions");
+                                Helpers.MessageBoxHelper.ShowWarning("No transactions were found.", "Zero Transactions");
 
                                 if (Transfer != null)
                                     Transfer(this, new BelmeVexServiceTransferEventArgs(BelmeVexServiceTransferEventArgs.BelmeVexServiceTransferEventTypes.Completed, string.Empty));
@@ -1076,7 +1077,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                         }
                         else
                         {
-                            MessageBoxHelper.ShowError("Error gathering transactions from database. \n\n" + transactionResponse.FailureInformation, "BelmeVex Service Transactions Error");
+                            Helpers.MessageBoxHelper.ShowError("Error gathering transactions from database. \n\n" + transactionResponse.FailureInformation, "BelmeVex Service Transactions Error");
 
                             if (Transfer != null)
                                 Transfer(this, new BelmeVexServiceTransferEventArgs(BelmeVexServiceTransferEventArgs.BelmeVexServiceTransferEventTypes.Completed, string.Empty));
@@ -1135,7 +1136,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
             // As with SaveLog, the count message appears only after a successful update.
             if (response.Success)
             {
-                MessageBoxHelper.Show(string.Format("{0} of {1} transactions submitted.", paidTransactions.Count(x => !x.HasErrors), paidTransactions.Count), "Transactions Submitted");
+                Helpers.MessageBoxHelper.Show(string.Format("{0} of {1} transactions submitted.", paidTransactions.Count(x => !x.HasErrors), paidTransactions.Count), "Transactions Submitted");
             }
         }
 

@@ -12,6 +12,7 @@ using CODE.Framework.Core.Utilities;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
 {
+    using Helpers = FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     // ReSharper disable MissingSpace
 
     public class CloseTicketProcedureViewModel
@@ -80,7 +81,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            MessageBoxHelper.ShowWarning(
+            Helpers.MessageBoxHelper.ShowWarning(
                 Helper.GetTextOptionsText(TextBindingName.Warning1799),
                 Helper.GetTextOptionsText(TextBindingName.Warning1800),
                 MessageBoxButtons.YesNo,
@@ -104,7 +105,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
             //// if the weight is more than 0 and Unit of measure is EA... then warn...
-            MessageBoxHelper.ShowWarning(
+            Helpers.MessageBoxHelper.ShowWarning(
                 Helper.GetTextOptionsText(TextBindingName.Warning428),
                 Helper.GetTextOptionsText(TextBindingName.Warning431),
                 MessageBoxButtons.YesNo,
@@ -129,7 +130,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            MessageBoxHelper.ShowWarning(
+            Helpers.MessageBoxHelper.ShowWarning(
                 TextOptions.TextList.First(t => (int) t.BindingCodeEnum == (int) TextBindingName.Warning429).Text,
                 TextOptions.TextList.First(t => (int) t.BindingCodeEnum == (int) TextBindingName.Warning430).Text,
                 MessageBoxButtons.YesNo,
@@ -153,7 +154,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             }
 
             if (Model.LineItems.Count(i => i.TareWeight == 0 && i.UnitOfMeasure != "EA" && i.TicketItemStatus == (int)TicketItemStatus.Active) > 0)
-                MessageBoxHelper.ShowWarning(
+                Helpers.MessageBoxHelper.ShowWarning(
                     "One or more items has zero tare weight, would you like to add?",
                     "Zero Tare Weight",
                     MessageBoxButtons.YesNo,
@@ -185,7 +186,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
 
                 return;
             }
-            MessageBoxHelper.ShowWarning(
+            Helpers.MessageBoxHelper.ShowWarning(
                 "One or more items has zero value, would you like to add?",
                 "Zero Value",
                 MessageBoxButtons.YesNo,
@@ -212,7 +213,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            MessageBoxHelper.ShowWarning(
+            Helpers.MessageBoxHelper.ShowWarning(
                 "No Delivery Vehicle has been entered, would you like to enter one now?",
                 "Delivery Vehicle",
                 MessageBoxButtons.YesNo,
@@ -292,7 +293,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                             else
                             {
                                 // On failure the error is shown and the queue is not advanced.
-                                MessageBoxHelper.ShowError(response.FailureInformation);
+                                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                             }
                         }
                     }));
@@ -309,7 +310,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 })
             );
 
-            MessageBoxHelper.ShowWarning(
+            Helpers.MessageBoxHelper.ShowWarning(
                 "Customer has no reward tier assigned, Assign now?",
                 "No Rewards",
                 actions: actions);
@@ -360,7 +361,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                         // advancing.
                         if (response.Success == false)
                         {
-                            MessageBoxHelper.ShowError(response.FailureInformation);
+                            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                             return;
                         }
                         HandleGetCustomerAgeResponse(response);
@@ -402,7 +403,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                     })
                 };
 
-            MessageBoxHelper.ShowWarning(
+            Helpers.MessageBoxHelper.ShowWarning(
                 "This Customer is either under 18 years old or has no birthdate on record",
                 "Delivery Vehicle",
                 actions: actions);
@@ -430,7 +431,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                         // A failed verification shows the error and the close stops here.
                         if (response.Success == false)
                         {
-                            MessageBoxHelper.ShowError(response.FailureInformation);
+                            Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
                             return;
                         }
                         HandleVerifyIdResponse(response);
@@ -449,7 +450,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             // treated as expired.
             if (response.Exists && response.Expired)
             {
-                MessageBoxHelper.ShowWarning(
+                Helpers.MessageBoxHelper.ShowWarning(
                     "ID Is Expired Update Now?",
                     "Expired ID",
                     MessageBoxButtons.YesNo,
@@ -514,7 +515,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                                 var certificateTypeName = Model.TicketInfo.CertificatesNeeded.FirstOrDefault(x => x.Id == result.CertificateTypeId).Description;
                                 if (!result.CertificateExist)
                                 {
-                                    MessageBoxHelper.ShowWarning(
+                                    Helpers.MessageBoxHelper.ShowWarning(
                                         "No " + certificateTypeName + " for this customer, enter one now?",
                                         certificateTypeName + " Missing",
                                         MessageBoxButtons.YesNo,
@@ -527,7 +528,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                                 }
                                 else if (result.IsExpired)
                                 {
-                                    MessageBoxHelper.ShowWarning(
+                                    Helpers.MessageBoxHelper.ShowWarning(
                                         certificateTypeName + " expired on " + result.ExpirationDate.Value.ToString("dd/MM/yyyy") + ", Update Now?",
                                         "Certificate Expired",
                                         MessageBoxButtons.YesNo,
@@ -688,7 +689,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             {
                 if (string.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
-                    MessageBoxHelper.Show("Configuration for Mobile Signature Jpegger camera is invalid");
+                    Helpers.MessageBoxHelper.Show("Configuration for Mobile Signature Jpegger camera is invalid");
                     return;
                 }
 
@@ -706,7 +707,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
 
             if (string.IsNullOrEmpty(ComputerSettings.SignaturePadIpAddress) || ComputerSettings.SignaturePadIpPort == 0)
             {
-                MessageBoxHelper.Show("Configuration for Signature jpegger ip address and port is invalid");
+                Helpers.MessageBoxHelper.Show("Configuration for Signature jpegger ip address and port is invalid");
 
                 return;
             }
@@ -724,7 +725,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                                     new MessageBoxViewAction("Skip Signature", false, (a, o) => JpeggerCameraCapture() )             
                                 };
 
-                MessageBoxHelper.Show("Signature Capture failed. How would you like to proceed?", "Signature Fail", actions: actions);
+                Helpers.MessageBoxHelper.Show("Signature Capture failed. How would you like to proceed?", "Signature Fail", actions: actions);
             }
         }
 
@@ -851,7 +852,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                     new MessageBoxViewAction("Skip", false, (a, o) => Next() )
                 };
 
-                MessageBoxHelper.Show("Jpegger Camera Capture failed. How would you like to proceed?", "Jpegger Camera Fail", actions: actions);
+                Helpers.MessageBoxHelper.Show("Jpegger Camera Capture failed. How would you like to proceed?", "Jpegger Camera Fail", actions: actions);
                 return;
             }
 
@@ -871,7 +872,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
 
             if (!viewModel.Success)
-                MessageBoxHelper.Show(viewModel.FailureInformation);
+                Helpers.MessageBoxHelper.Show(viewModel.FailureInformation);
 
             // Next is held back only when the user cancels; a failed read is reported but closing
             // still continues.
@@ -902,7 +903,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             }
             else
             {
-                MessageBoxHelper.ShowError(response.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
             }
 
             return result;
@@ -948,7 +949,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             }
             else
             {
-                MessageBoxHelper.ShowError(response.FailureInformation);
+                Helpers.MessageBoxHelper.ShowError(response.FailureInformation);
             }
 
             return ok;
