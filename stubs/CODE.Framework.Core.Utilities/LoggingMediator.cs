@@ -31,7 +31,7 @@ namespace CODE.Framework.Core.Utilities
 
         public static void Log(string message, Exception exception, LogEventType type = LogEventType.Exception) => Write(type, message + Environment.NewLine + exception);
 
-        public static void Log(object logEntry, LogEventType type = LogEventType.Information) => Write(type, logEntry?.ToString());
+        public static void Log(object logEntry) => Write(LogEventType.Information, logEntry?.ToString());
 
         private static void Write(LogEventType type, string text)
         {

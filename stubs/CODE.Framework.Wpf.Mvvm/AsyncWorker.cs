@@ -14,35 +14,35 @@ namespace CODE.Framework.Wpf.Mvvm
     {
         private static readonly Dictionary<Guid, CancellationTokenSource> Continuous = new Dictionary<Guid, CancellationTokenSource>();
 
-        public static void Execute<TResult>(Func<TResult> worker, Action<TResult> completeMethod, IModelStatus model = null,
-            ModelStatus status = ModelStatus.Loading, IModelStatus disableUi = null, IModelStatus bindableStatus = null,
-            IModelStatus isBusy = null, ModelStatus? modelStatus = null, ModelStatus? priority = null)
+        public static void Execute<TResult>(Func<TResult> worker, Action<TResult> completeMethod, ViewModel model = null,
+            ModelStatus status = ModelStatus.Loading, ViewModel disableUi = null, ViewModel bindableStatus = null,
+            ViewModel isBusy = null, ModelStatus? modelStatus = null, ModelStatus? priority = null)
         {
             Run(model ?? disableUi ?? bindableStatus ?? isBusy, modelStatus ?? priority ?? status, worker, r => completeMethod?.Invoke(r));
         }
 
         public static void Execute<T1, T2>(Func<T1> worker1, Func<T2> worker2, Action<T1, T2> completeMethod,
-            IModelStatus model = null, ModelStatus status = ModelStatus.Loading)
+            ViewModel model = null, ModelStatus status = ModelStatus.Loading)
         {
             Run(model, status, () => Tuple.Create(worker1(), worker2()), r => completeMethod(r.Item1, r.Item2));
         }
 
         public static void Execute<T1, T2, T3>(Func<T1> worker1, Func<T2> worker2, Func<T3> worker3, Action<T1, T2, T3> completeMethod,
-            IModelStatus model = null, ModelStatus status = ModelStatus.Loading)
+            ViewModel model = null)
         {
-            Run(model, status, () => Tuple.Create(worker1(), worker2(), worker3()), r => completeMethod(r.Item1, r.Item2, r.Item3));
+            Run(model, ModelStatus.Loading, () => Tuple.Create(worker1(), worker2(), worker3()), r => completeMethod(r.Item1, r.Item2, r.Item3));
         }
 
         public static void Execute<T1, T2, T3, T4>(Func<T1> worker1, Func<T2> worker2, Func<T3> worker3, Func<T4> worker4,
-            Action<T1, T2, T3, T4> completeMethod, IModelStatus model = null, ModelStatus status = ModelStatus.Loading)
+            Action<T1, T2, T3, T4> completeMethod, ViewModel model = null)
         {
-            Run(model, status, () => Tuple.Create(worker1(), worker2(), worker3(), worker4()), r => completeMethod(r.Item1, r.Item2, r.Item3, r.Item4));
+            Run(model, ModelStatus.Loading, () => Tuple.Create(worker1(), worker2(), worker3(), worker4()), r => completeMethod(r.Item1, r.Item2, r.Item3, r.Item4));
         }
 
         public static void Execute<T1, T2, T3, T4, T5>(Func<T1> worker1, Func<T2> worker2, Func<T3> worker3, Func<T4> worker4,
-            Func<T5> worker5, Action<T1, T2, T3, T4, T5> completeMethod, IModelStatus model = null, ModelStatus status = ModelStatus.Loading)
+            Func<T5> worker5, Action<T1, T2, T3, T4, T5> completeMethod)
         {
-            Run(model, status, () => Tuple.Create(worker1(), worker2(), worker3(), worker4(), worker5()),
+            Run(null, ModelStatus.Loading, () => Tuple.Create(worker1(), worker2(), worker3(), worker4(), worker5()),
                 r => completeMethod(r.Item1, r.Item2, r.Item3, r.Item4, r.Item5));
         }
 
@@ -79,7 +79,7 @@ namespace CODE.Framework.Wpf.Mvvm
 
         private static Dispatcher UiDispatcher => Application.Current != null ? Application.Current.Dispatcher : Dispatcher.CurrentDispatcher;
 
-        private static void Run<T>(IModelStatus model, ModelStatus status, Func<T> worker, Action<T> complete)
+        private static void Run<T>(ViewModel model, ModelStatus status, Func<T> worker, Action<T> complete)
         {
             var dispatcher = UiDispatcher;
             if (model != null)

@@ -13,16 +13,14 @@ namespace CODE.Framework.Wpf.Mvvm
     {
         private static readonly Dictionary<string, Type> ControllerTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 
-        public RequestContext RequestContext { get; set; }
-
         /// <summary>Finds &lt;controller&gt;Controller, calls its action with the route values and executes the result.
         /// The call sites name the route values and the sinks several ways; each group is merged.</summary>
         public static RequestContext Action(string controller = "Home", string action = "Index", object routeValues = null, ViewResultEventSinks eventSinks = null,
-            object parameters = null, object dataObject = null, object dm = null, ViewResultEventSinks intentions = null,
-            ViewResultEventSinks resultEventSinks = null, ViewResultEventSinks viewResultEvents = null, ViewResultEventSinks brokeredParameters = null)
+            object parameters = null, object dataObject = null, ViewResultEventSinks intentions = null,
+            ViewResultEventSinks resultEventSinks = null, ViewResultEventSinks viewResultEvents = null)
         {
-            routeValues = routeValues ?? parameters ?? dataObject ?? dm;
-            eventSinks = eventSinks ?? intentions ?? resultEventSinks ?? viewResultEvents ?? brokeredParameters;
+            routeValues = routeValues ?? parameters ?? dataObject;
+            eventSinks = eventSinks ?? intentions ?? resultEventSinks ?? viewResultEvents;
             var type = FindControllerType(controller);
             if (type == null) throw new InvalidOperationException("Controller not found: " + controller);
             object[] arguments = null;
@@ -35,10 +33,9 @@ namespace CODE.Framework.Wpf.Mvvm
             var instance = (Controller)Activator.CreateInstance(type);
             var context = new RequestContext
             {
-                RouteData = new RouteData { Controller = controller, Action = action, Data = routeValues },
+                RouteData = new RouteData { Controller = controller },
                 ProcessingController = instance
             };
-            instance.RequestContext = context;
             try
             {
                 context.Result = (ActionResult)method.Invoke(instance, arguments);
@@ -130,17 +127,17 @@ namespace CODE.Framework.Wpf.Mvvm
 
         protected ActionResult View(string viewName, object model = null, ViewLevel level = ViewLevel.Normal, bool forceNewShell = false, bool checkForChanges = false)
         {
-            return new ViewResult { ViewName = viewName, Model = model, ViewLevel = level, ForceNewShell = forceNewShell, CheckForChanges = checkForChanges };
+            return new ViewResult { ViewName = viewName, Model = model, ViewLevel = level, ForceNewShell = forceNewShell };
         }
 
         protected ActionResult ViewModal(object model, ViewLevel level = ViewLevel.Popup, ViewScope scope = ViewScope.Global)
         {
-            return new ViewResult { Model = model, ViewLevel = level, ViewScope = scope, IsModal = true };
+            return new ViewResult { Model = model, ViewLevel = level, IsModal = true };
         }
 
         protected ActionResult ViewModal(string viewName, object model, ViewLevel level = ViewLevel.Popup, ViewScope scope = ViewScope.Global)
         {
-            return new ViewResult { ViewName = viewName, Model = model, ViewLevel = level, ViewScope = scope, IsModal = true };
+            return new ViewResult { ViewName = viewName, Model = model, ViewLevel = level, IsModal = true };
         }
 
         protected ActionResult Shell(object model, string title = "")
@@ -190,7 +187,7 @@ namespace CODE.Framework.Wpf.Mvvm
             MessageBoxImages icon = MessageBoxImages.Information, Action<MessageBoxResult> onComplete = null, IEnumerable<IViewAction> actions = null,
             object model = null)
         {
-            var messageBoxModel = new MessageBoxViewModel { Text = messageBoxText, Caption = caption, Icon = icon, OnComplete = onComplete, Content = model };
+            var messageBoxModel = new MessageBoxViewModel { Text = messageBoxText, Caption = caption, OnComplete = onComplete, Content = model };
             messageBoxModel.SetActions(buttons, actions);
             var result = new MessageBoxResult { Model = messageBoxModel, ViewTitle = caption, IsModal = true, View = ViewHost.MessageBoxView(messageBoxModel) };
             result.View.DataContext = messageBoxModel;

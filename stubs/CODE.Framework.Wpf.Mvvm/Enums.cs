@@ -1,11 +1,11 @@
 // Stands in for CODE Framework (CODE.Framework.Wpf.Mvvm), an outside application framework not served by any registry.
 namespace CODE.Framework.Wpf.Mvvm
 {
-    public enum ViewLevel { Normal, BaseView, Level1, Level2, Level3, Level4, Popup, StackedPopup, Modal }
+    public enum ViewLevel { Normal, BaseView, Level1, Level2, Level4, Popup, StackedPopup, Modal }
 
     public enum ViewScope { Global, Controller }
 
-    public enum ViewActionSignificance { Normal, Default = Normal, Lowest, BelowNormal, AboveNormal, High, Highest }
+    public enum ViewActionSignificance { Normal, Default = Normal, Lowest, High, Highest }
 
     public enum ModelStatus
     {
@@ -21,7 +21,7 @@ namespace CODE.Framework.Wpf.Mvvm
         OperationFailed, ReadyError, ReadyWarning, Stopping, Success
     }
 
-    public enum MessageBoxButtons { OK, OKCancel, YesNo, YesNoCancel, SaveDiscardCancel, None, Ok = OK, OkCancel = OKCancel }
+    public enum MessageBoxButtons { OK, OKCancel, YesNo, YesNoCancel, SaveDiscardCancel, Ok = OK, OkCancel = OKCancel }
 
     public enum MessageBoxImages
     {
@@ -49,6 +49,5 @@ namespace CODE.Framework.Wpf.Mvvm
     {
         public const string ShellTile = "CODE.Framework-StandardViews-ShellTile";
         public const string Resource = "CODE.Framework-StandardViews-Resource";
-        public const string Image = "CODE.Framework-StandardViews-Image";
     }
 }

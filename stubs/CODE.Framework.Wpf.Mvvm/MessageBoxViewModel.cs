@@ -11,7 +11,6 @@ namespace CODE.Framework.Wpf.Mvvm
 
         public string Text { get { return _text; } set { _text = value; NotifyChanged("Text"); } }
         public string Caption { get { return _caption; } set { _caption = value; NotifyChanged("Caption"); } }
-        public MessageBoxImages Icon { get; set; }
         public object Content { get; set; }
         public MessageBoxResults Result { get; set; } = MessageBoxResults.None;
         public Action<MessageBoxResult> OnComplete { get; set; }
@@ -52,14 +51,14 @@ namespace CODE.Framework.Wpf.Mvvm
             Func<IViewAction, object, bool> canExecute = null, string visualResourceKey = "", string groupTitle = "",
             string category = "", int categoryOrder = 0, bool beginGroup = false, bool isCancel = false,
             ViewActionSignificance significance = ViewActionSignificance.Normal, string[] userRoles = null,
-            Action<IViewAction, object> action = null, Action<IViewAction, object> executed = null, Action<IViewAction, object> executeMethod = null)
-            : base(caption, beginGroup, execute ?? action ?? executed ?? executeMethod, canExecute, visualResourceKey, groupTitle, category,
+            Action<IViewAction, object> action = null, Action<IViewAction, object> executeMethod = null)
+            : base(caption, beginGroup, execute ?? action ?? executeMethod, canExecute, visualResourceKey, groupTitle, category,
                 categoryOrder, isDefault, isCancel, significance, userRoles)
         {
         }
 
-        public MessageBoxViewAction(string caption, Action<object> executed, bool isDefault = false, params object[] unused)
-            : base(caption, false, (a, o) => executed(o), null, "", "", "", 0, isDefault)
+        public MessageBoxViewAction(string caption, Action<object> executed, params object[] unused)
+            : base(caption, false, (a, o) => executed(o))
         {
         }
 
@@ -79,8 +78,8 @@ namespace CODE.Framework.Wpf.Mvvm
     /// <summary>An action that shuts the application down.</summary>
     public class ApplicationShutdownViewAction : ViewAction
     {
-        public ApplicationShutdownViewAction(string caption = "Shut Down", bool beginGroup = false, string category = "")
-            : base(caption, beginGroup, (a, o) => System.Windows.Application.Current.Shutdown(), null, "", "", category, 0, false, true)
+        public ApplicationShutdownViewAction(string caption = "Shut Down")
+            : base(caption, false, (a, o) => System.Windows.Application.Current.Shutdown(), null, "", "", "", 0, false, true)
         {
         }
     }

@@ -7,8 +7,6 @@ namespace CODE.Framework.Wpf.Mvvm
     public class RouteData
     {
         public string Controller { get; set; }
-        public string Action { get; set; }
-        public object Data { get; set; }
     }
 
     public class RequestContext
@@ -49,15 +47,12 @@ namespace CODE.Framework.Wpf.Mvvm
         public string ViewTitle { get; set; }
         public FrameworkElement View { get; set; }
         public ViewLevel ViewLevel { get; set; }
-        public ViewScope ViewScope { get; set; }
         public bool IsModal { get; set; }
         public bool IsShell { get; set; }
         public bool ForceNewShell { get; set; }
-        public bool CheckForChanges { get; set; }
         public Window Host { get; set; }
         public ViewResultEventSinks EventSinks { get; set; }
 
-        public event EventHandler<ViewResultEventArgs> ViewOpened;
         public event EventHandler<ViewResultEventArgs> ViewClosed;
 
         public override void Execute(RequestContext context)
@@ -70,15 +65,13 @@ namespace CODE.Framework.Wpf.Mvvm
                 View = ViewLocator.Find(controllerType.Assembly, controllerName, ViewName) ?? ViewLocator.Missing(controllerName, ViewName);
             }
             View.DataContext = Model;
-            if (string.IsNullOrEmpty(ViewTitle)) ViewTitle = ViewLocator.TitleOf(View, Model, ViewName);
+            if (string.IsNullOrEmpty(ViewTitle)) ViewTitle = ViewName;
             ViewHost.Show(this);
         }
 
         internal void RaiseViewOpened()
         {
-            var args = new ViewResultEventArgs(this);
-            EventSinks?.ViewOpened?.Invoke(this, args);
-            ViewOpened?.Invoke(this, args);
+            EventSinks?.ViewOpened?.Invoke(this, new ViewResultEventArgs(this));
         }
 
         internal void RaiseViewClosed()

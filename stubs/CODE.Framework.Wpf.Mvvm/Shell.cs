@@ -68,9 +68,5 @@ namespace CODE.Framework.Wpf.Mvvm
     /// <summary>Base of the program's views.</summary>
     public class View : Grid
     {
-        public static readonly DependencyProperty TitleProperty = DependencyProperty.RegisterAttached("Title", typeof(string), typeof(View), new PropertyMetadata(""));
-
-        public static string GetTitle(DependencyObject d) => (string)d.GetValue(TitleProperty);
-        public static void SetTitle(DependencyObject d, string value) => d.SetValue(TitleProperty, value);
     }
 }

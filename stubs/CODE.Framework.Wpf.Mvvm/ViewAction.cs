@@ -33,7 +33,7 @@ namespace CODE.Framework.Wpf.Mvvm
             char accessKey = ' ', Key key = Key.None, ModifierKeys modifiers = ModifierKeys.None,
             char categoryAccessKey = ' ', bool isDefaultSelection = false, bool isPinned = false, string id = "",
             string Text = null, string textValue = null,
-            Action<IViewAction, object> action = null, Action<IViewAction, object> Action = null, Action<IViewAction, object> executed = null,
+            Action<IViewAction, object> action = null, Action<IViewAction, object> Action = null,
             Action<IViewAction, object> actionHandler = null, Action<IViewAction, object> actionDelegate = null,
             Action<IViewAction, object> executeMethod = null, Action<IViewAction, object> cmd = null, Action<IViewAction, object> viewAction = null,
             Action<IViewAction, object> Command = null, Action<IViewAction, object> customActivationMethod = null,
@@ -44,30 +44,28 @@ namespace CODE.Framework.Wpf.Mvvm
             Func<IViewAction, object, bool> visibility = null,
             string icon = null, string Icon = null, string iconName = null, string iconKey = null, string imagename = null,
             string iconUri = null, string iconSource = null, string iconPath = null, string ImageUrl = null, string iconResourceKey = null,
-            string iconStyleKey = null, string iconResource = null, string iconCode = null, string img = null, string imageSource = null,
-            string iconStyle = null, string ImageID = null, string iconCssClass = null, string imageKey = null, string image = null,
+            string iconStyleKey = null, string iconResource = null, string iconCode = null, string ImageID = null, string iconCssClass = null,
+            string imageKey = null, string image = null,
             string imageResourceName = null, string cssClass = null, string color = null, string design = null, string signature = null,
-            int? displaySequence = null, int? displayPriority = null, int? runPriority = null, int? priority = null,
+            int? displaySequence = null, int? displayPriority = null, int? runPriority = null,
             bool? isDefaultAction = null, bool secure = false, bool HasChanges = false, bool preventTooltipOverride = false, bool processing = false,
             int maximumWidth = 0, int buttonSize = 0, string toolTip = null, string statusText = null,
             char? shortcutKey = null, char? mnemonic = null, char? keyboardKeyChar = null, Key? keyboardKey = null, ModifierKeys? specialKey = null)
         {
             Caption = First(caption, Text, textValue);
             BeginGroup = beginGroup;
-            _execute = execute ?? action ?? Action ?? executed ?? actionHandler ?? actionDelegate ?? executeMethod ?? cmd ?? viewAction ?? Command ?? customActivationMethod;
+            _execute = execute ?? action ?? Action ?? actionHandler ?? actionDelegate ?? executeMethod ?? cmd ?? viewAction ?? Command ?? customActivationMethod;
             _canExecute = canExecute ?? CanExecute ?? canDelegate ?? isAvailableCallback ?? isActionAvailable ?? canBeExecuted ?? enableMethod ?? isEnabled ?? isValid ?? visibility;
-            Category = category;
             CategoryOrder = categoryOrder;
             IsDefault = isDefaultAction ?? isDefault;
             IsCancel = isCancel;
             Significance = significance;
             BrushResourceKey = First(brushResourceKey, icon, Icon, iconName, iconKey, imagename, iconUri, iconSource, iconPath, ImageUrl,
-                iconResourceKey, iconStyleKey, iconResource, iconCode, img, imageSource, iconStyle, ImageID, iconCssClass, imageKey, image,
+                iconResourceKey, iconStyleKey, iconResource, iconCode, ImageID, iconCssClass, imageKey, image,
                 imageResourceName, cssClass, color, design, signature);
-            SortOrder = displaySequence ?? displayPriority ?? runPriority ?? priority ?? sortOrder;
+            SortOrder = displaySequence ?? displayPriority ?? runPriority ?? sortOrder;
             ShortcutKeyCharacter = shortcutKey ?? mnemonic ?? keyboardKeyChar ?? accessKey;
             Shortcut = keyboardKey ?? key;
-            ShortcutModifiers = specialKey ?? modifiers;
             IsSecure = secure;
             Tooltip = First(toolTip, statusText);
             Id = id;
@@ -99,8 +97,8 @@ namespace CODE.Framework.Wpf.Mvvm
         {
         }
 
-        public ViewAction(string caption, Action<IViewAction, object> execute, Func<IViewAction, object, bool> canExecute = null, params object[] unused)
-            : this(caption, false, execute, canExecute)
+        public ViewAction(string caption, Action<IViewAction, object> execute, params object[] unused)
+            : this(caption, false, execute)
         {
         }
 
@@ -122,14 +120,12 @@ namespace CODE.Framework.Wpf.Mvvm
         public string Id { get; set; }
         public string Caption { get { return _caption; } set { _caption = value; NotifyChanged("Caption"); } }
         public bool BeginGroup { get; set; }
-        public string Category { get; set; }
         public int CategoryOrder { get; set; }
         public bool IsDefault { get; set; }
         public bool IsCancel { get; set; }
         public ViewActionSignificance Significance { get; set; }
         public string BrushResourceKey { get; set; }
         public int SortOrder { get; set; }
-        public ModifierKeys ShortcutModifiers { get; set; }
         public FrameworkElement ActionView { get; set; }
         public object ActionViewModel { get; set; }
 
@@ -178,11 +174,6 @@ namespace CODE.Framework.Wpf.Mvvm
             _execute = execute;
         }
 
-        protected void SetCanExecuteDelegate(Func<IViewAction, object, bool> canExecute)
-        {
-            _canExecute = canExecute;
-        }
-
         public virtual bool CanExecute(object parameter)
         {
             return _canExecute == null || _canExecute(this, parameter);
@@ -203,10 +194,7 @@ namespace CODE.Framework.Wpf.Mvvm
     {
         public ViewActionCategory(string id)
         {
-            Caption = id;
         }
-
-        public string Caption { get; set; }
     }
 
     public class ViewActionsCollection : ObservableCollection<IViewAction>

@@ -7,14 +7,8 @@ using System.Windows.Media;
 
 namespace CODE.Framework.Wpf.Mvvm
 {
-    public interface IModelStatus
-    {
-        ModelStatus ModelStatus { get; set; }
-        int OperationsInProgress { get; set; }
-    }
-
     /// <summary>Base view model: property-change notification, actions and model status.</summary>
-    public class ViewModel : INotifyPropertyChanged, IModelStatus
+    public class ViewModel : INotifyPropertyChanged
     {
         private ModelStatus _modelStatus = ModelStatus.Ready;
         private int _operationsInProgress;

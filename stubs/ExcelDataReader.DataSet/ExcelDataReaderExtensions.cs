@@ -18,13 +18,13 @@ namespace ExcelDataReader
     public static class ExcelDataReaderExtensions
     {
         /// <summary>Reads every sheet into a table of the same name.</summary>
-        public static DataSet AsDataSet(this IExcelDataReader self, ExcelDataSetConfiguration configuration = null)
+        public static DataSet AsDataSet(this IExcelDataReader self, ExcelDataSetConfiguration configuration)
         {
             var dataSet = new DataSet();
             self.Reset();
             do
             {
-                var tableConfiguration = configuration?.ConfigureDataTable?.Invoke(self) ?? new ExcelDataTableConfiguration();
+                var tableConfiguration = configuration.ConfigureDataTable(self);
                 var table = new DataTable(self.Name);
                 var first = true;
                 while (self.Read())

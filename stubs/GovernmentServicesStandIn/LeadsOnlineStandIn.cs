@@ -1,6 +1,4 @@
 // Stand-in for the LeadsOnline web service's CheckDoNotBuy2 SOAP operation.
-using System;
-using System.Linq;
 using System.Security;
 using System.Text;
 using System.Xml;

@@ -1,6 +1,5 @@
 // Stands in for QuickBooks' QBFC13 interop (a host program): the session manager and message sets.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Interop.QBFC13
 {

@@ -34,9 +34,7 @@ namespace wgssSTU
 
     public enum Scale
     {
-        Scale_Stretch = 0,
-        Scale_Fit = 1,
-        Scale_Clip = 2
+        Scale_Fit = 1
     }
 
     public delegate void ITabletEvents2_onPenDataEventHandler(IPenData penData);
