@@ -69,7 +69,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                 {
                     ruleRequest = new RulePurchaseItemInformation
                     {
-                        RuleStatus = RuleEvaluationStatus.Passed
+                        RuleStatus = RuleEvaluationStatus.Pass
                     };
                     response.PurchaseItemRules.Add(ruleRequest);
                     return;
@@ -81,7 +81,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                     // adds no rule entry.
                     if (context.Customers.First(x => x.Id == request.TicketInfo.PayToId).ExemptPayLimit == true)
                     {
-                        ruleRequest = new RulePurchaseItemInformation() { RuleStatus = RuleEvaluationStatus.Passed };
+                        ruleRequest = new RulePurchaseItemInformation() { RuleStatus = RuleEvaluationStatus.Pass };
                         response.PurchaseItemRules.Add(ruleRequest);
                         return;
                     }
@@ -144,7 +144,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                         //don't run rule if no commodity matches
                         ruleRequest = new RulePurchaseItemInformation
                         {
-                            RuleStatus = RuleEvaluationStatus.Passed
+                            RuleStatus = RuleEvaluationStatus.Pass
                         };
                         response.PurchaseItemRules.Add(ruleRequest);
                         return;
@@ -238,7 +238,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                         // certificatesNeeded.
                         if (allMet)
                         {
-                            ruleRequest.RuleStatus = RuleEvaluationStatus.Passed;
+                            ruleRequest.RuleStatus = RuleEvaluationStatus.Pass;
                             ruleRequest.RuleMessage = "Copy Required Certificates";
                             response.PurchaseItemRules.Add(ruleRequest);
                         }
@@ -255,7 +255,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                         //if sell transaction then must have all cert types needed
                         if (certificatesRequired.All(certsOwned.Contains))
                         {
-                            ruleRequest.RuleStatus = RuleEvaluationStatus.Passed;
+                            ruleRequest.RuleStatus = RuleEvaluationStatus.Pass;
                             ruleRequest.RuleMessage = "Copy Required Certificates";
                             response.PurchaseItemRules.Add(ruleRequest);
                         }

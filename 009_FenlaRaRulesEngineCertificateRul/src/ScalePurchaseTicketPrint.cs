@@ -51,7 +51,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
             {
                 var ruleRequest = new RulePrintDocumentInformation
                 {
-                    RuleStatus = RuleEvaluationStatus.Passed
+                    RuleStatus = RuleEvaluationStatus.Pass
                 };
 
 

@@ -74,11 +74,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         WI,
         WY,
         UM,
-        Blank = Select_a_state,
-        Empty = Select_a_state,
-        None = Select_a_state,
-        none = Select_a_state,
-        NotDefined = Select_a_state,
-        NullValueDoNotUse = Select_a_state
     }
 }

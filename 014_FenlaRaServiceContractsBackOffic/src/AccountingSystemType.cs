@@ -12,6 +12,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Mas90,
         FlatFile,
         Self,
-        QuickBooks = Quickbooks
     }
 }

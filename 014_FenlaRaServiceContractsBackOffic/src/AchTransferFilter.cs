@@ -10,8 +10,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Check_Number,
         Date,
-        CheckNumber = Check_Number,
-        Dates = Date,
-        PaidDateRange = Date
     }
 }

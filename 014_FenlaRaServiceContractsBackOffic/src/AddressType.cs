@@ -19,11 +19,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Miscellaneous,
         None,
         PlainIcon,
-        CustomerAddress = Customer,
-        CustomerLocation = Customer,
-        Dispatch = Yard,
-        Location = Customer,
-        YardContainer = Container,
-        YardTruck = Truck
     }
 }

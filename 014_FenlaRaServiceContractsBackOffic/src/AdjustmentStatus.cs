@@ -11,7 +11,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Closed,
         Void,
         Invalid,
-        Active = Closed,
-        Original = Closed
     }
 }

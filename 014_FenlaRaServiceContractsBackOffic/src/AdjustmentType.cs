@@ -18,6 +18,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Transfer,
         Correction,
         Invalid,
-        BeginningInventory = Correction
     }
 }

@@ -11,10 +11,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         BuyBackground,
         StandardImageForPayTicket,
         SignaturePadImage,
-        BackgroundImage = BuyBackground,
-        LogoImageLarge = SignaturePadImage,
-        PayTicketImage = StandardImageForPayTicket,
-        PayTicketStandardImage = StandardImageForPayTicket,
-        SignaturePadLogo = SignaturePadImage,
     }
 }

@@ -12,6 +12,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Finished,
         Void,
         CreatedAwaitingApproval,
-        Voided = Void
     }
 }

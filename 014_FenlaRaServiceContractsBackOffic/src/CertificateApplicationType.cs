@@ -11,7 +11,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Texas_Compliance,
         BelmeVex,
         ScrapSale,
-        TexasDps = Texas_Compliance,
-        TexasDPS = Texas_Compliance,
     }
 }

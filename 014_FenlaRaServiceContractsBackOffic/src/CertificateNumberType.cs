@@ -11,11 +11,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Customer_Number,
         Drivers_License,
         Auto_Generate,
-        Cert = Auto_Generate,
-        Customer = Customer_Number,
-        CustomerNumber = Customer_Number,
-        Id = Drivers_License,
-        IdNumber = Drivers_License,
-        Next = Auto_Generate
     }
 }

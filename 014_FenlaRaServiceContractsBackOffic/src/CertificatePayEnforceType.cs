@@ -12,10 +12,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Cash,
         EZCash,
         Check,
-        EnforceCash = Cash,
-        EnforceCheck = Check,
-        EnforceEzCash = EZCash,
-        EzCash = EZCash,
-        Ignore = Purchase
     }
 }

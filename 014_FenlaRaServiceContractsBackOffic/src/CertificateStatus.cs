@@ -12,10 +12,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Active,
         Inactive,
         OnHold,
-        Current = Active,
-        Loaded = Active,
-        New = Pending,
-        NotPrinted = Pending,
-        Open = Pending,
     }
 }

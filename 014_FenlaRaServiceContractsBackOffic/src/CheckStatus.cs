@@ -11,8 +11,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Open,
         Paid,
         Void,
-        Cleared = Paid,
-        InTransit = Open,
-        Printed = Open
     }
 }

@@ -10,6 +10,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Serial,
         USB,
-        Usb = USB
     }
 }

@@ -11,6 +11,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Not_Attached,
         Attached_to_PC,
         Attached_to_ATM,
-        None = Not_Attached
     }
 }

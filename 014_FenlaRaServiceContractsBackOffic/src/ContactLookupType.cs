@@ -34,12 +34,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ShipFrom,
         Unknown,
         VendorAndBuyers,
-        c = Customer,
-        ca = Carrier,
-        CarriersOnly = Carrier,
-        CustomerOnly = Customer,
-        CustomersOnly = Customer,
-        FreightCarrier = Carrier,
-        pt = PayTo
     }
 }

@@ -18,7 +18,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Tolled,
         Open,
         Pending,
-        Deleted = Void,
-        OnHold = Held
     }
 }

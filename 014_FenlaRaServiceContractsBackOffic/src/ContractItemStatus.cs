@@ -14,6 +14,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
          Void,
          InEffect,
          New,
-         Initial = New
     }
 }

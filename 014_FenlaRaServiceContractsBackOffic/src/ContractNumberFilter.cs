@@ -14,6 +14,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Shipment,
         Packing_List,
         Inventory_Tag,
-        ShippingContractNbr = Contract
     }
 }

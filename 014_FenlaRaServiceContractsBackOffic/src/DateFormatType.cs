@@ -12,9 +12,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Weeks,
         Months,
         Years,
-        Day = Days,
-        Month = Months,
-        Week = Weeks,
-        Year = Years
     }
 }

@@ -11,8 +11,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Weight,
         Dollar,
         Percent,
-        DollarValue = Dollar,
-        PercentageByDollarValue = Percent,
-        WeightValue = Weight
     }
 }

@@ -11,6 +11,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Work_Order,
         Task,
         Trip,
-        Order = Work_Order
     }
 }

@@ -10,9 +10,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Mi,
         Ki,
-        Kilometer = Ki,
-        Kilometers = Ki,
-        Mile = Mi,
-        Miles = Mi
     }
 }

@@ -12,6 +12,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         CC,
         BCC,
         ReplyTo,
-        To = TO
     }
 }

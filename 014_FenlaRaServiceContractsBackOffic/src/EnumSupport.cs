@@ -10,9 +10,8 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         public static List< EnumsForBinding< T > > GetEnumForBinding< T >()
         {
-            // GetValues order is by unsigned underlying value, not declaration order. An alias
-            // (a second name for a value) would repeat that value, so each value is listed once.
-            return Enum.GetValues(typeof(T)).Cast<T>().Distinct().Select(enumValue => new EnumsForBinding<T>(enumValue)).ToList();
+            // GetValues order is by unsigned underlying value, not declaration order.
+            return Enum.GetValues(typeof(T)).Cast<T>().Select(enumValue => new EnumsForBinding<T>(enumValue)).ToList();
         }
 
         /// <summary>

@@ -74,9 +74,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         NotIntiated = 8,
         Pending = 9,
         OpenHold = 10,
-        None = NoStatus,
-        PaidInFull = Paid,
-        Unpaid = Open
     }
 
     public enum SettlementStatus
@@ -89,7 +86,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Paid = 1,
         Void = 2,
         Pending = 3,
-        Completed = Paid
     }
 
     public enum PaymentMethod
@@ -160,15 +156,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Net,
         Percent_Deduction,
         Pre_Weigh,
-        Count = Bill_Count,
-        Gross = Gross_Weight,
-        GrossWeight = Gross_Weight,
-        Tare = Tare_Weight,
-        TareWeight = Tare_Weight,
-        Truck = Truck_weight,
-        Dollar_Deduction = Deduct_Dollar,
-        Truck_Weigh = Truck_weight,
-        Weight_Deduction = Deduct_Weight
     }
 
     /// <summary>
@@ -262,11 +249,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Vendor = 28,
         Yard = 29,
         Yardscape = 30,
-        Backoffice_MultiYard = MultiYard,
-        GeneralLedger = Accounting,
-        GeneralLedgerTransferToAccountingSoftware = Accounting,
-        MultipleYards = MultiYard,
-        SellModule = Sell
     }
 
     public enum QuoteCommodityUpdateType
@@ -291,9 +273,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Ticket_Number,
         Date,
         None,
-        DateRange = Date,
-        ReceiptNumber = Receipt_Number,
-        TicketNumber = Ticket_Number
     }
 
     public enum ParameterCustomerFilter
@@ -328,9 +307,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Ohio_Dps,
         Leads_Online,
         None,
-        LeadsOnline = Leads_Online,
-        Ohio = Ohio_Dps,
-        OhioDps = Ohio_Dps
     }
 
     public enum LeadsOnlineTransferOptions
@@ -700,52 +676,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         YardOptionsControl,
         YardPicker,
         YardSelector,
-        Checkbox = CheckBox,
-        AccountManagerPicker = PickAccountManager,
-        BuyCustomerTypeFilter = BuyCustomerType,
-        CertificateTypesFilter = PickCertificateType,
-        CheckAccount = PickCheckAccount,
-        CommoditySortFilter = CommoditySort,
-        CompanyTypeFilter = CompanyType,
-        ComparativeDateRangeEnd = ComparativeEndDate,
-        ComparativeDateRangeStart = ComparativeStartDate,
-        ContainerFilter = PickContainer,
-        ContainerStatus = ContainerStatusList,
-        ContainerStatusFilter = ContainerStatusList,
-        ContainerTypeFilter = PickContainerType,
-        CurrencyId = Currency,
-        CurrencyRate = Currency,
-        CustomerName = PickCustomer,
-        DrawerFilter = PickDrawer,
-        DriversFilter = PickDriver,
-        GeneralLedgerChecksCommand = GlChecks,
-        GeneralLedgerPostPurchasedByCommand = GlPostPurchasesBy,
-        GeneralLedgerPostPurchasedToCommand = GlPostPurchasesTo,
-        GlChecksFilter = GlChecks,
-        GlPostPurchasesByFilter = GlPostPurchasesBy,
-        GlPostPurchasesToFilter = GlPostPurchasesTo,
-        GroupYardParentFilter = GroupYardParent,
-        InventoryGroup = PickInventoryGroup,
-        Multiline = MultiLine,
-        ParameterAccountTypeAutoCompleteFilter = PickAccountType,
-        ParameterAgedPayablesFilter = AgedPayablesFilter,
-        ParameterCommodityGroupAutoCompleteFilter = CommodityGroup,
-        ParameterCommoditySortFilter = CommoditySort,
-        ParameterCustomerDateType = CustomerListDateFilter,
-        ParameterCustomerFilter = CustomerFilter,
-        ParameterCustomerRankingValue = CustomerRankingValue,
-        ParameterEndDateNoFilter = EndDateNoFilter,
-        ParameterServiceHistory = ServiceHistoryValue,
-        ParameterText = Text,
-        ParameterUserDefinedOptionsAutoCompleteFilter = PickCustomerIndustry,
-        PeriodicTotalsFilter = PeriodicTotalsGroup,
-        ServiceHistorySelect = ServiceHistoryValue,
-        Time_DateFilter = DateFilter,
-        Time_EndDate = EndDate,
-        WorkOrderStatusFilter = WorkOrderStatusList,
-        YARD = Yard,
-        Yards = PickYard,
-        HiddenTextbox = HiddenTextBox
     }
 
     public enum InvoiceStatus
@@ -768,8 +698,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         Date_Range,
         Check_Number_Range,
-        CheckRange = Check_Number_Range,
-        DateRange = Date_Range
     }
 
     public enum PurchaseOrderStatus
@@ -825,11 +753,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ToDate,
         YearToDate,
         None,
-        All = AllDates,
-        Current_Month = ThisMonth,
-        CurrentMonth = ThisMonth,
-        CurrentWeek = ThisWeek,
-        Forever = AllDates
     }
 
     public enum RoleType
@@ -966,108 +889,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         RestrictAddingInventoryPacks,
         ShipmentAddEdit,
         TransferCreationApprove,
-        AccessButtonMenuDesigner = Button_Menu_Designer,
-        AddContractShipping = Shipment_Maintenance,
-        AddShipmentToBooking = Shipment_Maintenance,
-        Administrator = See_Admin_Menu,
-        AllowEditPrice = Can_Change_Prices,
-        AssignPermissions = Assign_Role,
-        BackOffice = Back_Office_Menu,
-        BackOfficeAdministrator = Back_Office_Menu,
-        Booking = Unlock_Booking,
-        BookingTransfer = Unlock_Transfer,
-        Buy_AddEditTicketApproval = Modify_Ticket_Approval,
-        Buy_CanRemoveApproval = Remove_Ticket_Approval,
-        BuyPackCreate = Create_New_Pack,
-        BypassVoidReasons = Bypass_Void_Reasons,
-        CanEditShipment = Shipment_Maintenance,
-        CanViewOnlyAssignedSettings = Can_View_Only_Assigned_Settings,
-        CheckoutPackList = Unlock_PackList,
-        CheckoutUnlockIndividualItems = Unlock_Trip,
-        CheckoutUnlockWorkOrder = Unlock_WorkOrder,
-        ClearShipment = Clear_Container_Shipments,
-        ContainerEdit = Container_Maintenance,
-        ContractEntryAndInquiry = Contract_List,
-        ContractMaintenance = Contract_Maintenance,
-        ContractUpdateRole = Contract_Maintenance,
-        CreateNewTicket = Create_New_Tickets,
-        CreatePackSorting = PackList_Maintenance,
-        CurrencyListMaintenance = Currency_Maintenance,
-        CustomerMaster = Customer_Master_File,
-        DispatchMaster = Dispatch_Master,
-        DispatchProcessing = Dispatch_Processing,
-        EditContractListing = Contract_Maintenance,
-        EditContractVoid_83 = Void_Contract,
-        EditInvoiceVoidInvoiceTab_84 = Void_Invoice,
-        EditLanguages = Edit_Languages,
-        EditorAndDesignerCommoditiesManage = Units_Of_Measure_Edits,
-        EditorAndDesignerHoldDescriptions = Edit_Hold_Descriptions,
-        EditorAndDesignerRewards = Reward_Maintenance,
-        EditorAndDesignerScreenLayoutType1 = User_Defined_List_Display,
-        EditorAndDesignerScreenLayoutType2 = User_Defined_List_Edit,
-        EditPrices = Can_Change_Prices,
-        EditPricing = Transfer_Pricing,
-        EditUserDefinedLists = User_Defined_List_Edit,
-        EnableEditShipFrom = Edit_Ship_From,
-        ExportImportInventoryPrice = Export_And_Import_Inventory_Price,
-        ExportImportPurchasePrice = Export_And_Import_Purchase_Price,
-        FunctionMaintenance = Dispatch_Task_Functions,
-        ImportExportCommodityPricing = Export_And_Import_Purchase_Price,
-        ImportExportInventoryPricing = Export_And_Import_Inventory_Price,
-        IncomingUpdateRole = Shipment_Maintenance,
-        InventoryAdjustmentsMoves = Inventory_Adjustments,
-        InventoryBeGinningRoll = Roll_Inventory,
-        InventoryCorrectNegativeInventory = Correct_Inventory_Negatives,
-        InventoryMaster = Inventory_Master,
-        InventoryProcessmenu = Inventory_Processing,
-        InventoryVoid = Void_Pack,
-        LocalComputerSettingsMaintenance = Local_Computer_Settings,
-        MaintainShipment = Shipment_Maintenance,
-        MaintenanceClassFeCommonList = Commodity_Maintenance,
-        MaintenanceDrawers = Drawer_Maintenance,
-        MaintenanceMaintenance = Add_Role,
-        MaintenanceNumbersNuIii = Customer_Master_File,
-        MaintenanceTransfer = Shipping_Menu,
-        MaintenanceUserDbi = User_Menu,
-        PackCreation = Create_New_Pack,
-        PacketScrap = Unlock_Pack,
-        PackListMaintenance = PackList_Maintenance,
-        PackUnlockPackList = Unlock_PackList,
-        Pay = Pay_Tickets,
-        PayTicket = Pay_Tickets,
-        SalesTaxMaintenance = Sales_Tax,
-        SHIPMENT = Shipment_Maintenance,
-        ShipmentMaintenance = Shipment_Maintenance,
-        Shipping = Unlock_Shipment,
-        ShippingMenuFeatureAvailable = Shipping_Menu,
-        SiteContractVoid = Void_Contract,
-        SpotContract = Spot_Contract,
-        SystemVariables = System_Variables_Menu,
-        Ticket_Void_Administration = Void_Tickets,
-        Ticketing = Unlock_Ticket,
-        TransactionControlItem = Ticket_Item_Rules,
-        TransactionControlPayment = Payment_Rules,
-        TransactionDisclaimer = Disclaimer_Rules,
-        TransactionInformationDocuments = Inventory_Menu,
-        TransactionInformationScrapyardLoadTruck = Yard_Information,
-        TransactionScrapBuy = Scrap_Buying,
-        TransferCreationVoidRequest = Void_Transfer,
-        TransferMaintenance = Yard_to_Yard_Transfer,
-        TransferSentEditPricing = Transfer_Pricing,
-        TripMaintenance = Trip_Planning,
-        UnlockContract = Unlock_Booking,
-        UnlockShipment = Unlock_Shipment,
-        UnlockTickets = Unlock_Ticket,
-        UnlockTransfer = Unlock_Transfer,
-        UnlockTrip = Unlock_Trip,
-        ViewBuyDashboard = View_Buy_Dashboard,
-        ViewDispatch = Dispatch_Menu,
-        ViewPaidTickets = View_Paid_Tickets,
-        VoidContainer = Void_Container,
-        VoidContract = Void_Contract,
-        Yard2YardTransfer = Yard_to_Yard_Transfer,
-        YardLocations = Yard_Location_Maintenance,
-        YardToYardTransferAvailable = Yard_to_Yard_Transfer
     }
 
     public enum SpecialPricingBasis
@@ -1091,7 +912,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         Buy,
         Sell,
-        Sale = Sell
     }
 
     public enum SelectionOutputType
@@ -1101,11 +921,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Excel,
         CSV,
         XML,
-        Csv = CSV,
-        ExcelSpreadsheet = Excel,
-        TextWithDelimiters = Text,
-        TextWithFixedLength = TextWithFixedFields,
-        XmlOutput = XML
     }
 
     #region System Variable Enumarations
@@ -1189,13 +1004,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
 
         #endregion
 
-        DatabaseName = Database_Name,
-        EmailUserName = EmailUsername,
-        GeneralLedgerMappingFileName = General_Ledger_FileName,
-        IsReplicatedEnvironment = Is_Replicated_Environment,
-        RenumberPacksOff = Renumber_Packs_Off,
-        UpdateDirectoryPath = Update_Path,
-        UpdateUrl = Update_Url
     }
 
     #endregion
@@ -1254,17 +1062,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         PurchaseOrder,
         Movement,
         Settlement,
-        Bol = BillOfLading,
-        CertificateNumber = Certificate,
-        DisposeContainer = DispatchContainer,
-        InvAdj = InventoryAdjustment,
-        InventoryPack = Tag,
-        InventoryTransaction = InventoryAdjustment,
-        PackList = PackingList,
-        PermitNumber = Certificate,
-        SalesInvoice = Invoice,
-        TicketHead = Ticket,
-        TicketNumber = Ticket
     }
 
     #endregion DrawerTransaction Methods
@@ -1359,7 +1156,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Low,
         Medium,
         High,
-        Normal = Medium
     }
 
     #endregion
@@ -1398,7 +1194,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// Partial session.
         /// </summary>
         Edit_Partial = 2,
-        Normal = Edit_Release
     }
 
     public enum SessionItemType
@@ -1590,7 +1385,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         BillTo,
         Carrier,
         Sold,
-        Origin = ShipFrom
     }
 
     #endregion Shipment Methods
@@ -1605,7 +1399,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Active,
         Confirmed,
         New,
-        Complete = Completed
     }
 
     public enum ShipmentStatus
@@ -1646,13 +1439,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Pending,
         Saved,
         Started,
-        CLSD = Closed,
-        HOLD = Held,
-        Invoice = Billed,
-        Voided = Void,
-        Completed = Complete,
-        Invoiced = Billed,
-        OnHold = Held
     }
 
     /// <summary>
@@ -1723,7 +1509,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Pending,
         Processed,
         Sold,
-        Hold = Held,
     }
 
     public enum ShipmentInvoiceStatusFilter
@@ -1740,7 +1525,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
     {
         USB,
         Mobile,
-        Usb = USB
     }
 
     public enum CompanyType
@@ -1781,9 +1565,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Travel,
         TruckMovement,
         None,
-        Container_Load = Load_container,
-        DropOff = Dropoff_container,
-        Pickup = Pickup_container
     }
 
     public enum InventoryActivityReportFilter
@@ -1804,8 +1585,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         None,
         OneAtATime,
         ResetOnEachShipment,
-        Never = None,
-        NoPrint = None
     }
 
     public enum InvoiceTransferStatusFilter
@@ -1845,8 +1624,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ItemUnlockedByAdministrator,
         ItemIsLockedByCurrentUserOnSameWorkstation,
         ItemIsLockedByCurrentUserOnDifferentWorkstation,
-        Locked = ItemIsLocked,
-        UnLocked = ItemIsNotLocked
     }
 
     public enum JoinType
@@ -1881,13 +1658,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         PackList,
         Work_Orders,
         Trips,
-        Booking = Bookings,
-        Pack = Packs,
-        Shipment = Shipments,
-        Ticket = Tickets,
-        Transfer = Transfer_Sent,
-        Trip = Trips,
-        WorkOrder = Work_Orders
     }
 
     public enum LogAction
@@ -1913,7 +1683,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ButtonMenu,
         Point,
         Unset,
-        ForInventory = Inventory
     }
 
     public enum PackAction
@@ -1936,8 +1705,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Hold_For_Payment,
         DaysBack,
         DaysBackFromEndOfMonth,
-        DayOfWeek = Day_of_Week,
-        EndOfMonth = End_of_Month
     }
 
     public enum PeriodicTotalsGroup
@@ -2002,8 +1769,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         CompositeCommodity,
         Parking,
         SaleCommodity,
-        PaymentRules = Payment,
-        TicketItemRule = TicketItem
     }
 
     public enum RuleDisplayOn
@@ -2060,14 +1825,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         NoRulesToEvaluateError,
         RuleBreakError,
         Valid,
-        Fail = Failed,
-        Failure = Failed,
-        Passed = Pass,
-        Abort = StopTransaction,
-        Continue = AcceptAndContinue,
-        MissingCertificates = CertificateRequired,
-        Reject = Deny,
-        Stop = StopTransaction
     }
 
     public enum RuleEventType
@@ -2157,7 +1914,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         None = 500,
         ParkingTransactionFee = 510,
         SaleCommodity = 520,
-        ClosingTicket = CloseTicket
     }
 
     public enum ScanMobilePacksOptions
@@ -2188,13 +1944,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         CustomerFaceImageCamera,
         MobilePicturesCamera,
-        CloseTicket = CloseTicketCamera,
-        CustomerFaceImage = CustomerFaceImageCamera,
-        Document = DocumentCamera,
-        Identification = IdentificationCamera,
-        MobilePictures = MobilePicturesCamera,
-        PayTicket = PayTicketCamera,
-        PdfCapture = CameraPdf
     }
 
     /// <summary>
@@ -2214,6 +1963,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Pending,
         Cancelled,
         Future_Scheduled,
-        Complete = Completed
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Linq;
-using System.Reflection;
 
 namespace FenlaRa.Service.Contracts.BackOffice
 {
@@ -11,8 +9,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             ItemType = enumValue;
             // Overflows for enum values outside the int range.
             Value = Convert.ToInt32(enumValue);
-            // The first declared name of the value, so an alias added later never replaces it.
-            Display = typeof(T).GetFields(BindingFlags.Public | BindingFlags.Static).First(f => f.GetValue(null).Equals(enumValue)).Name.Replace('_', ' ');
+            Display = Enum.GetName(typeof(T), enumValue).Replace('_', ' ');
         }
 
         /// <summary>

@@ -12,6 +12,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Customer_Default,
         Any,
         OnHold,
-        Customer = Customer_Default
     }
 }

@@ -10,7 +10,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         IP,
         USB,
-        IpAddress = IP,
-        Usb = USB
     }
 }

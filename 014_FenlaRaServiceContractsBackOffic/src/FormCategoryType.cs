@@ -21,6 +21,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Scrap,
         Weight,
         Yard,
-        GeneralLedger = General_Ledger
     }
 }

@@ -16,11 +16,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Skip_On_Pay,
         Include_Picture_Page,
         NONE,
-        AllowPdf = Pdf_to_Jpegger,
-        AllowSorted = Allow_Sort,
-        DialogBeforePrint = With_Dialog,
-        OnlyBuyPictures = Include_Picture_Page,
-        PrintWithSignature = With_Signature,
-        Sections = Two_Sections
     }
 }

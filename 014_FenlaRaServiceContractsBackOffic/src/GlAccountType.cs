@@ -21,8 +21,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         PaymentMethodDeduction,
         CreditCard,
         Debit,
-        ExchangeRateGainLoss = ExchangeGainLoss,
-        EzCash = EZCash,
-        WriteOffAccount = WriteOff
     }
 }

@@ -12,7 +12,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Inventory_Item,
         Contract,
         Zero,
-        GlCode = General_Ledger_Account_Code,
-        Item = Inventory_Item
     }
 }

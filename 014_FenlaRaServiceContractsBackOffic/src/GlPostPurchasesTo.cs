@@ -10,6 +10,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// </summary>
         Inventory,
         Cost_of_Goods_Sold,
-        CostOfGoodsSold = Cost_of_Goods_Sold
     }
 }

@@ -17,10 +17,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Invoice,
         PaymentMethodDeduction,
         CreditCard,
-        CreditCardPayment = CreditCard,
-        EzCashPayment = EZCash,
-        PurchaseAdjustmentItem = PurchaseAdjustment,
-        PurchaseItem = Purchase,
-        WriteOffPayment = WriteOff
     }
 }

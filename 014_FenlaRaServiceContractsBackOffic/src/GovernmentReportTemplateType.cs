@@ -11,6 +11,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         GovernmentReport,
         PosiPayCheck,
         PreReports,
-        PosiPay = PosiPayCheck
     }
 }

@@ -13,9 +13,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         InvalidButNotRequired,
         None,
         NotApplicable,
-        Completed = Valid,
-        Error = Invalid,
-        Success = Valid,
-        Warning = InvalidButNotRequired
     }
 }

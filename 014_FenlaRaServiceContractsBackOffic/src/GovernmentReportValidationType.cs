@@ -12,7 +12,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         TicketItem,
         Customer,
         FieldRequired,
-        GovernmentReportLineItem = TicketItem,
-        GovernmentReportTicket = TicketHead
     }
 }

@@ -6,5 +6,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
     /// <summary>
     /// With no explicit values, Closed is 0 and Void is 1.
     /// </summary>
-    public enum TicketApprovalStatus { Closed, Void, Approved, Pending, Deleted = Void }
+    public enum TicketApprovalStatus { Closed, Void, Approved, Pending }
 }

@@ -6,5 +6,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
     /// <summary>
     /// Closed is 0 and Void is 1, so a default-initialised value reads as Closed.
     /// </summary>
-    public enum TicketItemDeductionStatus { Closed, Void, NotVoided = Closed, Voided = Void, Active = Closed }
+    public enum TicketItemDeductionStatus { Closed, Void }
 }

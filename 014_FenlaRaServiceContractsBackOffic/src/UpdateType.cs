@@ -15,6 +15,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Drop = 4,
         Finalization = 8,
         SingleServerStructure = 16,
-        Structure = Schema
     }
 }

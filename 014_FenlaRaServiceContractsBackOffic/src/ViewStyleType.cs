@@ -3,5 +3,5 @@ namespace FenlaRa.Service.Contracts.BackOffice
     /// <summary>
     /// Held, Closed and Paid exist only for buying. Shipping has just Held and Closed.
     /// </summary>
-    public enum ViewStyleType { BuyingHeld, BuyingClosed, BuyingPaid, ShippingHeld, ShippingClosed, Closed = BuyingClosed, InProgress = ShippingHeld, Normal = BuyingHeld, Paid = BuyingPaid, PurchasesPayOut = BuyingPaid, PurchasesScalingIn = BuyingHeld, PurchasesScalingOut = BuyingClosed }
+    public enum ViewStyleType { BuyingHeld, BuyingClosed, BuyingPaid, ShippingHeld, ShippingClosed }
 }

@@ -1,4 +1,4 @@
 namespace FenlaRa.Service.Contracts.BackOffice
 {
-    public enum WeightLogReferenceType { TicketHead, TicketItem, ShipmentHead, Pack, TransferSentHead, TransferReceivedHead, Container, ContractShipmentItems, NotSet, TransferSentItem, YardMovementMaterial, LineItem = TicketItem, Shipment = ShipmentHead, Ticket = TicketHead, TicketLineItems = TicketItem, TransferReceived = TransferReceivedHead }
+    public enum WeightLogReferenceType { TicketHead, TicketItem, ShipmentHead, Pack, TransferSentHead, TransferReceivedHead, Container, ContractShipmentItems, NotSet, TransferSentItem, YardMovementMaterial }
 }

@@ -1166,7 +1166,7 @@ namespace FenlaRa.Service.Implementation.Security
                 {
                     using (var context = new FenlaRaEntities())
                     {
-                        var catalog = context.SystemVariables.Where(name => name.VariableType == (int)SystemVariableType.DatabaseName).Select(name => name.Value).FirstOrDefault();
+                        var catalog = context.SystemVariables.Where(name => name.VariableType == (int)SystemVariableType.Database_Name).Select(name => name.Value).FirstOrDefault();
                         var sql = new StringBuilder();
                         sql.AppendFormat(" SELECT DISTINCT Top {0}", request.MaxReturn);
                         sql.AppendFormat(" display_term AS TitleText, SUM(document_count) AS HitCount");

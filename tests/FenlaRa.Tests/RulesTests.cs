@@ -34,7 +34,7 @@ namespace FenlaRa.Tests
         }
 
         [Theory]
-        [InlineData(0, RuleEvaluationStatus.Failure)]
+        [InlineData(0, RuleEvaluationStatus.Failed)]
         [InlineData(250, RuleEvaluationStatus.Success)]
         public void GeorgiaRuleFailsLineWithoutTareWeight(int tare, RuleEvaluationStatus expected)
         {
@@ -53,7 +53,7 @@ namespace FenlaRa.Tests
 
         [Theory]
         [InlineData(false, RuleEvaluationStatus.ManagerApproval)]
-        [InlineData(true, RuleEvaluationStatus.Passed)]
+        [InlineData(true, RuleEvaluationStatus.Pass)]
         public void CertificateRuleNeedsActiveCertificateForPurchase(bool holdsCertificate, RuleEvaluationStatus expected)
         {
             using (new TestDatabase())
@@ -86,7 +86,7 @@ namespace FenlaRa.Tests
 
         // 50 on the ticket plus 60 bought today on an earlier ticket exceeds 100; a voided earlier ticket doesn't count.
         [Theory]
-        [InlineData(TicketHeaderStatus.Closed, RuleEvaluationStatus.Fail)]
+        [InlineData(TicketHeaderStatus.Closed, RuleEvaluationStatus.Failed)]
         [InlineData(TicketHeaderStatus.Void, RuleEvaluationStatus.Pass)]
         public void FloridaRuleLimitsQuantityBoughtOverDays(TicketHeaderStatus earlierTicket, RuleEvaluationStatus expected)
         {
@@ -109,7 +109,7 @@ namespace FenlaRa.Tests
                     Configure(commodities, new ParameterInformation { ParameterName = "Amount", TextValue = "100" }, new ParameterInformation { ParameterName = "Days", TextValue = "1" }));
 
                 Assert.Equal(expected, response.PurchaseItemRules.Single().RuleStatus);
-                Assert.Equal(expected == RuleEvaluationStatus.Fail, response.StatusLevel == RuleEvaluationStatus.Fail);
+                Assert.Equal(expected == RuleEvaluationStatus.Failed, response.StatusLevel == RuleEvaluationStatus.Failed);
             }
         }
 

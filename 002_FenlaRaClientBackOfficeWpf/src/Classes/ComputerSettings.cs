@@ -1942,7 +1942,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     // changes nothing and the loop moves on.
                     switch ((FormType)print.FormType)
                     {
-                        case FormType.AccountDisbursementCashierReceipt:
+                        case FormType.Cashier_Receipt:
                             
                             // Reaching this case means the form was printable, because the list
                             // was filtered on IsPrint. The IsPrint field is set to true outright.
@@ -1955,10 +1955,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             // applied. The pdf and signature flags keep their defaults of false.
                             if (parameters == null)
                                 break;
-                            CashierReceiptPrintWithPdf = GetParameterBoolValue(parameters, FormParameterType.AllowPdf);
-                            CashierReceiptPrintWithSignature = GetParameterBoolValue(parameters, FormParameterType.PrintWithSignature);
+                            CashierReceiptPrintWithPdf = GetParameterBoolValue(parameters, FormParameterType.Pdf_to_Jpegger);
+                            CashierReceiptPrintWithSignature = GetParameterBoolValue(parameters, FormParameterType.With_Signature);
                             break;
-                        case FormType.ScalePurchase:
+                        case FormType.Scale_Purchase_Ticket:
 
                             ScalePurchaseTicketIsPrint = true;
                             ScalePurchaseTicketPrintCopies = print.Copies;
@@ -1969,13 +1969,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             // stay false.
                             if (parameters == null)
                                 break;
-                            ScalePurchaseTicketAllowPdf = GetParameterBoolValue(parameters, FormParameterType.AllowPdf);
-                            ScalePurchaseTicketPrintWithSignature = GetParameterBoolValue(parameters, FormParameterType.PrintWithSignature);
+                            ScalePurchaseTicketAllowPdf = GetParameterBoolValue(parameters, FormParameterType.Pdf_to_Jpegger);
+                            ScalePurchaseTicketPrintWithSignature = GetParameterBoolValue(parameters, FormParameterType.With_Signature);
                             // This flag takes its value from the Sections parameter.
-                            ScalePurchaseTicketAllowSkipOnPayTicket = GetParameterBoolValue(parameters, FormParameterType.Sections);
-                            ScalePurchaseTicketDialogBeforePrint = GetParameterBoolValue(parameters, FormParameterType.DialogBeforePrint);
+                            ScalePurchaseTicketAllowSkipOnPayTicket = GetParameterBoolValue(parameters, FormParameterType.Two_Sections);
+                            ScalePurchaseTicketDialogBeforePrint = GetParameterBoolValue(parameters, FormParameterType.With_Dialog);
                             break;
-                        case FormType.DefaultSell:
+                        case FormType.Yard_Ticket:
 
                             YardTicketIsPrint = true;
                             YardTicketPrintCopies = print.Copies;
@@ -1985,18 +1985,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             // Without parameters, sorting stays off for the yard ticket.
                             if (parameters == null)
                                 break;
-                            YardTicketAllowSort = GetParameterBoolValue(parameters, FormParameterType.AllowSorted);
+                            YardTicketAllowSort = GetParameterBoolValue(parameters, FormParameterType.Allow_Sort);
                             break;
-                        case FormType.WeightOnly:
+                        case FormType.Weight_Only_Ticket:
 
                             WeightOnlyTicketIsPrint = true;
                             WeightOnlyTicketPrintCopies = print.Copies;
                             WeightOnlyTicketPrinter = print.Printer;
                             WeightOnlyTicketReportId = print.ReportId;
                             // This case reads parameters with no null check before the call.
-                            WeightOnlyTicketAllowPdf = GetParameterBoolValue(parameters, FormParameterType.AllowPdf);
+                            WeightOnlyTicketAllowPdf = GetParameterBoolValue(parameters, FormParameterType.Pdf_to_Jpegger);
                             break;
-                        case FormType.PoliceForm:
+                        case FormType.Police_Ticket:
 
                             PoliceTicketIsPrint = true;
                             PoliceTicketPrintCopies = print.Copies;
@@ -2007,11 +2007,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             // defaults.
                             if (parameters == null)
                                 break;
-                            PoliceTicketPrintWithSignature = GetParameterBoolValue(parameters, FormParameterType.PrintWithSignature);
+                            PoliceTicketPrintWithSignature = GetParameterBoolValue(parameters, FormParameterType.With_Signature);
                             // The picture page flag is read from the OnlyBuyPictures parameter.
-                            PoliceTicketPrintIncludePicturePage = GetParameterBoolValue(parameters, FormParameterType.OnlyBuyPictures);
+                            PoliceTicketPrintIncludePicturePage = GetParameterBoolValue(parameters, FormParameterType.Include_Picture_Page);
                             break;
-                        case FormType.CheckBuyRemittanceAdvice:
+                        case FormType.Remittance_Advice:
 
                             RemittanceAdviceIsPrint = true;
                             RemittanceAdvicePrintCopies = print.Copies;
@@ -2020,8 +2020,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 
                             if (parameters == null)
                                 break;
-                            RemittanceAdvicePrintWithPdf = GetParameterBoolValue(parameters, FormParameterType.AllowPdf);
-                            RemittanceAdvicePrintWithSignature = GetParameterBoolValue(parameters, FormParameterType.PrintWithSignature);
+                            RemittanceAdvicePrintWithPdf = GetParameterBoolValue(parameters, FormParameterType.Pdf_to_Jpegger);
+                            RemittanceAdvicePrintWithSignature = GetParameterBoolValue(parameters, FormParameterType.With_Signature);
                             break;
                         case FormType.Invoice:
 
@@ -2034,9 +2034,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             // and sort flags are never set here.
                             if (parameters == null)
                                 break;
-                            InvoicePrintWithPdf = GetParameterBoolValue(parameters, FormParameterType.AllowPdf);
+                            InvoicePrintWithPdf = GetParameterBoolValue(parameters, FormParameterType.Pdf_to_Jpegger);
                             break;
-                        case FormType.SalesOrder:
+                        case FormType.Sales_Order:
 
                             // Sales orders have no parameter-driven flags. Only the base print
                             // values are applied.
@@ -2045,14 +2045,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             SalesOrderPrinter = print.Printer;
                             SalesOrderReportId = print.ReportId;
                             break;
-                        case FormType.HoldShipment:
+                        case FormType.Hold_Shipment:
 
                             HoldShipmentIsPrint = true;
                             HoldShipmentPrintCopies = print.Copies;
                             HoldShipmentPrinter = print.Printer;
                             HoldShipmentReportId = print.ReportId;
                             break;
-                        case FormType.DeliveryTicket:
+                        case FormType.Delivery_Ticket:
 
                             DeliveryTicketIsPrint = true;
                             DeliveryTicketPrintCopies = print.Copies;
@@ -2060,9 +2060,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             DeliveryTicketReportId = print.ReportId;
                             // The pdf parameter for delivery tickets is stored in
                             // DeliveryTicketPdfToJpegger.
-                            DeliveryTicketPdfToJpegger = GetParameterBoolValue(parameters, FormParameterType.AllowPdf);
+                            DeliveryTicketPdfToJpegger = GetParameterBoolValue(parameters, FormParameterType.Pdf_to_Jpegger);
                             break;
-                        case FormType.PackingList:
+                        case FormType.Packing_List:
 
                             PackingListIsPrint = true;
                             PackingListPrintCopies = print.Copies;
@@ -2070,9 +2070,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             PackingListReportId = print.ReportId;
                             // The pdf parameter for packing lists is stored in
                             // PackingListPdfToJpegger.
-                            PackingListPdfToJpegger = GetParameterBoolValue(parameters, FormParameterType.AllowPdf);
+                            PackingListPdfToJpegger = GetParameterBoolValue(parameters, FormParameterType.Pdf_to_Jpegger);
                             break;
-                        case FormType.SalesInvoice:
+                        case FormType.Sales_Invoice:
 
                             SalesInvoiceIsPrint = true;
                             SalesInvoicePrintCopies = print.Copies;
@@ -2080,16 +2080,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             SalesInvoiceReportId = print.ReportId;
                             // The pdf parameter for sales invoices is stored in
                             // SalesInvoicePdfToJpegger.
-                            SalesInvoicePdfToJpegger = GetParameterBoolValue(parameters, FormParameterType.AllowPdf);
+                            SalesInvoicePdfToJpegger = GetParameterBoolValue(parameters, FormParameterType.Pdf_to_Jpegger);
                             break;
-                        case FormType.HoldTag:
+                        case FormType.Hold_Tag:
 
                             HoldTagIsPrint = true;
                             HoldTagPrintCopies = print.Copies;
                             HoldTagPrinter = print.Printer;
                             HoldTagReportId = print.ReportId;
                             break;
-                        case FormType.InventoryTag:
+                        case FormType.Inventory_Tag:
 
                             InventoryTagIsPrint = true;
                             InventoryTagPrintCopies = print.Copies;
@@ -2097,23 +2097,23 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             InventoryTagReportId = print.ReportId;
                             // The dialog-before-print parameter for inventory tags goes to
                             // InventoryTagPrintWithDialog.
-                            InventoryTagPrintWithDialog = GetParameterBoolValue(parameters, FormParameterType.DialogBeforePrint);
+                            InventoryTagPrintWithDialog = GetParameterBoolValue(parameters, FormParameterType.With_Dialog);
                             break;
-                        case FormType.DispatchTripTicket:
+                        case FormType.Dispatch_Trip_Ticket:
 
                             DispatchTripTicketIsPrint = true;
                             DispatchTripPrintCopies = print.Copies;
                             DispatchTripTicketPrinter = print.Printer;
                             DispatchTripTicketReportId = print.ReportId;
                             break;
-                        case FormType.ContainerTag:
+                        case FormType.Container_Tag:
 
                             ContainerTagIsPrint = true;
                             ContainerTagPrintCopies = print.Copies;
                             ContainerTagPrinter = print.Printer;
                             ContainerTagReportId = print.ReportId;
                             break;
-                        case FormType.DispatchWorkOrderTicket:
+                        case FormType.Dispatch_Work_Order:
 
                             DispatchWorkOrderTicketIsPrint = true;
                             // Copies for the work order ticket are written to
@@ -2122,14 +2122,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             DispatchWorkOrderTicketPrinter = print.Printer;
                             DispatchWorkOrderTicketReportId = print.ReportId;
                             break;
-                        case FormType.DispatchAgreement:
+                        case FormType.Dispatch_Agreement:
 
                             DispatchAgreementIsPrint = true;
                             DispatchAgreementPrintCopies = print.Copies;
                             DispatchAgreementPrinter = print.Printer;
                             DispatchAgreementReportId = print.ReportId;
                             break;
-                        case FormType.AddRemove:
+                        case FormType.Add_Remove_Cash:
 
                             AddRemoveIsPrint = true;
                             AddRemovePrintCopies = print.Copies;
@@ -2138,7 +2138,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             // AddRemoveCashReportId.
                             AddRemoveCashReportId = print.ReportId;
                             break;
-                        case FormType.VinForm:
+                        case FormType.Vin_Form:
 
                             VinFormIsPrint = true;
                             VinFormPrintCopies = print.Copies;
@@ -2149,9 +2149,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                                 break;
                             // The pdf parameter for the vin form goes to VinFormPrintPdf, not
                             // VinFormIsPrintPdf.
-                            VinFormPrintPdf = GetParameterBoolValue(parameters, FormParameterType.AllowPdf);
+                            VinFormPrintPdf = GetParameterBoolValue(parameters, FormParameterType.Pdf_to_Jpegger);
                             break;
-                        case FormType.MailingLabel:
+                        case FormType.Mailing_Label:
 
                             // Mailing labels have no IsPrint field. Only copies, report id and
                             // printer are stored.
@@ -2159,7 +2159,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             MailingLabelRepordId = print.ReportId;
                             MailingLabelPrinter = print.Printer;
                             break;
-                        case FormType.DispatchContainer:
+                        case FormType.Dispatch_Container_Tag:
 
                             // The dispatch container tag report id is stored in
                             // DispatchContainerTagRepordId.

@@ -45,7 +45,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                          {
                              Id = Guid.NewGuid(),
                              RelatedTicketHeadId = Data.RelatedId,
-                             TicketStatus = TicketHeaderStatus.Held,
+                             TicketStatus = TicketHeaderStatus.Hold,
                              YardId = YardOptions.YardId,
                              YardName = YardOptions.YardName,
                              CarrierId = Data.FreightRate.CarrierId,

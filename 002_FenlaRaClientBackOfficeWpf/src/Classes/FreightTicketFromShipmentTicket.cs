@@ -74,7 +74,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             var newTicket = new TicketInformation
             {
                 Id = Guid.NewGuid(),
-                TicketStatus = TicketHeaderStatus.Held,
+                TicketStatus = TicketHeaderStatus.Hold,
                 YardId = YardOptions.YardId,
                 YardName = YardOptions.YardName,
                 CarrierId = Data.FreightRate.CarrierId,
@@ -85,7 +85,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                 CurrencyId = Data.CurrencyId,
             };
             // A zero number stops here: nothing is saved and no event fires.
-            var nextNumber = Helper.GetNextNumber(NextNumberType.TicketNumber);
+            var nextNumber = Helper.GetNextNumber(NextNumberType.Ticket);
             if (nextNumber == 0) return;
             newTicket.TicketNumber = nextNumber;
 

@@ -47,7 +47,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             var ticket = new TicketInformation
                          {
                              Id = Guid.NewGuid(),
-                             TicketStatus = TicketHeaderStatus.Held,
+                             TicketStatus = TicketHeaderStatus.Hold,
                              YardId = YardOptions.YardId,
                              YardName = YardOptions.YardName,
                              CarrierId = Data.CarrierId,

@@ -37,39 +37,39 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             // returned, so its flag stays false even when a matching case exists in LoadHomeRoles.
             Roles = new List<int>
             {
-                (int) RoleType.AssignPermissions,
-                (int) RoleType.MaintenanceUserDbi,
-                (int) RoleType.MaintenanceMaintenance,
-                (int) RoleType.TransactionScrapBuy,
-                (int) RoleType.MaintenanceTransfer,
-                (int) RoleType.Administrator,
-                (int) RoleType.TransactionInformationDocuments,
-                (int) RoleType.TransactionInformationScrapyardLoadTruck,
-                (int) RoleType.MaintenanceNumbersNuIii,
-                (int) RoleType.MaintenanceClassFeCommonList,
-                (int) RoleType.SystemVariables,
-                (int) RoleType.EditorAndDesignerScreenLayoutType1,
-                (int) RoleType.EditorAndDesignerScreenLayoutType2,
-                (int) RoleType.AccessButtonMenuDesigner,
-                (int) RoleType.MaintenanceDrawers,
-                (int) RoleType.ExportImportPurchasePrice,
-                (int) RoleType.EditorAndDesignerHoldDescriptions,
-                (int) RoleType.EditorAndDesignerCommoditiesManage,
-                (int) RoleType.TransactionDisclaimer,
-                (int) RoleType.TransactionControlPayment,
-                (int) RoleType.TransactionControlItem,
-                (int) RoleType.EditorAndDesignerRewards,
-                (int) RoleType.EditLanguages,
-                (int) RoleType.InventoryMaster,
-                (int) RoleType.ContractMaintenance,
-                (int) RoleType.CurrencyListMaintenance,
-                (int) RoleType.ExportImportInventoryPrice,
-                (int) RoleType.ContractEntryAndInquiry,
-                (int) RoleType.BackOfficeAdministrator,
-                (int) RoleType.ViewBuyDashboard,
-                (int) RoleType.ViewDispatch,
-                (int) RoleType.LocalComputerSettingsMaintenance,
-                (int) RoleType.SalesTaxMaintenance
+                (int) RoleType.Assign_Role,
+                (int) RoleType.User_Menu,
+                (int) RoleType.Add_Role,
+                (int) RoleType.Scrap_Buying,
+                (int) RoleType.Shipping_Menu,
+                (int) RoleType.See_Admin_Menu,
+                (int) RoleType.Inventory_Menu,
+                (int) RoleType.Yard_Information,
+                (int) RoleType.Customer_Master_File,
+                (int) RoleType.Commodity_Maintenance,
+                (int) RoleType.System_Variables_Menu,
+                (int) RoleType.User_Defined_List_Display,
+                (int) RoleType.User_Defined_List_Edit,
+                (int) RoleType.Button_Menu_Designer,
+                (int) RoleType.Drawer_Maintenance,
+                (int) RoleType.Export_And_Import_Purchase_Price,
+                (int) RoleType.Edit_Hold_Descriptions,
+                (int) RoleType.Units_Of_Measure_Edits,
+                (int) RoleType.Disclaimer_Rules,
+                (int) RoleType.Payment_Rules,
+                (int) RoleType.Ticket_Item_Rules,
+                (int) RoleType.Reward_Maintenance,
+                (int) RoleType.Edit_Languages,
+                (int) RoleType.Inventory_Master,
+                (int) RoleType.Contract_Maintenance,
+                (int) RoleType.Currency_Maintenance,
+                (int) RoleType.Export_And_Import_Inventory_Price,
+                (int) RoleType.Contract_List,
+                (int) RoleType.Back_Office_Menu,
+                (int) RoleType.View_Buy_Dashboard,
+                (int) RoleType.Dispatch_Menu,
+                (int) RoleType.Local_Computer_Settings,
+                (int) RoleType.Sales_Tax
             };
         }
 
@@ -186,114 +186,114 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     // Identifiers with no case here are ignored silently.
                     switch ((RoleType)permission.RoleIdentifier)
                     {
-                        case RoleType.AssignPermissions:
+                        case RoleType.Assign_Role:
                             AssignRole = permission.RolePermission;
                             break;
-                        case RoleType.MaintenanceUserDbi:
+                        case RoleType.User_Menu:
                             UserMenu = permission.RolePermission;
                             break;
                         // This role drives InventoryMenu, not a documents flag; the mapping is by
                         // role, not by name.
-                        case RoleType.TransactionInformationDocuments:
+                        case RoleType.Inventory_Menu:
                             InventoryMenu = permission.RolePermission;
                             break;
-                        case RoleType.MaintenanceMaintenance:
+                        case RoleType.Add_Role:
                             AddRole = permission.RolePermission;
                             break;
-                        case RoleType.TransactionScrapBuy:
+                        case RoleType.Scrap_Buying:
                             ScrapBuying = permission.RolePermission;
                             break;
-                        case RoleType.MaintenanceTransfer:
+                        case RoleType.Shipping_Menu:
                             ShippingMenu = permission.RolePermission;
                             break;
-                        case RoleType.Administrator:
+                        case RoleType.See_Admin_Menu:
                             SeeAdminMenu = permission.RolePermission;
                             break;
-                        case RoleType.TransactionInformationScrapyardLoadTruck:
+                        case RoleType.Yard_Information:
                             YardMenu = permission.RolePermission;
                             break;
-                        case RoleType.MaintenanceNumbersNuIii:
+                        case RoleType.Customer_Master_File:
                             CustomerMaster = permission.RolePermission;
                             break;
-                        case RoleType.MaintenanceClassFeCommonList:
+                        case RoleType.Commodity_Maintenance:
                             CommodityMaster = permission.RolePermission;
                             break;
-                        case RoleType.SystemVariables:
+                        case RoleType.System_Variables_Menu:
                             SystemVariablesMenu = permission.RolePermission;
                             break;
                         // Both screen layout roles feed one flag and can only turn it on. A false
                         // for one must not clear a true from the other, so both must be false for
                         // the menu to stay hidden (unless it was already set earlier).
-                        case RoleType.EditorAndDesignerScreenLayoutType1:
+                        case RoleType.User_Defined_List_Display:
                             if (permission.RolePermission)
                             {
                                 UserDefinedListMenu = true;
                             }
                             break;
-                        case RoleType.EditorAndDesignerScreenLayoutType2:
+                        case RoleType.User_Defined_List_Edit:
                             if (permission.RolePermission)
                             {
                                 UserDefinedListMenu = true;
                             }
                             break;
-                        case RoleType.AccessButtonMenuDesigner:
+                        case RoleType.Button_Menu_Designer:
                             ButtonMenuDesigner = permission.RolePermission;
                             break;
-                        case RoleType.MaintenanceDrawers:
+                        case RoleType.Drawer_Maintenance:
                             DrawerMaintenance = permission.RolePermission;
                             break;
-                        case RoleType.ExportImportPurchasePrice:
+                        case RoleType.Export_And_Import_Purchase_Price:
                             ExportImportPurchasePrice = permission.RolePermission;
                             break;
-                        case RoleType.EditorAndDesignerHoldDescriptions:
+                        case RoleType.Edit_Hold_Descriptions:
                             EditHoldDescriptions = permission.RolePermission;
                             break;
-                        case RoleType.EditorAndDesignerCommoditiesManage:
+                        case RoleType.Units_Of_Measure_Edits:
                             UnitsOfMeasureEdit = permission.RolePermission;
                             break;
-                        case RoleType.TransactionDisclaimer:
+                        case RoleType.Disclaimer_Rules:
                             DisclaimerRules = permission.RolePermission;
                             break;
-                        case RoleType.TransactionControlPayment:
+                        case RoleType.Payment_Rules:
                             PaymentRules = permission.RolePermission;
                             break;
-                        case RoleType.TransactionControlItem:
+                        case RoleType.Ticket_Item_Rules:
                             TicketItemRules = permission.RolePermission;
                             break;
-                        case RoleType.EditorAndDesignerRewards:
+                        case RoleType.Reward_Maintenance:
                             RewardMaintenance = permission.RolePermission;
                             break;
-                        case RoleType.EditLanguages:
+                        case RoleType.Edit_Languages:
                             EditLanguages = permission.RolePermission;
                             break;
-                        case RoleType.InventoryMaster:
+                        case RoleType.Inventory_Master:
                             InventoryMaster = permission.RolePermission;
                             break;
-                        case RoleType.ContractMaintenance:
+                        case RoleType.Contract_Maintenance:
                             ContractMaintenance = permission.RolePermission;
                             break;
-                        case RoleType.CurrencyListMaintenance:
+                        case RoleType.Currency_Maintenance:
                             CurrencyMaintenance = permission.RolePermission;
                             break;
-                        case RoleType.ExportImportInventoryPrice:
+                        case RoleType.Export_And_Import_Inventory_Price:
                             ExportImportInventoryPrice = permission.RolePermission;
                             break;
-                        case RoleType.ContractEntryAndInquiry:
+                        case RoleType.Contract_List:
                             ContractList = permission.RolePermission;
                             break;
-                        case RoleType.BackOfficeAdministrator:
+                        case RoleType.Back_Office_Menu:
                             BackOffice = permission.RolePermission;
                             break;
-                        case RoleType.ViewBuyDashboard:
+                        case RoleType.View_Buy_Dashboard:
                             ViewBuyDashboard = permission.RolePermission;
                             break;
-                        case RoleType.ViewDispatch:
+                        case RoleType.Dispatch_Menu:
                             ViewDispatch = permission.RolePermission;
                             break;
-                        case RoleType.LocalComputerSettingsMaintenance:
+                        case RoleType.Local_Computer_Settings:
                             LocalComputerSettings = permission.RolePermission;
                             break;
-                        case RoleType.SalesTaxMaintenance:
+                        case RoleType.Sales_Tax:
                             SalesTax = permission.RolePermission;
                             break;
                     }

@@ -86,10 +86,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             var retVal = meters;
             switch (unit)
             {
-                case DistanceType.Mile:
+                case DistanceType.Mi:
                     retVal = meters/1609.344;
                     break;
-                case DistanceType.Kilometer:
+                case DistanceType.Ki:
                     retVal = meters/1000;
                     break;
             }

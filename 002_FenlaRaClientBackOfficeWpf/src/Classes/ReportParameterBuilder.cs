@@ -696,7 +696,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(userSelector);
                     break;
 
-                case ReportParameterControlTypes.DrawerFilter:
+                case ReportParameterControlTypes.PickDrawer:
                     var drawerSelector = CreateStackPanelMultiSelect("DrawersName", "Select Drawers", "GetDrawerCommand");
                     stack.Children.Add(drawerSelector);
                     break;
@@ -770,7 +770,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(companyTypeFilter);
                     break;
 
-                case ReportParameterControlTypes.BuyCustomerTypeFilter:
+                case ReportParameterControlTypes.BuyCustomerType:
                     var buyCustomerTypeFilter = CreateComboBox("BuyCustomerTypeFilter", "CustomerTypeFilterList");
                     buyCustomerTypeFilter.SelectedIndex = GetEnumIndex<BuyCustomerType>(parameter);
                     stack.Children.Add(buyCustomerTypeFilter);
@@ -921,7 +921,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(parameterContainerOrderByFilter);
                     break;
 
-                case ReportParameterControlTypes.ContainerFilter:
+                case ReportParameterControlTypes.PickContainer:
                     var containerFilter = CreateStackPanelMultiSelect("SelectedContainerName", "Select Container", "GetContainerCommand");
                     stack.Children.Add(containerFilter);
                     break;

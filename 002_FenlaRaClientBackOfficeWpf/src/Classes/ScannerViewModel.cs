@@ -627,7 +627,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                             {
                                 if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
                                 {
-                                    AddNewUdlv(UserDefinedType.EyeColor, new UserDefinedListValueInformation
+                                    AddNewUdlv(UserDefinedType.EyeColors, new UserDefinedListValueInformation
                                     {
                                         CodeValue = scanViewModel.EyeColor
                                     });
@@ -696,7 +696,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     model.LoadListForScannerViewModel();
                     switch (udtype)
                     {
-                        case UserDefinedType.EyeColor:
+                        case UserDefinedType.EyeColors:
                             var eye = model.EyeColorList.FirstOrDefault(h => string.Equals(h.CodeValue, value.CodeValue, StringComparison.OrdinalIgnoreCase));
                             if (eye != null)
                             {

@@ -153,11 +153,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 		        // setting ForceVoidReasons is the only way these flags change during a load.
 		        ForceBookingVoidReasons = GetVoidReason(chars, VoidType.Booking);
 		        ForceContainerVoidReasons = GetVoidReason(chars, VoidType.Container);
-		        ForceTicketVoidReasons = GetVoidReason(chars, VoidType.Ticket);
-		        ForceTransferVoidReasons = GetVoidReason(chars, VoidType.Transfer);
-		        ForceShipmentVoidReasons = GetVoidReason(chars, VoidType.Shipment);
-		        ForceContractVoidReasons = GetVoidReason(chars, VoidType.Contract);
-		        ForceInvoiceVoidReasons = GetVoidReason(chars, VoidType.Invoice);
+		        ForceTicketVoidReasons = GetVoidReason(chars, VoidType.TicketHead);
+		        ForceTransferVoidReasons = GetVoidReason(chars, VoidType.TransferSentHead);
+		        ForceShipmentVoidReasons = GetVoidReason(chars, VoidType.ShipmentHead);
+		        ForceContractVoidReasons = GetVoidReason(chars, VoidType.ContractHead);
+		        ForceInvoiceVoidReasons = GetVoidReason(chars, VoidType.InvoiceHead);
 		        ForcePackVoidReasons = GetVoidReason(chars, VoidType.Pack);
 		        ForceTripVoidReasons = GetVoidReason(chars, VoidType.Trip);
 		        ForceWorkOrderVoidReasons = GetVoidReason(chars, VoidType.WorkOrder);
@@ -513,7 +513,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     // which start as null and false.
                     if (optionsResponse.ApplicationImages != null && optionsResponse.ApplicationImages.Any())
 					{
-					    var backgroundImage = optionsResponse.ApplicationImages.Where(image=>image.YardId==YardId&& image.ImageType==ApplicationImageType.BackgroundImage)
+					    var backgroundImage = optionsResponse.ApplicationImages.Where(image=>image.YardId==YardId&& image.ImageType==ApplicationImageType.BuyBackground)
 					        .FirstOrDefault();
                         if (backgroundImage != null)
                         {
@@ -522,7 +522,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                         }
                         
                         var payTicketImage = optionsResponse.ApplicationImages
-                            .Where(image => image.YardId == YardId && image.ImageType == ApplicationImageType.PayTicketImage)
+                            .Where(image => image.YardId == YardId && image.ImageType == ApplicationImageType.StandardImageForPayTicket)
                             .FirstOrDefault();
                         if (payTicketImage != null)
                         {
@@ -531,7 +531,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                         }
                         
                         var logoLarge = optionsResponse.ApplicationImages
-                            .Where(image => image.YardId == YardId && image.ImageType == ApplicationImageType.LogoImageLarge)
+                            .Where(image => image.YardId == YardId && image.ImageType == ApplicationImageType.SignaturePadImage)
                             .FirstOrDefault();
                         if (logoLarge != null)
                         {

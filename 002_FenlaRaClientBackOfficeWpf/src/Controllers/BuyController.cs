@@ -47,7 +47,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
         /// </summary>
         public CODE.Framework.Wpf.Mvvm.ActionResult UnvoidTicket()
         {
-            return View("TicketList", new TicketListViewModel(TicketHeaderStatus.Voided));
+            return View("TicketList", new TicketListViewModel(TicketHeaderStatus.Void));
         }
         
         public CODE.Framework.Wpf.Mvvm.ActionResult CustomerTicket()

@@ -40,7 +40,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
         public CODE.Framework.Wpf.Mvvm.ActionResult PosiPayReporting()
         {
             // Positive pay reuses the government report screen as a modal at base view level.
-            return ViewModal("Index", new GenerateReportViewModel(GovernmentReportTemplateType.PosiPay), CODE.Framework.Wpf.Mvvm.ViewLevel.BaseView);
+            return ViewModal("Index", new GenerateReportViewModel(GovernmentReportTemplateType.PosiPayCheck), CODE.Framework.Wpf.Mvvm.ViewLevel.BaseView);
         }
 
     }

@@ -36,12 +36,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers {
 		
 		public ActionResult PaymentRuleList()
         {
-            return View("RuleByCategory", new RuleByCategoryListViewModel(RuleCategory.PaymentRules), checkForChanges: false);
+            return View("RuleByCategory", new RuleByCategoryListViewModel(RuleCategory.Payment), checkForChanges: false);
         }
 
         public ActionResult TicketItemRuleList()
         {
-            return View("RuleByCategory", new RuleByCategoryListViewModel(RuleCategory.TicketItemRule), checkForChanges: false);
+            return View("RuleByCategory", new RuleByCategoryListViewModel(RuleCategory.TicketItem), checkForChanges: false);
         }
 
 		public ActionResult EditRuleByCategory(Guid ruleId, RuleCategory ruleCategory) {

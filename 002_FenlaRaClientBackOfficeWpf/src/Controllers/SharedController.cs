@@ -104,9 +104,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
 
         public ActionResult MenuLookupForInventory()
         {
-            // This differs from MenuLookup only by MenuType.ForInventory, where the others pass
+            // This differs from MenuLookup only by MenuType.Inventory, where the others pass
             // MenuType.Unset.
-            return ViewModal(new MenuLookupViewModel(MenuType.ForInventory, null));
+            return ViewModal(new MenuLookupViewModel(MenuType.Inventory, null));
         }
 
         public ActionResult SingleUserLookup()

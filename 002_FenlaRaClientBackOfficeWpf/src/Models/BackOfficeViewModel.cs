@@ -161,8 +161,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         {
             var roleIdList = new List<int>
             {                
-                (int) RoleType.ContractMaintenance,                
-                (int) RoleType.Yard2YardTransfer
+                (int) RoleType.Contract_Maintenance,                
+                (int) RoleType.Yard_to_Yard_Transfer
             };
 
             var rolePermissionList = Helper.LoadRolesPermissions(roleIdList);
@@ -172,11 +172,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                 switch ((RoleType)sd.RoleIdentifier)
                 {                        
 
-                    case RoleType.ContractMaintenance:
+                    case RoleType.Contract_Maintenance:
                         _contractMaintenance = sd.RolePermission;
                         break;
 
-                    case RoleType.Yard2YardTransfer:
+                    case RoleType.Yard_to_Yard_Transfer:
                         _yard2YardTransfer = sd.RolePermission;
                         break;
 

@@ -633,7 +633,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         {
             var tmplist = new ObservableCollection<FormCategoryDataModel>();
             var list = EnumSupport.GetEnumForBinding<FormType>();
-            list.Where(itm => itm.ItemType == FormType.YardTicket || itm.ItemType == FormType.ScalePurchaseTicket || itm.ItemType == FormType.WeightOnlyTicket || itm.ItemType == FormType.PoliceTicket).ToList()
+            list.Where(itm => itm.ItemType == FormType.Yard_Ticket || itm.ItemType == FormType.Scale_Purchase_Ticket || itm.ItemType == FormType.Weight_Only_Ticket || itm.ItemType == FormType.Police_Ticket).ToList()
                 .ForEach(itm => list.Remove(itm));
             foreach (var item in list)
             {
@@ -702,7 +702,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             if (SelectedFormCategory != null)
             {
                 var formType = FormTypeList2.FirstOrDefault(itm => (FormType) itm.ItemType == SelectedFormCategory.FormCategory.FormType);
-                SelectedFormType2 = formType == null ? FormTypeList2.FirstOrDefault(itm => (FormType) itm.ItemType == FormType.Unassigned) : FormTypeList2.FirstOrDefault(itm => (FormType) itm.ItemType == (FormType) formType.ItemType);
+                SelectedFormType2 = formType == null ? FormTypeList2.FirstOrDefault(itm => (FormType) itm.ItemType == FormType.Not_A_Form) : FormTypeList2.FirstOrDefault(itm => (FormType) itm.ItemType == (FormType) formType.ItemType);
             }
 
             if (SelectedCategory2 != null)
@@ -930,7 +930,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                                                 model.ParameterTypes = new List<FormParameterType>();
                                                 form.ParameterTypes.ForEach(par => model.ParameterTypes.Add((FormParameterType) par));
                                             }
-                                            model.FormType = !form.FormType.HasValue ? FormType.Unassigned : (FormType) form.FormType.Value;
+                                            model.FormType = !form.FormType.HasValue ? FormType.Not_A_Form : (FormType) form.FormType.Value;
                                             Reports.Add(model);
                                         }
                                         // The view is replaced with a list sorted by name without
@@ -1517,7 +1517,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             AsyncWorker.Execute(() => GetTicketViewList(new GetTicketViewListRequest
                                                         {
                                                             SettingsId = ProfileData.Id,
-                                                            TicketView = TicketViewType.Buy
+                                                            TicketView = TicketViewType.Buying
                                                         }),
                                 response =>
                                 {
@@ -1533,7 +1533,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             AsyncWorker.Execute(() => GetTicketViewList(new GetTicketViewListRequest
                                                         {
                                                             SettingsId = ProfileData.Id,
-                                                            TicketView = TicketViewType.Ship
+                                                            TicketView = TicketViewType.Shipping
                                                         }),
                                 response =>
                                 {
@@ -1710,107 +1710,107 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             if(report==null)
                 return;
 
-            if (SelectedForm == FormIdentifier.YardForm)
+            if (SelectedForm == FormIdentifier.YardTicket)
             {
                 LocalComputerSettingsData.YardTicketReportName = report.Name;
                 LocalComputerSettingsData.YardTicketReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.ScalePurchaseForm)
+            if (SelectedForm == FormIdentifier.ScalePurchaseTicket)
             {
                 LocalComputerSettingsData.ScalePurchaseReportName = report.Name;
                 LocalComputerSettingsData.ScalePurchaseTicketReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.WeightOnlyForm)
+            if (SelectedForm == FormIdentifier.WeightOnlyTicket)
             {
                 LocalComputerSettingsData.WeightOnlyTicketReportName = report.Name;
                 LocalComputerSettingsData.WeightOnlyTicketReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.PoliceForm)
+            if (SelectedForm == FormIdentifier.PoliceTicket)
             {
                 LocalComputerSettingsData.PoliceTicketReportName = report.Name;
                 LocalComputerSettingsData.PoliceTicketReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.CashierReceiptForm)
+            if (SelectedForm == FormIdentifier.CashierReceipt)
             {
                 LocalComputerSettingsData.CashierReceiptReportName = report.Name;
                 LocalComputerSettingsData.CashierReceiptReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.RemittanceAdviceForm)
+            if (SelectedForm == FormIdentifier.RemittanceAdvice)
             {
                 LocalComputerSettingsData.RemittanceAdviceReportName = report.Name;
                 LocalComputerSettingsData.RemittanceAdviceReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.AddRemoveForm)
+            if (SelectedForm == FormIdentifier.AddRemove)
             {
                 LocalComputerSettingsData.AddRemoveReportName = report.Name;
                 LocalComputerSettingsData.AddRemoveCashReportId = report.Id;
             }
 
-            if (SelectedForm == FormIdentifier.InvoiceForm)
+            if (SelectedForm == FormIdentifier.Invoice)
             {
                 LocalComputerSettingsData.InvoiceSearchReportName = report.Name;
                 LocalComputerSettingsData.InvoiceReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.SalesOrderForm)
+            if (SelectedForm == FormIdentifier.SalesOrder)
             {
                 LocalComputerSettingsData.SalesOrderReportName = report.Name;
                 LocalComputerSettingsData.SalesOrderReportId = report.Id;
             }
 
-            if (SelectedForm == FormIdentifier.HoldShipmentForm)
+            if (SelectedForm == FormIdentifier.HoldShipment)
             {
                 LocalComputerSettingsData.HoldShipmentReportName = report.Name;
                 LocalComputerSettingsData.HoldShipmentReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.DeliveryTicketForm)
+            if (SelectedForm == FormIdentifier.DeliveryTicket)
             {
                 LocalComputerSettingsData.DeliveryTicketReportName = report.Name;
                 LocalComputerSettingsData.DeliveryTicketReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.PackingListForm)
+            if (SelectedForm == FormIdentifier.PackingList)
             {
                 LocalComputerSettingsData.PackingListReportName = report.Name;
                 LocalComputerSettingsData.PackingListReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.SalesInvoiceForm)
+            if (SelectedForm == FormIdentifier.SalesInvoice)
             {
                 LocalComputerSettingsData.SalesInvoiceReportName = report.Name;
                 LocalComputerSettingsData.SalesInvoiceReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.HoldTagForm)
+            if (SelectedForm == FormIdentifier.HoldTag)
             {
                 LocalComputerSettingsData.HoldTagReportName = report.Name;
                 LocalComputerSettingsData.HoldTagReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.InventoryTagForm)
+            if (SelectedForm == FormIdentifier.InventoryTag)
             {
                 LocalComputerSettingsData.InventoryTagReportName = report.Name;
                 LocalComputerSettingsData.InventoryTagReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.DispatchTripTicketForm)
+            if (SelectedForm == FormIdentifier.DispatchTripTicket)
             {
                 LocalComputerSettingsData.DispatchTripTicketReportName = report.Name;
                 LocalComputerSettingsData.DispatchTripTicketReportId = report.Id;
             }
 
-            if (SelectedForm == FormIdentifier.DispatchWorkOrderForm)
+            if (SelectedForm == FormIdentifier.DispatchWorkOrder)
             {
                 LocalComputerSettingsData.DispatchWorkOrderReportName = report.Name;
                 LocalComputerSettingsData.DispatchWorkOrderTicketReportId = report.Id;
             }
 
-            if (SelectedForm == FormIdentifier.DispatchAgreementForm)
+            if (SelectedForm == FormIdentifier.DispatchAgreement)
             {
                 LocalComputerSettingsData.DispatchAgreementReportName = report.Name;
                 LocalComputerSettingsData.DispatchAgreementReportId = report.Id;
             }
 
-            if (SelectedForm == FormIdentifier.VinForm)
+            if (SelectedForm == FormIdentifier.VinReport)
             {
                 LocalComputerSettingsData.VinFormReportName = report.Name;
                 LocalComputerSettingsData.VinFormReportId = report.Id;
             }
-            if (SelectedForm == FormIdentifier.ContainerTagForm)
+            if (SelectedForm == FormIdentifier.ContainerTag)
             {
                 LocalComputerSettingsData.ContainerTagReportName = report.Name;
                 LocalComputerSettingsData.ContainerTagReportId = report.Id;

@@ -225,7 +225,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             return GetRolesPermission(new GetRolesPermissionRequest
             {
                 YardId = YardOptions.YardId,
-                RoleIdentifiers = new List<int> { (int)RoleType.CanViewOnlyAssignedSettings }
+                RoleIdentifiers = new List<int> { (int)RoleType.Can_View_Only_Assigned_Settings }
             });
         }
 
@@ -244,7 +244,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                 var roleType = (RoleType) rolePermission.RoleIdentifier;
                 switch (roleType)
                 {
-                    case RoleType.CanViewOnlyAssignedSettings:
+                    case RoleType.Can_View_Only_Assigned_Settings:
                         _canViewOnlyAssignedSettings = rolePermission.RolePermission;
                         break;
                 }

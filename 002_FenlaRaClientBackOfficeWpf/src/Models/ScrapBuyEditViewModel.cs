@@ -48,8 +48,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         /// </summary>
         private TicketSettingsDataViewModel _viewclosed = new TicketSettingsDataViewModel
                                                               {
-                                                                  TicketView = TicketViewType.ScrapBuying, 
-                                                                  ViewStyle = ViewStyleType.PurchasesScalingOut
+                                                                  TicketView = TicketViewType.Buying, 
+                                                                  ViewStyle = ViewStyleType.BuyingClosed
                                                               };
 
         /// <summary>
@@ -57,14 +57,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         /// </summary>
         private TicketSettingsDataViewModel _viewheld = new TicketSettingsDataViewModel
                                                             {
-                                                                TicketView = TicketViewType.ScrapBuying, 
-                                                                ViewStyle = ViewStyleType.PurchasesScalingIn
+                                                                TicketView = TicketViewType.Buying, 
+                                                                ViewStyle = ViewStyleType.BuyingHeld
                                                             };
 
         private TicketSettingsDataViewModel _viewpaid = new TicketSettingsDataViewModel
                                                             {
-                                                                TicketView = TicketViewType.ScrapBuying, 
-                                                                ViewStyle = ViewStyleType.PurchasesPayOut
+                                                                TicketView = TicketViewType.Buying, 
+                                                                ViewStyle = ViewStyleType.BuyingPaid
                                                             };
 
         /// <summary>
@@ -180,14 +180,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         public void LoadData(Guid settingsid)
         {
             AsyncWorker.Execute(
-                () => GetTicketViewList(new GetTicketViewListRequest { SettingsId = settingsid, TicketView = TicketViewType.ScrapBuying }),
+                () => GetTicketViewList(new GetTicketViewListRequest { SettingsId = settingsid, TicketView = TicketViewType.Buying }),
                 (response) =>
                 {
                     if (response.Success)
                     {
-                        this.SetTicketSettingsByType(ViewStyleType.PurchasesScalingIn, ViewHeld, response.SettingsTicketView);
-                        this.SetTicketSettingsByType(ViewStyleType.PurchasesScalingOut, ViewClosed, response.SettingsTicketView);
-                        this.SetTicketSettingsByType(ViewStyleType.PurchasesPayOut, ViewPaid, response.SettingsTicketView);
+                        this.SetTicketSettingsByType(ViewStyleType.BuyingHeld, ViewHeld, response.SettingsTicketView);
+                        this.SetTicketSettingsByType(ViewStyleType.BuyingClosed, ViewClosed, response.SettingsTicketView);
+                        this.SetTicketSettingsByType(ViewStyleType.BuyingPaid, ViewPaid, response.SettingsTicketView);
                         // An empty property name tells bindings that every property may have
                         // changed, since the three views were changed in place.
                         this.NotifyChanged(string.Empty);
@@ -210,7 +210,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             {
                 switch (type)
                 {
-                    case ViewStyleType.PurchasesScalingIn:
+                    case ViewStyleType.BuyingHeld:
                         // Defaults for every style show the customer image, four buttons and one
                         // descending sort. The paid view also limits the list to the current date.
                         model.DisplayCustomerImage = true;
@@ -220,7 +220,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                         SetDisplayField(model, "DeliveryVehicle");
                         SetSortByField(model, "TicketNumber", SortOrderType.Descending);
                         break;
-                    case ViewStyleType.PurchasesScalingOut:
+                    case ViewStyleType.BuyingClosed:
                         model.DisplayCustomerImage = true;
                         SetDisplayField(model, "HoldDescription");
                         SetDisplayField(model, "CompanyName");
@@ -228,7 +228,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                         SetDisplayField(model, "DeliveryVehicle");
                         SetSortByField(model, "DateTimeOut", SortOrderType.Descending);
                         break;
-                    case ViewStyleType.PurchasesPayOut:
+                    case ViewStyleType.BuyingPaid:
                         model.DisplayCustomerImage = true;
                         model.CurrentDateOnly = true;
                         SetDisplayField(model, "HoldDescription");

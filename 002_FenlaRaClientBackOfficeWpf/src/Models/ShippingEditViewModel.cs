@@ -408,7 +408,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             Id = Guid.NewGuid();
             SettingsId = Guid.Empty;
             TicketView = TicketViewType.InProgress;
-            ViewStyle = ViewStyleType.InProgress;
+            ViewStyle = ViewStyleType.ShippingHeld;
             Sequence = 0;
             CurrentDateOnly = false;
             ThisScaleOnly = false;

@@ -658,7 +658,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Utilities
                         command.InventoryId = null;
                         command.CommodityId = null;
                         command.GoToMenuId = null;
-                        command.BehaviorType = TouchViewActionBehavior.None;
+                        command.BehaviorType = TouchViewActionBehavior.NoAction;
                         // Background and foreground get the same colour, so the emptied button
                         // shows no visible caption colour.
                         command.BackgroundColor = Application.Current.Resources["CODE.Framework-Application-BackgroundColor4"].ToString();

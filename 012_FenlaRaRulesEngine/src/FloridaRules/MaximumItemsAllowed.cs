@@ -225,13 +225,13 @@ namespace FenlaRa.RulesEngine.FloridaRules
                     {
                         var rule = new RulePurchaseItemInformation
                         {
-                            RuleStatus = RuleEvaluationStatus.Fail,
+                            RuleStatus = RuleEvaluationStatus.Failed,
                             RuleMessage = responseStringBuilder.ToString()
                         };
 
                         // A failure marks the whole response as failed, not only this rule's
                         // entry.
-                        response.StatusLevel = RuleEvaluationStatus.Fail; //fail the entire ticket because of this rule
+                        response.StatusLevel = RuleEvaluationStatus.Failed; //fail the entire ticket because of this rule
                         response.PurchaseItemRules.Add(rule);
                     }
                     else

@@ -102,7 +102,7 @@ namespace FenlaRa.RulesEngine.GeorgiaRules
                         if (request.TicketInfo.VehicleMakeId == Guid.Empty)
                         {
                             commodity.RuleMessage = "No Delivery Vehicle is currently selected";
-                            commodity.RuleStatus = RuleEvaluationStatus.Failure;
+                            commodity.RuleStatus = RuleEvaluationStatus.Failed;
                         }
                     }
                 }

@@ -101,7 +101,7 @@ namespace FenlaRa.RulesEngine.GeorgiaRules
                         ruleResult.RuleMessage += "Zero tare weight on commodity " + item.PrintDescription + "\r\n";
                     }
                     // If any items were found
-                    if (emptyTareWeightItems.Any()) ruleResult.RuleStatus = RuleEvaluationStatus.Failure;
+                    if (emptyTareWeightItems.Any()) ruleResult.RuleStatus = RuleEvaluationStatus.Failed;
                 }
                 // Any exception, such as a null LineItems, is only logged, and nothing is added
                 // for this rule.

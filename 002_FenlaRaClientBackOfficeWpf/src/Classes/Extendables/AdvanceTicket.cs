@@ -30,7 +30,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Extendables
             {
                 Id = AdvanceData.NewTicketId,
                 RelatedTicketHeadId = AdvanceData.OriginatingTicketId,
-                TicketStatus = TicketHeaderStatus.Held,
+                TicketStatus = TicketHeaderStatus.Hold,
                 YardId = YardOptions.YardId,
                 YardName = YardOptions.YardName,
                 CustomerId = AdvanceData.CustomerId,

@@ -99,16 +99,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Mapping
     {
       switch (_addressType)
       {
-          case AddressType.YardContainer:
+          case AddressType.Container:
           SetIconContainerColor(brushColor);
           break;
-        case AddressType.YardTruck:
+        case AddressType.Truck:
           SetIconTruckColor(brushColor);
           break;
         case AddressType.YardLocation:
           SetIconYardLocationColor(brushColor);
           break;
-        case AddressType.CustomerLocation:
+        case AddressType.Customer:
           SetIconCustomerLocationColor(brushColor);
           break;
         case AddressType.Yard:

@@ -106,7 +106,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Sessions
                         {
                             ViewActions = new List<IViewAction>
                                         {
-                                            new ViewAction(Helper.GetTextOptionsText(TextBindingName.CLOSE), false, (action, o) => closeAction())
+                                            new ViewAction(Helper.GetTextOptionsText(TextBindingName.Close), false, (action, o) => closeAction())
                                         }
                         });
 
@@ -126,9 +126,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Sessions
                         viewActions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.OVERRIDE), false, (action, o) => overrideAction()));
 
                     if (closeAction != null)
-                        viewActions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.CLOSE), false, (action, o) => closeAction()));
+                        viewActions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Close), false, (action, o) => closeAction()));
                     else
-                        viewActions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.CLOSE), false, (action, o) => { }));
+                        viewActions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Close), false, (action, o) => { }));
 
                     UnableToObtainSessionHandler(
                         null,
@@ -197,7 +197,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Sessions
                 return true;
             if (request.SessionId == Guid.Empty)
                 return true;
-            if (request.SessionType != (int)SessionType.Normal)
+            if (request.SessionType != (int)SessionType.Edit_Release)
                 return true;
 
             return InactivateSession(request.ModelId);
@@ -282,7 +282,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Sessions
             if (OnIsSessionValidDetermined != null)
                 OnIsSessionValidDetermined(new List<IViewAction>
                             {
-                                new ViewAction(Helper.GetTextOptionsText(TextBindingName.CLOSE), false, (action, o) => currentSession.CloseModel() )
+                                new ViewAction(Helper.GetTextOptionsText(TextBindingName.Close), false, (action, o) => currentSession.CloseModel() )
                             }, new ValueArgs<GetIsSessionValidResponse> { Value = outPut });
 
             return outPut.IsSessionValid;

@@ -29,7 +29,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach {
         public string TestLabel { get { return Helper.GetTextOptionsText(TextBindingName.NachaTestLabel); } }
         public string TransferDateLabel { get { return Helper.GetTextOptionsText(TextBindingName.TransferDate); } }
         public string UserLabel { get { return Helper.GetTextOptionsText(TextBindingName.UserLabel); } }
-        public string UserNameLabel { get { return Helper.GetTextOptionsText(TextBindingName.UserName); } }
+        public string UserNameLabel { get { return Helper.GetTextOptionsText(TextBindingName.Username); } }
         public string YardLabel { get { return Helper.GetTextOptionsText(TextBindingName.Yard); } }
     }
 }

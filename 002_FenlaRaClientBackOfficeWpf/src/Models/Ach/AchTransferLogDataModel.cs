@@ -35,7 +35,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach {
             TransferDate = DateTime.Now;
             // Check-number bounds stay at zero while the filter is PaidDateRange. They only carry
             // values under a check-number filter.
-            AchTransferFilter = AchTransferFilter.PaidDateRange;
+            AchTransferFilter = AchTransferFilter.Date;
             StartDate = DateTime.Now;
             EndDate = DateTime.Now;
             StartCheckNumber = 0;

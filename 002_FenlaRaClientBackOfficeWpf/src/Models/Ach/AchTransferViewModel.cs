@@ -539,11 +539,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach
                             TransferDate = transferDate,
                             AchTransferFilter = SelectedAchTransferFilter,
                             StartDate =
-                                SelectedAchTransferFilter == AchTransferFilter.Dates
+                                SelectedAchTransferFilter == AchTransferFilter.Date
                                     ? StartDate
                                     : checksForAchTransfer.Checks.Min(x => x.CheckDate),
                             EndDate =
-                                SelectedAchTransferFilter == AchTransferFilter.Dates
+                                SelectedAchTransferFilter == AchTransferFilter.Date
                                     ? EndDate
                                     : checksForAchTransfer.Checks.Max(x => x.CheckDate),
                             StartCheckNumber = checksForAchTransfer.Checks.Min(x => x.CheckNumber),
@@ -612,13 +612,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach
 
                     // Dates are only checked for order. A StartDate of DateTime.MinValue means no
                     // lower bound.
-                    if ((filter == AchTransferFilter.Dates) && (startDate > endDate))
+                    if ((filter == AchTransferFilter.Date) && (startDate > endDate))
                     {
                         response.FailureMessage = "The start date cannot be after the end date";
                         return response;
                     }
 
-                    if (filter == AchTransferFilter.CheckNumber)
+                    if (filter == AchTransferFilter.Check_Number)
                     {
                         // An empty check number becomes -1, the marker for an open bound. A
                         // non-empty value must parse as a non-negative Int64.
@@ -833,7 +833,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach
             AchTransferFilterTypes =
                 new ObservableCollection<EnumsForBinding<AchTransferFilter>>(
                     EnumSupport.GetEnumForBinding<AchTransferFilter>());
-            SelectedAchTransferFilter = AchTransferFilter.Dates;
+            SelectedAchTransferFilter = AchTransferFilter.Date;
             StartDate = DateTime.MinValue;
             EndDate = DateTime.Now;
             StartCheckNumber = String.Empty;

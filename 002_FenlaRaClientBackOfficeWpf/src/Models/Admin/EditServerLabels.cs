@@ -112,7 +112,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
             get
             {
                 // This caption is labelled for removing an attached client.
-                return Helper.GetTextOptionsText(TextBindingName.REMOVE);
+                return Helper.GetTextOptionsText(TextBindingName.Remove);
             }
         }
 

@@ -180,7 +180,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
       AsyncWorker.Execute(() =>
           GetSystemVariable(new GetSystemVariableRequest()
           {
-            VariableType = (int)SystemVariableType.IsReplicatedEnvironment
+            VariableType = (int)SystemVariableType.Is_Replicated_Environment
           }),
         response =>
         {

@@ -64,7 +64,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
         private void LoadActions()
         {
             // Add Actions
-            EditUser = new ViewAction(Helper.GetTextOptionsText(TextBindingName.edit), execute: (a, o) =>
+            EditUser = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Edit), execute: (a, o) =>
             {
                 if (SelectedUser == null)
                 {

@@ -138,7 +138,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             {
                 _isGoToMenu = value;
                 if (_isGoToMenu)
-                    BehaviorType = TouchViewActionBehavior.GotoMenu;
+                    BehaviorType = TouchViewActionBehavior.GoToMenu;
                 NotifyChanged("IsGoToMenu");
             }
         }
@@ -778,7 +778,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
         {
             var response = await GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest
             {
-                UserDefined = UserDefinedType.InventoryReportGroup
+                UserDefined = UserDefinedType.InvenotryReportGroup
             });
             if (response.Success)
             {

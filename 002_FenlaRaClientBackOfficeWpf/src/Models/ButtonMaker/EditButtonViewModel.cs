@@ -235,7 +235,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
         {
             StandardColorsList = ColorPallet.Standard;
             _currentCaption = action.Caption;
-            IsSelectBehaviorType = action.BehaviorType == TouchViewActionBehavior.SelectOne;
+            IsSelectBehaviorType = action.BehaviorType == TouchViewActionBehavior.SelectItem;
             // Set before OverrideYardCaption because that setter recomputes CanOverride from
             // IsSelectBehaviorType, which must already be known.
             CanOverride = !IsSelectBehaviorType || action.OverrideYardCaption;

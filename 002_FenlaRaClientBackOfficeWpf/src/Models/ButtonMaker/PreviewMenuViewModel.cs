@@ -175,7 +175,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker {
             TouchActions.Add(new TouchViewAction("", TouchActionButtonClicked) {
               Row = rowCount,
               Column = columnCount,
-              BehaviorType = TouchViewActionBehavior.None,
+              BehaviorType = TouchViewActionBehavior.NoAction,
               BackgroundColor = Application.Current.Resources["CODE.Framework-Application-BackgroundColor4"].ToString(),
               MenuId = _currentMenuId ?? Guid.Empty
             });
@@ -225,7 +225,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker {
 
     private void LoadActions() {
       BackCommand = new ViewAction("Back", action: (a, o) => GoBack());
-      HomeCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.home), action: (a, o) => GoHome());
+      HomeCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Home), action: (a, o) => GoHome());
       RefreshActions();
     }
 

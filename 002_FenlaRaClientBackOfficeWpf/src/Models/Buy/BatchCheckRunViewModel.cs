@@ -413,7 +413,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                         },
                     new ReportParameterViewModel {ParameterName = "StartDate", ParameterType = ReportParameterControlTypes.Date, DateValue = Date, IsFilter = true},
                     new ReportParameterViewModel {ParameterName = "EndDate", ParameterType = ReportParameterControlTypes.Date, DateValue = Date, IsFilter = true},
-                    new ReportParameterViewModel{ParameterName = "DateFilter", ParameterType = ReportParameterControlTypes.Enum, EnumValue = (int)QuickDateType.All, IsFilter = true}
+                    new ReportParameterViewModel{ParameterName = "DateFilter", ParameterType = ReportParameterControlTypes.Enum, EnumValue = (int)QuickDateType.AllDates, IsFilter = true}
                 };
 
             Helper.PreviewReportById(Helper.LoadInternalReport("BatchCheckTicketApproval").ReportId,
@@ -620,7 +620,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     Address2 = custInfo.CheckAddress2,
                     CheckAccountId = CheckingAccount.Id,
                     CheckNumber = CheckingAccount.NextNo,
-                    CheckStatus = (int)CheckStatus.Printed,
+                    CheckStatus = (int)CheckStatus.Open,
                     City = custInfo.CheckCity,
                     Company = custInfo.CheckName,
                     CurrencyConversionFactor = CheckingAccount.CurrencyConversionFactor,
@@ -738,7 +738,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 NextNumberRequest = new GetNextNumberRequest
                 {
                     YardId = YardOptions.YardId,
-                    NumberType = NextNumberType.TicketHead
+                    NumberType = NextNumberType.Ticket
                 }
             });
 

@@ -499,7 +499,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             var r = RulesHelper.EvaluateRules(RuleEventType.CloseTicket, ticketInfo);
             // A rejection shows one box per purchase-item rule and then stops. Rules that warn
             // without rejecting let the close go on.
-            if (r.StatusLevel == RuleEvaluationStatus.Reject)
+            if (r.StatusLevel == RuleEvaluationStatus.Deny)
             {
                 foreach (var i in r.PurchaseItemRules)
                 {
@@ -522,7 +522,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             // Set before the procedure runs, so CloseTicketImplementation closes the ticket as
             // Completed.
-            this._closeTicketHeaderStatus = TicketHeaderStatus.Completed;
+            this._closeTicketHeaderStatus = TicketHeaderStatus.Closed;
             var closeTicketProcedure = new Buy.Models.CloseTicketProcedureViewModel(this.CloseTicketImplementation);
             closeTicketProcedure.Run(this);
         }

@@ -48,7 +48,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                                     if ((action as MessageBoxViewAction) != null) {
                                         var eventSinks = new ViewResultEventSinks();
                                         eventSinks.ViewClosed += ViewTicketClosed;
-                                        Controller.Action("Buy", "TicketListCustomerHeld", new { Id = custId, Status = TicketHeaderStatus.Held }, eventSinks);
+                                        Controller.Action("Buy", "TicketListCustomerHeld", new { Id = custId, Status = TicketHeaderStatus.Hold }, eventSinks);
                                     }
                                 }));
                                 buttons.Add(new MessageBoxViewAction("Continue", false, (action, o) => {

@@ -60,12 +60,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 new ReportParameterViewModel{ParameterName = "TicketNumber", TextValue = ticketNumber.ToString(), IsFilter = true, ParameterType = ReportParameterControlTypes.HiddenTextBox},
                 new ReportParameterViewModel{ParameterName = "TicketHeadId", GuidValue = ticketId, IsFilter = true, ParameterType = ReportParameterControlTypes.HiddenGuid},
                 new ReportParameterViewModel{ParameterName = "Printer", TextValue = printerName, Text1 = "scaleticket", ParameterType = ReportParameterControlTypes.HiddenTextBox},
-                new ReportParameterViewModel{ParameterName = "MobileSignature", BoolValue = ComputerSettings.MobileSignatureEnabled, ParameterType = ReportParameterControlTypes.Checkbox},
+                new ReportParameterViewModel{ParameterName = "MobileSignature", BoolValue = ComputerSettings.MobileSignatureEnabled, ParameterType = ReportParameterControlTypes.CheckBox},
                 new ReportParameterViewModel{ParameterName = "Disclaimer", TextValue = FormDisclaimer, ParameterType = ReportParameterControlTypes.HiddenMemo},
                 new ReportParameterViewModel{ParameterName = "YardMemo", TextValue = YardOptions.YardMemo, ParameterType = ReportParameterControlTypes.HiddenTextBox},
                 new ReportParameterViewModel{ParameterName = "NumberPrintCopies", TextValue = ComputerSettings.ScalePurchaseTicketPrintCopies.ToString(), ParameterType = ReportParameterControlTypes.HiddenTextBox},
                 new ReportParameterViewModel{ParameterName = "UserSeal", ImageValue = signature, ParameterType = ReportParameterControlTypes.HiddenImage},
-                new ReportParameterViewModel{ParameterName = "ArePricesIncluded", BoolValue = printPrices, ParameterType = ReportParameterControlTypes.Checkbox},
+                new ReportParameterViewModel{ParameterName = "ArePricesIncluded", BoolValue = printPrices, ParameterType = ReportParameterControlTypes.CheckBox},
             };
 
             Helper.PrintReportById(reportId.Value, reportParameterViewModel);
@@ -289,7 +289,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             // The ID image is saved only for a working ticket, and only when the yard option is on
             // and both an identification camera and a PDF directory are configured.
-            if (TicketInfo.TicketStatus == TicketHeaderStatus.Working && YardOptions.JpeggerSaveIdImageOnTicketClose && !String.IsNullOrEmpty(ComputerSettings.IdentificationCamera) && !String.IsNullOrEmpty(ComputerSettings.FormPdfDirectory))
+            if (TicketInfo.TicketStatus == TicketHeaderStatus.Open && YardOptions.JpeggerSaveIdImageOnTicketClose && !String.IsNullOrEmpty(ComputerSettings.IdentificationCamera) && !String.IsNullOrEmpty(ComputerSettings.FormPdfDirectory))
             {
                 SaveIdToJPegger();
             }

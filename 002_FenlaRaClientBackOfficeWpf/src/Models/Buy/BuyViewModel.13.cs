@@ -167,7 +167,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     BusyOverlay = true;
                     switch (YardOptions.BelmeVexServiceType)
                     {
-                        case BelmeVexServiceType.OhioDps:
+                        case BelmeVexServiceType.Ohio_Dps:
 
                             // The Ohio DPS request sends the birth date as year-month-day, for
                             // example 1980-03-07. Its driver license fields are sent separately.
@@ -287,7 +287,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
                             }
                             break;
-                        case BelmeVexServiceType.LeadsOnline:
+                        case BelmeVexServiceType.Leads_Online:
 
                             // The LeadsOnline request sends the birth date as month/day/year, for
                             // example 03/07/1980. First and last name are joined with one space,

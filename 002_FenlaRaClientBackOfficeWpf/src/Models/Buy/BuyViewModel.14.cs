@@ -336,8 +336,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 Id = TicketInfo.Id,
                 ReferenceNumber = TicketInfo.TicketNumber.ToString(),
-                ReferenceType = VoidType.Buy,
-                RoleIdentifier = RoleType.Ticket_Void_Administration
+                ReferenceType = VoidType.TicketHead,
+                RoleIdentifier = RoleType.Void_Tickets
             }, VoidTicketHandler, TicketInfo);
         }
 
@@ -408,12 +408,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             // closed-ticket list below uses the same rule.
             var eval = RulesHelper.EvaluateRules(RuleEventType.ProcessTicketList, ticketInformation);
 
-            if (eval.StatusLevel == RuleEvaluationStatus.Fail)
+            if (eval.StatusLevel == RuleEvaluationStatus.Failed)
                 return;
 
             var sinks = new ViewResultEventSinks();
             sinks.ViewClosed += ViewTicketClosed;
-            Controller.Action("Buy", "TicketList", new { ticketStatus = TicketHeaderStatus.OnHold }, sinks);
+            Controller.Action("Buy", "TicketList", new { ticketStatus = TicketHeaderStatus.Hold }, sinks);
         }
 
         private void ViewClosedTicket()
@@ -421,7 +421,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             var ticketInformation = GetTicketInformation();
             var eval = RulesHelper.EvaluateRules(RuleEventType.ProcessTicketList, ticketInformation);
 
-            if (eval.StatusLevel == RuleEvaluationStatus.Fail)
+            if (eval.StatusLevel == RuleEvaluationStatus.Failed)
                 return;
 
             var sinks = new ViewResultEventSinks();

@@ -27,7 +27,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             if (TicketInfo.FreightTicket == null) return;
             // Paid or partially paid freight tickets cannot be edited. They have to be voided and
             // recreated.
-            if (TicketInfo.FreightTicket.TicketStatus == (int)TicketHeaderStatus.PartiallyPaid || TicketInfo.FreightTicket.TicketStatus == (int)TicketHeaderStatus.Paid)
+            if (TicketInfo.FreightTicket.TicketStatus == (int)TicketHeaderStatus.Partial_Paid || TicketInfo.FreightTicket.TicketStatus == (int)TicketHeaderStatus.Paid)
             {
                 MessageBoxHelper.ShowWarning($"Freight ticket has been paid or partially paid already. Please void freight ticket: #{TicketInfo.FreightTicket.TicketNumber} and create another one.", Helper.GetTextOptionsText(TextBindingName.FreightTicket), MessageBoxButtons.OK);
                 return;
@@ -46,7 +46,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             }
 
             // A freight ticket voided in the modal means this ticket no longer has freight.
-            if (model.TicketInfo.TicketStatus == TicketHeaderStatus.Voided)
+            if (model.TicketInfo.TicketStatus == TicketHeaderStatus.Void)
             {
                 FreightExist = false;
             }
@@ -280,7 +280,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 TruckWeightData = truckWeightInfo,
                 ReferenceData = new WeightReferenceDataModel
                 {
-                    ReferenceType = WeightLogReferenceType.Ticket,
+                    ReferenceType = WeightLogReferenceType.TicketHead,
                     ReferenceId = TicketInfo.Id
                 }
             };
@@ -565,7 +565,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             TotalExtendedAmount = 0;
             // Only active items count toward the totals. Other items stay in LineItems but are not
             // refreshed here.
-            foreach (var item in LineItems.Where(item => item.TicketItemStatus == (int)TicketItemStatus.Active))
+            foreach (var item in LineItems.Where(item => item.TicketItemStatus == (int)TicketItemStatus.Closed))
             {
                 // Each tax entry is rounded to 2 places before summing, so the line tax is a sum
                 // of rounded amounts.

@@ -151,7 +151,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                 Table = "Images"
             };
 
-            if (scaleStyle == ScaleStyle.Gross || scaleStyle == ScaleStyle.Tare ||  scaleStyle == ScaleStyle.GrossTare)
+            if (scaleStyle == ScaleStyle.Gross_Weight || scaleStyle == ScaleStyle.Tare_Weight ||  scaleStyle == ScaleStyle.GrossTare)
             {
                 // The current line's sequence links the captured image to this gross or tare
                 // reading. It falls back to 0 when there is no sequence.
@@ -160,7 +160,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // && binds tighter than ||, so each clause is a separate case: the Gross, Tare or
             // GrossFinancialInterest style, with that weight already above 0, and the warning
             // setting on.
-            if (scaleStyle == ScaleStyle.Gross && SelectedLineItem.GrossWeight > 0 &&  ComputerSettings.WarnWeightChanged || scaleStyle == ScaleStyle.Tare && SelectedLineItem.TareWeight > 0 && ComputerSettings.WarnWeightChanged || scaleStyle == ScaleStyle.GrossFinancialInterest && SelectedLineItem.GrossWeight > 0 && ComputerSettings.WarnWeightChanged) {
+            if (scaleStyle == ScaleStyle.Gross_Weight && SelectedLineItem.GrossWeight > 0 &&  ComputerSettings.WarnWeightChanged || scaleStyle == ScaleStyle.Tare_Weight && SelectedLineItem.TareWeight > 0 && ComputerSettings.WarnWeightChanged || scaleStyle == ScaleStyle.GrossFinancialInterest && SelectedLineItem.GrossWeight > 0 && ComputerSettings.WarnWeightChanged) {
                 // The answer arrives in a callback, so the return below stops the scale from
                 // opening before the user confirms. Only Yes continues; No and Cancel leave the
                 // weights as they are.
@@ -182,11 +182,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
 
             switch (scaleStyle)
             {
-                case ScaleStyle.Gross:
+                case ScaleStyle.Gross_Weight:
 
                     itemGivenWeight = SelectedLineItem.GrossWeight;
                     break;
-                case ScaleStyle.Tare:
+                case ScaleStyle.Tare_Weight:
 
                     itemGivenWeight = SelectedLineItem.TareWeight;
                     break;
@@ -245,7 +245,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                 GrossOrQuantityValue = GetScaleStyleValue(scaleStyle),
                 ReferenceData = new WeightReferenceDataModel
                 {
-                    ReferenceType = WeightLogReferenceType.TicketLineItems,
+                    ReferenceType = WeightLogReferenceType.TicketItem,
                     ReferenceId = SelectedLineItem.Id
                 }
             };
@@ -341,14 +341,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             decimal oldNetWeight = SelectedLineItem.GrossWeight - SelectedLineItem.TareWeight;
             bool isDeductionChanged = SelectedLineItem.ItemDeductions.Any(deduct => deduct.DeductionType == 2 && deduct.TicketItemDeductionStatus == 0);
 
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross) {
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross_Weight) {
                 SelectedLineItem.GrossWeight = scaleViewModel.TotalWeight;
                 LastScaleSelected = scaleViewModel.SelectedOption;
                 SelectedLineItem.ScaleUsed = LastScaleSelected.Name;
                 SelectedLineItem.ScaleUnit = scaleViewModel.UnitsOfMeasure;
                 SelectedLineItem.ScaleGrossWeight = scaleViewModel.ScaleWeight;
             }
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare) {
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare_Weight) {
                 SelectedLineItem.TareWeight = scaleViewModel.TotalWeight;
                 LastScaleSelected = scaleViewModel.SelectedOption;
                 SelectedLineItem.ScaleUsed = LastScaleSelected.Name;

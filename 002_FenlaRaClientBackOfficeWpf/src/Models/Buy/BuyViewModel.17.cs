@@ -42,7 +42,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                         null, null, DispatcherPriority.ApplicationIdle);
                 }
             }
-            else if (evaluateRulesResponse.StatusLevel == RuleEvaluationStatus.MissingCertificates)
+            else if (evaluateRulesResponse.StatusLevel == RuleEvaluationStatus.CertificateRequired)
             {
                 // The ticket list is created lazily so the Contains checks and the Remove
                 // callbacks below always have a list.
@@ -269,7 +269,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 Id = Guid.NewGuid(),
                 CertificateTypeId = certTypeId,
-                Status = CertificateStatus.Current,
+                Status = CertificateStatus.Active,
                 LastPrinted = DateTime.Now
             };
             // No close sink is passed here, so okAction is handed to the scan view instead.

@@ -491,13 +491,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             // Only these roles are requested. Any other permission flag keeps its current value.
             var roleIdentifierList = new List<int>
             {
-                (int) RoleType.UnlockTickets,
-                (int) RoleType.CreateNewTicket,
-                (int) RoleType.ViewPaidTickets,
-                (int) RoleType.EditPrices,
-                (int) RoleType.PayTicket,
-                (int) RoleType.ShippingMenuFeatureAvailable,
-                (int) RoleType.YardToYardTransferAvailable,
+                (int) RoleType.Unlock_Ticket,
+                (int) RoleType.Create_New_Tickets,
+                (int) RoleType.View_Paid_Tickets,
+                (int) RoleType.Can_Change_Prices,
+                (int) RoleType.Pay_Tickets,
+                (int) RoleType.Shipping_Menu,
+                (int) RoleType.Yard_to_Yard_Transfer,
                 (int) RoleType.ModifyWOFlag
             };
             var roles = Classes.Helper.LoadRolesPermissions(roleIdentifierList);
@@ -507,25 +507,25 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 // is ignored.
                 switch ((RoleType)role.RoleIdentifier)
                 {
-                    case RoleType.UnlockTickets:
+                    case RoleType.Unlock_Ticket:
                         _canUnlockTicket = role.RolePermission;
                         break;
-                    case RoleType.CreateNewTicket:
+                    case RoleType.Create_New_Tickets:
                         _canCreateNewTicket = role.RolePermission;
                         break;
-                    case RoleType.ViewPaidTickets:
+                    case RoleType.View_Paid_Tickets:
                         _canViewPaidTicket = role.RolePermission;
                         break;
-                    case RoleType.EditPrices:
+                    case RoleType.Can_Change_Prices:
                         _canChangePrices = role.RolePermission;
                         break;
-                    case RoleType.PayTicket:
+                    case RoleType.Pay_Tickets:
                         _canPayTicket = role.RolePermission;
                         break;
-                    case RoleType.ShippingMenuFeatureAvailable:
+                    case RoleType.Shipping_Menu:
                         IsShippingMenuAvailable = role.RolePermission;
                         break;
-                    case RoleType.YardToYardTransferAvailable:
+                    case RoleType.Yard_to_Yard_Transfer:
                         IsYardToYardTransferAvailable = role.RolePermission;
                         break;
                     case RoleType.ModifyWOFlag:
@@ -533,7 +533,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                         break;
                 }
             }
-            var license = YardOptions.LicenseList.FirstOrDefault(t => t.SoftwareType == SoftwareModule.SellModule);
+            var license = YardOptions.LicenseList.FirstOrDefault(t => t.SoftwareType == SoftwareModule.Sell);
             // IsSellSideAvailable is only ever set to true here. A missing license leaves its
             // earlier value.
             if (license != null && license.HasLicense)

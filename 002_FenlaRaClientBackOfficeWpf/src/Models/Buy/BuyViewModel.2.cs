@@ -136,11 +136,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                                                 string.Empty, string.Empty, string.Empty);
 
             GrossWeightCmd = new CODE.Framework.Wpf.Mvvm.ViewAction("Gross Weight", false,
-                                                            (a, o) => GetScaleInput(ScaleStyle.Gross), (a, o) => (!_isVoidLineSelected && !TicketInfo.IsTruckPercent),
+                                                            (a, o) => GetScaleInput(ScaleStyle.Gross_Weight), (a, o) => (!_isVoidLineSelected && !TicketInfo.IsTruckPercent),
                                                             string.Empty, string.Empty, string.Empty);
 
             TareWeightCmd = new CODE.Framework.Wpf.Mvvm.ViewAction("Tare Weight", false,
-                                                            (a, o) => GetScaleInput(ScaleStyle.Tare), (a, o) => (!_isVoidLineSelected && !TicketInfo.IsTruckPercent),
+                                                            (a, o) => GetScaleInput(ScaleStyle.Tare_Weight), (a, o) => (!_isVoidLineSelected && !TicketInfo.IsTruckPercent),
                                                             string.Empty, string.Empty, string.Empty);
             DeductCmd = new CODE.Framework.Wpf.Mvvm.ViewAction("Deductions", false,
                                                                 (a, o) => GetDeductionInput(), (a, o) => (!_isVoidLineSelected && !TicketInfo.IsTruckPercent),
@@ -148,7 +148,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             // Truck weight entry stays enabled on truck-percent tickets, unlike the per-line
             // weight commands above.
             TruckWeightCmd = new CODE.Framework.Wpf.Mvvm.ViewAction("Truck Weight", false,
-                                                                (a, o) => ViewTruckWeight(ScaleStyle.Truck), (a, o) => true,
+                                                                (a, o) => ViewTruckWeight(ScaleStyle.Truck_weight), (a, o) => true,
                                                                 string.Empty, string.Empty, string.Empty);
             PayTicketCmd = new CODE.Framework.Wpf.Mvvm.ViewAction("Pay Ticket", false,
                                                                   (a, o) => PayTicket(), (a, o) => CanExecutePay(),

@@ -305,7 +305,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
       get
       {
         return SelectedLineItem != null
-          && SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Voided;
+          && SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Void;
       }
     }
 
@@ -649,12 +649,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         CanInventory();
 
         // Other item statuses leave the remove and unvoid buttons as they were.
-        if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Voided)
+        if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Void)
         {
           RemoveCommodityButtonVisibility = Visibility.Collapsed;
           UnvoidCommodityButtonVisibility = Visibility.Visible;
         }
-        else if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Active)
+        else if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Closed)
         {
           RemoveCommodityButtonVisibility = Visibility.Visible;
           UnvoidCommodityButtonVisibility = Visibility.Collapsed;

@@ -299,7 +299,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             }
             // The status is set to Held before the ticket is built, so the BeforeHoldTicket rules
             // see a held ticket.
-            TicketInfo.TicketStatus = TicketHeaderStatus.Held;
+            TicketInfo.TicketStatus = TicketHeaderStatus.Hold;
 
             var ticketheader = GetTicketInformation();
             EvaluateRulesResponse ruleEvaluation = RulesHelper.EvaluateRules(RuleEventType.BeforeHoldTicket, ticketheader,
@@ -365,7 +365,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 TicketInfo.Description = string.IsNullOrEmpty(model.DescriptionString)
                                             ? TicketInfo.Description
                                             : model.DescriptionString;
-                TicketInfo.TicketStatus = TicketHeaderStatus.Held;
+                TicketInfo.TicketStatus = TicketHeaderStatus.Hold;
 
                 var ticketheader = GetTicketInformation();
                 EvaluateRulesResponse ruleEvaluation = RulesHelper.EvaluateRules(RuleEventType.BeforeHoldTicket, ticketheader,

@@ -60,11 +60,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         private TicketInformation PrepareTicket(TicketInformation tkt)
         {
-            if(tkt.TicketStatus == TicketHeaderStatus.CancelledTicket)
+            if(tkt.TicketStatus == TicketHeaderStatus.Void)
             {
                 // Only active reward commodities count toward the points being taken back.
                 decimal rewards =
-                    LineItems.Where(itm => itm.TicketItemStatus == (int)TicketItemStatus.Active && itm.Commodity.IsReward).Sum(
+                    LineItems.Where(itm => itm.TicketItemStatus == (int)TicketItemStatus.Closed && itm.Commodity.IsReward).Sum(
                         item => item.PointsAwarded);
 
                 // Restoring the balance for a cancelled ticket. The two reward terms cancel, so
@@ -135,7 +135,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             // A cancelled advance ticket clears the flag, so the next Buy save can offer a
             // receivable again.
-            if(vm.TicketInfo.TicketStatus == TicketHeaderStatus.CancelledTicket)
+            if(vm.TicketInfo.TicketStatus == TicketHeaderStatus.Void)
             {
                 AdvanceExist = false;
             }
@@ -316,7 +316,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                                     // on, the ticket is not weight-only and the ticket
                                                     // is not on hold. A voided ticket passes true so its
                                                     // existing adjustments are voided.
-                                                    if (YardOptions.InventoryUpdate && inventoryItems.Any() && ticketInfo.TicketStatus != TicketHeaderStatus.WeightOnlyTicket && !isHoldTicket)
+                                                    if (YardOptions.InventoryUpdate && inventoryItems.Any() && ticketInfo.TicketStatus != TicketHeaderStatus.ClosedWgtOnly && !isHoldTicket)
                                                     {
                                                         if (inventoryItems.Any())
                                                             UpdateInventory(inventoryItems, isVoidTicket);
@@ -337,11 +337,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                                     if(isVoidTicket)
                                                         return;
 
-                                                    if (ticket.TicketStatus == TicketHeaderStatus.HeldTicket)
+                                                    if (ticket.TicketStatus == TicketHeaderStatus.Hold)
                                                         CheckAskForHeldTicketPrint(ticket.Id, ticket.TicketNumber);
-                                                    else if (ticket.TicketStatus != TicketHeaderStatus.WeightOnlyTicket)
+                                                    else if (ticket.TicketStatus != TicketHeaderStatus.ClosedWgtOnly)
                                                         ScaleTicketPrintRequest(ticket, callBack == ProcessPayTicket);
-                                                    else if(ticket.TicketStatus == TicketHeaderStatus.WeightOnlyTicket && ComputerSettings.WeightOnlyTicketIsPrint)
+                                                    else if(ticket.TicketStatus == TicketHeaderStatus.ClosedWgtOnly && ComputerSettings.WeightOnlyTicketIsPrint)
                                                         PrintWeightOnlyTicket(ticket.Id, ticket.TicketNumber);
 
                                                     LoadHomeMenu(false);

@@ -219,7 +219,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 int weightQ = 0, quantityQ = 0;
                 foreach (var deduction in line.LineItemDeduction)
                 {
-                    if (deduction.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.NotVoided)
+                    if (deduction.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed)
                     {
                         if (deduction.DeductDollarAmountDescription != string.Empty)
                             quantityQ++;
@@ -253,7 +253,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             }
 
             //Color Ticket Item 
-            foreach (var lineItem in LineItems.Where(item => item.TicketItemStatus == (int)TicketItemStatus.Voided))
+            foreach (var lineItem in LineItems.Where(item => item.TicketItemStatus == (int)TicketItemStatus.Void))
             {
                 lineItem.Color = GetBrushFromResource("Item-Background-1");
                 ClearItemDeductions(lineItem);
@@ -493,11 +493,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         public void VoidTicketItem(bool synced = false)
         {
             // Voiding is idempotent: an item that is already voided sends no request.
-            if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Voided)
+            if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Void)
             {
                 return;
             }
-            SelectedLineItem.TicketItemStatus = (int)TicketItemStatus.Voided;
+            SelectedLineItem.TicketItemStatus = (int)TicketItemStatus.Void;
             var lineItem = new LineItemInformation();
             Mapper.Map(SelectedLineItem, lineItem);
 
@@ -507,7 +507,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             //Set Void the Deductions
             foreach (var lineDeduction in LineItemsDeduction.Where(d => d.TicketItemId == SelectedLineItem.Id))
             {
-                lineDeduction.TicketItemDeductionStatus = (int)TicketItemDeductionStatus.Voided;
+                lineDeduction.TicketItemDeductionStatus = (int)TicketItemDeductionStatus.Void;
                 var deductionLine = new LineItemDeductionInformation();
                 Mapper.Map(lineDeduction, deductionLine);
                 lineItem.LineItemDeduction.Add(deductionLine);

@@ -591,7 +591,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 // update the line item deductions to have the new amounts so that
                 // they will convert properly when the adjustments are converted.
                 liVM.ItemDeductions
-                    .Where(d => d.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Active)
+                    .Where(d => d.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed)
                     .ToList()
                     .ForEach(d => { d.IsEdited = true; });
                 this.OverridePrice(false, liVM, true, isTicketLoad);

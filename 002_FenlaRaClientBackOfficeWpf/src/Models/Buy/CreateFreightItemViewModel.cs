@@ -37,7 +37,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     SelectedFreightRate = rate;
             }
 
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.OK), false, (a, o) => Controller.CloseViewForModel(this),
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), false, (a, o) => Controller.CloseViewForModel(this),
                 (a, o) => SelectedFreightCommodity != null));
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel), false, (a, o) =>
             {

@@ -894,7 +894,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     Company = ticket.Company
                 });
 
-                foreach (var lineItem in ticket.LineItems.Where(li => li.TicketItemStatus == (int)TicketItemStatus.Active))
+                foreach (var lineItem in ticket.LineItems.Where(li => li.TicketItemStatus == (int)TicketItemStatus.Closed))
                 {
                     var item = lineItem.ConvertToType<LineItemInformation, TicketItemModel>();
                     // The loaded price and unit are kept as the baseline for detecting adjustment.

@@ -20,7 +20,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             Color = string.Empty;
             TicketId = Guid.Empty;
             TicketNumber = string.Empty;
-            TicketStatus = TicketHeaderStatus.OPEN;
+            TicketStatus = TicketHeaderStatus.Open;
             DateClosed = null;
         }
 

@@ -590,7 +590,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
       // Marks the approval as Deleted instead of removing it from the list, so the status is sent
       // to the server on the next save.
       if (SelectedApproval == null) return;
-      SelectedApproval.Status = TicketApprovalStatus.Deleted;
+      SelectedApproval.Status = TicketApprovalStatus.Void;
       NotifyChanged("SelectedApproval");
     }
 
@@ -608,7 +608,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
       var newTicketApproval = new ApprovalListTicketViewModel();
       // The copy must be made before the fields of SelectedApproval are overwritten below.
       CODE.Framework.Core.Utilities.Mapper.Map(SelectedApproval, newTicketApproval);
-      newTicketApproval.Status = TicketApprovalStatus.Deleted;
+      newTicketApproval.Status = TicketApprovalStatus.Void;
       var newApprovalList = new List<ApprovalListTicketViewModel>();
       Approvals.ToList().ForEach(newApprovalList.Add);
       newApprovalList.Add(newTicketApproval);
@@ -725,7 +725,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
       {
         // The statuses are changed in place before the request is built, so the request carries
         // the Deleted state.
-        Approvals.ForEach(app => app.Status = TicketApprovalStatus.Deleted);
+        Approvals.ForEach(app => app.Status = TicketApprovalStatus.Void);
       }
 
       var request = new SaveTicketApprovalRequest
@@ -1101,7 +1101,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
       foreach (var app in approval.AllUsers.Where(a => a.TicketApproval != null).Select(itm => itm.TicketApproval).ToList().GroupBy(u => u.ApproverId).Select(u => u.First()).ToList())
       {
-        if (app.Status != (int)TicketApprovalStatus.Deleted)
+        if (app.Status != (int)TicketApprovalStatus.Void)
         {
           var vmApp = app.ConvertToType<ApprovalListTicketInformation, ApprovalListTicketViewModel>();
 
@@ -1555,8 +1555,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
     public void LoadRolePermissions()
     {
       var roleList = new List<int>();
-      roleList.Add((int)RoleType.Buy_AddEditTicketApproval);
-      roleList.Add((int)RoleType.Buy_CanRemoveApproval);
+      roleList.Add((int)RoleType.Modify_Ticket_Approval);
+      roleList.Add((int)RoleType.Remove_Ticket_Approval);
 
       var permissions = Helper.LoadRolesPermissions(roleList);
 
@@ -1564,10 +1564,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
       {
         switch (((RoleType)role.RoleIdentifier))
         {
-          case RoleType.Buy_AddEditTicketApproval:
+          case RoleType.Modify_Ticket_Approval:
             _canEditApproval = role.RolePermission;
             break;
-          case RoleType.Buy_CanRemoveApproval:
+          case RoleType.Remove_Ticket_Approval:
             _canRemoveApproval = role.RolePermission;
             break;
         }

@@ -82,11 +82,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
         /// TicketType is assigned inside InitializeComponents before the worker threads start,
         /// because the customer image thread reads TicketType in DisplayCustomerImage.
         /// </summary>
-        public TicketListViewModel(TicketHeaderStatus ticketType = TicketHeaderStatus.Held) : this() {
+        public TicketListViewModel(TicketHeaderStatus ticketType = TicketHeaderStatus.Hold) : this() {
             InitializeComponents(ticketType);
             LoadExtendedList();
         }
-        public TicketListViewModel(Guid customerId, TicketHeaderStatus ticketType = TicketHeaderStatus.Held) : this() {
+        public TicketListViewModel(Guid customerId, TicketHeaderStatus ticketType = TicketHeaderStatus.Hold) : this() {
             // CustomerId must be set before InitializeComponents, because LoadActions uses it to
             // choose the customer held-ticket paging and search commands.
             CustomerId = customerId;
@@ -284,7 +284,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
 
         private void AssignViewName() {
             switch (TicketType) {
-                case TicketHeaderStatus.Held:
+                case TicketHeaderStatus.Hold:
                     ViewTitle = "Held Tickets";
                     break;
 
@@ -401,7 +401,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             }
             var response = RulesHelper.EvaluateRules(RuleEventType.OnPrintReceipt, ticket);
             // Printing goes on only when the rule status is not Continue.
-            if (response.StatusLevel == RuleEvaluationStatus.Continue) {
+            if (response.StatusLevel == RuleEvaluationStatus.AcceptAndContinue) {
                 return;
             }
             // Matching rule messages are joined with each one followed by CRLF. Example: two
@@ -484,7 +484,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // evaluated against it.
             Mapper.Map(this, ticket);
             var response = RulesHelper.EvaluateRules(RuleEventType.OnPrintReceipt, ticket);
-            if (response.StatusLevel == RuleEvaluationStatus.Continue) {
+            if (response.StatusLevel == RuleEvaluationStatus.AcceptAndContinue) {
                 return;
             }
             var ruleDisclamer = response.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Ticket))
@@ -650,7 +650,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             }
 
             var response = RulesHelper.EvaluateRules(RuleEventType.OnPrintReceipt, ticket);
-            if (response.StatusLevel == RuleEvaluationStatus.Continue) {
+            if (response.StatusLevel == RuleEvaluationStatus.AcceptAndContinue) {
                 return;
             }
             var printDocRuleMessages = response.PrintDocumentRules.Where(item => item.PrintOn.Contains(RuleDisplayOn.Ticket))
@@ -986,17 +986,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
         }
 
         private bool DisplayCustomerImage() {
-            var viewStyle = ViewStyleType.Normal;
+            var viewStyle = ViewStyleType.BuyingHeld;
             // Void has no case here, so it keeps the Normal style, the same as Held.
             switch (TicketType) {
                 case TicketHeaderStatus.Closed:
-                    viewStyle = ViewStyleType.Closed;
+                    viewStyle = ViewStyleType.BuyingClosed;
                     break;
-                case TicketHeaderStatus.Held:
-                    viewStyle = ViewStyleType.Normal;
+                case TicketHeaderStatus.Hold:
+                    viewStyle = ViewStyleType.BuyingHeld;
                     break;
                 case TicketHeaderStatus.Paid:
-                    viewStyle = ViewStyleType.Paid;
+                    viewStyle = ViewStyleType.BuyingPaid;
                     break;
             }
             // When no view settings are loaded for the style, customer images are not shown.

@@ -237,7 +237,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 // The Empty member exists only as a placeholder and is left out of the states
                 // offered for selection.
-                return EnumSupport.GetEnumForBinding<AbbreviatedUSTerritoriesandStates>().Where(e => e.Value != (int)AbbreviatedUSTerritoriesandStates.Empty).ToList();
+                return EnumSupport.GetEnumForBinding<AbbreviatedUSTerritoriesandStates>().Where(e => e.Value != (int)AbbreviatedUSTerritoriesandStates.Select_a_state).ToList();
             }
         }
 

@@ -581,7 +581,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
       get
       {
         // The None value is left out, so the state picker never offers it.
-        return EnumSupport.GetEnumForBinding<AbbreviatedUSTerritoriesandStates>().Where(e => e.Value != (int)AbbreviatedUSTerritoriesandStates.None).ToList();
+        return EnumSupport.GetEnumForBinding<AbbreviatedUSTerritoriesandStates>().Where(e => e.Value != (int)AbbreviatedUSTerritoriesandStates.Select_a_state).ToList();
       }
     }
 

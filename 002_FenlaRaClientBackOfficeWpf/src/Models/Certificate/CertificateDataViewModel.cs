@@ -34,7 +34,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 			// blocks that.
 			ExpirationDate = null;
             BatchPrint = false;
-            Status = FenlaRa.Service.Contracts.BackOffice.CertificateStatus.NotPrinted;
+            Status = FenlaRa.Service.Contracts.BackOffice.CertificateStatus.Pending;
             IsRenewal = false;
             IsApplication = false;
             User = FenlaRa.Client.BackOffice.Wpf.Models.User.FenlaRaPrincipal.CurrentUserName;

@@ -43,7 +43,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 			LastPrinted = null;
 			ExpirationDate = null;
 			BatchPrint = false;
-			Status = CertificateStatus.New;
+			Status = CertificateStatus.Pending;
 			Yard = YardOptions.YardName;
 
 			CertificateTypeCollection = typeList;
@@ -200,7 +200,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 							{
 								Id=Id == Guid.Empty ? Guid.NewGuid() : Id,
 								CertificateTypeId = CertificateTypeId,
-								Status = CertificateStatus.Loaded,
+								Status = CertificateStatus.Active,
 								ExpirationDate = ExpirationDate,
 								CertificateNumber = CertificateNumber,
 								LastPrinted= DateTime.Now
@@ -417,7 +417,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 			// message.
 			switch (SelectedCertificateType.ApplicationType.Value)
 			{
-				case (int) CertificateApplicationType.TexasDps:
+				case (int) CertificateApplicationType.Texas_Compliance:
 					tx = IsApplication ? Helper.LoadInternalReport("TexasDPSApplication") : Helper.LoadInternalReport("CashTransactionCard");
 					break;
 			}
@@ -528,7 +528,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 					CertificateTypeId = CertificateTypeId,
 					CertificateNumber = CertificateNumber,
 					BatchPrint = BatchPrint,
-					Status = CertificateStatus.New,
+					Status = CertificateStatus.Pending,
 					IsRenewal = true,
 					IsApplication = IsApplication
 				};
@@ -639,18 +639,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 				var time = (int) _selectedCertificateType.TimeToExpiration;
 				switch ((DateFormatType) _selectedCertificateType.ExpirationDateType.Value)
 				{
-					case DateFormatType.Day:
+					case DateFormatType.Days:
 						ExpirationDate = DateCreated.AddDays(time).Date;
 						break;
-					case DateFormatType.Week:
+					case DateFormatType.Weeks:
 						ExpirationDate = DateCreated.AddDays(time*7).Date;
 						break;
-					case DateFormatType.Month:
+					case DateFormatType.Months:
 						// AddMonths clamps to the last day of the target month, so the 31st plus
 						// one month can land on the 30th or the 28th.
 						ExpirationDate = DateCreated.AddMonths(time).Date;
 						break;
-					case DateFormatType.Year:
+					case DateFormatType.Years:
 						ExpirationDate = DateCreated.AddYears(time).Date;
 						break;
 				}
@@ -674,15 +674,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 					var customer = Helper.GetCustomerListInfo(CustomerId);
 					switch ((CertificateNumberType) _selectedCertificateType.DefaultNumberType)
 					{
-						case CertificateNumberType.Next:
+						case CertificateNumberType.Auto_Generate:
 							// Next takes a value from the shared permit number sequence, so each
 							// call uses up one number.
-							CertificateNumber = Helper.GetNextNumber(NextNumberType.PermitNumber).ToString();
+							CertificateNumber = Helper.GetNextNumber(NextNumberType.Certificate).ToString();
 							break;
-						case CertificateNumberType.CustomerNumber:
+						case CertificateNumberType.Customer_Number:
 							CertificateNumber = customer.CustomerNumber;
 							break;
-						case CertificateNumberType.Id:
+						case CertificateNumberType.Drivers_License:
 							// The ID number is used only when the customer has both an ID type and
 							// a non-empty ID number; otherwise the certificate number stays empty.
 							if (customer.IdTypeUdlvId != null && !string.IsNullOrEmpty(customer.IdNumber))

@@ -32,7 +32,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
       LastPrinted = null;
       ExpirationDate = null;
       BatchPrint = false;
-      Status = CertificateStatus.Open;
+      Status = CertificateStatus.Pending;
       Yard = string.Empty;
       IsApplication = false;
       ApplicationType = null;

@@ -217,7 +217,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 case CertificatePayEnforceType.Cash:
                     RequiredForCash = obj.IsChecked;
                     break;
-                case CertificatePayEnforceType.EzCash:
+                case CertificatePayEnforceType.EZCash:
                     RequiredForEzCash = obj.IsChecked;
                     break;
                 case CertificatePayEnforceType.Check:
@@ -400,7 +400,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 _requiredForEzCash = value;
                 if (Parameters == null) return;
                 if (Parameters.FirstOrDefault() == null) return;
-                var itm = Parameters.First().AvailableOptions.FirstOrDefault(opt => opt.Sequence == (int)CertificatePayEnforceType.EzCash);
+                var itm = Parameters.First().AvailableOptions.FirstOrDefault(opt => opt.Sequence == (int)CertificatePayEnforceType.EZCash);
                 if (itm == null) return;
                 itm.BoolValue = _requiredForEzCash;
             }
@@ -429,7 +429,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         {
             var eventSink = new ViewResultEventSinks();
             eventSink.ViewClosed += GetFormClosed;
-            Controller.Action("Report", "SelectReportSqlPopUp", new { FormType = FormType.CertificateTypeMaintenance }, eventSink);
+            Controller.Action("Report", "SelectReportSqlPopUp", new { FormType = FormType.Certificate_Application }, eventSink);
         }
 
         /// <summary>

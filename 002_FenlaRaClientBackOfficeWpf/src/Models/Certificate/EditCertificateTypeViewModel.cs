@@ -141,22 +141,22 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 var o = options.FirstOrDefault(opt => opt.Sequence == 0);
                 // First throws when no list item has this ItemType, so the list must already hold
                 // all four enforcement types before the load completes.
-                var eEc = CertificateType.CertificatePayEnforceTypeList.First(itm => itm.ItemType == CertificatePayEnforceType.Ignore);
+                var eEc = CertificateType.CertificatePayEnforceTypeList.First(itm => itm.ItemType == CertificatePayEnforceType.Purchase);
                 if (o != null && eEc != null)
                     eEc.IsChecked = o.BoolValue;
 
                 o = options.FirstOrDefault(opt => opt.Sequence == 1);
-                var eC = CertificateType.CertificatePayEnforceTypeList.First(itm => itm.ItemType == CertificatePayEnforceType.EnforceCash);
+                var eC = CertificateType.CertificatePayEnforceTypeList.First(itm => itm.ItemType == CertificatePayEnforceType.Cash);
                 if (o != null && eC != null)
                     eC.IsChecked = o.BoolValue;
 
                 o = options.FirstOrDefault(opt => opt.Sequence == 2);
-                eEc = CertificateType.CertificatePayEnforceTypeList.First(itm => itm.ItemType == CertificatePayEnforceType.EnforceEzCash);
+                eEc = CertificateType.CertificatePayEnforceTypeList.First(itm => itm.ItemType == CertificatePayEnforceType.EZCash);
                 if (o != null && eEc != null)
                     eEc.IsChecked = o.BoolValue;
 
                 o = options.FirstOrDefault(opt => opt.Sequence == 3);
-                var eCh = CertificateType.CertificatePayEnforceTypeList.First(itm => itm.ItemType == CertificatePayEnforceType.EnforceCheck);
+                var eCh = CertificateType.CertificatePayEnforceTypeList.First(itm => itm.ItemType == CertificatePayEnforceType.Check);
                 if (o != null && eCh != null)
                     eCh.IsChecked = o.BoolValue;
             }

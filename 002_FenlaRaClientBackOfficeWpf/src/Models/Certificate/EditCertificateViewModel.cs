@@ -479,7 +479,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             get
             {
                 return EnumSupport.GetEnumForBinding<AbbreviatedUSTerritoriesandStates>()
-                    .Where(itm => itm.Value != (int) AbbreviatedUSTerritoriesandStates.Blank)
+                    .Where(itm => itm.Value != (int) AbbreviatedUSTerritoriesandStates.Select_a_state)
                     .Select(items => items.Display).ToList();
             }
         } 
@@ -532,15 +532,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 
                 switch ((CertificateNumberType)_selectedCertificateType.DefaultNumberType.Value)
                 {
-                    case CertificateNumberType.Cert:
-                        Application.CertificateNumber = Classes.Helper.GetNextNumber(NextNumberType.CertificateNumber).ToString();
+                    case CertificateNumberType.Auto_Generate:
+                        Application.CertificateNumber = Classes.Helper.GetNextNumber(NextNumberType.Certificate).ToString();
                         break;
-                    case CertificateNumberType.Customer:
+                    case CertificateNumberType.Customer_Number:
                         // SelectedCustomer is read here. It is set by the preliminary load, so
                         // choosing a type before that load finishes finds it null.
                         Application.CertificateNumber = SelectedCustomer.CustomerNumber;
                         break;
-                    case CertificateNumberType.IdNumber:
+                    case CertificateNumberType.Drivers_License:
                         // The ID number is used only when the customer has both an ID type and an
                         // ID number. Otherwise the previous certificate number is kept.
                         if (SelectedCustomer.IdTypeUdlvId != null && !string.IsNullOrEmpty(SelectedCustomer.IdNumber))
@@ -1088,7 +1088,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             // takes a fresh number on every save, which replaces any number already set.
             if (selectedCertificateType.DefaultNumberType != null)
             {
-                if (selectedCertificateType.DefaultNumberType == (int)CertificateNumberType.IdNumber)
+                if (selectedCertificateType.DefaultNumberType == (int)CertificateNumberType.Drivers_License)
                 {
                     if (SelectedCustomer.IdTypeUdlvId == null)
                     {
@@ -1108,10 +1108,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 
             if (selectedCertificateType.DefaultNumberType != null)
             {
-                if (selectedCertificateType.DefaultNumberType == (int) CertificateNumberType.Cert)
+                if (selectedCertificateType.DefaultNumberType == (int) CertificateNumberType.Auto_Generate)
                 {
                     certificate.CertificateNumber = Classes.Helper.GetNextNumber(
-                        NextNumberType.CertificateNumber).ToString();
+                        NextNumberType.Certificate).ToString();
                 }
             }
 
@@ -1925,7 +1925,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             ReportQuickInformation reportViewer = null;
             switch ((CertificateApplicationType) certificate.SelectedCertificateType.ApplicationType)
             {
-                case CertificateApplicationType.TexasDPS:
+                case CertificateApplicationType.Texas_Compliance:
                     var report = Classes.Helper.LoadInternalReport("TexasDPSApplication");
                     if (report != null && !report.ReportId.Equals(Guid.Empty))
                     {
@@ -1979,7 +1979,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             ReportQuickInformation reportViewer = null;
             switch ((CertificateApplicationType)certificate.SelectedCertificateType.ApplicationType)
             {
-                case CertificateApplicationType.TexasDPS:
+                case CertificateApplicationType.Texas_Compliance:
                     var report = Classes.Helper.LoadInternalReport("CashTransactionCard");
                     if (report != null && !report.ReportId.Equals(Guid.Empty))
                     {
@@ -2240,7 +2240,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             var reportGuid = Guid.Empty;
             switch ((CertificateApplicationType)Application.SelectedCertificateType.ApplicationType)
             {
-                case CertificateApplicationType.TexasDPS:
+                case CertificateApplicationType.Texas_Compliance:
                     var report = Classes.Helper.LoadInternalReport("TexasDPSApplication");
                     if (report != null && !report.ReportId.Equals(Guid.Empty))
                     {
@@ -2291,7 +2291,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             var reportGuid = Guid.Empty;
             switch ((CertificateApplicationType)Certificate.SelectedCertificateType.ApplicationType)
             {
-                case CertificateApplicationType.TexasDPS:
+                case CertificateApplicationType.Texas_Compliance:
                     var report = Classes.Helper.LoadInternalReport("CashTransactionCard");
                     if (report != null && !report.ReportId.Equals(Guid.Empty))
                     {

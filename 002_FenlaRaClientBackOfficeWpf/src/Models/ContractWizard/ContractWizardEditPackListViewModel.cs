@@ -1134,7 +1134,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             var printParams = new List<ReportParameterViewModel>
             {
                 new ReportParameterViewModel {ParameterName = "PackIds", AvailableOptions = packParams, IsFilter = true, ParameterType = ReportParameterControlTypes.PACKGUID},
-                new ReportParameterViewModel { ParameterName = "Yard", GuidValue = YardOptions.YardId, IsFilter = true, ParameterType = ReportParameterControlTypes.YARD }
+                new ReportParameterViewModel { ParameterName = "Yard", GuidValue = YardOptions.YardId, IsFilter = true, ParameterType = ReportParameterControlTypes.Yard }
             };
             Classes.Helper.PreviewReportById(reportId, printParams);
         }

@@ -66,7 +66,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             TareWeightCmd = new ViewAction(
                 TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ActionScale).Text,
                 false,
-                (a, o) => GetScaleInput(ScaleStyle.Tare));
+                (a, o) => GetScaleInput(ScaleStyle.Tare_Weight));
 
         }
 
@@ -250,7 +250,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                 GrossOrQuantityValue = GetScaleInputValue(scaleStyle),
                 ReferenceData = new WeightReferenceDataModel()
                 {
-                    ReferenceType = WeightLogReferenceType.Shipment,
+                    ReferenceType = WeightLogReferenceType.ShipmentHead,
                     ReferenceId = Shipment.Id,
                 }
             };
@@ -295,10 +295,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             if (Shipment == null) return value;
             switch (scaleStyle)
             {
-                case ScaleStyle.Gross:
+                case ScaleStyle.Gross_Weight:
                     value = Shipment.GrossWeight;
                     break;
-                case ScaleStyle.Tare:
+                case ScaleStyle.Tare_Weight:
                     value = Shipment.TareWeight;
                     break;
             }
@@ -426,7 +426,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 
         private void GetShipFromCustomer()
         {
-            _lookupType = ShippingContactType.Origin;
+            _lookupType = ShippingContactType.ShipFrom;
             var sinks = new ViewResultEventSinks();
             sinks.ViewClosed += GetShipFromCustomerResults;
             Controller.Action("Customer", "CustomerLookupActiveOnly", new { lookupType = ContactLookupType.ShipFrom }, sinks);
@@ -609,7 +609,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                         UserDefinedType.ContractType,
                         UserDefinedType.ShipVia,
                         UserDefinedType.FreightOnBoard,
-                        UserDefinedType.BillOfLading,
+                        UserDefinedType.BillOfLadingName,
                         UserDefinedType.FreightTerms
                     }
                 }),

@@ -255,9 +255,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             EditPriceCmd = new ViewAction(TextOptions.TextList.First(t => (Int32)t.BindingCodeEnum == 239).Text,
                 false, (a, o) => GetPriceOverride());
             GrossWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Gross).Text,
-                false, (a, o) => GetScaleInput(ScaleStyle.Gross));
+                false, (a, o) => GetScaleInput(ScaleStyle.Gross_Weight));
             TareWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Tare).Text,
-                false, (a, o) => GetScaleInput(ScaleStyle.Tare));
+                false, (a, o) => GetScaleInput(ScaleStyle.Tare_Weight));
             HomeCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Home).Text,
                 false, (a, o) => LoadHomeMenu(true));
             RemoveCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Remove).Text,
@@ -401,7 +401,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             SelectedTouchActionButton = action;
 
             //check for a menu change
-            if (SelectedTouchActionButton.BehaviorType == TouchViewActionBehavior.GoTo)
+            if (SelectedTouchActionButton.BehaviorType == TouchViewActionBehavior.GoToMenu)
             {
                 //"jump" into the new menu... this will shift the view model data and reset the buttons.
                 //The "BackCommand" after shifting the view moel to the new menu will pull up the old menu.
@@ -737,10 +737,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                 return weight;
             switch (scaleStyle)
             {
-                case ScaleStyle.Gross:
+                case ScaleStyle.Gross_Weight:
                     weight = Shipment.ShipmentItemsGrossWeight;
                     break;
-                case ScaleStyle.Tare:
+                case ScaleStyle.Tare_Weight:
                     weight = Shipment.ShipmentItemsTareWeight;
                     break;
             }
@@ -752,7 +752,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             if (SelectedShipmentItem == null)
                 return;
 
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross_Weight)
             {
                 Shipment.ShipmentItemsGrossWeight = scaleViewModel.TotalWeight;
                 // The shipment net uses the last tare taken. Before any tare it equals the gross,
@@ -768,7 +768,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                     Shipment.UnitOfMeasureId = scaleViewModel.UnitsOfMeasureId;
                 }
             }
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare_Weight)
             {
                 // A tare reading is dropped when its unit code is not in the loaded unit list, so
                 // nothing changes. A gross reading has no such check.

@@ -447,7 +447,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 
             var response = GetNextNumber(new GetNextNumberRequest
             {
-                NumberType = NextNumberType.PackList,
+                NumberType = NextNumberType.PackingList,
                 YardId = YardOptions.YardId
             });
 

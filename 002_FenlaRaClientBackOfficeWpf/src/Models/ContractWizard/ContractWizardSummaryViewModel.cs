@@ -40,13 +40,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             GrossWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Gross).Text, false,
                 (a, o) =>
                 {
-                    GetScaleInput(ScaleStyle.Gross);
+                    GetScaleInput(ScaleStyle.Gross_Weight);
                 });
 
             TareWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Tare).Text, false,
                 (a, o) =>
                 {
-                    GetScaleInput(ScaleStyle.Tare);
+                    GetScaleInput(ScaleStyle.Tare_Weight);
                 });
         }
 
@@ -370,7 +370,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 
                              },
                 GrossOrQuantityValue = GetScaleInputValue(scaleStyle),
-                ReferenceData = new WeightReferenceDataModel { ReferenceType = WeightLogReferenceType.Shipment, ReferenceId = Shipment.Id }
+                ReferenceData = new WeightReferenceDataModel { ReferenceType = WeightLogReferenceType.ShipmentHead, ReferenceId = Shipment.Id }
             };
 
             ScaleHelperViewModel.CallScale(parameters, ScaleCallback);
@@ -400,7 +400,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
         /// </summary>
         private void SetScaleInput(ScaleViewModel scaleViewModel)
         {
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross_Weight)
             {
                 Shipment.UnitOfMeasure = scaleViewModel.UnitsOfMeasure;
                 Shipment.UnitOfMeasureId = scaleViewModel.UnitsOfMeasureId;
@@ -425,7 +425,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             }
 
             //Or TareWeight
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare_Weight)
             {
                 Shipment.UnitOfMeasure = scaleViewModel.UnitsOfMeasure;
                 Shipment.UnitOfMeasureId = scaleViewModel.UnitsOfMeasureId;
@@ -459,10 +459,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 
             switch (scaleStyle)
             {
-                case ScaleStyle.Gross:
+                case ScaleStyle.Gross_Weight:
                     inputValue = Shipment.GrossWeight;
                     break;
-                case ScaleStyle.Tare:
+                case ScaleStyle.Tare_Weight:
                     inputValue = Shipment.TareWeight;
                     break;
             }
@@ -563,7 +563,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 
             // Exactly one of CloseShipment and HoldShipment is true, so the status is always
             // either closed or on hold.
-            Shipment.ShipmentStatus = CloseShipment ? ShipmentStatus.CLSD : ShipmentStatus.HOLD;
+            Shipment.ShipmentStatus = CloseShipment ? ShipmentStatus.Closed : ShipmentStatus.Held;
 
             var shipment = new ShipmentHeadInformation();
             Mapper.Map(Shipment, shipment);
@@ -620,7 +620,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
         /// </summary>
         private void UpdateInventory()
         {
-            if (Info.Shipment.ShipmentStatus == ShipmentStatus.HOLD)
+            if (Info.Shipment.ShipmentStatus == ShipmentStatus.Held)
             {
                 return;
             }

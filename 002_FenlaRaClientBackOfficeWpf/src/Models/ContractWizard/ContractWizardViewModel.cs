@@ -298,8 +298,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                                                    {
                                                        Id = Info.Contract.Id,
                                                        ReferenceNumber = Info.Contract.ContractNumber.ToString(),
-                                                       ReferenceType = VoidType.Contract,
-                                                       RoleIdentifier = RoleType.SiteContractVoid 
+                                                       ReferenceType = VoidType.ContractHead,
+                                                       RoleIdentifier = RoleType.Void_Contract 
                                                    }, VoidData, Info.Contract);
         }
 

@@ -604,7 +604,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                         CustomerId = specialSell.CustomerId,
                         PriceListId = specialSell.PriceListId,
                         Ranking = ranking,
-                        SpecialPriceTypeId = (int)ValueType.Sale
+                        SpecialPriceTypeId = (int)ValueType.Sell
                     });
                     ranking++;
                 }

@@ -546,9 +546,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 {
                     case GovernmentReportValidationResultType.NotApplicable:
                         return GetBrushFromResource("CompletedBackgroundColor") as SolidColorBrush;
-                    case GovernmentReportValidationResultType.Error:
+                    case GovernmentReportValidationResultType.Invalid:
                         return GetBrushFromResource("ErrorBackgroundColor") as SolidColorBrush;
-                    case GovernmentReportValidationResultType.Warning:
+                    case GovernmentReportValidationResultType.InvalidButNotRequired:
                         return GetBrushFromResource("WarningBackgroundColor") as SolidColorBrush;
                     default:
                         return null;
@@ -564,9 +564,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 {
                     case GovernmentReportValidationResultType.NotApplicable:
                         return GetBrushFromResource("CompletedForegroundColor") as SolidColorBrush;
-                    case GovernmentReportValidationResultType.Error:
+                    case GovernmentReportValidationResultType.Invalid:
                         return GetBrushFromResource("ErrorForegroundColor") as SolidColorBrush;
-                    case GovernmentReportValidationResultType.Warning:
+                    case GovernmentReportValidationResultType.InvalidButNotRequired:
                         return GetBrushFromResource("WarningForegroundColor") as SolidColorBrush;
                     default:
                         return null;

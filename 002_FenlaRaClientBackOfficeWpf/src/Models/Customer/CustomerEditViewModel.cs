@@ -533,7 +533,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
         {
             // All() is true for an empty result collection, so having no results at all counts as
             // passing and the record is saved.
-            if (GovernmentReportValidationResultCollection.All(r => r.ResultType != GovernmentReportValidationResultType.Error))
+            if (GovernmentReportValidationResultCollection.All(r => r.ResultType != GovernmentReportValidationResultType.Invalid))
             {
                 SaveComplete();
                 return;

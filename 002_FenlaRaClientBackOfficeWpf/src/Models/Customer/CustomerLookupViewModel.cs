@@ -375,7 +375,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
         {
             switch (contactType)
             {
-                case ContactLookupType.FreightCarrier:
+                case ContactLookupType.Carrier:
                 case ContactLookupType.SellToOrPayTo:
                 case ContactLookupType.Dispatch:
                     ShowAll();
@@ -606,7 +606,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 Add();
             }, null, string.Empty, string.Empty, string.Empty, 0, false, false,
     ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Add"));
-            if ((contactType == ContactLookupType.SellToOrPayTo || contactType == ContactLookupType.SellTo || contactType == ContactLookupType.FreightCarrier || contactType == ContactLookupType.Dispatch) && LookupFilter == null)
+            if ((contactType == ContactLookupType.SellToOrPayTo || contactType == ContactLookupType.SellTo || contactType == ContactLookupType.Carrier || contactType == ContactLookupType.Dispatch) && LookupFilter == null)
             {
                 CustomerStyleTemplate = (DataTemplate)Application.Current.FindResource("CustomerTile");
                 Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.NoThanks), false, (action, o) =>
@@ -819,7 +819,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 _page = 1;
             }
             // Typed searches also use the filtered request for PayTo.
-            if (ContactType == ContactLookupType.SellToOrPayTo || ContactType == ContactLookupType.SellTo || ContactType == ContactLookupType.FreightCarrier || ContactType == ContactLookupType.Dispatch)
+            if (ContactType == ContactLookupType.SellToOrPayTo || ContactType == ContactLookupType.SellTo || ContactType == ContactLookupType.Carrier || ContactType == ContactLookupType.Dispatch)
             {
                 ShowAllFiltered();
             }
@@ -842,7 +842,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 {
                     SellTo = ContactType == ContactLookupType.SellToOrPayTo || ContactType == ContactLookupType.SellTo,
                     PayTo = ContactType == ContactLookupType.PayTo,
-                    FreightCarrier = ContactType == ContactLookupType.FreightCarrier,
+                    FreightCarrier = ContactType == ContactLookupType.Carrier,
                     Dispatch = ContactType == ContactLookupType.Dispatch && !IncludeAllCustomers,
                     YardId = YardOptions.YardId,
                     YardSellToOnly = !Helper.LoadRolePermission(81),
@@ -900,7 +900,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             {
                 _page = 1;
             }
-            if (ContactType == ContactLookupType.SellToOrPayTo || ContactType == ContactLookupType.SellTo || ContactType == ContactLookupType.FreightCarrier || ContactType == ContactLookupType.Dispatch || ContactType == ContactLookupType.PayTo)
+            if (ContactType == ContactLookupType.SellToOrPayTo || ContactType == ContactLookupType.SellTo || ContactType == ContactLookupType.Carrier || ContactType == ContactLookupType.Dispatch || ContactType == ContactLookupType.PayTo)
                 TriggerSearchFiltered();
             else
                 TriggerSearchMethod();
@@ -920,7 +920,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                     SearchText = SearchString,
                     SellTo = ContactType == ContactLookupType.SellToOrPayTo || ContactType == ContactLookupType.SellTo,
                     PayTo = ContactType == ContactLookupType.PayTo,
-                    FreightCarrier = ContactType == ContactLookupType.FreightCarrier,
+                    FreightCarrier = ContactType == ContactLookupType.Carrier,
                     Dispatch = ContactType == ContactLookupType.Dispatch && !IncludeAllCustomers,
                     YardId = YardOptions.YardId,
                     YardSellToOnly = !Helper.LoadRolePermission(81),

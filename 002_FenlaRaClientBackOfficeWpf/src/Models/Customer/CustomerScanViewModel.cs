@@ -121,7 +121,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
 
             // Opens the crop view on the full card image. The result replaces only the face
             // picture.
-            EditImageCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.ADD), false, (a, o) =>
+            EditImageCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Add), false, (a, o) =>
             {
                 EditImage();
             }, null);

@@ -456,7 +456,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             results.ViewClosed += (a, o) => GetCustomerClosed(ctype, o);
 
             // Each party type opens the lookup with its own filter. SellTo maps to contractors.
-            var cType = ctype == PurchaseOrderCustomerType.Customer ? ContactLookupType.CustomersOnly : ctype == PurchaseOrderCustomerType.Carrier ? ContactLookupType.CarriersOnly : ContactLookupType.ContractorsOnly;
+            var cType = ctype == PurchaseOrderCustomerType.Customer ? ContactLookupType.Customer : ctype == PurchaseOrderCustomerType.Carrier ? ContactLookupType.Carrier : ContactLookupType.ContractorsOnly;
 
             Controller.Action("Customer", "CustomerLookupActiveOnly", new {LookupType = cType}, results);
         }

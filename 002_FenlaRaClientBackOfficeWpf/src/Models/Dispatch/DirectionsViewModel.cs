@@ -15,7 +15,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             Sequence = 0;
             Directions = string.Empty;
             Distance = 0;
-            DistanceType = DistanceType.Miles;
+            DistanceType = DistanceType.Mi;
             ManeuverType = string.Empty;
             Latitude = 0;
             Longitude = 0;

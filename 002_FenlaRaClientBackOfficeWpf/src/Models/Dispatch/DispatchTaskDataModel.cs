@@ -42,7 +42,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             DispatchTaskFunctionId = Guid.Empty;
             // This assignment runs before any handlers are attached. With a parent set, it already
             // triggers Parent.UpdateTotals.
-            TaskType = InternalTaskType.Container_Load;
+            TaskType = InternalTaskType.Load_container;
             Sequence = 1;
             FromLocationId = Guid.Empty;
             ToLocationId = Guid.Empty;
@@ -60,8 +60,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             ExpectedTaskSite = ExpectedTaskSite.Any;
             StartingMileage = 0;
             EndingMileage = 0;
-            StartingState = AbbreviatedUSTerritoriesandStates.none;
-            EndingState = AbbreviatedUSTerritoriesandStates.none;
+            StartingState = AbbreviatedUSTerritoriesandStates.Select_a_state;
+            EndingState = AbbreviatedUSTerritoriesandStates.Select_a_state;
             ExpectedDurationInMinutes = 0;
             ContainerNumbers = new List<string>();
 
@@ -613,14 +613,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 Parent.StateList.Where(i => string.Equals(i.ToString(), fromstate, StringComparison.InvariantCultureIgnoreCase)).ToList();
             // Only fills an unset state, so a state the user has already chosen is never
             // overwritten.
-            if (fromplace.Any() && StartingState == AbbreviatedUSTerritoriesandStates.none)
+            if (fromplace.Any() && StartingState == AbbreviatedUSTerritoriesandStates.Select_a_state)
             {
                 StartingState = fromplace.First(); 
             }
 
             var toplace =
                 Parent.StateList.Where(i => string.Equals(i.ToString(), tostate, StringComparison.InvariantCultureIgnoreCase)).ToList();
-            if (toplace.Any() && EndingState == AbbreviatedUSTerritoriesandStates.none)
+            if (toplace.Any() && EndingState == AbbreviatedUSTerritoriesandStates.Select_a_state)
             { 
                 EndingState = toplace.First();
             }

@@ -401,7 +401,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
       //Method 3 - Get User Defined - Zones
       () => GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest
       {
-        UserDefined = UserDefinedType.CustomerZone
+        UserDefined = UserDefinedType.ZoneType
       }),
       //Method 4 - Get Customer Address Hours
       () => GetCustomerAddressHours(new GetCustomerAddressHoursRequest

@@ -158,7 +158,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
         public string FirstNameDisplay
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.Firstname); }
+            get { return Helper.GetTextOptionsText(TextBindingName.FirstName); }
         }
 
         public string MiddleDisplay
@@ -269,7 +269,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         public string EmergencyContactFirstNameDisplay
         {
             // Reuses the driver's first-name label text for the emergency contact field.
-            get { return Helper.GetTextOptionsText(TextBindingName.Firstname); }
+            get { return Helper.GetTextOptionsText(TextBindingName.FirstName); }
         }
 
         public string EmergencyContactLastNameDisplay

@@ -187,9 +187,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 	    }
 
 		public int TotalTasks => TaskCollection.Count;
-	    public int TotalPickups => TaskCollection.Count(type => type.TaskType == InternalTaskType.Pickup);
-		public int TotalDropOffs => TaskCollection.Count(type => type.TaskType == InternalTaskType.DropOff);
-	    public int TotalTruckMovements => TaskCollection.Count(type => type.TaskType != InternalTaskType.Pickup && type.TaskType != InternalTaskType.DropOff);
+	    public int TotalPickups => TaskCollection.Count(type => type.TaskType == InternalTaskType.Pickup_container);
+		public int TotalDropOffs => TaskCollection.Count(type => type.TaskType == InternalTaskType.Dropoff_container);
+	    public int TotalTruckMovements => TaskCollection.Count(type => type.TaskType != InternalTaskType.Pickup_container && type.TaskType != InternalTaskType.Dropoff_container);
 
 	    public string CommoditiesDisplay
 	    {
@@ -229,7 +229,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 		    DispatchContainerTypes = new ObservableCollection<ContainerTypeDataViewModel>();
 		    TaskFunctionCollection = new ObservableCollection<TaskFunctionDataViewModel>();
 
-			TaskStatusColors = EnumeratedColorHelper.GetEnumeratedColors(typeof(TaskStatus), new List<string>() {TaskStatus.Complete.ToString()});
+			TaskStatusColors = EnumeratedColorHelper.GetEnumeratedColors(typeof(TaskStatus), new List<string>() {TaskStatus.Completed.ToString()});
 
 		    // The default view hides Complete tasks and sorts by Sequence. Any change to Sequence
 		    // or status needs a Refresh to appear.
@@ -242,7 +242,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 	    {
 		    if (!(obj is DispatchTaskDataModel task)) return false;
 		    
-		    if (task.TaskStatus == TaskStatus.Complete) return false;
+		    if (task.TaskStatus == TaskStatus.Completed) return false;
 
 		    return true;
 	    }
@@ -278,7 +278,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 				{
 					if (result.ModelMessageBox.Result != MessageBoxResults.Yes) return;
 
-					task.TaskStatus = TaskStatus.Complete;
+					task.TaskStatus = TaskStatus.Completed;
 
 					ReorderTaskCollection();
 
@@ -293,7 +293,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 		/// </summary>
 		private void ReorderTaskCollection()
 		{
-			var tasks = TaskCollection.Where(x => x.TaskStatus != TaskStatus.Complete).OrderBy(y => y.Sequence).ToList();
+			var tasks = TaskCollection.Where(x => x.TaskStatus != TaskStatus.Completed).OrderBy(y => y.Sequence).ToList();
 			if (!tasks.Any())return;
 			for (var i = 0; i < tasks.Count; i++)
 			{
@@ -421,7 +421,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 			if (SelectedTask == null) return;
 			var viewSinks = new ViewResultEventSinks {ViewClosed = GetContainerClosed};
 
-			if (SelectedTask.TaskType == InternalTaskType.Pickup)
+			if (SelectedTask.TaskType == InternalTaskType.Pickup_container)
                 Controller.Action("Dispatch", "DispatchContainerLookupMulti", new {locationId = SelectedTask.FromLocationId}, viewSinks);
             else
                 Controller.Action("Dispatch", "DispatchContainerLookupMulti", null, viewSinks);
@@ -522,12 +522,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 			_hasMapping = DispatchHelper.HasMapping();
 			HasMappingVisibility = _hasMapping ? Visibility.Visible : Visibility.Collapsed;
 
-			var rollIds = new List<int> {(int) RoleType.UnlockTrip };
+			var rollIds = new List<int> {(int) RoleType.Unlock_Trip };
 			var rolePermissions = Helper.LoadRolesPermissions(rollIds);
 			foreach (var role in rolePermissions)
 			{
 				var roleType = (RoleType) role.RoleIdentifier;
-				if (roleType == RoleType.UnlockTrip) _canUnlockTrip = role.RolePermission;
+				if (roleType == RoleType.Unlock_Trip) _canUnlockTrip = role.RolePermission;
 		    }
 		}
 
@@ -772,7 +772,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 							if(defaultYardLocation != null)
 								SetLocation(defaultYardLocation.ConvertToType<YardLocationListInformation, YardLocationListDataViewModel>(), true, true);
 						}
-						else if (tk.ExpectedTaskSite == ExpectedTaskSite.Customer && tk.SelectedWorkOrder !=null)
+						else if (tk.ExpectedTaskSite == ExpectedTaskSite.Customer_Default && tk.SelectedWorkOrder !=null)
 						{
 							if (tk.SelectedWorkOrder.CustomerAddressId != null)
 							{
@@ -810,7 +810,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 							if(defaultYardLocation != null)
 								SetLocation(defaultYardLocation.ConvertToType<YardLocationListInformation, YardLocationListDataViewModel>(), false, true);
 						}
-						else if (tkNext.ExpectedTaskSite == ExpectedTaskSite.Customer && tkNext.SelectedWorkOrder !=null)
+						else if (tkNext.ExpectedTaskSite == ExpectedTaskSite.Customer_Default && tkNext.SelectedWorkOrder !=null)
 						{
 							if (tkNext.SelectedWorkOrder.CustomerAddressId != null)
 							{
@@ -958,7 +958,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 				var currType = SelectedTask.TaskType;
 				var currSequence = SelectedTask.Sequence;
 				var nextTask = TaskCollection.FirstOrDefault(tk => tk.Sequence == currSequence + 1);
-				if(nextTask != null && currType == InternalTaskType.Pickup && nextTask.TaskType == InternalTaskType.DropOff)SetContainerXLinks(viewModel, nextTask, true);
+				if(nextTask != null && currType == InternalTaskType.Pickup_container && nextTask.TaskType == InternalTaskType.Dropoff_container)SetContainerXLinks(viewModel, nextTask, true);
 			}
 
 			NotifyChanged(nameof(CommoditiesDisplay));
@@ -1052,7 +1052,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 		{
 			if(!(arg is DispatchTaskDataModel selTask))return;
 			
-			var tasks = TaskCollection.Where(x => x.TaskStatus != TaskStatus.Complete).OrderBy(y => y.Sequence).ToList();
+			var tasks = TaskCollection.Where(x => x.TaskStatus != TaskStatus.Completed).OrderBy(y => y.Sequence).ToList();
 			if (!tasks.Any()) return;
 
 			//Can't promote sequence to zero

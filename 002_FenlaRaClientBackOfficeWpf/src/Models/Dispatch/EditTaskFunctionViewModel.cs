@@ -81,7 +81,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         {
             get
             {
-                return Helper.GetTextOptionsText(TextBindingName.InActive);
+                return Helper.GetTextOptionsText(TextBindingName.Inactive);
             }
         }
 
@@ -382,7 +382,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 return
                     TaskTypes.Count(
-                        type => type.InternalTaskType == InternalTaskType.Pickup);
+                        type => type.InternalTaskType == InternalTaskType.Pickup_container);
             }
         }
 
@@ -392,7 +392,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 return
                    TaskTypes.Count(
-                        type => type.InternalTaskType == InternalTaskType.DropOff);
+                        type => type.InternalTaskType == InternalTaskType.Dropoff_container);
             }
         }
 
@@ -402,8 +402,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 return
                    TaskTypes.Count(
-                        type => type.InternalTaskType != InternalTaskType.Pickup
-                                && type.InternalTaskType != InternalTaskType.DropOff );
+                        type => type.InternalTaskType != InternalTaskType.Pickup_container
+                                && type.InternalTaskType != InternalTaskType.Dropoff_container );
             }
         }
 

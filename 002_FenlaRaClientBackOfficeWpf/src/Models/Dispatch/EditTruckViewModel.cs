@@ -566,7 +566,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                     new GetUserDefinedListValuesQuickInformationRequest
                     {
                         UserDefined =
-                            UserDefinedType.TruckStatus
+                            UserDefinedType.VehicleStatus
                     }),
                 
                 () => GetUserDefinedListValuesQuickInformation(
@@ -586,7 +586,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                     // message and leaves its list empty; it does not stop the others.
                     if (r1.Success)
                     {
-                        LoadComboListData(UserDefinedType.TruckStatus, r1);
+                        LoadComboListData(UserDefinedType.VehicleStatus, r1);
                     }
                     else
                     {
@@ -669,7 +669,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                         });
                     }
                     break;
-                case UserDefinedType.TruckStatus:
+                case UserDefinedType.VehicleStatus:
                     foreach (var item in response.UserDefinedListValues)
                     {
                         StatusList.Add(new UserDefinedComboListViewModel

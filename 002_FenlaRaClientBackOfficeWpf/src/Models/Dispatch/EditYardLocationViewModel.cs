@@ -390,7 +390,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         private void LoadComboList(Guid id)
         {
             AsyncWorker.Execute(
-                () => GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest { UserDefined = UserDefinedType.YardLocationZone }),
+                () => GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest { UserDefined = UserDefinedType.ZoneType }),
                 response =>
                 {
                     if (response.Success)

@@ -134,7 +134,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         private void LoadStateList()
         {
             // NotDefined is left out so it can never be checked and sent as a state filter.
-            foreach (var resultL in StatesList.Where(st => st.Value != (int) AbbreviatedUSTerritoriesandStates.NotDefined))
+            foreach (var resultL in StatesList.Where(st => st.Value != (int) AbbreviatedUSTerritoriesandStates.Select_a_state))
             {
                 StateList.Add(new EnumExtendedClass<AbbreviatedUSTerritoriesandStates>(resultL.ItemType));
             }

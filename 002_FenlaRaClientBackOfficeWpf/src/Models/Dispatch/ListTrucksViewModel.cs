@@ -258,7 +258,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
         private void LoadComboList()
         {
-            AsyncWorker.Execute(() => GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest() { UserDefined = UserDefinedType.TruckStatus }), response =>
+            AsyncWorker.Execute(() => GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest() { UserDefined = UserDefinedType.VehicleStatus }), response =>
             {
                 if (response.Success)
                 {

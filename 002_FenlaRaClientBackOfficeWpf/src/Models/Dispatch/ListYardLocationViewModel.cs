@@ -211,7 +211,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             AsyncWorker.Execute(() => GetUserDefinedListValuesQuickInformation(
                 new GetUserDefinedListValuesQuickInformationRequest
                 {
-                    UserDefined = UserDefinedType.YardZone
+                    UserDefined = UserDefinedType.ZoneType
                 }),
                 (response) =>
                 {

@@ -148,7 +148,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             // the same Select method.
             if (_isMultiSelect)
             {
-                Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.OK).Text, false,
+                Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Ok).Text, false,
                     action => { Select(); }, null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane", "", ""));
             }
             else

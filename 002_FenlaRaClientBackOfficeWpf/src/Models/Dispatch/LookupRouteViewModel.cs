@@ -153,7 +153,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
         private void LoadStateList()
         {
-            foreach (var vm in StatesList.Where(st => st.Value != (int)AbbreviatedUSTerritoriesandStates.NullValueDoNotUse))
+            foreach (var vm in StatesList.Where(st => st.Value != (int)AbbreviatedUSTerritoriesandStates.Select_a_state))
             {
                 StateList.Add(new EnumExtendedClass<AbbreviatedUSTerritoriesandStates>(vm.ItemType));
             }

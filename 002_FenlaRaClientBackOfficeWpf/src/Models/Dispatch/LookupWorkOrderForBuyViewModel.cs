@@ -240,7 +240,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 QuickDates = new ObservableCollection<QuickDate>
                 {
-                    new QuickDate(QuickDateType.All, this, false),
+                    new QuickDate(QuickDateType.AllDates, this, false),
                     new QuickDate(QuickDateType.Today, this, false),
                     new QuickDate(QuickDateType.Yesterday, this, false),
                     new QuickDate(QuickDateType.Last7, this, false),
@@ -456,7 +456,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             // keep their current values.
             SearchString = string.Empty;
             SearchTerms.Clear();
-            SelectedQuickDate = QuickDates.FirstOrDefault(x => x.QdType == QuickDateType.All);
+            SelectedQuickDate = QuickDates.FirstOrDefault(x => x.QdType == QuickDateType.AllDates);
             SelectedWorkOrderStatus = "All";
             SelectedWorkOrderType = "All";
             ShowAllMethod();

@@ -56,7 +56,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                                        (a, o) => GetDirections(),
                                        (a, o) => data == null || data.ExistingDirections == null || !data.ExistingDirections.Any(),
                                        brushResourceKey: "CODE.Framework-Icon-Go"));
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.OK), false,
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), false,
                                        (a, o) => CloseRouting(data == null || data.ExistingDirections == null || !data.ExistingDirections.Any()),
                                        brushResourceKey: "CODE.Framework-Icon-ClosePane"));
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel), false,
@@ -91,7 +91,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Refresh), false,
                                        (a, o) => GetLocationsMultiple(geolocations),
                                        brushResourceKey: "CODE.Framework-Icon-Sync"));
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.OK), false,
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), false,
                                        (a, o) => Controller.CloseViewForModel(this),
                                        brushResourceKey: "CODE.Framework-Icon-ClosePane"));
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel), false,
@@ -111,7 +111,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             GetDirectionsMultiple(points);
 
             // Actions of this view
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.OK), false,
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), false,
                                        (a, o) => Controller.CloseViewForModel(this),
                                        brushResourceKey: "CODE.Framework-Icon-ClosePane"));
         }
@@ -364,13 +364,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         {
             switch (type)
             {
-                case AddressType.Dispatch:
+                case AddressType.Yard:
                     UpdateYard(add);
                     break;
                 case AddressType.YardLocation:
                     UpdateYardLocation(add);
                     break;
-                case AddressType.CustomerAddress:
+                case AddressType.Customer:
                     UpdateCustomerLocation(add);
                     break;
                 case AddressType.Container:
@@ -520,13 +520,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         {
             switch (_assetType)
             {
-                case AddressType.Dispatch:
+                case AddressType.Yard:
                     ViewTitle = Helper.GetTextOptionsText(TextBindingName.TitleAssetDispatch);
                     break;
                 case AddressType.YardLocation:
                     ViewTitle = Helper.GetTextOptionsText(TextBindingName.TitleAssetYardLocation);
                     break;
-                case AddressType.CustomerAddress:
+                case AddressType.Customer:
                     ViewTitle = Helper.GetTextOptionsText(TextBindingName.TitleAssetCustomerAddress);
                     break;
                 case AddressType.Container:
@@ -539,7 +539,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         {
             _currentYardLocation = new MapAddressDataModel
             {
-                Type = AddressType.Dispatch,
+                Type = AddressType.Yard,
                 Description = yard.Name,
                 ReferenceId = yard.Id,
                 MapReferenceId = yard.Id,
@@ -550,7 +550,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 Zip = yard.Zip,
                 Latitude = yard.Latitude,
                 Longitude = yard.Longitude,
-                IconModel = new IconDataViewModel(AddressType.Dispatch)
+                IconModel = new IconDataViewModel(AddressType.Yard)
             };
 
             var process = MapHelper.RestServicesNeeded(_currentYardLocation);
@@ -909,7 +909,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                         var loc = new Location(item.Point.Coordinates[0], item.Point.Coordinates[1]);
                         _currentYardLocation.Latitude = (decimal)loc.Latitude;
                         _currentYardLocation.Longitude = (decimal)loc.Longitude;
-                        UpdateLocation(AddressType.Dispatch, _currentYardLocation);
+                        UpdateLocation(AddressType.Yard, _currentYardLocation);
                         var pushpin = new Pushpin
                                       {
                                           Tag = item.Name,
@@ -1125,7 +1125,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                                       Sequence = i,
                                       Directions = item.Instruction.Text,
                                       Distance = (decimal)item.TravelDistance,
-                                      DistanceType = result.DistanceUnit.ToLowerInvariant().Contains("mile") ? DistanceType.Miles : DistanceType.Kilometers,
+                                      DistanceType = result.DistanceUnit.ToLowerInvariant().Contains("mile") ? DistanceType.Mi : DistanceType.Ki,
                                       ManeuverType = item.Instruction.ManeuverType,
                                       Latitude = (decimal)item.ManeuverPoint.Coordinates[0],
                                       Longitude = (decimal)item.ManeuverPoint.Coordinates[1]
@@ -1284,7 +1284,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                                           Sequence = i,
                                           Directions = item.Instruction.Text,
                                           Distance = (decimal)item.TravelDistance,
-                                          DistanceType = result.DistanceUnit.ToLowerInvariant().Contains("mile") ? DistanceType.Miles : DistanceType.Kilometers,
+                                          DistanceType = result.DistanceUnit.ToLowerInvariant().Contains("mile") ? DistanceType.Mi : DistanceType.Ki,
                                           ManeuverType = item.Instruction.ManeuverType,
                                           Latitude = (decimal)item.ManeuverPoint.Coordinates[0],
                                           Longitude = (decimal)item.ManeuverPoint.Coordinates[1]

@@ -23,7 +23,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             _parent = parent;
             Id = Guid.NewGuid();
             DispatchTaskTypeFunctionId = Guid.Empty;
-            InternalTaskType = InternalTaskType.Pickup;
+            InternalTaskType = InternalTaskType.Pickup_container;
             IsMultipleContainer = false;
             // Placeholder value. The parent sets the real sequence from list position once the row
             // is added.

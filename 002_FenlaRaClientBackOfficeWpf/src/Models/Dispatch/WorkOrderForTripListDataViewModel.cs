@@ -136,7 +136,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         public override string Text4
         {
             // With no trip TripNumber is null and the label is followed by nothing.
-            get { return String.Format(Classes.Helper.GetTextOptionsText(TextBindingName.TRIP) + " #: {0}", TripNumber); }
+            get { return String.Format(Classes.Helper.GetTextOptionsText(TextBindingName.Trip) + " #: {0}", TripNumber); }
         }
 
         public override string Text5

@@ -170,7 +170,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 // plural label, because the single Commodity name would not cover them all; with
                 // zero or one it shows Commodity, which may be null.
                 return String.Format("{0}: {1}", Classes.Helper.GetTextOptionsText(TextBindingName.Commodity), CommodityIds.Count > 1 
-                    ? string.Format("{0} {1}", CommodityIds.Count, Classes.Helper.GetTextOptionsText(TextBindingName.COMMODITIES)) 
+                    ? string.Format("{0} {1}", CommodityIds.Count, Classes.Helper.GetTextOptionsText(TextBindingName.Commodities)) 
                     : Commodity);
             }
         }

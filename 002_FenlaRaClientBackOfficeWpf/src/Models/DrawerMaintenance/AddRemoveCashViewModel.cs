@@ -376,7 +376,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
         private void LoadComobBoxes()
         {
             ReasonList = new ObservableCollection<UserDefinedComboListViewModel>();
-            var reasonListResponse = GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest { UserDefined = UserDefinedType.AddRemoveCashReason });
+            var reasonListResponse = GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest { UserDefined = UserDefinedType.AddRemoveCash });
             if (reasonListResponse.Success)
             {
                 // Reasons are ordered by their code value. If the call fails, the list stays empty

@@ -142,7 +142,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
             // line's current count.
             var grossOrQuantityValue = (decimal)SelectedDenomination.Count;
 
-            var scaleStyle = ScaleStyle.Count;
+            var scaleStyle = ScaleStyle.Bill_Count;
 
                 lastScaleSelected.Value = SelectedDenomination.Count;
 

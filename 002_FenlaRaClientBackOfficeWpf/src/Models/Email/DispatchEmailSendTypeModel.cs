@@ -26,7 +26,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
             // leaves Statuses null, and the Status setter would then throw.
             switch (DispatchEmailSendType)
             {
-                case DispatchEmailSendType.Order:
+                case DispatchEmailSendType.Work_Order:
 
                     Statuses = new ObservableCollection<StatusListModel>();
                     EnumSupport.GetEnumForBinding<WorkOrderStatus>().ForEach(itm => Statuses.Add(new StatusListModel(yards) { Value = itm.Value, Display = itm.Display }));

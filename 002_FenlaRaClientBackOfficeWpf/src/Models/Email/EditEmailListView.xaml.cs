@@ -514,7 +514,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
             {
                 foreach (EmailButton kvp in e.NewItems)
                 {
-                    AddToMainList(kvp, EmailSendType.To);
+                    AddToMainList(kvp, EmailSendType.TO);
                     SearchResults.Remove(kvp);
                     EmailInformationListCC.Remove(kvp);
                     EmailInformationListBCC.Remove(kvp);
@@ -603,7 +603,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
 
                         switch (email.SendType)
                         {
-                            case EmailSendType.To:
+                            case EmailSendType.TO:
                                 EmailInformationListTo.Add(info);
                                 break;
 

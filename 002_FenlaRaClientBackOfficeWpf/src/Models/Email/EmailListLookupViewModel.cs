@@ -534,7 +534,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
         private void LoadLabels()
         {
             // First throws if the text table has no entry for this binding code.
-            SearchLabel = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SEARCH).Text;
+            SearchLabel = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Search).Text;
             ReportSelectionListLabel = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ReportSelectionList).Text;
         }
 

@@ -288,8 +288,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
         {
             var roleIds = new List<int>
             {
-                (int) RoleType.ImportExportCommodityPricing,
-                (int) RoleType.ImportExportInventoryPricing
+                (int) RoleType.Export_And_Import_Purchase_Price,
+                (int) RoleType.Export_And_Import_Inventory_Price
             };
 
             IEnumerable<RolePermissionInformation> results = Helper.LoadRolesPermissions(roleIds);
@@ -297,10 +297,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
             {
                 switch ((RoleType)result.RoleIdentifier)
                 {
-                    case RoleType.ImportExportCommodityPricing:
+                    case RoleType.Export_And_Import_Purchase_Price:
                         _canExportImportCommodityPricing = result.RolePermission;
                         break;
-                    case RoleType.ImportExportInventoryPricing:
+                    case RoleType.Export_And_Import_Inventory_Price:
                         _canExportInventoryPricing = result.RolePermission;
                         break;
                 }

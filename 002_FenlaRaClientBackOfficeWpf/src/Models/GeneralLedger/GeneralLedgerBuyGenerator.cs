@@ -114,7 +114,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
                     var truncated = new GlPurchasesAndPaymentsReportInformation
                     {
                         Category = "FenlaRa WriteOff Payments",
-                        GlType = (int)GlTransferItemType.WriteOffPayment,
+                        GlType = (int)GlTransferItemType.WriteOff,
                         WriteOffPayToCompany = item.WriteOffPayToCompany,
                         WriteOffPaidDate = item.WriteOffPaidDate,
                         WriteOffAmountPaid =
@@ -140,7 +140,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
 
                 // Only kiosk (EzCash) payment rows with a cash remainder give an extra
                 // cash-payment row, carrying CashRemainderPaid as the cash amount paid.
-                if (item.GlType == (int)GlTransferItemType.EzCashPayment && item.CashRemainderPaid != decimal.Zero)
+                if (item.GlType == (int)GlTransferItemType.EZCash && item.CashRemainderPaid != decimal.Zero)
                 {
                     var remainder = new GlPurchasesAndPaymentsReportInformation
                     {

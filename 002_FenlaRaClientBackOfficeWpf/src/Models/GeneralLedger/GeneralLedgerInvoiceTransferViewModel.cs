@@ -68,7 +68,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
 
         private void LoadLicense()
         {
-            var license = YardOptions.LicenseList.FirstOrDefault(l => l.SoftwareType == SoftwareModule.GeneralLedger);
+            var license = YardOptions.LicenseList.FirstOrDefault(l => l.SoftwareType == SoftwareModule.Accounting);
             // Without a GeneralLedger entry in the licence list, or with one lacking HasLicense,
             // IsLicensed stays false.
             if (license != null && license.HasLicense)
@@ -112,9 +112,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
 
             QuickDates.Add(new QuickDate(QuickDateType.Today, this));
             QuickDates.Add(new QuickDate(QuickDateType.Yesterday, this));
-            QuickDates.Add(new QuickDate(QuickDateType.CurrentWeek, this));
+            QuickDates.Add(new QuickDate(QuickDateType.ThisWeek, this));
             QuickDates.Add(new QuickDate(QuickDateType.LastWeek, this));
-            QuickDates.Add(new QuickDate(QuickDateType.CurrentMonth, this));
+            QuickDates.Add(new QuickDate(QuickDateType.ThisMonth, this));
             QuickDates.Add(new QuickDate(QuickDateType.LastMonth, this));
             QuickDates.Add(new QuickDate(QuickDateType.CurrentQuarter, this));
             QuickDates.Add(new QuickDate(QuickDateType.LastQuarter, this));

@@ -57,7 +57,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
             // cannot be built for it.
             switch (YardOptions.AccountingSystemType)
             {
-                case AccountingSystemType.QuickBooks:
+                case AccountingSystemType.Quickbooks:
                     Model = new QuickBooksBuyViewModel();
                     ParameterView = "QuickBooksBuyParameters";
                     TransferTypeName = "QuickBooks";
@@ -76,7 +76,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
         {
             // Only the first entry for the transfer module is checked; any later duplicate entries
             // are ignored.
-            var glLicence = YardOptions.LicenseList.FirstOrDefault(t => t.SoftwareType == SoftwareModule.GeneralLedgerTransferToAccountingSoftware);
+            var glLicence = YardOptions.LicenseList.FirstOrDefault(t => t.SoftwareType == SoftwareModule.Accounting);
 
             if (glLicence != null)
             {

@@ -126,7 +126,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
             _selectedTemplateType = templateType;
 
             Labels = new GenerateReportLabels();
-            ViewTitle = _selectedTemplateType == GovernmentReportTemplateType.PosiPay
+            ViewTitle = _selectedTemplateType == GovernmentReportTemplateType.PosiPayCheck
                 ? Labels.PosiPayReportingLabel
                 : Labels.GovernmentReportingLabel;
 
@@ -157,7 +157,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
         {
             get
             {
-                if (PosiPayReportRange.HasValue && PosiPayReportRange != PosiPayReportRangeType.DateRange)
+                if (PosiPayReportRange.HasValue && PosiPayReportRange != PosiPayReportRangeType.Date_Range)
                 {
                     return Visibility.Visible;
                 }
@@ -1016,14 +1016,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
             ExcludeCustomersExemptFromState = false;
             ExcludeExemptCommodities = false;
             IsAutoRun = false;
-            IsIssued = TemplateType == GovernmentReportTemplateType.PosiPay;
+            IsIssued = TemplateType == GovernmentReportTemplateType.PosiPayCheck;
             IncludeTransferredTransactions = false;
             IncludeVoidedChecks = false;
             IgnoreVoidedCheckTransferStatus = false;
-            PosiPayReportRange = TemplateType != GovernmentReportTemplateType.PosiPay
+            PosiPayReportRange = TemplateType != GovernmentReportTemplateType.PosiPayCheck
                                      ? (PosiPayReportRangeType?) null
-                                     : PosiPayReportRangeType.DateRange;
-            PosiPayCheckTemplateTypeVisibility = _templateType == GovernmentReportTemplateType.PosiPay
+                                     : PosiPayReportRangeType.Date_Range;
+            PosiPayCheckTemplateTypeVisibility = _templateType == GovernmentReportTemplateType.PosiPayCheck
                                                      ? Visibility.Visible
                                                      : Visibility.Collapsed;
             CheckNumbers = null;
@@ -1195,34 +1195,34 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
 
                     switch (SelectedOutputList.CodeValue)
                     {
-                        case SelectionOutputType.TextWithDelimiters:
+                        case SelectionOutputType.Text:
                             OutputReportToTextFile(output.ReportRows, FieldDelimiterCharacter, EnclodeFieldsCharacter,
                                                    !IsCsvNoHeaders, file);
                             break;
 
-                        case SelectionOutputType.TextWithFixedLength:
+                        case SelectionOutputType.TextWithFixedFields:
                             OutputReportToTextFile(output.ReportRows, "", EnclodeFieldsCharacter, !IsCsvNoHeaders, file);
 
                             break;
 
-                        case SelectionOutputType.ExcelSpreadsheet:
+                        case SelectionOutputType.Excel:
                             file = Path.ChangeExtension(file, ".xls");
                             OutputReportToExcelFile(output.ReportRows, file);
 
                             break;
 
-                        case SelectionOutputType.Csv:
+                        case SelectionOutputType.CSV:
                             OutputReportToCsvFile(output.ReportRows, file);
 
                             break;
 
-                        case SelectionOutputType.XmlOutput:
+                        case SelectionOutputType.XML:
                             OutputReportToXmlFile(output.Xml, file);
 
                             break;
                     }
 
-                    if (TemplateType == GovernmentReportTemplateType.PosiPay)
+                    if (TemplateType == GovernmentReportTemplateType.PosiPayCheck)
                     {
                         var checkField =
                             SelectedReportFields.FirstOrDefault(
@@ -1553,13 +1553,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
             var extension = string.Empty;
             switch (OutputType)
             {
-                case SelectionOutputType.XmlOutput:
+                case SelectionOutputType.XML:
                     extension = "xml";
                     break;
-                case SelectionOutputType.Csv:
+                case SelectionOutputType.CSV:
                     extension = "csv";
                     break;
-                case SelectionOutputType.ExcelSpreadsheet:
+                case SelectionOutputType.Excel:
                     extension = ".xls";
                     break;
 
@@ -1770,27 +1770,27 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
                                       {
                                           new OutputSelectionViewModel
                                               {
-                                                  CodeValue = SelectionOutputType.TextWithDelimiters,
+                                                  CodeValue = SelectionOutputType.Text,
                                                   Description = "Text"
                                               },
                                           new OutputSelectionViewModel
                                               {
-                                                  CodeValue = SelectionOutputType.TextWithFixedLength,
+                                                  CodeValue = SelectionOutputType.TextWithFixedFields,
                                                   Description = "Text With Fixed Fields"
                                               },
                                           new OutputSelectionViewModel
                                               {
-                                                  CodeValue = SelectionOutputType.ExcelSpreadsheet,
+                                                  CodeValue = SelectionOutputType.Excel,
                                                   Description = "Excel Spreadsheet(.xls)"
                                               },
                                           new OutputSelectionViewModel
                                               {
-                                                  CodeValue = SelectionOutputType.Csv,
+                                                  CodeValue = SelectionOutputType.CSV,
                                                   Description = "Comma delimited CSV(.csv)"
                                               },
                                           new OutputSelectionViewModel
                                               {
-                                                  CodeValue = SelectionOutputType.XmlOutput,
+                                                  CodeValue = SelectionOutputType.XML,
                                                   Description = "Xml Output(.xml)"
                                               }
                                       };
@@ -1967,30 +1967,30 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
                         (SelectionOutputType)templateResponse.TemplateSelected.SelectedFileType.Value
                         )
                     {
-                        case SelectionOutputType.TextWithDelimiters:
+                        case SelectionOutputType.Text:
                             SelectedOutputList =
-                                OutputSelectionList.Single(x => x.CodeValue == SelectionOutputType.TextWithDelimiters);
+                                OutputSelectionList.Single(x => x.CodeValue == SelectionOutputType.Text);
                             break;
 
-                        case SelectionOutputType.TextWithFixedLength:
+                        case SelectionOutputType.TextWithFixedFields:
                             SelectedOutputList =
                                 OutputSelectionList.Single(
-                                    x => x.CodeValue == SelectionOutputType.TextWithFixedLength);
+                                    x => x.CodeValue == SelectionOutputType.TextWithFixedFields);
                             break;
 
-                        case SelectionOutputType.ExcelSpreadsheet:
+                        case SelectionOutputType.Excel:
                             SelectedOutputList =
-                                OutputSelectionList.Single(x => x.CodeValue == SelectionOutputType.ExcelSpreadsheet);
+                                OutputSelectionList.Single(x => x.CodeValue == SelectionOutputType.Excel);
                             break;
 
-                        case SelectionOutputType.Csv:
+                        case SelectionOutputType.CSV:
                             SelectedOutputList =
-                                OutputSelectionList.Single(x => x.CodeValue == SelectionOutputType.Csv);
+                                OutputSelectionList.Single(x => x.CodeValue == SelectionOutputType.CSV);
                             break;
 
-                        case SelectionOutputType.XmlOutput:
+                        case SelectionOutputType.XML:
                             SelectedOutputList =
-                                OutputSelectionList.Single(x => x.CodeValue == SelectionOutputType.XmlOutput);
+                                OutputSelectionList.Single(x => x.CodeValue == SelectionOutputType.XML);
                             break;
                     }
                 }
@@ -2397,10 +2397,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
         {
             switch (PosiPayReportRange)
             {
-                case PosiPayReportRangeType.DateRange:
+                case PosiPayReportRangeType.Date_Range:
                     break;
 
-                case PosiPayReportRangeType.CheckRange:
+                case PosiPayReportRangeType.Check_Number_Range:
                     if (!YardIds.Any())
                     {
                         YardIds.Add(YardOptions.YardId);
@@ -2481,20 +2481,20 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
 
         private void SetVisibilityForTextAndCsvReport()
         {
-            if (SelectedOutputList.CodeValue == SelectionOutputType.ExcelSpreadsheet ||
-                SelectedOutputList.CodeValue == SelectionOutputType.XmlOutput ||
-                SelectedOutputList.CodeValue == SelectionOutputType.TextWithFixedLength)
+            if (SelectedOutputList.CodeValue == SelectionOutputType.Excel ||
+                SelectedOutputList.CodeValue == SelectionOutputType.XML ||
+                SelectedOutputList.CodeValue == SelectionOutputType.TextWithFixedFields)
             {
                 IsFixedLength = true;
             }
 
-            IsCsvSelected = SelectedOutputList.CodeValue == SelectionOutputType.Csv
+            IsCsvSelected = SelectedOutputList.CodeValue == SelectionOutputType.CSV
                                 ? Visibility.Visible
                                 : Visibility.Collapsed;
-            IsTextSelected = SelectedOutputList.CodeValue == SelectionOutputType.TextWithDelimiters
+            IsTextSelected = SelectedOutputList.CodeValue == SelectionOutputType.Text
                                  ? Visibility.Visible
                                  : Visibility.Collapsed;
-            IsXmlSelected = SelectedOutputList.CodeValue == SelectionOutputType.XmlOutput
+            IsXmlSelected = SelectedOutputList.CodeValue == SelectionOutputType.XML
                                 ? Visibility.Visible
                                 : Visibility.Collapsed;
         }
@@ -2690,19 +2690,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
                     switch (SelectedOutputList.CodeValue)
                     {
 
-                        case SelectionOutputType.TextWithDelimiters:
+                        case SelectionOutputType.Text:
                             fileName = Path.ChangeExtension(fileName, ".txt");
                             break;
-                        case SelectionOutputType.TextWithFixedLength:
+                        case SelectionOutputType.TextWithFixedFields:
                             fileName = Path.ChangeExtension(fileName, ".txt");
                             break;
-                        case SelectionOutputType.ExcelSpreadsheet:
+                        case SelectionOutputType.Excel:
                             fileName = Path.ChangeExtension(fileName, ".xls");
                             break;
-                        case SelectionOutputType.Csv:
+                        case SelectionOutputType.CSV:
                             fileName = Path.ChangeExtension(fileName, ".csv");
                             break;
-                        case SelectionOutputType.XmlOutput:
+                        case SelectionOutputType.XML:
                             fileName = Path.ChangeExtension(fileName, ".xml");
                             break;
                     }
@@ -2810,7 +2810,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
 
         private bool UsingCheckRange()
         {
-            return PosiPayReportRange == PosiPayReportRangeType.CheckRange;
+            return PosiPayReportRange == PosiPayReportRangeType.Check_Number_Range;
         }
 
         private void ValidateSelectedLogDate()

@@ -24,7 +24,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
 
         public string FieldAttributesLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.FieldAttributesLabel); }
+            get { return Helper.GetTextOptionsText(TextBindingName.FieldsAttributesLabel); }
         }
 
         public string FieldExpressionLabel

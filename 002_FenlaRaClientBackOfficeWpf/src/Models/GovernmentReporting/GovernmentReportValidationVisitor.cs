@@ -40,7 +40,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
         {
             // The request runs asynchronously; the first callback handles a reply and the second
             // logs the failure and clears the busy flag.
-            _repository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest { Type = GovernmentReportValidationType.GovernmentReportLineItem, RefId = ticketItem.Id },
+            _repository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest { Type = GovernmentReportValidationType.TicketItem, RefId = ticketItem.Id },
                      response => HandleTicketItemValidationResultsResponse(ticketItem, response),
                      response =>
                      {
@@ -59,7 +59,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
         /// <param name="ticketHead">The ticket head.</param>
         public void Visit(TicketDataViewModel ticketHead)
         {
-            _repository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest { Type = GovernmentReportValidationType.GovernmentReportTicket, RefId = ticketHead.Id },
+            _repository.GetGovernmentReportValidationResultsAsync(new GetGovernmentReportValidationResultsRequest { Type = GovernmentReportValidationType.TicketHead, RefId = ticketHead.Id },
                     response => HandleTicketHeadValidationResultsResponse(ticketHead, response),
                     response =>
                      {
@@ -97,7 +97,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
             ticketItem.GovernmentReportValidationResultType = GetResultType(repsonse.ResultCollection);
 
             // Only warnings and errors are listed, ordered by the enum value of ResultType.
-            var results = repsonse.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Success).OrderBy(r=>r.ResultType).ToList();
+            var results = repsonse.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Valid).OrderBy(r=>r.ResultType).ToList();
 
             // A new collection is assigned rather than the old one cleared, so each validation
             // pass replaces earlier issues.
@@ -125,7 +125,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
 
             ticketHead.GovernmentReportValidationResultType = GetResultType(repsonse.ResultCollection);
 
-            var results = repsonse.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Success).OrderBy(r=>r.ResultType).ToList();
+            var results = repsonse.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Valid).OrderBy(r=>r.ResultType).ToList();
 
             ticketHead.GovernmentReportValidationResultCollection = new ObservableCollection<GovernmentReportValidationResultModel>();
             foreach (var result in results)
@@ -151,7 +151,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
 
             customer.GovernmentReportValidationResultType = GetResultType(repsonse.ResultCollection);
 
-            var results = repsonse.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Success).OrderBy(r=>r.ResultType).ToList();
+            var results = repsonse.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Valid).OrderBy(r=>r.ResultType).ToList();
 
             customer.GovernmentReportValidationResultCollection = new ObservableCollection<GovernmentReportValidationResultModel>();
             foreach (var result in results)
@@ -183,16 +183,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
         /// </summary>
         private GovernmentReportValidationResultType GetResultType(System.Collections.Generic.List<GovernmentReportValidationResultInformation> resultCollection)
         {
-            var result = GovernmentReportValidationResultType.Success;
+            var result = GovernmentReportValidationResultType.Valid;
 
 
-            if (resultCollection.Any(r => r.ResultType == GovernmentReportValidationResultType.Error))
+            if (resultCollection.Any(r => r.ResultType == GovernmentReportValidationResultType.Invalid))
             {
-                result = GovernmentReportValidationResultType.Error;
+                result = GovernmentReportValidationResultType.Invalid;
             }
-            else if (resultCollection.Any(r => r.ResultType == GovernmentReportValidationResultType.Warning))
+            else if (resultCollection.Any(r => r.ResultType == GovernmentReportValidationResultType.InvalidButNotRequired))
             {
-                result = GovernmentReportValidationResultType.Warning;
+                result = GovernmentReportValidationResultType.InvalidButNotRequired;
             }
 
             return result;

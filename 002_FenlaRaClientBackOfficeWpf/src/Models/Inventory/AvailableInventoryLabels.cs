@@ -12,7 +12,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
         public string GrossWeightLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Gross_Weight_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.GrossWeightLabel); }
         }
 
         /// <summary>
@@ -32,28 +32,28 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
         public string NetWeightLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Net_Weight_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.NetWeightLabel); }
         }
 
         public string NumberOfPacksLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Number_of_Packs_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.NumberOfPacksLabel); }
         }
 
         public string PrintDescriptionLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Print_Description_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.PrintDescriptionLabel); }
         }
 
 
         public string QuantityLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Quantity_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.QuantityLabel); }
         }
 
         public string TareWeightLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Tare_Weight_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.TareWeightLabel); }
         }
 
         public string TotalsLabel { get { return "Totals"; } }
@@ -61,12 +61,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
         public string ViewTitle
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Available_Inventory_Labels); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.AvailableInventoryLabel); }
         }
 
         public string YardLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Yard_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.YardLabel); }
         }
     }
 

@@ -273,7 +273,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
     {
         public string GrossWeightLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Gross_Weight_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.GrossWeightLabel); }
         }
 
         public string InventoryCodeLabel
@@ -283,34 +283,34 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
         public string NetWeightLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Net_Weight_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.NetWeightLabel); }
         }
 
 
 
         public string PackTypeLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Pack_Type); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.PackType); }
         }
 
         public string PrintDescriptionLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Print_Description_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.PrintDescriptionLabel); }
         }
 
         public string QuantityLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Quantity_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.QuantityLabel); }
         }
 
         public string TagNumberLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Tag_Number_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.TagNumberLabel); }
         }
 
         public string TareWeightLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Tare_Weight_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.TareWeightLabel); }
         }
 
         public string ViewTitle
@@ -320,7 +320,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
         public string YardLabel
         {
-            get { return Classes.Helper.GetTextOptionsText(TextBindingName.Yard_Label); }
+            get { return Classes.Helper.GetTextOptionsText(TextBindingName.YardLabel); }
         }
     }
 }

@@ -67,7 +67,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 GrossOrQuantityValue = GetScaleInputValue(scaleStyle),
                 ReferenceData = new WeightReferenceDataModel
                 {
-                    ReferenceType = WeightLogReferenceType.TransferReceived,
+                    ReferenceType = WeightLogReferenceType.TransferReceivedHead,
                     ReferenceId = EditTransferRecievedItemModel.BasicTransferReceivedHeadModel.Id
                 }
             };
@@ -90,12 +90,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             // the end.
             switch (scaleViewModel.ScaleStyle)
             {
-                case ScaleStyle.GrossWeight:
+                case ScaleStyle.Gross_Weight:
                     ConvertTareWeight(EditTransferRecievedItemModel.TransferReceivedItemDataModel.TareWeight, scaleViewModel.UnitsOfMeasure);
                     SetGrossWeight(scaleViewModel.TotalWeight);
                     break;
 
-                case ScaleStyle.TareWeight:
+                case ScaleStyle.Tare_Weight:
                     ConvertGrossWeight(EditTransferRecievedItemModel.TransferReceivedItemDataModel.GrossWeight, scaleViewModel.UnitsOfMeasure);
                     SetTareWeight(scaleViewModel.TotalWeight);
                     break;
@@ -167,10 +167,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             {
                 switch (scaleStyle)
                 {
-                    case ScaleStyle.GrossWeight:
+                    case ScaleStyle.Gross_Weight:
                         value = EditTransferRecievedItemModel.TransferReceivedItemDataModel.GrossWeight;
                         break;
-                    case ScaleStyle.TareWeight:
+                    case ScaleStyle.Tare_Weight:
                         value = EditTransferRecievedItemModel.TransferReceivedItemDataModel.TareWeight;
                         break;
                 }
@@ -333,12 +333,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
         private void TakeGrossWeight()
         {
-            GetScaleInput(ScaleStyle.GrossWeight);
+            GetScaleInput(ScaleStyle.Gross_Weight);
         }
 
         private void TakeTareWeight()
         {
-            GetScaleInput(ScaleStyle.TareWeight);
+            GetScaleInput(ScaleStyle.Tare_Weight);
         }
 
         #region Implementation of IViewModelExtended

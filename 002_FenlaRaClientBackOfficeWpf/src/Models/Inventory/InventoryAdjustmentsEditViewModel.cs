@@ -1192,7 +1192,7 @@ Positive weights increase loose inventory.";
             ClearComboLists();
             AsyncWorker.Execute(() =>
                 GetInventoryComboLists(
-                    new GetInventoryComboListsRequest { IncludeYards = false, IncludeUnits = true, RequestList = new List<UserDefinedType> { UserDefinedType.Reason } })
+                    new GetInventoryComboListsRequest { IncludeYards = false, IncludeUnits = true, RequestList = new List<UserDefinedType> { UserDefinedType.AdjustmentReason } })
                 , (response) =>
                 {
                     if (response.Success)

@@ -410,7 +410,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
             switch (SelectedExistingAdjustment.AdjustmentType)
             {
-                case (int)InventoryAdjustmentType.BeginningInventory:
+                case (int)InventoryAdjustmentType.Correction:
                     Controller.Action("Inventory",
                                        "EditAdjustments",
                                        new { InventoryAdjustmentId = SelectedExistingAdjustment.Id },
@@ -507,13 +507,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             ExistingAdjustments.Clear();
             AsyncWorker.Execute(() => GetInventoryAdjustment(new GetInventoryAdjustmentRequest {
                 Adjustments = _adjustmentIds,
-                AdjustmentType = (int)InventoryAdjustmentType.BeginningInventory
+                AdjustmentType = (int)InventoryAdjustmentType.Correction
             }),
                                 response =>
                                 {
                                     if (response.Success)
                                     {
-                                        foreach (var adjust in response.InventoryAdjustments.Where(adj => adj.AdjustmentStatus == (int)InventoryStatus.Active))
+                                        foreach (var adjust in response.InventoryAdjustments.Where(adj => adj.AdjustmentStatus == (int)InventoryStatus.Closed))
                                         {
                                             var newAdjust = new InventoryAdjustmentDataModel(null, false);
                                             Mapper.Map(adjust, newAdjust);
@@ -692,7 +692,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         /// </summary>
         private void GetNextNumber()
         {
-            AsyncWorker.Execute(() => GetNextNumber(new GetNextNumberRequest { NumberType = NextNumberType.InventoryTransaction, YardId = _yardId }),
+            AsyncWorker.Execute(() => GetNextNumber(new GetNextNumberRequest { NumberType = NextNumberType.InventoryAdjustment, YardId = _yardId }),
                                 response =>
                                 {
                                     if (response.Success)

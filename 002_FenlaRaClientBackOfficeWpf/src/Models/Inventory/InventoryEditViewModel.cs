@@ -689,7 +689,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 RequestList = new List<UserDefinedType>
                 {
                     UserDefinedType.CommodityType,
-                    UserDefinedType.InventoryReportGroup,
+                    UserDefinedType.InvenotryReportGroup,
                     UserDefinedType.PackType,
                     UserDefinedType.GlThirdPartyAccount,
                     UserDefinedType.GlRelatedPartyAccount

@@ -355,7 +355,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         return;
       }
       // The scale is opened with the current source weight as its starting gross value.
-      ScaleHelperViewModel.CallScale(new ScaleParameters { ScaleStyle = ScaleStyle.Gross, GrossOrQuantityValue = Movement.FromAdjustment.LooseWeight }, ScaleCallback);
+      ScaleHelperViewModel.CallScale(new ScaleParameters { ScaleStyle = ScaleStyle.Gross_Weight, GrossOrQuantityValue = Movement.FromAdjustment.LooseWeight }, ScaleCallback);
     }
 
     private void ScaleCallback(Classes.IViewModelExtended viewModel)
@@ -622,7 +622,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
           InventoryId = Movement.FromAdjustment.InventoryId,
           InventoryTransactionId = Guid.Empty,
           AdjustmentType = toInventory.AdjustmentType,
-          AdjustmentStatus = (int)InventoryAdjustmentStatus.Original,
+          AdjustmentStatus = (int)InventoryAdjustmentStatus.Closed,
           AdjustmentDescription = toInventory.AdjustmentDescription,
           LooseWeight = toInventory.LooseWeight,
           PackWeight = toInventory.PackWeight,

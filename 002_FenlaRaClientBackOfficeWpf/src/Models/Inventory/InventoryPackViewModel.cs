@@ -407,8 +407,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         {
             SelectPackTypeCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.PackTypeFollowLabel), executed: a => GetPackType());
             EditLocationCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.LocationDisplay), executed: a => EditLocation());
-            GrossWeightCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.GrossWgtDisplay), executed: a => GetScaleInput(ScaleStyle.Gross));
-            TareWeightCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.TareWgtDisplay), executed: a => GetScaleInput(ScaleStyle.Tare));
+            GrossWeightCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.GrossWgtDisplay), executed: a => GetScaleInput(ScaleStyle.Gross_Weight));
+            TareWeightCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.TareWgtDisplay), executed: a => GetScaleInput(ScaleStyle.Tare_Weight));
             QuantityCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.QuantityDisplay), executed: a => GetScaleInput(ScaleStyle.Quantity));
             AddCustomerCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.BoughtFromDisplay), executed: a => AddCustomer());
             ViewPixCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.ViewPictureDisplay), executed: a => ViewPicture());
@@ -825,7 +825,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         {
             // The next tag number is fetched synchronously, so the tag is set before the
             // constructor returns.
-            GetNextNumberResponse response = GetNextNumber(new GetNextNumberRequest { NumberType = NextNumberType.InventoryPack, YardId = _loadedYardId == null ? YardOptions.YardId : _loadedYardId.Value });
+            GetNextNumberResponse response = GetNextNumber(new GetNextNumberRequest { NumberType = NextNumberType.Tag, YardId = _loadedYardId == null ? YardOptions.YardId : _loadedYardId.Value });
 
             if (response.Success)
             {
@@ -941,13 +941,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         private void SetScaleInput(ScaleViewModel scaleViewModel)
         {
             //Set Scale Gross or Tare Inputs
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross_Weight)
             {
                 PackInfo.GrossUnitOfMeasure = scaleViewModel.UnitsOfMeasure;
                 PackInfo.GrossWeight = scaleViewModel.TotalWeight;
                 PackInfo.ScaleGrossWeight = scaleViewModel.ScaleWeight;
             }
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare_Weight)
             {
                 PackInfo.TareUnitOfMeasure = scaleViewModel.UnitsOfMeasure;
                 PackInfo.TareWeight = scaleViewModel.TotalWeight;
@@ -971,10 +971,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             }
             switch (scaleStyle)
             {
-                case ScaleStyle.Gross:
+                case ScaleStyle.Gross_Weight:
                     input = PackInfo.GrossWeight;
                     break;
-                case ScaleStyle.Tare:
+                case ScaleStyle.Tare_Weight:
                     input = PackInfo.TareWeight;
                     break;
             }
@@ -1309,13 +1309,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                                var result = new ViewResultEventSinks { ViewClosed = ViewPackClosed };
                                // Choosing a held pack in the list loads it through ViewPackClosed
                                // instead of saving the current pack.
-                               Controller.Action("Inventory", "PackListFiltered", new { packType = PackStatus.Hold, inventoryId = SelectedInventoryId }, result);
+                               Controller.Action("Inventory", "PackListFiltered", new { packType = PackStatus.Held, inventoryId = SelectedInventoryId }, result);
                            }),
                     new MessageBoxViewAction(Helper.GetTextOptionsText(TextBindingName.Continue), executed:
                            a =>
                            {
                                // Continue to Update the Pack
-                               PackInfo.PackStatus = PackStatus.Hold;
+                               PackInfo.PackStatus = PackStatus.Held;
                                UpdatePack();
                            })
                 };
@@ -1324,7 +1324,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 return;
             }
 
-            PackInfo.PackStatus = PackStatus.Hold;
+            PackInfo.PackStatus = PackStatus.Held;
             UpdatePack();
         }
 
@@ -1340,7 +1340,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             GetPacksByInventoryIdResponse response = GetPacksByInventoryId(new GetPacksByInventoryIdRequest
             {
                 InventoryId = PackInfo.InventoryId,
-                PackStatusFilter = (int)PackStatus.Hold
+                PackStatusFilter = (int)PackStatus.Held
             });
             if (response.Success)
             {
@@ -1429,7 +1429,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 Id = PackInfo.Id,
                 ReferenceNumber = PackInfo.TagNumber.ToString(),
                 ReferenceType = VoidType.Pack,
-                RoleIdentifier = RoleType.InventoryVoid
+                RoleIdentifier = RoleType.Void_Pack
             }, VoidPackImplementation, this);
         }
 

@@ -28,7 +28,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             MenuId = ComputerSettings.InventoryMenuId;
             LoadTouchActionButtons();
 
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CANCEL).Text, false,
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false,
                 (a, o) => { this.Cancel(null); }));
         }
 

@@ -42,7 +42,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 LoadTransfer();
             }, null, string.Empty, string.Empty, string.Empty, 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Download"));
 
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.CLOSE), false, (a, o) =>
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Close), false, (a, o) =>
             {
                 Controller.CloseViewForModel(this);
             }, null, string.Empty, string.Empty, string.Empty, 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane"));

@@ -45,7 +45,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
             // When a pack is selected, the preview narrows the report to that pack's tag number.
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.FULLSIZE_TELERIK_REPORTS)).Text, false, (a, o) => PreviewHistory(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Preview"));
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.BUTTON_CLOSE)).Text, false, (a, o) => Controller.CloseViewForModel(this), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane"));
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Button_Close)).Text, false, (a, o) => Controller.CloseViewForModel(this), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane"));
         }
 
         #region Binding Source
@@ -60,16 +60,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         public string VoidDateDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.VoidDate)).Text; } }
         public string GrossDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Gross)).Text; } }
         public string TareDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Tare)).Text; } }
-        public string QuantityDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.QUANTITY)).Text; } }
+        public string QuantityDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Quantity)).Text; } }
         public string NetDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Net)).Text; } }
         public string LocationDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Location)).Text; } }
-        public string RowDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.ROW)).Text; } }
+        public string RowDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Row)).Text; } }
         public string BeginningDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.BEGINNING)).Text; } }
         public string PurchasedDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.PURCHASED)).Text; } }
-        public string ShippedDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.SHIPPED)).Text; } }
-        public string AvailableDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.AVAILABLE)).Text; } }
+        public string ShippedDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Shipped)).Text; } }
+        public string AvailableDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Available)).Text; } }
         public string CodeDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.Code)).Text; } }
-        public string CurrentInventoryMonthDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.CurrentInventoryMonth)).Text; } }
+        public string CurrentInventoryMonthDisplay { get { return TextOptions.TextList.First(t => t.BindingCodeEnum == (TextBindingName.current_inventory_month)).Text; } }
         public string InventoryCode { get; set; }
         public string PrintDescription { get; set; }
 

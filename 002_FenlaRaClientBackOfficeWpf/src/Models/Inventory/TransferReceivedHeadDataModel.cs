@@ -35,7 +35,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             // Starts empty rather than null so CalculateItemGross and bindings can enumerate it at
             // once; an empty list totals to zero.
             Items = new ObservableCollection<TransferReceivedItemDataModel>();
-            TransferReceivedStatus = TransferReceivedStatus.New;
+            TransferReceivedStatus = TransferReceivedStatus.Open;
             ShipmentType = ContractShipmentType.Default;
         }
         #endregion

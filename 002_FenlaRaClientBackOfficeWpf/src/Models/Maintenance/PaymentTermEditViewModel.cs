@@ -92,7 +92,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
             set
             {
                 _paymentRule = value;
-                IsDayOfWeek = _paymentRule == PaymentRule.DayOfWeek ? Visibility.Visible : Visibility.Collapsed;
+                IsDayOfWeek = _paymentRule == PaymentRule.Day_of_Week ? Visibility.Visible : Visibility.Collapsed;
                 // These visibility properties have plain setters, so the change must be raised by
                 // name here for the view to update.
                 NotifyChanged("IsDayOfWeek");
@@ -192,7 +192,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
                         // Mapping assigns PaymentRule through its setter, so the visibility flags
                         // follow the loaded rule.
                         Mapper.Map(response.Term, this);
-                        if (PaymentRule == PaymentRule.DayOfWeek)
+                        if (PaymentRule == PaymentRule.Day_of_Week)
                         {
                             // For the weekday rule the stored Value is the DayOfWeek number, e.g.
                             // 1 becomes Monday for the picker.
@@ -219,7 +219,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
             Value = 0;
             Grace = 0;
             IsDefault = false;
-            PaymentRule = PaymentRule.EndOfMonth;
+            PaymentRule = PaymentRule.End_of_Month;
             InUse = false;
         }
 
@@ -235,7 +235,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
                     Mapper.Map(this, request.Term);
                     // Overrides the mapped Value: for the weekday rule the picker's day is stored
                     // as its number (Monday gives 1), otherwise the typed value is kept.
-                    request.Term.Value = PaymentRule == PaymentRule.DayOfWeek ? (int)SelectedWeekDay : Value;
+                    request.Term.Value = PaymentRule == PaymentRule.Day_of_Week ? (int)SelectedWeekDay : Value;
 
                     return SavePaymentTerm(request);
                 },

@@ -730,7 +730,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Message
       EndDate = DateTime.Now.AddDays(10);
       DisplayScale = false;
       DisplayCashier = false;
-      Priority = MessagePriorty.Normal;
+      Priority = MessagePriorty.Medium;
       LastUpdate = DateTime.Now;
       CreatedByUserId = Models.User.FenlaRaPrincipal.CurrentUserId;
       CreatedByUserName = Models.User.FenlaRaPrincipal.CurrentUserName;

@@ -90,7 +90,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Message
 		/// Gets the in active label.
 		/// </summary>
 		/// <value>The in active label.</value>
-		public string InActiveLabel { get { return Helper.GetTextOptionsText(TextBindingName.InActive); } }
+		public string InActiveLabel { get { return Helper.GetTextOptionsText(TextBindingName.Inactive); } }
 
 		/// <summary>
 		/// Gets the message text label.

@@ -650,7 +650,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ProgramOptions
             // number once staff edit them.
             PriorityValidateCommand = new ViewAction("SequenceValidate", false, (a, o) => PriorityValidate());
             CheckNoValidateCommand = new ViewAction("CheckNumberValidate", false, (a, o) => CheckNumberValidate());
-            CheckReportSearchCommand = new ViewAction("Yard Form Lookup", false, (a, o) => GetForms(FormType.ScaleCheckTemplate));
+            CheckReportSearchCommand = new ViewAction("Yard Form Lookup", false, (a, o) => GetForms(FormType.Check_Report));
             // Reloads the selected account on demand, discarding any unsaved edits.
             AccountSelectCommand = new ViewAction("Edit Account", false, (a, o) => LoadCheckData());
         }

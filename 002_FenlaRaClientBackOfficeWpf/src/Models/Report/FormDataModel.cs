@@ -23,7 +23,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             Id = Guid.NewGuid();
 
             Category = FormCategoryType.Printing;
-            FormType = FormType.NONE;
+            FormType = FormType.Not_A_Form;
         }
 
         public Guid Id { get; set; }
@@ -211,7 +211,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             Copies = 0;
             IsPrint = false;
             FormParameters = null;
-            FormType = FormType.NONE;
+            FormType = FormType.Not_A_Form;
             SelectedReport = null;
         }
 

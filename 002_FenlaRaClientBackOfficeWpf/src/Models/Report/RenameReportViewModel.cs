@@ -58,7 +58,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     ReportId = _report.ReportId,
                     Name = Name,
                     Description = Description ?? string.Empty,
-                    FormType = _report.FormType ?? FormType.Unassigned
+                    FormType = _report.FormType ?? FormType.Not_A_Form
                 }),
                 response =>
                 {

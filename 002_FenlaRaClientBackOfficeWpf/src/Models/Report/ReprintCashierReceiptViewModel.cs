@@ -458,7 +458,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                         var evaluatedRules = RulesHelper.EvaluateRules(RuleEventType.TransactionReceipt, TicketInfo);
                         // A Stop result ends the flow with no print and no preview, and nothing is
                         // shown here.
-                        if (evaluatedRules.StatusLevel == RuleEvaluationStatus.Stop) return;
+                        if (evaluatedRules.StatusLevel == RuleEvaluationStatus.StopTransaction) return;
                         foreach (var printInfo in evaluatedRules.PrintDocumentRules)
                         {
                             if (printInfo.PrintOn.Contains(RuleDisplayOn.TransactionReceipt))
@@ -565,7 +565,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                         // ticket head.
                         _formDisclaimer = string.Empty;
                         var evaluatedRules = RulesHelper.EvaluateRules(RuleEventType.TransactionReceipt, TicketInfo);
-                        if (evaluatedRules.StatusLevel == RuleEvaluationStatus.Stop) return;
+                        if (evaluatedRules.StatusLevel == RuleEvaluationStatus.StopTransaction) return;
                         foreach (var printInfo in evaluatedRules.PrintDocumentRules)
                         {
                             if (printInfo.PrintOn.Contains(RuleDisplayOn.TransactionReceipt))

@@ -110,7 +110,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     {
                         var model = new ReportViewModel();
                         Mapper.Map(item, model);
-                        model.FormType = item.FormType.HasValue ? (FormType)item.FormType.Value : FormType.Unassigned;
+                        model.FormType = item.FormType.HasValue ? (FormType)item.FormType.Value : FormType.Not_A_Form;
                         Reports.Add(model);
                     }
                 }, this, ModelStatus.Loading);

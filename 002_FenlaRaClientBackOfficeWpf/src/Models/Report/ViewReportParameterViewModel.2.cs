@@ -259,7 +259,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 NotifyChanged("CurrencyId");
                 // The report receives the Guid under the CurrencyId key, so an empty Guid is
                 // forwarded as-is.
-                OnPropertyChanged(ReportParameterControlTypes.CurrencyId, _currencyId);
+                OnPropertyChanged(ReportParameterControlTypes.Currency, _currencyId);
             }
         }
 
@@ -270,7 +270,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _glChecks = value;
                 NotifyChanged("GlChecks");
-                OnPropertyChanged(ReportParameterControlTypes.GlChecksFilter, _glChecks);
+                OnPropertyChanged(ReportParameterControlTypes.GlChecks, _glChecks);
             }
         }
 
@@ -281,7 +281,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _glPostPurchasesBy = value;
                 NotifyChanged("GlPostPurchasesBy");
-                OnPropertyChanged(ReportParameterControlTypes.GlPostPurchasesByFilter, _glPostPurchasesBy);
+                OnPropertyChanged(ReportParameterControlTypes.GlPostPurchasesBy, _glPostPurchasesBy);
             }
         }
 
@@ -292,7 +292,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _glPostPurchasesTo = value;
                 NotifyChanged("GlPostPurchasesTo");
-                OnPropertyChanged(ReportParameterControlTypes.GlPostPurchasesToFilter, _glPostPurchasesTo);
+                OnPropertyChanged(ReportParameterControlTypes.GlPostPurchasesTo, _glPostPurchasesTo);
             }
         }
 
@@ -314,7 +314,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _groupYardParentFilter = value;
                 NotifyChanged("GroupYardParentFilter");
-                OnPropertyChanged(ReportParameterControlTypes.GroupYardParentFilter, _groupYardParentFilter);
+                OnPropertyChanged(ReportParameterControlTypes.GroupYardParent, _groupYardParentFilter);
             }
         }
 
@@ -374,7 +374,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _workOrderStatusFilter = value;
                 NotifyChanged("WorkOrderStatusFilter");
-                OnPropertyChanged(ReportParameterControlTypes.WorkOrderStatusFilter, _workOrderStatusFilter);
+                OnPropertyChanged(ReportParameterControlTypes.WorkOrderStatusList, _workOrderStatusFilter);
             }
         }
 
@@ -418,7 +418,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _containerStatusFilter = value;
                 NotifyChanged("ContainerStatusFilter");
-                OnPropertyChanged(ReportParameterControlTypes.ContainerStatusFilter, _containerStatusFilter);
+                OnPropertyChanged(ReportParameterControlTypes.ContainerStatusList, _containerStatusFilter);
             }
         }
 
@@ -473,7 +473,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _periodicTotalsFilter = value;
                 NotifyChanged("PeriodicTotalsFilter");
-                OnPropertyChanged(ReportParameterControlTypes.PeriodicTotalsFilter, _periodicTotalsFilter);
+                OnPropertyChanged(ReportParameterControlTypes.PeriodicTotalsGroup, _periodicTotalsFilter);
             }
         }
 
@@ -495,7 +495,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _commoditySortFilter = value;
                 NotifyChanged("CommoditySortFilter");
-                OnPropertyChanged(ReportParameterControlTypes.CommoditySortFilter, _commoditySortFilter);
+                OnPropertyChanged(ReportParameterControlTypes.CommoditySort, _commoditySortFilter);
             }
         }
 
@@ -506,7 +506,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _companyTypeFilter = value;
                 NotifyChanged("CompanyTypeFilter");
-                OnPropertyChanged(ReportParameterControlTypes.CompanyTypeFilter, _companyTypeFilter);
+                OnPropertyChanged(ReportParameterControlTypes.CompanyType, _companyTypeFilter);
             }
         }
 
@@ -584,7 +584,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 NotifyChanged("ServiceHistoryValue");
                 // The key sent to the report is ServiceHistorySelect, which does not match the
                 // property's name.
-                OnPropertyChanged(ReportParameterControlTypes.ServiceHistorySelect, _serviceHistoryValue);
+                OnPropertyChanged(ReportParameterControlTypes.ServiceHistoryValue, _serviceHistoryValue);
             }
         }
 

@@ -98,7 +98,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             ViewResultEventSinks sinks = new ViewResultEventSinks();
             sinks.ViewClosed += GetContainerStatusResults;
-            var containerSatus = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ContainerStatus);
+            var containerSatus = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ContainerStatusList);
             if (containerSatus != null && containerSatus.AvailableOptions.Any())
             {
                 Controller.Action("Shared", "ContainerStatusLookupMultiSelect", new { options = containerSatus.AvailableOptions }, sinks);
@@ -113,7 +113,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             if (result == null || result.IsCancel || !result.Success)
                 return;
 
-            OnPropertyChanged(ReportParameterControlTypes.ContainerStatus, result.SelectedContainerStatuses);
+            OnPropertyChanged(ReportParameterControlTypes.ContainerStatusList, result.SelectedContainerStatuses);
         }
 
         private void GetDrivers()

@@ -179,7 +179,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         private void LoadModuleLicense()
         {
             //Used to grab Yard list inventory related report.
-            var license = YardOptions.LicenseList.FirstOrDefault(t => t.SoftwareType == SoftwareModule.Backoffice_MultiYard);
+            var license = YardOptions.LicenseList.FirstOrDefault(t => t.SoftwareType == SoftwareModule.MultiYard);
 
             // A missing license entry counts the same as an unlicensed one.
             if (license == null || !license.HasLicense)

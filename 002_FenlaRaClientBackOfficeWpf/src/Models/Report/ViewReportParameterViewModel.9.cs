@@ -90,7 +90,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 DrawersName = string.Empty;
                 Controller.Notification(Helper.GetTextOptionsText(TextBindingName.DrawersUpdated));
             }
-            var checkAccountParm = Parameters.FirstOrDefault(t => t.ParameterType == ReportParameterControlTypes.CheckAccount);
+            var checkAccountParm = Parameters.FirstOrDefault(t => t.ParameterType == ReportParameterControlTypes.PickCheckAccount);
 
             if (checkAccountParm != null && checkAccountParm.AvailableOptions.Any())
             {
@@ -293,7 +293,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 }
             }
             else
-                SelectedQuickDate = QuickDates.FirstOrDefault(qd => QuickDateType.Forever == qd.QdType);
+                SelectedQuickDate = QuickDates.FirstOrDefault(qd => QuickDateType.AllDates == qd.QdType);
 
             // DateTime.Parse reads this string with the current culture. The string is
             // month/day/year, so it is parsed as DateTime.MinValue only under cultures that read
@@ -301,7 +301,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             // even though a saved selection was found above.
             if (StartDate == DateTime.Parse("01/01/0001"))
             {
-                SelectedQuickDate = new QuickDate(QuickDateType.Forever, this, false);
+                SelectedQuickDate = new QuickDate(QuickDateType.AllDates, this, false);
             }
         }
 
@@ -319,11 +319,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 }
             }
             else
-                SelectedQuickDate1 = QuickDates.FirstOrDefault(qd => QuickDateType.Forever == qd.QdType);
+                SelectedQuickDate1 = QuickDates.FirstOrDefault(qd => QuickDateType.AllDates == qd.QdType);
 
             if (DateRangeStart1 == DateTime.Parse("01/01/0001"))
             {
-                SelectedQuickDate1 = new QuickDate(QuickDateType.Forever, this, false);
+                SelectedQuickDate1 = new QuickDate(QuickDateType.AllDates, this, false);
             }
         }
         
@@ -339,11 +339,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 }
             }
             else
-                SelectedQuickDate2 = QuickDates2.FirstOrDefault(qd => QuickDateType.Forever == qd.QdType);
+                SelectedQuickDate2 = QuickDates2.FirstOrDefault(qd => QuickDateType.AllDates == qd.QdType);
 
             if (DateRangeStart2 == DateTime.Parse("01/01/0001"))
             {
-                SelectedQuickDate2 = new QuickDate(QuickDateType.Forever, this, false);
+                SelectedQuickDate2 = new QuickDate(QuickDateType.AllDates, this, false);
             }
         }
 
@@ -359,11 +359,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 }
             }
             else
-                SelectedQuickDate3 = QuickDates3.FirstOrDefault(qd => QuickDateType.Forever == qd.QdType);
+                SelectedQuickDate3 = QuickDates3.FirstOrDefault(qd => QuickDateType.AllDates == qd.QdType);
 
             if (DateRangeStart3 == DateTime.Parse("01/01/0001"))
             {
-                SelectedQuickDate3 = new QuickDate(QuickDateType.Forever, this, false);
+                SelectedQuickDate3 = new QuickDate(QuickDateType.AllDates, this, false);
             }
         }
         
@@ -383,13 +383,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 }
             }
             else
-                SelectedQuickDateCompare = QuickDatesCompare.FirstOrDefault(qd => QuickDateType.Forever == qd.QdType);
+                SelectedQuickDateCompare = QuickDatesCompare.FirstOrDefault(qd => QuickDateType.AllDates == qd.QdType);
 
             if (ComparativeStartDate == DateTime.Parse("01/01/0001"))
             {
                 // The true argument marks this quick date as a compare date, where the other
                 // selectors pass false.
-                SelectedQuickDateCompare = new QuickDate(QuickDateType.Forever, this, true);
+                SelectedQuickDateCompare = new QuickDate(QuickDateType.AllDates, this, true);
             }
         }
 

@@ -24,7 +24,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             TicketNumber = ticketNumber;
             PaidAmount = decimal.Zero;
             PaidDate = DateTime.Now;
-            CheckStatus = (int)FenlaRa.Service.Contracts.BackOffice.CheckStatus.InTransit;
+            CheckStatus = (int)FenlaRa.Service.Contracts.BackOffice.CheckStatus.Open;
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         /// </summary>
         public String CheckStatusDisplay { get { return ((FenlaRa.Service.Contracts.BackOffice.CheckStatus)CheckStatus).ToString(); } }
 
-        public Boolean Cleared { get { return CheckStatus == (int)FenlaRa.Service.Contracts.BackOffice.CheckStatus.Cleared; } }
+        public Boolean Cleared { get { return CheckStatus == (int)FenlaRa.Service.Contracts.BackOffice.CheckStatus.Paid; } }
 
         public String PaidAmountDisplay { get { return string.Format(SystemSettings.StandardCurrencyFormat, PaidAmount); } }
 

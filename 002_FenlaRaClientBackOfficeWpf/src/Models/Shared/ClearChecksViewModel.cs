@@ -546,7 +546,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             // The list is built only once, so a second call keeps the user's current choice.
             if (QuickDates != null) return;
             QuickDates = new QuickDate().GetDefaultList(this).ConvertToObservableType<QuickDate, QuickDate>();
-            SelectedQuickDate = QuickDates.FirstOrDefault(x => x.QdType == QuickDateType.CurrentMonth); //aka (Quick Date) Current Month
+            SelectedQuickDate = QuickDates.FirstOrDefault(x => x.QdType == QuickDateType.ThisMonth); //aka (Quick Date) Current Month
         }
 
         /// <summary>

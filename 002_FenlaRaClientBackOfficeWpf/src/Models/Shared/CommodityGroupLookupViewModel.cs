@@ -193,7 +193,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             ShowProgress = true;
             AsyncWorker.Execute(() => GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest
             {
-                UserDefined = UserDefinedType.CommodityGroups
+                UserDefined = UserDefinedType.CommodityGroup
             }), (response) =>
             {
                 if (response.Success)

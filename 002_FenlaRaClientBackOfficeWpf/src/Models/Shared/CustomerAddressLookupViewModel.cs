@@ -67,7 +67,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         {
             // The main button reads OK in view-only mode and Select Address in popup mode; both
             // run Done.
-            Actions.Add(new ViewAction(_isNotPopup ? Helper.GetTextOptionsText(TextBindingName.OK) : Helper.GetTextOptionsText(TextBindingName.SELECT_ADDRESS), false, (a, o) => Done()));
+            Actions.Add(new ViewAction(_isNotPopup ? Helper.GetTextOptionsText(TextBindingName.Ok) : Helper.GetTextOptionsText(TextBindingName.SELECT_ADDRESS), false, (a, o) => Done()));
 
             // The map buttons exist only when a filter was passed. Mapping permission is read once
             // here, so their enabled state does not change while the screen is open.
@@ -83,10 +83,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             // result.
             if(!_isNotPopup)
                 Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.BUTTON_CLEAR_TEXT).Text, icon: "CODE.Framework-Icon-No", action: (a, o) => ClearSelection()));
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CANCEL).Text, action: (a, o) => Classes.ViewModelExtensions.Cancel(this)));
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, action: (a, o) => Classes.ViewModelExtensions.Cancel(this)));
             SearchCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SEARCH10).Text, action: (a, o) => Search());
-            ShowAllCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SHOW_ALL).Text, action: (a, o) => ShowAll());
-            SelectCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.OK), action: (a, o) => Done());
+            ShowAllCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ShowAll).Text, action: (a, o) => ShowAll());
+            SelectCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), action: (a, o) => Done());
 
         }
 

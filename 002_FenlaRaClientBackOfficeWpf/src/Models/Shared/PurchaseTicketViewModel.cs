@@ -957,9 +957,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             ViewScaleTicketCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.PrintTicketCopy), false, (action, obj) => ReprintTicket());
             ReprintSelectedReceiptCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.ReprintSelectedReceipt), false, (action, obj) => ReprintSelectedReceipt());
 
-            EditCustomerCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Edit), false, (action, obj) => EditCustomer(ContactLookupType.c));
-            EditPayToCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Edit), false, (action, obj) => EditCustomer(ContactLookupType.pt));
-            EditCarrierCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Edit), false, (action, obj) => EditCustomer(ContactLookupType.ca));
+            EditCustomerCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Edit), false, (action, obj) => EditCustomer(ContactLookupType.Customer));
+            EditPayToCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Edit), false, (action, obj) => EditCustomer(ContactLookupType.PayTo));
+            EditCarrierCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Edit), false, (action, obj) => EditCustomer(ContactLookupType.Carrier));
             ViewCheckCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.ViewCheck), false, (action, obj) => ViewCheck());
 
             // The picture action is added only when this computer allows access to buy pictures,
@@ -980,7 +980,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 
             // The lookup type picks which contact to edit. Any value other than c or ca falls
             // through to the pay-to.
-            var id = contactLookupType == ContactLookupType.ca ? CarrierId : (contactLookupType == ContactLookupType.c ? CustomerId : PayToId);
+            var id = contactLookupType == ContactLookupType.Carrier ? CarrierId : (contactLookupType == ContactLookupType.Customer ? CustomerId : PayToId);
             Controller.Action("Customer", "EditModal", new ActionParameter<Guid>(id), resultSinks);
         }
 
@@ -990,15 +990,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             if (!(args.ViewResult.Model is CustomerEditViewModel customerInfo))
                 return;
 
-            if (contactType == ContactLookupType.ca)
+            if (contactType == ContactLookupType.Carrier)
                 NotifyChanged(nameof(CarrierDisplay));
 
-            if (contactType == ContactLookupType.pt)
+            if (contactType == ContactLookupType.PayTo)
                 NotifyChanged(nameof(PayToDisplay));
 
             // Only the customer's fields are stored here. Pay-to and carrier text is looked up
             // again when their display is read, so raising a change for them is enough.
-            if (contactType == ContactLookupType.c)
+            if (contactType == ContactLookupType.Customer)
             {
                 CustomerNumber = customerInfo.CustomerNumber;
                 Company = customerInfo.Company;
@@ -1168,7 +1168,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 
         private void ReprintTicket()
         {
-            if (TicketStatus == TicketHeaderStatus.Void && TicketStatus != TicketHeaderStatus.WriteOff && TicketStatus == TicketHeaderStatus.InProcess)
+            if (TicketStatus == TicketHeaderStatus.Void && TicketStatus != TicketHeaderStatus.WriteOff && TicketStatus == TicketHeaderStatus.Open)
             {
                 return;
             }
@@ -1678,7 +1678,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             PurchaseOrderNumber = string.Empty;
             TicketNumber = ticketNumber;
             // Until a ticket maps over it, the status reads InProcess.
-            TicketStatus = TicketHeaderStatus.InProcess;
+            TicketStatus = TicketHeaderStatus.Open;
             Tires = 0;
             VehicleColor = string.Empty;
             VehicleMake = string.Empty;
@@ -1719,7 +1719,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                         // Only active deductions that carry a non-empty weight description are
                         // added to the line's DeductWeight. The sum starts from whatever value
                         // Mapper.Map put there.
-                        foreach (var deduction in responseLineItem.LineItemDeduction.Where(deduction => deduction.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Active).Where(deduction => deduction.DeductWeightDescription != string.Empty))
+                        foreach (var deduction in responseLineItem.LineItemDeduction.Where(deduction => deduction.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed).Where(deduction => deduction.DeductWeightDescription != string.Empty))
                         {
                             lineItem.DeductWeight += deduction.DeductWeight;
                         }
@@ -1782,7 +1782,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 if (response.Success)
                 {
                     // Both branches end by closing this view.
-                    if (response.ItemLockEnum != ItemLockEnum.Locked)
+                    if (response.ItemLockEnum != ItemLockEnum.ItemIsLocked)
                     {
                         MessageBoxHelper.Show("Ticket is locked by " + response.TicketLockedBy + " on workstation: " + response.TicketLockedWorkstation, "", MessageBoxButtons.OK, MessageBoxImages.Information);
                         Controller.CloseViewForModel(this);

@@ -20,7 +20,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         public String CarrierDisplay { get { return Helper.GetTextOptionsText(TextBindingName.Carrier); } }
         public String LastNameDisplay { get { return Helper.GetTextOptionsText(TextBindingName.LastName); } }
         public String FirstNameDisplay { get { return Helper.GetTextOptionsText(TextBindingName.FirstName); } }
-        public String CompanyDisplay { get { return Helper.GetTextOptionsText(TextBindingName.company); } }
+        public String CompanyDisplay { get { return Helper.GetTextOptionsText(TextBindingName.Company); } }
         public String OperatorDisplay { get { return Helper.GetTextOptionsText(TextBindingName.Operator); } }
         public String DateInDisplay { get { return Helper.GetTextOptionsText(TextBindingName.DateIn); } }
         public String TimeInDisplay { get { return Helper.GetTextOptionsText(TextBindingName.TimeIn); } }

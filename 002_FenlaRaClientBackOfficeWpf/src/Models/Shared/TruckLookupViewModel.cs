@@ -28,7 +28,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             ShowAllTrucks();
             // All button texts come from TextOptions. First throws if a binding code has no entry.
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SelectAll).Text, false, (a, o) => SelectAllTrucks(), brushResourceKey: "CODE.Framework-Icon-SelectAll"));
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.OK).Text, false, (a, o) => OnDone()));
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Ok).Text, false, (a, o) => OnDone()));
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, (a, o) => this.Cancel()));
             SearchCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.FilterList).Text, false, (a, o) => { TruckListView.View.Filter =  IsValueId; });
             ClearFilterAction = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ClearFilter).Text, false, (action, o) => ClearFilter());

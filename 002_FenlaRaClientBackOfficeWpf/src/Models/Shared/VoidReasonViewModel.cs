@@ -42,7 +42,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             switch (_reference.ReferenceType)
             {
                 case VoidType.Adjustment:
-                    _type = UserDefinedType.AdjustmentReasons;
+                    _type = UserDefinedType.AdjustmentReason;
                     break;
                 case VoidType.ReceiptLine:
                     _type = UserDefinedType.ReceiptLineReasons;
@@ -56,8 +56,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 case VoidType.PayableCheck:
                     _type = UserDefinedType.PayableCheckReasons;
                     break;
-                case VoidType.Transfer:
-                    _type = UserDefinedType.TransferReasons;
+                case VoidType.TransferSentHead:
+                    _type = UserDefinedType.TransferSentVoidReason;
                     break;
                 case VoidType.Payable:
                     _type = UserDefinedType.PayableReasons;
@@ -151,18 +151,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             // switch.
             var roleList = new System.Collections.Generic.List<int>
             {
-                (int)RoleType.EditUserDefinedLists,
-                (int)RoleType.BypassVoidReasons
+                (int)RoleType.User_Defined_List_Edit,
+                (int)RoleType.Bypass_Void_Reasons
             };
             var response = Helper.LoadRolesPermissions(roleList);
             foreach (var role in response)
             {
                 switch ((RoleType)role.RoleIdentifier)
                 {
-                    case RoleType.EditUserDefinedLists:
+                    case RoleType.User_Defined_List_Edit:
                         _editReasons = role.RolePermission;
                         break;
-                    case RoleType.BypassVoidReasons:
+                    case RoleType.Bypass_Void_Reasons:
                         _bypassReasons = role.RolePermission;
                         break;
                 }

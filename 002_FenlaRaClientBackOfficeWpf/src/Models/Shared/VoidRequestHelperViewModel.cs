@@ -238,7 +238,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 			var voidRequestHelperModel = new VoidRequestHelperModel();
 			switch (voidReferenceDataModel.ReferenceType)
 			{
-				case VoidType.BookingEntry:
+				case VoidType.Booking:
 					voidRequestHelperModel = new VoidRequestHelperModel
 						{
 							ShouldForceVoidReason = YardOptions.ForceBookingVoidReasons,
@@ -256,7 +256,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 							VoidFailed = Helper.GetTextOptionsText(TextBindingName.ContainerVoidFailed),
 						};
 					break;
-				case VoidType.Contract:
+				case VoidType.ContractHead:
 					voidRequestHelperModel = new VoidRequestHelperModel
 						{
 							ShouldForceVoidReason = YardOptions.ForceContractVoidReasons,
@@ -265,7 +265,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 							VoidFailed = Helper.GetTextOptionsText(TextBindingName.ContractVoidFailed),
 						};
 					break;
-				case VoidType.Invoice:
+				case VoidType.InvoiceHead:
 					voidRequestHelperModel = new VoidRequestHelperModel
 						{
 							ShouldForceVoidReason = YardOptions.ForceInvoiceVoidReasons,
@@ -274,7 +274,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 							VoidFailed = Helper.GetTextOptionsText(TextBindingName.InvoiceVoidFailed),
 						};
 					break;
-				case VoidType.PackEntry:
+				case VoidType.Pack:
 					voidRequestHelperModel = new VoidRequestHelperModel
 						{
 							ShouldForceVoidReason = YardOptions.ForcePackVoidReasons,
@@ -283,7 +283,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 							VoidFailed = Helper.GetTextOptionsText(TextBindingName.PackEntryVoidFailed),
 						};
 					break;
-				case VoidType.Shipment:
+				case VoidType.ShipmentHead:
 					voidRequestHelperModel = new VoidRequestHelperModel
 						{
 							ShouldForceVoidReason = YardOptions.ForceShipmentVoidReasons,
@@ -292,7 +292,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 							VoidFailed = Helper.GetTextOptionsText(TextBindingName.ShipmentVoidFailed),
 						};
 					break;
-				case VoidType.Ticket:
+				case VoidType.TicketHead:
 					voidRequestHelperModel = new VoidRequestHelperModel
 						{
 							ShouldForceVoidReason = YardOptions.ForceTicketVoidReasons,
@@ -301,7 +301,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 							VoidFailed = Helper.GetTextOptionsText(TextBindingName.TicketVoidFailed),
 						};
 					break;
-				case VoidType.Transfer:
+				case VoidType.TransferSentHead:
 					voidRequestHelperModel = new VoidRequestHelperModel
 						{
 							ShouldForceVoidReason = YardOptions.ForceTransferVoidReasons,

@@ -186,7 +186,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void LoadRolePermissions()
         {
             var roleIds = new List<int>();
-            roleIds.Add((int)RoleType.AddShipmentToBooking);
+            roleIds.Add((int)RoleType.Shipment_Maintenance);
 
             // Only the AddShipmentToBooking role is requested. If it is absent from the result,
             // _canAddShipment stays false.
@@ -197,7 +197,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 var roleType = (RoleType)item.RoleIdentifier;
                 switch (roleType)
                 {
-                    case RoleType.AddShipmentToBooking:
+                    case RoleType.Shipment_Maintenance:
                         _canAddShipment = item.RolePermission;
                         break;
                 }

@@ -133,14 +133,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void LoadRolePermissions()
         {
             var roleIds = new List<int>();
-            roleIds.Add((int)RoleType.MaintainShipment);
+            roleIds.Add((int)RoleType.Shipment_Maintenance);
             var rolepermissions = Helper.LoadRolesPermissions(roleIds);
             foreach (RolePermissionInformation rolePermission in rolepermissions)
             {
                 var roleType = (RoleType)rolePermission.RoleIdentifier;
                 switch (roleType)
                 {
-                    case RoleType.MaintainShipment:
+                    case RoleType.Shipment_Maintenance:
                         _canAddShipment = rolePermission.RolePermission;
                         break;
                 }

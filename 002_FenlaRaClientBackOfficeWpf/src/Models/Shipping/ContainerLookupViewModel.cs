@@ -141,13 +141,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void LoadRolePermissions()
         {
             var roles = new List<int>();
-            roles.Add((int)RoleType.SHIPMENT);
+            roles.Add((int)RoleType.Shipment_Maintenance);
             var rolePermissions = Helper.LoadRolesPermissions(roles);
             foreach (var permissions in rolePermissions)
             {
                 switch (permissions.RoleIdentifier)
                 {
-                    case (int)RoleType.SHIPMENT:
+                    case (int)RoleType.Shipment_Maintenance:
                         _canAddShipment = permissions.RolePermission;
                         break;
                 }

@@ -111,7 +111,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             this.ContractHeadId = Guid.Empty;
             this.InventoryId = Guid.Empty;
             this.UnitOfMeasureId = Guid.Empty;
-            this.ContractItemStatus = ContractItemStatus.Initial;
+            this.ContractItemStatus = ContractItemStatus.New;
             this.UnitOfMeasure = string.Empty;
             this.Description = string.Empty;
             this.Price = decimal.Zero;
@@ -624,7 +624,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // whatever its status or the status of its item.
             if (this.Parent.ShipmentsDataList.Where(
                 shipment => 
-                    shipment.ShipmentStatus != ShipmentStatus.Voided)
+                    shipment.ShipmentStatus != ShipmentStatus.Void)
                     .Any(ship => ship.ShipmentItems.Any(itm => itm.ContractItemId == this.Id)))
             {
                 Controller.Notification(

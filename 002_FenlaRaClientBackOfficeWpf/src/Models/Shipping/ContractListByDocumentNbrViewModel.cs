@@ -250,8 +250,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void LoadRolePermissions()
         {
             var roles = new List<int>();
-            roles.Add((int)RoleType.AddContractShipping);
-            roles.Add((int)RoleType.EditContractListing);
+            roles.Add((int)RoleType.Shipment_Maintenance);
+            roles.Add((int)RoleType.Contract_Maintenance);
 
             var rolePermissions = Helper.LoadRolesPermissions(roles);
 
@@ -261,10 +261,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 // leaves its flag false, so that action is not offered.
                 switch ((RoleType)role.RoleIdentifier)
                 {
-                  case RoleType.EditContractListing:
+                  case RoleType.Contract_Maintenance:
                         this._canEditContract = role.RolePermission;
                         break;
-                  case RoleType.AddContractShipping:
+                  case RoleType.Shipment_Maintenance:
                         this._canAddShipment = role.RolePermission;
                         break;
                     default:
@@ -517,7 +517,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             // A shipping contract number filter goes to the free-text contract search. Every other
             // filter is looked up by document number.
-            if (this.SelectedContractNumberType == ContractNumberFilter.ShippingContractNbr)
+            if (this.SelectedContractNumberType == ContractNumberFilter.Contract)
             {
                 TriggerSearchImplementation();
                 return;

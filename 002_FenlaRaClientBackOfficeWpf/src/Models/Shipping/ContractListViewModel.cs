@@ -842,12 +842,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 var roleType = (RoleType)feature.RoleIdentifier;
                 switch (roleType)
                 {
-                    case RoleType.ContractUpdateRole:
+                    case RoleType.Contract_Maintenance:
                         // With a dispatch work order contract editing stays off whatever the role
                         // grants.
                         _canEditContract = feature.RolePermission && !_dispatchWorkOrderId.HasValue;
                         break;
-                    case RoleType.IncomingUpdateRole:
+                    case RoleType.Shipment_Maintenance:
                         _canAddShipment = feature.RolePermission;
                         break;
                 }

@@ -101,12 +101,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // reads the same flag again.
             if (_canEditShipment)
             {
-                Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ADD_SHIPMENT).Text, false, (a, o) => AddShipment(), (a, o) => _canEditShipment, icon: "CODE.Framework-Icon-Add", maximumWidth: 10000));
+                Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.AddShipment).Text, false, (a, o) => AddShipment(), (a, o) => _canEditShipment, icon: "CODE.Framework-Icon-Add", maximumWidth: 10000));
             }
 
             if (ComputerSettings.AllowSellPictureAccess)
             {
-                Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.VIEW_ALL_PICTURES).Text, false, (a, o) => ViewAllPictures(), icon: "CODE.Framework-Icon-Pictures", maximumWidth: 10000));
+                Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ViewAllPictures).Text, false, (a, o) => ViewAllPictures(), icon: "CODE.Framework-Icon-Pictures", maximumWidth: 10000));
             }
 
             // The show and hide actions use opposite conditions on ShowShipments, so only one of
@@ -115,14 +115,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.HIDE_SHIPMENTS).Text, false, (a, o) => HideShipments(), (a, o) => ShowShipments, icon: "CODE.Framework-Icon-HideBcc", maximumWidth: 10000));
             // Save is enabled only while CanSave is true. That stays false when the user declines
             // to take over a locked booking or the override is refused.
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SAVE).Text, false, (a, o) => PreSave(), (a, o) => CanSave, icon: "CODE.Framework-Icon-Save", maximumWidth: 10000));
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Save).Text, false, (a, o) => PreSave(), (a, o) => CanSave, icon: "CODE.Framework-Icon-Save", maximumWidth: 10000));
             // Voiding does not check CanSave here. The void helper gets the VoidContract role to
             // check, and the booking is then saved through PreSave.
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.VOID_BOOKING).Text, false, (a, o) => VoidBooking(), icon: "CODE.Framework-Icon-Discard", maximumWidth: 10000));
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CLOSE).Text, false, (a, o) => Controller.CloseViewForModel(this), icon: "CODE.Framework-Icon-ClosePane", maximumWidth: 10000));
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Close).Text, false, (a, o) => Controller.CloseViewForModel(this), icon: "CODE.Framework-Icon-ClosePane", maximumWidth: 10000));
 
             EditShipmentCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.VIEW_SHIPMENT).Text, false, (a, o) => EditShipment());
-            ShipToCustomerSearchCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SEARCH).Text, false, (a, o) => GetShipToCustomer());
+            ShipToCustomerSearchCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Search).Text, false, (a, o) => GetShipToCustomer());
 
             // Closing releases this view's lock and clears its session, whether or not the booking
             // was saved.
@@ -137,43 +137,43 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
         #region Bindingvalues
 
-        public string ViewTitle => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EDIT_CONTRACT).Text;
+        public string ViewTitle => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EditContract).Text;
 
-        public string CompanyDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.COMPANY).Text;
+        public string CompanyDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Company).Text;
 
         public string ShipmentsDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PO_NUMBER).Text;
-        public string CityDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CITY).Text;
-        public string StateDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.STATE).Text;
-        public string ZipDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ZIP).Text;
+        public string CityDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.City).Text;
+        public string StateDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.State).Text;
+        public string ZipDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Zip).Text;
 
         public string CityStateZipDisplay => CityDisplay + " " + StateDisplay + " " + ZipDisplay;
 
         public string CountryDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.U_OF_M).Text;
 
-        public string OrderNumberDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ORDER_NUMBER).Text;
+        public string OrderNumberDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.OrderNumber).Text;
 
-        public string AddressDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ADDRESS).Text;
+        public string AddressDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Address).Text;
 
-        public string BookingNumberDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.BOOKING_NUMBER).Text + @" #";
+        public string BookingNumberDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.BookingNumber).Text + @" #";
 
-        public string IsFinishedDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.IS_FINISHED).Text;
+        public string IsFinishedDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.IsFinished).Text;
 
-        public string DueDateDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.DUE_DATE).Text;
+        public string DueDateDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.DueDate).Text;
 
-        public string ExpectedShipmentsDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EXPECTED_SHIPMENTS).Text;
-        public string YardDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.YARD).Text;
+        public string ExpectedShipmentsDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ExpectedShipments).Text;
+        public string YardDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Yard).Text;
 
-        public string InformationDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.INFORMATION).Text;
+        public string InformationDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Information).Text;
 
-        public string ShipToDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SHIP_TO).Text;
+        public string ShipToDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ShipTo).Text;
 
-        public string RemainingShipmentsDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.REMAINING_SHIPMENTS).Text;
+        public string RemainingShipmentsDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.RemainingShipments).Text;
 
         public string ShipmentTileDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SHIPMENT_TILE_DISPLAY).Text;
 
         public string DateInformationDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.DATE_INFORMATION).Text;
 
-        public string PickUpDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PICK_UP).Text;
+        public string PickUpDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Pickup).Text;
 
         public string EarlyReturnDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EARLY_RETURN).Text;
 
@@ -677,7 +677,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             var roleIds = new List<int>();
             roleIds.Add((int)RoleType.CreateContract);
-            roleIds.Add((int)RoleType.UnlockContract);
+            roleIds.Add((int)RoleType.Unlock_Booking);
 
             foreach (var permission in Helper.LoadRolesPermissions(roleIds))
             {
@@ -686,7 +686,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     case RoleType.CreateContract:
                         _canEditShipment = permission.RolePermission;
                         break;
-                    case RoleType.UnlockContract:
+                    case RoleType.Unlock_Booking:
                         _canUnlockBooking = permission.RolePermission;
                         break;
                 }
@@ -840,7 +840,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                         {
                             // The booking is held by another user. The user may take it over, or
                             // open it read-only.
-                            if (response.BookingLockEnum != ItemLockEnum.UnLocked)
+                            if (response.BookingLockEnum != ItemLockEnum.ItemIsNotLocked)
                             {
                                 MessageBoxHelper.Show(response.FailureInformation + "\r\nWould you like to Unlock?", "Item Locked by " + response.BookingLockedBy + " on workstation: " + response.BookingLockedOnWorkstation + "!",
                                     CODE.Framework.Wpf.Mvvm.MessageBoxButtons.YesNo, CODE.Framework.Wpf.Mvvm.MessageBoxImages.Error,
@@ -864,7 +864,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                                 // still be shown after the override screen closes.
                                                 var resultEvents = new ViewResultEventSinks { ViewClosed = (s, a) => AdminOverrideClose(response, a) };
 
-                                                Controller.Action("Admin", "Override", new { RoleType = RoleType.UnlockContract }, resultEvents);
+                                                Controller.Action("Admin", "Override", new { RoleType = RoleType.Unlock_Booking }, resultEvents);
                                             }
                                         }
                                         else
@@ -1138,7 +1138,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             // The void helper checks the VoidContract role and asks for a reason.
             // VoidBookingImplementation runs only if that succeeds.
-            VoidRequestHelperViewModel.VoidRequest(new VoidReferenceDataModel { Id = Id, ReferenceNumber=BookingNumber, ReferenceType = VoidType.Booking, RoleIdentifier = RoleType.VoidContract}, VoidBookingImplementation, this);
+            VoidRequestHelperViewModel.VoidRequest(new VoidReferenceDataModel { Id = Id, ReferenceNumber=BookingNumber, ReferenceType = VoidType.Booking, RoleIdentifier = RoleType.Void_Contract}, VoidBookingImplementation, this);
         }
 
         private void VoidBookingImplementation()
@@ -1146,7 +1146,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
             // The status is set before the save, because Save attaches the void reason only when
             // the mapped status is Voided.
-            Status = BookingStatus.Voided;
+            Status = BookingStatus.Void;
             VoidedByUserId = FenlaRaPrincipal.CurrentUserId;
 
             // This goes through PreSave, so a void is not saved while no ship-to customer is
@@ -1212,7 +1212,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // The whole view model is mapped onto the request, including the date properties that
             // are combined from their day and time parts.
             Mapper.Map(this, request.Booking);
-            if (VoidReason != null && request.Booking.Status == (int)BookingStatus.Voided)
+            if (VoidReason != null && request.Booking.Status == (int)BookingStatus.Void)
             {
                 request.Booking.VoidReason = VoidReason.ConvertToType<VoidReasonDataModel, VoidReasonInformation>();
             }

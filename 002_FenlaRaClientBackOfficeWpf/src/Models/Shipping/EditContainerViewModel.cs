@@ -58,7 +58,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // closes after a successful save.
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.OnHoldOutside).Text, false, (action, o) =>
             {
-                ContainerStatus = ContainerStatus.OnHold;
+                ContainerStatus = ContainerStatus.Held;
                 PreSave();
             }, (action, o) => _onsite, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "Code.Framework-Icon-Pause", "", "", 10000));
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.OpenContainer).Text, false, (action, o) =>
@@ -85,8 +85,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             ShipmentSearchCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.LookupShipment).Text, false, (action, o) => GetShipment(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal);
             CustomerSearchCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.LookupCustomer).Text, false, (action, o) => GetCustomer(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal);
             InventorySearchCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.InventoryItem).Text, false, (action, o) => GetInventory(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal);
-            GrossWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.GrossScale).Text, false, (action, o) => GetScaleInput(ScaleStyle.Gross), null, "", "", "", 0, false, false, ViewActionSignificance.Normal);
-            TareWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.TareScale).Text, false, (action, o) => GetScaleInput(ScaleStyle.Tare), null, "", "", "", 0, false, false, ViewActionSignificance.Normal);
+            GrossWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.GrossScale).Text, false, (action, o) => GetScaleInput(ScaleStyle.Gross_Weight), null, "", "", "", 0, false, false, ViewActionSignificance.Normal);
+            TareWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.TareScale).Text, false, (action, o) => GetScaleInput(ScaleStyle.Tare_Weight), null, "", "", "", 0, false, false, ViewActionSignificance.Normal);
             EditShipmentCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EditShipment).Text, false, (action, o) => EditShipment(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal);
 
             // Closing the view always sends a session clear for this model, whether or not
@@ -604,7 +604,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         /// </summary>
         private void SetScaleInput(ScaleViewModel scaleViewModel)
         {
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross_Weight)
             {
                 //don't allow change in UOM if Tare not 0.00
                 if (TareWeight != 0.00M)
@@ -625,7 +625,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 GrossWeight = scaleViewModel.TotalWeight;
             }
 
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare_Weight)
             {
                 //don't allow change in UOM if Gross not 0.00
                 if (GrossWeight != 0.00M)
@@ -653,10 +653,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             var result = new decimal();
             switch (scaleStyle)
             {
-                case ScaleStyle.Gross:
+                case ScaleStyle.Gross_Weight:
                     result = GrossWeight;
                     break;
-                case ScaleStyle.Tare:
+                case ScaleStyle.Tare_Weight:
                     result = TareWeight;
                     break;
             }
@@ -670,18 +670,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void LoadRolePermissions()
         {
             var rolesRequestList = new List<Int32>();
-            rolesRequestList.Add((Int32)RoleType.CanEditShipment);
-            rolesRequestList.Add((Int32)RoleType.ClearShipment);
+            rolesRequestList.Add((Int32)RoleType.Shipment_Maintenance);
+            rolesRequestList.Add((Int32)RoleType.Clear_Container_Shipments);
 
             var permissions = Helper.LoadRolesPermissions(rolesRequestList);
             foreach (var permission in permissions)
             {
                 switch (permission.RoleIdentifier)
                 {
-                    case (Int32)RoleType.CanEditShipment:
+                    case (Int32)RoleType.Shipment_Maintenance:
                         _canEditShipment = permission.RolePermission;
                         break;
-                    case (Int32)RoleType.ClearShipment:
+                    case (Int32)RoleType.Clear_Container_Shipments:
                         _canClearShipments = permission.RolePermission;
                         break;
                 }
@@ -834,7 +834,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 var sinks = new ViewResultEventSinks();
                 sinks.ViewClosed += AdminOverrideClear;
-                Controller.Action("Admin", "Override", new { role = RoleType.ClearShipment }, sinks);
+                Controller.Action("Admin", "Override", new { role = RoleType.Clear_Container_Shipments }, sinks);
                 return;
             }
 
@@ -881,7 +881,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 Id = Id,
                 ReferenceNumber = ContainerNumber.ToString(),
                 ReferenceType = VoidType.Container,
-                RoleIdentifier = RoleType.VoidContainer
+                RoleIdentifier = RoleType.Void_Container
             }, VoidContainerImplementation, this);
         }
 
@@ -891,7 +891,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         /// </summary>
         private void VoidContainerImplementation()
         {
-            ContainerStatus = ContainerStatus.Deleted;
+            ContainerStatus = ContainerStatus.Void;
             VoidedByUserId = FenlaRaPrincipal.CurrentUserId;
             PreSave();
         }
@@ -944,7 +944,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             var sinks = new ViewResultEventSinks();
             sinks.ViewClosed += GetCustomerResults;
-            Controller.Action("Customer", "CustomerLookupActiveOnly", new { contactLookupType = ContactLookupType.CustomerOnly }, sinks);
+            Controller.Action("Customer", "CustomerLookupActiveOnly", new { contactLookupType = ContactLookupType.Customer }, sinks);
         }
 
         /// <summary>
@@ -1281,7 +1281,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             var request = new SaveContainerRequest { CurrentSession = SessionHelper.ProcessSession(CurrentSession, Id, this) };
             Mapper.Map(this, request.Container);
             // The void reason is attached only when the mapped status is Deleted.
-            if(VoidReason != null && request.Container.ContainerStatus == (int)ContainerStatus.Deleted)
+            if(VoidReason != null && request.Container.ContainerStatus == (int)ContainerStatus.Void)
             {
                 request.Container.VoidReason = VoidReason.ConvertToType<VoidReasonDataModel, VoidReasonInformation>();
             }
@@ -1297,7 +1297,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                         {
                             PrintTag();
                         }
-                        else if(ContainerStatus == ContainerStatus.OnHold && ComputerSettings.ContainerTagPrintOnHold)
+                        else if(ContainerStatus == ContainerStatus.Held && ComputerSettings.ContainerTagPrintOnHold)
                         {
                             PrintTag();
                         }
@@ -1354,7 +1354,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
             var parameters = new List<ReportParameterViewModel>
             {
-                new ReportParameterViewModel { ParameterName = "ContainerId", GuidValue = Id, IsFilter = true, ParameterType = ReportParameterControlTypes.HiddenTextbox },
+                new ReportParameterViewModel { ParameterName = "ContainerId", GuidValue = Id, IsFilter = true, ParameterType = ReportParameterControlTypes.HiddenTextBox },
                 new ReportParameterViewModel { ParameterName = "Printer", TextValue = containerTagPrinter, Text1 = "container", ParameterType = ReportParameterControlTypes.DisabledTextBox },
                 new ReportParameterViewModel { ParameterName = "NumberPrintCopies", TextValue = copyCount == 0 ? "1" : copyCount.ToString(), ParameterType = ReportParameterControlTypes.DisabledTextBox }
             };
@@ -1383,7 +1383,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             ContainerNumber = 0;
             UserAssignedNumber = string.Empty;
             // New containers start on hold, and DateCreated uses local time.
-            ContainerStatus = ContainerStatus.OnHold;
+            ContainerStatus = ContainerStatus.Held;
             DateCreated = DateTime.Now;
             DateClosed = null;
             VoidDate = null;

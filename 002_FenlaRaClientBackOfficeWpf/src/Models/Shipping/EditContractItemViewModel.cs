@@ -292,7 +292,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         #region Multi Yard
         private void LoadMultiYardLicense()
         {
-            var multiYardLicense = YardOptions.LicenseList.FirstOrDefault(t => t.SoftwareType == SoftwareModule.MultipleYards);
+            var multiYardLicense = YardOptions.LicenseList.FirstOrDefault(t => t.SoftwareType == SoftwareModule.MultiYard);
             if (multiYardLicense == null || !multiYardLicense.HasLicense)
             {
                 _multiYardOn = false;

@@ -126,9 +126,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                                                               {
                                                                                   UserDefinedType.ContractType,
                                                                                   UserDefinedType.ShipVia,
-                                                                                  UserDefinedType.BillofLadingType,
-                                                                                  UserDefinedType.FreightOnBoardType,
-                                                                                  UserDefinedType.FreightTermType,
+                                                                                  UserDefinedType.BillOfLadingName,
+                                                                                  UserDefinedType.FreightOnBoard,
+                                                                                  UserDefinedType.FreightTerms,
                                                                                   UserDefinedType.ContactType
                                                                               }
                                                             }),
@@ -470,7 +470,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                             }
 
                                             // A completed contract is opened read-only.
-                                            if (ContractHeadData.ContractStatus == ContractStatus.Complete) { ContractEditingEnabled = false; }
+                                            if (ContractHeadData.ContractStatus == ContractStatus.Completed) { ContractEditingEnabled = false; }
 
                                             // A full refresh is raised only when address fields
                                             // were copied in here. The LoadAddress path raises its

@@ -193,8 +193,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 Id = ContractHeadData.Id,
                 ReferenceNumber = ContractHeadData.ContractNumber.ToString(),
-                ReferenceType = VoidType.Contract,
-                RoleIdentifier = RoleType.EditContractVoid_83
+                ReferenceType = VoidType.ContractHead,
+                RoleIdentifier = RoleType.Void_Contract
             };
 
             // UpdateContract is handed to the void helper as the action it runs for the contract,
@@ -211,8 +211,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 Id = SelectedInvoice.Id,
                 ReferenceNumber = SelectedInvoice.InvoiceNumber.ToString(),
-                ReferenceType = VoidType.InvoiceVoid,
-                RoleIdentifier = RoleType.EditInvoiceVoidInvoiceTab_84
+                ReferenceType = VoidType.InvoiceHead,
+                RoleIdentifier = RoleType.Void_Invoice
             };
             // VoidInvoiceImplementation is the action the void helper runs for the selected
             // invoice.

@@ -915,7 +915,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     // item that is not loaded.
                     foreach (var sh in contractHeadData.ShipmentsDataList)
                     {
-                        if (sh.ShipmentStatus == ShipmentStatus.Invoice)
+                        if (sh.ShipmentStatus == ShipmentStatus.Billed)
                         {
                             sh.ExtendedAmount = sh.ShipmentItems.Sum(s => s.ExtendedAmount);
                         }

@@ -346,9 +346,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         public string NetWeightDisplay => Helper.GetTextOptionsText(TextBindingName.NetWeight);
         public ViewAction NewPackCmd { get; set; }
         public string OrderWeightDisplay => Helper.GetTextOptionsText(TextBindingName.OrderWeight);
-        public string PackListDateDisplay => Helper.GetTextOptionsText(TextBindingName.PacklistDate);
+        public string PackListDateDisplay => Helper.GetTextOptionsText(TextBindingName.PackListDate);
         public long PackListNumber { get; set; }
-        public string PackListNumberDisplay => Helper.GetTextOptionsText(TextBindingName.PacklistNumber);
+        public string PackListNumberDisplay => Helper.GetTextOptionsText(TextBindingName.PackListNumber);
         public int PackListStatus { get; set; }
         public string PackTypeDisplay => Helper.GetTextOptionsText(TextBindingName.PackType);
         public SolidColorBrush PrintColor { get; set; }
@@ -597,7 +597,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         protected void GetNextNumber()
         {
             AsyncWorker.Execute(
-                () => GetNextNumber(new GetNextNumberRequest { NumberType = NextNumberType.PackList, YardId = YardOptions.YardId }),
+                () => GetNextNumber(new GetNextNumberRequest { NumberType = NextNumberType.PackingList, YardId = YardOptions.YardId }),
                 response =>
                 {
                     if (response.Success)
@@ -670,19 +670,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // below.
             var rolesTobeChecked = new List<int>
             {
-                (int) RoleType.BuyPackCreate,
-                (int) RoleType.PackUnlockPackList
+                (int) RoleType.Create_New_Pack,
+                (int) RoleType.Unlock_PackList
             };
             var rolePermissionList = Helper.LoadRolesPermissions(rolesTobeChecked);
             foreach (var rolePermission in rolePermissionList)
             {
                 switch ((RoleType)rolePermission.RoleIdentifier)
                 {
-                    case RoleType.BuyPackCreate:
+                    case RoleType.Create_New_Pack:
                         _canCreateNewPack = rolePermission.RolePermission;
                         break;
 
-                    case RoleType.PackUnlockPackList:
+                    case RoleType.Unlock_PackList:
                         _canUnlockPackList = rolePermission.RolePermission;
                         break;
                 }

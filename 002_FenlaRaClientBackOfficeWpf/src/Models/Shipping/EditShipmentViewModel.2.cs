@@ -38,7 +38,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     case ShipmentStatus.In_Progress:
                         shipmentStatus = Helper.GetTextOptionsText(TextBindingName.InProgress);
                         break;
-                    case ShipmentStatus.Completed:
+                    case ShipmentStatus.Complete:
                         shipmentStatus = Helper.GetTextOptionsText(TextBindingName.Completed);
                         break;
                     case ShipmentStatus.Void:

@@ -201,10 +201,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
 			// Any style other than Gross or Tare starts from zero.
 			var val = 0.0m;
 			switch (scaleStyle) {
-				case ScaleStyle.Gross:
+				case ScaleStyle.Gross_Weight:
 					val = GrossWeight;
 					break;
-				case ScaleStyle.Tare:
+				case ScaleStyle.Tare_Weight:
 					val = TareWeight;
 					break;
 			}

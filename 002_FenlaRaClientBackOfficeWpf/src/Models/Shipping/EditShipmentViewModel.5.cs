@@ -43,7 +43,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 HoldCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.ToggleHoldText), execute: (a, o) =>
                 {
                     // Setting the status before PreSave means the save path sees the new status.
-                    ShipmentStatus = ShipmentStatus.OnHold;
+                    ShipmentStatus = ShipmentStatus.Held;
                     PreSave();
                 });
 
@@ -71,8 +71,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 EditShipToCustomerCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.CustomerEditText), execute: (a, o) => EditCustomer(ShipToId, ShipCustomerType.ShipTo));
                 ContainerSearchCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.ContainerSearchText), execute: (a, o) => GetContainer());
                 BookingSearchCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.BookingSearchText), execute: (a, o) => GetBooking());
-                GrossWeightCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.WeighGrossText), execute: (a, o) => GetScaleInput(ScaleStyle.Gross));
-                TareWeightCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.WeighTareText), execute: (a, o) => GetScaleInput(ScaleStyle.Tare));
+                GrossWeightCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.WeighGrossText), execute: (a, o) => GetScaleInput(ScaleStyle.Gross_Weight));
+                TareWeightCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.WeighTareText), execute: (a, o) => GetScaleInput(ScaleStyle.Tare_Weight));
                 ShipToCustomerAddressSearchCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.CustomerAddressSearchText), execute: (a, o) => GetSellToAddress());
                 CarrierAddressSearchCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.CustomerAddressSearchText), execute: (a, o) => GetCarrierAddress());
                 WorkOrderSearchCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.WorkOrderSearchText), execute: (a, o) => LookupWorkOrder());
@@ -150,7 +150,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             var isVoid = false;
             // A voided shipment whose fetch was already sent is re-sent with IsVoid set, bypassing
             // the option, location and booking checks so the image system learns of the void.
-            if (JpeggerFetchSent && ShipmentStatus == ShipmentStatus.Voided)
+            if (JpeggerFetchSent && ShipmentStatus == ShipmentStatus.Void)
                 isVoid = true;
             else if (!YardOptions.JpeggerUseFetch || JpeggerFetchSent || string.IsNullOrEmpty(YardOptions.JpeggerFetchLocation) || string.IsNullOrEmpty(BookingNumber))
             {

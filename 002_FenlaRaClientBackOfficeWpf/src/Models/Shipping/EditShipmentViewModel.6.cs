@@ -35,7 +35,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             AsyncWorker.Execute(() => GetContractComboLists(new GetContractComboListsRequest
             {
-                RequestList = new List<UserDefinedType> { UserDefinedType.CarrierTerms, UserDefinedType.BillOfLadingName, UserDefinedType.FreightOnBoardTerms, UserDefinedType.ShipViaTypes },
+                RequestList = new List<UserDefinedType> { UserDefinedType.FreightTerms, UserDefinedType.BillOfLadingName, UserDefinedType.FreightOnBoard, UserDefinedType.ShipVia },
                 IncludeUnits = true
             }),
                 response =>
@@ -367,7 +367,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             // Only these two roles are queried. Any permission not returned keeps its current
             // value.
-            var roleList = new List<int> { (int)RoleType.UnlockShipment, (int)RoleType.EnableEditShipFrom };
+            var roleList = new List<int> { (int)RoleType.Unlock_Shipment, (int)RoleType.Edit_Ship_From };
 
             var rolesPermissions = Helper.LoadRolesPermissions(roleList);
 
@@ -375,10 +375,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 switch (rolePermission.RoleIdentifier)
                 {
-                    case (int)RoleType.UnlockShipment:
+                    case (int)RoleType.Unlock_Shipment:
                         _canUnlockShipment = rolePermission.RolePermission;
                         break;
-                    case (int)RoleType.EnableEditShipFrom:
+                    case (int)RoleType.Edit_Ship_From:
                         // Hidden, not Collapsed, so the edit control keeps its layout space when
                         // the user lacks the right.
                         ShipFromEditVisibility = rolePermission.RolePermission ? Visibility.Visible : Visibility.Hidden;
@@ -512,8 +512,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             ShipmentType2 = shipment.Shipment.ShipmentType;
             // Voided shipments and view-only mode both disable editing. Only invoiced status hides
             // the not-invoiced view.
-            EnabledView = (ShipmentStatus != ShipmentStatus.Voided) && !_isViewOnly;
-            NotInvoiceView = !(ShipmentStatus == ShipmentStatus.Invoiced);
+            EnabledView = (ShipmentStatus != ShipmentStatus.Void) && !_isViewOnly;
+            NotInvoiceView = !(ShipmentStatus == ShipmentStatus.Billed);
 
             if (ShipmentType == ContractShipmentType.Contract && !string.IsNullOrEmpty(Material))
             {

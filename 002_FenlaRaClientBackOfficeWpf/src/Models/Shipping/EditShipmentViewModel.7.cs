@@ -215,7 +215,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
         private void SetScaleInput(ScaleViewModel scaleViewModel)
         {
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross_Weight)
             {
                 // Every scale reading overwrites the unit of measure. The unit from the last
                 // reading, gross or tare, is the one that stays.
@@ -238,7 +238,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 }
             }
 
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare_Weight)
             {
                 UnitOfMeasure = scaleViewModel.UnitsOfMeasure;
                 UnitOfMeasureId = scaleViewModel.UnitsOfMeasureId;

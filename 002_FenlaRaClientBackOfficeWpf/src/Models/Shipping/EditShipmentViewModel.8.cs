@@ -172,7 +172,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 Id = Id,
                 ReferenceNumber = ShipmentNumber.ToString(CultureInfo.InvariantCulture),
-                ReferenceType = VoidType.Shipment,
+                ReferenceType = VoidType.ShipmentHead,
                 RoleIdentifier = RoleType.OpenShipmentChangeAfterExportFile
             }, VoidShipmentImplementation, this);
         }

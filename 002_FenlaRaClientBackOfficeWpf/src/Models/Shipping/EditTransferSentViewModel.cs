@@ -491,7 +491,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             var idList = new List<int>();
             // Only the unlock right is requested, so CanEditPricing keeps its default unless the
             // service also returns the pricing role.
-            idList.Add(((int)RoleType.UnlockTransfer));
+            idList.Add(((int)RoleType.Unlock_Transfer));
 
             var rolePermissions = Helper.LoadRolesPermissions(idList);
 
@@ -500,10 +500,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 var identfier = (RoleType)rolePermission.RoleIdentifier;
                 switch (identfier)
                 {
-                    case RoleType.UnlockTransfer :
+                    case RoleType.Unlock_Transfer :
                         _canUnlockTransfer = rolePermission.RolePermission;
                         break;
-                    case RoleType.EditPricing:
+                    case RoleType.Transfer_Pricing:
                         CanEditPricing = rolePermission.RolePermission;
                         break;
                 }
@@ -645,7 +645,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                             // loaded afterwards overwrites them through mapping.
                                             Transfer.SelectedUnit = Transfer.CommodityUnitList.FirstOrDefault(nt => nt.CodeValue == YardOptions.DefaultScaleWeight.ToString());
                                             Transfer.ShipmentType = ContractShipmentType.ByWeight;
-                                            Transfer.InventoryTagPrintOption = InventoryTagPrintOptionType.Never;
+                                            Transfer.InventoryTagPrintOption = InventoryTagPrintOptionType.None;
 
                                             // A new transfer can be edited at once; an existing
                                             // one gets its edit state from its status once loaded.
@@ -948,7 +948,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 Id = Transfer.Id,
                 ReferenceNumber = Transfer.TransferNumber.ToString(),
-                ReferenceType = VoidType.Transfer,
+                ReferenceType = VoidType.TransferSentHead,
                 RoleIdentifier = RoleType.Admin
             }, VoidTransferImplementation, this);
         }

@@ -295,7 +295,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void LoadRolePermissions()
         {
             var rolesAndPermissions = new List<int>();
-            rolesAndPermissions.Add((int)RoleType.CreatePackSorting);
+            rolesAndPermissions.Add((int)RoleType.PackList_Maintenance);
 
             // The roles named in the list are the only ones checked, so only CreatePackSorting can
             // change _canCreatePackList.
@@ -303,7 +303,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 switch ((RoleType)rolePermissions.RoleIdentifier)
                 {
-                    case RoleType.CreatePackSorting:
+                    case RoleType.PackList_Maintenance:
                         _canCreatePackList = rolePermissions.RolePermission;
                         break;
                 }

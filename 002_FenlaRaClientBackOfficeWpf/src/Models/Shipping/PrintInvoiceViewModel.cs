@@ -215,7 +215,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             var response = GetNextNumber(new GetNextNumberRequest
                 {
-                    NumberType = NextNumberType.SalesInvoice,
+                    NumberType = NextNumberType.Invoice,
                     YardId = YardOptions.YardId
                 });
 

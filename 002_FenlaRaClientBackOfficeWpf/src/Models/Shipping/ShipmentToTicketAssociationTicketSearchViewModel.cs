@@ -65,7 +65,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
     private void LoadActions()
     {
-      Actions.Add(new CODE.Framework.Wpf.Mvvm.ViewAction(Helper.GetTextOptionsText(TextBindingName.OK), false, (a, o) =>
+      Actions.Add(new CODE.Framework.Wpf.Mvvm.ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), false, (a, o) =>
       {
         CODE.Framework.Wpf.Mvvm.Controller.CloseViewForModel(this);
       }));

@@ -59,13 +59,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 TransferSentStatusList = shippingMenu
                                              ? transferEnums.Where(
                                                    itm =>
-                                                   itm.ItemType == TransferSentStatus.InTransit ||
+                                                   itm.ItemType == TransferSentStatus.Sent ||
                                                    itm.ItemType == TransferSentStatus.Submitted).ToList()
                                              : transferEnums.Where(
                                                    itm =>
                                                    itm.ItemType == TransferSentStatus.Arrived ||
                                                    itm.ItemType == TransferSentStatus.Submitted ||
-                                                   itm.ItemType == TransferSentStatus.InTransit).ToList();
+                                                   itm.ItemType == TransferSentStatus.Sent).ToList();
             }
             else
             {
@@ -391,7 +391,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             if (_shippingMenu)
             {
                 // The reload is hooked only when the action returns a ViewResult.
-                var summaryResult = Controller.Action("Shipping", "TransferSummary", new { id = Guid.Empty, status = TransferSentStatus.InTransit }).Result as ViewResult;
+                var summaryResult = Controller.Action("Shipping", "TransferSummary", new { id = Guid.Empty, status = TransferSentStatus.Sent }).Result as ViewResult;
                 if (summaryResult != null)
                 {
                     summaryResult.ViewClosed += (s, e) => LoadData();
@@ -587,7 +587,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 if (SelectedTransferStatus == TransferSentStatus.Submitted)
                 {
                     e.Accepted = transferSentListDataModel.Status == TransferSentStatus.Submitted ||
-                                 transferSentListDataModel.Status == TransferSentStatus.OnHold;
+                                 transferSentListDataModel.Status == TransferSentStatus.Held;
                 }
                 else
                 {
@@ -606,7 +606,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                (transferSentListDataModel.InternalTransferNumber.ToString(CultureInfo.InvariantCulture).ToLower().Contains(searchString)) ||
                                (transferSentListDataModel.Description.ToString(CultureInfo.InvariantCulture).ToLower().Contains(searchString))) &&
                                (transferSentListDataModel.Status == TransferSentStatus.Submitted ||
-                               transferSentListDataModel.Status == TransferSentStatus.OnHold);
+                               transferSentListDataModel.Status == TransferSentStatus.Held);
                 }
                 else
                 {

@@ -995,7 +995,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void LoadRolePermissions()
         {
             var roleList = new List<int>();
-            roleList.Add((int)RoleType.TransferSentEditPricing);
+            roleList.Add((int)RoleType.Transfer_Pricing);
 
             var permissions = Helper.LoadRolesPermissions(roleList);
             foreach (var permission in permissions)
@@ -1003,7 +1003,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 var role = permission.RoleIdentifier;
                 switch (role)
                 {
-                    case (int)RoleType.TransferSentEditPricing:
+                    case (int)RoleType.Transfer_Pricing:
                         CanEditPricing = permission.RolePermission;
                         break;
                 }
@@ -1100,7 +1100,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 , "", "", 10000));
                 Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.CloseTransfer), false, delegate(IViewAction a, object o)
                 {
-                    Transfer.TransferStatus = TransferSentStatus.Close;
+                    Transfer.TransferStatus = TransferSentStatus.Closed;
                     Update();
                 }, null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null,
                 "CODE.Framework-Icon-Save"
@@ -1286,7 +1286,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             // A closed transfer with no net weight needs explicit confirmation. Only Yes saves; No
             // and Cancel leave the transfer unsaved, with the new status still set on Transfer.
-            if (Transfer.NetWeight <= 0 && Transfer.TransferStatus == TransferSentStatus.Close)
+            if (Transfer.NetWeight <= 0 && Transfer.TransferStatus == TransferSentStatus.Closed)
             {
                 MessageBoxHelper.Show(Helper.GetTextOptionsText(TextBindingName.GrossIsZeroPrompt)
                                       , Helper.GetTextOptionsText(TextBindingName.Prompt),
@@ -1432,7 +1432,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             AsyncWorker.Execute(
                 delegate
                 {
-                    var request = new GetContractComboListsRequest { IncludeUnits = true, RequestList = new List<UserDefinedType> { UserDefinedType.BillOfLading } };
+                    var request = new GetContractComboListsRequest { IncludeUnits = true, RequestList = new List<UserDefinedType> { UserDefinedType.BillOfLadingName } };
                     return GetContractComboLists(request);
                 },
                 delegate(GetContractComboListsResponse response)
@@ -1743,7 +1743,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
             // The freight ticket is offered before the save request is built, and only when
             // closing with skipFreight false.
-            if (Transfer.TransferStatus == TransferSentStatus.Close && !skipFreight)
+            if (Transfer.TransferStatus == TransferSentStatus.Closed && !skipFreight)
                 CreateFreightTicket();
 
             var header = new TransferSentHeadInformation();
@@ -1796,7 +1796,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
                 // Closing prints documents; PrintDocuments also closes this view once the print
                 // view closes.
-                if (Transfer.TransferStatus == TransferSentStatus.Close)
+                if (Transfer.TransferStatus == TransferSentStatus.Closed)
                     PrintDocuments();
 
                 // Only EditPackList sets _noClose. It is consumed here so the next save closes the
@@ -1826,10 +1826,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // Closing a packed transfer requires a pack list; returning false blocks the save with
             // a notification.
             if (Transfer.ShipmentType == ContractShipmentType.Packed)
-                if (PackList == null && Transfer.TransferStatus == TransferSentStatus.Close)
+                if (PackList == null && Transfer.TransferStatus == TransferSentStatus.Closed)
                     return false;
 
-            if (Transfer.ShipmentType == ContractShipmentType.Packed && (Transfer.TransferStatus == TransferSentStatus.Close))
+            if (Transfer.ShipmentType == ContractShipmentType.Packed && (Transfer.TransferStatus == TransferSentStatus.Closed))
             {
                 // An item is kept only if some pack-list row points at its Id through
                 // TransferSentItemId. With items A and B and pack rows referencing only A, B is

@@ -135,7 +135,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             AsyncWorker.Execute(
               () => GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest
               {
-                  UserDefined = UserDefinedType.Zone
+                  UserDefined = UserDefinedType.ZoneType
               }),
               (response) =>
               {

@@ -121,7 +121,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
         private void LoadRolePermissions()
         {
             var roles = new System.Collections.Generic.List<int>();
-            roles.Add((int)RoleType.ContainerEdit);
+            roles.Add((int)RoleType.Container_Maintenance);
 
             var rolesAccess = Helper.LoadRolesPermissions(roles);
             foreach (var r in rolesAccess)
@@ -129,7 +129,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
                 var role = (RoleType) r.RoleIdentifier;
                 switch (role)
                 {
-                    case RoleType.ContainerEdit:
+                    case RoleType.Container_Maintenance:
                         // Only the ContainerEdit role is asked for. Any other identifier returned
                         // is ignored by the switch.
                         _containerEdit = r.RolePermission;

@@ -62,7 +62,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
         {
             var roleIds = new List<int>
                               {
-                                  (int) RoleType.YardLocations, (int) RoleType.CustomerMaster, (int) RoleType.FunctionMaintenance
+                                  (int) RoleType.Yard_Location_Maintenance, (int) RoleType.Customer_Master_File, (int) RoleType.Dispatch_Task_Functions
                               };
 
             List<RolePermissionInformation> rolePermissions = Helper.LoadRolesPermissions(roleIds);
@@ -76,15 +76,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
                 // ReSharper disable once SwitchStatementMissingSomeCases
                 switch (roleId)
                 {
-                    case RoleType.YardLocations:
+                    case RoleType.Yard_Location_Maintenance:
                         _yardLocationMaintenance = rolePermission.RolePermission;
                         break;
 
-                    case RoleType.CustomerMaster:
+                    case RoleType.Customer_Master_File:
                         _customerMaster = rolePermission.RolePermission;
                         break;
 
-                    case RoleType.FunctionMaintenance:
+                    case RoleType.Dispatch_Task_Functions:
                         _functionMaintenance = rolePermission.RolePermission;
                         break;
                 }

@@ -134,7 +134,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
             // check.
             var roleIds = new List<int>
                               {
-                                  (int) RoleType.DispatchMaster, (int) RoleType.DispatchProcessing, (int) RoleType.YardLocations, (int) RoleType.FunctionMaintenance, (int) RoleType.CustomerMaster, (int) RoleType.TripMaintenance
+                                  (int) RoleType.Dispatch_Master, (int) RoleType.Dispatch_Processing, (int) RoleType.Yard_Location_Maintenance, (int) RoleType.Dispatch_Task_Functions, (int) RoleType.Customer_Master_File, (int) RoleType.Trip_Planning
                               };
 
             List<RolePermissionInformation> rolePermissions = Helper.LoadRolesPermissions(roleIds);
@@ -146,27 +146,27 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
                 // ReSharper disable once SwitchStatementMissingSomeCases
                 switch (roleId)
                 {
-                    case RoleType.DispatchMaster:
+                    case RoleType.Dispatch_Master:
                         _dispatchMaster = rolePermission.RolePermission;
                         break;
 
-                    case RoleType.DispatchProcessing:
+                    case RoleType.Dispatch_Processing:
                         _dispatchProcessing = rolePermission.RolePermission;
                         break;
 
-                    case RoleType.YardLocations:
+                    case RoleType.Yard_Location_Maintenance:
                         _yardLocationMaintenance = rolePermission.RolePermission;
                         break;
 
-                    case RoleType.CustomerMaster:
+                    case RoleType.Customer_Master_File:
                         _customerMaster = rolePermission.RolePermission;
                         break;
 
-                    case RoleType.FunctionMaintenance:
+                    case RoleType.Dispatch_Task_Functions:
                         _functionMaintenance = rolePermission.RolePermission;
                         break;
 
-                    case RoleType.TripMaintenance:
+                    case RoleType.Trip_Planning:
                         _tripMaintenance = rolePermission.RolePermission;
                         break;
                 }

@@ -60,7 +60,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
         {
             var roleIds = new List<int>
                               {
-                                  (int) RoleType.TripMaintenance
+                                  (int) RoleType.Trip_Planning
                               };
 
             List<RolePermissionInformation> rolePermissions = Helper.LoadRolesPermissions(roleIds);
@@ -74,7 +74,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
                 // ReSharper disable once SwitchStatementMissingSomeCases
                 switch (roleId)
                 {
-                    case RoleType.TripMaintenance:
+                    case RoleType.Trip_Planning:
                         _tripMaintenance = rolePermission.RolePermission;
                         break;
                 }

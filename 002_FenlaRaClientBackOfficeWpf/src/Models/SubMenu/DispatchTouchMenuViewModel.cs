@@ -1064,14 +1064,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
     {
       var rolesToCheck = new List<int>();
       rolesToCheck.Add((int)SecurityPermission.BackOfficeProcessing);
-      rolesToCheck.Add((int)SecurityPermission.BackOffice);
+      rolesToCheck.Add((int)SecurityPermission.Back_Office_Menu);
 
       var rolesReceived = Helper.LoadRolesPermissions(rolesToCheck);
       foreach (var rolePermissionItem in rolesReceived)
       {
         switch ((RoleType)rolePermissionItem.RoleIdentifier)
         {
-          case RoleType.BackOffice:
+          case RoleType.Back_Office_Menu:
             _backoffice = rolePermissionItem.RolePermission;
             NotifyChanged("MasterVisibility");
             break;
@@ -1316,7 +1316,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
       // than a real zero.
       var mapData = locations.Select(cont => new MapAddressDataModel()
       {
-        Type = AddressType.Location,
+        Type = AddressType.Customer,
         Description = cont.CustomerAddress.Address1,
         ReferenceId = cont.CustomerAddress.Id,
         MapReferenceId = cont.CustomerAddress.Id,
@@ -1328,7 +1328,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
         State = cont.CustomerAddress.State,
         Zip = cont.CustomerAddress.Zip,
         Country = cont.CustomerAddress.Country,
-        IconModel = new IconDataViewModel(AddressType.Location)
+        IconModel = new IconDataViewModel(AddressType.Customer)
       }).ToList();
 
       Controller.Action("Dispatch", "GeolocationMap", new { addresses = mapData }, null);

@@ -776,7 +776,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
     /// </summary>
     private void HeldPacks()
     {
-      ViewPack(PackStatus.Hold);
+      ViewPack(PackStatus.Held);
     }
 
     /// <summary>
@@ -871,7 +871,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
       var req = new GetPacksByPackStatusRequest
       {
         YardIds = new List<Guid> { YardOptions.YardId },
-        PackStatus = PackStatus.Hold
+        PackStatus = PackStatus.Held
       };
       // The held count follows the same rules as the closed count: this yard only, with an error
       // box on each failed load.
@@ -945,11 +945,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
     private void LoadRolePermissions()
     {
       var roleList = new List<int>();
-      roleList.Add((int)RoleType.InventoryBeGinningRoll);
-      roleList.Add((int)RoleType.InventoryCorrectNegativeInventory);
-      roleList.Add((int)RoleType.InventoryAdjustmentsMoves);
-      roleList.Add((int)RoleType.InventoryProcessmenu);
-      roleList.Add((int)RoleType.PackCreation);
+      roleList.Add((int)RoleType.Roll_Inventory);
+      roleList.Add((int)RoleType.Correct_Inventory_Negatives);
+      roleList.Add((int)RoleType.Inventory_Adjustments);
+      roleList.Add((int)RoleType.Inventory_Processing);
+      roleList.Add((int)RoleType.Create_New_Pack);
       List<RolePermissionInformation> rolelist = Classes.Helper.LoadRolesPermissions(roleList);
       // A role missing from the returned list leaves its flag at the default false, which hides
       // the matching feature.
@@ -957,29 +957,29 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
       {
         switch ((RoleType)item.RoleIdentifier)
         {
-          case RoleType.InventoryBeGinningRoll:
+          case RoleType.Roll_Inventory:
             // The roll, negative-correction and adjustment rights also require
             // YardOptions.InventoryUpdate. A role granted while inventory updates are off still
             // hides these features.
             _canRollInventory = item.RolePermission && YardOptions.InventoryUpdate;
             NotifyChanged("RollInventoryVisibility");
             break;
-          case RoleType.InventoryCorrectNegativeInventory:
+          case RoleType.Correct_Inventory_Negatives:
             _canCorrectNegativeInventory = item.RolePermission && YardOptions.InventoryUpdate;
             NotifyChanged("CorrectNegativeInventoryVisibility");
             break;
-          case RoleType.InventoryAdjustmentsMoves:
+          case RoleType.Inventory_Adjustments:
             _canMakeInventoryAdjustments = item.RolePermission && YardOptions.InventoryUpdate;
             NotifyChanged("InventoryAdjustmentsVisibility");
             break;
-          case RoleType.InventoryProcessmenu:
+          case RoleType.Inventory_Processing:
             // The process menu and new-pack visibility depend on this role together with the Sell
             // license from LoadLicenseModule.
             _menuAccess = item.RolePermission;
             NotifyChanged("InventoryProcessVisibility");
             NotifyChanged("NewPackVisibility");
             break;
-          case RoleType.PackCreation:
+          case RoleType.Create_New_Pack:
             _canCreateNewPack = item.RolePermission;
             NotifyChanged("NewPackVisibility");
             break;

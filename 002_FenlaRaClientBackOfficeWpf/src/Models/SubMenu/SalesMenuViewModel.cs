@@ -665,11 +665,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
 		{
 			var roleIds = new List<int>()
             {
-                (int)RoleType.ShipmentMaintenance,
-                (int)RoleType.PackListMaintenance,
-                (int)RoleType.TransferMaintenance,
-                (int)RoleType.ContractMaintenance,
-                (int)RoleType.SpotContract
+                (int)RoleType.Shipment_Maintenance,
+                (int)RoleType.PackList_Maintenance,
+                (int)RoleType.Yard_to_Yard_Transfer,
+                (int)RoleType.Contract_Maintenance,
+                (int)RoleType.Spot_Contract
             };
 
 			var colPermissionInformation = Helper.LoadRolesPermissions(roleIds);
@@ -677,31 +677,31 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
 			{
 				switch ((RoleType)permissionInformation.RoleIdentifier)
 				{
-					case RoleType.ShipmentMaintenance :
+					case RoleType.Shipment_Maintenance :
 						{
 							_shipmentMaintenance = permissionInformation.RolePermission;
 							NotifyChanged("ShipmentVisibility");
 					         break;
 					}
-					case RoleType.PackListMaintenance:
+					case RoleType.PackList_Maintenance:
 					{
 						_packlistMaintenance = permissionInformation.RolePermission;
 						NotifyChanged("PackListVisibility");
 						break;
 					}
-					case RoleType.TransferMaintenance:
+					case RoleType.Yard_to_Yard_Transfer:
 					{
 						_transferMaintenance = permissionInformation.RolePermission;
 						NotifyChanged("TransferVisibility");
 						break;
 					}
-					case RoleType.ContractMaintenance:
+					case RoleType.Contract_Maintenance:
 					{
 						_contractMaintenance = permissionInformation.RolePermission;
 						NotifyChanged("ContractVisibility");
 						break;
 					}
-					case RoleType.SpotContract:
+					case RoleType.Spot_Contract:
 					{
 						_spotContract = permissionInformation.RolePermission;
 						NotifyChanged("SpotContractVisibility");

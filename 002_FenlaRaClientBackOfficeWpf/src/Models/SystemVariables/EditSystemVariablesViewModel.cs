@@ -264,13 +264,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
                                      {
                                          try
                                          {
-                                             SystemVariablesModel.DatabaseName = GetSystemVariableValue( response.SystemVariables, SystemVariableType.DatabaseName );
-                                             SystemVariablesModel.UpdatePath = GetSystemVariableValue( response.SystemVariables, SystemVariableType.UpdateDirectoryPath );
-                                             SystemVariablesModel.UpdateUrl = GetSystemVariableValue( response.SystemVariables, SystemVariableType.UpdateUrl );
-                                             SystemVariablesModel.GeneralLedgerFileName = GetSystemVariableValue( response.SystemVariables, SystemVariableType.GeneralLedgerMappingFileName );
+                                             SystemVariablesModel.DatabaseName = GetSystemVariableValue( response.SystemVariables, SystemVariableType.Database_Name );
+                                             SystemVariablesModel.UpdatePath = GetSystemVariableValue( response.SystemVariables, SystemVariableType.Update_Path );
+                                             SystemVariablesModel.UpdateUrl = GetSystemVariableValue( response.SystemVariables, SystemVariableType.Update_Url );
+                                             SystemVariablesModel.GeneralLedgerFileName = GetSystemVariableValue( response.SystemVariables, SystemVariableType.General_Ledger_FileName );
                                              SystemVariablesModel.EmailServer = GetSystemVariableValue( response.SystemVariables, SystemVariableType.EmailServer );
                                              SystemVariablesModel.EmailPort = GetSystemVariableValue( response.SystemVariables, SystemVariableType.EmailPort );
-                                             SystemVariablesModel.EmailUsername = GetSystemVariableValue( response.SystemVariables, SystemVariableType.EmailUserName );
+                                             SystemVariablesModel.EmailUsername = GetSystemVariableValue( response.SystemVariables, SystemVariableType.EmailUsername );
 
                                              // Decryption or any setter failure falls to the catch
                                              // below, which shows a notification but still goes on
@@ -285,11 +285,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
                                              // A missing or unparseable value leaves the flag
                                              // false, because TryParse sets its out argument to
                                              // false on failure.
-                                             bool.TryParse( GetSystemVariableValue( response.SystemVariables, SystemVariableType.RenumberPacksOff ), out renum );
+                                             bool.TryParse( GetSystemVariableValue( response.SystemVariables, SystemVariableType.Renumber_Packs_Off ), out renum );
                                              SystemVariablesModel.RenumberPacksOff = renum;
 
                                              bool isReplicatedEnvironment;
-                                             bool.TryParse( GetSystemVariableValue( response.SystemVariables, SystemVariableType.IsReplicatedEnvironment ),
+                                             bool.TryParse( GetSystemVariableValue( response.SystemVariables, SystemVariableType.Is_Replicated_Environment ),
                                                             out isReplicatedEnvironment );
                                              SystemVariablesModel.IsReplicatedEnvironment = isReplicatedEnvironment;
                                          }
@@ -433,21 +433,21 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
             request.SystemVariables.Add( new SystemVariablesInformation
             {
                 Value = SystemVariablesModel.DatabaseName,
-                VariableType = ( int ) SystemVariableType.DatabaseName,
+                VariableType = ( int ) SystemVariableType.Database_Name,
                 ModifiedByUserId = FenlaRaPrincipal.CurrentUserId
             } );
 
             request.SystemVariables.Add( new SystemVariablesInformation
             {
                 Value = SystemVariablesModel.UpdatePath,
-                VariableType = ( int ) SystemVariableType.UpdateDirectoryPath,
+                VariableType = ( int ) SystemVariableType.Update_Path,
                 ModifiedByUserId = FenlaRaPrincipal.CurrentUserId
             } );
 
             request.SystemVariables.Add( new SystemVariablesInformation
             {
                 Value = SystemVariablesModel.GeneralLedgerFileName,
-                VariableType = ( int ) SystemVariableType.GeneralLedgerMappingFileName,
+                VariableType = ( int ) SystemVariableType.General_Ledger_FileName,
                 ModifiedByUserId = FenlaRaPrincipal.CurrentUserId
             } );
 
@@ -468,7 +468,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
             request.SystemVariables.Add( new SystemVariablesInformation
             {
                 Value = SystemVariablesModel.EmailUsername,
-                VariableType = ( int ) SystemVariableType.EmailUserName,
+                VariableType = ( int ) SystemVariableType.EmailUsername,
                 ModifiedByUserId = FenlaRaPrincipal.CurrentUserId
             } );
 
@@ -483,14 +483,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
             request.SystemVariables.Add( new SystemVariablesInformation
             {
                 Value = SystemVariablesModel.RenumberPacksOff ? "true" : "false",
-                VariableType = ( int ) SystemVariableType.RenumberPacksOff,
+                VariableType = ( int ) SystemVariableType.Renumber_Packs_Off,
                 ModifiedByUserId = FenlaRaPrincipal.CurrentUserId
             } );
 
             request.SystemVariables.Add( new SystemVariablesInformation
                                          {
                                              Value = SystemVariablesModel.IsReplicatedEnvironment ? "true" : "false",
-                                             VariableType = ( int ) SystemVariableType.IsReplicatedEnvironment,
+                                             VariableType = ( int ) SystemVariableType.Is_Replicated_Environment,
                                              ModifiedByUserId = FenlaRaPrincipal.CurrentUserId
                                          } );
 

@@ -28,10 +28,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
         /// </summary>
         private static readonly List<AbbreviateNextNumberModel> Abbrev = new List<AbbreviateNextNumberModel>
         {
-            new AbbreviateNextNumberModel{NumberType = NextNumberType.InvAdj, Abbreviation = "Inv Adj"},
+            new AbbreviateNextNumberModel{NumberType = NextNumberType.InventoryAdjustment, Abbreviation = "Inv Adj"},
             new AbbreviateNextNumberModel{NumberType = NextNumberType.PackingList, Abbreviation = "PackList"},
-            new AbbreviateNextNumberModel{NumberType = NextNumberType.Bol, Abbreviation = "BOL"},
-            new AbbreviateNextNumberModel{NumberType = NextNumberType.DisposeContainer, Abbreviation = "Disp Cont"},
+            new AbbreviateNextNumberModel{NumberType = NextNumberType.BillOfLading, Abbreviation = "BOL"},
+            new AbbreviateNextNumberModel{NumberType = NextNumberType.DispatchContainer, Abbreviation = "Disp Cont"},
             new AbbreviateNextNumberModel{NumberType = NextNumberType.YardLocation, Abbreviation = "Yard Loc"},
             new AbbreviateNextNumberModel{NumberType = NextNumberType.PurchaseOrder, Abbreviation = "PO"},
 

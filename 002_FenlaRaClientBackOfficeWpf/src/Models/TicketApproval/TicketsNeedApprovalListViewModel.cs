@@ -100,7 +100,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
         {
             Labels = new CommodityPurchasesLabels();
             LoadQuickDates();
-            SelectedQuickDate = QuickDates.FirstOrDefault(itm => itm.QdType == QuickDateType.Current_Month);
+            SelectedQuickDate = QuickDates.FirstOrDefault(itm => itm.QdType == QuickDateType.ThisMonth);
         }
 
         private void LoadActions()

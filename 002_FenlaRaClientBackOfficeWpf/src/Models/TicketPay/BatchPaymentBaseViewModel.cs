@@ -965,7 +965,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             }
 
             Settlement.CustomerId = SelectedCustomer.Id;
-            Settlement.SettlementStatus = isPay ? (int)SettlementStatus.Completed : (int)SettlementStatus.Pending;
+            Settlement.SettlementStatus = isPay ? (int)SettlementStatus.Paid : (int)SettlementStatus.Pending;
             Settlement.CreatedByUserId = FenlaRaPrincipal.CurrentUserId;
             // The links are rebuilt from the current selection, so items that were deselected are
             // dropped from the settlement.
@@ -1663,7 +1663,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 var apLineItem = new AccountPayableLineItemInformation();
                 Mapper.Map(apLineItemPayModel, apLineItem);
                 apLineItem.PaymentMethod = SelectedPaymentMethod.PaymentMethod;
-                apLineItem.PaymentStatus = PaymentStatus.None;
+                apLineItem.PaymentStatus = PaymentStatus.NoStatus;
                 apLineItem.YardId = YardOptions.YardId;
                 apLineItems.Add(apLineItem);
             }

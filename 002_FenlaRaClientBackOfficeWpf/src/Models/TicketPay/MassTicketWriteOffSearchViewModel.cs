@@ -44,7 +44,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             SelectedCustomers.CollectionChanged += OnSelectedCustomersChanged;
             // The OK action is enabled only while at least one customer is selected, and it is
             // re-evaluated through InvalidateAllActions.
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.OK), false, (a, o) => GetWriteOff(),
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), false, (a, o) => GetWriteOff(),
                 (a, o) => (SelectedCustomers != null) && SelectedCustomers.Any())
             {
                 IconKey = "CODE.Framework-Icon-Highlight"
@@ -260,7 +260,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         {
             QuickDates = new QuickDate().GetDefaultList(this).ConvertToObservableType<QuickDate, QuickDate>();
             // CurrentWeek becomes the default quick date.
-            SelectedQuickDate = QuickDates.FirstOrDefault(qd => qd.QdType == QuickDateType.CurrentWeek);
+            SelectedQuickDate = QuickDates.FirstOrDefault(qd => qd.QdType == QuickDateType.ThisWeek);
         }
 
         /// <summary>

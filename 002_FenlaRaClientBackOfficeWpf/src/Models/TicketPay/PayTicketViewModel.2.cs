@@ -469,7 +469,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
             // When a rule returns Stop, the data is not reloaded and the screen keeps its current
             // values.
-            if (results.StatusLevel == RuleEvaluationStatus.Stop)
+            if (results.StatusLevel == RuleEvaluationStatus.StopTransaction)
             {
                 return;
             }

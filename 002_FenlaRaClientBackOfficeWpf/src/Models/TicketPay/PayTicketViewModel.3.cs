@@ -266,7 +266,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
       var certModel = new CertificateDataViewModel(TicketInfo.PayToId)
       {
         CertificateTypeId = certTypeId,
-        Status = CertificateStatus.New,
+        Status = CertificateStatus.Pending,
         IsRenewal = false,
         IsApplication = true
       };
@@ -300,9 +300,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
       // When more than one line is unpaid, they are all voided and replaced by a single new line,
       // so the whole unallocated amount is paid in one payment. With one or no unpaid line, that
       // step is skipped and SelectedApLineItem must already point at the line to pay.
-      if (ApLineItems.Count(a => a.PaymentStatus == PaymentStatus.Unpaid) > 1)
+      if (ApLineItems.Count(a => a.PaymentStatus == PaymentStatus.Open) > 1)
       {
-        foreach (var lineItem in (ApLineItems.Where(a => a.PaymentStatus == PaymentStatus.Unpaid)))
+        foreach (var lineItem in (ApLineItems.Where(a => a.PaymentStatus == PaymentStatus.Open)))
         {
           SelectedApLineItem = lineItem;
           VoidUnPaidLine(SelectedApLineItem);
@@ -319,9 +319,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
     private void AutoCashPay()
     {
       // This is the same consolidation as AutoCheckPay, but the resulting line is paid in cash.
-      if (ApLineItems.Count(a => a.PaymentStatus == PaymentStatus.Unpaid) > 1)
+      if (ApLineItems.Count(a => a.PaymentStatus == PaymentStatus.Open) > 1)
       {
-        foreach (var lineItem in (ApLineItems.Where(a => a.PaymentStatus == PaymentStatus.Unpaid)))
+        foreach (var lineItem in (ApLineItems.Where(a => a.PaymentStatus == PaymentStatus.Open)))
         {
           SelectedApLineItem = lineItem;
           VoidUnPaidLine(SelectedApLineItem);
@@ -391,7 +391,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
       TicketChanged = true;
       // A new line takes the whole remaining amount, for example 250.00 unallocated gives
       // AmountDue 250.00, and it is created unpaid with Cash as the required method.
-      var newApLine = new AccountPayableLineModel(this) { Id = Guid.NewGuid(), TicketHeadId = TicketHeadId, PaymentStatus = PaymentStatus.Unpaid, PayToId = PayToId, PaymentMethod = DefaultPayMethod, CreatedDate = DateTime.Now, AmountDue = UnallocatedAmount, AmountDueInAssignedCurrency = UnallocatedAmountInAssignedCurrency, PaidDate = null, PaidAmount = decimal.Zero, PaidByUserId = null, DueDate = null, PayAfterDate = null, VoidDate = null, VoidedByUserId = null, PayToName = PayToFirstName + " " + PayToLastName, PayToCompany = PayToCompany, PayToAddr1 = PayToAddr1, PayToAddr2 = PayToAddr2, PayToCity = PayToCity, PayToState = PayToState, PayToZip = PayToZip, YardId = YardOptions.YardId, CashierId = null, RequiredPayMethod = PaymentMethod.Cash, UserId = UserId, CurrencyCode = CurrencyCode, CurrencyId = CurrencyId };
+      var newApLine = new AccountPayableLineModel(this) { Id = Guid.NewGuid(), TicketHeadId = TicketHeadId, PaymentStatus = PaymentStatus.Open, PayToId = PayToId, PaymentMethod = DefaultPayMethod, CreatedDate = DateTime.Now, AmountDue = UnallocatedAmount, AmountDueInAssignedCurrency = UnallocatedAmountInAssignedCurrency, PaidDate = null, PaidAmount = decimal.Zero, PaidByUserId = null, DueDate = null, PayAfterDate = null, VoidDate = null, VoidedByUserId = null, PayToName = PayToFirstName + " " + PayToLastName, PayToCompany = PayToCompany, PayToAddr1 = PayToAddr1, PayToAddr2 = PayToAddr2, PayToCity = PayToCity, PayToState = PayToState, PayToZip = PayToZip, YardId = YardOptions.YardId, CashierId = null, RequiredPayMethod = PaymentMethod.Cash, UserId = UserId, CurrencyCode = CurrencyCode, CurrencyId = CurrencyId };
       newApLine.Alert += OnAccountPayableLineAlert;
       // The new line is inserted at the top of the list and then becomes the selected line.
       ApLineItems.Insert(0, newApLine);

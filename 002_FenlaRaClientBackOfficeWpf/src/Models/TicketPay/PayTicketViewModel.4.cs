@@ -38,7 +38,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         {
             if (SelectedApLineItem == null) { return false; }
             // Paid and void lines are locked against edits.
-            if (SelectedApLineItem.PaymentStatus == PaymentStatus.PaidInFull) { return false; }
+            if (SelectedApLineItem.PaymentStatus == PaymentStatus.Paid) { return false; }
             if (SelectedApLineItem.PaymentStatus == PaymentStatus.Void) { return false; }
             return true;
         }
@@ -119,7 +119,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 	                            if (x.ModelMessageBox.Result != MessageBoxResults.Yes) { return; }
 	                            // A fully paid line needs the money recovered first. Any other
 	                            // status is only marked Void locally and the totals refreshed.
-	                            if (SelectedApLineItem.PaymentStatus == PaymentStatus.PaidInFull)
+	                            if (SelectedApLineItem.PaymentStatus == PaymentStatus.Paid)
 	                            {
 	                                PromptForRecovery(response);
 	                            }
@@ -354,7 +354,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 var events = new ViewResultEventSinks();
                 events.ViewClosed += AdminOverrideClose;
-                Controller.Action("Admin", "Override", new { roleIdentifier = RoleType.Pay }, events);
+                Controller.Action("Admin", "Override", new { roleIdentifier = RoleType.Pay_Tickets }, events);
             }
             else
             {
@@ -373,7 +373,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 // Even with permission, lines that are NotIntiated or PaidInFull are not voided
                 // from this path. Only other statuses continue.
                 if (ApLineItems.Count == 1 && SelectedApLineItem.PaymentStatus == PaymentStatus.NotIntiated) { return; }
-                if (SelectedApLineItem.PaymentStatus == PaymentStatus.PaidInFull) { return; }
+                if (SelectedApLineItem.PaymentStatus == PaymentStatus.Paid) { return; }
                 if (SelectedApLineItem.PaymentStatus == PaymentStatus.NotIntiated) { return; }
 
                 VoidSelectedLineItem();
@@ -388,9 +388,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
         public bool UpdateViewApTotals()
         {
-            PaidAmount = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.PaidInFull).Sum(l => l.PaidAmount);
+            PaidAmount = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.Paid).Sum(l => l.PaidAmount);
             AmountDue = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.NotIntiated).Sum(l => l.AmountDue);
-            PaidAmountInAssignedCurrency = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.PaidInFull).Sum(l => l.PaidAmountInAssignedCurrency);
+            PaidAmountInAssignedCurrency = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.Paid).Sum(l => l.PaidAmountInAssignedCurrency);
             AmountDueInAssignedCurrency = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.NotIntiated).Sum(l => l.AmountDueInAssignedCurrency);
 
             // Unallocated is what remains of the ticket total, for example 500 - (300 paid + 150

@@ -123,7 +123,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 // TicketHead is read only on success. Tickets awaiting approval are refused and
                 // the user is asked for another number.
-                if (response.TicketHead.TicketHeaderStatus == TicketHeaderStatus.AwaitingPayApproval)
+                if (response.TicketHead.TicketHeaderStatus == TicketHeaderStatus.Awaiting_Approval)
                 {
                     StatusMessageHelper.Show("Ticket status is awaiting approval.", ApplicationStatus.Error);
                     GetTicketNumber();

@@ -130,7 +130,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         {
             get
             {
-                return Helper.GetTextOptionsText(TextBindingName.RemittanceAdviceLabel);
+                return Helper.GetTextOptionsText(TextBindingName.RemitanceAdviceLabel);
             }
         }
 

@@ -135,7 +135,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var response = GetTicketWithReceipts(request);
             if (response.Success)
             {
-                if (response.ItemLockEnum != ItemLockEnum.UnLocked)
+                if (response.ItemLockEnum != ItemLockEnum.ItemIsNotLocked)
                 {
                     MessageBoxHelper.Show("Ticket is locked by " + response.TicketLockedBy + " on workstation: " + response.TicketLockedWorkstation);
                     return false;

@@ -82,7 +82,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             BookingNumber = string.Empty;
             OrderNumber = string.Empty;
             IsSaved = false;
-            InventoryTagPrintOption = InventoryTagPrintOptionType.NoPrint;
+            InventoryTagPrintOption = InventoryTagPrintOptionType.None;
             IsFinished = false;
             AllowAdditionalMaterials = true;
             FactorFreightChargeInCost = false;
@@ -97,11 +97,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 new ViewAction(
                     TextOptions.TextList.First(
                         t => t.BindingCodeEnum == TextBindingName.FRONT_COUNTER_PURCHASE_GrossWeight).Text, false,
-                    a => GetScaleInput(ScaleStyle.Gross));
+                    a => GetScaleInput(ScaleStyle.Gross_Weight));
             TareWeightCmd =
                 new ViewAction(
                     TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.FRONT_COUNTER_PURCHASE_Tare).
-                        Text, false, a => GetScaleInput(ScaleStyle.Tare));
+                        Text, false, a => GetScaleInput(ScaleStyle.Tare_Weight));
             GetFreightRateCmd = new ViewAction(
                 TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SHIPPING_Txt_FreightRate).Text, false, a => GetFreightRate());
             AddMaterialRowCommand =
@@ -1406,7 +1406,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 GrossOrQuantityValue = GetScaleInputValue(scaleStyle),
                 ReferenceData = new WeightReferenceDataModel()
                 {
-                    ReferenceType = WeightLogReferenceType.Shipment,
+                    ReferenceType = WeightLogReferenceType.ShipmentHead,
                     ReferenceId = Id
                 }
             }, ScaleCallback);
@@ -1432,10 +1432,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             var value = 0m;
             switch (scaleStyle)
             {
-                case FenlaRa.Service.Contracts.BackOffice.ScaleStyle.Gross:
+                case FenlaRa.Service.Contracts.BackOffice.ScaleStyle.Gross_Weight:
                     value = GrossWeight;
                     break;
-                case FenlaRa.Service.Contracts.BackOffice.ScaleStyle.Tare:
+                case FenlaRa.Service.Contracts.BackOffice.ScaleStyle.Tare_Weight:
                     value = TareWeight;
                     break;
             }
@@ -1448,13 +1448,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
         /// <param name="scaleViewModel">The scale view model.</param>
         private void SetScaleInput(ScaleViewModel scaleViewModel)
         {
-            if (scaleViewModel.ScaleStyle == FenlaRa.Service.Contracts.BackOffice.ScaleStyle.Gross)
+            if (scaleViewModel.ScaleStyle == FenlaRa.Service.Contracts.BackOffice.ScaleStyle.Gross_Weight)
             {
                 ScaleUnitOfMeasure = scaleViewModel.UnitsOfMeasure;
                 ScaleUnitOfMeasureId = scaleViewModel.UnitsOfMeasureId;
                 GrossWeight = scaleViewModel.TotalWeight;
             }
-            if (scaleViewModel.ScaleStyle == FenlaRa.Service.Contracts.BackOffice.ScaleStyle.Tare)
+            if (scaleViewModel.ScaleStyle == FenlaRa.Service.Contracts.BackOffice.ScaleStyle.Tare_Weight)
             {
                 ScaleUnitOfMeasure = scaleViewModel.UnitsOfMeasure;
                 ScaleUnitOfMeasureId = scaleViewModel.UnitsOfMeasureId;

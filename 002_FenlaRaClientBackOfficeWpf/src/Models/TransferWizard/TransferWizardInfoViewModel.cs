@@ -527,7 +527,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 IncludeUnits = true,
                 RequestList = new List<UserDefinedType>
                 {
-                    UserDefinedType.BillOfLading
+                    UserDefinedType.BillOfLadingName
                 }
             }), (response) =>
             {

@@ -260,11 +260,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
 
             // Initialize the gross weight button
             GrossWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.GrossWeight).Text,
-                                        a => GetScaleInput(ScaleStyle.Gross));
+                                        a => GetScaleInput(ScaleStyle.Gross_Weight));
 
             // Initialize the tare weight button
             TareWeightCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.TareWeight).Text,
-                                        a => GetScaleInput(ScaleStyle.Tare));
+                                        a => GetScaleInput(ScaleStyle.Tare_Weight));
 
             // Initialize the Home button
             HomeCmd = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Home).Text,
@@ -412,7 +412,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             // navigate click leaves it disabled until that happens.
             MenuEnabled = false;
             SelectedTouchActionButton = action;
-            if (SelectedTouchActionButton.BehaviorType == TouchViewActionBehavior.NavigateTargetMenu)
+            if (SelectedTouchActionButton.BehaviorType == TouchViewActionBehavior.GoToMenu)
             {
                 // A navigate button with no target reloads the current menu.
                 if (SelectedTouchActionButton.GoToMenuId != null) MenuId = SelectedTouchActionButton.GoToMenuId.Value;
@@ -724,10 +724,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
 
             switch (scaleStyle)
             {
-                case ScaleStyle.Gross:
+                case ScaleStyle.Gross_Weight:
                     result = SelectedTransferItem.GrossWeight;
                     break;
-                case ScaleStyle.Tare:
+                case ScaleStyle.Tare_Weight:
                     result = SelectedTransferItem.TareWeight;
                     break;
             }
@@ -745,7 +745,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             var item = Transfer.Items.FirstOrDefault(itm => itm.Id == SelectedTransferItem.Id);
             if (item == null) return;
 
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Gross_Weight)
             {
                 // see if item has a tare then re-align the tare to the unit of measure the item is using
                 if (item.TareWeight != 0 && item.UnitOfMeasure != scaleViewModel.UnitsOfMeasure)
@@ -763,7 +763,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 item.GrossWeight = scaleViewModel.TotalWeight;
                 item.NetWeight = item.GrossWeight - item.TareWeight;
             }
-            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare)
+            if (scaleViewModel.ScaleStyle == ScaleStyle.Tare_Weight)
             {
                 // Mirror of the gross branch: an existing gross is brought into the scale's unit
                 // so net = gross - tare stays consistent.

@@ -698,7 +698,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             EvaluatePackedItems();
             // The status follows the radio pair. CloseTransfer and HoldTransfer are always
             // opposite, so exactly one status applies.
-            Transfer.TransferStatus = CloseTransfer ? TransferSentStatus.Shipped : TransferSentStatus.OnHold;
+            Transfer.TransferStatus = CloseTransfer ? TransferSentStatus.Shipped : TransferSentStatus.Held;
             var theHead = new TransferSentHeadInformation();
             Mapper.Map(Transfer, theHead);
             foreach (var itm in Transfer.Items)

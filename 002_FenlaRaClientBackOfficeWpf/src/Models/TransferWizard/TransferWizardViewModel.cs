@@ -466,8 +466,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             {
                 Id = Info.Transfer.Id,
                 ReferenceNumber = Info.Transfer.TransferNumber.ToString(),
-                ReferenceType = VoidType.TransferSent,
-                RoleIdentifier = RoleType.TransferCreationVoidRequest
+                ReferenceType = VoidType.TransferSentHead,
+                RoleIdentifier = RoleType.Void_Transfer
             }, VoidData, Info.Transfer);
         }
 
@@ -555,7 +555,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
            
             AsyncWorker.Execute(() => SaveInventoryAdjustmentFromTransferItem(new SaveInventoryAdjustmentFromTransferItemRequest
             {
-                TransferItemIds = Info.Transfer.Items.Select(item => item.Id).ToList(), VoidExisting = Info.Transfer.TransferStatus == TransferSentStatus.Voided
+                TransferItemIds = Info.Transfer.Items.Select(item => item.Id).ToList(), VoidExisting = Info.Transfer.TransferStatus == TransferSentStatus.Void
             }),
 
                     response =>

@@ -917,7 +917,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
             // Result: exactly one type is visible at a time.
             switch (LockingItem)
             {
-                case LockingItems.Ticket:
+                case LockingItems.Tickets:
                     try
                     {
                         LockedTicketDataViewModel itm = (LockedTicketDataViewModel)e.Item;
@@ -932,7 +932,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     }
 
                     break;
-                case LockingItems.Pack:
+                case LockingItems.Packs:
                     try
                     {
                         LockedPackDataViewModel itm = (LockedPackDataViewModel)e.Item;
@@ -945,7 +945,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     }
 
                     break;
-                case LockingItems.Shipment:
+                case LockingItems.Shipments:
                     try
                     {
                         LockedShipmentDataViewModel itm = (LockedShipmentDataViewModel)e.Item;
@@ -958,7 +958,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     }
 
                     break;
-                case LockingItems.Transfer:
+                case LockingItems.Transfer_Sent:
                     try
                     {
                         LockedTransferSentDataViewModel itm = (LockedTransferSentDataViewModel)e.Item;
@@ -972,7 +972,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
 
                     break;
 
-                case LockingItems.Booking:
+                case LockingItems.Bookings:
                     try
                     {
                         LockedBookingDataViewModel itm = (LockedBookingDataViewModel)e.Item;
@@ -998,7 +998,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     }
 
                     break;
-                case LockingItems.WorkOrder:
+                case LockingItems.Work_Orders:
                     try
                     {
                         LockedWorkOrderDataViewModel itm = (LockedWorkOrderDataViewModel)e.Item;
@@ -1011,7 +1011,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     }
 
                     break;
-                case LockingItems.Trip:
+                case LockingItems.Trips:
                     try
                     {
                         LockedTripDataViewModel itm = (LockedTripDataViewModel)e.Item;
@@ -1326,48 +1326,48 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
             // Eight role identifiers are requested, one for each unlock type. Any role the helper
             // does not return leaves its flag at false.
             List<int> roleIdentifiers = new List<int>();
-            roleIdentifiers.Add((int)RoleType.Ticketing);
-            roleIdentifiers.Add((int)RoleType.PacketScrap);
-            roleIdentifiers.Add((int)RoleType.Shipping);
-            roleIdentifiers.Add((int)RoleType.BookingTransfer);
-            roleIdentifiers.Add((int)RoleType.Booking);
-            roleIdentifiers.Add((int)RoleType.CheckoutPackList);
-            roleIdentifiers.Add((int)RoleType.CheckoutUnlockWorkOrder);
-            roleIdentifiers.Add((int)RoleType.CheckoutUnlockIndividualItems);
+            roleIdentifiers.Add((int)RoleType.Unlock_Ticket);
+            roleIdentifiers.Add((int)RoleType.Unlock_Pack);
+            roleIdentifiers.Add((int)RoleType.Unlock_Shipment);
+            roleIdentifiers.Add((int)RoleType.Unlock_Transfer);
+            roleIdentifiers.Add((int)RoleType.Unlock_Booking);
+            roleIdentifiers.Add((int)RoleType.Unlock_PackList);
+            roleIdentifiers.Add((int)RoleType.Unlock_WorkOrder);
+            roleIdentifiers.Add((int)RoleType.Unlock_Trip);
 
             foreach (var role in Helper.LoadRolesPermissions(roleIdentifiers))
             {
                 switch ((RoleType)role.RoleIdentifier)
                 {
-                    case RoleType.Ticketing:
+                    case RoleType.Unlock_Ticket:
                         _canUnlockTickets = role.RolePermission;
                         break;
-                    case RoleType.Shipping:
+                    case RoleType.Unlock_Shipment:
                         _canUnlockShipments = role.RolePermission;
                         break;
 
-                    case RoleType.PacketScrap:
+                    case RoleType.Unlock_Pack:
                         _canUnlockPacks = role.RolePermission;
                         break;
 
-                    case RoleType.BookingTransfer:
+                    case RoleType.Unlock_Transfer:
                         _canUnlockTransfers = role.RolePermission;
                         break;
 
-                    case RoleType.Booking:
+                    case RoleType.Unlock_Booking:
                         _canUnlockBookings = role.RolePermission;
                         break;
-                    case RoleType.CheckoutPackList:
+                    case RoleType.Unlock_PackList:
                         _canUnlockPackList = role.RolePermission;
                         break;
 
                     // Trip unlocking is controlled by the CheckoutUnlockIndividualItems role, not
                     // by a role named after trips.
-                    case RoleType.CheckoutUnlockIndividualItems:
+                    case RoleType.Unlock_Trip:
                         _canUnlockTrips = role.RolePermission;
                         break;
 
-                    case RoleType.CheckoutUnlockWorkOrder:
+                    case RoleType.Unlock_WorkOrder:
                         _canUnlockWorkOrders = role.RolePermission;
                         break;
                 }
@@ -1482,7 +1482,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
             SelectedList.Clear();
             switch (LockingItem)
             {
-                case LockingItems.Ticket:
+                case LockingItems.Tickets:
                     // Selects from the full typed list for the current type, which is the same set
                     // of rows the filter shows for that type.
                     foreach (LockedTicketDataViewModel item in LockedTicketList)
@@ -1491,21 +1491,21 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     }
 
                     break;
-                case LockingItems.Pack:
+                case LockingItems.Packs:
                     foreach (LockedPackDataViewModel item in LockedPackList)
                     {
                         SelectedList.Add(item);
                     }
 
                     break;
-                case LockingItems.Shipment:
+                case LockingItems.Shipments:
                     foreach (LockedShipmentDataViewModel item in LockedShipmentList)
                     {
                         SelectedList.Add(item);
                     }
 
                     break;
-                case LockingItems.Transfer:
+                case LockingItems.Transfer_Sent:
                     foreach (LockedTransferSentDataViewModel item in LockedTransferSentList)
                     {
                         SelectedList.Add(item);
@@ -1513,7 +1513,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
 
                     break;
 
-                case LockingItems.Booking:
+                case LockingItems.Bookings:
                     foreach (LockedBookingDataViewModel item in LockedBookingList)
                     {
                         SelectedList.Add(item);
@@ -1527,14 +1527,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     }
 
                     break;
-                case LockingItems.WorkOrder:
+                case LockingItems.Work_Orders:
                     foreach (LockedWorkOrderDataViewModel item in LockedWorkOrderList)
                     {
                         SelectedList.Add(item);
                     }
 
                     break;
-                case LockingItems.Trip:
+                case LockingItems.Trips:
                     foreach (LockedTripDataViewModel item in LockedTripList)
                     {
                         SelectedList.Add(item);
@@ -1557,7 +1557,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
             // by the "as" checks and stay locked.
             switch (LockingItem)
             {
-                case LockingItems.Ticket:
+                case LockingItems.Tickets:
                     // The typed selection list is rebuilt from SelectedList on every unlock, so
                     // entries from an earlier unlock are never sent again.
                     SelectedTicketList.Clear();
@@ -1574,7 +1574,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     // unlocked one synchronous call per item.
                     UnlockTickets();
                     break;
-                case LockingItems.Shipment:
+                case LockingItems.Shipments:
                     SelectedShipmentList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1587,7 +1587,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
 
                     UnlockShipments();
                     break;
-                case LockingItems.Pack:
+                case LockingItems.Packs:
                     SelectedPackList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1600,7 +1600,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
 
                     UnlockPacks();
                     break;
-                case LockingItems.Transfer:
+                case LockingItems.Transfer_Sent:
                     SelectedTransferSentList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1613,7 +1613,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
 
                     UnlockTransferSent();
                     break;
-                case LockingItems.Booking:
+                case LockingItems.Bookings:
                     SelectedBookingList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1639,7 +1639,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
 
                     UnlockPackLists();
                     break;
-                case LockingItems.WorkOrder:
+                case LockingItems.Work_Orders:
                     SelectedWorkOrderList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1652,7 +1652,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
 
                     UnlockWorkOrders();
                     break;
-                case LockingItems.Trip:
+                case LockingItems.Trips:
                     SelectedTripList.Clear();
                     foreach (var item in SelectedList)
                     {

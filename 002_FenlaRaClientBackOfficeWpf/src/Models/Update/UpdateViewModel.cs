@@ -499,7 +499,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 				// A single-server setup gets its own structure update type.
 				request.UpdateType = IsSingleServer
 					? UpdateType.SingleServerStructure
-					: UpdateType.Structure;
+					: UpdateType.Schema;
 
 				return UpdateDatabase(request);
 			},

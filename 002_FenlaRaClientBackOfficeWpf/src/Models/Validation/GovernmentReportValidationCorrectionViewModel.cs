@@ -290,7 +290,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
       // entries. Only non-Success results are kept, meaning the list holds only issues.
       ticketItem.ValidationResultCollection.Clear();
 
-      foreach (var validationResult in response.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Success))
+      foreach (var validationResult in response.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Valid))
       {
         var model = validationResult.ConvertToType<GovernmentReportValidationResultInformation, GovernmentReportValidationResultModel>();
 
@@ -328,7 +328,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
 
       // Head issues are sorted by ResultType so that issues of the same type sit together in the
       // list.
-      var ticketHeadInvalidResults = response.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Success).OrderBy(r => r.ResultType).ToList();
+      var ticketHeadInvalidResults = response.ResultCollection.Where(r => r.ResultType != GovernmentReportValidationResultType.Valid).OrderBy(r => r.ResultType).ToList();
 
       // A new collection is assigned on every response rather than cleared in place. The explicit
       // NotifyChanged below is needed because this auto-property raises no change notification
@@ -373,7 +373,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
         case ValidationScreenType.Vehicle:
           GetVehicle();
           return;
-        case ValidationScreenType.Vin:
+        case ValidationScreenType.VIN:
           GetVin();
           return;
       }
@@ -565,7 +565,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
         {
           ParameterName = "Disclaimer",
           TextValue = "",
-          ParameterType = ReportParameterControlTypes.Multiline
+          ParameterType = ReportParameterControlTypes.MultiLine
         },
         new ReportParameterViewModel
         {

@@ -173,20 +173,20 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
             if (CorrectionViewModel.TicketHeadInvalidResultCollection == null || CorrectionViewModel.TicketItemCollection == null) return;
             // Severity is decided across the head results and every item's results together: any
             // Error wins, otherwise any Warning, otherwise None.
-            if (CorrectionViewModel.TicketHeadInvalidResultCollection.Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error)
-                || CorrectionViewModel.TicketItemCollection.SelectMany(i => i.ValidationResultCollection).Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error))
-                ticket.GovernmentReportValidationResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error;
-            else if (CorrectionViewModel.TicketHeadInvalidResultCollection.Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Warning)
-                || CorrectionViewModel.TicketItemCollection.SelectMany(i => i.ValidationResultCollection).Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Warning))
+            if (CorrectionViewModel.TicketHeadInvalidResultCollection.Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Invalid)
+                || CorrectionViewModel.TicketItemCollection.SelectMany(i => i.ValidationResultCollection).Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Invalid))
+                ticket.GovernmentReportValidationResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Invalid;
+            else if (CorrectionViewModel.TicketHeadInvalidResultCollection.Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.InvalidButNotRequired)
+                || CorrectionViewModel.TicketItemCollection.SelectMany(i => i.ValidationResultCollection).Any(r => r.ResultType == FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.InvalidButNotRequired))
             {
-                ticket.GovernmentReportValidationResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Warning;
+                ticket.GovernmentReportValidationResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.InvalidButNotRequired;
                 // A ticket that has only warnings left keeps its warning logs; only the logs of
                 // Error type are removed for it.
                 _validationRepository.RemoveGovernmentReportInvalidRequiredFieldLogs(new RemoveGovernmentReportInvalidRequiredFieldLogsRequest
                 {
                     TicketHeadId = CorrectionViewModel.TicketHead.Id,
                     RemoveAll = false,
-                    ResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Error
+                    ResultType = (int)FenlaRa.Service.Contracts.BackOffice.GovernmentReportValidationResultType.Invalid
                 });
             }
             else

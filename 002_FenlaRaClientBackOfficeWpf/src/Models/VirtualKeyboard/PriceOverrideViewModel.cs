@@ -82,7 +82,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             ClearCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Clear),
                                       false, a => ClearString());
 
-            OkCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.OK), false,
+            OkCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), false,
                                    a => OkExecution());
 
             CancelCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel),

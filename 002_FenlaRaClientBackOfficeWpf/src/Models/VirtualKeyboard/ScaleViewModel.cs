@@ -389,8 +389,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     return;
                 }
 
-                if ((ScaleStyle == ScaleStyle.Gross && ScaleData.GrossWeightManualEntry == 1) ||
-                    (ScaleStyle == ScaleStyle.Tare && ScaleData.TareWeightManualEntry == 1))
+                if ((ScaleStyle == ScaleStyle.Gross_Weight && ScaleData.GrossWeightManualEntry == 1) ||
+                    (ScaleStyle == ScaleStyle.Tare_Weight && ScaleData.TareWeightManualEntry == 1))
                 {
                     ReadScale();
                 }
@@ -485,7 +485,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
         {
             get
             {
-                return (!EnableKeypad && (ScaleStyle == ScaleStyle.Gross || ScaleStyle == ScaleStyle.Tare));
+                return (!EnableKeypad && (ScaleStyle == ScaleStyle.Gross_Weight || ScaleStyle == ScaleStyle.Tare_Weight));
             }
         }
 
@@ -840,7 +840,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             IsGrossWeightFocused = false;
             IsTareWeightFocused = true;
 
-            if (ScaleStyle == ScaleStyle.Truck_Weigh)
+            if (ScaleStyle == ScaleStyle.Truck_weight)
             {
                 decimal gross;
                 decimal.TryParse(GrossWeight, out gross);
@@ -858,7 +858,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
             IsTareWeightFocused = false;
             IsGrossWeightFocused = true;
-            if (ScaleStyle == ScaleStyle.Truck_Weigh)
+            if (ScaleStyle == ScaleStyle.Truck_weight)
             {
                 decimal tare;
                 decimal.TryParse(TareWeight, out tare);
@@ -973,9 +973,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             ScaleWeightDisplayVisibility = Visibility.Visible;
             // With scales attached, the keypad starts locked and the last scale used, or else the
             // first one, is selected. That selection may start a read at once.
-            if ((ScaleStyle == ScaleStyle.Gross) ||
-                (ScaleStyle == ScaleStyle.Tare) ||
-                (ScaleStyle == ScaleStyle.Truck_Weigh) ||
+            if ((ScaleStyle == ScaleStyle.Gross_Weight) ||
+                (ScaleStyle == ScaleStyle.Tare_Weight) ||
+                (ScaleStyle == ScaleStyle.Truck_weight) ||
                 (ScaleStyle == ScaleStyle.Pre_Weigh))
             {
                 if (ComputerSettings.ScaleDataList.Any())
@@ -1013,7 +1013,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     EnableScaleReadButton = false;
                 }
             }
-            if ((ScaleStyle == ScaleStyle.Disposition_Deduction) || (ScaleStyle == ScaleStyle.Dollar_Deduction))
+            if ((ScaleStyle == ScaleStyle.Disposition_Deduction) || (ScaleStyle == ScaleStyle.Deduct_Dollar))
             {
                 ScaleWeightDisplayVisibility = Visibility.Collapsed;
                 DeductWeightDollarVisibility = Visibility.Visible;
@@ -1025,7 +1025,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     {
                         UserDefined =
                             UserDefinedType
-                                        .CustomDeductionCodes
+                                        .DeductReason
                     }),
                     response =>
                     {
@@ -1045,7 +1045,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     this);
                 ReadScaleVisibility = Visibility.Collapsed;
             }
-            if ((ScaleStyle == ScaleStyle.Percent_Deduction) || (ScaleStyle == ScaleStyle.Weight_Deduction))
+            if ((ScaleStyle == ScaleStyle.Percent_Deduction) || (ScaleStyle == ScaleStyle.Deduct_Weight))
             {
                 EnableOkButton = true;
                 EnableScaleReadButton = false;
@@ -1071,9 +1071,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
         /// <param name="id"></param>
         public void LoadScaleInformation(Guid id)
         {
-            if ((ScaleStyle == ScaleStyle.Gross) ||
-               (ScaleStyle == ScaleStyle.Tare) ||
-                (ScaleStyle == ScaleStyle.Truck_Weigh) ||
+            if ((ScaleStyle == ScaleStyle.Gross_Weight) ||
+               (ScaleStyle == ScaleStyle.Tare_Weight) ||
+                (ScaleStyle == ScaleStyle.Truck_weight) ||
                 (ScaleStyle == ScaleStyle.Pre_Weigh))
             {
                 ScaleData = ComputerSettings.ScaleDataList.FirstOrDefault(scales => scales.Id == id);
@@ -1081,11 +1081,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 // since pre-weigh is typed in.
                 if ((ScaleData != null) && ScaleStyle != ScaleStyle.Pre_Weigh)
                 {
-                    if (ScaleStyle == ScaleStyle.Gross)
+                    if (ScaleStyle == ScaleStyle.Gross_Weight)
                     {
                         EnableKeypad = ScaleData.GrossWeightManualEntry == 0;
                     }
-                    else if (ScaleStyle == ScaleStyle.Tare)
+                    else if (ScaleStyle == ScaleStyle.Tare_Weight)
                     {
                         EnableKeypad = ScaleData.TareWeightManualEntry == 0;
                     }
@@ -1171,7 +1171,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             CurrentWeight = value;
 
             // set truck weights if applicable
-            if (ScaleStyle == ScaleStyle.Truck_Weigh)
+            if (ScaleStyle == ScaleStyle.Truck_weight)
             {
                 if (IsGrossWeightFocused) GrossWeight = value;
                 if (IsTareWeightFocused) TareWeight = value;
@@ -1183,7 +1183,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             CurrentWeight = RemoveChar(CurrentWeight);
 
             // remove the char from the truck weights if applicable
-            if (ScaleStyle == ScaleStyle.Truck_Weigh)
+            if (ScaleStyle == ScaleStyle.Truck_weight)
             {
                 if (IsGrossWeightFocused) GrossWeight = RemoveChar(GrossWeight);
                 if (IsTareWeightFocused) TareWeight = RemoveChar(TareWeight);
@@ -1246,7 +1246,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             }
             decimal res;
             res = 0;
-            if (ScaleStyle != ScaleStyle.Truck_Weigh)
+            if (ScaleStyle != ScaleStyle.Truck_weight)
             {
                 // Outside truck mode an empty entry counts as 0, so pressing Add with nothing
                 // typed adds a 0 line.
@@ -1294,7 +1294,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             // example, adding 1200 and then 800 shows "2000 + ".
             TempAdditionWeight = WeightCollection.Sum();
             CurrentWeight = "0";
-            if (ScaleStyle == ScaleStyle.Truck_Weigh)
+            if (ScaleStyle == ScaleStyle.Truck_weight)
             {
                 if (IsGrossWeightFocused)
                 {
@@ -1347,7 +1347,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             }
 
             // Compare the gross/tare scale to see if there's a switch
-            if (ScaleStyle == ScaleStyle.Gross || ScaleStyle == ScaleStyle.Tare)
+            if (ScaleStyle == ScaleStyle.Gross_Weight || ScaleStyle == ScaleStyle.Tare_Weight)
             {
                 // This only warns. It still accepts a gross and tare taken on different scales.
                 if (LastScaleSelected.Id != Guid.Empty && LastScaleSelected.Id != SelectedOption.Id)
@@ -1378,7 +1378,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             }
             // This runs even when Plus failed, so the weight log and camera can fire for input
             // that was rejected.
-            if ((ScaleStyle == ScaleStyle.Gross) || (ScaleStyle == ScaleStyle.Tare) || (ScaleStyle == ScaleStyle.Truck_Weigh) || (ScaleStyle == ScaleStyle.Pre_Weigh))
+            if ((ScaleStyle == ScaleStyle.Gross_Weight) || (ScaleStyle == ScaleStyle.Tare_Weight) || (ScaleStyle == ScaleStyle.Truck_weight) || (ScaleStyle == ScaleStyle.Pre_Weigh))
             {
                 if (_referenceId != null)
                 {
@@ -1436,7 +1436,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 return;
             }
             var eventCode = ScaleStyle.ToString();
-            if (ScaleStyle == ScaleStyle.Truck_Weigh)
+            if (ScaleStyle == ScaleStyle.Truck_weight)
             {
                 // Truck weighing has no gross or tare style of its own, so the focused box picks
                 // the event code.
@@ -1461,8 +1461,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
             };
 
-            if (ScaleStyle == ScaleStyle.Gross || ScaleStyle == ScaleStyle.Tare ||
-                ScaleStyle == ScaleStyle.Dollar_Deduction)
+            if (ScaleStyle == ScaleStyle.Gross_Weight || ScaleStyle == ScaleStyle.Tare_Weight ||
+                ScaleStyle == ScaleStyle.Deduct_Dollar)
             {
                 jpeggerInformation.TareSequenceNumber = TicketData.TareSequenceNumber;
             }
@@ -1482,7 +1482,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
         {
             // Truck mode writes two log rows, one for gross and one for tare, from the raw truck
             // readings.
-            if (ScaleStyle == ScaleStyle.Truck_Weigh)
+            if (ScaleStyle == ScaleStyle.Truck_weight)
             {
                 UpdateScaleLogImplementationTruck(TruckScaleGross, ScaleStyle.Truck_Gross);
                 UpdateScaleLogImplementationTruck(TruckScaleTare, ScaleStyle.Truck_Tare);
@@ -1620,7 +1620,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             // Both modes 1 and 2 unlock the keypad. Mode 0 and other values leave it as it was.
             ReadScaleCmd.Caption = "Read Scale";
             AllowActions = true;
-            if (ScaleStyle == ScaleStyle.Gross)
+            if (ScaleStyle == ScaleStyle.Gross_Weight)
             {
                 switch (ScaleData.GrossWeightManualEntry)
                 {
@@ -1632,7 +1632,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                         break;
                 }
             }
-            else if (ScaleStyle == ScaleStyle.Tare)
+            else if (ScaleStyle == ScaleStyle.Tare_Weight)
             {
                 switch (ScaleData.TareWeightManualEntry)
                 {
@@ -1671,12 +1671,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                         StatusMessageHelper.Show(response.FailureInformation, CODE.Framework.Wpf.Mvvm.ApplicationStatus.Warning);
                         stableWeight.Add(response.ScaleWeight);
                         // Check the Gross and Tare weight manual entry here
-                        if ((ScaleStyle == ScaleStyle.Gross && ScaleData.GrossWeightManualEntry == 2) ||
-                            (ScaleStyle == ScaleStyle.Tare && ScaleData.TareWeightManualEntry == 2) ||
-                            (ScaleStyle == ScaleStyle.Gross && ScaleData.GrossWeightManualEntry == 0) ||
-                            (ScaleStyle == ScaleStyle.Tare && ScaleData.TareWeightManualEntry == 0) ||
-                            (ScaleStyle == ScaleStyle.Gross && ScaleData.GrossWeightManualEntry == 1) ||
-                            (ScaleStyle == ScaleStyle.Tare && ScaleData.TareWeightManualEntry == 1))
+                        if ((ScaleStyle == ScaleStyle.Gross_Weight && ScaleData.GrossWeightManualEntry == 2) ||
+                            (ScaleStyle == ScaleStyle.Tare_Weight && ScaleData.TareWeightManualEntry == 2) ||
+                            (ScaleStyle == ScaleStyle.Gross_Weight && ScaleData.GrossWeightManualEntry == 0) ||
+                            (ScaleStyle == ScaleStyle.Tare_Weight && ScaleData.TareWeightManualEntry == 0) ||
+                            (ScaleStyle == ScaleStyle.Gross_Weight && ScaleData.GrossWeightManualEntry == 1) ||
+                            (ScaleStyle == ScaleStyle.Tare_Weight && ScaleData.TareWeightManualEntry == 1))
                         {
                             EnableKeypad = true;
                         }
@@ -1733,7 +1733,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 return;
             }
 
-            if (ScaleStyle == ScaleStyle.Truck_Weigh)
+            if (ScaleStyle == ScaleStyle.Truck_weight)
             {
                 // An empty reading is stored as "0" in the truck boxes, so TruckLoadNetWeight and
                 // the log always have a number to parse.
@@ -1753,7 +1753,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             }
             else
             {
-                if (ScaleStyle == ScaleStyle.Gross)
+                if (ScaleStyle == ScaleStyle.Gross_Weight)
                 {
                     switch (ScaleData.GrossWeightManualEntry)
                     {
@@ -1774,7 +1774,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                             break;
                     }
                 }
-                else if (ScaleStyle == ScaleStyle.Tare)
+                else if (ScaleStyle == ScaleStyle.Tare_Weight)
                 {
                     switch (ScaleData.TareWeightManualEntry)
                     {

@@ -33,7 +33,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             // Keypad keys arrive as a command parameter string and are appended to the amount
             // text.
             GetKey = new ViewAction(Helper.GetTextOptionsText(TextBindingName.EnterAmount), false, (a, o) => PrdecimalKey(o));
-            BackSpaceCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Backspace), false, (a, o) => RemoveChar());
+            BackSpaceCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.BackSpace), false, (a, o) => RemoveChar());
             ClearCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Clear), false, (a, o) => ClearString());
             ClearAllCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.ClearAll), false, (a, o) => ClearAll());
             OkCmd = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), false, (a, o) => OkExecution());
@@ -78,11 +78,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 // rows for voiding on update.
                 if (value && DeductionCollection.Any())
                 {
-                    DeductionCollection.Where(ded => ded.DeductionType != (int)DeductionType.PercentageByDollarValue)
+                    DeductionCollection.Where(ded => ded.DeductionType != (int)DeductionType.Percent)
                                        .ToList()
                                        .ForEach(d => d.DeductionVisibility = Visibility.Collapsed);
 
-                    var percentdeductions = DeductionCollection.Where(ded => ded.DeductionType == (int)DeductionType.PercentageByDollarValue).ToList();
+                    var percentdeductions = DeductionCollection.Where(ded => ded.DeductionType == (int)DeductionType.Percent).ToList();
                     if (!percentdeductions.Any())
                     {
                         AddNewDeduction();
@@ -98,11 +98,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 }
                 else if (!value && DeductionCollection.Any())
                 {
-                    DeductionCollection.Where(ded => ded.DeductionType == (int)DeductionType.PercentageByDollarValue)
+                    DeductionCollection.Where(ded => ded.DeductionType == (int)DeductionType.Percent)
                                        .ToList()
                                        .ForEach(d => d.DeductionVisibility = Visibility.Collapsed);
 
-                    DeductionCollection.Where(ded => ded.DeductionType != (int)DeductionType.PercentageByDollarValue)
+                    DeductionCollection.Where(ded => ded.DeductionType != (int)DeductionType.Percent)
                                        .ToList().ForEach(d => d.DeductionVisibility = Visibility.Visible);
                     _needsVoid = true;
                 }
@@ -265,7 +265,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     // type, including percentage, uses the weight description.
                     switch (SelectedDeduction.DeductionType)
                     {
-                        case (int)DeductionType.DollarValue:
+                        case (int)DeductionType.Dollar:
                             SelectedDeduction.DeductDollarAmountDescription = _selectedOption.Name;
                             SelectedDeduction.DeductDescriptionDisplay = _selectedOption.Name;
                             break;
@@ -317,7 +317,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                         TicketItemId = TicketItem.Id,
                         IsEdited = true,
                         DeductionTypeList = PercentList,
-                        DeductionType = (int)DeductionType.PercentageByDollarValue,
+                        DeductionType = (int)DeductionType.Percent,
                         ChangeTypeEnabled = false,
                         IsNew = true
                     };
@@ -340,7 +340,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     TicketItemId = TicketItem.Id,
                     IsEdited = true,
                     DeductionTypeList = MultipleTypeList,
-                    DeductionType = (int)DeductionType.WeightValue,
+                    DeductionType = (int)DeductionType.Weight,
                     ChangeTypeEnabled = true,
                     IsNew = true
                 };
@@ -372,7 +372,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
         {
             AsyncWorker.Execute(() => GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest
             {
-                UserDefined = UserDefinedType.TicketItemDeductionCode
+                UserDefined = UserDefinedType.DeductReason
             }), response =>
             {
                 if (response.Success)
@@ -397,7 +397,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                         // copy.
                         Mapper.Map(deduct, newdeduct, new MappingOptions { ExcludedFields = { "OnRemoveItemRequest", "RemoveItemRequestCommand" } });
 
-                        if (deduct.DeductionType == ((int)DeductionType.PercentageByDollarValue))
+                        if (deduct.DeductionType == ((int)DeductionType.Percent))
                         {
                             newdeduct.Id = deduct.Id;
                             newdeduct.TicketItemId = deduct.TicketItemId;
@@ -408,7 +408,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                             newdeduct.IsEdited = false;
                             newdeduct.IsNew = false;
                             newdeduct.DeductionTypeList = PercentList;
-                            newdeduct.DeductionType = (int)DeductionType.PercentageByDollarValue;
+                            newdeduct.DeductionType = (int)DeductionType.Percent;
                             // The stored weight description ends with " (Percent)", added in
                             // OkExecution. Splitting on '(' leaves the option name, still with its
                             // trailing space, which is trimmed when matching further down.
@@ -491,7 +491,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
             switch (SelectedDeduction.DeductionType)
             {
-                case (int)DeductionType.WeightValue:
+                case (int)DeductionType.Weight:
                     try
                     {
                         SelectedDeduction.DeductWeight = amount;
@@ -509,7 +509,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                         StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SetupAmountIsNotValid).Text);
                     }
                     break;
-                case (int)DeductionType.DollarValue:
+                case (int)DeductionType.Dollar:
                     try
                     {
                         // The entered value is written to both dollar fields unchanged.
@@ -526,7 +526,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                         StatusMessageHelper.Show(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SetupAmountIsNotValid).Text);
                     }
                     break;
-                case (int)DeductionType.PercentageByDollarValue:
+                case (int)DeductionType.Percent:
                     try
                     {
                         // Percentage deductions are stored as a weight: pre-deduction net weight ×

@@ -399,7 +399,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         NotifyChanged("ForceContractVoidReasons");
 
-        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Contract, _forceContractVoidReasons);
+        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.ContractHead, _forceContractVoidReasons);
       }
     }
 
@@ -414,7 +414,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         NotifyChanged("ForceInvoiceVoidReasons");
 
-        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Invoice, _forceInvoiceVoidReasons);
+        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.InvoiceHead, _forceInvoiceVoidReasons);
       }
     }
 
@@ -459,7 +459,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         NotifyChanged("ForceShipmentVoidReasons");
 
-        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Shipment, _forceShipmentVoidReasons);
+        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.ShipmentHead, _forceShipmentVoidReasons);
       }
     }
 
@@ -474,7 +474,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         NotifyChanged("ForceTicketVoidReasons");
 
-        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Ticket, _forceTicketVoidReasons);
+        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.TicketHead, _forceTicketVoidReasons);
       }
     }
 
@@ -489,7 +489,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         NotifyChanged("ForceTransferVoidReasons");
 
-        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Transfer, _forceTransferVoidReasons);
+        SetIsForceVoidReason(ForceVoidReasonsArray, VoidType.TransferSentHead, _forceTransferVoidReasons);
       }
     }
 
@@ -1221,15 +1221,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
       ForceContainerVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Container);
 
-      ForceTicketVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Ticket);
+      ForceTicketVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.TicketHead);
 
-      ForceTransferVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Transfer);
+      ForceTransferVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.TransferSentHead);
 
-      ForceShipmentVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Shipment);
+      ForceShipmentVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.ShipmentHead);
 
-      ForceContractVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Contract);
+      ForceContractVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.ContractHead);
 
-      ForceInvoiceVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Invoice);
+      ForceInvoiceVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.InvoiceHead);
 
       ForcePackVoidReasons = GetIsForceVoidReason(ForceVoidReasonsArray, VoidType.Pack);
 

@@ -72,7 +72,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
             // at an existing record.
             Id = Guid.NewGuid();
             YardId = _parent.YardId;
-            CoinDispenserType = CoinDispenserType.None;
+            CoinDispenserType = CoinDispenserType.Not_Attached;
             DefaultPayMethodType = PaymentMethod.None;
             PayBalanceType = PayBalanceType.None;
             DisplayApBalance = false;

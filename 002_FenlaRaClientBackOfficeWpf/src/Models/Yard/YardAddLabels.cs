@@ -21,7 +21,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
         /// </summary>
         public string AccountingLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.accounting); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Accounting); }
         }
 
         public string AccountingSystemLabel
@@ -31,7 +31,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string AccountLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.account); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Account); }
         }
 
         public string AccountsLabel
@@ -51,12 +51,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string ActiveLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.active); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Active); }
         }
 
         public string Address1Label
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.address_1); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Address1); }
         }
 
         public string Address2Label
@@ -120,7 +120,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string CityLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.city); }
+            get { return Helper.GetTextOptionsText(TextBindingName.City); }
         }
 
         public string CoinDispenserLabel
@@ -140,12 +140,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string CountryLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.country); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Country); }
         }
 
         public string CurrencyLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.currency); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Currency); }
         }
 
         public string CurrentInventoryMonthLabel
@@ -190,7 +190,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string DetailsLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.details); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Details); }
         }
 
         public string DisplayApBalanceLabel
@@ -274,12 +274,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string GeneralLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.general); }
+            get { return Helper.GetTextOptionsText(TextBindingName.General); }
         }
 
         public string GeneralInformationLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.general_information); }
+            get { return Helper.GetTextOptionsText(TextBindingName.GeneralInformation); }
         }
 
         public string GeneralLedgerPathLabel
@@ -298,17 +298,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string ImagesLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.images); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Images); }
         }
 
         public string InactiveLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.inactive); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Inactive); }
         }
 
         public string InventoryLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.inventory); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Inventory); }
         }
 
         public string InventoryUpdateLabel
@@ -362,12 +362,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string MemoLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.memo); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Memo); }
         }
 
         public string NameLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.name); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Name); }
         }
 
         public string NumberPrefixLabel
@@ -382,7 +382,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string PasswordLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.password); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Password); }
         }
 
         public string PayBalanceByLabel
@@ -392,12 +392,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string PercentLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.percent); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Percent); }
         }
 
         public string PhoneLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.phone); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Phone); }
         }
 
         public string PortExternalLabel
@@ -441,7 +441,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string SalesTaxLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.sales_tax); }
+            get { return Helper.GetTextOptionsText(TextBindingName.SalesTax); }
         }
 
         public string SaveIdImageOnTicketCloseLabel
@@ -451,7 +451,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string BelmeVexServiceLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.belmevex_service); }
+            get { return Helper.GetTextOptionsText(TextBindingName.BelmeVexService); }
         }
         /// <summary>
         /// No blank line separates this from the property above. It is an ordinary caption with its
@@ -467,7 +467,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
             // This uses the generic "type" key, the same one TypeLabel reads, so both captions
             // always show identical text. Giving this one distinct wording needs a new key, not an
             // edit to "type", because editing "type" would change TypeLabel too.
-            get { return Helper.GetTextOptionsText(TextBindingName.type); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Type); }
         }
 
         public string ServerAddressExternalLabel
@@ -487,7 +487,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string StateLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.state); }
+            get { return Helper.GetTextOptionsText(TextBindingName.State); }
         }
 
         public string ThumbnailImagesLabel
@@ -497,7 +497,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string TierLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.tier); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Tier); }
         }
 
         public string TimeZoneLabel
@@ -521,12 +521,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
         /// </summary>
         public string TypeLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.type); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Type); }
         }
 
         public string UrlLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.url); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Url); }
         }
 
         public string UseBuyBackgroundLabel
@@ -561,7 +561,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string UserNameLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.user_name); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Username); }
         }
 
         /// <summary>
@@ -575,7 +575,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string VendorLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.vendor); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Vendor); }
         }
 
         public string WriteOffLabel
@@ -600,7 +600,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 
         public string ZipLabel
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.zip); }
+            get { return Helper.GetTextOptionsText(TextBindingName.Zip); }
         }
 
         /// <summary>

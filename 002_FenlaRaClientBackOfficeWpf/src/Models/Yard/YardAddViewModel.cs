@@ -1290,11 +1290,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 					// IMAGES //
 					var buyBGImgInfo = new ApplicationImageInformation(YardId, ApplicationImageType.BuyBackground, GeneralOptionsData.BuyBackgroundImage, GeneralOptionsData.UseBuyBackgroundImage);
 					r.ApplicationImages.Add(buyBGImgInfo);
-					var payTicketImgInfo = new ApplicationImageInformation(YardId, ApplicationImageType.PayTicketStandardImage, GeneralOptionsData.StandardImageForPayTicketImage, GeneralOptionsData.UseStandardImageForPayTicket);
+					var payTicketImgInfo = new ApplicationImageInformation(YardId, ApplicationImageType.StandardImageForPayTicket, GeneralOptionsData.StandardImageForPayTicketImage, GeneralOptionsData.UseStandardImageForPayTicket);
 					r.ApplicationImages.Add(payTicketImgInfo);
 					// The signature pad image is set inside the worker before the save request is
 					// sent. The device therefore changes even when the save then fails.
-					var signaturePadImageInfo = new ApplicationImageInformation(YardId, ApplicationImageType.SignaturePadLogo, GeneralOptionsData.LogoImageForSignaturePad, GeneralOptionsData.UseLogoOnSignaturePad);
+					var signaturePadImageInfo = new ApplicationImageInformation(YardId, ApplicationImageType.SignaturePadImage, GeneralOptionsData.LogoImageForSignaturePad, GeneralOptionsData.UseLogoOnSignaturePad);
 					r.ApplicationImages.Add(signaturePadImageInfo);
 
 					// Send the logo image to the signature pad
@@ -2053,7 +2053,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 							}
 
 							var payTicketImg = response.ApplicationImages.Where(
-								image => image.YardId == YardId && image.ImageType == ApplicationImageType.PayTicketStandardImage).FirstOrDefault();
+								image => image.YardId == YardId && image.ImageType == ApplicationImageType.StandardImageForPayTicket).FirstOrDefault();
 
 							if (payTicketImg != null)
 							{
@@ -2062,7 +2062,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 							}
 
 							var signaturePadImg = response.ApplicationImages.Where(
-								image => image.YardId == YardId && image.ImageType == ApplicationImageType.SignaturePadLogo).FirstOrDefault();
+								image => image.YardId == YardId && image.ImageType == ApplicationImageType.SignaturePadImage).FirstOrDefault();
 
 							if (signaturePadImg != null)
 							{

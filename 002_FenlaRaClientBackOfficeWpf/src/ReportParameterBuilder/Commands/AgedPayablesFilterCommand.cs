@@ -36,7 +36,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
         /// <summary>
         /// Command Enum
         /// </summary>
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ParameterAgedPayablesFilter;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.AgedPayablesFilter;
 
         /// <summary>
         /// Args

@@ -43,7 +43,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             ParameterValue.SetEnumValue(viewReportViewModel.Parameters, CommandEnum, (BuyCustomerType)propertyChangedEventArgs.Value);
         }
 
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.BuyCustomerTypeFilter;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.BuyCustomerType;
 
         public ViewReportParameterViewModel Args { get; set; }
 

@@ -35,7 +35,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
         /// <summary>
         /// Command Enum
         /// </summary>
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ParameterCommodityGroupAutoCompleteFilter;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.CommodityGroup;
 
         /// <summary>
         /// Args

@@ -39,7 +39,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             }
         }
 
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ComparativeDateRangeEnd;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ComparativeEndDate;
 
         public ViewReportParameterViewModel Args { get; set; }
 

@@ -39,7 +39,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             }
         }
 
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ComparativeDateRangeStart;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ComparativeStartDate;
 
         public ViewReportParameterViewModel Args { get; set; }
 

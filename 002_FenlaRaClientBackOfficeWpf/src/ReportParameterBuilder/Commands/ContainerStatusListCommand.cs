@@ -44,7 +44,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
         public ReportParameterControlTypes CommandEnum
         {
-            get { return ReportParameterControlTypes.ContainerStatus; }
+            get { return ReportParameterControlTypes.ContainerStatusList; }
         }
 
         public ViewReportParameterViewModel Args { get; set; }

@@ -41,7 +41,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
         public ReportParameterControlTypes CommandEnum
         {
-            get { return ReportParameterControlTypes.CurrencyRate; }
+            get { return ReportParameterControlTypes.Currency; }
         }
 
         public ViewReportParameterViewModel Args { get; set; }

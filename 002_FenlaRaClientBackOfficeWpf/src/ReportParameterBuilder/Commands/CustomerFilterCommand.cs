@@ -43,7 +43,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
 		public ReportParameterControlTypes CommandEnum
 		{
-			get { return ReportParameterControlTypes.ParameterCustomerFilter; }
+			get { return ReportParameterControlTypes.CustomerFilter; }
 		}
 		public ViewReportParameterViewModel Args { get; set; }
 		public ICommand MakeCommand(ViewReportParameterViewModel args)

@@ -36,7 +36,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
         /// <summary>
         /// Command Enum
         /// </summary>
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ParameterCustomerRankingValue;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.CustomerRankingValue;
 
         /// <summary>
         /// Args

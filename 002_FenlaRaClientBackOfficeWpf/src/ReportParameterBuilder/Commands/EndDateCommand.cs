@@ -38,7 +38,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
 		public ReportParameterControlTypes CommandEnum
 		{
-			get { return ReportParameterControlTypes.Time_EndDate; }
+			get { return ReportParameterControlTypes.EndDate; }
 		}
 		public ViewReportParameterViewModel Args { get; set; }
 		public ICommand MakeCommand(ViewReportParameterViewModel args)

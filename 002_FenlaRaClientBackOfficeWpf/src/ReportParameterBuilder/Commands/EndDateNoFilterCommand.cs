@@ -43,7 +43,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
         /// <summary>
         /// Command Enum
         /// </summary>
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ParameterEndDateNoFilter;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.EndDateNoFilter;
 
         /// <summary>
         /// Args

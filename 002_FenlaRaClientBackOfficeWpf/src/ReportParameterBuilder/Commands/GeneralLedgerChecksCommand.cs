@@ -42,7 +42,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
 		public ReportParameterControlTypes CommandEnum
 		{
-			get { return ReportParameterControlTypes.GeneralLedgerChecksCommand; }
+			get { return ReportParameterControlTypes.GlChecks; }
 		}
 		public ViewReportParameterViewModel Args { get; set; }
 		public ICommand MakeCommand(ViewReportParameterViewModel args)

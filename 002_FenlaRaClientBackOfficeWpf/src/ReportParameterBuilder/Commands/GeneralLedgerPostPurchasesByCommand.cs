@@ -44,7 +44,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
 		public ReportParameterControlTypes CommandEnum
 		{
-			get { return ReportParameterControlTypes.GeneralLedgerPostPurchasedByCommand; }
+			get { return ReportParameterControlTypes.GlPostPurchasesBy; }
 		}
 		public ViewReportParameterViewModel Args { get; set; }
 		public ICommand MakeCommand(ViewReportParameterViewModel args)

@@ -44,7 +44,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
 		public ReportParameterControlTypes CommandEnum
 		{
-			get { return ReportParameterControlTypes.GroupYardParentFilter; }
+			get { return ReportParameterControlTypes.GroupYardParent; }
 		}
 		public ViewReportParameterViewModel Args { get; set; }
 		public ICommand MakeCommand(ViewReportParameterViewModel args)

@@ -25,7 +25,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
         /// Gets the command enum.
         /// </summary>
         /// <value>The command enum.</value>
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.PeriodicTotalsFilter;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.PeriodicTotalsGroup;
 
         /// <summary>
         /// Gets or sets the arguments.

@@ -27,7 +27,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
         /// Gets the command enum.
         /// </summary>
         /// <value>The command enum.</value>
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.AccountManagerPicker;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.PickAccountManager;
 
         /// <summary>
         /// Gets or sets the arguments.

@@ -35,7 +35,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
         /// <summary>
         /// Command Enum
         /// </summary>
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ParameterAccountTypeAutoCompleteFilter;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.PickAccountType;
 
         /// <summary>
         /// Args

@@ -62,7 +62,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
         public ReportParameterControlTypes CommandEnum
         {
-            get { return ReportParameterControlTypes.CertificateTypesFilter; }
+            get { return ReportParameterControlTypes.PickCertificateType; }
         }
 
         public ViewReportParameterViewModel Args { get; set; }

@@ -63,7 +63,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
         public ReportParameterControlTypes CommandEnum
         {
-            get { return ReportParameterControlTypes.CheckAccount; }
+            get { return ReportParameterControlTypes.PickCheckAccount; }
         }
 
         public ViewReportParameterViewModel Args { get; set; }

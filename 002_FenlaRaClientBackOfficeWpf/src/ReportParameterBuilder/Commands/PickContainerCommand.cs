@@ -57,7 +57,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
         public ReportParameterControlTypes CommandEnum
         {
-            get { return ReportParameterControlTypes.ContainerFilter; }
+            get { return ReportParameterControlTypes.PickContainer; }
         }
 
         public ViewReportParameterViewModel Args { get; set; }

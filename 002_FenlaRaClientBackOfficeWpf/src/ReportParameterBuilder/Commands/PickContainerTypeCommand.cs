@@ -60,7 +60,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
         public ReportParameterControlTypes CommandEnum
         {
-            get { return ReportParameterControlTypes.ContainerTypeFilter; }
+            get { return ReportParameterControlTypes.PickContainerType; }
         }
 
         public ViewReportParameterViewModel Args { get; set; }

@@ -46,7 +46,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
         public ReportParameterControlTypes CommandEnum
         {
-            get { return ReportParameterControlTypes.CustomerName; }
+            get { return ReportParameterControlTypes.PickCustomer; }
         }
 
         public ViewReportParameterViewModel Args { get; set; }

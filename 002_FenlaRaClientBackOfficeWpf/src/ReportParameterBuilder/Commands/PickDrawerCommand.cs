@@ -60,7 +60,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
         public ReportParameterControlTypes CommandEnum
         {
-            get { return ReportParameterControlTypes.DrawerFilter; }
+            get { return ReportParameterControlTypes.PickDrawer; }
         }
 
         public ViewReportParameterViewModel Args { get; set; }

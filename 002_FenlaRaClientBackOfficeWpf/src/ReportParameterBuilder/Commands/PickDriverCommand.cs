@@ -60,7 +60,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
 
         public ReportParameterControlTypes CommandEnum
         {
-            get { return ReportParameterControlTypes.DriversFilter; }
+            get { return ReportParameterControlTypes.PickDriver; }
         }
 
         public ViewReportParameterViewModel Args { get; set; }

@@ -45,7 +45,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             viewReportParameterViewModel.InventoryGroup = ParameterValue.GetFirstTextValue(viewReportParameterViewModel.Parameters, CommandEnum);
         }
 
-        public ReportParameterControlTypes CommandEnum { get{ return ReportParameterControlTypes.InventoryGroup; } }
+        public ReportParameterControlTypes CommandEnum { get{ return ReportParameterControlTypes.PickInventoryGroup; } }
         public ViewReportParameterViewModel Args { get; set; }
 
         public ICommand MakeCommand(ViewReportParameterViewModel args)

@@ -43,7 +43,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             ParameterValue.SetEnumValue(viewReportViewModel.Parameters, CommandEnum, (ParameterServiceHistoryValue)propertyChangedEventArgs.Value);
         }
 
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ParameterServiceHistory;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ServiceHistoryValue;
 
         public ViewReportParameterViewModel Args { get; set; }
 

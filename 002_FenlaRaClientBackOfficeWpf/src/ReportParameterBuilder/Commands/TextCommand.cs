@@ -43,7 +43,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
         /// <summary>
         /// Command Enum
         /// </summary>
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.ParameterText;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.Text;
 
         /// <summary>
         /// Args

@@ -80,7 +80,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             preForm.YardName = preForm.Yards.Any() ? ParameterValue.GetFirstTextValue(preForm.Parameters, CommandEnum) : YardOptions.YardName;
         }
 
-        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.Yards;
+        public ReportParameterControlTypes CommandEnum => ReportParameterControlTypes.PickYard;
 
         public ViewReportParameterViewModel Args { get; set; }
 

@@ -453,7 +453,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                                ParameterName = "DailyMax",
                                DefaultValue = "DailyMax",
                                ParameterControlType =
-                                   ReportParameterControlTypes.Checkbox,
+                                   ReportParameterControlTypes.CheckBox,
                                Sequence = 6
                            };
             parameters.Parameters.Add(dailyMaxParameter);

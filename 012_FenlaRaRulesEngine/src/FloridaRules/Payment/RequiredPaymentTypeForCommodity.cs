@@ -493,7 +493,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                 // A failed save marks only the rule result. The AP lines already placed on the
                 // response are kept.
                 ruleResult.RuleMessage = "Error saving Rule Results Table";
-                ruleResult.RuleStatus = RuleEvaluationStatus.Fail;
+                ruleResult.RuleStatus = RuleEvaluationStatus.Failed;
             }
         }
 

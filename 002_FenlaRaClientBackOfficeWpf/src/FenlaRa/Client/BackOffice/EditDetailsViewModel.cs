@@ -210,7 +210,7 @@ namespace FenlaRa.Client.BackOffice
                     return decimal.Zero;
                 }
 
-                if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.NotVoided)
+                if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Closed)
                 {
                     return SelectedLineItem.DeductDollarAmount;
                 }
@@ -257,7 +257,7 @@ namespace FenlaRa.Client.BackOffice
                     return decimal.Zero;
                 }
 
-                if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.NotVoided)
+                if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Closed)
                 {
                     return SelectedLineItem.DeductWeight;
                 }
@@ -275,7 +275,7 @@ namespace FenlaRa.Client.BackOffice
                 }
 
                 // Writes through only to a line that is not voided.
-                if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.NotVoided)
+                if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Closed)
                 {
                     SelectedLineItem.DeductWeight = _deductWeight;
                 }
@@ -702,7 +702,7 @@ namespace FenlaRa.Client.BackOffice
                             (int)RoleType.AllowDeductPercentage,
                             (int)RoleType.DeductionWeight,
                             (int)RoleType.AllowDeductDollarAmount,
-                            (int)RoleType.AllowEditPrice
+                            (int)RoleType.Can_Change_Prices
                         }),
                 (List<RolePermissionInformation> response) =>
                     {
@@ -713,7 +713,7 @@ namespace FenlaRa.Client.BackOffice
                             var r = (RoleType)item.RoleIdentifier;
                             switch (r)
                             {
-                                case RoleType.AllowEditPrice:
+                                case RoleType.Can_Change_Prices:
                                     _canChangePrices = item.RolePermission;
                                     break;
                             }
@@ -757,7 +757,7 @@ namespace FenlaRa.Client.BackOffice
         {
             // The line is marked voided and kept in VoidItems, but it leaves LineItems, so totals
             // and allocation no longer count it.
-            SelectedLineItem.TicketItemStatus = (int)TicketItemStatus.IsVoided;
+            SelectedLineItem.TicketItemStatus = (int)TicketItemStatus.Void;
             VoidItems.Add(SelectedLineItem);
             LineItems.Remove(SelectedLineItem);
             NotifyChanged(string.Empty);
@@ -1008,7 +1008,7 @@ namespace FenlaRa.Client.BackOffice
         {
             // Voided lines are skipped, so they are never shown or counted in allocation. Copies
             // are made so edits stay on these copies until save.
-            foreach (LineItemDataViewModel item in items.Where(item => item.TicketItemStatus == (int)TicketItemStatus.NotVoided))
+            foreach (LineItemDataViewModel item in items.Where(item => item.TicketItemStatus == (int)TicketItemStatus.Closed))
             {
                 var lineItem = new LineItemDataViewModel
                                                   {
@@ -1090,11 +1090,11 @@ namespace FenlaRa.Client.BackOffice
                     break;
 
                 case AlertType.EditGrossWeight:
-                    GetScaleInputImplementation(ScaleStyle.GrossWeight);
+                    GetScaleInputImplementation(ScaleStyle.Gross_Weight);
                     break;
 
                 case AlertType.EditTareWeight:
-                    GetScaleInputImplementation(ScaleStyle.TareWeight);
+                    GetScaleInputImplementation(ScaleStyle.Tare_Weight);
                     break;
 
                 case AlertType.SerialNumberRequest:
@@ -1364,11 +1364,11 @@ namespace FenlaRa.Client.BackOffice
 
             switch (scaleStyle)
             {
-                case ScaleStyle.GrossWeight:
+                case ScaleStyle.Gross_Weight:
                     returnVal = SelectedLineItem.GrossWeight;
                     break;
 
-                case ScaleStyle.TareWeight:
+                case ScaleStyle.Tare_Weight:
                     returnVal = SelectedLineItem.TareWeight;
                     break;
 
@@ -1394,7 +1394,7 @@ namespace FenlaRa.Client.BackOffice
             // Stops with a status message when no scale is configured.
             if (ComputerSettings.ScaleDataList.Count == 0)
             {
-                StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.ScaleNotSetUp), ApplicationStatus.Error, DispatcherPriority.ApplicationIdle);
+                StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.ScaleNotSetup), ApplicationStatus.Error, DispatcherPriority.ApplicationIdle);
                 return;
             }
 
@@ -1409,7 +1409,7 @@ namespace FenlaRa.Client.BackOffice
                                                    GrossOrQuantityValue = GetScaleStyleValue(scaleStyle),
                                                    ReferenceData = new WeightReferenceDataModel
                                                                        {
-                                                                           ReferenceType = WeightLogReferenceType.LineItem,
+                                                                           ReferenceType = WeightLogReferenceType.TicketItem,
                                                                            ReferenceId = SelectedLineItem.Id
                                                                        }
                                                }, ScaleCallback);
@@ -1439,11 +1439,11 @@ namespace FenlaRa.Client.BackOffice
 
             switch (scaleStyle)
             {
-                case ScaleStyle.GrossWeight:
+                case ScaleStyle.Gross_Weight:
                     returnVal = GrossWeight;
                     break;
 
-                case ScaleStyle.TareWeight:
+                case ScaleStyle.Tare_Weight:
                     returnVal = TareWeight;
                     break;
 
@@ -1701,7 +1701,7 @@ namespace FenlaRa.Client.BackOffice
         {
             switch (scaleViewModel.ScaleStyle)
             {
-                case ScaleStyle.GrossWeight:
+                case ScaleStyle.Gross_Weight:
                     // A scale reading replaces the line's weight and records the scale and unit.
                     // The pack update and the allocation refresh then follow.
                     SelectedLineItem.GrossWeight = scaleViewModel.TotalWeight;
@@ -1713,7 +1713,7 @@ namespace FenlaRa.Client.BackOffice
 
                     break;
 
-                case ScaleStyle.TareWeight:
+                case ScaleStyle.Tare_Weight:
                     SelectedLineItem.TareWeight = scaleViewModel.TotalWeight;
                     LastScaleSelected = scaleViewModel.SelectedOption;
                     SelectedLineItem.ScaleUsed = LastScaleSelected.Name;

@@ -75,7 +75,7 @@ namespace FenlaRa.Client.BackOffice
             Description = string.Empty;
             ReceiptNumber = 0;
             TicketNumber = 0;
-            TicketStatus = TicketHeaderStatus.Active;
+            TicketStatus = TicketHeaderStatus.Open;
             CameraName = string.Empty;
             // DateCreated is set again further down; the later assignment wins, only milliseconds
             // apart.
@@ -633,13 +633,13 @@ namespace FenlaRa.Client.BackOffice
                 // gives no brush.
                 switch (GovernmentReportValidationResultType)
                 {
-                    case GovernmentReportValidationResultType.Completed:
+                    case GovernmentReportValidationResultType.Valid:
                         // The "as" cast returns null when the resource is missing or is not a
                         // SolidColorBrush.
                         return GetBrushFromResource("CompletedBackgroundColor") as SolidColorBrush;                        
-                    case GovernmentReportValidationResultType.Error:
+                    case GovernmentReportValidationResultType.Invalid:
                         return GetBrushFromResource("ErrorBackgroundColor") as SolidColorBrush;                        
-                    case GovernmentReportValidationResultType.Warning:
+                    case GovernmentReportValidationResultType.InvalidButNotRequired:
                         return GetBrushFromResource("WarningBackgroundColor") as SolidColorBrush;                       
                     default:
                         return null;                        
@@ -655,11 +655,11 @@ namespace FenlaRa.Client.BackOffice
             {
                 switch (GovernmentReportValidationResultType)
                 {
-                    case GovernmentReportValidationResultType.Completed:
+                    case GovernmentReportValidationResultType.Valid:
                         return GetBrushFromResource("CompletedForegroundColor") as SolidColorBrush;                        
-                    case GovernmentReportValidationResultType.Error:
+                    case GovernmentReportValidationResultType.Invalid:
                         return GetBrushFromResource("ErrorForegroundColor") as SolidColorBrush;                        
-                    case GovernmentReportValidationResultType.Warning:
+                    case GovernmentReportValidationResultType.InvalidButNotRequired:
                         return GetBrushFromResource("WarningForegroundColor") as SolidColorBrush;                       
                     default:
                         return null;                        

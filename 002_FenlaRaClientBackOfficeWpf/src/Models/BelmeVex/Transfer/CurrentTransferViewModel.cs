@@ -237,7 +237,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
             var type = YardOptions.BelmeVexServiceType;
             switch (type)
             {
-                case BelmeVexServiceType.Ohio:
+                case BelmeVexServiceType.Ohio_Dps:
                     if (string.IsNullOrEmpty(YardOptions.BelmeVexServiceUserName))
                     {
                         errorMessage.AppendLine("The username field is empty in the BelmeVex Service settings.");
@@ -603,7 +603,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
             // a message. For example, "" gives -1, but "12a" shows an error and returns null.
             switch (BelmeVexServiceFilter)
             {
-                case BelmeVexServiceFilter.ReceiptNumber:
+                case BelmeVexServiceFilter.Receipt_Number:
                     long tempReceiptNumber;
                     if (long.TryParse(StartReceiptNumber, out tempReceiptNumber))
                     {
@@ -632,7 +632,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                         return null;
                     }
                     break;
-                case BelmeVexServiceFilter.TicketNumber:
+                case BelmeVexServiceFilter.Ticket_Number:
                     long tempTicketNumber;
                     if (long.TryParse(StartTicketNumber, out tempTicketNumber))
                     {
@@ -663,7 +663,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                     break;
                 // Both dates are copied before the check, but a start after the end still cancels
                 // the whole request.
-                case BelmeVexServiceFilter.DateRange:
+                case BelmeVexServiceFilter.Date:
                     transactionRequest.StartDate = StartDate;
                     transactionRequest.EndDate = EndDate;
 
@@ -844,7 +844,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                                             var type = YardOptions.BelmeVexServiceType;
                                             switch (type)
                                             {
-                                                case BelmeVexServiceType.Ohio:
+                                                case BelmeVexServiceType.Ohio_Dps:
                                                     var submissionResponses = await OhioDpsBelmeVexService.ParallelTransactionSubmitAsync(validTransactions.Select(paidTransaction => new TransactionSubmitRequest
                                                     {
                                                         UserName = YardOptions.BelmeVexServiceUserName,
@@ -1020,7 +1020,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                                     var type = YardOptions.BelmeVexServiceType;
                                     switch (type)
                                     {
-                                        case BelmeVexServiceType.Ohio:
+                                        case BelmeVexServiceType.Ohio_Dps:
                                             // Validate passes through, so a test run asks the
                                             // service to check the reports without filing them.
                                             var submissionResponses = await OhioDpsBelmeVexService.ParallelTransactionSubmitAsync(validTransactions.Select(paidTransaction => new TransactionSubmitRequest

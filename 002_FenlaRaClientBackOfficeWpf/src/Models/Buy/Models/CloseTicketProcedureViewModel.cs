@@ -99,7 +99,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
         {
             // Only Active items count; EA and LD items are counted by quantity, so a weight with
             // zero quantity on them is the suspicious case.
-            if (!Model.LineItems.Any(item => item.TicketItemStatus == (int)TicketItemStatus.Active && (item.UnitOfMeasure == "EA" || item.UnitOfMeasure == "LD") && item.Quantity == 0 && item.NetWeight != 0))
+            if (!Model.LineItems.Any(item => item.TicketItemStatus == (int)TicketItemStatus.Closed && (item.UnitOfMeasure == "EA" || item.UnitOfMeasure == "LD") && item.Quantity == 0 && item.NetWeight != 0))
             {
                 Next();
                 return;
@@ -123,7 +123,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
         {
             // The mirror of the previous check: for weight-based units (not EA or LD) a quantity
             // with zero net weight is flagged.
-            if (!Model.LineItems.Any(item => item.TicketItemStatus == (int)TicketItemStatus.Active && (item.UnitOfMeasure != "EA" && item.UnitOfMeasure != "LD" && item.Quantity != 0 && item.NetWeight == 0)))
+            if (!Model.LineItems.Any(item => item.TicketItemStatus == (int)TicketItemStatus.Closed && (item.UnitOfMeasure != "EA" && item.UnitOfMeasure != "LD" && item.Quantity != 0 && item.NetWeight == 0)))
             {
                 Next();
 
@@ -153,7 +153,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            if (Model.LineItems.Count(i => i.TareWeight == 0 && i.UnitOfMeasure != "EA" && i.TicketItemStatus == (int)TicketItemStatus.Active) > 0)
+            if (Model.LineItems.Count(i => i.TareWeight == 0 && i.UnitOfMeasure != "EA" && i.TicketItemStatus == (int)TicketItemStatus.Closed) > 0)
                 Helpers.MessageBoxHelper.ShowWarning(
                     "One or more items has zero tare weight, would you like to add?",
                     "Zero Tare Weight",
@@ -180,7 +180,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            if (!Model.LineItems.Any(i => i.ExtendedAmountInAssignedCurrency == 0 && i.TicketItemStatus == (int)TicketItemStatus.Active))
+            if (!Model.LineItems.Any(i => i.ExtendedAmountInAssignedCurrency == 0 && i.TicketItemStatus == (int)TicketItemStatus.Closed))
             {
                 Next();
 
@@ -566,9 +566,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 Model.RewardCalculator();
 
             var ticketInfo = Model.GetTicketInformation();
-            var evaluation = RulesHelper.EvaluateRules(RuleEventType.ClosingTicket, ticketInfo);
+            var evaluation = RulesHelper.EvaluateRules(RuleEventType.CloseTicket, ticketInfo);
             // An Abort result from the rules stops the procedure; nothing later in the queue runs.
-            if (evaluation.StatusLevel == RuleEvaluationStatus.Abort)
+            if (evaluation.StatusLevel == RuleEvaluationStatus.StopTransaction)
                 return;
 
             var messageRules = string.Empty;

@@ -293,8 +293,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
         /// </summary>
         private void MarkInvalidPurchaseTransferData()
         {
-            var purchaseCollection = ReportData.Where(d => d.GlType == (int)GlTransferItemType.PurchaseItem).ToList();
-            var purchaseAdjustmentCollection = ReportData.Where(d => d.GlType == (int)GlTransferItemType.PurchaseAdjustmentItem).ToList();
+            var purchaseCollection = ReportData.Where(d => d.GlType == (int)GlTransferItemType.Purchase).ToList();
+            var purchaseAdjustmentCollection = ReportData.Where(d => d.GlType == (int)GlTransferItemType.PurchaseAdjustment).ToList();
 
             // Only purchase and adjustment rows are handled here. If there are none, no log entry
             // is written.
@@ -310,12 +310,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
 
                                                                if (purchaseCollection.Any())
                                                                {
-                                                                   AsyncWorker.Execute(() => BuyBaseViewModel<T>.SetGeneralLedgerTransferDate(new SetGeneralLedgerTransferDateRequest { GlPurchasesAndPaymentsReportInformation = purchaseCollection, GlTransferType = GlTransferItemType.PurchaseItem, GeneralLedgerTransferId = response.Id }), r2 => LoggingMediator.Log("Purchase items marked as transferred.", LogEventType.Message));
+                                                                   AsyncWorker.Execute(() => BuyBaseViewModel<T>.SetGeneralLedgerTransferDate(new SetGeneralLedgerTransferDateRequest { GlPurchasesAndPaymentsReportInformation = purchaseCollection, GlTransferType = GlTransferItemType.Purchase, GeneralLedgerTransferId = response.Id }), r2 => LoggingMediator.Log("Purchase items marked as transferred.", LogEventType.Message));
                                                                }
 
                                                                if (purchaseAdjustmentCollection.Any())
                                                                {
-                                                                   AsyncWorker.Execute(() => BuyBaseViewModel<T>.SetGeneralLedgerTransferDate(new SetGeneralLedgerTransferDateRequest { GlPurchasesAndPaymentsReportInformation = purchaseAdjustmentCollection, GlTransferType = GlTransferItemType.PurchaseAdjustmentItem, GeneralLedgerTransferId = response.Id }), r2 => LoggingMediator.Log("Purchase Adjustment items marked as transferred.", LogEventType.Message));
+                                                                   AsyncWorker.Execute(() => BuyBaseViewModel<T>.SetGeneralLedgerTransferDate(new SetGeneralLedgerTransferDateRequest { GlPurchasesAndPaymentsReportInformation = purchaseAdjustmentCollection, GlTransferType = GlTransferItemType.PurchaseAdjustment, GeneralLedgerTransferId = response.Id }), r2 => LoggingMediator.Log("Purchase Adjustment items marked as transferred.", LogEventType.Message));
                                                                }
                                                            });
         }
@@ -525,11 +525,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
                         case GeneralledgerObjectType.Purchase:
                             // A fresh list is built here because CompletePurchaseTransfer removes
                             // rows from it, and ReportData itself must stay untouched.
-                            var purchases = data.Where(d => d.GlType == (int)GlTransferItemType.PurchaseItem).ToList();
+                            var purchases = data.Where(d => d.GlType == (int)GlTransferItemType.Purchase).ToList();
                             CompletePurchaseTransfer(glId, purchases, item, false);
                             break;
                         case GeneralledgerObjectType.Adjustment:
-                            var adjustments = data.Where(d => d.GlType == (int)GlTransferItemType.PurchaseAdjustmentItem).ToList();
+                            var adjustments = data.Where(d => d.GlType == (int)GlTransferItemType.PurchaseAdjustment).ToList();
                             CompletePurchaseTransfer(glId, adjustments, item, true);
                             break;
                         case GeneralledgerObjectType.Cash:
@@ -537,20 +537,20 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
                             CompleteObjectTransfer<CashPayment>(glId, cash, item, GlTransferItemType.CashPayment);
                             break;
                         case GeneralledgerObjectType.WriteOff:
-                            var writeOff = data.Where(d => d.GlType == (int)GlTransferItemType.WriteOffPayment).ToList();
-                            CompleteObjectTransfer<WriteOffPayment>(glId, writeOff, item, GlTransferItemType.WriteOffPayment);
+                            var writeOff = data.Where(d => d.GlType == (int)GlTransferItemType.WriteOff).ToList();
+                            CompleteObjectTransfer<WriteOffPayment>(glId, writeOff, item, GlTransferItemType.WriteOff);
                             break;
                         case GeneralledgerObjectType.Check:
                             var checks = data.Where(d => d.GlType == (int)GlTransferItemType.CheckPayment).ToList();
                             CompleteCheckTransfer(glId, checks, item);
                             break;
                         case GeneralledgerObjectType.EzCash:
-                            var ezCash = data.Where(d => d.GlType == (int)GlTransferItemType.EzCashPayment).ToList();
-                            CompleteObjectTransfer<EzCashPayment>(glId, ezCash, item, GlTransferItemType.EzCashPayment);
+                            var ezCash = data.Where(d => d.GlType == (int)GlTransferItemType.EZCash).ToList();
+                            CompleteObjectTransfer<EzCashPayment>(glId, ezCash, item, GlTransferItemType.EZCash);
                             break;
                         case GeneralledgerObjectType.CreditCard:
-                            var creditCard = data.Where(d => d.GlType == (int)GlTransferItemType.CreditCardPayment).ToList();
-                            CompleteObjectTransfer<CreditCardPayment>(glId, creditCard, item, GlTransferItemType.CreditCardPayment);
+                            var creditCard = data.Where(d => d.GlType == (int)GlTransferItemType.CreditCard).ToList();
+                            CompleteObjectTransfer<CreditCardPayment>(glId, creditCard, item, GlTransferItemType.CreditCard);
                             break;
                     }
                 }
@@ -636,9 +636,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
             // yard change. Calling this earlier leaves every account null.
             Parameters.AccountsPayableAccountNumber = GetAccountNumber(GlAccountType.AccountsPayable);
             Parameters.CashAccountNumber = GetAccountNumber(GlAccountType.Cash);
-            Parameters.WriteOffAccountNumber = GetAccountNumber(GlAccountType.WriteOffAccount);
-            Parameters.ExchangeRateGainLossAccountNumber = GetAccountNumber(GlAccountType.ExchangeRateGainLoss);
-            Parameters.EzCashAccountNumber = GetAccountNumber(GlAccountType.EzCash);
+            Parameters.WriteOffAccountNumber = GetAccountNumber(GlAccountType.WriteOff);
+            Parameters.ExchangeRateGainLossAccountNumber = GetAccountNumber(GlAccountType.ExchangeGainLoss);
+            Parameters.EzCashAccountNumber = GetAccountNumber(GlAccountType.EZCash);
             Parameters.SalesTaxAccountNumber = GetAccountNumber(GlAccountType.SalesTax);
             Parameters.PaymentMethodDeductionAccountNumber = GetAccountNumber(GlAccountType.PaymentMethodDeduction);
             Parameters.CreditCardAccountNumber = GetAccountNumber(GlAccountType.CreditCard);
@@ -808,7 +808,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
         /// </summary>
         protected void SetDefaultAccountNumbers()
         {
-            Parameters.DefaultExchangeRateGainLossAccountNumber = GetDefaultAccountNumber(GlAccountType.ExchangeRateGainLoss);
+            Parameters.DefaultExchangeRateGainLossAccountNumber = GetDefaultAccountNumber(GlAccountType.ExchangeGainLoss);
         }
 
         /// <summary>
@@ -1020,7 +1020,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
 
                 if (purchaseItem.Success)
                 {
-                    BuyBaseViewModel<T>.SetGeneralLedgerTransferDate(new SetGeneralLedgerTransferDateRequest { GlPurchasesAndPaymentsReportInformation = filteredItems, GlTransferType = isAdjustment ? GlTransferItemType.PurchaseAdjustmentItem : GlTransferItemType.PurchaseItem, GeneralLedgerTransferId = glId });
+                    BuyBaseViewModel<T>.SetGeneralLedgerTransferDate(new SetGeneralLedgerTransferDateRequest { GlPurchasesAndPaymentsReportInformation = filteredItems, GlTransferType = isAdjustment ? GlTransferItemType.PurchaseAdjustment : GlTransferItemType.Purchase, GeneralLedgerTransferId = glId });
                 }
                 else
                 {
@@ -1031,7 +1031,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
             // Purchase rows that no transferred item matched are still left in the list after the
             // loop, and this call marks them as transferred under the same log id. Because of the
             // earlier removals, a matched row is never marked twice by this call.
-            BuyBaseViewModel<T>.SetGeneralLedgerTransferDate(new SetGeneralLedgerTransferDateRequest { GlPurchasesAndPaymentsReportInformation = purchaseCollection, GlTransferType = isAdjustment ? GlTransferItemType.PurchaseAdjustmentItem : GlTransferItemType.PurchaseItem, GeneralLedgerTransferId = glId });
+            BuyBaseViewModel<T>.SetGeneralLedgerTransferDate(new SetGeneralLedgerTransferDateRequest { GlPurchasesAndPaymentsReportInformation = purchaseCollection, GlTransferType = isAdjustment ? GlTransferItemType.PurchaseAdjustment : GlTransferItemType.Purchase, GeneralLedgerTransferId = glId });
         }
 
         /// <summary>

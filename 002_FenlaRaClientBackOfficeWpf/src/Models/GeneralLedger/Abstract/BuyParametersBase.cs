@@ -325,7 +325,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
         [System.Xml.Serialization.XmlIgnore]
         public bool IsByGeneralLedgerAccountCode
         {
-            get { return PostPurchasesBy == GlPostPurchasesBy.GlCode; }
+            get { return PostPurchasesBy == GlPostPurchasesBy.General_Ledger_Account_Code; }
         }
 
         public GlPostPurchasesTo PostPurchasesTo

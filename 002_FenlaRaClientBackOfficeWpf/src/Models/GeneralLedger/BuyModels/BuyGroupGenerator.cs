@@ -381,7 +381,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.BuyModels
                                                                // that differ by trailing spaces stay in separate
                                                                // lines. IsValidGlId is then set true without
                                                                // checking the code.
-                                                               Item = _parameters.PostPurchasesTo == GlPostPurchasesTo.CostOfGoodsSold
+                                                               Item = _parameters.PostPurchasesTo == GlPostPurchasesTo.Cost_of_Goods_Sold
                                                                           ? item.InventoryGlCogsThirdPartyCodeValue
                                                                           : item.InventoryGlPurchasesThirdPartyCodeValue,
                                                                ClassCodeId = item.ClassCodeId,
@@ -398,7 +398,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.BuyModels
                                                            select new PurchaseObject
                                                            {
                                                                TransactionDate = groupedItems.Key.TransactionDate,
-                                                               TransferObjectGrouping = _parameters.PostPurchasesTo == GlPostPurchasesTo.CostOfGoodsSold
+                                                               TransferObjectGrouping = _parameters.PostPurchasesTo == GlPostPurchasesTo.Cost_of_Goods_Sold
                                                                                             ? GeneralLedgerObjectGrouping.CostOfGoodsSold
                                                                                             : GeneralLedgerObjectGrouping.NotContractOrTicket,
                                                                ClassCodeId = groupedItems.Key.ClassCodeId,
@@ -502,7 +502,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.BuyModels
                                     item => item.TicketItemLogActionDateTime)
                                                      group item by new TicketItemGrouping
                                                      {
-                                                         Item = _parameters.PostPurchasesTo == GlPostPurchasesTo.CostOfGoodsSold
+                                                         Item = _parameters.PostPurchasesTo == GlPostPurchasesTo.Cost_of_Goods_Sold
                                                                     ? item.InventoryGlCogsThirdPartyCodeValue
                                                                     : item.InventoryGlPurchasesThirdPartyCodeValue,
                                                          ClassCodeId = item.ClassCodeId,
@@ -530,7 +530,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.BuyModels
                                         {
                                             TransactionDate = a.group.Key.TransactionDate,
                                             Id = a.id.ToString(),
-                                            TransferObjectGrouping = _parameters.PostPurchasesTo == GlPostPurchasesTo.CostOfGoodsSold
+                                            TransferObjectGrouping = _parameters.PostPurchasesTo == GlPostPurchasesTo.Cost_of_Goods_Sold
                                                                          ? GeneralLedgerObjectGrouping.CostOfGoodsSold
                                                                          : GeneralLedgerObjectGrouping.NotContractOrTicket,
                                             Item = a.group.Key.Item.Trim(),

@@ -486,7 +486,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.BuyModels
         {
             AsyncWorker.Execute(() => GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest()
             {
-                UserDefined = UserDefinedType.FiscalPeriods
+                UserDefined = UserDefinedType.FiscalPeriod
             }),
             response =>
             {

@@ -102,25 +102,25 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit
                 // information" instead of opening the detail view.
                 switch (type)
                 {
-                    case SettingsCameraType.Document:
+                    case SettingsCameraType.DocumentCamera:
                         camera = CameraList.FirstOrDefault(c => c.CameraName == Model.DocumentCamera);
                         break;
-                    case SettingsCameraType.Identification:
+                    case SettingsCameraType.IdentificationCamera:
                         camera = CameraList.FirstOrDefault(c => c.CameraName == Model.IdentificationCamera);
                         break;
-                    case SettingsCameraType.PdfCapture:
+                    case SettingsCameraType.CameraPdf:
                         camera = CameraList.FirstOrDefault(c => c.CameraName == Model.CameraPdf);
                         break;
-                    case SettingsCameraType.CloseTicket:
+                    case SettingsCameraType.CloseTicketCamera:
                         camera = CameraList.FirstOrDefault(c => c.CameraName == Model.CloseTicketCamera);
                         break;
-                    case SettingsCameraType.PayTicket:
+                    case SettingsCameraType.PayTicketCamera:
                         camera = CameraList.FirstOrDefault(c => c.CameraName == Model.PayTicketCamera);
                         break;
-                    case SettingsCameraType.CustomerFaceImage:
+                    case SettingsCameraType.CustomerFaceImageCamera:
                         camera = CameraList.FirstOrDefault(c => c.CameraName == Model.CustomerFaceImageCamera);
                         break;
-                    case SettingsCameraType.MobilePictures:
+                    case SettingsCameraType.MobilePicturesCamera:
                         camera = CameraList.FirstOrDefault(c => c.CameraName == Model.MobilePicturesCamera);
                         break;
                 }

@@ -1122,7 +1122,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit
             }
             if (SignatureModel.UsbSignatureEnabled)
             {
-                SignatureModel.SignatureType = SignatureType.Usb;
+                SignatureModel.SignatureType = SignatureType.USB;
             }
         }
 
@@ -1326,7 +1326,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit
                     signatureModel.UsbSignatureEnabled = false;
                     switch (signatureModel.SignatureType)
                     {
-                        case SignatureType.Usb:
+                        case SignatureType.USB:
                             signatureModel.UsbSignatureEnabled = true;
                             break;
                         case SignatureType.Mobile:

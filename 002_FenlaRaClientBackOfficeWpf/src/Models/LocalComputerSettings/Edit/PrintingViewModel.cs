@@ -199,7 +199,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit
                         
                         // Every form gets all bill-of-lading reports to choose from, whether or
                         // not it has a stored setting.
-                        foreach (var report in Model.ReportCollection.Where(r => r.FormType == FormType.BillOfLading)) bol.ReportCollection.Add(report);
+                        foreach (var report in Model.ReportCollection.Where(r => r.FormType == FormType.Bill_Of_Lading)) bol.ReportCollection.Add(report);
 
                         if (form == null)
                         {
@@ -335,7 +335,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit
 
         private BaseResponse GetBillOfLadingUdlvCollection()
         {
-            return GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest() { UserDefined = UserDefinedType.BillOfLadings });
+            return GetUserDefinedListValuesQuickInformation(new GetUserDefinedListValuesQuickInformationRequest() { UserDefined = UserDefinedType.BillOfLadingName });
         }
 
 
@@ -607,7 +607,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit
             {
                 // Local bill-of-lading forms are edited through BillOfLadingEditFormCollection
                 // instead.
-                if ((categoryFormType.FormType != FormType.LocalBillOfLading))
+                if ((categoryFormType.FormType != FormType.Bill_Of_Lading))
                 {
                     // ToList takes a copy, so extra settings can be removed from the Model while
                     // looping.
@@ -672,7 +672,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit
                             case FormCategoryType.Other:
                                 Model.OtherEditFormCollection.Add(formType);
                                 break;
-                            case FormCategoryType.GeneralLedger:
+                            case FormCategoryType.General_Ledger:
 
                                 Model.GeneralLedgerEditFormCollection.Add(formType);
                                 break;

@@ -111,7 +111,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Models
             PayTicketCamera = string.Empty;
 
             FingerprintScanner = string.Empty;
-            FingerprintScannerInterface = FingerprintScannerType.IpAddress;
+            FingerprintScannerInterface = FingerprintScannerType.IP;
             FingerprintScannerIpAddress = string.Empty;
             FingerprintScannerUsbDirectory = string.Empty;
             FingerprintScannerUsbCaptureProgramPath = string.Empty;
@@ -884,7 +884,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Models
             set
             {
                 _fingerprintScannerInterface = value;
-                if (value == FingerprintScannerType.IpAddress)
+                if (value == FingerprintScannerType.IP)
                 {
                     FingerprintScannerIp = true;
                 }
@@ -910,7 +910,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Models
                 _fingerprintscannerip = value;
                 if (value)
                 {
-                    _fingerprintScannerInterface = FingerprintScannerType.IpAddress;
+                    _fingerprintScannerInterface = FingerprintScannerType.IP;
                 }
 
                 NotifyChanged("FingerprintScannerIp");
@@ -931,7 +931,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Models
                 _fingerprintscannerusb = value;
                 if (value)
                 {
-                    _fingerprintScannerInterface = FingerprintScannerType.Usb;
+                    _fingerprintScannerInterface = FingerprintScannerType.USB;
                 }
 
                 NotifyChanged("FingerprintScannerUsb");
@@ -1787,7 +1787,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Models
                 _isCoinChangerUsb = value;
                 if (value)
                 {
-                    _coinChangerSerial = CoinChangerType.Usb;
+                    _coinChangerSerial = CoinChangerType.USB;
                 }
                 NotifyChanged("IsCoinChangerUsb");
             }

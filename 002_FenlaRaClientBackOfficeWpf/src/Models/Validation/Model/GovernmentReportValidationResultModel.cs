@@ -18,7 +18,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation.Model
             AssociatedTemplateId = Guid.Empty;
             AssociatedTemplateName = string.Empty;
             Field = string.Empty;
-            ResultType = GovernmentReportValidationResultType.Error;
+            ResultType = GovernmentReportValidationResultType.Invalid;
             Value = null;
             EditCommand = new ViewActionLite(o => SendAlert(AlertType.CorrectValidation, this));
         }
@@ -143,11 +143,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation.Model
             {
                 switch (ResultType)
                 {
-                    case GovernmentReportValidationResultType.Completed:
+                    case GovernmentReportValidationResultType.Valid:
                         return GetBrushFromResource("CompletedBackgroundColor") as SolidColorBrush;
-                    case GovernmentReportValidationResultType.Error:
+                    case GovernmentReportValidationResultType.Invalid:
                         return GetBrushFromResource("ErrorBackgroundColor") as SolidColorBrush;
-                    case GovernmentReportValidationResultType.Warning:
+                    case GovernmentReportValidationResultType.InvalidButNotRequired:
                         return GetBrushFromResource("WarningBackgroundColor") as SolidColorBrush;
                     default:
                         return null;
@@ -167,11 +167,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation.Model
             {
                 switch (ResultType)
                 {
-                    case GovernmentReportValidationResultType.Completed:
+                    case GovernmentReportValidationResultType.Valid:
                         return GetBrushFromResource("CompletedForegroundColor") as SolidColorBrush;
-                    case GovernmentReportValidationResultType.Error:
+                    case GovernmentReportValidationResultType.Invalid:
                         return GetBrushFromResource("ErrorForegroundColor") as SolidColorBrush;
-                    case GovernmentReportValidationResultType.Warning:
+                    case GovernmentReportValidationResultType.InvalidButNotRequired:
                         return GetBrushFromResource("WarningForegroundColor") as SolidColorBrush;
                     default:
                         return null;
