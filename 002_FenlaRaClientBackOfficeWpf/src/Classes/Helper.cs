@@ -38,6 +38,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             return option == null ? bindingName.ToString() : option.Text;
         }
 
+        public static string GetTextOptionsText(int bindingName)
+        {
+            return GetTextOptionsText((TextBindingName)bindingName);
+        }
+
         #endregion
 
         #region Service look-ups
@@ -379,6 +384,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                 Controller.Action("Report", "Preview", new { reportDefinition = report.Definition, reportTypeName = report.TypeName, parameters, reportName = report.Name });
             else
                 Controller.Action("Report", "Preview", new { reportDefinition = report.Definition, reportTypeName = report.TypeName, parameters, reportName = report.Name, actions });
+        }
+
+        public static void PreviewReportByIdPopUp(Guid reportId, ReportParameterViewModel parameter)
+        {
+            PreviewReportByIdPopUp(reportId, new List<ReportParameterViewModel> { parameter });
         }
 
         public static void PreviewReportByIdPopUp(Guid reportId, List<ReportParameterViewModel> parameters, List<ViewAction> actions = null)

@@ -12,7 +12,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         private Action<object> _execute;
         private readonly Predicate<object> _canExecute;
 
-        public ViewActionLite(Action<object> execute, Predicate<object> canExecute = null, string caption = "")
+        public ViewActionLite(Action<object> execute, Predicate<object> canExecute = null, string text = "")
         {
             if (execute == null)
             {
@@ -22,7 +22,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             }
             _execute = execute;
             _canExecute = canExecute;
-            Caption = caption;
+            Caption = text;
         }
 
         public string Caption { get; set; }

@@ -2,14 +2,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
 {
     /// <summary>
     /// Lets one payment run at a time: CanExecute takes the lock when it is free, UnlockScreen
-    /// releases it.
+    /// releases it. The lock is shared by every instance.
     /// </summary>
     public class LockScreenHelper
     {
         private static readonly object Sync = new object();
         private static bool _isLocked;
 
-        public static bool CanExecute()
+        public bool CanExecute()
         {
             lock (Sync)
             {
@@ -19,7 +19,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
             }
         }
 
-        public static void UnlockScreen()
+        public void UnlockScreen()
         {
             lock (Sync)
             {

@@ -29,9 +29,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
         }
 
         public static void ShowError(this string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.OK, Action<MessageBoxResult> callback = null,
-            int timeout = 15, IEnumerable<IViewAction> actions = null, FrameworkElement contentControl = null, DispatcherPriority priority = DispatcherPriority.Normal)
+            int timeout = 15, IEnumerable<IViewAction> viewActions = null, FrameworkElement contentControl = null, DispatcherPriority priority = DispatcherPriority.Normal)
         {
-            Show(message, caption, buttons, MessageBoxImages.Error, callback, timeout, actions, contentControl, priority);
+            Show(message, caption, buttons, MessageBoxImages.Error, callback, timeout, viewActions, contentControl, priority);
         }
 
         public static void ShowWarning(string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.OK, Action<MessageBoxResult> callback = null,
@@ -41,15 +41,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
         }
 
         public static void ShowExclamation(string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.OK, Action<MessageBoxResult> callback = null,
-            int timeout = 15, IEnumerable<IViewAction> actions = null, FrameworkElement contentControl = null, DispatcherPriority priority = DispatcherPriority.Normal)
+            int timeout = 15, IEnumerable<IViewAction> viewActions = null, FrameworkElement contentControl = null, DispatcherPriority priority = DispatcherPriority.Normal)
         {
-            Show(message, caption, buttons, MessageBoxImages.Exclamation, callback, timeout, actions, contentControl, priority);
+            Show(message, caption, buttons, MessageBoxImages.Exclamation, callback, timeout, viewActions, contentControl, priority);
         }
 
         public static void ShowInformation(string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.OK, Action<MessageBoxResult> callback = null,
-            int timeout = 15, IEnumerable<IViewAction> actions = null, FrameworkElement contentControl = null, DispatcherPriority priority = DispatcherPriority.Normal)
+            int timeout = 15, IEnumerable<IViewAction> actions = null, FrameworkElement contentControl = null, DispatcherPriority order = DispatcherPriority.Normal)
         {
-            Show(message, caption, buttons, MessageBoxImages.Information, callback, timeout, actions, contentControl, priority);
+            Show(message, caption, buttons, MessageBoxImages.Information, callback, timeout, actions, contentControl, order);
         }
 
         public static void ShowQuestion(this string message, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.YesNo, Action<MessageBoxResult> callback = null,

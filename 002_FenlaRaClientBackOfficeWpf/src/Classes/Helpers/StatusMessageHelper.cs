@@ -12,12 +12,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Helpers
         /// Shows a status message on the UI thread, blocking the caller until the dispatcher runs
         /// it at the given priority.
         /// </summary>
-        public static void Show(this string message, ApplicationStatus status = ApplicationStatus.Ready, DispatcherPriority dispatcherPriority = DispatcherPriority.ApplicationIdle)
+        public static void Show(this string message, ApplicationStatus type = ApplicationStatus.Ready, DispatcherPriority priority = DispatcherPriority.ApplicationIdle)
         {
             try
             {
-                var showStatusAction = new Action(() => Controller.Status(message, status));
-                Application.Current.Dispatcher.Invoke(showStatusAction, dispatcherPriority);
+                var showStatusAction = new Action(() => Controller.Status(message, type));
+                Application.Current.Dispatcher.Invoke(showStatusAction, priority);
             }
             catch (Exception exception)
             {

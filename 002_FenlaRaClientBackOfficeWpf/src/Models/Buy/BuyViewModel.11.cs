@@ -69,7 +69,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                                 CustomerRelatedProcessing(false);
                             }
                         } else {
-                            StatusMessageHelper.Show(response.FailureInformation, dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                            StatusMessageHelper.Show(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
                             if (ComputerSettings.WarnNoDeliveryVehicle) {
                                 ShowVehicleInfoView(true);
                             }
@@ -146,7 +146,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                     }),
                     response => {
                         if (!response.Success) {
-                            StatusMessageHelper.Show(response.FailureInformation, dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                            StatusMessageHelper.Show(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
                         }
                     });
             }
@@ -198,7 +198,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                 }),
                 response => {
                     if (!response.Success) {
-                        StatusMessageHelper.Show(response.FailureInformation, dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                        StatusMessageHelper.Show(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
                     }
                 });
         }

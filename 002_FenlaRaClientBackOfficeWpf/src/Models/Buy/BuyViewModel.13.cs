@@ -217,7 +217,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                     // services.
                                     MessageBoxHelper.ShowExclamation(doNotBuyDataMessage.ToString(), "Do Not Buy Search",
                                         MessageBoxButtons.OK,
-                                        actions: new List
+                                        viewActions: new List
                                             <IViewAction>
                                         {
                                             new MessageBoxViewAction("Continue", false,
@@ -262,7 +262,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                     errorMessageBuilder.AppendLine(errorMessage.Message);
                                 }
                                 MessageBoxHelper.ShowError(errorMessageBuilder.ToString(), "Do Not Buy Search Error", MessageBoxButtons.OK,
-                                    actions: new List
+                                    viewActions: new List
                                             <IViewAction>
                                         {
                                             new MessageBoxViewAction("Continue", false,
@@ -322,7 +322,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
                                     MessageBoxHelper.ShowExclamation(doNotBuyDataMessage.ToString(), "Do Not Buy Search",
                                         MessageBoxButtons.OK,
-                                        actions: new List<IViewAction>
+                                        viewActions: new List<IViewAction>
                                         {
                                             new MessageBoxViewAction("Continue", false, (x, y) =>
                                             {
@@ -359,7 +359,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                                 // fault information.
                                 MessageBoxHelper.ShowError(leadsOnlineResponse.FaultInformation.faultstring,
                                     "Do Not Buy Search Error", MessageBoxButtons.OK,
-                                    actions: new List<IViewAction>
+                                    viewActions: new List<IViewAction>
                                         {
                                             new MessageBoxViewAction("Continue", false, (x, y) =>
                                             {

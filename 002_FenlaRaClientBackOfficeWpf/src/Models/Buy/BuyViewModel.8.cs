@@ -575,7 +575,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 if (!response.Success)
                 {
-                    StatusMessageHelper.Show(response.FailureInformation, dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                    StatusMessageHelper.Show(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
                 }
             });
         }

@@ -56,6 +56,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         private bool _isMale;
         private bool _isFemale;
         private CertificateTypeListDataViewModel _selectedCertificateType;
+        private LockScreenHelper _lockScreenHelper = new LockScreenHelper();
         private string _imageGuid;
         private string _imageTable;
         private string _padDisclaimer = "By signing this document, you are declaring you are the person described on this Application";
@@ -1528,7 +1529,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 if (String.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
                     Classes.Helpers.MessageBoxHelper.Show("Configuration for Mobile Signature jpegger camera is invalid");
-                    LockScreenHelper.UnlockScreen();
+                    _lockScreenHelper.UnlockScreen();
                     return;
                 }
 
@@ -1547,7 +1548,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 if (String.IsNullOrEmpty(ComputerSettings.SignatureCamera))
                 {
                     Classes.Helpers.MessageBoxHelper.Show("Configuration for USB Signature Jpegger camera is invalid.");
-                    LockScreenHelper.UnlockScreen();
+                    _lockScreenHelper.UnlockScreen();
                     return;
                 }
                 var eventSinks = new ViewResultEventSinks();
@@ -1578,7 +1579,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 if (string.IsNullOrEmpty(ComputerSettings.SignaturePadIpAddress) || ComputerSettings.SignaturePadIpPort == 0)
                 {
                     Classes.Helpers.MessageBoxHelper.Show("Configuration for Signature jpegger ip address and port is invalid");
-                    LockScreenHelper.UnlockScreen();
+                    _lockScreenHelper.UnlockScreen();
                     return;
                 }
                
@@ -1597,7 +1598,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                          false,
                                          (a, o) =>
                                              {
-                                                LockScreenHelper.UnlockScreen();
+                                                _lockScreenHelper.UnlockScreen();
                                              }),
                                      new MessageBoxViewAction(
                                          "Skip Signature",
@@ -1620,7 +1621,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             var model = args.ViewResult.Model as MobileSignatureViewModel;
             if (model == null)
             {
-                LockScreenHelper.UnlockScreen();
+                _lockScreenHelper.UnlockScreen();
                 return;
             }
 
@@ -1632,7 +1633,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             }
             else
             {
-                LockScreenHelper.UnlockScreen();
+                _lockScreenHelper.UnlockScreen();
                 StatusMessageHelper.Show(Classes.Helper.GetTextOptionsText(TextBindingName.SignatureFail), ApplicationStatus.Warning);
             }
         }
@@ -2175,7 +2176,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                   (a, o) =>
                                       {
                                           PrintApp();
-                                          LockScreenHelper.UnlockScreen();
+                                          _lockScreenHelper.UnlockScreen();
                                       }),
                               new MessageBoxViewAction(
                                   Classes.Helper.GetTextOptionsText(TextBindingName.Card),
@@ -2183,7 +2184,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                   (a, o) =>
                                       {
                                           PrintCard();
-                                          LockScreenHelper.UnlockScreen();
+                                          _lockScreenHelper.UnlockScreen();
                                       }),
                               new MessageBoxViewAction(
                                   Classes.Helper.GetTextOptionsText(TextBindingName.Both),
@@ -2192,7 +2193,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                       {
                                           PrintApp();
                                           PrintCard();
-                                          LockScreenHelper.UnlockScreen();
+                                          _lockScreenHelper.UnlockScreen();
                                       }),
                                   new MessageBoxViewAction(
                                   Classes.Helper.GetTextOptionsText(TextBindingName.MailingLabel),
@@ -2200,14 +2201,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                                   (a, o) =>
                                   {
                                       PrintMailingLabel();
-                                      LockScreenHelper.UnlockScreen();
+                                      _lockScreenHelper.UnlockScreen();
                                   }),
                                   new MessageBoxViewAction(
                                   Classes.Helper.GetTextOptionsText(TextBindingName.DontPrint),
                                   false,
                                   (a, o) =>
                                       {
-                                          LockScreenHelper.UnlockScreen();
+                                          _lockScreenHelper.UnlockScreen();
                                       })
                           };
             if (Certificate != null)

@@ -213,13 +213,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 
             if (!SelectedDocument.IsEnabled) return;
 
-            Helper.PreviewReportByIdPopUp(SelectedDocument.ReportId.Value, new List<ReportParameterViewModel> { new ReportParameterViewModel
+            Helper.PreviewReportByIdPopUp(SelectedDocument.ReportId.Value, new ReportParameterViewModel
             {
                 GuidValue = SelectedDocument.ParameterGuid,
                 ParameterType = ReportParameterControlTypes.SlicerDropdown,
                 ParameterName = SelectedDocument.DocumentType == ShipmentDocument.PackingList ? "PackListHeadId" : "ShipmentHeadId",
                 IsFilter = true
-            } });
+            });
         }
 
 // ReSharper disable once RedundantAssignment

@@ -749,7 +749,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                         if (r1.Success)
                             SetContainerTypeCollection(r1.ContainerTypes);
                         else
-                            StatusMessageHelper.Show(r1.FailureInformation,dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                            StatusMessageHelper.Show(r1.FailureInformation,priority: DispatcherPriority.ApplicationIdle);
                         LoadData(id);
                     });
         }

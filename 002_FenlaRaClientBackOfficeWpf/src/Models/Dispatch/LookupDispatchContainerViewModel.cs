@@ -411,7 +411,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 // Errors are shown at ApplicationIdle priority, after pending UI work has been
                 // processed.
-                StatusMessageHelper.Show(response.FailureInformation, status: ApplicationStatus.Error, dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                StatusMessageHelper.Show(response.FailureInformation, type: ApplicationStatus.Error, priority: DispatcherPriority.ApplicationIdle);
             }
         }
 
@@ -455,7 +455,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             }
             else
             {
-                StatusMessageHelper.Show(response.FailureInformation, status: ApplicationStatus.Error, dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                StatusMessageHelper.Show(response.FailureInformation, type: ApplicationStatus.Error, priority: DispatcherPriority.ApplicationIdle);
             }
         }
 
@@ -520,7 +520,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             }
             else
             {
-                StatusMessageHelper.Show(response.FailureInformation, status: ApplicationStatus.Error, dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                StatusMessageHelper.Show(response.FailureInformation, type: ApplicationStatus.Error, priority: DispatcherPriority.ApplicationIdle);
             }
         }
 
@@ -573,7 +573,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             }
             else
             {
-                StatusMessageHelper.Show(response.FailureInformation, status: ApplicationStatus.Error, dispatcherPriority: DispatcherPriority.ApplicationIdle);
+                StatusMessageHelper.Show(response.FailureInformation, type: ApplicationStatus.Error, priority: DispatcherPriority.ApplicationIdle);
             }
         }
 

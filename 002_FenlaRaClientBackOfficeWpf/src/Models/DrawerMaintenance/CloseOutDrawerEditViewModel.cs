@@ -21,6 +21,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
         private decimal _endingBalance;
         private decimal _cashOverorShort;
         private decimal _cashRemoved;
+        LockScreenHelper _lockScreen = new LockScreenHelper();
         private bool _isPreview;
         private Action _previewAction;
         string _cashInDrawerTitle = "CashInDrawerTitle";
@@ -42,7 +43,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
             Actions.Add(new ViewAction("Preview Summary", action: (a, o) => LoadDrawerData(SaveAndCloseDrawer, isPreview: true, action2: PreviewSummary), isAvailableCallback: (a, o) => DataProcessed && CashEntered, iconCode: "CODE.Framework-Icon-Preview", shortcutKey: ' '));
             // Close is allowed only when the lock screen helper permits it; every later path must
             // unlock the screen.
-            Actions.Add(new ViewAction("Close Drawer", action: (a, o) => { if (LockScreenHelper.CanExecute()) VerifyClose(); }, isAvailableCallback: (a, o) => DataProcessed && CashEntered, iconCode: "CODE.Framework-Icon-Save", shortcutKey: ' '));
+            Actions.Add(new ViewAction("Close Drawer", action: (a, o) => { if (_lockScreen.CanExecute()) VerifyClose(); }, isAvailableCallback: (a, o) => DataProcessed && CashEntered, iconCode: "CODE.Framework-Icon-Save", shortcutKey: ' '));
             Actions.Add(new CloseCurrentViewAction(this, "Cancel", true));
             #endregion
 
@@ -357,7 +358,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                         {
                             MessageBoxHelper.ShowError(response.FailureInformation);
                             // A failed load unlocks the screen so the close can be tried again.
-                            LockScreenHelper.UnlockScreen();
+                            _lockScreen.UnlockScreen();
                         }
                     }, this);
             }
@@ -466,7 +467,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                 {
                     // Choosing No unlocks the screen taken by CanExecute in the Close Drawer
                     // action.
-                    LockScreenHelper.UnlockScreen();
+                    _lockScreen.UnlockScreen();
                 }
             });
         }
@@ -513,7 +514,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                     {
                         if (response.Success)
                         {
-                            LockScreenHelper.UnlockScreen();
+                            _lockScreen.UnlockScreen();
                             // The preview flag is reset after each save so a later call saves for
                             // real unless set again.
                             _isPreview = false;
@@ -536,7 +537,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                         {
                             _isPreview = false;
                             MessageBoxHelper.ShowError(response.FailureInformation);
-                            LockScreenHelper.UnlockScreen();
+                            _lockScreen.UnlockScreen();
                         }
                     }, this);
         }
@@ -633,7 +634,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                 GuidValue = CashDrawerId,
                 IsFilter = true
             };
-            Helper.PreviewReportByIdPopUp(Guid.Parse("82186841-63BB-4E33-BBE5-C7B53AC8568F"), new List<ReportParameterViewModel> { ms });
+            Helper.PreviewReportByIdPopUp(Guid.Parse("82186841-63BB-4E33-BBE5-C7B53AC8568F"), ms);
         }
 
         private void PreviewSummary()
@@ -647,7 +648,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                 GuidValue = CashDrawerId,
                 IsFilter = true
             };
-            Helper.PreviewReportByIdPopUp(Guid.Parse("29C90061-2643-4B5D-8FF5-D252E4754962"), new List<ReportParameterViewModel> { ms });
+            Helper.PreviewReportByIdPopUp(Guid.Parse("29C90061-2643-4B5D-8FF5-D252E4754962"), ms);
         }
 
         #endregion

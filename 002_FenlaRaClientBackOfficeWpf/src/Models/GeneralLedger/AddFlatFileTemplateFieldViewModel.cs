@@ -62,8 +62,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger {
                 }
 
                 Close(false);
-            }, caption: Helper.GetTextOptionsText(TextBindingName.Ok));
-            CancelCommand = new ViewActionLite(a => { Close(true); }, caption: Helper.GetTextOptionsText(TextBindingName.Ok));
+            }, text: Helper.GetTextOptionsText(TextBindingName.Ok));
+            CancelCommand = new ViewActionLite(a => { Close(true); }, text: Helper.GetTextOptionsText(TextBindingName.Ok));
         }
 
         /// <summary>

@@ -450,7 +450,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Close), true, (a, o) => { Controller.CloseViewForModel(this); }, iconPath: "CODE.Framework-Icon-ClosePane"));
 
             SortCommand = new ViewActionLite(SortPacksView);
-            PacksSummariesViewClearSearchCommand = new ViewActionLite(o => { PacksSummariesViewSearchString = string.Empty; }, caption: Helper.GetTextOptionsText(TextBindingName.Clear));
+            PacksSummariesViewClearSearchCommand = new ViewActionLite(o => { PacksSummariesViewSearchString = string.Empty; }, text: Helper.GetTextOptionsText(TextBindingName.Clear));
             GetYardsCommand = new ViewActionLite(GetYards);
         }
         /// <summary>Load Packs</summary>

@@ -202,7 +202,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             SortCommand = new ViewActionLite(SortPacksView);
             PacksViewClearSearchCommand = new ViewActionLite(
                 o => PacksViewSearchString = string.Empty,
-                caption: Helper.GetTextOptionsText(TextBindingName.ClearSearchTextLabel));
+                text: Helper.GetTextOptionsText(TextBindingName.ClearSearchTextLabel));
         }
         /// <summary>
         /// An empty search shows every pack; otherwise a case-insensitive substring match on the

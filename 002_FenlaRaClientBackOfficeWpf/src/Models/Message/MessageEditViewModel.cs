@@ -625,15 +625,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Message
       Actions.Add(new ViewAction("Cancel", false, (a, o) => Close(false), null, "", "", "", 0, false,
                                  false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane"));
       GetMessageCommand = new ViewAction("Lookup Standard Message", false, (a, o) => GetMessage(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal);
-      AddCustomerAssignmentsCommand = new ViewActionLite(o => AddCustomers(), caption: Helper.GetTextOptionsText(TextBindingName.Info_addCustomers));
-      RemoveCustomerAssignmentsCommand = new ViewActionLite(o => RemoveCustomers(), caption: Helper.GetTextOptionsText(TextBindingName.Message_RemoveCustomers));
-      CustomerAssignmentsClearSearchCommand = new ViewActionLite(o => ClearCustomerSearch(),caption: Helper.GetTextOptionsText(TextBindingName.ClearSearch));
-      CustomerAssignmentsSearchCommand = new ViewActionLite(o => SearchCustomersSearch(),caption: Helper.GetTextOptionsText(TextBindingName.Search));
-      NextCommand = new ViewActionLite(o => MoveToNextPage(), caption: ">");
-      PreviousCommand = new ViewActionLite(o => MoveToPreviousPage(), caption: "<");
-      FirstCommand = new ViewActionLite(o => MoveToFirstPage(), caption: "<<");
-      LastCommand = new ViewActionLite(o => MoveToLastPage(), caption: ">>");
-      SelectedCustomerAssignmentCommand = new ViewActionLite(SelectedCustomerAssignmentChanged, caption: string.Empty);
+      AddCustomerAssignmentsCommand = new ViewActionLite(o => AddCustomers(), text: Helper.GetTextOptionsText(TextBindingName.Info_addCustomers));
+      RemoveCustomerAssignmentsCommand = new ViewActionLite(o => RemoveCustomers(), text: Helper.GetTextOptionsText(TextBindingName.Message_RemoveCustomers));
+      CustomerAssignmentsClearSearchCommand = new ViewActionLite(o => ClearCustomerSearch(),text: Helper.GetTextOptionsText(TextBindingName.ClearSearch));
+      CustomerAssignmentsSearchCommand = new ViewActionLite(o => SearchCustomersSearch(),text: Helper.GetTextOptionsText(TextBindingName.Search));
+      NextCommand = new ViewActionLite(o => MoveToNextPage(), text: ">");
+      PreviousCommand = new ViewActionLite(o => MoveToPreviousPage(), text: "<");
+      FirstCommand = new ViewActionLite(o => MoveToFirstPage(), text: "<<");
+      LastCommand = new ViewActionLite(o => MoveToLastPage(), text: ">>");
+      SelectedCustomerAssignmentCommand = new ViewActionLite(SelectedCustomerAssignmentChanged, text: string.Empty);
     }
 
     private void UserDelete()

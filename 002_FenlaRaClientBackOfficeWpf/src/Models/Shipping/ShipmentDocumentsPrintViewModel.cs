@@ -523,13 +523,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             if (SelectedDocument == null || !SelectedDocument.ReportId.HasValue) return;
 
             Helper.PreviewReportByIdPopUp(SelectedDocument.ReportId.Value,
-                                       new List<ReportParameterViewModel> { new ReportParameterViewModel
+                                       new ReportParameterViewModel
                                        {
                                            GuidValue = SelectedDocument.ParameterGuid,
                                            ParameterType = ReportParameterControlTypes.Guid,
                                            ParameterName = SelectedDocument.DocumentType == ShipmentDocument.PackingList ? "PackListHeadId" : "ShipmentHeadId",
                                            IsFilter = true
-                                       } });
+                                       });
         }
 
         private void PrintDocument()

@@ -44,18 +44,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             SelectedCustomers.CollectionChanged += OnSelectedCustomersChanged;
             // The OK action is enabled only while at least one customer is selected, and it is
             // re-evaluated through InvalidateAllActions.
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Ok), false, (a, o) => GetWriteOff(),
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText((int)TextBindingName.Ok), false, (a, o) => GetWriteOff(),
                 (a, o) => (SelectedCustomers != null) && SelectedCustomers.Any())
             {
                 IconKey = "CODE.Framework-Icon-Highlight"
             });
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.SelectAll), false, (a, o) => SelectAllCustomers())
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText((int) TextBindingName.SelectAll), false, (a, o) => SelectAllCustomers())
             {
                 IconKey = "CODE.Framework-Icon-SelectAll"
             });
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.DeselectAll), false,
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText((int) TextBindingName.DeselectAll), false,
                 (a, o) => ClearAllCustomers()));
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.CloseVerb), false,
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText((int) TextBindingName.CloseVerb), false,
                 (a, o) => Controller.CloseViewForModel(this)) {IconKey = "CODE.Framework-Icon-ClosePane"});
         }
         #endregion
@@ -64,17 +64,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
         public string ViewTitle
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.Mass) + ": " + Helper.GetTextOptionsText(TextBindingName.Edit); }
+            get { return Helper.GetTextOptionsText((int) TextBindingName.Mass) + ": " + Helper.GetTextOptionsText((int)TextBindingName.Edit); }
         }
 
         public string FilterDisplay
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.Filter); }
+            get { return Helper.GetTextOptionsText((int)TextBindingName.Filter); }
         }
 
         public string GroupDisplay
         {
-            get { return Helper.GetTextOptionsText(TextBindingName.Group); }
+            get { return Helper.GetTextOptionsText((int) TextBindingName.Group); }
         }
 
         private ObservableCollection<UserDefinedComboListViewModel> _custGroupList =
@@ -323,7 +323,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             if (SelectedCustomers == null || SelectedCustomers.Any() == false)
             {
                 Controller.Notification(
-                  Helper.GetTextOptionsText(TextBindingName.PleaseSelectCustomersValidation));
+                  Helper.GetTextOptionsText((int) TextBindingName.PleaseSelectCustomersValidation));
                 return;
             }
 
@@ -355,7 +355,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             if (SelectedCustomers == null || SelectedCustomers.Any() == false)
             {
                 Controller.Notification(
-                  Helper.GetTextOptionsText(TextBindingName.PleaseSelectCustomersValidation));
+                  Helper.GetTextOptionsText((int)TextBindingName.PleaseSelectCustomersValidation));
                 return null;
             }
 

@@ -198,7 +198,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                         {
                             // A failed image fetch is shown only as a status message, so the
                             // screen keeps loading without the image.
-                            StatusMessageHelper.Show(imageResponse.FailureInformation, status: ApplicationStatus.Success);
+                            StatusMessageHelper.Show(imageResponse.FailureInformation, type: ApplicationStatus.Success);
                         }
                     }
                 }

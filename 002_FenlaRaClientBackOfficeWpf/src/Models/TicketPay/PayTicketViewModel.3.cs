@@ -134,7 +134,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                       });
                     messages.Insert(messages.Count, cancelVa);
                     Classes.Helpers.MessageBoxHelper.ShowError(Helper.GetTextOptionsText(TextBindingName.YouMustAddACertificateOfType) + ": " + certType.CodeValue + " " + Helper.GetTextOptionsText(TextBindingName.For) + " " + certType.CommodityDescription,
-                                                Helper.GetTextOptionsText(TextBindingName.CertificateIsRequired), priority: DispatcherPriority.ApplicationIdle, actions: messages);
+                                                Helper.GetTextOptionsText(TextBindingName.CertificateIsRequired), priority: DispatcherPriority.ApplicationIdle, viewActions: messages);
                     // Only one prompt is shown per group, because each button either leaves the
                     // screen or starts a flow that runs the rules again.
                     break;
@@ -197,7 +197,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
     {
       if (pendingCertificate == null)
       {
-        Classes.Helpers.StatusMessageHelper.Show("Certificate Not Found!", dispatcherPriority: DispatcherPriority.ApplicationIdle);
+        Classes.Helpers.StatusMessageHelper.Show("Certificate Not Found!", priority: DispatcherPriority.ApplicationIdle);
         return;
       }
       var sinks = new ViewResultEventSinks();
@@ -230,7 +230,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
           return;
         }
       }
-      Classes.Helpers.StatusMessageHelper.Show("Certificate not printed!", dispatcherPriority: DispatcherPriority.ApplicationIdle);
+      Classes.Helpers.StatusMessageHelper.Show("Certificate not printed!", priority: DispatcherPriority.ApplicationIdle);
       Controller.CloseViewForModel(this);
     }
 

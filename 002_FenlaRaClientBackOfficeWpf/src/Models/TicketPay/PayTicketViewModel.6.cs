@@ -38,7 +38,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             if (SelectedApLineItem.AmountDue < 0)	
             {
                 MessageBoxHelper.ShowInformation("Please collect\r\n" + RoundedCashPayment.ToString("C2"), "Payment",
-                    priority: DispatcherPriority.ApplicationIdle, callback: (CODE.Framework.Wpf.Mvvm.MessageBoxResult result) =>
+                    order: DispatcherPriority.ApplicationIdle, callback: (CODE.Framework.Wpf.Mvvm.MessageBoxResult result) =>
                     {
                         if (result.ModelMessageBox.Result == MessageBoxResults.Yes)
                         {
@@ -205,7 +205,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                             {
                                 MessageBoxHelper.ShowInformation("Please pay out in CASH\r\n" + _cashRemainderPaid.ToString("C2"),
                                     "Payment",
-                                    priority: DispatcherPriority.ApplicationIdle,
+                                    order: DispatcherPriority.ApplicationIdle,
                                     callback: result =>
                                     {
                                     });

@@ -256,7 +256,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 }
                 else
                 {
-                    StatusMessageHelper.Show(response.FailureInformation, status: ApplicationStatus.Error);
+                    StatusMessageHelper.Show(response.FailureInformation, type: ApplicationStatus.Error);
                 }
             }, this);
         }

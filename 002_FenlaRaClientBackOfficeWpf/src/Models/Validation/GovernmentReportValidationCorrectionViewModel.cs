@@ -516,7 +516,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
       EnlargeImageCommand = new ViewActionLite(o => EnlargeImage(), o => CustomerInformation != null && CustomerInformation.IdImage != null && CustomerInformation.IdImage.Length > 0);
       OpenTicketImagesCommand = new ViewActionLite(o => OpenTicketImages());
       CloseTicketItemCommand = new ViewActionLite(o =>  SelectedTicketItem = null);
-      PrintScaleTicketCommand = new ViewActionLite(o => PrintScaleTicket(), caption: Labels.PrintScaleTicketLabel);
+      PrintScaleTicketCommand = new ViewActionLite(o => PrintScaleTicket(), text: Labels.PrintScaleTicketLabel);
     }
 
     private void PrintScaleTicket()

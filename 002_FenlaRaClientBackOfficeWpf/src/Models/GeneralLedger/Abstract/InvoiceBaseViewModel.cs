@@ -218,7 +218,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
                                     {
                                         if (!successful)
                                             StatusMessageHelper.Show("There was an issue transferring the invoices.",
-                                                status: ApplicationStatus.Warning);
+                                                type: ApplicationStatus.Warning);
                                         else
                                             StatusMessageHelper.Show(
                                                 Classes.Helper.GetTextOptionsText(
