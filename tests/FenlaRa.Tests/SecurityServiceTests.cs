@@ -126,6 +126,10 @@ namespace FenlaRa.Tests
                 Assert.Equal(new[] { north.Id, south.Id }.OrderBy(g => g), read.Positions[1].Yards.OrderBy(g => g));
                 Assert.Equal(user.Id, Call(s => s.UserHasValidPin(new UserHasValidPinRequest { Password = "4321" })).UserId);
 
+                // The name is taken whatever its case, as sign-in reads it.
+                var other = new SaveUserAndPositionsAndYardRequest { UserInfo = new UserInformation { UserName = "JDoe", SetLockPinNumber = "8765" }, Positions = new List<PositionInformation>() };
+                Assert.Equal("User Name is not available ", Call(s => s.SaveUserAndPositionsAndYard(other)).FailureInformation);
+
                 // Saved again from the screen with one yard taken off.
                 var edited = new UserInformation { Id = user.Id, UserName = "jdoe", FirstName = "Jane", LastName = "Doe", LockPinNumber = read.User.LockPinNumber };
                 var resave = new SaveUserAndPositionsAndYardRequest { UserInfo = edited, Positions = new List<PositionInformation> { new PositionInformation { Id = scale.Id, UserIsInPosition = true, Yards = new List<Guid> { south.Id } } } };

@@ -1,0 +1,131 @@
+using System;
+using FenlaRa.Service.Contracts.BackOffice;
+using System.Collections.Generic;
+using System.Linq;
+using CODE.Framework.Core.Utilities;
+using FenlaRa.MiddleTier;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.AccountingParameter;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Check;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Commodity;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Customer;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Dispatch;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Dispatch.Api;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Drawer;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FlatFile;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReport;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportInvalidRequiredFieldLog;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportTemplateFieldItemRequiredField;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.JpeggerSettings;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.LocalComputerSettings;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.PriceList;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Report;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Schema;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BelmeVexService;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FenlaRaHelp;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Sessions;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Shipping;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TableLink;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Ticket;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UnitOfMeasure;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Update;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.User;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UserDefinedList;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UserDefinedListValue;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.WorkOrder;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
+
+namespace FenlaRa.Service.Implementation.BackOffice
+{
+    public partial class BackOfficeService
+    {
+        #region Certificate
+        public GetCertificateTypeResponse GetCertificateType(GetCertificateTypeRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveCertificateTypeResponse SaveCertificateType(SaveCertificateTypeRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCertificateTypesResponse GetCertificateTypes(GetCertificateTypesRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCertificateTypesByIdsResponse GetCertificateTypesByIds(GetCertificateTypesByIdsRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCertificateTypesForTicketResponse GetCertificateTypesForTicket(GetCertificateTypesForTicketRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCertificateResponse GetCertificate(GetCertificateRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCertificatesByNumberResponse GetCertificatesByNumber(GetCertificatesByNumberRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveCertificateResponse SaveCertificate(SaveCertificateRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveCertificateImageResponse SaveCertificateImage(SaveCertificateImageRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public UpdateCertificatePrintDateResponse UpdateCertificatePrintDate(UpdateCertificatePrintDateRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCertificatesByCustomerResponse GetCertificatesByCustomer(GetCertificatesByCustomerRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SearchCertificateTypeResponse SearchCertificateType(SearchCertificateTypeRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SearchCertificateResponse SearchCertificate(SearchCertificateRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public UpdateCertificateListDataResponse UpdateCertificateListData(UpdateCertificateListDataRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCertificatesForPrintingResponse GetCertificatesForPrinting(GetCertificatesForPrintingRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCertificateForApplicationResponse GetCertificateForApplication(GetCertificateForApplicationRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCertificateImageResponse GetCertificateImage(GetCertificateImageRequest request)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using FenlaRa.Service.Contracts.BackOffice;
+using System.Collections.Generic;
+using System.Linq;
+using CODE.Framework.Core.Utilities;
+using FenlaRa.MiddleTier;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.AccountingParameter;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Check;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Commodity;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Customer;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Dispatch;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Dispatch.Api;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Drawer;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FlatFile;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReport;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportInvalidRequiredFieldLog;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportTemplateFieldItemRequiredField;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.JpeggerSettings;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.LocalComputerSettings;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.PriceList;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Report;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Schema;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BelmeVexService;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FenlaRaHelp;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Sessions;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Shipping;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TableLink;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Ticket;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UnitOfMeasure;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Update;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.User;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UserDefinedList;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UserDefinedListValue;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.WorkOrder;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
+
+namespace FenlaRa.Service.Implementation.BackOffice
+{
+    public partial class BackOfficeService
+    {
+        #region Commodity
+        public GetDoesCommodityExistResponse GetDoesCommodityExist(GetDoesCommodityExistRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SearchCommodityListResponse SearchCommodityList(SearchCommodityListRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public AutoCompleteSuggestionsResponse GetCommodityAutoCompleteSuggestions(AutoCompleteSuggestionsRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityListResponse GetCommodityList(GetCommodityListRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityQuickListResponse GetCommodityQuickList(GetCommodityQuickListRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityResponse GetCommodity(GetCommodityRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveCommodityResponse SaveCommodity(SaveCommodityRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DeleteCommodityResponse DeleteCommodity(DeleteCommodityRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityUnitListResponse GetCommodityUnitList(GetCommodityUnitListRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityComboListsResponse GetCommodityComboLists(GetCommodityComboListsRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveCommodityScalePriceResponse SaveCommodityScalePrice(SaveCommodityScalePriceRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public CanDeleteCommodityResponse CanDeleteCommodity(CanDeleteCommodityReqeust request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public CreateChildCommoiditiesFromParentsResponse CreateChildCommoiditiesFromParents(CreateChildCommoiditiesFromParentsRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public RefreshCommodityListResponse RefreshCommodityList(RefreshCommoidtyListRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveCommodityDisplayResponse SaveCommodityDisplay(SaveCommodityDisplayRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityListFromInventoryResponse GetCommodityListFromInventory(GetCommodityListFromInventoryRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetFreightCommodityListResponse GetFreightCommodityList(GetFreightCommodityListRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveCommodityListPricingResponse SaveCommodityListPricingImport(SaveCommodityListPricingRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveCommodityTierPricingResponse SaveCommodityTierPricingImport(SaveCommodityTierPricingRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityListByIdsResponse GetCommodityListByIds(GetCommodityListByIdsRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityYardResponse GetCommodityYard(GetCommodityYardRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetClosedTicketsByAccountTypeResponse GetClosedTicketsByAccountType(GetClosedTicketsByAccountTypeRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityQuickInformationResponse GetCommodityQuickInformation(GetCommodityQuickInformationRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetCommodityCollectionResponse GetCommodityCollection(GetCommodityCollectionRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetHasFreightCommodityResponse GetHasFreightCommodity(GetHasFreightCommodityRequest request)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
+    }
+}

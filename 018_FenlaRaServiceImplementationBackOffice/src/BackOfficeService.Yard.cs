@@ -1,0 +1,146 @@
+using System;
+using FenlaRa.Service.Contracts.BackOffice;
+using System.Collections.Generic;
+using System.Linq;
+using CODE.Framework.Core.Utilities;
+using FenlaRa.MiddleTier;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.AccountingParameter;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Check;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Commodity;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Customer;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Dispatch;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Dispatch.Api;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Drawer;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FlatFile;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReport;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportInvalidRequiredFieldLog;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportTemplateFieldItemRequiredField;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.JpeggerSettings;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.LocalComputerSettings;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.PriceList;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Report;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Schema;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BelmeVexService;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FenlaRaHelp;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Sessions;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Shipping;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.TableLink;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Ticket;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UnitOfMeasure;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Update;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.User;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UserDefinedList;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UserDefinedListValue;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.WorkOrder;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
+
+namespace FenlaRa.Service.Implementation.BackOffice
+{
+    public partial class BackOfficeService
+    {
+        #region Yard
+        public SaveYardResponse SaveYard(SaveYardRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveYardWithOptionsResponse SaveYardWithOptions(SaveYardWithOptionsRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SearchYardsResponse SearchYards(SearchYardsRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public AutoCompleteSuggestionsResponse GetYardAutoCompleteSuggestions(AutoCompleteSuggestionsRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetYardListResponse GetYardList(GetYardListRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetYardResponse GetYard(GetYardRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetYardWithOptionsResponse GetYardWithOptions(GetYardWithOptionsRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetYardTypesResponse GetYardTypes(GetYardTypesRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DeleteYardResponse DeleteYard(DeleteYardRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public HasHeadQuarterBeenDefinedResponse HasHeadQuarterBeenDefined(HasHeadQuarterBeenDefinedRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public SaveJpeggerConfigurationResponse SaveJpeggerConfiguration(SaveJpeggerConfigurationRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetRewardTierResponse GetRewardTier(GetRewardTierRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetYardsByIdListResponse GetYardsByIdList(GetYardsByIdListRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetYardLocationCodeResponse GetYardLocationCode(GetYardLocationCodeRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public UpdateInventoryProcessingForYardResponse UpdateInventoryProcessingForYard(UpdateInventoryProcessingForYardRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetDefaultWeightUnitByYardResponse GetDefaultWeightUnitByYard(GetDefaultWeightUnitByYardRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public UpdateYardLocationResponse UpdateYardLocation(UpdateYardLocationRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetYardWithMappingResponse GetYardWithMapping(GetYardWithMappingRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public GetBasicYardInfoWithTimeZoneResponse GetBasicYardInfoWithTimeZone(GetBasicYardInfoWithTimeZoneRequest request)
+        {
+            throw new NotImplementedException();
+        }
+
+        public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard.DoesYardHaveAnyUsersResponse DoesYardHaveAnyUsers(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard.DoesYardHaveAnyUsersRequest request)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
+    }
+}
