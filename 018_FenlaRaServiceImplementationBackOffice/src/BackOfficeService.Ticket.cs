@@ -1377,8 +1377,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 context.TicketHeads.Add(head);
             }
             var dateCreated = head.DateCreated;
-            Mapper.Map(ticket, head, new MappingOptions { ExcludedFields = new List<string> { "Id", "Currency", "TicketLockedBy", "TicketLockedOn", "TicketLockedWorkstation", "DateCreated", "VoidedDate", "VoidedByUserId" } });
+            Mapper.Map(ticket, head, new MappingOptions { ExcludedFields = new List<string> { "Id", "Currency", "TicketLockedBy", "TicketLockedOn", "TicketLockedWorkstation", "DateCreated", "DateClosed", "VoidedDate", "VoidedByUserId" } });
             head.DateCreated = dateCreated;
+            head.DateClosed = ticket.DateClosed ?? head.DateClosed;
             head.TicketStatus = (int)ticket.TicketStatus;
             head.UsePercent = (byte)(ticket.UsePercent ? 1 : 0);
             head.PayToId = TicketOptionalId(ticket.PayToId == Guid.Empty ? ticket.CustomerId : ticket.PayToId);
