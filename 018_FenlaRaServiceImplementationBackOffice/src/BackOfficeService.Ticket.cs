@@ -1007,7 +1007,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static DateTime TicketEndOfDay(DateTime date)
         {
-            return date == DateTime.MinValue || date.TimeOfDay != TimeSpan.Zero ? (date == DateTime.MinValue ? DateTime.MaxValue : date) : date.AddDays(1).AddTicks(-1);
+            // An end date without a time takes in its whole day; no end date takes in all.
+            if (date == DateTime.MinValue) return DateTime.MaxValue;
+            return date.TimeOfDay == TimeSpan.Zero ? date.AddDays(1).AddTicks(-1) : date;
         }
 
         private static Guid? TicketOptionalId(Guid id)
@@ -1371,6 +1373,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             var isNew = head == null;
             var oldStatus = isNew ? (int?)null : head.TicketStatus;
+            // The number is drawn (and its counter saved) before the head joins the context, so no half-written ticket is saved with it.
+            var number = ticket.TicketNumber != 0 ? ticket.TicketNumber : (isNew || head.TicketNumber == 0 ? TicketNextNumber(context, ticket.YardId, NextNumberType.Ticket, 1) : head.TicketNumber);
             if (isNew)
             {
                 head = new TicketHead { Id = ticket.Id == Guid.Empty ? Guid.NewGuid() : ticket.Id, DateCreated = ticket.DateCreated == DateTime.MinValue ? DateTime.Now : ticket.DateCreated };
@@ -1386,7 +1390,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             head.CarrierId = TicketOptionalId(ticket.CarrierId);
             head.CurrencyId = TicketOptionalId(ticket.CurrencyId);
             if (head.UserId == Guid.Empty) head.UserId = request.UserId;
-            if (head.TicketNumber == 0) head.TicketNumber = TicketNextNumber(context, head.YardId, NextNumberType.Ticket, 1);
+            head.TicketNumber = number;
             var closing = head.TicketStatus != (int)TicketHeaderStatus.Open && head.TicketStatus != (int)TicketHeaderStatus.Hold
                 && head.TicketStatus != (int)TicketHeaderStatus.Void && head.TicketStatus != (int)TicketHeaderStatus.Buy;
             if (closing && !head.DateClosed.HasValue)
