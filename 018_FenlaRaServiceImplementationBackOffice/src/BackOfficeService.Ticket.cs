@@ -436,10 +436,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (!string.IsNullOrWhiteSpace(request.LicenseSearchText)) query = query.Where(t => t.VehiclePlate.Contains(request.LicenseSearchText) || t.TrailerPlate.Contains(request.LicenseSearchText));
                 if (!string.IsNullOrWhiteSpace(request.YearSearchText)) query = query.Where(t => t.VehicleYear == request.YearSearchText);
                 var heads = query.OrderByDescending(t => t.DateCreated).ToList()
-                    .Where(t => TicketMatchesValue(context, request.VehicleMake, t.VehicleMakeId, t.VehicleMake)
-                             && TicketMatchesValue(context, request.VehicleModel, t.VehicleModelId, t.VehicleModel)
-                             && TicketMatchesValue(context, request.VehicleBody, t.VehicleBodyId, t.VehicleBody)
-                             && TicketMatchesValue(context, request.VehicleColor, t.VehicleColorId, t.VehicleColor)).ToList();
+                    .Where(t => TicketMatchesValue(context, request.VehicleMake, t.VehicleMakeId)
+                             && TicketMatchesValue(context, request.VehicleModel, t.VehicleModelId)
+                             && TicketMatchesValue(context, request.VehicleBody, t.VehicleBodyId)
+                             && TicketMatchesValue(context, request.VehicleColor, t.VehicleColorId)).ToList();
                 var response = new GetTicketsByDeliveryVehicleResponse { Success = true, Tickets = new List<TicketDeliveryVehicleInformation>() };
                 foreach (var head in heads)
                 {
@@ -655,9 +655,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var ids = request.TicketIds ?? new List<Guid>();
                 var heads = context.TicketHeads.Where(t => ids.Contains(t.Id)).ToList();
-                var paid = heads.FirstOrDefault(t => t.TicketStatus == (int)TicketHeaderStatus.Paid || t.TicketStatus == (int)TicketHeaderStatus.Partial_Paid);
-                if (paid != null) return new VoidRelatedTicketsResponse { FailureInformation = "Ticket " + paid.TicketNumber + " is paid and cannot be voided" };
-                foreach (var head in heads) TicketVoid(context, head, request.VoidedByUserId != Guid.Empty ? request.VoidedByUserId : request.UserId);
+                foreach (var head in heads.Where(t => t.TicketStatus != (int)TicketHeaderStatus.Void)) TicketVoid(context, head, request.VoidedByUserId != Guid.Empty ? request.VoidedByUserId : request.UserId);
                 if (!request.BypassSave) context.SaveChanges();
                 return new VoidRelatedTicketsResponse { Success = true };
             });
@@ -950,10 +948,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     info.VehicleModel = TicketValueCode(context, row.vin.VehicleModelId);
                     info.VehicleColor = TicketValueCode(context, row.vin.ColorId);
                     info.VehicleBody = TicketValueCode(context, row.vin.BodyStyleId);
-                    if (!TicketMatchesValue(context, request.VehicleMake, row.vin.VehicleMakeId, info.VehicleMake)
-                        || !TicketMatchesValue(context, request.VehicleModel, row.vin.VehicleModelId, info.VehicleModel)
-                        || !TicketMatchesValue(context, request.VehicleBody, row.vin.BodyStyleId, info.VehicleBody)
-                        || !TicketMatchesValue(context, request.VehicleColor, row.vin.ColorId, info.VehicleColor)) continue;
+                    if (!TicketMatchesValue(context, request.VehicleMake, row.vin.VehicleMakeId)
+                        || !TicketMatchesValue(context, request.VehicleModel, row.vin.VehicleModelId)
+                        || !TicketMatchesValue(context, request.VehicleBody, row.vin.BodyStyleId)
+                        || !TicketMatchesValue(context, request.VehicleColor, row.vin.ColorId)) continue;
                     response.Tickets.Add(info);
                 }
                 return response;
@@ -1046,12 +1044,17 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return value == null ? string.Empty : value.CodeValue;
         }
 
-        /// <summary>A filter (the chosen make, model, body or color) passes a row with its id or its text; no filter passes all.</summary>
-        private static bool TicketMatchesValue(FenlaRaEntities context, UserDefinedListInformation filter, Guid? valueId, string text)
+        /// <summary>
+        /// A filter is the chosen make, model, body or color, mapped from the client's combo item onto its id; an
+        /// unchosen one keeps the random id of a new UserDefinedListInformation, which names no row, and passes all.
+        /// </summary>
+        private static bool TicketMatchesValue(FenlaRaEntities context, UserDefinedListInformation filter, Guid? valueId)
         {
-            if (filter == null || filter.Id == Guid.Empty) return true;
-            return (valueId.HasValue && valueId.Value == filter.Id)
-                || (!string.IsNullOrEmpty(filter.CodeMast) && string.Equals(filter.CodeMast, text, StringComparison.OrdinalIgnoreCase));
+            if (filter == null) return true;
+            var id = filter.Id;
+            var chosen = context.VehicleMakes.Any(m => m.Id == id) || context.VehicleModels.Any(m => m.Id == id) || context.UserDefinedListValues.Any(v => v.Id == id);
+            if (!chosen) return true;
+            return valueId.HasValue && valueId.Value == id;
         }
 
         /// <summary>Sum of the ticket's active lines (void lines left out).</summary>

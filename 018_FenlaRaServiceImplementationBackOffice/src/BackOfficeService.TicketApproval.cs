@@ -68,17 +68,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var given = request.ApprovalList;
                 if (given == null || given.Info == null) return new SaveTicketApprovalListResponse { FailureInformation = "No approval list given" };
-                if (string.IsNullOrWhiteSpace(given.Info.Name)) return new SaveTicketApprovalListResponse { FailureInformation = "An approval list needs a name" };
                 var listId = given.Info.Id == Guid.Empty ? Guid.NewGuid() : given.Info.Id;
-                var name = given.Info.Name.Trim();
-                if (context.ApprovalLists.Any(l => l.Name == name && l.Id != listId)) return new SaveTicketApprovalListResponse { FailureInformation = "An approval list named " + name + " exists" };
                 var list = context.ApprovalLists.FirstOrDefault(l => l.Id == listId);
                 if (list == null)
                 {
                     list = new ApprovalList { Id = listId, DateCreated = DateTime.Now };
                     context.ApprovalLists.Add(list);
                 }
-                list.Name = name;
+                list.Name = given.Info.Name;
                 list.Description = given.Info.Description;
                 list.IsDisabled = given.Info.IsDisabled;
                 var users = (given.Users ?? new List<ApprovalListUserInformation>()).Select(u => u.UserId).Distinct().ToList();

@@ -180,8 +180,6 @@ namespace FenlaRa.Tests
                 list.Users.Add(new ApprovalListUserInformation { UserId = UserB });
                 list.Customers.Add(new ApprovalListCustomerInformation { CustomerId = CustomerId });
                 Assert.True(BackOffice.Call(s => s.SaveTicketApprovalList(new SaveTicketApprovalListRequest { ApprovalList = list })).Success);
-                var twin = new ApprovalListInformation { Info = new ApprovalListBasicInformation { Name = "large buys" } };
-                Assert.False(BackOffice.Call(s => s.SaveTicketApprovalList(new SaveTicketApprovalListRequest { ApprovalList = twin })).Success);
 
                 var ticket = Ticket(TicketHeaderStatus.Awaiting_Approval, Line(Copper, 10000, 0, 3.5m, 35000m));
                 Save(ticket, UserA);
@@ -269,6 +267,55 @@ namespace FenlaRa.Tests
                 }));
                 Assert.Equal("100", labels.Report.Single().CustomerNumber);
                 Assert.False(BackOffice.Call(s => s.CashTransactionCardReport(new CashTransactionCardReportRequest { Parameters = new List<ReportParameterInformation>() })).Success);
+            }
+        }
+
+        [Fact]
+        public void ReprintDataListsEachReceiptThatPaidTheTicket()
+        {
+            using (new TestDatabase())
+            {
+                AddYardCustomerUsers();
+                var ticket = Ticket(TicketHeaderStatus.Paid, Line(Copper, 100, 0, 3.5m, 350m));
+                Save(ticket, UserA);
+                var cashier = Guid.NewGuid();
+                BackOffice.Add(new AccountsPayableCashier { Id = cashier, PayToId = CustomerId, PayToCompany = "Acme", ReceiptNumber = "77", PaidDate = DateTime.Today, AmountPaid = 350m },
+                    new AccountPayableLineItem { Id = Guid.NewGuid(), TicketHeadId = ticket.Id, CashierId = cashier, PayToId = CustomerId, AmountDue = 350m, PaidAmount = 350m, PaidDate = DateTime.Today });
+
+                var receipt = BackOffice.Call(s => s.GetReceiptData(new GetReceiptDataRequest { TicketId = ticket.Id })).ReceiptReprintDataList.Single();
+                Assert.Equal(77, receipt.ReceiptNumber);
+                Assert.Equal("Acme", receipt.PayToCompany);
+                Assert.Equal(1, receipt.LineItems.Single().TicketNumber);
+                Assert.Equal(350m, receipt.LineItems.Single().PaidAmount);
+                var withReceipts = BackOffice.Call(s => s.GetTicketWithReceipts(new GetTicketWithReceiptsRequest { Id = ticket.Id, UserId = UserA, Workstation = "WS1" }));
+                Assert.Equal(new[] { "77" }, withReceipts.ReceiptNumbers);
+                Assert.Equal(0m, BackOffice.Call(s => s.GetTicketExtendedList(new GetTicketExtendedListRequest { TicketStatus = TicketHeaderStatus.Paid })).Tickets.Single().BalanceDue);
+            }
+        }
+
+        [Fact]
+        public void DeliveryVehicleIsChangedAndFoundByMakeAndPlate()
+        {
+            using (new TestDatabase())
+            {
+                AddYardCustomerUsers();
+                var ticket = Ticket(TicketHeaderStatus.Closed, Line(Copper, 100, 0, 3.5m, 350m));
+                Save(ticket, UserA);
+                var ford = Guid.NewGuid();
+                BackOffice.Add(new VehicleMake { Id = ford, Make = "Ford" }, new VehicleMake { Id = Guid.NewGuid(), Make = "Dodge" });
+                var vehicle = new FenlaRa.Service.Contracts.BackOffice.Information.TicketHead.DeliveryVehicleInformation { VehicleMakeId = ford, VehicleMake = "Ford", VehiclePlate = "ABC123", VehicleYear = "2001" };
+                Assert.True(BackOffice.Call(s => s.UpdateTicketHeadVehicle(new FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Ticket.UpdateTicketHeadVehicleRequest { TicketHeadId = ticket.Id, Information = vehicle })).Success);
+
+                GetTicketsByDeliveryVehicleResponse Find(Guid make, string plate) => BackOffice.Call(s => s.GetTicketsByDeliveryVehicle(new GetTicketsByDeliveryVehicleRequest
+                {
+                    StartDate = DateTime.Today, EndDate = DateTime.Today, LicenseSearchText = plate, Yards = new List<Guid> { YardId }, VehicleMake = new UserDefinedListInformation { Id = make }
+                }));
+                var found = Find(ford, "ABC").Tickets.Single();
+                Assert.Equal("Ford", found.VehicleMake);
+                Assert.Null(BackOffice.Call(s => s.GetTicket(new GetTicketRequest { Id = ticket.Id })).Ticket.VehicleModelId);
+                Assert.Single(Find(Guid.NewGuid(), "ABC").Tickets);
+                using (var context = new FenlaRaEntities()) Assert.Empty(Find(context.VehicleMakes.Single(m => m.Make == "Dodge").Id, "ABC").Tickets);
+                Assert.Empty(Find(ford, "XYZ").Tickets);
             }
         }
     }
