@@ -184,9 +184,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var ticket = context.TicketHeads.Where(t => t.Id == request.TicketHeadid)
                     .Select(t => new { t.Id, t.YardId, t.CurrencyId }).FirstOrDefault();
                 if (ticket == null) return new AddTicketHeadCurrencyConversionLogEntryResponse { FailureInformation = "Ticket not found" };
+                // A ticket in the yard's own currency (or in none) has no conversion to log.
                 var yardCurrencyId = CurrencyOfYard(context, ticket.YardId);
-                if (!ticket.CurrencyId.HasValue || yardCurrencyId == Guid.Empty)
-                    return new AddTicketHeadCurrencyConversionLogEntryResponse { FailureInformation = "The ticket has no currency to log" };
+                if (!ticket.CurrencyId.HasValue || yardCurrencyId == Guid.Empty || ticket.CurrencyId.Value == yardCurrencyId)
+                    return new AddTicketHeadCurrencyConversionLogEntryResponse { Success = true };
                 context.TicketHeadCurrencyConversionLogs.Add(new TicketHeadCurrencyConversionLog
                 {
                     Id = Guid.NewGuid(),

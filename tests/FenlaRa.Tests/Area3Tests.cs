@@ -39,12 +39,21 @@ namespace FenlaRa.Tests
                 Assert.Equal(1.25m, BackOffice.Call(s => s.GetCurrencyConversionFactor(new GetCurrencyConversionFactorRequest { YardId = yard, ToCurrencyId = cad.Id })).ConversionFactor);
                 Assert.Equal(0.8m, BackOffice.Call(s => s.GetCurrencyConversionFactor(new GetCurrencyConversionFactorRequest { FromCurrencyId = cad.Id, ToCurrencyId = usd })).ConversionFactor);
 
-                // A code twice is refused; the yard's currency is in use and stays; CAD can go.
+                // A code twice is refused; the yard's currency is in use and stays; CAD can go until a ticket uses it.
                 Assert.False(BackOffice.Call(s => s.SaveCurrency(new SaveCurrencyRequest { Currency = new CurrencyInformation { Code = "cad" } })).Success);
                 Assert.False(BackOffice.Call(s => s.GetCurrency(new GetCurrencyRequest { CurrencyId = usd })).CanDelete);
                 Assert.False(BackOffice.Call(s => s.DeleteCurrency(new DeleteCurrencyRequest { CurrencyId = usd })).Success);
-                Assert.True(BackOffice.Call(s => s.DeleteCurrency(new DeleteCurrencyRequest { CurrencyId = cad.Id })).Success);
-                Assert.Equal(new[] { "USD" }, BackOffice.Call(s => s.GetCurrencyList(new GetCurrencyListRequest())).CurrencyList.Select(c => c.Code));
+                Assert.True(BackOffice.Call(s => s.GetCurrency(new GetCurrencyRequest { CurrencyId = cad.Id })).CanDelete);
+
+                // Closing a CAD ticket logs the factor of the day; a ticket in the yard's currency logs nothing.
+                var ticket = Guid.NewGuid();
+                BackOffice.Add(new TicketHead { Id = ticket, YardId = yard, CurrencyId = cad.Id }, new TicketHead { Id = Guid.NewGuid(), YardId = yard, CurrencyId = usd });
+                using (var context = new FenlaRaEntities())
+                    foreach (var id in context.TicketHeads.Select(t => t.Id).ToList())
+                        Assert.True(BackOffice.Call(s => s.AddTicketHeadCurrencyConversionLogEntry(new AddTicketHeadCurrencyConversionLogEntryRequest { TicketHeadid = id })).Success);
+                using (var context = new FenlaRaEntities())
+                    Assert.Equal(1.25m, context.TicketHeadCurrencyConversionLogs.Single(l => l.TicketHeadId == ticket).ConversionFactor);
+                Assert.False(BackOffice.Call(s => s.DeleteCurrency(new DeleteCurrencyRequest { CurrencyId = cad.Id })).Success);
             }
         }
 
