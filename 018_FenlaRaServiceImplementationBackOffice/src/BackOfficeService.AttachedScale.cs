@@ -70,10 +70,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 response.ScaleMake = context.ScaleMakes.OrderBy(m => m.MakeType).ToList().Select(m => new ScaleMakeTypeListInformation()).ToList();
                 for (var value = 0; value < 128; value++)
                     response.CharDisplayList.Add(new CharacterTypeListInformation { Character = value < 32 || value == 127 ? string.Empty : ((char)value).ToString(), CharacterValue = value, Description = value < 32 ? "Control " + value : value == 127 ? "Delete" : ((char)value).ToString() });
-                var manualWeightList = UserDefinedType.ManualGrossOrTare.ToString();
-                var manualWeightNumber = ((int)UserDefinedType.ManualGrossOrTare).ToString();
-                response.ManualWeightList = context.UserDefinedListValues.Where(v => !v.IsDisabled && (v.UserDefinedList.CodeMastEnum == manualWeightList || v.UserDefinedList.CodeMastEnum == manualWeightNumber))
-                    .OrderBy(v => v.CodeValue).ToList().Select(v => new UserDefinedListValueQuickInformation { Id = v.Id, CodeValue = v.CodeValue, ReportDescription = v.ReportDescription }).ToList();
+                response.ManualWeightList = GeneralOptionsListValues(context, UserDefinedType.ManualGrossOrTare);
                 var scales = context.LocalComputerScales.Where(s => s.SettingsId == request.SettingsId).ToList();
                 response.UsedScaleNumberList = scales.Where(s => s.Id != request.Id).Select(s => s.ScaleNumber).OrderBy(n => n).ToList();
                 var current = scales.FirstOrDefault(s => s.Id == request.Id);

@@ -36,6 +36,7 @@ using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UserDefinedListVal
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.WorkOrder;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
+using FenlaRa.Service.Contracts.BackOffice.Information;
 
 namespace FenlaRa.Service.Implementation.BackOffice
 {
@@ -44,7 +45,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
         #region GeneralOptionsSalesTax
         public GetSalesTaxListResponse GetSalesTaxList(GetSalesTaxListRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var taxes = context.SalesTaxes.Where(t => t.YardId == request.YardId);
+                if (request.Id != Guid.Empty) taxes = taxes.Where(t => t.Id == request.Id);
+                return new GetSalesTaxListResponse { SalesTaxes = GeneralOptionsSalesTaxes(context, taxes), Success = true };
+            });
         }
         #endregion
     }
