@@ -111,14 +111,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
                 var license = context.YardLicenses.FirstOrDefault(l => l.YardId == yardId);
                 response.AccountNumber = license != null ? license.AccountNumber ?? string.Empty : string.Empty;
-                try
-                {
-                    response.LicenseResponse = GetYardLicense(new GetYardLicenseRequest { YardId = yardId, Context = context });
-                }
-                catch (NotImplementedException)
-                {
-                    // Until the yard licence operations are in, no module is licensed.
-                }
+                response.LicenseResponse = GetYardLicense(new GetYardLicenseRequest { YardId = yardId, Context = context });
                 return response;
             });
         }

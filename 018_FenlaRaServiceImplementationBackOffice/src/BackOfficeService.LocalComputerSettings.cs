@@ -201,22 +201,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (request.ActiveScalesOnly) scales = scales.Where(s => !s.IsDisabled);
                 response.Scales = scales.OrderBy(s => s.ScaleNumber).ToList().Select(AttachedScaleToInformation).ToList();
 
-                foreach (var formSetting in context.FormSettings.Include("Report").Include("FormSettingsParameterXLinks.FormParameter").Where(f => f.LocalComputerSettingsId == request.SettingsId).ToList())
-                {
-                    var information = new FormSettingsInformation { FormParameters = new List<FormSettingsParameterInformation>() };
-                    Mapper.Map(formSetting, information);
-                    information.FormType = formSetting.Report != null ? formSetting.Report.FormType ?? 0 : 0;
-                    foreach (var link in formSetting.FormSettingsParameterXLinks)
-                        information.FormParameters.Add(new FormSettingsParameterInformation
-                        {
-                            Id = link.Id,
-                            BoolValue = link.BoolValue,
-                            FormSettingsId = link.FormSettingsId,
-                            FormParameterId = link.FormParameterId,
-                            ParameterValue = new FenlaRa.Service.Contracts.BackOffice.FormParameterInformation { Id = link.FormParameterId, CategoryFormId = link.FormParameter.CategoryFormTypeId, ParameterTypeEnum = link.FormParameter.ParameterType }
-                        });
-                    response.PrintFormSettings.Add(information);
-                }
+                response.PrintFormSettings = FormControlSettingsOf(context, request.SettingsId);
 
                 response.AccountPrinters = LocalComputerSettingsAccountPrinters(context, request.SettingsId);
                 response.BillOfLadingList = context.LocalBillOfLadingSettings.Include("Report").Include("UserDefinedListValue").Where(b => b.SettingsId == request.SettingsId).ToList().Select(LocalComputerSettingsBillOfLadingToInformation).ToList();
