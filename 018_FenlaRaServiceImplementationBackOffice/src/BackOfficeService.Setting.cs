@@ -118,12 +118,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingCustomerSearchResponse GetSettingCustomerSearch(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingCustomerSearchRequest request)
         {
-            return SettingSectionGet<SettingCustomerSearchInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingCustomerSearchResponse>(request, request.SettingId, null);
+            return SettingSectionGet<SettingCustomerSearchInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingCustomerSearchResponse>(request, request.SettingId, (context, local, information, response) =>
+                information.DefaultCustomerSearchFilter = (CustomerSearchFilter)local.DefaultCustomerSearchFilter);
         }
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCustomerSearchResponse UpdateSettingCustomerSearch(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCustomerSearchRequest request)
         {
-            return SettingSectionUpdate<SettingCustomerSearchInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCustomerSearchResponse>(request, request.SettingId, request.Information, null);
+            return SettingSectionUpdate<SettingCustomerSearchInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCustomerSearchResponse>(request, request.SettingId, request.Information, (information, local) =>
+                local.DefaultCustomerSearchFilter = (int)information.DefaultCustomerSearchFilter);
         }
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingBuyResponse GetSettingBuy(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingBuyRequest request)
@@ -220,12 +222,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingOtherDevicesResponse GetSettingOtherDevices(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingOtherDevicesRequest request)
         {
-            return SettingSectionGet<SettingOtherDevicesInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingOtherDevicesResponse>(request, request.SettingId, null);
+            return SettingSectionGet<SettingOtherDevicesInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingOtherDevicesResponse>(request, request.SettingId, (context, local, information, response) =>
+                information.EncodeType = (EncodeTypes)local.EncodeType);
         }
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingOtherDevicesResponse UpdateSettingOtherDevices(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingOtherDevicesRequest request)
         {
-            return SettingSectionUpdate<SettingOtherDevicesInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingOtherDevicesResponse>(request, request.SettingId, request.Information, null);
+            return SettingSectionUpdate<SettingOtherDevicesInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingOtherDevicesResponse>(request, request.SettingId, request.Information, (information, local) =>
+                local.EncodeType = (int)information.EncodeType);
         }
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingImagingResponse GetSettingImaging(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.GetSettingImagingRequest request)
