@@ -58,6 +58,42 @@ namespace FenlaRa.Tests
         }
 
         [Fact]
+        public void PrintFormsAndCheckPrintersArePerProfile()
+        {
+            using (new TestDatabase())
+            {
+                var settingId = NewProfile();
+                var accountId = Guid.NewGuid();
+                var parameterId = Guid.NewGuid();
+                var reportId = Guid.NewGuid();
+                BackOffice.Add(new CheckAccount { Id = accountId, Name = "Operating" }, new Report { Id = reportId, Name = "Scale ticket", FormType = 3 },
+                    new FormParameter { Id = parameterId, CategoryFormTypeId = Guid.NewGuid(), ParameterType = 1 });
+                var form = new FenlaRa.Service.Contracts.BackOffice.Information.Form.FormSettingInformation
+                {
+                    Id = Guid.NewGuid(), ReportId = reportId, Printer = "Laser", Copies = 2, IsPrint = true,
+                    FormParameterCollection = new List<FenlaRa.Service.Contracts.BackOffice.Information.Form.FormParameterInformation> { new FenlaRa.Service.Contracts.BackOffice.Information.Form.FormParameterInformation { Id = parameterId, Value = true } }
+                };
+                Assert.True(BackOffice.Call(s => s.UpdateSettingFormSettingCollection(new UpdateSettingFormSettingCollectionRequest { SettingId = settingId, InformationCollection = { form } })).Success);
+                form.Copies = 3;
+                Assert.True(BackOffice.Call(s => s.UpdateSettingFormSettingCollection(new UpdateSettingFormSettingCollectionRequest { SettingId = settingId, InformationCollection = { form } })).Success);
+                var stored = BackOffice.Call(s => s.GetSettingFormSettingCollection(new GetSettingFormSettingCollectionRequest { SettingId = settingId })).InformationCollection.Single();
+                Assert.Equal(3, stored.Copies);
+                Assert.True(stored.FormParameterCollection.Single().Value);
+                Assert.Equal(3, BackOffice.Call(s => s.GetFormSettings(new GetFormSettingsRequest { LocalComputerSettingsId = settingId })).FormSettings.Single().FormType);
+
+                var printing = new SettingCheckPrintingInformation { IsCheckPrinting = true };
+                printing.SettingCheckingAccountCollection.Add(new FenlaRa.Service.Contracts.BackOffice.Information.LocalComputerSettings.SettingCheckingAccountInformation { CheckingAccountId = accountId, PrinterName = "Checks" });
+                Assert.True(BackOffice.Call(s => s.UpdateSettingCheckPrinting(new UpdateSettingCheckPrintingRequest { SettingId = settingId, Information = printing })).Success);
+                var read = BackOffice.Call(s => s.GetSettingCheckPrinting(new GetSettingCheckPrintingRequest { SettingId = settingId })).Information;
+                Assert.True(read.IsCheckPrinting);
+                Assert.Equal("Operating", read.SettingCheckingAccountCollection.Single().Name);
+                printing.SettingCheckingAccountCollection.Clear();
+                BackOffice.Call(s => s.UpdateSettingCheckPrinting(new UpdateSettingCheckPrintingRequest { SettingId = settingId, Information = printing }));
+                Assert.Empty(BackOffice.Call(s => s.GetSettingCheckPrinting(new GetSettingCheckPrintingRequest { SettingId = settingId })).Information.SettingCheckingAccountCollection);
+            }
+        }
+
+        [Fact]
         public void ComputerProfileIsSavedAndAssignedToItsWorkstation()
         {
             using (new TestDatabase())
