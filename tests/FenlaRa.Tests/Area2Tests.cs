@@ -122,6 +122,13 @@ namespace FenlaRa.Tests
                 Assert.True(BackOffice.Call(s => s.ResetLocalComputerSettingsShowWhatsNew(new ResetLocalComputerSettingsShowWhatsNewRequest { ResetAll = true })).Success);
                 Assert.True(BackOffice.Call(s => s.GetLocalComputerSettings(new GetLocalComputerSettingsRequest { Id = profileId })).LocalComputerSettings.ShowWhatsNew);
                 Assert.False(BackOffice.Call(s => s.SaveLocalComputerSettings(new SaveLocalComputerSettingsRequest())).Success);
+
+                // A ticket list's buttons are replaced, not added to, when it is saved again.
+                var held = new LocalComputerSettingsTicketViewInformation { SettingsId = profileId, TicketView = (int)TicketViewType.Buying, ButtonList = { new LocalComputerSettingsButtonViewInformation { TicketListFieldId = Guid.NewGuid(), Sequence = 1 } } };
+                BackOffice.Call(s => s.SaveTicketViewList(new SaveTicketViewListRequest { SettingsTicketView = { held } }));
+                BackOffice.Call(s => s.SaveTicketViewList(new SaveTicketViewListRequest { SettingsTicketView = { held } }));
+                Assert.Single(BackOffice.Call(s => s.GetTicketViewList(new GetTicketViewListRequest { SettingsId = profileId, TicketView = TicketViewType.Buying })).SettingsTicketView.Single().ButtonList);
+                Assert.Empty(BackOffice.Call(s => s.GetTicketViewList(new GetTicketViewListRequest { SettingsId = profileId, TicketView = TicketViewType.Shipping })).SettingsTicketView);
             }
         }
 
