@@ -44,7 +44,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
         #region FenlaRaHelp
         public GetFenlaRaHelpTopicResponse GetFenlaRaHelpTopic(GetFenlaRaHelpTopicRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var topic = context.FenlaRaHelpViewModelXLinks.Where(h => h.ViewModel == request.ViewModel).Select(h => h.Topic).FirstOrDefault();
+                if (topic == null) return new GetFenlaRaHelpTopicResponse { FailureInformation = "No help topic for " + request.ViewModel };
+                return new GetFenlaRaHelpTopicResponse { Success = true, Topic = topic };
+            });
         }
         #endregion
     }
