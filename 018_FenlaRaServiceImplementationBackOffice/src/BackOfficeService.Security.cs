@@ -151,9 +151,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     context.SessionItems.Remove(held);
                 }
 
-                // Items left in this user's own expired or earlier sessions on this workstation are dropped.
+                // Items left in this user's own expired or earlier sessions on this workstation are dropped, and a
+                // session left without items with them.
                 var stale = context.SessionItems.Where(i => itemIds.Contains(i.ItemId) && i.SessionItemType == request.SessionItemType).ToList();
                 foreach (var item in stale) context.SessionItems.Remove(item);
+                context.SaveChanges();
+                var emptied = stale.Select(i => i.SessionId).Distinct().ToList();
+                foreach (var empty in context.Sessions.Where(s => emptied.Contains(s.Id) && !s.SessionItems.Any()).ToList()) context.Sessions.Remove(empty);
 
                 var now = DateTime.Now;
                 var session = new Session

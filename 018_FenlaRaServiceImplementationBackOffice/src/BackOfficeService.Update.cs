@@ -38,6 +38,10 @@ using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.WorkOrder;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
 using System.Xml.Linq;
 
+// The service's version is that of the client it ships with (the client's ApplicationVersion); the update
+// screens compare it with the database version.
+[assembly: System.Reflection.AssemblyVersion("1.0.0.0")]
+
 namespace FenlaRa.Service.Implementation.BackOffice
 {
     public partial class BackOfficeService
