@@ -284,5 +284,75 @@ namespace FenlaRa.Tests
                 Assert.False(BackOffice.Call(s => s.GetTextTranslation(new GetTextTranslationRequest { LanguageId = Guid.NewGuid() })).Success);
             }
         }
+
+        [Fact]
+        public void AButtonMenuIsSavedWithItsButtonsAndExpiresWhenChanged()
+        {
+            using (new TestDatabase())
+            {
+                var menu = new MenuInformation
+                {
+                    Name = "Ferrous", Rows = 2, Columns = 3, MenuType = (int)MenuType.Point,
+                    Buttons = new List<MenuButtonInformation> { new MenuButtonInformation { Caption = "Shred", Row = 1, Column = 2, BehaviorType = TouchViewActionBehavior.Blank } }
+                };
+                Assert.True(BackOffice.Call(s => s.SaveButtonMenu(new SaveButtonMenuRequest { Menu = menu })).Success);
+                var read = BackOffice.Call(s => s.GetButtonMenu(new GetButtonMenuRequest { Id = menu.Id })).Menu;
+                Assert.Equal("Shred", Assert.Single(read.Buttons).Caption);
+                Assert.Equal(menu.Id, Assert.Single(BackOffice.Call(s => s.GetButtonMenuList(new GetButtonMenuListRequest { MenuType = MenuType.Point })).Menus).Id);
+                Assert.Empty(BackOffice.Call(s => s.GetButtonMenuList(new GetButtonMenuListRequest { MenuType = MenuType.Inventory })).Menus);
+
+                var queried = DateTime.Now;
+                Assert.False(BackOffice.Call(s => s.IsMenuExpired(new IsMenuExpiredRequest { MenuId = menu.Id, LastQueriedDate = queried })).IsMenuExpired);
+                menu.Buttons.Clear();
+                BackOffice.Call(s => s.SaveButtonMenu(new SaveButtonMenuRequest { Menu = menu }));
+                Assert.True(BackOffice.Call(s => s.IsMenuExpired(new IsMenuExpiredRequest { MenuId = menu.Id, LastQueriedDate = queried })).IsMenuExpired);
+                Assert.Empty(BackOffice.Call(s => s.GetButtonMenu(new GetButtonMenuRequest { Id = menu.Id })).Menu.Buttons);
+
+                // A menu another menu's button goes to stays.
+                var home = new MenuInformation { Name = "Home", Rows = 1, Columns = 1, Buttons = new List<MenuButtonInformation> { new MenuButtonInformation { Caption = "Ferrous", GoToMenuId = menu.Id } } };
+                BackOffice.Call(s => s.SaveButtonMenu(new SaveButtonMenuRequest { Menu = home }));
+                Assert.False(BackOffice.Call(s => s.DeleteMenu(new DeleteMenuRequest { MenuId = menu.Id })).Success);
+                Assert.True(BackOffice.Call(s => s.DeleteMenu(new DeleteMenuRequest { MenuId = home.Id })).Success);
+                Assert.True(BackOffice.Call(s => s.IsMenuExpired(new IsMenuExpiredRequest { MenuId = home.Id, LastQueriedDate = queried })).IsMenuExpired);
+            }
+        }
+
+        [Fact]
+        public void ADatabaseUpdateRecordsItsVersionForTheUpdateScreen()
+        {
+            using (new TestDatabase())
+            {
+                Assert.True(BackOffice.Call(s => s.GetIsServerCompatibleWithDatabase(new GetIsServerCompatibleWithDatabaseRequest())).IsServerCompatibleWithDatabase);
+                Assert.True(BackOffice.Call(s => s.UpdateDatabase(new UpdateDatabaseRequest { UpdateType = UpdateType.Schema, UpdateToVersion = new System.Version(1, 1) })).Success);
+                Assert.False(BackOffice.Call(s => s.GetIsServerCompatibleWithDatabase(new GetIsServerCompatibleWithDatabaseRequest())).IsServerCompatibleWithDatabase);
+                Assert.False(BackOffice.Call(s => s.GetHasDatabaseFinalizationBeenRun(new GetHasDatabaseFinalizationBeenRunRequest { Version = new System.Version(1, 1) })).HasDatabaseFinalizationBeenRun);
+                BackOffice.Call(s => s.UpdateDatabase(new UpdateDatabaseRequest { UpdateType = UpdateType.Finalization, UpdateToVersion = new System.Version(1, 1) }));
+                Assert.True(BackOffice.Call(s => s.GetHasDatabaseFinalizationBeenRun(new GetHasDatabaseFinalizationBeenRunRequest { Version = new System.Version(1, 1) })).HasDatabaseFinalizationBeenRun);
+                BackOffice.Call(s => s.SyncVersions(new BaseRequest()));
+                Assert.Equal(new[] { "1.1" }, BackOffice.Call(s => s.GetVersionsFromRange(new GetVersionsFromRangeRequest { OldVersion = "1.0.0.0", NewVersion = "1.1" })).Versions);
+            }
+        }
+
+        [Fact]
+        public void ASettlementKeepsTheLineItemsOfItsLastSave()
+        {
+            using (new TestDatabase())
+            {
+                Guid customer = Guid.NewGuid(), first = Guid.NewGuid(), second = Guid.NewGuid();
+                var settlement = new SettlementInformation
+                {
+                    CustomerId = customer, SettlementNumber = 12, SettlementStatus = (int)SettlementStatus.Pending,
+                    SettlementHeadAccountPayableLineItemXLinkInformationList = new List<SettlementHeadAccountPayableLineItemXLinkInformation> { new SettlementHeadAccountPayableLineItemXLinkInformation { AccountPayableLineItemId = first } }
+                };
+                BackOffice.Call(s => s.SaveSettlement(new SaveSettlementRequest { SettlementInfo = settlement }));
+                settlement.SettlementHeadAccountPayableLineItemXLinkInformationList = new List<SettlementHeadAccountPayableLineItemXLinkInformation> { new SettlementHeadAccountPayableLineItemXLinkInformation { AccountPayableLineItemId = second } };
+                BackOffice.Call(s => s.SaveSettlement(new SaveSettlementRequest { SettlementInfo = settlement }));
+
+                var pending = Assert.Single(BackOffice.Call(s => s.GetSettlementList(new GetSettlementListRequest { CustomerId = customer, SettlementStatusList = new List<int> { (int)SettlementStatus.Pending } })).SettlementList);
+                Assert.Equal(12, pending.SettlementNumber);
+                Assert.Equal(second, Assert.Single(pending.SettlementHeadAccountPayableLineItemXLinkInformationList).AccountPayableLineItemId);
+                Assert.Empty(BackOffice.Call(s => s.GetSettlementList(new GetSettlementListRequest { CustomerId = customer, SettlementStatusList = new List<int> { (int)SettlementStatus.Paid } })).SettlementList);
+            }
+        }
     }
 }
