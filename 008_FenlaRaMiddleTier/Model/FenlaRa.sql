@@ -245,7 +245,7 @@ CREATE TABLE ApplicationImages(Id uniqueidentifier PRIMARY KEY,YardId uniqueiden
 -- One yard, the administrator (user admin, password admin, stored as SecurityService stores it) in the
 -- Administrator position of that yard, the position holding every role, the yard's options (English, USD)
 -- and the database version. GUIDs are written as System.Data.SQLite stores them (16-byte blobs).
-INSERT INTO Yards(Id,YardName,Name,Headquarters,IsDisabled,CreationDate) VALUES(X'01001E6F000000408000000000000001','Main Yard','Main Yard',1,0,'2026-01-01 00:00:00');
+INSERT INTO Yards(Id,YardName,Name,Headquarters,IsDisabled,CreationDate) VALUES(X'01001E6F000000408000000000000001','Main Yard','Main Yard',0,0,'2026-01-01 00:00:00');
 INSERT INTO Users(Id,UserName,Password,FirstName,LastName,IsDisabled) VALUES(X'02001E6F000000408000000000000001','admin','AUvnJldlq2E=','System','Administrator',0);
 INSERT INTO Positions(Id,Name,Description,IsDisabled,IsExternalUser) VALUES(X'03001E6F000000408000000000000001','Administrator','Administrator',0,0);
 INSERT INTO UserPositionYardXLinks(Id,UserId,PostionId,YardId) VALUES(X'08001E6F000000408000000000000001',X'02001E6F000000408000000000000001',X'03001E6F000000408000000000000001',X'01001E6F000000408000000000000001');

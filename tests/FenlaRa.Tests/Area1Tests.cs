@@ -234,7 +234,7 @@ namespace FenlaRa.Tests
                 Assert.Equal("N1", BackOffice.Call(s => s.GetYardLocationCode(new GetYardLocationCodeRequest { YardId = id })).LocationCode);
                 Assert.Equal(2, BackOffice.Call(s => s.GetRewardTier(new GetRewardTierRequest { YardId = id })).Tier);
                 Assert.Equal(id, Assert.Single(BackOffice.Call(s => s.SearchYards(new SearchYardsRequest { SearchText = "dayton" })).Yards).Id);
-                Assert.True(BackOffice.Call(s => s.HasHeadQuarterBeenDefined(new HasHeadQuarterBeenDefinedRequest { HeadquartersId = id })).HeadquartersExists);
+                Assert.False(BackOffice.Call(s => s.HasHeadQuarterBeenDefined(new HasHeadQuarterBeenDefinedRequest { HeadquartersId = id })).HeadquartersExists);
 
                 BackOffice.Add(new UserPositionYardXLink { Id = Guid.NewGuid(), UserId = Guid.NewGuid(), PostionId = Guid.NewGuid(), YardId = id });
                 Assert.False(BackOffice.Call(s => s.DeleteYard(new DeleteYardRequest { Id = id })).Success);
