@@ -176,7 +176,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var client = RegistryFindClient(context, request.Workstation ?? request.MachineName, request.MacAddressInformationList);
+                var client = RegistryFindClient(context, SessionWorkstationSecurity(request.Workstation, request.MachineName), request.MacAddressInformationList);
                 if (client == null) return new UpdateClientLastLogoutDateTimeResponse { FailureInformation = "The workstation is not registered" };
                 client.LastLogout = request.LogoutDateTime;
                 context.SaveChanges();
@@ -393,7 +393,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 // The addresses of the calling workstation.
-                var name = request.Workstation ?? request.MachineName;
+                var name = SessionWorkstationSecurity(request.Workstation, request.MachineName);
                 var macs = context.ClientMacAddresses.Where(m => m.ClientRegistry.Name == name).ToList();
                 foreach (var mac in macs) context.ClientMacAddresses.Remove(mac);
                 context.SaveChanges();
@@ -405,7 +405,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var name = request.Workstation ?? request.MachineName;
+                var name = SessionWorkstationSecurity(request.Workstation, request.MachineName);
                 foreach (var printer in context.ClientPrinters.Where(p => p.ClientRegistry.Name == name).ToList()) context.ClientPrinters.Remove(printer);
                 context.SaveChanges();
                 return new RemoveClientPrintersResponse { Success = true };

@@ -49,6 +49,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// </summary>
         private static readonly TimeSpan SessionLifetimeSecurity = TimeSpan.FromHours(12);
 
+        /// <summary>
+        /// The first workstation name given (the request's fields start empty, not null).
+        /// </summary>
+        private static string SessionWorkstationSecurity(params string[] names)
+        {
+            return names.FirstOrDefault(n => !string.IsNullOrEmpty(n));
+        }
+
         private static BasicUserInformation SessionUserSecurity(FenlaRaEntities context, Guid userId)
         {
             return context.Users.Where(u => u.Id == userId).Select(u => new BasicUserInformation { Id = u.Id, UserName = u.UserName, FirstName = u.FirstName, LastName = u.LastName, Email = u.Email }).FirstOrDefault();
@@ -125,7 +133,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var userId = request.UserId;
-                var workstation = request.WorkstationName ?? request.Workstation;
+                var workstation = SessionWorkstationSecurity(request.WorkstationName, request.Workstation);
                 var itemIds = new List<Guid>();
                 if (request.ItemId != Guid.Empty) itemIds.Add(request.ItemId);
                 if (request.ItemIds != null) itemIds.AddRange(request.ItemIds.Where(id => !itemIds.Contains(id)));
@@ -247,7 +255,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     Id = Guid.NewGuid(),
                     SessionType = request.SessionType,
                     CreatedByUserId = request.UserId,
-                    CreatedByWorkstation = request.CreatedByWorkstation ?? request.Workstation,
+                    CreatedByWorkstation = SessionWorkstationSecurity(request.CreatedByWorkstation, request.Workstation),
                     DateCreated = now,
                     DateLastActive = now,
                     ExpirationDate = now.Add(SessionLifetimeSecurity)
@@ -314,7 +322,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var workstation = request.Workstation ?? request.MachineName;
+                var workstation = SessionWorkstationSecurity(request.Workstation, request.MachineName);
                 var sessions = context.Sessions.Include("SessionItems").Where(s => s.CreatedByWorkstation == workstation).ToList();
                 SessionRemoveSecurity(context, sessions, request.CurrentUserId, workstation);
                 context.SaveChanges();

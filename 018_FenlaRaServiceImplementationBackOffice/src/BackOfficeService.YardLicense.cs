@@ -47,8 +47,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 // The edit sessions (record locks) the user holds on this workstation.
-                var workstation = request.Workstation ?? request.MachineName;
-                var sessions = context.Sessions.Include("SessionItems").Where(s => s.CreatedByUserId == request.UserId && (workstation == null || s.CreatedByWorkstation == workstation)).ToList();
+                var workstation = SessionWorkstationSecurity(request.Workstation, request.MachineName);
+                var anyWorkstation = string.IsNullOrEmpty(workstation);
+                var sessions = context.Sessions.Include("SessionItems").Where(s => s.CreatedByUserId == request.UserId && (anyWorkstation || s.CreatedByWorkstation == workstation)).ToList();
                 SessionRemoveSecurity(context, sessions, Guid.Empty, workstation);
                 context.SaveChanges();
                 return new ReleaseAllUserLocksResponse { Success = true };
