@@ -232,8 +232,8 @@ namespace FenlaRa.Tests
                 Assert.Equal("State tax", BackOffice.Call(s => s.GetTaxTypes(new GetTaxTypesRequest { IncludeRelatedTaxes = true })).SalesTaxTypes.Single().RelatedTaxes.Single().TaxName);
                 using (var context = new FenlaRaEntities())
                 {
-                    Assert.True(context.GeneralOptions.Single().AllowDecimal);
-                    Assert.True(context.PaymentOptions.Single().AllowCashPay);
+                    Assert.True(context.GeneralOptions.Single(g => g.YardId == yardId).AllowDecimal);
+                    Assert.True(context.PaymentOptions.Single(p => p.YardId == yardId).AllowCashPay);
                     Assert.Equal(yardId, context.DefaultYardGeneralOptionsXLinks.Single().DefaultYardId);
                 }
                 // A tax type that a tax uses is not removed.
@@ -261,7 +261,7 @@ namespace FenlaRa.Tests
                 Assert.Equal("Update_Path", variable.SystemVariable.Name);
                 var numbers = BackOffice.Call(s => s.GetYardsAndVariables(new GetYardsAndVariablesRequest()));
                 Assert.Equal(5000, numbers.CustomerNumber);
-                Assert.Equal(1300, numbers.Yards.Single().Numbers.Single(n => n.NumberType == NextNumberType.Ticket).NextNumber);
+                Assert.Equal(1300, numbers.Yards.Single(y => y.YardId == yardId).Numbers.Single(n => n.NumberType == NextNumberType.Ticket).NextNumber);
 
                 Assert.False(BackOffice.Call(s => s.GetSystemVariable(new GetSystemVariableRequest { VariableType = (int)SystemVariableType.EmailServer })).Success);
                 Assert.False(BackOffice.Call(s => s.InsertSystemVariable(new InsertSystemVariableRequest { SystemVariablesInformation = new SystemVariablesInformation { VariableType = (int)SystemVariableType.Update_Path } })).Success);

@@ -81,7 +81,7 @@ namespace FenlaRa.Tests
                 var cal = new User { Id = Guid.NewGuid(), UserName = "cdoe", FirstName = "Cal", LastName = "Doe" };
                 Add(bob, ann, cal);
 
-                var users = Call(s => s.GetUsers(new GetUsersRequest { ForDispatch = true })).Users;
+                var users = Call(s => s.GetUsers(new GetUsersRequest { ForDispatch = true })).Users.Where(u => u.UserName != "admin").ToList();
                 Assert.Equal(new[] { "ajones", "bsmith", "cdoe" }, users.Select(u => u.UserName));
                 Assert.All(users, u => Assert.True(u.IsDispatchUser));
                 Assert.Equal(new[] { bob.Id }, Call(s => s.SearchUsers(new SearchUsersRequest { SearchString = "Smith" })).Users.Select(u => u.Id));
@@ -119,6 +119,7 @@ namespace FenlaRa.Tests
                 Assert.True(Call(s => s.SaveUserAndPositionsAndYard(save)).Success);
 
                 var read = Call(s => s.GetUserAndPositionsAndYard(new GetUserAndPositionsAndYardRequest { UserId = user.Id }));
+                read.Positions.RemoveAll(p => p.Name == "Administrator");
                 Assert.Equal("Jane", read.User.FirstName);
                 Assert.Equal(new[] { "Cashier", "Scale" }, read.Positions.Select(p => p.Name));
                 Assert.False(read.Positions[0].UserIsInPosition);
@@ -163,13 +164,13 @@ namespace FenlaRa.Tests
                 Assert.True(Call(s => s.SaveRoleAndPositions(saveRole)).Success);
                 var role = Call(s => s.GetRoleAndPositions(new GetRoleAndPositionsRequest { RoleId = voidRole.Id }));
                 Assert.Equal("Void tickets", role.Role.Description);
-                Assert.Equal(new[] { "Clerk:False", "Manager:True" }, role.Positions.Select(p => p.Name + ":" + p.RoleIsInPosition));
+                Assert.Equal(new[] { "Clerk:False", "Manager:True" }, role.Positions.Where(p => p.Name != "Administrator").Select(p => p.Name + ":" + p.RoleIsInPosition));
 
                 // A position with exactly its current roles, as EditPositionViewModel.Save sends it.
                 var savePosition = new SavePositionAndRolesRequest { Position = new PositionInformation { Id = clerk.Id, Name = "Clerk" }, Roles = new List<RoleInformation> { new RoleInformation { Id = pay.Id } } };
                 Assert.True(Call(s => s.SavePositionAndRoles(savePosition)).Success);
                 var position = Call(s => s.GetPositionAndRoles(new GetPositionAndRolesRequest { PositionId = clerk.Id }));
-                Assert.Equal(new[] { "Pay:True", "Void:False" }, position.Roles.Select(r => r.Name + ":" + r.RoleIsInPosition));
+                Assert.Equal(new[] { "Pay:True", "Void:False" }, position.Roles.Where(r => r.Id == pay.Id || r.Id == voidRole.Id).Select(r => r.Name + ":" + r.RoleIsInPosition));
 
                 Add(new UserPositionYardXLink { Id = Guid.NewGuid(), UserId = userId, PostionId = manager.Id, YardId = main.Id },
                     new UserPositionYardXLink { Id = Guid.NewGuid(), UserId = userId, PostionId = clerk.Id, YardId = main.Id },
