@@ -427,7 +427,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var list = tickets.Select(t =>
                 {
                     var information = new TicketInformation();
-                    Mapper.Map(t, information);
+                    CommodityRegionCopyValues(t, information);
                     return information;
                 }).ToList();
                 return new GetClosedTicketsByAccountTypeResponse { TicketInformationList = list, Success = true };
@@ -531,7 +531,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static CommodityInformation CommodityRegionToInformation(FenlaRaEntities context, Commodity commodity)
         {
             var information = new CommodityInformation();
-            Mapper.Map(commodity, information);
+            CommodityRegionCopyValues(commodity, information);
             var units = context.UnitsOfMeasures.ToList().ToDictionary(u => u.Id, u => u.Code);
             information.ScaleUnitOfMeasure = commodity.ScaleUomId.HasValue && units.ContainsKey(commodity.ScaleUomId.Value) ? units[commodity.ScaleUomId.Value] : string.Empty;
             information.MaxPriceUnitOfMeasure = commodity.MaxPriceUomId.HasValue && units.ContainsKey(commodity.MaxPriceUomId.Value) ? units[commodity.MaxPriceUomId.Value] : string.Empty;
@@ -592,7 +592,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
 
         /// <summary>
-        /// Copies the column values (not the navigation properties) of one entity to another of its type.
+        /// Copies the column values of an entity to the like-named properties of another object (an entity or a contract), leaving the
+        /// navigation properties alone so that none is loaded or shared.
         /// </summary>
         private static void CommodityRegionCopyValues(object source, object target)
         {
@@ -602,7 +603,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(Guid) || type == typeof(DateTime) || type == typeof(byte[]))
                 {
                     var targetProperty = target.GetType().GetProperty(property.Name);
-                    if (targetProperty != null && targetProperty.CanWrite) targetProperty.SetValue(target, property.GetValue(source, null), null);
+                    if (targetProperty == null || !targetProperty.CanWrite) continue;
+                    var value = property.GetValue(source, null);
+                    if (targetProperty.PropertyType.IsAssignableFrom(property.PropertyType)
+                        || (value != null && (Nullable.GetUnderlyingType(targetProperty.PropertyType) ?? targetProperty.PropertyType) == type))
+                        targetProperty.SetValue(target, value, null);
                 }
             }
         }

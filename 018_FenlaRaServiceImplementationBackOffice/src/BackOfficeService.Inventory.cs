@@ -248,7 +248,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var list = adjustments.Select(a =>
                 {
                     var information = new InventoryAdjustmentListInformation();
-                    Mapper.Map(a, information);
+                    CommodityRegionCopyValues(a, information);
                     information.InventoryName = names.ContainsKey(a.InventoryId) ? names[a.InventoryId] : string.Empty;
                     information.UserName = users.ContainsKey(a.UserId) ? users[a.UserId] : string.Empty;
                     Func<Guid?, Guid?, string> other = (adjustmentId, inventoryId) =>
@@ -488,11 +488,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var end = request.EndDate ?? DateTime.MaxValue;
+                var end = request.EndDate.HasValue ? request.EndDate.Value.Date.AddDays(1) : DateTime.MaxValue;
                 var list = new List<InventoryNegativesListInformation>();
                 foreach (var item in context.Inventories.Where(i => i.YardId == request.YardId && !i.InventoryProcessingDisabled).OrderBy(i => i.PrintDescription).ToList())
                 {
-                    var rows = InventoryRegionOrdered(context, item.Id).Where(a => a.DateOfAdjustment >= request.BeginningDate && a.DateOfAdjustment <= end).ToList();
+                    var rows = InventoryRegionOrdered(context, item.Id).Where(a => a.DateOfAdjustment >= request.BeginningDate && a.DateOfAdjustment < end).ToList();
                     var negativeLoose = rows.Where(a => a.CumulativeLoose < 0).ToList();
                     var negativeCost = rows.Where(a => a.CumulativeCost < 0).ToList();
                     if (!negativeLoose.Any() && !negativeCost.Any()) continue;
@@ -537,7 +537,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var newMonth = new DateTime(request.EndDate.Year, request.EndDate.Month, 1).AddMonths(1);
+                // the month after the one being rolled (the caller's end date is that month's last day, or the next day's midnight)
+                var newMonth = new DateTime(request.BeginningDate.Year, request.BeginningDate.Month, 1).AddMonths(1);
                 var beginning = (int)AdjustmentType.BeginningMonth;
                 var userId = InventoryRegionUser(request);
                 var items = context.Inventories.Where(i => i.YardId == request.YardId && !i.InventoryProcessingDisabled).ToList();
@@ -588,11 +589,18 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     return status;
                 };
                 var unit = rows.Select(a => a.UnitOfMeasure).LastOrDefault() ?? item.DefaultUom;
+                // sold and not yet shipped: what the open contracts of the item still order
+                var voidShipment = (int)ShipmentItemStatus.Void;
+                var open = context.ContractItems.Where(c => c.InventoryId == item.Id && c.ContractHead.VoidDate == null && !c.ContractHead.IsFinished)
+                    .Select(c => new { c.OrderWeight, c.UnitOfMeasure, Shipped = c.ShipmentItems.Where(s => s.ShipmentItemStatus != voidShipment).Sum(s => (decimal?)s.TotalNetWeight) ?? 0m }).ToList();
+                var contracts = InventoryRegionStatus(item, null, null);
+                contracts.CurrentCumulativeNet = open.Sum(c => Math.Max(0m, c.OrderWeight - c.Shipped));
+                contracts.UnitOfMeasure = open.Select(c => c.UnitOfMeasure).FirstOrDefault() ?? unit;
                 return new GetInventoryStatusResponse
                 {
                     BeginningOfMonthStatus = InventoryRegionStatus(item, before, null),
-                    InventoryMonthAdjustmentStatus = sum(new[] { AdjustmentType.Adjustment, AdjustmentType.Correction }),
-                    InventoryMonthContractStatus = sum(new[] { AdjustmentType.Movement }),
+                    InventoryMonthAdjustmentStatus = sum(new[] { AdjustmentType.Adjustment, AdjustmentType.Correction, AdjustmentType.Movement }),
+                    InventoryMonthContractStatus = contracts,
                     InventoryMonthPackStatus = sum(new[] { AdjustmentType.Pack }),
                     InventoryMonthPurchaseStatus = sum(new[] { AdjustmentType.TicketTransaction }),
                     InventoryMonthShipmentStatus = sum(new[] { AdjustmentType.Shipment }),
@@ -792,7 +800,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return adjustments.Select(a =>
             {
                 var information = new InventoryAdjustmentInformation();
-                Mapper.Map(a, information);
+                CommodityRegionCopyValues(a, information);
                 information.FromInventory = a.FromInventoryId.HasValue && names.ContainsKey(a.FromInventoryId.Value) ? names[a.FromInventoryId.Value] : string.Empty;
                 information.ToInventory = a.ToInventoryId.HasValue && names.ContainsKey(a.ToInventoryId.Value) ? names[a.ToInventoryId.Value] : string.Empty;
                 return information;
@@ -841,7 +849,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static InventoryInformation InventoryRegionToInformation(FenlaRaEntities context, Inventory item)
         {
             var information = new InventoryInformation();
-            Mapper.Map(item, information);
+            CommodityRegionCopyValues(item, information);
             var commodities = context.InventoryCommodityXLinks.Where(x => x.InventoryId == item.Id).Select(x => x.Commodity).ToList();
             information.Commodities = CommodityRegionToList(context, commodities);
             information.DefaultLocation = item.DefaultLocationId.HasValue ? context.Locations.Where(l => l.Id == item.DefaultLocationId.Value).Select(l => l.Name).FirstOrDefault() ?? string.Empty : string.Empty;

@@ -357,7 +357,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var list = transfers.Select(t =>
                 {
                     var information = new TransferSentListInformation();
-                    Mapper.Map(t, information);
+                    CommodityRegionCopyValues(t, information);
                     information.YardName = yardNames.ContainsKey(t.YardId) ? yardNames[t.YardId] : string.Empty;
                     information.ToYardName = yardNames.ContainsKey(t.ToYardId) ? yardNames[t.ToYardId] : string.Empty;
                     information.Items = context.TransferSentItems.Where(i => i.TransferSentHeadId == t.Id).ToList()
@@ -739,7 +739,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return packs.Select(p =>
             {
                 var information = new PackInformation();
-                Mapper.Map(p, information);
+                CommodityRegionCopyValues(p, information);
                 Inventory item;
                 inventories.TryGetValue(p.InventoryId, out item);
                 information.InventoryCode = item != null ? item.Code : string.Empty;

@@ -108,7 +108,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     CustomerInfo = customers.Select(c =>
                     {
                         var customer = new CustomerListInformation();
-                        Mapper.Map(c, customer);
+                        CommodityRegionCopyValues(c, customer);
                         return customer;
                     }).ToList(),
                     Success = true
