@@ -211,6 +211,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var paired = adjustments.SelectMany(a => new[] { a.FromInventoryAdjustmentId, a.ToInventoryAdjustmentId }).Where(id => id.HasValue).Select(id => id.Value).Where(id => !ids.Contains(id)).ToList();
                     adjustments.AddRange(context.InventoryAdjustments.Where(a => paired.Contains(a.Id)).ToList());
                 }
+                // the asked-for adjustment first: the caller reads a movement from it and its pair after it
+                adjustments = adjustments.OrderBy(a => a.Id == request.AdjustmentId ? 0 : 1).ToList();
                 return new GetInventoryAdjustmentResponse { InventoryAdjustments = InventoryRegionAdjustments(context, adjustments), Success = true };
             });
         }

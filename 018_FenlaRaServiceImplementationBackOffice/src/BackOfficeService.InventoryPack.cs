@@ -404,16 +404,19 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var lines = request.Inventory ?? new List<InventoryToleranceData>();
-                var total = lines.Sum(l => l.GrossWeight);
-                var offBy = request.ShipmentNetWeight - total;
-                var meets = true;
-                foreach (var group in lines.Where(l => l.InventoryId.HasValue).GroupBy(l => l.InventoryId.Value))
+                var offBy = request.ShipmentNetWeight - lines.Sum(l => l.GrossWeight);
+                // each line may be off by its inventory item's shipping tolerance (a fraction of its weight); items without one are not checked
+                decimal allowed = 0;
+                var checkedAny = false;
+                foreach (var line in lines)
                 {
-                    var item = context.Inventories.FirstOrDefault(i => i.Id == group.Key);
-                    if (item == null || item.ShippingTolerance <= 0) continue;
-                    var share = total == 0 ? 0 : group.Sum(l => l.GrossWeight) / total;
-                    if (Math.Abs(offBy * share) > group.Sum(l => l.GrossWeight) * item.ShippingTolerance / 100m) meets = false;
+                    var inventoryId = line.InventoryId ?? context.ContractItems.Where(c => c.Id == line.ContractItemId).Select(c => (Guid?)c.InventoryId).FirstOrDefault();
+                    var tolerance = inventoryId.HasValue ? context.Inventories.Where(i => i.Id == inventoryId.Value).Select(i => i.ShippingTolerance).FirstOrDefault() : 0m;
+                    if (tolerance <= 0) continue;
+                    checkedAny = true;
+                    allowed += line.GrossWeight * tolerance;
                 }
+                var meets = !checkedAny || Math.Abs(offBy) <= allowed;
                 return new CheckInventoryTolerancesResponse { MeetsTolerance = meets, ShipmentOffBy = offBy, Success = true };
             });
         }

@@ -176,6 +176,30 @@ namespace FenlaRa.Tests
         }
 
         [Fact]
+        public void PriceListIsSavedWithItsValuesAndDeletedWithThem()
+        {
+            using (new TestDatabase())
+            {
+                var zinc = Metal("ZN", 0.4m);
+                AddBasics(zinc);
+                var list = new SpecialPriceListInformation { Id = Guid.NewGuid(), Name = "Friday", YardId = YardId };
+                Func<string, decimal, SpecialPriceListValueInformation> value = (op, amount) => new SpecialPriceListValueInformation
+                    { Id = Guid.NewGuid(), CommodityId = zinc.Id, UnitOfMeasureId = PoundId, Operator = op, Amount = amount, BeginDate = DateTime.Today, EndDate = DateTime.Today, NoExpiration = true };
+                var values = new List<SpecialPriceListValueInformation> { value("*", 1.5m), value("-", 0.1m) };
+                Assert.True(BackOffice.Call(s => s.SavePriceListItem(new SavePriceListItemRequest { PriceList = list, PriceListValue = values })).Success);
+                values.RemoveAt(1);
+                BackOffice.Call(s => s.SavePriceListItem(new SavePriceListItemRequest { PriceList = list, PriceListValue = values }));
+                Assert.False(BackOffice.Call(s => s.SavePriceListItem(new SavePriceListItemRequest { PriceList = new SpecialPriceListInformation { Id = Guid.NewGuid(), Name = "friday", YardId = YardId } })).Success);
+
+                var saved = BackOffice.Call(s => s.GetPriceListItem(new GetPriceListItemRequest { Id = list.Id }));
+                Assert.Equal(0.6m, saved.PriceListValue.Single().CalculatedPrice);
+                Assert.Equal("North", saved.PriceList.YardName);
+                Assert.True(BackOffice.Call(s => s.DeletePriceList(new DeletePriceListRequest { Id = list.Id })).Success);
+                using (var context = new FenlaRaEntities()) Assert.False(context.PriceListValues.Any());
+            }
+        }
+
+        [Fact]
         public void PriceHistoryListsTheCustomersClosedTicketsButNotTheCurrentOrVoided()
         {
             using (new TestDatabase())
@@ -340,6 +364,26 @@ namespace FenlaRa.Tests
                 Assert.True(BackOffice.Call(s => s.VoidPack(new VoidPackRequest { UserId = UserId, PackId = request.Pack.Id })).Success);
                 Assert.Equal(1000m, Listed(copper.Id).TotalAvailable);
                 Assert.Equal(0m, Listed(copper.Id).TotalPacked);
+            }
+        }
+
+        [Fact]
+        public void ShipmentMeetsTheToleranceOnlyWithinTheItemsShareOfItsWeight()
+        {
+            using (new TestDatabase())
+            {
+                var steel = Item("HMS");
+                steel.ShippingTolerance = 0.02m;
+                AddBasics(steel);
+                Func<decimal, CheckInventoryTolerancesResponse> check = net => BackOffice.Call(s => s.CheckInventoryTolerances(new CheckInventoryTolerancesRequest
+                {
+                    ShipmentNetWeight = net,
+                    Inventory = new List<InventoryToleranceData> { new InventoryToleranceData { InventoryId = steel.Id, GrossWeight = 40000 } }
+                }));
+                Assert.True(check(40700).MeetsTolerance);
+                var over = check(41000);
+                Assert.False(over.MeetsTolerance);
+                Assert.Equal(1000m, over.ShipmentOffBy);
             }
         }
 
