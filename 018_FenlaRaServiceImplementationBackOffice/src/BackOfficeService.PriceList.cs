@@ -299,9 +299,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return op == "*" ? amount * scalePrice : scalePrice - amount;
         }
 
+        /// <summary>
+        /// A tier's price as the commodity editor shows it: the scale price plus the tier's add price where one is set, else its own price.
+        /// </summary>
         private static decimal PriceListRegionTierAmount(Commodity commodity, CommodityPricing tier)
         {
-            return tier.TierPrice != 0 ? tier.TierPrice : commodity.ScalePrice + tier.AddPrice;
+            return tier.AddPrice > 0 ? commodity.ScalePrice + tier.AddPrice : tier.TierPrice;
         }
 
         /// <summary>

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
+using FenlaRa.Client.BackOffice.Wpf.Models.Commodity.Models;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
 using FenlaRa.Service.Contracts.BackOffice;
 
@@ -97,6 +99,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
                         if (commodity.Success)
                         {
                             Mapper.Map(commodity.Commodity, Model);
+                            // the tier, reward and inventory rows are loaded while IsLoading is set, as their models expect
+                            foreach (var price in commodity.Commodity.PricingList) { var row = new PricingModel(this); Mapper.Map(price, row); Model.PricingCollection.Add(row); }
+                            foreach (var reward in commodity.Commodity.RewardList) { var row = new RewardModel(this); Mapper.Map(reward, row); Model.RewardsCollection.Add(row); }
+                            foreach (var link in commodity.Commodity.InventoryInfo) { var row = new InventoryCommodityDataModel(this); Mapper.Map(link, row); Model.CommodityInventoryList.Add(row); }
                         }
                         else
                         {
@@ -120,6 +126,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
         {
             var request = new SaveCommodityRequest();
             Mapper.Map(Model, request.Commodity);
+            request.Commodity.PricingList = Model.PricingCollection.Select(p => new CommodityPricingInformation { Id = p.Id, CommodityId = Model.Id, ThresholdQuantity = p.ThresholdQuantity, AddPrice = p.AddPrice, TierPrice = p.TierPrice }).ToList();
+            request.Commodity.RewardList = Model.RewardsCollection.Select(r => new CommodityRewardInformation { Id = r.Id, CommodityId = Model.Id, Points = r.Points, UomId = r.UomId, RewardLevel = r.RewardLevel, IsReward = true }).ToList();
+            request.Commodity.InventoryInfo = Model.CommodityInventoryList.Select(i => new InventoryCommodityInformation { Id = i.Id, CommodityId = Model.Id, InventoryId = i.InventoryId, CommodityPercentage = i.CommodityPercentage, CostPercentage = i.CostPercentage }).ToList();
             var response = new ServiceHelper().Call<IBackOfficeService>(service => service.SaveCommodity(request)) as SaveCommodityResponse ?? ServiceHelper.PopulateNullResponse<SaveCommodityResponse>();
             if (!response.Success)
             {
