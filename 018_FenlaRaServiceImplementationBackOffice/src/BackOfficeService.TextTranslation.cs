@@ -128,8 +128,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     context.Languages.Add(language);
                     // A new language starts with the English texts, to be translated.
                     var englishId = context.Languages.Where(l => l.Language1 == TextTranslationEnglishName).Select(l => (Guid?)l.Id).FirstOrDefault();
-                    foreach (var english in context.ApplicationTextBindingLanguageXLinks.Where(x => x.LanguageId == englishId).ToList())
-                        context.ApplicationTextBindingLanguageXLinks.Add(new ApplicationTextBindingLanguageXLink { Id = Guid.NewGuid(), LanguageId = language.Id, ApplicationTextBindingId = english.ApplicationTextBindingId, Translation = english.UserModified ? english.UserTranslation : english.Translation });
+                    context.ApplicationTextBindingLanguageXLinks.AddRange(context.ApplicationTextBindingLanguageXLinks.Where(x => x.LanguageId == englishId).ToList()
+                        .Select(english => new ApplicationTextBindingLanguageXLink { Id = Guid.NewGuid(), LanguageId = language.Id, ApplicationTextBindingId = english.ApplicationTextBindingId, Translation = english.UserModified ? english.UserTranslation : english.Translation }));
                 }
                 language.Language1 = information.Language;
                 context.SaveChanges();

@@ -267,18 +267,18 @@ namespace FenlaRa.Tests
             {
                 var english = BackOffice.Call(s => s.GetLanguages(new GetLanguagesRequest())).Languages.Single(l => l.Language == "English");
                 var spanish = new LanguageInformation { Language = "Spanish" };
-                var binding = new ApplicationTextBinding { Id = Guid.NewGuid(), BindingCode = "Close", BindingCodeEnum = "Close" };
+                var binding = new ApplicationTextBinding { Id = Guid.NewGuid(), BindingCode = "Greeting", BindingCodeEnum = "Greeting" };
                 BackOffice.Add(binding, new ApplicationTextBindingLanguageXLink { Id = Guid.NewGuid(), ApplicationTextBindingId = binding.Id, LanguageId = english.Id, Translation = "Close" });
 
                 // A new language starts from the English texts.
                 Assert.True(BackOffice.Call(s => s.SaveLanguage(new SaveLanguageRequest { Language = spanish })).Success);
                 Assert.False(BackOffice.Call(s => s.SaveLanguage(new SaveLanguageRequest { Language = new LanguageInformation { Language = "spanish" } })).Success);
-                var text = Assert.Single(BackOffice.Call(s => s.GetTextTranslation(new GetTextTranslationRequest { LanguageId = spanish.Id })).Translations);
+                var text = BackOffice.Call(s => s.GetTextTranslation(new GetTextTranslationRequest { LanguageId = spanish.Id })).Translations.Single(t => t.BindingCode == "Greeting");
                 Assert.Equal("Close", text.Text);
 
                 text.Text = "Cerrar";
                 Assert.True(BackOffice.Call(s => s.SaveTextTranslationList(new SaveTextTranslationListRequest { TranslationList = new List<ApplicationTextTranslationInformation> { text } })).Success);
-                var reread = Assert.Single(BackOffice.Call(s => s.GetTextTranslation(new GetTextTranslationRequest { LanguageId = spanish.Id })).Translations);
+                var reread = BackOffice.Call(s => s.GetTextTranslation(new GetTextTranslationRequest { LanguageId = spanish.Id })).Translations.Single(t => t.BindingCode == "Greeting");
                 Assert.Equal("Cerrar", reread.Text);
                 Assert.Equal("Close", reread.EnglishTranslation);
                 Assert.False(BackOffice.Call(s => s.GetTextTranslation(new GetTextTranslationRequest { LanguageId = Guid.NewGuid() })).Success);
