@@ -57,9 +57,9 @@ namespace FenlaRa.GeneralLedger.FlatFile.Commands
 
         private void Build()
         {
-            // Only the first payment group is exported; any later payment groups are ignored.
+            // Only the first write-off group is exported; any later write-off groups are ignored.
             var items = this.FlatFileBuyArgs.TransferGroupObjects.FirstOrDefault(
-                group => group.Type == GeneralledgerObjectType.Payment);
+                group => group.Type == GeneralledgerObjectType.WriteOff);
 
             if (items == null)
             {
@@ -126,7 +126,7 @@ namespace FenlaRa.GeneralLedger.FlatFile.Commands
             {
                 var row = new Helpers.Row(
                     this.FlatFileBuyArgs,
-                    GeneralledgerObjectType.Payment);
+                    GeneralledgerObjectType.WriteOff);
 
                 // A negative amount is written as a debit on the write-off account, and a positive
                 // one as a credit.

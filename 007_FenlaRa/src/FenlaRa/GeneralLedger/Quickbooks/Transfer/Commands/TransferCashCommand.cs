@@ -64,7 +64,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
 
             try
             {
-                group = Utilities.GetTransferObject(QuickbookArgs, GeneralledgerObjectType.Payment);
+                group = Utilities.GetTransferObject(QuickbookArgs, GeneralledgerObjectType.Cash);
                 // A missing or empty payment group leaves without creating a log element.
                 if ((group == null) || (!group.Items.Any())) return;
 

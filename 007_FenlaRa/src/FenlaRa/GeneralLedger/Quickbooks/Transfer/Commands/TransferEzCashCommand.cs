@@ -69,7 +69,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
          try
          {
 
-            groupObject = Utilities.GetTransferObject(QuickbookArgs, GeneralledgerObjectType.Cash);
+            groupObject = Utilities.GetTransferObject(QuickbookArgs, GeneralledgerObjectType.EzCash);
             // With no items, nothing is logged and no batch is created.
             if (groupObject == null || !groupObject.Items.Any()) return;
 

@@ -76,8 +76,8 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
         #region Methods
 
         /// <summary>
-        /// Only Invoice objects in the group are handled; other group types, and invoice types
-        /// outside the three cases, are skipped without a log entry.
+        /// Only Invoice objects in the group are handled; other group types are skipped without a
+        /// log entry.
         /// </summary>
         private void TransferInvoice()
         {
@@ -88,7 +88,11 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                     var invoice = (Invoice)item;
                     switch (invoice.InvoiceType)
                     {
+                        // The back office sends the kind of invoice (Regular, Purchase, Adjustment): each is added.
                         case InvoiceType.AddNew:
+                        case InvoiceType.Regular:
+                        case InvoiceType.Purchase:
+                        case InvoiceType.Adjustment:
                             AddInvoice(invoice);
                             break;
                         case InvoiceType.Update:
