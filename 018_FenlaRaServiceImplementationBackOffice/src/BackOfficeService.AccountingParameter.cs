@@ -44,12 +44,28 @@ namespace FenlaRa.Service.Implementation.BackOffice
         #region AccountingParameter Methods
         public UpdateAccountingParameterResponse UpdateAccountingParameter(UpdateAccountingParameterRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var parameter = context.AccountingParameters.FirstOrDefault(p => p.YardId == request.YardId && p.ReferenceId == request.ReferenceId);
+                if (parameter == null)
+                {
+                    parameter = new FenlaRa.MiddleTier.AccountingParameter { Id = Guid.NewGuid(), YardId = request.YardId, ReferenceId = request.ReferenceId };
+                    context.AccountingParameters.Add(parameter);
+                }
+                parameter.UserId = request.CurrentUserId;
+                parameter.Value = request.Value;
+                if (!request.BypassSave) context.SaveChanges();
+                return new UpdateAccountingParameterResponse { Success = true };
+            });
         }
 
         public GetAccountingParameterResponse GetAccountingParameter(GetAccountingParameterRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var parameter = context.AccountingParameters.FirstOrDefault(p => p.YardId == request.YardId && p.ReferenceId == request.ReferenceId);
+                return new GetAccountingParameterResponse { Success = true, HasValue = parameter != null, Value = parameter == null ? string.Empty : parameter.Value };
+            });
         }
         #endregion
     }

@@ -44,7 +44,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
         #region EZCash
         public SaveFileToServerTempResponse SaveFileToServerTemp(SaveFileToServerTempRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                if (string.IsNullOrWhiteSpace(request.FileName) || request.File == null)
+                    return new SaveFileToServerTempResponse { FailureInformation = "No file to save" };
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(request.FileName)), request.File);
+                return new SaveFileToServerTempResponse { Success = true };
+            });
         }
         #endregion
     }
