@@ -282,10 +282,16 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var result = ApVoid(context, request, request.ApLineItemsToVoid, request.ApLineId, request.ReceiptNumber, request.CashDrawerId, false,
-                    cashier =>
+                    (cashier, voidCashier) =>
                     {
                         foreach (var check in context.AccountsPayableChecks.Where(c => c.AccountsPayableCashierId == cashier.Id).ToList())
                             check.CheckStatus = (int)CheckStatus.Void;
+                        // A check voided before its transfer nets to nothing: neither the check nor its void is posted.
+                        if (!cashier.TransferredToAccounting)
+                        {
+                            cashier.TransferredToAccounting = voidCashier.TransferredToAccounting = true;
+                            cashier.DateTransferredToAccounting = voidCashier.DateTransferredToAccounting = voidCashier.PaidDate;
+                        }
                     });
                 if (result != null) return new VoidAccountPayableCheckFromApLineResponse { FailureInformation = result };
                 return new VoidAccountPayableCheckFromApLineResponse { Success = true, CurrentSession = request.CurrentSession };
@@ -453,7 +459,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var result = ApVoid(context, request, request.ApLineItemsToVoid, request.ApLineId, request.ReceiptNumber, request.CashDrawerId, false,
-                    cashier =>
+                    (cashier, voidCashier) =>
                     {
                         foreach (var card in context.AccountsPayableCreditCards.Where(c => c.AccountsPayableCashierId == cashier.Id).ToList())
                             card.Status = (int)CreditCardStatus.Void;
@@ -710,7 +716,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// Answers the failure text, or null.
         /// </summary>
         private static string ApVoid(FenlaRaEntities context, BaseRequest request, List<AccountPayableLineItemInformation> infos, Guid lineId,
-            string receiptNumber, Guid cashDrawerId, bool overrideWithCash, Action<AccountsPayableCashier> voidPayment)
+            string receiptNumber, Guid cashDrawerId, bool overrideWithCash, Action<AccountsPayableCashier, AccountsPayableCashier> voidPayment)
         {
             var ids = infos.Select(i => i.Id).ToList();
             if (!ids.Any() && lineId != Guid.Empty) ids.Add(lineId);
@@ -740,7 +746,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     line.VoidedByUserId = userId;
                     line.VoidCashierId = voidCashier.Id;
                 }
-                if (voidPayment != null) voidPayment(paid);
+                if (voidPayment != null) voidPayment(paid, voidCashier);
                 ApDrawerPayment(context, voidCashier.CashDrawerId, -ApCashOut(method, amount, whole ? paid.CashRemainderPaid : 0m));
             }
             foreach (var line in lines) ApUpdateTicketStatus(context, line.TicketHeadId, line);
