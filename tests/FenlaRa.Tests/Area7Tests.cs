@@ -14,6 +14,8 @@ using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Check;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Drawer;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.FlatFile;
+using FenlaRa.Service.Contracts.BackOffice.Information.FlatFile;
 using Xunit;
 
 namespace FenlaRa.Tests
@@ -238,6 +240,185 @@ namespace FenlaRa.Tests
                 var cash = args.Log.Root.Elements("GLObject").Single(e => (string)e.Attribute("Name") == "Cash Payments").Element("GLItem");
                 Assert.Equal("False", (string)cash.Attribute("Success"));
                 Assert.Equal("60", (string)cash.Element("Details").Attribute("Amount"));
+            }
+        }
+
+        [Fact]
+        public void DrawerCashAddedRemovedAndClosedOut()
+        {
+            using (new TestDatabase())
+            {
+                Guid cashDrawerId;
+                Setup(out cashDrawerId);
+                var drawerId = BackOffice.Call(s => s.GetDrawerList(new GetDrawerListRequest { OpenDrawerOnly = true })).DrawerList.Single().Id;
+                var transaction = Guid.NewGuid();
+                var moved = BackOffice.Call(s => s.SaveAddRemoveCash(new SaveAddRemoveCashRequest
+                {
+                    AddRemoveCash = new List<AddRemoveCashInformation>
+                    {
+                        new AddRemoveCashInformation { Id = Guid.NewGuid(), CashDrawerId = cashDrawerId, Amount = 100m, IsAdded = true, TransactionId = transaction, UserId = UserId, Date = DateTime.Now },
+                        new AddRemoveCashInformation { Id = Guid.NewGuid(), CashDrawerId = cashDrawerId, Amount = 30m, IsAdded = false, TransactionId = Guid.NewGuid(), UserId = UserId, Date = DateTime.Now }
+                    }
+                }));
+                Assert.True(moved.Success, moved.FailureInformation);
+                Assert.Equal(570m, Balance(cashDrawerId));
+
+                var denomination = new DenominationInformation { Id = Guid.NewGuid(), CurrencyId = CurrencyId, Description = "Twenty", Factor = 20m, Count = 28 };
+                var closed = BackOffice.Call(s => s.CloseOutDrawer(new CloseOutDrawerRequest
+                {
+                    CashDrawer = new CashDrawerInformation { Id = cashDrawerId }, Denominations = new List<DenominationInformation> { denomination }, CurrentUserId = UserId
+                }));
+
+                Assert.True(closed.Success, closed.FailureInformation);
+                Assert.False(BackOffice.Call(s => s.CheckCashDrawerStatus(new CheckCashDrawerStatusRequest { CashDrawerId = cashDrawerId })).IsOpen);
+                var history = BackOffice.Call(s => s.GetCashDrawerByDrawer(new GetCashDrawerByDrawerRequest { DrawerId = drawerId, StartDate = DateTime.Today, EndDate = DateTime.Today })).CashDrawerList;
+                var old = history.Single(c => c.Id == cashDrawerId);
+                Assert.Equal(-10m, old.CashOverorShort);
+                Assert.Equal(560m, history.Single(c => c.Id != cashDrawerId).BeginingBalance);
+                Assert.Equal("The drawer has already been closed", BackOffice.Call(s => s.CloseOutDrawer(new CloseOutDrawerRequest { CashDrawer = new CashDrawerInformation { Id = cashDrawerId } })).FailureInformation);
+                Assert.Equal(1, BackOffice.Call(s => s.GetAddRemoveCashTransaction(new GetAddRemoveCashTransactionRequest { TrancasctionId = transaction })).AddRemoveCash.Single().ReceiptNumber);
+            }
+        }
+
+        [Fact]
+        public void SingleUserDrawerIsHeldByOneCashier()
+        {
+            using (new TestDatabase())
+            {
+                Guid cashDrawerId;
+                Setup(out cashDrawerId);
+                var drawer = BackOffice.Call(s => s.GetDrawerList(new GetDrawerListRequest())).DrawerList.Single();
+
+                Assert.True(BackOffice.Call(s => s.ChangeDrawer(new ChangeDrawerRequest { DrawerId = drawer.Id, CashDrawerId = drawer.CashDrawerId, UserId = UserId })).Success);
+                Assert.Equal("The drawer is in use by another user",
+                    BackOffice.Call(s => s.ChangeDrawer(new ChangeDrawerRequest { DrawerId = drawer.Id, CashDrawerId = drawer.CashDrawerId, UserId = Guid.NewGuid() })).FailureInformation);
+                Assert.Equal(UserId, BackOffice.Call(s => s.GetDrawerList(new GetDrawerListRequest())).DrawerList.Single().CurrentUserId);
+                Assert.True(BackOffice.Call(s => s.GetIsDrawerCurrencyValid(new GetIsDrawerCurrencyValidRequest { DrawerId = drawer.Id, CurrencyId = CurrencyId })).IsValid);
+            }
+        }
+
+        [Fact]
+        public void AchTransferTakesEachCheckOnce()
+        {
+            using (new TestDatabase())
+            {
+                Guid cashDrawerId;
+                var customerId = Setup(out cashDrawerId);
+                var accountId = Guid.NewGuid();
+                BackOffice.Add(new CheckAccount { Id = accountId, YardId = YardId, Name = "Operating", NextNo = 100, AllowAchTransfer = true, LastUpdate = DateTime.Now });
+                Pay(Payable(customerId, 1008, 10m), PaymentMethod.Check, 7010, null, accountId);
+                Pay(Payable(customerId, 1009, 20m), PaymentMethod.Check, 7011, null, accountId);
+                var byNumber = new GetChecksForAchTransferRequest { CheckAccountId = accountId, StartCheckNumber = 100, EndCheckNumber = 100 };
+
+                var checks = BackOffice.Call(s => s.GetChecksForAchTransfer(byNumber)).Checks;
+                Assert.Equal(customerId, checks.Single().CustomerId);
+                var log = new FenlaRa.Service.Contracts.BackOffice.Information.Ach.AchTransferLogInformation { CheckAccountId = accountId, FileName = "ach.txt", TransferDate = DateTime.Now, StartCheckNumber = 100, EndCheckNumber = 100, UserId = UserId };
+                Assert.True(BackOffice.Call(s => s.SaveAchTransfer(new SaveAchTransferRequest { Checks = checks, Log = log })).Success);
+
+                Assert.Empty(BackOffice.Call(s => s.GetChecksForAchTransfer(byNumber)).Checks);
+                Assert.Equal(new[] { 101 }, BackOffice.Call(s => s.GetChecksForAchTransfer(new GetChecksForAchTransferRequest
+                {
+                    CheckAccountId = accountId, AchTransferFilter = AchTransferFilter.Date, StartDate = DateTime.Today, EndDate = DateTime.Today
+                })).Checks.Select(c => c.CheckNumber));
+                Assert.Equal("ach.txt", BackOffice.Call(s => s.GetAchTransferLastLog(new GetAchTransferLastLogsRequest { CheckAccountId = accountId })).Logs.Single().FileName);
+            }
+        }
+
+        [Fact]
+        public void FlatFileTemplateKeepsTheFieldsItIsSavedWith()
+        {
+            using (new TestDatabase())
+            {
+                var template = new FlatFileTemplateInformation { Id = Guid.NewGuid(), Name = "Buy", FlatFileType = FlatFileType.Buy };
+                template.FlatFileTemplateFieldCollection.Add(new FlatFileTemplateFieldInformation { Id = Guid.NewGuid(), Sequence = 1, Header = "Account", IsDoubleEntryAccountPlaceHolder = true });
+                template.FlatFileTemplateFieldCollection.Add(new FlatFileTemplateFieldInformation { Id = Guid.NewGuid(), Sequence = 2, Header = "Amount", IsAmount = true, DefaultValueType = FenlaRa.Service.Contracts.BackOffice.FieldType.Number });
+                Assert.True(BackOffice.Call(s => s.AddFlatFileTemplate(new AddFlatFileTemplateRequest { Information = template })).Success);
+                Assert.Equal("A template with this name already exists", BackOffice.Call(s => s.AddFlatFileTemplate(new AddFlatFileTemplateRequest { Information = template })).FailureInformation);
+
+                template.FlatFileTemplateFieldCollection.Remove(template.FlatFileTemplateFieldCollection.First());
+                template.Description = "Purchases";
+                Assert.True(BackOffice.Call(s => s.UpdateFlatFileTemplate(new UpdateFlatFileTemplateRequest { Information = template })).Success);
+
+                var saved = BackOffice.Call(s => s.GetFlatFileTemplateCollection(new GetFlatFileTemplateCollectionRequest { FlatFileType = FlatFileType.Buy })).InformationCollection.Single();
+                Assert.Equal("Purchases", saved.Description);
+                Assert.Equal(FenlaRa.Service.Contracts.BackOffice.FieldType.Number, saved.FlatFileTemplateFieldCollection.Single().DefaultValueType);
+                Assert.Empty(BackOffice.Call(s => s.GetFlatFileTemplateCollection(new GetFlatFileTemplateCollectionRequest { FlatFileType = FlatFileType.Invoice })).InformationCollection);
+            }
+        }
+
+        [Fact]
+        public void PaymentTermsGiveDueDatesByTheirRule()
+        {
+            using (new TestDatabase())
+            {
+                var terms = new[]
+                {
+                    new PaymentTerm { Id = Guid.NewGuid(), Name = "Net 10", Value = 10, Grace = 2, PaymentRule = (int)PaymentRule.Number_of_Days },
+                    new PaymentTerm { Id = Guid.NewGuid(), Name = "5th", Value = 5, PaymentRule = (int)PaymentRule.Day_of_Month },
+                    new PaymentTerm { Id = Guid.NewGuid(), Name = "EOM", PaymentRule = (int)PaymentRule.End_of_Month }
+                };
+                BackOffice.Add(terms);
+                BackOffice.Add(new Customer { Id = Guid.NewGuid(), PayTermsId = terms[2].Id });
+                Func<PaymentTerm, DateTime> due = t => BackOffice.Call(s => s.GetPaymentTermDueDate(new GetPaymentTermDueDateRequest { PaymentTermId = t.Id, StartDate = new DateTime(2024, 1, 20) })).DueDate;
+
+                Assert.Equal(new DateTime(2024, 2, 1), due(terms[0]));
+                Assert.Equal(new DateTime(2024, 2, 5), due(terms[1]));
+                Assert.Equal(new DateTime(2024, 1, 31), due(terms[2]));
+                Assert.Equal("The payment term is in use by a customer", BackOffice.Call(s => s.DeletePaymentTerm(new DeletePaymentTermRequest { Id = terms[2].Id })).FailureInformation);
+                Assert.True(BackOffice.Call(s => s.DeletePaymentTerm(new DeletePaymentTermRequest { Id = terms[1].Id })).Success);
+            }
+        }
+
+        [Fact]
+        public void PurchasesAndAdjustmentsComeFromTicketItemLogs()
+        {
+            using (new TestDatabase())
+            {
+                Guid cashDrawerId;
+                var customerId = Setup(out cashDrawerId);
+                var line = Payable(customerId, 1010, 100m);
+                var itemId = Guid.NewGuid();
+                Func<DateTime, decimal, TicketItemLog> log = (when, amount) => new TicketItemLog
+                {
+                    Id = Guid.NewGuid(), TicketHeadId = line.TicketHeadId, TicketItemId = itemId, ActionDateTime = when, ExtendedAmount = amount, ExtendedAmountInAssignedCurrency = amount, CurrencyId = CurrencyId
+                };
+                BackOffice.Add(log(DateTime.Today.AddDays(-3), 100m), log(DateTime.Today.AddHours(1), 120m));
+                var request = new GetGeneralLedgerPurchasesRequest { Parameters = TransferRange(), DefaultCurrencyId = CurrencyId };
+
+                var valid = BackOffice.Call(s => s.IsBuyTransferValid(new IsBuyTransferValidRequest { StartDate = DateTime.Today, YardId = YardId, CurrencyId = CurrencyId }));
+                Assert.False(valid.IsValid);
+                Assert.Equal(new[] { DateTime.Today.AddDays(-3) }, valid.DateCollection);
+                Assert.Empty(BackOffice.Call(s => s.GetGeneralLedgerPurchases(request)).ReportInformationList);
+                Assert.Equal(20m, BackOffice.Call(s => s.GetGeneralLedgerPurchaseAdjustments(request)).ReportInformationList.Single().TicketItemLogExtendedAmount);
+
+                Assert.True(BackOffice.Call(s => s.SetBuyTransferStatusByDateRange(new SetBuyTransferStatusByDateRangeRequest { StartDate = DateTime.Today, YardId = YardId, CurrencyId = CurrencyId, GeneralLedgerId = Guid.NewGuid() })).Success);
+                Assert.True(BackOffice.Call(s => s.IsBuyTransferValid(new IsBuyTransferValidRequest { StartDate = DateTime.Today, YardId = YardId, CurrencyId = CurrencyId })).IsValid);
+            }
+        }
+
+        [Fact]
+        public void PayablesOfACustomerLeaveOutTicketsLockedByOthers()
+        {
+            using (new TestDatabase())
+            {
+                Guid cashDrawerId;
+                var customerId = Setup(out cashDrawerId);
+                var free = Payable(customerId, 1011, 5m);
+                var locked = Payable(customerId, 1012, 6m);
+                Pay(Payable(customerId, 1013, 7m), PaymentMethod.Cash, 7012, cashDrawerId);
+                using (var context = new FenlaRaEntities())
+                {
+                    var ticket = context.TicketHeads.Single(t => t.Id == locked.TicketHeadId);
+                    ticket.TicketLockedBy = Guid.NewGuid();
+                    context.SaveChanges();
+                }
+
+                var response = BackOffice.Call(s => s.GetApLineItemsByCustomer(new GetApLineItemsByCustomerRequest { CustomerId = customerId, CurrentUserId = UserId }));
+
+                Assert.Equal(new[] { 1011L }, response.ApPayList.Select(l => l.TicketNumber));
+                Assert.Equal(new[] { locked.Id }, response.NotAcceptedList.Select(l => l.Id));
+                Assert.Single(response.LockedList);
+                Assert.Equal(5m, BackOffice.Call(s => s.GetPaymentBatchAmountTotal(new GetPaymentBatchAmountTotalRequest { ApLineItemsToPay = new List<Guid> { free.Id } })).ApLineItemsSum);
             }
         }
     }
