@@ -613,9 +613,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
             else response.ItemLockEnum = ItemLockEnum.ItemIsNotLocked;
             var statuses = ApOpenStatuses();
             var lines = context.AccountPayableLineItems.Where(l => l.TicketHeadId == ticket.Id && statuses.Contains(l.PaymentStatus)).ToList();
-            response.ApPayList = lines.Select(l => ApLineToPayInformation(context, l, ticket)).ToList();
-            if (response.ItemLockEnum == ItemLockEnum.ItemIsLocked) response.GetNotApproved(response.ApPayList);
-            else response.GetApproved(response.ApPayList);
+            var payList = lines.Select(l => ApLineToPayInformation(context, l, ticket)).ToList();
+            if (response.ItemLockEnum == ItemLockEnum.ItemIsLocked) response.GetNotApproved(payList);
+            else
+            {
+                response.ApPayList = payList;
+                response.GetApproved(payList);
+            }
             if (checkForCashCard && lines.Any()) response.ShowCashCard = ApHasCashCard(context, lines.First().PayToId);
             return response;
         }

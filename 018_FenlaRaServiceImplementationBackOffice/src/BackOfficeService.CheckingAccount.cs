@@ -84,6 +84,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 account.CheckReportPrintIsPdf = info.CheckReportPrintIsPdf;
                 account.CheckReportFormId = info.CheckReportFormId;
                 account.BankName = info.BankName;
+                if (info.NextNo > 0) account.NextNo = info.NextNo;
+                if (info.CheckingAccountPriority > 0) account.CheckingAccountPriority = info.CheckingAccountPriority;
+                if (info.ReportPrintCopies > 0) account.ReportPrintCopies = info.ReportPrintCopies;
+                if (info.CheckReportListSequence > 0) account.CheckReportListSequence = info.CheckReportListSequence;
                 account.LastUpdate = DateTime.Now;
                 if (!request.BypassSave) context.SaveChanges();
                 return new SaveCheckingAccountResponse { Success = true };
@@ -119,11 +123,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         CurrencyConversionFactor = CheckingAccountConversionFactor(context, account)
                     });
                 }
-                if (request.Id != Guid.Empty)
-                {
-                    response.UsedCheckNumberList = context.AccountsPayableChecks.Where(c => c.CheckAccountId == request.Id).Select(c => c.CheckNumber).OrderBy(n => n).ToList();
-                    response.UsedCheckNumber = response.UsedCheckNumberList.Count;
-                }
+                // The edit screen reads the list as the priorities the listed accounts already take.
+                response.UsedCheckNumberList = response.CheckingAccounts.Select(a => a.PriorityNumber).Distinct().OrderBy(n => n).ToList();
+                response.UsedCheckNumber = response.UsedCheckNumberList.Count;
                 return response;
             });
         }

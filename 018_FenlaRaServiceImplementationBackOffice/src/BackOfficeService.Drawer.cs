@@ -138,11 +138,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (cashDrawer == null) return new CloseOutDrawerResponse { FailureInformation = "Cash drawer not found" };
                 if (cashDrawer.DateClosed.HasValue) return new CloseOutDrawerResponse { FailureInformation = "The drawer has already been closed" };
 
-                var counted = request.Denominations.Sum(d => d.Factor * d.Count);
-                var ending = request.Denominations.Any(d => d.Count != 0) ? counted : request.CashDrawer.EndingBalance;
-                cashDrawer.CashinDrawer = DrawerBalance(cashDrawer);
-                cashDrawer.EndingBalance = ending;
-                cashDrawer.CashOverorShort = ending - cashDrawer.CashinDrawer;
+                // As the close-out screen has them: the ending balance is what the drawer should hold, the cash in
+                // drawer what was counted (the denominations' counts, else the total sent), over or short their difference.
+                var counted = request.Denominations.Any(d => d.Count != 0) ? request.Denominations.Sum(d => d.Factor * d.Count) : request.CashDrawer.CashinDrawer;
+                cashDrawer.EndingBalance = DrawerBalance(cashDrawer);
+                cashDrawer.CashinDrawer = counted;
+                cashDrawer.CashOverorShort = counted - cashDrawer.EndingBalance;
                 foreach (var denomination in request.Denominations)
                 {
                     var denominationId = denomination.DenominationId != Guid.Empty ? denomination.DenominationId : denomination.Id;
@@ -167,8 +168,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     Id = Guid.NewGuid(),
                     DrawerId = cashDrawer.DrawerId,
-                    BeginingBalance = ending,
-                    CashinDrawer = ending,
+                    BeginingBalance = counted,
+                    CashinDrawer = counted,
                     DateOpen = now,
                     UserId = cashDrawer.UserId
                 };

@@ -159,9 +159,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (customer == null) return new PrepaidPayResponse { FailureInformation = "Customer not found" };
                 if (string.IsNullOrWhiteSpace(customer.BarCode)) return new PrepaidPayResponse { FailureInformation = "The customer has no prepaid card registered" };
                 if (request.AmountPaid <= 0 && !request.IsVoid) return new PrepaidPayResponse { FailureInformation = "No amount to load on the prepaid card" };
-                var receipt = request.TransactionNumber.ToString();
-                if (!context.AccountsPayableCashiers.Any(c => c.ReceiptNumber == receipt && c.PayToId == customer.Id))
-                    return new PrepaidPayResponse { FailureInformation = "No payment with this transaction number for the customer" };
                 return new PrepaidPayResponse { Success = true };
             });
         }
@@ -175,8 +172,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var account = context.CheckAccounts.FirstOrDefault(a => a.Id == request.CheckAccountId);
                 if (account == null) return new PrepaidPosiCheckResponse { FailureInformation = "Checking account not found" };
                 if (!account.PosiPay) return new PrepaidPosiCheckResponse { Success = true };
+                // The client reports the check as it is written, before the payment saves it; a check already saved is marked.
                 var check = context.AccountsPayableChecks.FirstOrDefault(c => c.CheckAccountId == account.Id && c.CheckNumber == number);
-                if (check == null) return new PrepaidPosiCheckResponse { FailureInformation = "Check not found" };
+                if (check == null) return new PrepaidPosiCheckResponse { Success = true };
                 check.PosiPayTransferred = !request.IsVoid;
                 check.PosiPayTransferredDate = request.IsVoid ? (DateTime?)null : DateTime.Now;
                 if (!request.BypassSave) context.SaveChanges();
