@@ -170,6 +170,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
+                // A line not yet paid has no payment: the pay screen then voids it as unpaid.
+                if (!request.CashierId.HasValue || request.CashierId.Value == Guid.Empty)
+                    return new GetApLineItemsByCashierLineResponse { Success = true, CurrentSession = request.CurrentSession, CashierPaymentMethod = (int)PaymentMethod.None };
                 var cashier = context.AccountsPayableCashiers.FirstOrDefault(c => c.Id == request.CashierId);
                 if (cashier == null) return new GetApLineItemsByCashierLineResponse { FailureInformation = "Payment not found" };
                 var response = new GetApLineItemsByCashierLineResponse

@@ -142,7 +142,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 return new GetCheckNumberResponse
                 {
                     Success = true,
-                    InUse = inUse.Any(),
+                    InUse = inUse.Any(c => c.CheckStatus != (int)CheckStatus.Void),
                     IsVoidedCheckNumber = inUse.Any() && inUse.All(c => c.CheckStatus == (int)CheckStatus.Void),
                     NextAvailableNumber = next
                 };

@@ -158,7 +158,7 @@ namespace FenlaRa.Tests
                 Assert.True(first.Success && second.Success && voidResponse.Success);
                 Assert.Equal(500m, Balance(cashDrawerId));
                 var number = BackOffice.Call(s => s.GetCheckNumber(new GetCheckNumberRequest { CheckingAccountId = accountId, CheckNumber = 5002 }));
-                Assert.True(number.InUse && number.IsVoidedCheckNumber);
+                Assert.True(!number.InUse && number.IsVoidedCheckNumber);
                 Assert.Equal(5003, number.NextAvailableNumber);
                 var posted = BackOffice.Call(s => s.GetCheckPayments(new GetCheckPaymentsRequest { Parameters = TransferRange(), DefaultCurrencyId = CurrencyId })).ReportInformationList;
                 Assert.Equal(new[] { 5001 }, posted.Select(r => r.CheckNumber));
