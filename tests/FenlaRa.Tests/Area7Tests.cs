@@ -421,5 +421,57 @@ namespace FenlaRa.Tests
                 Assert.Equal(5m, BackOffice.Call(s => s.GetPaymentBatchAmountTotal(new GetPaymentBatchAmountTotalRequest { ApLineItemsToPay = new List<Guid> { free.Id } })).ApLineItemsSum);
             }
         }
+
+        [Fact]
+        public void InvoiceReachesTheQuickBooksStandInAsANewInvoice()
+        {
+            using (new TestDatabase())
+            {
+                Guid cashDrawerId;
+                var customerId = Setup(out cashDrawerId);
+                var invoiceId = Guid.NewGuid();
+                var shipmentId = Guid.NewGuid();
+                BackOffice.Add(
+                    new InvoiceHead { Id = invoiceId, InvoiceNumber = 3001, CustomerId = customerId, YardId = YardId, CurrencyId = CurrencyId, InvoiceDate = DateTime.Now, DateCreated = DateTime.Now, CurrencyFactor = 1 },
+                    new ShipmentHead { Id = shipmentId, InvoiceHeadId = invoiceId, YardId = YardId, DateCreated = DateTime.Now },
+                    new ShipmentItem { Id = Guid.NewGuid(), ShipmentHeadId = shipmentId, Description = "HMS", ExtendedAmount = 2500m, TotalNetWeight = 20000m, DateCreated = DateTime.Now });
+                var request = new GetGeneralLedgerInvoiceRequest { StartDate = DateTime.Today, EndDate = DateTime.Today, YardId = YardId, CurrencyId = CurrencyId };
+
+                var found = BackOffice.Call(s => s.GetGeneralLedgerInvoice(request)).GeneralLedgerInvoiceInformationList.Single();
+                Assert.Equal(FenlaRa.Service.Contracts.BackOffice.InvoiceType.Regular, found.InvoiceType);
+                Assert.Equal(2500m, found.ShipmentItemInformationList.Single().ExtendedAmount);
+
+                // As the client's invoice screen maps it: a Regular invoice stays Regular.
+                var invoice = new Invoice { Id = found.Id, InvoiceNumber = "3001", InvoiceTo = "Joe's Scrap", Date = found.InvoiceDate, CurrencyFactor = 1, InvoiceType = FenlaRa.GeneralLedger.Objects.Enumerations.InvoiceType.Regular, AccountsReceivableAccount = "1200" };
+                invoice.Items.Add(new InvoiceItem { Id = Guid.NewGuid(), Item = "HMS", Amount = 2500m });
+                var args = new QuickbookArgs
+                {
+                    CommandName = "InvoiceTransferCommand", GeneralLedgerFileName = "FenlaRa.GeneralLedger.Quickbooks.dll", Log = XmlHelper.CreateXml("Log"),
+                    ClassCode = "", ReferenceNumber = "R3", TransferGroupObjects = new List<GeneralLedgerGroupObject> { invoice }
+                };
+                new CommandParser(GetCommands.AllAvailable()).ParseCommand(args).Execute();
+
+                Assert.Equal("Regular", (string)args.Log.Root.Element("Invoice").Attribute("Type"));
+                Assert.True(BackOffice.Call(s => s.SetGeneralLedgerInvoiceTransfer(new SetGeneralLedgerInvoiceTransferRequest { InvoiceId = invoiceId, IsTransfered = true, TransferedDate = DateTime.Now })).Success);
+                Assert.Empty(BackOffice.Call(s => s.GetGeneralLedgerInvoice(request)).GeneralLedgerInvoiceInformationList);
+            }
+        }
+
+        [Fact]
+        public void ARowStillReferencedCannotBeDeleted()
+        {
+            using (new TestDatabase())
+            {
+                var used = Guid.NewGuid();
+                var free = Guid.NewGuid();
+                BackOffice.Add(new UserDefinedListValue { Id = used, CodeValue = "1010" }, new UserDefinedListValue { Id = free, CodeValue = "1020" },
+                    new CheckAccount { Id = Guid.NewGuid(), Name = "Operating", GlAccountUdlvId = used, LastUpdate = DateTime.Now });
+                Func<Guid, bool> deletable = id => BackOffice.Call(s => s.IsForeignKeyAbleToBeDeleted(new IsForeignKeyAbleToBeDeletedRequest { Id = id, TableName = "UserDefinedListValue" })).IsValid;
+
+                Assert.False(deletable(used));
+                Assert.True(deletable(free));
+                Assert.Equal("Unknown table Nothing", BackOffice.Call(s => s.IsForeignKeyAbleToBeDeleted(new IsForeignKeyAbleToBeDeletedRequest { Id = free, TableName = "Nothing" })).FailureInformation);
+            }
+        }
     }
 }
