@@ -208,6 +208,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         line = new AccountPayableLineItem { Id = info.Id };
                         context.AccountPayableLineItems.Add(line);
                     }
+                    // A paid or voided line is changed only by paying and voiding, which keep its payment records.
+                    else if (line.PaymentStatus == (int)PaymentStatus.Paid || line.PaymentStatus == (int)PaymentStatus.Void) continue;
                     ApInformationToLine(context, info, line);
                 }
                 if (!request.BypassSave) context.SaveChanges();
