@@ -313,6 +313,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         .Select(l => new AccountPayableLineItemInformation { Id = l.Id }).ToList();
                 var result = ApVoid(context, reqeust, lines, Guid.Empty, reqeust.ReceiptNumber.ToString(), reqeust.CashDrawerId, reqeust.OverridePaymethodWithCash, null);
                 if (result != null) return new VoidAccountPayableAndCashierResponse { FailureInformation = result };
+                // A voucher partly dispensed before its void: the cashier collects the dispensed part into the drawer.
+                if (reqeust.EzCashPartialPaid && reqeust.InitialAmount > reqeust.AvailableAmount)
+                {
+                    ApDrawerPayment(context, reqeust.CashDrawerId, -(reqeust.InitialAmount - reqeust.AvailableAmount));
+                    if (!reqeust.BypassSave) context.SaveChanges();
+                }
                 return new VoidAccountPayableAndCashierResponse { Success = true, CurrentSession = reqeust.CurrentSession };
             });
         }
