@@ -544,7 +544,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var property = context.GenericProperties.FirstOrDefault(p => p.YardId == request.YardId && p.ReferenceId == request.ReferenceId);
-                if (property == null) return new GetGenericPropertiesResponse { FailureInformation = "No properties saved" };
+                // Nothing saved yet is no failure: the screens then keep their own defaults.
+                if (property == null) return new GetGenericPropertiesResponse { Success = true };
                 return new GetGenericPropertiesResponse
                 {
                     Success = true,
