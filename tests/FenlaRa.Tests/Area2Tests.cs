@@ -230,12 +230,14 @@ namespace FenlaRa.Tests
                 Assert.Equal(6.5m, tax.TaxPercent);
                 Assert.Equal("North", tax.Yard);
                 Assert.Equal("State tax", BackOffice.Call(s => s.GetTaxTypes(new GetTaxTypesRequest { IncludeRelatedTaxes = true })).SalesTaxTypes.Single().RelatedTaxes.Single().TaxName);
-                using (var context = new FenlaRaEntities())
-                {
-                    Assert.True(context.GeneralOptions.Single(g => g.YardId == yardId).AllowDecimal);
-                    Assert.True(context.PaymentOptions.Single(p => p.YardId == yardId).AllowCashPay);
-                    Assert.Equal(yardId, context.DefaultYardGeneralOptionsXLinks.Single().DefaultYardId);
-                }
+                // Read back as the client's YardOptions loads a yard, with its licence list: no module is licensed without a key.
+                var options = BackOffice.Call(s => s.GetOptionsItem(new GetOptionsItemRequest { YardId = yardId }));
+                Assert.True(options.Success, options.FailureInformation);
+                Assert.True(options.GeneralOptions.AllowDecimal);
+                Assert.True(options.PaymentOptions.AllowCashPay);
+                Assert.Equal(new[] { yardId }, options.GeneralOptions.DefaultYards);
+                Assert.NotEmpty(options.LicenseResponse.LicenseList);
+                Assert.All(options.LicenseResponse.LicenseList, l => Assert.False(l.HasLicense));
                 // A tax type that a tax uses is not removed.
                 Assert.False(BackOffice.Call(s => s.SaveTaxTypes(new SaveTaxTypesRequest())).Success);
             }
