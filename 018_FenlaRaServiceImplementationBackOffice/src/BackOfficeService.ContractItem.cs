@@ -44,7 +44,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
         #region ContractItem
         public GetContractItemCollectionResponse GetContractItemCollection(GetContractItemCollectionRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var response = new GetContractItemCollectionResponse { Success = true };
+                var contract = context.ContractHeads.FirstOrDefault(c => c.Id == request.ContractHeadId);
+                if (contract == null) return new GetContractItemCollectionResponse { FailureInformation = "Contract not found" };
+                foreach (var item in ShippingContractInfo(context, contract, false).ContractItems) response.InformationCollection.Add(item);
+                return response;
+            });
         }
         #endregion
     }
