@@ -757,7 +757,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     invoice.AmountDue = invoice.MerchandiseAmount + taxTotal;
                     invoice.InvoiceNumber = request.InvoiceNumber;
                     var preview = new CreateInvoiceFromShipmentsResponse { Success = true };
-                    preview.PreviewInvoice.AddRange(InvoicePrintRows(context, invoice, shipments, request.InvoiceOnMillWeights, taxTotal));
+                    preview.PreviewInvoice = InvoicePrintRows(context, invoice, shipments, request.InvoiceOnMillWeights, taxTotal);
                     return preview;
                 }
                 invoice.InvoiceNumber = request.InvoiceNumber != 0 ? request.InvoiceNumber
@@ -1052,7 +1052,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (!request.BypassSave) context.SaveChanges();
                 var response = new SaveMobilePackListResponse { Success = true };
                 var contract = context.ContractHeads.First(c => c.Id == packList.ContractHeadId);
-                response.AvailableItems.AddRange(ShippingContractInfo(context, contract, false).ContractItems.Where(i => i.ContractItemStatus != (int)ContractItemStatus.Void));
+                response.AvailableItems = ShippingContractInfo(context, contract, false).ContractItems.Where(i => i.ContractItemStatus != (int)ContractItemStatus.Void).ToList();
                 return response;
             });
         }
@@ -1488,7 +1488,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 ContractItemStatus = (int)ContractItemStatus.New,
                 RecoveryPercentage = 100,
                 DateCreated = DateTime.Now,
-                Sequence = (context.ContractItems.Where(i => i.ContractHeadId == contract.Id).Select(i => (int?)i.Sequence).Max() ?? 0) + 1
+                Sequence = ContractNextSequence(context, contract.Id)
             };
             context.ContractItems.Add(item);
             return item;

@@ -211,12 +211,21 @@ namespace FenlaRa.Service.Implementation.BackOffice
             if (item == null)
             {
                 item = new ContractItem { Id = information.Id == Guid.Empty ? Guid.NewGuid() : information.Id, DateCreated = DateTime.Now };
+                if (information.Sequence == 0) information.Sequence = ContractNextSequence(context, information.ContractHeadId);
                 context.ContractItems.Add(item);
-                if (information.Sequence == 0)
-                    information.Sequence = (context.ContractItems.Where(i => i.ContractHeadId == information.ContractHeadId).Select(i => (int?)i.Sequence).Max() ?? 0) + 1;
             }
             ShippingCopy(information, item, "Id", "DateCreated");
             return item;
+        }
+
+        /// <summary>
+        /// The sequence after the highest of a contract's items, saved or about to be.
+        /// </summary>
+        private static int ContractNextSequence(FenlaRaEntities context, Guid contractId)
+        {
+            var saved = context.ContractItems.Where(i => i.ContractHeadId == contractId).Select(i => (int?)i.Sequence).Max() ?? 0;
+            var added = context.ContractItems.Local.Where(i => i.ContractHeadId == contractId).Select(i => (int?)i.Sequence).Max() ?? 0;
+            return Math.Max(saved, added) + 1;
         }
         #endregion
     }
