@@ -73,7 +73,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 ShippingCopy(information, container, "Id", "DateCreated");
                 if (container.ContainerNumber == 0)
                     container.ContainerNumber = ShippingNextNumber(context, container.YardId, NextNumberType.Container, context.Containers.Select(c => (long?)c.ContainerNumber).Max() ?? 0);
-                container.NetWeight = container.GrossWeight - container.TareWeight;
+                if (container.GrossWeight != 0 || container.TareWeight != 0) container.NetWeight = container.GrossWeight - container.TareWeight;
                 if (container.ContainerStatus == (int)ContainerStatus.Closed && container.DateClosed == null) container.DateClosed = DateTime.Now;
                 if (container.ContainerStatus == (int)ContainerStatus.Void && !wasVoid)
                 {

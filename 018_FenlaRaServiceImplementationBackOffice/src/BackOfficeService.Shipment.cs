@@ -274,8 +274,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     : ShippingNextNumber(context, shipment.YardId, NextNumberType.Shipment, context.ShipmentHeads.Select(s => (long?)s.ShipmentNumber).Max() ?? 0);
                 if (string.IsNullOrEmpty(shipment.InternalShipmentNumber)) shipment.InternalShipmentNumber = shipment.ShipmentNumber.ToString();
             }
-            shipment.NetWeight = shipment.GrossWeight - shipment.TareWeight;
-            shipment.ScaleNetWeight = shipment.ScaleGrossWeight - shipment.ScaleTareWeight;
+            if (shipment.GrossWeight != 0 || shipment.TareWeight != 0) shipment.NetWeight = shipment.GrossWeight - shipment.TareWeight;
+            if (shipment.ScaleGrossWeight != 0 || shipment.ScaleTareWeight != 0) shipment.ScaleNetWeight = shipment.ScaleGrossWeight - shipment.ScaleTareWeight;
             var status = (ShipmentStatus)shipment.ShipmentStatus;
             if ((status == ShipmentStatus.Closed || status == ShipmentStatus.Shipped) && shipment.DateShipped == null) shipment.DateShipped = DateTime.Now;
             if (status == ShipmentStatus.Void && !wasVoid)
@@ -335,7 +335,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 context.ShipmentItems.Add(item);
             }
             ShippingCopy(information, item, "Id", "DateCreated");
-            item.TotalNetWeight = item.TotalGrossWeight - item.TotalTareWeight;
+            if (item.TotalGrossWeight != 0 || item.TotalTareWeight != 0) item.TotalNetWeight = item.TotalGrossWeight - item.TotalTareWeight;
             if (item.MillGrossWeight != 0 || item.MillTareWeight != 0) item.MillNetWeight = item.MillGrossWeight - item.MillTareWeight;
             return item;
         }

@@ -1291,7 +1291,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             }
             else if (!string.IsNullOrEmpty(information.InternalTransferNumber) && string.IsNullOrEmpty(transfer.InternalTransferNumber))
                 transfer.InternalTransferNumber = information.InternalTransferNumber;
-            transfer.NetWeight = transfer.GrossWeight - transfer.TareWeight;
+            if (transfer.GrossWeight != 0 || transfer.TareWeight != 0) transfer.NetWeight = transfer.GrossWeight - transfer.TareWeight;
             var status = (TransferSentStatus)transfer.TransferStatus;
             if ((status == TransferSentStatus.Closed || status == TransferSentStatus.Sent || status == TransferSentStatus.Shipped) && transfer.DateShipped == null) transfer.DateShipped = DateTime.Now;
             if (status == TransferSentStatus.Void && !wasVoid)
@@ -1314,7 +1314,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 context.TransferSentItems.Add(item);
             }
             ShippingCopy(information, item, "Id", "DateCreated");
-            item.NetWeight = item.GrossWeight - item.TareWeight;
+            if (item.GrossWeight != 0 || item.TareWeight != 0) item.NetWeight = item.GrossWeight - item.TareWeight;
             return item;
         }
 

@@ -106,7 +106,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             if (received.DateDelivered == DateTime.MinValue) received.DateDelivered = DateTime.Now;
             received.TransferNumber = sent.TransferNumber;
             if (string.IsNullOrEmpty(received.InternalTransferNumber)) received.InternalTransferNumber = sent.InternalTransferNumber;
-            received.NetWeight = received.GrossWeight - received.TareWeight;
+            if (received.GrossWeight != 0 || received.TareWeight != 0) received.NetWeight = received.GrossWeight - received.TareWeight;
             var isReceived = received.TransferReceivedStatus == (int)TransferReceivedStatus.Received;
             foreach (var itemInformation in information.Items ?? new List<TransferReceivedItemInformation>())
             {
@@ -118,7 +118,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 }
                 ShippingCopy(itemInformation, item, "Id", "DateCreated");
                 item.TransferReceivedHeadId = received.Id;
-                item.NetWeight = item.GrossWeight - item.TareWeight;
+                if (item.GrossWeight != 0 || item.TareWeight != 0) item.NetWeight = item.GrossWeight - item.TareWeight;
                 if (isReceived && item.PackId != null && item.ItemStatus != (int)TransferItemStatus.Void)
                 {
                     var pack = context.Packs.FirstOrDefault(p => p.Id == item.PackId);
