@@ -125,6 +125,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     case ContractNumberFilter.Shipment:
                         query = query.Where(c => context.ShipmentHeads.Any(s => s.ContractHeadId == c.Id && (s.ShipmentNumber == number || s.InternalShipmentNumber == text)));
                         break;
+                    case ContractNumberFilter.Packing_List:
+                        query = query.Where(c => context.PackListHeads.Any(p => p.ContractHeadId == c.Id && p.PackListNumber == number));
+                        break;
+                    case ContractNumberFilter.Inventory_Tag:
+                        var packIds = context.Packs.Where(p => p.TagNumber == number || p.InternalPackNumber == text).Select(p => p.Id);
+                        query = query.Where(c => context.PackListHeads.Any(h => h.ContractHeadId == c.Id && context.PackListItems.Any(i => i.PackListHeadId == h.Id && packIds.Contains(i.PackId))));
+                        break;
                     default:
                         query = ContractSearchQuery(context, query, text);
                         break;
