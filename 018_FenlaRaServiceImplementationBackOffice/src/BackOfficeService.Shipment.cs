@@ -270,9 +270,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
             ShippingCopy(information, shipment, "Id", "DateCreated", "CreatedByUserId", "ShipmentNumber", "InvoiceHeadId", "ShipmentLockedByUserId", "ShipmentLockedOn", "ShipmentLockedWorkstation", "VoidDate", "VoidedByUserId");
             if (shipment.ShipmentNumber == 0)
             {
-                shipment.ShipmentNumber = information.ShipmentNumber != 0 ? information.ShipmentNumber
-                    : ShippingNextNumber(context, shipment.YardId, NextNumberType.Shipment, context.ShipmentHeads.Select(s => (long?)s.ShipmentNumber).Max() ?? 0);
-                if (string.IsNullOrEmpty(shipment.InternalShipmentNumber)) shipment.InternalShipmentNumber = shipment.ShipmentNumber.ToString();
+                if (information.ShipmentNumber != 0) shipment.ShipmentNumber = information.ShipmentNumber;
+                else
+                {
+                    shipment.ShipmentNumber = ShippingNextNumber(context, shipment.YardId, NextNumberType.Shipment, context.ShipmentHeads.Select(s => (long?)s.ShipmentNumber).Max() ?? 0);
+                    var yard = context.Yards.FirstOrDefault(y => y.Id == shipment.YardId);
+                    shipment.InternalShipmentNumber = (yard == null || yard.CustomerNumberPrefix == null ? string.Empty : yard.CustomerNumberPrefix.Trim()) + shipment.ShipmentNumber;
+                }
             }
             if (shipment.GrossWeight != 0 || shipment.TareWeight != 0) shipment.NetWeight = shipment.GrossWeight - shipment.TareWeight;
             if (shipment.ScaleGrossWeight != 0 || shipment.ScaleTareWeight != 0) shipment.ScaleNetWeight = shipment.ScaleGrossWeight - shipment.ScaleTareWeight;

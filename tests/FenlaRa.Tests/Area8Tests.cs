@@ -75,6 +75,7 @@ namespace FenlaRa.Tests
                 Assert.Equal("N1", invoice.InternalInvoiceNumber);                 // the yard's prefix, trimmed
                 Assert.Equal((int)ShipmentStatus.Billed, loaded.Shipments.Single().ShipmentStatus);
                 Assert.Equal(21000m, loaded.Shipments.Single().NetWeight);
+                Assert.Equal("N1", loaded.Shipments.Single().InternalShipmentNumber);
 
                 var again = BackOffice.Call(s => s.CreateInvoiceFromShipments(new CreateInvoiceFromShipmentsRequest { ShipmentIdList = new List<Guid> { shipment.Id } }));
                 Assert.False(again.Success);
