@@ -115,7 +115,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             ShippingCopy(information, packList, "Id", "DateCreated", "CreatedByUserId", "PackListNumber", "LockedByUserId", "LockedOn", "LockedWorkstation");
             if (packList.PackListNumber == 0)
             {
-                var yardId = context.ContractHeads.Where(c => c.Id == packList.ContractHeadId).Select(c => (Guid?)c.YardId).FirstOrDefault();
+                var contract = context.ContractHeads.Find(packList.ContractHeadId);
+                var yardId = contract == null ? (Guid?)null : contract.YardId;
                 packList.PackListNumber = information.PackListNumber != 0 ? information.PackListNumber
                     : ShippingNextNumber(context, yardId, NextNumberType.PackingList, context.PackListHeads.Select(p => (long?)p.PackListNumber).Max() ?? 0);
             }

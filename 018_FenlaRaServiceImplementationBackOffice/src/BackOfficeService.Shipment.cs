@@ -322,10 +322,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static void ShipmentSetPackList(FenlaRaEntities context, Guid packListId, PackListStatus listStatus, PackStatus packStatus)
         {
-            var packList = context.PackListHeads.FirstOrDefault(p => p.Id == packListId);
+            var packList = context.PackListHeads.Find(packListId);
             if (packList == null || packList.PackListStatus == (int)PackListStatus.Void) return;
             packList.PackListStatus = (int)listStatus;
-            var packIds = context.PackListItems.Where(i => i.PackListHeadId == packListId).Select(i => i.PackId).ToList();
+            context.PackListItems.Where(i => i.PackListHeadId == packListId).ToList();
+            var packIds = context.PackListItems.Local.Where(i => i.PackListHeadId == packListId).Select(i => i.PackId).ToList();
             foreach (var pack in context.Packs.Where(p => packIds.Contains(p.Id)).ToList())
                 if (pack.PackStatus != (int)PackStatus.Void) pack.PackStatus = (int)packStatus;
         }

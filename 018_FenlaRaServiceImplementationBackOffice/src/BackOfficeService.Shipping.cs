@@ -1404,7 +1404,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (packList != null)
                 {
                     packList.ContractHeadId = contract.Id;
-                    var moved = context.ShipmentItems.Local.Where(i => i.ShipmentHeadId == shipment.Id).ToList();
                     foreach (var item in context.PackListItems.Where(i => i.PackListHeadId == packList.Id).ToList())
                     {
                         var inventoryId = context.Packs.Where(p => p.Id == item.PackId).Select(p => p.InventoryId).FirstOrDefault();

@@ -113,6 +113,35 @@ namespace FenlaRa.Tests
         }
 
         [Fact]
+        public void SpotContractFromTheWizardIsSavedAndVoided()
+        {
+            using (new TestDatabase())
+            {
+                AddBasics();
+                var pack = NewPack(901, Steel, 3000);
+                BackOffice.Add(pack);
+                var contract = NewContract(NewItem(Steel, 0.10m));
+                contract.YardId = Guid.Empty;
+                var packList = new PackListHeadInformation { ContractHeadId = contract.Id };
+                packList.Items.Add(new PackListItemInformation { PackId = pack.Id, ContractItemId = contract.ContractItems[0].Id, Units = 1 });
+                var shipment = NewShipment(contract, 3000);
+                var saved = BackOffice.Call(s => s.SaveSpotContract(new SaveSpotContractRequest { Contract = contract, PackList = packList, Shipment = shipment, YardId = YardA }));
+                Assert.True(saved.Success, saved.FailureInformation);
+                Assert.Equal(new long[] { 1, 1, 1 }, new[] { saved.ContractNumber, saved.PackListNumber, saved.ShipmentNumber });
+                Assert.Equal(YardA, BackOffice.Call(s => s.GetContract(new GetContractRequest { Id = contract.Id, HeaderOnly = true })).Contract.YardId);
+                Assert.Equal((int)PackStatus.Manifest, BackOffice.Call(s => s.GetPacksByContractItem(new GetPacksByContractItemRequest { PackListId = packList.Id, ContractItemIds = new List<Guid> { contract.ContractItems[0].Id } })).ExistingPacks.Single().PackStatus);
+                Assert.Equal("The contract item has been shipped and cannot be voided", BackOffice.Call(s => s.VoidContractItem(new FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Shipping.VoidContractItemRequest { ContractItemId = contract.ContractItems[0].Id })).FailureInformation);
+
+                Assert.True(BackOffice.Call(s => s.VoidSpotContract(new VoidSpotContractRequest { ContractId = contract.Id, VoidReason = new VoidReasonInformation { Description = "Cancelled" } })).Success);
+                var voided = BackOffice.Call(s => s.GetContract(new GetContractRequest { Id = contract.Id }));
+                Assert.Equal((int)ContractStatus.Void, voided.Contract.ContractStatus);
+                Assert.Equal((int)ShipmentStatus.Void, voided.Shipments.Single().ShipmentStatus);
+                Assert.Equal((int)PackListStatus.Void, voided.PackLists.Single().PackListStatus);
+                Assert.Equal(new long[] { 901 }, BackOffice.Call(s => s.GetPacksByContractItem(new GetPacksByContractItemRequest { PackListId = Guid.NewGuid(), ContractItemIds = new List<Guid> { contract.ContractItems[0].Id } })).AvailablePacks.Select(p => p.TagNumber));
+            }
+        }
+
+        [Fact]
         public void BookingsAreSavedListedAndSearched()
         {
             using (new TestDatabase())
