@@ -1118,6 +1118,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                                where ci.InventoryId == inventory.Id && ci.ContractItemStatus != voidedItem && !c.IsFinished && c.ContractStatus != closedContract && c.ContractStatus != voidedContract
                                select ci.Id).ToList();
                 var committed = ShippingMenuItemList(context, context.ContractItems.Where(ci => ordered.Contains(ci.Id)).ToList()).Sum(i => Math.Max(i.OrderWeight - i.ShippedWeight, 0));
+                var end = (request.CurrentDate == DateTime.MinValue ? DateTime.Today : request.CurrentDate.Date).AddDays(1);
+                var voidedAdjustment = (int)AdjustmentStatus.Void;
+                var latest = context.InventoryAdjustments.Where(a => a.InventoryId == inventory.Id && a.VoidDate == null && a.AdjustmentStatus != voidedAdjustment && a.DateOfAdjustment < end)
+                    .OrderByDescending(a => a.DateOfAdjustment).ThenByDescending(a => a.EntryDate).ThenByDescending(a => a.TransactionNumber).FirstOrDefault();
                 var information = new InventoryShippingMenuInformation
                 {
                     InventoryId = inventory.Id,
@@ -1125,9 +1129,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     PrintDescription = inventory.PrintDescription,
                     AverageCost = inventory.AverageCost,
                     UnitOfMeasure = string.IsNullOrEmpty(request.DisplayUom) ? inventory.DefaultUom : request.DisplayUom,
-                    CurrentCumulativePack = onHand.Sum(p => p.NetWeight),
-                    CurrentCumulativeNet = onHand.Sum(p => p.NetWeight),
-                    CurrentCumulativeCost = onHand.Sum(p => p.Cost),
+                    CurrentCumulativeLoose = latest == null ? 0 : latest.CumulativeLoose,
+                    CurrentCumulativePack = latest == null ? onHand.Sum(p => p.NetWeight) : latest.CumulativePack,
+                    CurrentCumulativeNet = latest == null ? onHand.Sum(p => p.NetWeight) : latest.CumulativeNet,
+                    CurrentCumulativeCost = latest == null ? onHand.Sum(p => p.Cost) : latest.CumulativeCost,
                     CurrentCommittedToContract = committed,
                     HeldPackCount = packs.Count(p => p.PackStatus == (int)PackStatus.Held),
                     ManifestPackCount = packs.Count(p => p.PackStatus == (int)PackStatus.Manifest),

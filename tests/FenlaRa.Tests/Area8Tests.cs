@@ -256,6 +256,28 @@ namespace FenlaRa.Tests
         }
 
         [Fact]
+        public void ShippingMenuShowsInventoryTotalsAndWhatContractsStillNeed()
+        {
+            using (new TestDatabase())
+            {
+                AddBasics();
+                Func<DateTime, decimal, DateTime?, InventoryAdjustment> adjustment = (day, loose, voided) => new InventoryAdjustment
+                    { Id = Guid.NewGuid(), InventoryId = Steel, DateOfAdjustment = day, EntryDate = day, CumulativeLoose = loose, CumulativePack = 2000, CumulativeNet = loose + 2000, VoidDate = voided };
+                BackOffice.Add(adjustment(DateTime.Today.AddDays(-3), 5000, null), adjustment(DateTime.Today.AddDays(-1), 7000, null), adjustment(DateTime.Today, 9000, DateTime.Today),
+                    NewPack(1001, Steel, 1000), NewPack(1002, Steel, 1000, PackStatus.Held));
+                var contract = NewContract(NewItem(Steel, 0.10m));
+                BackOffice.Call(s => s.SaveContract(new SaveContractRequest { Contract = contract }));
+                BackOffice.Call(s => s.SaveShipment(new SaveShipmentRequest { Shipment = NewShipment(contract, 10000) }));
+
+                var menu = BackOffice.Call(s => s.GetInventoryForShippingMenu(new GetInventoryForShippingMenuRequest { Id = Steel, CurrentDate = DateTime.Today })).InventoryItem;
+                Assert.Equal(7000m, menu.CurrentCumulativeLoose);           // the latest adjustment that is not void
+                Assert.Equal(9000m, menu.CurrentCumulativeNet);
+                Assert.Equal(30000m, menu.CurrentCommittedToContract);      // ordered 40000, shipped 10000
+                Assert.Equal(new[] { 1, 1 }, new[] { menu.ClosedPackCount, menu.HeldPackCount });
+            }
+        }
+
+        [Fact]
         public void TransferIsSentAndReceived()
         {
             using (new TestDatabase())
