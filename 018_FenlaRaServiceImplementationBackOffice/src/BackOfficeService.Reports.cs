@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using CODE.Framework.Core.Utilities;
 using FenlaRa.MiddleTier;
+using FenlaRa.Service.Contracts.BackOffice.Information;
+using FenlaRa.Service.Contracts.BackOffice.Information.Report;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.AccountingParameter;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Check;
