@@ -93,7 +93,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     ? ViewControllerCheckSourcesOf(context, request, yardIds)
                     : ViewControllerTicketSourcesOf(context, request, yardIds, response);
                 var fixedLength = template.IsFixedLength || request.OutputType == SelectionOutputType.TextWithFixedFields;
-                response.ReportRows.Add(string.Join(",", links.Select(l => ViewControllerCell(l.Header ?? (l.ReportFieldId.HasValue && fields.ContainsKey(l.ReportFieldId.Value) ? fields[l.ReportFieldId.Value].Description : l.StaticName), l, fixedLength))));
+                response.ReportRows.Add(string.Join(",", links.Select(l => ViewControllerCell(l.Header ?? (l.ReportFieldId.HasValue && fields.ContainsKey(l.ReportFieldId.Value) ? fields[l.ReportFieldId.Value].Description : l.StaticName), l, false))));
                 var root = new System.Xml.Linq.XElement(ViewControllerXmlName(string.IsNullOrEmpty(request.ReportBaseXPath) ? template.ReportBaseXPath : request.ReportBaseXPath, "Report"));
                 foreach (var source in sources)
                 {

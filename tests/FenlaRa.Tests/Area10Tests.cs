@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using FenlaRa.MiddleTier;
+using FenlaRa.Service.Contracts.BackOffice;
+using FenlaRa.Service.Contracts.BackOffice.Information;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.SqLite;
+using FenlaRa.SqLite.Helpers;
+using Xunit;
+
+namespace FenlaRa.Tests
+{
+    /// <summary>Area 10: reports, their definitions, parameters, tags and templates, and government report templates.</summary>
+    public class Area10Tests
+    {
+        private static readonly Guid YardId = Guid.NewGuid();
+        private static readonly Guid UserId = Guid.NewGuid();
+        private static readonly Guid SellerId = Guid.NewGuid();
+        private static readonly Guid PayToId = Guid.NewGuid();
+        private static readonly Guid CopperId = Guid.NewGuid();
+        private static readonly DateTime Day1 = new DateTime(2024, 3, 4);
+        private static readonly DateTime Day2 = new DateTime(2024, 3, 5);
+
+        // A yard, its operator, a seller paid through another customer and a commodity, then one ticket of one line
+        // closed on each of two days (the second paid in part), and a voided ticket on the first day.
+        private static void AddTickets()
+        {
+            BackOffice.Add(
+                new Yard { Id = YardId, YardName = "North Yard", Name = "North Metals" },
+                new User { Id = UserId, UserName = "sam", FirstName = "Sam", LastName = "Scale" },
+                new Customer { Id = SellerId, PayToId = PayToId, Company = "Ace Salvage", CustomerNumber = "C1", State = "OH", County = "Lake" },
+                new Customer { Id = PayToId, PayToId = PayToId, Company = "Ace Holdings", CustomerNumber = "C2" },
+                new Commodity { Id = CopperId, YardId = YardId, Code = "CU1", PrintDescription = "Copper #1", ScalePrice = 3m });
+            AddTicket(1001, Day1.AddHours(10), TicketHeaderStatus.Closed, 100m, 300m, 0m);
+            AddTicket(1002, Day2.AddHours(9), TicketHeaderStatus.Paid, 50m, 150m, 100m);
+            AddTicket(1003, Day1.AddHours(11), TicketHeaderStatus.Void, 10m, 30m, 0m);
+        }
+
+        private static Guid AddTicket(long number, DateTime closed, TicketHeaderStatus status, decimal net, decimal amount, decimal paid)
+        {
+            var head = new TicketHead { Id = Guid.NewGuid(), TicketNumber = number, YardId = YardId, UserId = UserId, CustomerId = SellerId, PayToId = PayToId, TicketStatus = (int)status, DateCreated = closed.AddHours(-1), DateClosed = closed, VoidedDate = status == TicketHeaderStatus.Void ? closed : (DateTime?)null };
+            var item = new TicketItem { Id = Guid.NewGuid(), TicketHeadId = head.Id, CommodityId = CopperId, Sequence = 1, PrintDescription = "Copper #1", Price = 3m, GrossWeight = net + 20m, TareWeight = 20m, NetWeight = net, ExtendedAmount = amount, ScaleUnit = "LB", UnitOfMeasure = "LB", DateCreated = closed };
+            var payable = new AccountPayableLineItem { Id = Guid.NewGuid(), TicketHeadId = head.Id, PayToId = PayToId, AmountDue = amount, PaidAmount = paid, PaidDate = paid > 0 ? closed.AddHours(1) : (DateTime?)null, PaymentMethod = (int)PaymentMethod.Cash, PaymentStatus = (int)PaymentStatus.Open, CreatedDate = closed };
+            BackOffice.Add(head, item, payable);
+            return head.Id;
+        }
+
+        private static List<ReportParameterInformation> Dates(DateTime start, DateTime end, params ReportParameterInformation[] more)
+        {
+            var parameters = new List<ReportParameterInformation>
+            {
+                new ReportParameterInformation { ParameterType = ReportParameterControlTypes.DateFieldControl, DateValue = start, IsFilter = true },
+                new ReportParameterInformation { ParameterType = ReportParameterControlTypes.EndDateFieldControl, DateValue = end.AddDays(1).AddTicks(-1), IsFilter = true }
+            };
+            parameters.AddRange(more);
+            return parameters;
+        }
+
+        [Fact]
+        public void TicketReportsReadTheLinesOfTheirDates()
+        {
+            using (new TestDatabase())
+            {
+                AddTickets();
+
+                var closed = BackOffice.Call(s => s.TicketsByClosedDate(new GetTicketsByClosedDateReportRequest { Parameters = Dates(Day1, Day1) }));
+                var row = Assert.Single(closed.TicketsByClosedDate.Collection);
+                Assert.Equal(1001L, row.TicketNumber);
+                Assert.Equal("Ace Salvage", row.Company);
+                Assert.Equal("Ace Holdings", row.PayToCompanyName);
+                Assert.Equal("North Yard", row.YardName);
+                Assert.Equal("Sam Scale", row.Oper);
+                Assert.Equal("CU1", row.Code);
+                Assert.Equal(300m, row.AmountDue);
+                Assert.Equal(100m, row.NetWeight);
+
+                var byCommodity = BackOffice.Call(s => s.PurchasesbyCommodityReport(new GetPurchasesbyCommodityExtendedRequest { Parameters = Dates(Day2, Day2) }));
+                var purchase = Assert.Single(byCommodity.ReportData.Collection);
+                Assert.Equal(1002L, purchase.TicketNumber);
+                Assert.Equal("Copper #1", purchase.CommodityPrintDescription);
+                Assert.Equal(150m, purchase.ExtendedAmount);
+            }
+        }
+
+        [Fact]
+        public void ExtendedReportsCountFirstThenPage()
+        {
+            using (new TestDatabase())
+            {
+                AddTickets();
+                Func<int, int, bool, GetTicketsByClosedDateExtendedResponse> call = (page, take, count) => BackOffice.Call(s => s.TicketsByClosedDateExtended(
+                    new GetTicketsByClosedDateExtendedRequest { Parameters = Dates(Day1, Day2), CurrentPage = page, Take = take, GetRecordCount = count }));
+
+                var counted = call(1, 1, true);
+                Assert.Equal(2, counted.RecordCount);
+                Assert.Empty(counted.TicketsByClosedDate.Collection);
+                Assert.Equal(1002L, Assert.Single(call(2, 1, false).TicketsByClosedDate.Collection).TicketNumber);
+            }
+        }
+
+        [Fact]
+        public void FiltersPickYardsPayToCustomersAndPaidDates()
+        {
+            using (new TestDatabase())
+            {
+                AddTickets();
+                Func<List<ReportParameterInformation>, List<long>> numbers = parameters =>
+                    BackOffice.Call(s => s.TicketsByClosedDate(new GetTicketsByClosedDateReportRequest { Parameters = parameters })).TicketsByClosedDate.Collection.Select(r => r.TicketNumber).ToList();
+                var otherYard = new ReportParameterInformation { ParameterType = ReportParameterControlTypes.PickYard, ReportParameterOptions = { new ReportParameterOptionInformation { GuidValue = Guid.NewGuid() } } };
+                var payTo = new ReportParameterInformation { ParameterType = ReportParameterControlTypes.PickCustomer, GuidValue = PayToId };
+                var byPayTo = new ReportParameterInformation { ParameterType = ReportParameterControlTypes.CustomerFilter, EnumValue = (int)ParameterCustomerFilter.Pay_To_Customer };
+                var byPaidDate = new ReportParameterInformation { ParameterType = ReportParameterControlTypes.DateFilter, EnumValue = (int)ParameterDateFilter.Paid_Date };
+
+                Assert.Empty(numbers(Dates(Day1, Day2, otherYard)));
+                Assert.Empty(numbers(Dates(Day1, Day2, payTo)));
+                Assert.Equal(new List<long> { 1001, 1002 }, numbers(Dates(Day1, Day2, payTo, byPayTo)));
+                Assert.Equal(new List<long> { 1002 }, numbers(Dates(Day1, Day2, byPaidDate)));
+
+                var voided = BackOffice.Call(s => s.VoidedTicket(new GetVoidedTicketReportRequest { Parameters = Dates(Day1, Day2) }));
+                Assert.Equal(1003L, Assert.Single(voided.VoidedTicket).TicketNumber);
+            }
+        }
+
+        [Fact]
+        public void ThirdPartyTicketStatusTotalsEachYard()
+        {
+            using (new TestDatabase())
+            {
+                AddTickets();
+
+                var response = BackOffice.Call(s => s.TicketStatusReport(new TicketStatusExtendedRequest { Parameters = Dates(Day1, Day2) }));
+
+                Assert.True(response.Success, response.FailureInformation);
+                Assert.Equal(3, response.RecordCount);
+                var paid = response.TicketStatus.Collection.Single(r => r.TicketNumber == 1002);
+                Assert.Equal("Paid", paid.StatusDisplay);
+                Assert.Equal(100m, paid.PaidAmount);
+                Assert.All(response.TicketStatus.Collection, r => Assert.Equal(100m, r.YardPaidTotal));
+                Assert.All(response.TicketStatus.Collection, r => Assert.Equal(380m, r.YardBalanceTotal));
+            }
+        }
+
+        [Fact]
+        public void ReportDataBecomesItsSqLiteDataSource()
+        {
+            using (new TestDatabase())
+            {
+                AddTickets();
+                var response = BackOffice.Call(s => s.TicketsByClosedDateExtended(new GetTicketsByClosedDateExtendedRequest { Parameters = Dates(Day1, Day2), CurrentPage = 1, Take = 10 }));
+                var folder = Path.Combine(Path.GetTempPath(), "FenlaRaReports_" + Guid.NewGuid().ToString("N"));
+                var path = Path.Combine(folder, "TicketsClosedorPaidExtended.db");
+                try
+                {
+                    // The two steps of the client's SqLiteHelper.GenerateDatabase<GetTicketsByClosedDateExtendedResponse>.
+                    SchemaGenerator<GetTicketsByClosedDateExtendedResponse>.RunGeneric(TypeHelper.GetType(typeof(GetTicketsByClosedDateExtendedResponse)), path, "FenlaRa", false, "");
+                    DataGenerator<GetTicketsByClosedDateExtendedResponse>.RunGeneric(response, path, "FenlaRa", "");
+
+                    Assert.True(SqLiteHelper.TableExists("Collection", path));
+                    Assert.Equal(2, SqLiteHelper.GetRowCount("Collection", path));
+                }
+                finally
+                {
+                    SQLiteConnection.ClearAllPools();
+                    if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        [Fact]
+        public void ReportTemplateIsSavedAndListed()
+        {
+            using (new TestDatabase())
+            {
+                var reportId = Guid.NewGuid();
+                BackOffice.Add(new Report { Id = reportId, Name = "Tickets Closed", TypeName = "TicketsClosed", LastUpdate = Day1 });
+
+                var saved = BackOffice.Call(s => s.SaveReportTemplate(new SaveReportTemplateRequest { Name = "Monday", ReferenceId = reportId, YardId = YardId, Xml = "<p/>", UserId = UserId }));
+                var unnamed = BackOffice.Call(s => s.SaveReportTemplate(new SaveReportTemplateRequest { ReferenceId = reportId }));
+                var listed = BackOffice.Call(s => s.GetGenericReportTemplateList(new GetGenericReportTemplateListRequest { ReportId = reportId, YardId = YardId }));
+                var mine = BackOffice.Call(s => s.GetReportTemplateList(new GetReportTemplateListRequest { UserId = UserId }));
+
+                Assert.True(saved.Success, saved.FailureInformation);
+                Assert.False(unnamed.Success);
+                var template = Assert.Single(listed.ReportTemplateItems);
+                Assert.Equal("Monday", template.Name);
+                Assert.Equal("<p/>", template.Xml);
+                Assert.Equal("Tickets Closed", template.ReferenceObject.Name);
+                Assert.Equal(template.Id, Assert.Single(mine.ReportTemplateInformationList).Id);
+            }
+        }
+
+        [Fact]
+        public void ReportDefinitionParametersAndTagsAreKeptAndRemovedTogether()
+        {
+            using (new TestDatabase())
+            {
+                var tagId = Guid.NewGuid();
+                BackOffice.Add(new UserDefinedListValue { Id = tagId, ListId = Guid.NewGuid(), CodeValue = "Daily" });
+                var reportId = BackOffice.Call(s => s.SaveReportDefinition(new SaveReportDefinitionRequest { Name = "Tickets Closed", Definition = "<Report/>", TypeName = "TicketsClosed" })).Id;
+                BackOffice.Call(s => s.SaveReportDefinition(new SaveReportDefinitionRequest { Name = "Drawers" }));
+                var parameter = new ReportParameterInformation { ReportId = reportId, ParameterName = "Yard", Caption = "Yard", ParameterType = ReportParameterControlTypes.PickYard, IsFilter = true };
+                parameter.ReportParameterOptions.Add(new ReportParameterOptionInformation { Value = "North", Sequence = 0 });
+                Assert.True(BackOffice.Call(s => s.SaveReportParameterAndParameterOptions(new SaveReportParameterRequest { ReportParameterToSave = parameter })).Success);
+                Assert.True(BackOffice.Call(s => s.SaveReportParameterAndParameterOptions(new SaveReportParameterRequest { ReportParameterToSave = new ReportParameterInformation { ReportId = reportId, ParameterName = "Start" } })).Success);
+                Assert.True(BackOffice.Call(s => s.SaveReportTags(new SaveReportTagsRequest { ReportId = reportId, UdlvId = { new UserDefinedListValueQuickInformation { Id = tagId } } })).Success);
+
+                var loaded = BackOffice.Call(s => s.GetReportParameters(new GetReportParameterRequest { ReportId = reportId, IncludeReportTag = true }));
+                Assert.Equal(new[] { "Yard", "Start" }, loaded.ReportParameters.Select(p => p.ParameterName));
+                Assert.Equal(ReportParameterControlTypes.PickYard, loaded.ReportParameters[0].ParameterType);
+                Assert.Equal("North", Assert.Single(loaded.ReportParameters[0].ReportParameterOptions).Value);
+                Assert.Equal("Daily", loaded.ReportTag);
+
+                // Reordered, the parameters load in the new order; a rename onto another report's name is refused.
+                loaded.ReportParameters[0].Sequence = 5;
+                Assert.True(BackOffice.Call(s => s.SaveReportParameterSequence(new SaveReportParameterRequest { ReportParameterSequence = loaded.ReportParameters })).Success);
+                Assert.Equal("Start", BackOffice.Call(s => s.GetReportParameters(new GetReportParameterRequest { ReportId = reportId })).ReportParameters[0].ParameterName);
+                Assert.False(BackOffice.Call(s => s.RenameReport(new RenameReportRequest { ReportId = reportId, Name = "Drawers" })).Success);
+                Assert.False(BackOffice.Call(s => s.SaveReportParameterAndParameterOptions(new SaveReportParameterRequest { ReportParameterToSave = new ReportParameterInformation { ReportId = Guid.NewGuid(), ParameterName = "X" } })).Success);
+
+                Assert.True(BackOffice.Call(s => s.DeleteReport(new DeleteReportRequest { ReportId = reportId })).Success);
+                using (var context = new FenlaRaEntities())
+                {
+                    Assert.Equal(0, context.ReportParameters.Count() + context.ReportParameterOptions.Count() + context.ReportAndReportTagUdlvXLinks.Count());
+                    Assert.Equal("Drawers", context.Reports.Single().Name);
+                }
+            }
+        }
+
+        [Fact]
+        public void GovernmentReportTemplateOutputsItsFieldsForTheTickets()
+        {
+            using (new TestDatabase())
+            {
+                AddTickets();
+                var numberField = new GovernmentReportField { Id = Guid.NewGuid(), FieldTable = "TicketHead", FieldName = "TicketNumber", Description = "Ticket" };
+                var countyField = new GovernmentReportField { Id = Guid.NewGuid(), FieldTable = "TicketHead", FieldName = "CustomerId", FKTableName = "Customer", FKFieldName = "County", Description = "County" };
+                BackOffice.Add(numberField, countyField);
+                var templateId = Guid.NewGuid();
+                Assert.True(BackOffice.Call(s => s.SaveTemplateSettings(new SaveTemplateSettingsRequest { TemplateToSave = { Id = templateId, TemplateName = "State", Yards = { new TemplateYardInformation { Id = YardId } } } })).Success);
+                Assert.True(BackOffice.Call(s => s.SaveFieldsForTemplate(new SaveFieldForTemplateRequest
+                {
+                    TemplateId = templateId,
+                    FieldsToSave =
+                    {
+                        new ReportFieldsByTemplateInformation { ReportFieldId = numberField.Id, Header = "Ticket", FieldOrder = 0, Length = 6, IsLeftFill = true, IsZero = true },
+                        new ReportFieldsByTemplateInformation { ReportFieldId = countyField.Id, Header = "County", FieldOrder = 1 },
+                        new ReportFieldsByTemplateInformation { IsLiteral = true, StaticName = "OH", Header = "State", FieldOrder = 2 }
+                    }
+                })).Success);
+
+                var output = BackOffice.Call(s => s.GovernmentReportOutput(new GovernmentReportOutputRequest
+                {
+                    SelectedTemplateId = templateId, StartDate = Day1, EndDate = Day2.AddDays(1), YardIds = { YardId }, OutputType = SelectionOutputType.TextWithFixedFields
+                }));
+                var template = BackOffice.Call(s => s.GetReportTemplate(new GetReportTemplateRequest { TemplateId = templateId }));
+                var missing = BackOffice.Call(s => s.GovernmentReportOutput(new GovernmentReportOutputRequest { SelectedTemplateId = Guid.NewGuid() }));
+
+                Assert.True(output.Success, output.FailureInformation);
+                Assert.Equal(new[] { "\"Ticket\",\"County\",\"State\"", "\"001001\",\"Lake\",\"OH\"", "\"001002\",\"Lake\",\"OH\"" }, output.ReportRows);
+                Assert.Equal(3, template.TemplateSelected.ReportFields.Count);
+                Assert.Equal(YardId, Assert.Single(template.TemplateSelected.Yards).Id);
+                Assert.False(missing.Success);
+            }
+        }
+    }
+}
