@@ -93,7 +93,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // The cashier receipts paid since the start date in the given yards whose receipt number or pay-to name holds the search text.
                 var yardIds = (request.YardList ?? new List<YardListInformation>()).Select(y => y.Id).ToList();
-                var start = request.StartDate;
+                var start = request.StartDate > ReportFilter.MinDate ? request.StartDate : ReportFilter.MinDate;
                 var cashiers = context.AccountsPayableCashiers.Where(c => c.PaidDate >= start);
                 if (yardIds.Count > 0) cashiers = cashiers.Where(c => c.YardId.HasValue && yardIds.Contains(c.YardId.Value));
                 if (!string.IsNullOrEmpty(request.SearchText))
