@@ -50,8 +50,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // The dispatch containers of the chosen yards, types and statuses, with their last move.
                 var filter = new ReportFilter(request.Parameters);
-                var types = filter.Ids(ReportParameterControlTypes.PickContainerType);
-                var containers = filter.Ids(ReportParameterControlTypes.PickContainer, ReportParameterControlTypes.PickSingleContainer);
+                var types = filter.ContainerTypes;
+                var containers = filter.Containers;
                 var statuses = filter.Parameters.Where(p => p.ParameterType == ReportParameterControlTypes.ContainerStatusList).SelectMany(p => p.ReportParameterOptions.Select(o => o.EnumValue)).ToList();
                 var list = context.DispatchContainers.Where(c => !c.IsDisabled).Select(c => new { Container = c, Type = c.DispatchContainerType, Commodity = c.Commodity, Yard = c.Yard }).ToList()
                     .Where(c => ReportFilter.In(filter.Yards, c.Container.OriginatingYardId) && ReportFilter.In(types, c.Container.DispatchContainerTypeId) && ReportFilter.In(containers, c.Container.Id) && (statuses.Count == 0 || statuses.Contains(c.Container.DispatchContainerStatus))).ToList();
@@ -96,9 +96,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var trucks = filter.Ids(ReportParameterControlTypes.PickTruck);
-                var types = filter.Ids(ReportParameterControlTypes.PickTruckType);
-                var statuses = filter.Ids(ReportParameterControlTypes.PickTruckStatus);
+                var trucks = filter.Trucks;
+                var types = filter.TruckTypes;
+                var statuses = filter.TruckStatuses;
                 var codes = context.UserDefinedListValues.ToDictionary(v => v.Id);
                 var rows = context.Trucks.Where(t => !t.IsDisabled).Select(t => new { Truck = t, Type = t.TruckType, Yard = t.Yard }).ToList()
                     .Where(t => ReportFilter.In(filter.Yards, t.Truck.OriginatingYardId) && ReportFilter.In(trucks, t.Truck.Id) && ReportFilter.In(types, t.Truck.TruckTypeId) && ReportFilter.In(statuses, t.Truck.TruckStatusUdlvId))
@@ -139,7 +139,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var start = filter.Start;
                 var end = filter.End;
-                var containers = filter.Ids(ReportParameterControlTypes.PickContainer, ReportParameterControlTypes.PickSingleContainer);
+                var containers = filter.Containers;
                 var moves = context.DispatchContainerMovementLogs.Where(m => m.EntryDate >= start && m.EntryDate <= end).Select(m => new { Move = m, Container = m.DispatchContainer, Customer = m.Customer, Task = m.DispatchTask }).ToList()
                     .Where(m => ReportFilter.In(containers, m.Move.DispatchContainerId) && ReportFilter.In(filter.Yards, m.Container.OriginatingYardId)).OrderBy(m => m.Container.DispatchContainerNumber).ThenBy(m => m.Move.EntryDate).ToList();
                 var orderIds = moves.Where(m => m.Task != null).Select(m => m.Task.WorkOrderId).Distinct().ToList();
@@ -169,7 +169,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // Each deployed container where it now is (its last move) and how long since.
                 var filter = new ReportFilter(request.Parameters);
-                var types = filter.Ids(ReportParameterControlTypes.PickContainerType);
+                var types = filter.ContainerTypes;
                 var containers = context.DispatchContainers.Where(c => !c.IsDisabled).Select(c => new { Container = c, Type = c.DispatchContainerType, Commodity = c.Commodity }).ToList()
                     .Where(c => ReportFilter.In(filter.Yards, c.Container.OriginatingYardId) && ReportFilter.In(types, c.Container.DispatchContainerTypeId)).ToList();
                 var ids = containers.Select(c => c.Container.Id).ToList();
@@ -205,7 +205,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var drivers = filter.Ids(ReportParameterControlTypes.PickDriver);
+                var drivers = filter.Drivers;
                 var yards = context.Yards.ToDictionary(y => y.Id);
                 var rows = context.Drivers.Where(d => !d.IsDisabled).ToList().Where(d => ReportFilter.In(filter.Yards, d.YardId) && ReportFilter.In(drivers, d.Id)).OrderBy(d => d.LastName).Select(d =>
                 {
@@ -325,7 +325,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // The miles each truck drove on its tasks in the dates, by state of the task's route.
                 var filter = new ReportFilter(request.Parameters);
-                var trucks = filter.Ids(ReportParameterControlTypes.PickTruck);
+                var trucks = filter.Trucks;
                 var tasks = DispatchTaskRowsOf<TruckMileageReportInformation>(context, filter, null).Where(t => t.Truck != null && ReportFilter.In(trucks, t.Truck.Id)).ToList();
                 var routeIds = tasks.Where(t => t.Task.RouteId.HasValue).Select(t => t.Task.RouteId.Value).Distinct().ToList();
                 var mileages = context.RouteStateMileageXLinks.Where(m => routeIds.Contains(m.RouteId)).ToList();
@@ -363,7 +363,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var start = filter.Start;
                 var end = filter.End;
-                var drivers = filter.Ids(ReportParameterControlTypes.PickDriver);
+                var drivers = filter.Drivers;
                 var trips = context.DispatchTrips.Where(t => t.BeginDate >= start && t.BeginDate <= end).Select(t => new { Trip = t, Driver = t.Driver, Truck = t.Truck, Type = t.Truck.TruckType }).ToList()
                     .Where(t => ReportFilter.In(drivers, t.Trip.DriverId) && ReportFilter.In(filter.Yards, t.Trip.YardId)).OrderBy(t => t.Trip.TripNumber).ToList();
                 var tripIds = trips.Select(t => t.Trip.Id).ToList();
@@ -429,7 +429,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var actionDate = t.Logged ?? (t.Trip != null ? t.Trip.BeginDate : null) ?? t.WorkOrder.WorkOrderDate;
                 if (tripOrWorkOrderIds == null && !filter.InRange(actionDate)) continue;
-                if (tripOrWorkOrderIds == null && (!ReportFilter.In(filter.Yards, t.WorkOrder.SourceYardId) || !ReportFilter.In(filter.Customers, t.WorkOrder.CustomerId) || !ReportFilter.In(filter.Ids(ReportParameterControlTypes.PickDriver), t.Trip != null ? t.Trip.DriverId : null))) continue;
+                if (tripOrWorkOrderIds == null && (!ReportFilter.In(filter.Yards, t.WorkOrder.SourceYardId) || !ReportFilter.In(filter.Customers, t.WorkOrder.CustomerId) || !ReportFilter.In(filter.Drivers, t.Trip != null ? t.Trip.DriverId : null))) continue;
                 var values = new Dictionary<string, object>();
                 ReportValuesOf(values, "Customer", t.Customer);
                 ReportValuesOf(values, "Yard", yards.ContainsKey(t.WorkOrder.SourceYardId) ? yards[t.WorkOrder.SourceYardId] : null);

@@ -86,7 +86,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var accountTypes = filter.Ids(ReportParameterControlTypes.PickAccountType);
+                var accountTypes = filter.AccountTypes;
                 var codes = context.UserDefinedListValues.ToDictionary(v => v.Id);
                 var customers = context.Customers.Where(c => !c.IsDeleted).OrderBy(c => c.Company).ThenBy(c => c.LastName).ToList()
                     .Where(c => ReportFilter.In(filter.Customers, c.Id) && ReportFilter.In(accountTypes, c.AccountUdlvId)).ToList();

@@ -416,7 +416,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var start = filter.Start;
                 var end = filter.End;
-                var drawerIds = filter.Ids(ReportParameterControlTypes.PickDrawer);
+                var drawerIds = filter.Drawers;
                 var chosen = filter.Parameters.Select(p => p.GuidValue).Where(g => g != Guid.Empty).ToList();
                 var sessions = context.CashDrawers.Where(c => chosen.Contains(c.Id) || (c.DateClosed >= start && c.DateClosed <= end)).ToList().Where(c => ReportFilter.In(drawerIds, c.DrawerId)).ToList();
                 var drawers = context.Drawers.ToDictionary(d => d.Id);
@@ -653,7 +653,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var start = filter.Start;
                 var end = filter.End;
-                var accounts = filter.Ids(ReportParameterControlTypes.PickCheckAccount);
+                var accounts = filter.CheckAccounts;
                 var checks = context.AccountsPayableChecks.Where(c => c.CheckDate >= start && c.CheckDate <= end).Select(c => new { Check = c, Cashier = c.AccountsPayableCashier, Account = c.CheckAccount }).ToList()
                     .Where(c => ReportFilter.In(accounts, c.Check.CheckAccountId) && ReportFilter.In(filter.Yards, c.Cashier.YardId) && ReportFilter.In(filter.Customers, c.Cashier.PayToId)).ToList();
                 var cashierIds = checks.Select(c => c.Cashier.Id).ToList();
@@ -734,7 +734,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var start = filter.Start;
                 var end = filter.End;
-                var accounts = filter.Ids(ReportParameterControlTypes.PickCheckAccount);
+                var accounts = filter.CheckAccounts;
                 var checks = context.AccountsPayableChecks.Where(c => c.CheckDate >= start && c.CheckDate <= end).Select(c => new { Check = c, Cashier = c.AccountsPayableCashier, Account = c.CheckAccount }).ToList()
                     .Where(c => ReportFilter.In(accounts, c.Check.CheckAccountId) && ReportFilter.In(filter.Yards, c.Cashier.YardId)).ToList();
                 var yards = context.Yards.ToDictionary(y => y.Id);
@@ -1718,11 +1718,21 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     .Where(g => g != Guid.Empty).Distinct().ToList();
             }
 
-            public List<Guid> Yards { get { return Ids(ReportParameterControlTypes.PickYard, ReportParameterControlTypes.PickSingleYard, ReportParameterControlTypes.CurrentYard); } }
-            public List<Guid> Customers { get { return Ids(ReportParameterControlTypes.PickCustomer); } }
-            public List<Guid> Commodities { get { return Ids(ReportParameterControlTypes.PickCommodity, ReportParameterControlTypes.MultiCommodityPicker); } }
-            public List<Guid> Users { get { return Ids(ReportParameterControlTypes.PickUser); } }
-            public List<Guid> Inventories { get { return Ids(ReportParameterControlTypes.PickSingleInventory, ReportParameterControlTypes.MultiInventoryPicker); } }
+            public List<Guid> Yards { get { return Ids(ReportParameterControlTypes.PickYard, ReportParameterControlTypes.PickSingleYard, ReportParameterControlTypes.CurrentYard, ReportParameterControlTypes.Yard, ReportParameterControlTypes.YardId, ReportParameterControlTypes.YardList, ReportParameterControlTypes.YardSelector, ReportParameterControlTypes.YardCheckbox); } }
+            public List<Guid> Customers { get { return Ids(ReportParameterControlTypes.PickCustomer, ReportParameterControlTypes.CustomerList, ReportParameterControlTypes.CustomerSelector); } }
+            public List<Guid> Commodities { get { return Ids(ReportParameterControlTypes.PickCommodity, ReportParameterControlTypes.MultiCommodityPicker, ReportParameterControlTypes.ddlMultipleCommodity, ReportParameterControlTypes.Commodity, ReportParameterControlTypes.CheckCommodities); } }
+            public List<Guid> Users { get { return Ids(ReportParameterControlTypes.PickUser, ReportParameterControlTypes.User, ReportParameterControlTypes.UserSelector); } }
+            public List<Guid> Inventories { get { return Ids(ReportParameterControlTypes.PickSingleInventory, ReportParameterControlTypes.MultiInventoryPicker, ReportParameterControlTypes.ddlMultipleInventory, ReportParameterControlTypes.InventoryList, ReportParameterControlTypes.InventorySelector); } }
+            public List<Guid> Drawers { get { return Ids(ReportParameterControlTypes.PickDrawer, ReportParameterControlTypes.DrawerId, ReportParameterControlTypes.Drawers, ReportParameterControlTypes.Drawer, ReportParameterControlTypes.DrawerSelector, ReportParameterControlTypes.CashDrawerControl); } }
+            public List<Guid> CheckAccounts { get { return Ids(ReportParameterControlTypes.PickCheckAccount, ReportParameterControlTypes.CheckingAccountId, ReportParameterControlTypes.CheckingAccountSelector); } }
+            public List<Guid> Trucks { get { return Ids(ReportParameterControlTypes.PickTruck, ReportParameterControlTypes.ddlTruck, ReportParameterControlTypes.TruckSelector); } }
+            public List<Guid> TruckTypes { get { return Ids(ReportParameterControlTypes.PickTruckType, ReportParameterControlTypes.ddlTruckType, ReportParameterControlTypes.TruckTypeSelector); } }
+            public List<Guid> TruckStatuses { get { return Ids(ReportParameterControlTypes.PickTruckStatus, ReportParameterControlTypes.ddlTruckStatus, ReportParameterControlTypes.TruckStatusSelector); } }
+            public List<Guid> Containers { get { return Ids(ReportParameterControlTypes.PickContainer, ReportParameterControlTypes.PickSingleContainer, ReportParameterControlTypes.Container, ReportParameterControlTypes.ContainerSelector, ReportParameterControlTypes.DispatchContainerId); } }
+            public List<Guid> ContainerTypes { get { return Ids(ReportParameterControlTypes.PickContainerType, ReportParameterControlTypes.ddlMultipleContainerTypes, ReportParameterControlTypes.ContainerTypeSelector); } }
+            public List<Guid> Drivers { get { return Ids(ReportParameterControlTypes.PickDriver, ReportParameterControlTypes.Driver, ReportParameterControlTypes.DriverSelector); } }
+            public List<Guid> AccountTypes { get { return Ids(ReportParameterControlTypes.PickAccountType, ReportParameterControlTypes.AccountType, ReportParameterControlTypes.AccountingAccountType); } }
+            public List<Guid> AccountManagers { get { return Ids(ReportParameterControlTypes.PickAccountManager, ReportParameterControlTypes.AccountManager, ReportParameterControlTypes.AccountingManagerSelector); } }
 
             public int Enum(ReportParameterControlTypes type, int fallback)
             {
@@ -1742,7 +1752,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 get
                 {
-                    return Of(ReportParameterControlTypes.PickPaymentMethod)
+                    return Of(ReportParameterControlTypes.PickPaymentMethod, ReportParameterControlTypes.ddlMultiplePaymentType, ReportParameterControlTypes.PaymentTypeSelector)
                         .SelectMany(p => (p.ReportParameterOptions ?? new List<ReportParameterOptionInformation>()).Select(o => (int)o.PayMethod).Concat(p.EnumValue >= 0 ? new[] { p.EnumValue } : new int[0]))
                         .Distinct().ToList();
                 }
@@ -2022,8 +2032,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             // The purchases of the dates by commodity (type or group), with the weight in pounds, gross tons, net tons and units.
             var filter = new ReportFilter(request.Parameters);
-            var accountTypes = (request.AccountTypeIds ?? new List<Guid>()).Concat(filter.Ids(ReportParameterControlTypes.PickAccountType)).ToList();
-            var managers = (request.AccountManagerIds ?? new List<Guid>()).Concat(filter.Ids(ReportParameterControlTypes.PickAccountManager)).ToList();
+            var accountTypes = (request.AccountTypeIds ?? new List<Guid>()).Concat(filter.AccountTypes).ToList();
+            var managers = (request.AccountManagerIds ?? new List<Guid>()).Concat(filter.AccountManagers).ToList();
             var methods = (request.PaymentMethods ?? new List<PaymentMethod>()).Select(m => (int)m).Concat(filter.PaymentMethods).ToList();
             var lines = ReportTicketLinesOf(context, filter, ParameterDateFilter.Closed_Date)
                 .Where(l => l.Head.TicketStatus != (int)TicketHeaderStatus.Void && l.Item.TicketItemStatus != (int)TicketItemStatus.Void)
@@ -2094,7 +2104,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             var start = filter.Start;
             var end = filter.End;
-            var drawerIds = filter.Ids(ReportParameterControlTypes.PickDrawer);
+            var drawerIds = filter.Drawers;
             var users = filter.Users;
             var sessions = context.CashDrawers.Where(c => (c.DateOpen >= start && c.DateOpen <= end) || (c.DateClosed >= start && c.DateClosed <= end)).ToList()
                 .Where(c => ReportFilter.In(drawerIds, c.DrawerId) && ReportFilter.In(users, c.UserId) && (!closedOnly || c.DateClosed.HasValue)).ToList();

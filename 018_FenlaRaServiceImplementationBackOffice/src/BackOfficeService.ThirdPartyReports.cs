@@ -52,7 +52,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var start = filter.Start;
                 var end = filter.End;
-                var types = filter.Parameters.Where(p => p.ParameterType == ReportParameterControlTypes.PickVoidType).SelectMany(p => p.ReportParameterOptions.Select(o => o.EnumValue).Concat(p.EnumValue >= 0 ? new[] { p.EnumValue } : new int[0])).ToList();
+                var types = filter.Parameters.Where(p => (p.ParameterType == ReportParameterControlTypes.PickVoidType || p.ParameterType == ReportParameterControlTypes.ddlMultipleVoidTypes)).SelectMany(p => p.ReportParameterOptions.Select(o => o.EnumValue).Concat(p.EnumValue >= 0 ? new[] { p.EnumValue } : new int[0])).ToList();
                 var reasons = context.VoidReasons.Where(v => v.EntryDate >= start && v.EntryDate <= end).OrderBy(v => v.EntryDate).ToList().Where(v => types.Count == 0 || types.Contains(v.VoidType)).ToList();
                 var refIds = reasons.Select(v => v.ReferenceId).ToList();
                 var tickets = context.TicketHeads.Where(t => refIds.Contains(t.Id)).ToDictionary(t => t.Id);
