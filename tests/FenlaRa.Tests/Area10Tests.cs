@@ -265,5 +265,128 @@ namespace FenlaRa.Tests
                 Assert.False(missing.Success);
             }
         }
+        [Fact]
+        public void ReportListsFollowRolesAndTagsAndLeaveFormsOut()
+        {
+            using (new TestDatabase())
+            {
+                Guid positionId = Guid.NewGuid(), roleId = Guid.NewGuid(), tagId = Guid.NewGuid(), byRole = Guid.NewGuid(), byTag = Guid.NewGuid();
+                BackOffice.Add(
+                    new Report { Id = byRole, Name = "Aged Payables", LastUpdate = Day1 },
+                    new Report { Id = byTag, Name = "Buying Activity", LastUpdate = Day1 },
+                    new Report { Id = Guid.NewGuid(), Name = "Cashier Receipt", FormType = (int)FormType.Cashier_Receipt, LastUpdate = Day1 },
+                    new UserAndPositionXLink { Id = Guid.NewGuid(), UserId = UserId, PositionId = positionId },
+                    new RoleAndPositionXLink { Id = Guid.NewGuid(), PositionId = positionId, RoleId = roleId },
+                    new ReportToRoleXLink { Id = Guid.NewGuid(), ReportId = byRole, RoleId = roleId },
+                    new ReportAndReportTagUdlvXLink { Id = Guid.NewGuid(), ReportId = byTag, UserDefinedListValueId = tagId });
+                Func<List<string>> mine = () => BackOffice.Call(s => s.LoadReports(new GetReportByCategoryRequest { UserId = UserId })).ReportItems.Select(r => r.Name).ToList();
+
+                Assert.Equal(new[] { "Aged Payables" }, mine());
+                Assert.Equal(new[] { "Buying Activity" }, BackOffice.Call(s => s.LoadReportByCategory(new GetReportByCategoryRequest { UserDefinedValueId = tagId })).ReportItems.Select(r => r.Name));
+                Assert.Equal(2, BackOffice.Call(s => s.LoadReportByCategory(new GetReportByCategoryRequest { SelectAll = true })).ReportItems.Count);
+                Assert.Equal(tagId, Assert.Single(BackOffice.Call(s => s.GetReportInfo(new GetReportInfoRequest { ReportName = "Buying Activity" })).ReportInfo.TagIds));
+
+                Assert.True(BackOffice.Call(s => s.AddReportToRoleXLink(new AddReportToRoleXLinkRequest { ReportId = byTag, RoleId = roleId })).Success);
+                Assert.True(BackOffice.Call(s => s.AddReportToRoleXLink(new AddReportToRoleXLinkRequest { ReportId = byTag, RoleId = roleId })).Success);
+                Assert.Equal(new[] { "Aged Payables", "Buying Activity" }, mine());
+            }
+        }
+
+        [Fact]
+        public void CashierReceiptIsFoundAndReprinted()
+        {
+            using (new TestDatabase())
+            {
+                AddTickets();
+                var cashierId = Guid.NewGuid();
+                var ticketId = AddTicket(1004, Day2.AddHours(8), TicketHeaderStatus.Paid, 20m, 60m, 0m);
+                BackOffice.Add(
+                    new AccountsPayableCashier { Id = cashierId, PayToId = PayToId, PayToCompany = "Ace Holdings", ReceiptNumber = "77", PaidDate = Day2.AddHours(12), AmountPaid = 60m, YardId = YardId, UserId = UserId },
+                    new AccountPayableLineItem { Id = Guid.NewGuid(), TicketHeadId = ticketId, CashierId = cashierId, PayToId = PayToId, AmountDue = 60m, PaidAmount = 60m, PaidDate = Day2.AddHours(12), CreatedDate = Day2 });
+
+                var found = BackOffice.Call(s => s.GetCustomersReceipts(new GetCustomersReceiptsRequest { SearchText = "ace holdings", StartDate = Day1 }));
+                var later = BackOffice.Call(s => s.GetCustomersReceipts(new GetCustomersReceiptsRequest { SearchText = "77", StartDate = Day2.AddDays(1) }));
+                var receipt = BackOffice.Call(s => s.GetCustomerReceipt(new GetCustomerReceiptRequest { Id = cashierId }));
+
+                var listed = Assert.Single(found.Receipts);
+                Assert.Equal(new List<long> { 1004 }, listed.TicketNumbers);
+                Assert.Equal("North Yard", listed.YardName);
+                Assert.Empty(later.Receipts);
+                Assert.Equal(77, receipt.Receipt.ReceiptNumber);
+                Assert.Equal("C2", receipt.Receipt.CustomerNumber);
+                Assert.Equal(60m, Assert.Single(receipt.Receipt.LineItems).PaidAmount);
+                Assert.False(BackOffice.Call(s => s.GetCustomerReceipt(new GetCustomerReceiptRequest { Id = Guid.NewGuid() })).Success);
+            }
+        }
+
+        [Fact]
+        public void DrawerCloseOutCountsPaymentsAndDenominations()
+        {
+            using (new TestDatabase())
+            {
+                Guid drawerId = Guid.NewGuid(), sessionId = Guid.NewGuid(), ones = Guid.NewGuid(), twenties = Guid.NewGuid();
+                BackOffice.Add(
+                    new User { Id = UserId, FirstName = "Sam", LastName = "Scale" },
+                    new Drawer { Id = drawerId, YardId = YardId, DrawerName = "Front" },
+                    new CashDrawer { Id = sessionId, DrawerId = drawerId, UserId = UserId, DateOpen = Day1.AddHours(7), DateClosed = Day1.AddHours(17), CashPayements = 40m },
+                    new CashDrawer { Id = Guid.NewGuid(), DrawerId = drawerId, DateOpen = Day2.AddHours(7), DateClosed = Day2.AddHours(17) },
+                    new Denomination { Id = ones, Description = "Ones", Factor = 1m },
+                    new Denomination { Id = twenties, Description = "Twenties", Factor = 20m },
+                    new CashDrawerCount { Id = Guid.NewGuid(), CashDrawerId = sessionId, DenominationId = ones, EndingCount = 7 },
+                    new CashDrawerCount { Id = Guid.NewGuid(), CashDrawerId = sessionId, DenominationId = twenties, EndingCount = 3 },
+                    new AccountsPayableCashier { Id = Guid.NewGuid(), CashDrawerId = sessionId, PaymentMethod = (int)PaymentMethod.Check, AmountPaid = 125m, PaidDate = Day1.AddHours(9), UserId = UserId },
+                    new AccountsPayableCashier { Id = Guid.NewGuid(), CashDrawerId = sessionId, PaymentMethod = (int)PaymentMethod.Cash, AmountPaid = 40m, PaidDate = Day1.AddHours(10), UserId = UserId });
+
+                var response = BackOffice.Call(s => s.CloseOutDrawerReport(new GetDrawerCloseOutReportRequest { Parameters = Dates(Day1, Day1) }));
+
+                var row = Assert.Single(response.CloseOutDrawerReport.Collection);
+                Assert.Equal("Front", row.DrawerName);
+                Assert.Equal("Sam Scale", row.Operator);
+                Assert.Equal(125m, row.CheckPayments);
+                Assert.Equal(40m, row.CashPayments);
+                Assert.Equal("Twenties", row.DenominationDescription1);
+                Assert.Equal(60m, row.EndingDollar1);
+                Assert.Equal(7m, row.EndingDollar2);
+            }
+        }
+
+        [Fact]
+        public void DispatchDriverTripsListTheirTasksInOrder()
+        {
+            using (new TestDatabase())
+            {
+                Guid driverId = Guid.NewGuid(), truckId = Guid.NewGuid(), typeId = Guid.NewGuid(), tripId = Guid.NewGuid(), functionId = Guid.NewGuid(), taskTypeId = Guid.NewGuid();
+                Func<long, Guid> workOrder = number =>
+                {
+                    var id = Guid.NewGuid();
+                    BackOffice.Add(new DispatchWorkOrder { Id = id, CustomerId = SellerId, SourceYardId = YardId, OriginatingYardId = YardId, TaskTypeFunctionId = functionId, WorkOrderNumber = number, WorkOrderDate = Day1, TripId = tripId });
+                    return id;
+                };
+                BackOffice.Add(
+                    new Yard { Id = YardId, YardName = "North Yard" },
+                    new Driver { Id = driverId, YardId = YardId, FirstName = "Dee", LastName = "Driver" },
+                    new TruckType { Id = typeId, Type = "Roll-off" },
+                    new Truck { Id = truckId, TruckTypeId = typeId, OriginatingYardId = YardId, TruckNumber = "T7" },
+                    new DispatchTaskTypeFunction { Id = functionId, Name = "Swap" },
+                    new DispatchTaskType { Id = taskTypeId, DispatchTaskTypeFunctionId = functionId },
+                    new DispatchTrip { Id = tripId, DriverId = driverId, TruckId = truckId, YardId = YardId, TripNumber = 31, BeginDate = Day1.AddHours(8) },
+                    new DispatchTrip { Id = Guid.NewGuid(), DriverId = driverId, YardId = YardId, TripNumber = 32, BeginDate = Day2.AddHours(8) });
+                var second = workOrder(502);
+                var first = workOrder(501);
+                BackOffice.Add(
+                    new DispatchTask { Id = Guid.NewGuid(), DispatchTripId = tripId, WorkOrderId = second, TaskTypeId = taskTypeId, Sequence = 2, FromLocationId = YardId, ToLocationId = YardId },
+                    new DispatchTask { Id = Guid.NewGuid(), DispatchTripId = tripId, WorkOrderId = first, TaskTypeId = taskTypeId, Sequence = 1, FromLocationId = YardId, ToLocationId = YardId });
+
+                var response = BackOffice.Call(s => s.DriverTripsReport(new DriverTripsReportRequest { Parameters = Dates(Day1, Day1) }));
+
+                var trip = Assert.Single(response.Report.Collection);
+                Assert.Equal(31L, trip.TripNumber);
+                Assert.Equal("Dee Driver", trip.Driver);
+                Assert.Equal("Roll-off", trip.TruckType);
+                Assert.Equal(new long?[] { 501, 502 }, trip.TripTasks.Select(t => t.WorkOrderNumber));
+                Assert.All(trip.TripTasks, t => Assert.Equal("Swap", t.TaskDescription));
+                Assert.Equal("North Yard", trip.TripTasks[0].FromLocation);
+            }
+        }
     }
 }
