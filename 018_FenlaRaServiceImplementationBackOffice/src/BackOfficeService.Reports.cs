@@ -54,8 +54,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var lines = ReportTicketLinesOf(context, filter, ParameterDateFilter.Closed_Date).Where(l => l.Head.TicketStatus != (int)TicketHeaderStatus.Void).ToList();
                 var tickets = lines.GroupBy(l => l.Head.Id).Select(g => new { Head = g.First().Head, Amount = g.Sum(l => l.Item.ExtendedAmount), Payments = g.First().Payments.Where(p => p.PaymentStatus != (int)PaymentStatus.Void).ToList() }).ToList();
                 var row = new BuyingActivityReportInformation { StartDate = filter.Start, EndDate = filter.End, YardName = string.Join(", ", lines.Select(l => (string)l.Values["YardName"]).Distinct()) };
-                Func<IEnumerable<AccountPayableLineItem>, decimal> sum = payments => payments.Sum(p => p.PaidAmount);
-                Func<AccountPayableLineItem, bool> sameDay = p => p.PaidDate.HasValue && p.TicketHead != null && p.TicketHead.DateClosed.HasValue && p.PaidDate.Value.Date == p.TicketHead.DateClosed.Value.Date;
                 var all = tickets.SelectMany(t => t.Payments.Where(p => p.PaidDate.HasValue).Select(p => new { Payment = p, SameDay = t.Head.DateClosed.HasValue && p.PaidDate.Value.Date == t.Head.DateClosed.Value.Date })).ToList();
                 Func<PaymentMethod, bool?, decimal> paid = (method, same) => all.Where(p => p.Payment.PaymentMethod == (int)method && (!same.HasValue || p.SameDay == same.Value)).Sum(p => p.Payment.PaidAmount);
                 var fully = tickets.Where(t => t.Payments.Count > 0 && t.Payments.All(p => p.PaidDate.HasValue && p.PaidAmount >= p.AmountDue)).ToList();
@@ -369,19 +367,29 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                // The unpaid payables created up to the end date, aged by days past due (or created) at the end date.
+                // The payables with an amount left to pay (AgedPayablesFilter): for all dates, due in the dates, or as of the end
+                // date (payments after it not counted), aged by days past due (or created) at the end date, by week or by month.
                 var filter = new ReportFilter(request.Parameters);
                 var end = filter.End == ReportFilter.MaxDate ? DateTime.Now : filter.End;
-                var byWeek = filter.Enum(ReportParameterControlTypes.AgedPayablesFilter, 0) == 0;
-                var items = context.AccountPayableLineItems.Where(a => a.PaymentStatus != (int)PaymentStatus.Void && a.PaidAmount < a.AmountDue && a.CreatedDate <= end)
-                    .Select(a => new { Item = a, Head = a.TicketHead }).ToList().Where(a => ReportFilter.In(filter.Yards, a.Head.YardId) && ReportFilter.In(filter.Customers, a.Item.PayToId)).ToList();
+                var start = filter.Start;
+                var byWeekParameter = filter.Parameters.FirstOrDefault(p => string.Equals(p.ParameterName, "IsPayableByWeek", StringComparison.OrdinalIgnoreCase));
+                var byWeek = byWeekParameter == null || byWeekParameter.BoolValue;
+                var agedBy = (AgedPayablesFilter)filter.Enum(ReportParameterControlTypes.AgedPayablesFilter, (int)AgedPayablesFilter.Current_Payables_For_All_Dates);
+                var items = context.AccountPayableLineItems.Where(a => a.PaymentStatus != (int)PaymentStatus.Void)
+                    .Select(a => new { Item = a, Head = a.TicketHead }).ToList()
+                    .Where(a => ReportFilter.In(filter.Yards, a.Head.YardId) && ReportFilter.In(filter.Customers, a.Item.PayToId))
+                    .Select(a => new { a.Item, a.Head, Left = a.Item.AmountDue - (agedBy == AgedPayablesFilter.Actual_Payables_As_Of_Specified_End_Date && a.Item.PaidDate > end ? 0 : a.Item.PaidAmount) })
+                    .Where(a => a.Left > 0)
+                    .Where(a => agedBy == AgedPayablesFilter.Current_Payables_For_All_Dates
+                                || (agedBy == AgedPayablesFilter.Current_Payables_From_Specified_Date_Range && (a.Item.DueDate ?? a.Item.CreatedDate) >= start && (a.Item.DueDate ?? a.Item.CreatedDate) <= end)
+                                || (agedBy == AgedPayablesFilter.Actual_Payables_As_Of_Specified_End_Date && a.Item.CreatedDate <= end)).ToList();
                 var customerIds = items.Select(a => a.Item.PayToId).Distinct().ToList();
                 var customers = context.Customers.Where(c => customerIds.Contains(c.Id)).ToDictionary(c => c.Id);
                 var yards = context.Yards.ToDictionary(y => y.Id);
                 var rows = items.Select(a =>
                 {
                     var row = ReportRow<AgedPayableReportInformation>(a.Item);
-                    var due = a.Item.AmountDue - a.Item.PaidAmount;
+                    var due = a.Left;
                     var days = (end.Date - (a.Item.DueDate ?? a.Item.CreatedDate).Date).TotalDays;
                     row.AccountsPayableLineItemId = a.Item.Id;
                     row.TicketNumber = a.Head.TicketNumber;
@@ -595,10 +603,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var start = filter.Start;
-                var end = filter.End;
-                var customers = context.Customers.Where(c => !c.IsDeleted && c.CreatedDate >= start && c.CreatedDate <= end).OrderBy(c => c.Company).ThenBy(c => c.LastName).ToList()
-                    .Where(c => ReportFilter.In(filter.Customers, c.Id) && ReportFilter.In(filter.Yards, c.HomeYardId ?? c.CreatedInYardId)).ToList();
+                // The live customers, dated by the CustomerListDateFilter (created, last active or birth date; none by default),
+                // of the kind asked (BuyCustomerType: buy from, pay to, carrier).
+                var dateFilter = (CustomerListDateFilter)filter.Enum(ReportParameterControlTypes.CustomerListDateFilter, (int)CustomerListDateFilter.No_Date_Filter);
+                var kind = filter.Has(ReportParameterControlTypes.BuyCustomerType) ? (BuyCustomerType?)filter.Enum(ReportParameterControlTypes.BuyCustomerType, (int)BuyCustomerType.Buy_From) : null;
+                var customers = context.Customers.Where(c => !c.IsDeleted).OrderBy(c => c.Company).ThenBy(c => c.LastName).ToList()
+                    .Where(c => ReportFilter.In(filter.Customers, c.Id) && ReportFilter.In(filter.Yards, c.HomeYardId ?? c.CreatedInYardId))
+                    .Where(c => dateFilter == CustomerListDateFilter.No_Date_Filter || filter.InRange(dateFilter == CustomerListDateFilter.Date_Created ? c.CreatedDate : dateFilter == CustomerListDateFilter.Last_Active_Date ? c.LastActive : c.BirthDate))
+                    .Where(c => kind == null || (kind == BuyCustomerType.Buy_From ? c.BuyFrom : kind == BuyCustomerType.Pay_To ? c.PayTo : c.FreightCarrier)).ToList();
                 var accountTypes = context.UserDefinedListValues.ToDictionary(v => v.Id);
                 var rows = customers.Select(c =>
                 {
@@ -1609,7 +1621,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var customerIds = logs.Where(l => l.Pack.CustomerId.HasValue).Select(l => l.Pack.CustomerId.Value).Distinct().ToList();
                 var customers = context.Customers.Where(c => customerIds.Contains(c.Id)).ToDictionary(c => c.Id);
                 var rows = new List<InventoryPackHistoryReportInformation>();
-                decimal previous = 0;
                 foreach (var l in logs)
                 {
                     Customer customer = null;
@@ -1632,7 +1643,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.DefaultUnitOfMeasure = l.Log.UnitOfMeasure;
                     row.BoughtFrom = ReportNameOf(customer);
                     row.LogChange = rows.Any(r => r.PackId == l.Pack.Id) ? l.Log.NetWeight - rows.Last(r => r.PackId == l.Pack.Id).NetWeightDefault : l.Log.NetWeight;
-                    previous = l.Log.NetWeight;
                     rows.Add(row);
                 }
                 return new InventoryPackHistoryReportResponse { ReportData = ReportInformationOf(rows, filter.Parameters), Success = true };
