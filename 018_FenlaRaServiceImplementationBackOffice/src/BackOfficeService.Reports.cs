@@ -199,7 +199,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var reports = request.ReportId != Guid.Empty ? context.Reports.Where(r => r.Id == request.ReportId) : context.Reports.Where(r => r.Name == request.ReportName);
+                var reports = request.ReportId != Guid.Empty ? context.Reports.Where(r => r.Id == request.ReportId) : context.Reports.Where(r => r.Name == request.ReportName || r.TypeName == request.ReportName);
                 var report = ReportQuickOf(context, reports).FirstOrDefault();
                 if (report == null) return new GetReportInfoResponse { FailureInformation = "Report not found" };
                 return new GetReportInfoResponse { ReportInfo = report, Success = true };
@@ -503,7 +503,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                return new GetTicketsByClosedDateReportResponse { TicketsByClosedDate = ReportTicketInformation<ClosedTicketsByDateReportInformation>(TicketsByClosedDateLinesOf(context, filter, request.IsByTicketIdList), filter), Success = true };
+                return new GetTicketsByClosedDateReportResponse { TicketsByClosedDate = ReportInformationOf(TicketsByClosedDateRowsOf(TicketsByClosedDateLinesOf(context, filter, request.IsByTicketIdList)), filter.Parameters), Success = true };
             });
         }
 
@@ -512,11 +512,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var lines = TicketsByClosedDateLinesOf(context, filter, request.IsByTicketIdList);
+                var rows = TicketsByClosedDateRowsOf(TicketsByClosedDateLinesOf(context, filter, request.IsByTicketIdList));
                 return new GetTicketsByClosedDateExtendedResponse
                 {
-                    RecordCount = lines.Count,
-                    TicketsByClosedDate = ReportTicketInformation<ClosedTicketsByDateReportInformation>(ReportPage(lines, request.CurrentPage, request.Take, request.GetRecordCount), filter),
+                    RecordCount = rows.Count,
+                    TicketsByClosedDate = ReportInformationOf(ReportPage(rows, request.CurrentPage, request.Take, request.GetRecordCount), filter.Parameters),
                     Success = true
                 };
             });
@@ -1061,6 +1061,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var lines = ReportTicketLinesOf(context, filter, ParameterDateFilter.Closed_Date).Where(l => l.Item.PackId.HasValue).ToList();
                 var packIds = lines.Select(l => l.Item.PackId.Value).Distinct().ToList();
                 var packs = context.Packs.Where(p => packIds.Contains(p.Id)).Select(p => new { Pack = p, Inventory = p.Inventory }).ToList().Where(p => ReportFilter.In(filter.Inventories, p.Inventory.Id)).ToDictionary(p => p.Pack.Id);
+                var packCounts = packs.Values.GroupBy(p => p.Inventory.Id).ToDictionary(g => g.Key, g => g.Count());
                 var rows = lines.Where(l => packs.ContainsKey(l.Item.PackId.Value)).Select(l =>
                 {
                     var pack = packs[l.Item.PackId.Value];
@@ -1075,15 +1076,18 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.AverageCost = l.Item.NetWeight != 0 ? l.Item.ExtendedAmount / l.Item.NetWeight : 0;
                     row.DateClosed = l.Head.DateClosed ?? l.Head.DateCreated;
                     row.PackUnitOfMeasure = pack.Pack.UnitOfMeasure;
-                    row.InventoryPackCount = packs.Values.Count(p => p.Inventory.Id == pack.Inventory.Id);
+                    row.InventoryPackCount = packCounts[pack.Inventory.Id];
                     return row;
                 }).ToList();
                 foreach (var group in rows.GroupBy(r => r.InventoryId))
+                {
+                    decimal net = group.Sum(r => r.NetWeight), amount = group.Sum(r => r.Amount);
                     foreach (var row in group)
                     {
-                        row.InventoryGroupNetWeight = group.Sum(r => r.NetWeight);
-                        row.InventoryGroupAverageCost = row.InventoryGroupNetWeight != 0 ? group.Sum(r => r.Amount) / row.InventoryGroupNetWeight : 0;
+                        row.InventoryGroupNetWeight = net;
+                        row.InventoryGroupAverageCost = net != 0 ? amount / net : 0;
                     }
+                }
                 return new TicketsByInventoryPackReportResponse { ReportData = ReportInformationOf(rows, filter.Parameters), Success = true };
             });
         }
@@ -1344,6 +1348,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 // A row for each tax on a ticket line closed in the dates.
                 var filter = new ReportFilter(request.Parameters);
                 var lines = ReportTicketLinesOf(context, filter, ParameterDateFilter.Closed_Date).Where(l => l.Head.TicketStatus != (int)TicketHeaderStatus.Void).ToList();
+                var ticketAmounts = lines.GroupBy(l => l.Head.Id).ToDictionary(g => g.Key, g => g.Sum(x => x.Item.ExtendedAmount));
                 var rows = lines.SelectMany(l => l.Taxes.Select(t =>
                 {
                     var row = ReportTicketRow<TaxReportInformation>(l);
@@ -1353,7 +1358,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.TaxAmount = t.TaxAmount;
                     row.TaxId = t.SalesTaxId;
                     row.TaxIdTotal = t.SalesTaxId;
-                    row.TicketAmount = lines.Where(x => x.Head.Id == l.Head.Id).Sum(x => x.Item.ExtendedAmount);
+                    row.TicketAmount = ticketAmounts[l.Head.Id];
                     row.PaidAmount = l.Payments.Sum(p => p.PaidAmount);
                     row.BalanceDue = l.Payments.Sum(p => p.AmountDue - p.PaidAmount);
                     row.ClosedDate = l.Head.DateClosed ?? l.Head.DateCreated;
@@ -2038,6 +2043,40 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return ReportTicketLinesOf(context, filter, ParameterDateFilter.Closed_Date).Where(l => l.Head.DateClosed.HasValue && l.Head.TicketStatus != (int)TicketHeaderStatus.Void).ToList();
         }
 
+        /// <summary>
+        /// The closed-ticket rows with their paid and balance totals by closed date, by yard and for the whole report
+        /// (each ticket's payments counted once, however many lines it has).
+        /// </summary>
+        private static List<ClosedTicketsByDateReportInformation> TicketsByClosedDateRowsOf(List<ReportTicketLine> lines)
+        {
+            var rows = lines.Select(l =>
+            {
+                var row = ReportTicketRow<ClosedTicketsByDateReportInformation>(l);
+                row.ShowDetails = true;
+                row.LineItemSequenceNumber = l.Item.Sequence;
+                row.DisplayDate = (l.Head.DateClosed ?? l.Head.DateCreated).ToShortDateString();
+                row.ForeignCurrencyRate = 1m;
+                row.IsFreight = l.Commodity != null && l.Commodity.IsFreight;
+                return row;
+            }).ToList();
+            Func<IEnumerable<ClosedTicketsByDateReportInformation>, decimal> paid = group => group.GroupBy(r => r.TicketHeadId).Sum(g => g.First().PaidAmount);
+            Func<IEnumerable<ClosedTicketsByDateReportInformation>, decimal> balance = group => group.GroupBy(r => r.TicketHeadId).Sum(g => g.First().AmountDue - g.First().PaidAmount);
+            foreach (var day in rows.GroupBy(r => r.DisplayDate))
+            {
+                decimal dayPaid = paid(day), dayBalance = balance(day);
+                foreach (var row in day) { row.DatePaidTotal = dayPaid; row.DateBalanceTotal = dayBalance; }
+            }
+            foreach (var yard in rows.GroupBy(r => r.YardId))
+            {
+                decimal yardPaid = paid(yard), yardBalance = balance(yard);
+                foreach (var row in yard) { row.YardPaidTotal = yardPaid; row.YardBalanceTotal = yardBalance; }
+            }
+            var reportPaid = paid(rows);
+            var reportBalance = balance(rows);
+            foreach (var row in rows) { row.ReportPaidTotal = reportPaid; row.ReportBalanceTotal = reportBalance; }
+            return rows;
+        }
+
         private static TResponse SummaryScalePurchaseOf<TResponse>(FenlaRaEntities context, SummaryScalePurchaseRequest request, TResponse response) where TResponse : SummaryScalePurchaseResponse
         {
             // The purchases of the dates by commodity (type or group), with the weight in pounds, gross tons, net tons and units.
@@ -2087,14 +2126,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var rows = response.SummaryScaleInfo.Collection;
             foreach (var group in rows.GroupBy(r => r.CommodityId))
             {
-                var cost = group.Sum(r => r.TicketCost);
+                decimal cost = group.Sum(r => r.TicketCost), lb = group.Sum(r => r.LbNetWeight), gt = group.Sum(r => r.GtNetWeight), nt = group.Sum(r => r.NtNetWeight), eaUnits = group.Sum(r => r.EaNetWeight);
                 foreach (var row in group)
                 {
                     row.TotalCost = cost;
-                    row.TotalNetWeightLb = group.Sum(r => r.LbNetWeight);
-                    row.TotalNetWeightGt = group.Sum(r => r.GtNetWeight);
-                    row.TotalNetWeightNt = group.Sum(r => r.NtNetWeight);
-                    row.TotalUnits = group.Sum(r => r.EaNetWeight);
+                    row.TotalNetWeightLb = lb;
+                    row.TotalNetWeightGt = gt;
+                    row.TotalNetWeightNt = nt;
+                    row.TotalUnits = eaUnits;
                     row.TotalCostPerLb = row.TotalNetWeightLb != 0 ? cost / row.TotalNetWeightLb : 0;
                     row.TotalCostPerGt = row.TotalNetWeightGt != 0 ? cost / row.TotalNetWeightGt : 0;
                     row.TotalCostPerNt = row.TotalNetWeightNt != 0 ? cost / row.TotalNetWeightNt : 0;

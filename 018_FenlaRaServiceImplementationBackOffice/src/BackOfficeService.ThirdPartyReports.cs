@@ -614,10 +614,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var group in rows.GroupBy(r => r.YardId))
                 {
                     var tickets = group.GroupBy(r => r.TicketHeadId).Select(g => g.First()).ToList();
+                    decimal yardPaid = tickets.Sum(t => t.PaidAmount), yardBalance = tickets.Sum(t => t.AmountDue - t.PaidAmount);
                     foreach (var row in group)
                     {
-                        row.YardPaidTotal = tickets.Sum(t => t.PaidAmount);
-                        row.YardBalanceTotal = tickets.Sum(t => t.AmountDue - t.PaidAmount);
+                        row.YardPaidTotal = yardPaid;
+                        row.YardBalanceTotal = yardBalance;
                     }
                 }
                 return new TicketStatusExtendedResponse { RecordCount = rows.Count, TicketStatus = ReportInformationOf(ReportPage(rows, request.CurrentPage, request.Take, request.GetRecordCount), filter.Parameters), Success = true };

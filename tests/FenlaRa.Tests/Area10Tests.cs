@@ -97,7 +97,12 @@ namespace FenlaRa.Tests
                 var counted = call(1, 1, true);
                 Assert.Equal(2, counted.RecordCount);
                 Assert.Empty(counted.TicketsByClosedDate.Collection);
-                Assert.Equal(1002L, Assert.Single(call(2, 1, false).TicketsByClosedDate.Collection).TicketNumber);
+                var second = Assert.Single(call(2, 1, false).TicketsByClosedDate.Collection);
+                Assert.Equal(1002L, second.TicketNumber);
+                // The totals are of the whole report, not of the page; each day's only of its own tickets.
+                Assert.Equal(100m, second.ReportPaidTotal);
+                Assert.Equal(350m, second.ReportBalanceTotal);
+                Assert.Equal(50m, second.DateBalanceTotal);
             }
         }
 
