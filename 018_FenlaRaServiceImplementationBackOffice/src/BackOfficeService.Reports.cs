@@ -1723,9 +1723,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 return parameter != null ? parameter.DateValue : (DateTime?)null;
             }
 
-            public DateTime Start { get { return Date(ReportParameterControlTypes.StartDate, ReportParameterControlTypes.DateFieldControl) ?? MinDate; } }
+            public DateTime Start { get { return Date(ReportParameterControlTypes.StartDate, ReportParameterControlTypes.DateFieldControl, ReportParameterControlTypes.StandardDatePicker) ?? MinDate; } }
 
-            public DateTime End { get { return Date(ReportParameterControlTypes.EndDate, ReportParameterControlTypes.EndDateFieldControl, ReportParameterControlTypes.FilteredDateFieldControl) ?? MaxDate; } }
+            public DateTime End { get { return Date(ReportParameterControlTypes.EndDate, ReportParameterControlTypes.EndDateFieldControl, ReportParameterControlTypes.FilteredDateFieldControl, ReportParameterControlTypes.EndDatePicker) ?? MaxDate; } }
 
             public List<Guid> Ids(params ReportParameterControlTypes[] types)
             {

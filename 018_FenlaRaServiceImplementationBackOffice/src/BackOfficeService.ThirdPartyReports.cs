@@ -444,20 +444,32 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                // The payments of the method asked (EZ Cash by default) paid in the dates, for the ledger transfer.
+                // The EZ Cash (kiosk) payments paid in the dates, as the ledger transfer's EZ Cash rows: the receipt's cash
+                // fields, its accounting transfer state and currency, and the payables it paid.
                 var filter = new ReportFilter(request.Parameters);
                 var start = filter.Start;
                 var end = filter.End;
-                var method = request.PaymentMethod != PaymentMethod.Cash ? (int)request.PaymentMethod : (int)PaymentMethod.EZCash;
-                var cashiers = context.AccountsPayableCashiers.Where(c => c.PaymentMethod == method && c.PaidDate >= start && c.PaidDate <= end).ToList().Where(c => ReportFilter.In(filter.Yards, c.YardId)).ToList();
-                var ids = cashiers.Select(c => c.Id).ToList();
-                var items = context.AccountPayableLineItems.Where(a => a.CashierId.HasValue && ids.Contains(a.CashierId.Value)).ToList();
+                var method = (int)PaymentMethod.EZCash;
+                var cashiers = context.AccountsPayableCashiers.Where(c => c.PaymentMethod == method && c.PaidDate >= start && c.PaidDate <= end).Select(c => new { Cashier = c, c.Currency }).ToList()
+                    .Where(c => ReportFilter.In(filter.Yards, c.Cashier.YardId)).OrderBy(c => c.Cashier.PaidDate).ToList();
+                var ids = cashiers.Select(c => c.Cashier.Id).ToList();
+                var items = context.AccountPayableLineItems.Where(a => a.CashierId.HasValue && ids.Contains(a.CashierId.Value)).Select(a => new { Item = a, a.TicketHead.TicketNumber }).ToList();
                 var response = new GetEzCashPaymentsResponse { Success = true };
-                foreach (var cashier in cashiers.OrderBy(c => c.PaidDate))
+                foreach (var c in cashiers)
                 {
-                    var row = ReportRow<GlPurchasesAndPaymentsReportInformation>(cashier);
-                    row.AccountPayableLineItemInformationList = items.Where(a => a.CashierId == cashier.Id).Select(a => ReportRow<AccountPayableLineItemInformation>(a)).ToList();
-                    response.ReportInformationList.Add(row);
+                    var cashier = c.Cashier;
+                    var paid = items.Where(a => a.Item.CashierId == cashier.Id).ToList();
+                    response.ReportInformationList.Add(new GlPurchasesAndPaymentsReportInformation
+                    {
+                        Category = "FenlaRa EZCash Payments", GlType = (int)GlTransferItemType.EZCash,
+                        CashId = cashier.Id, CashPayToCompany = !string.IsNullOrEmpty(cashier.PayToCompany) ? cashier.PayToCompany : cashier.PayToCustomerName, CashAmountPaid = cashier.AmountPaid, CashPaidDate = cashier.PaidDate,
+                        CashRemainderPaid = cashier.CashRemainderPaid, RoundAmount = cashier.RoundAmount, PaymentMethodDeduction = cashier.PaymentMethodDeduction,
+                        TransferredToAccounting = cashier.TransferredToAccounting, DateTransferredToAccounting = cashier.DateTransferredToAccounting, IsTransferred = cashier.TransferredToAccounting,
+                        CurrencyId = cashier.CurrencyId ?? request.DefaultCurrencyId, CurrencyCode = c.Currency != null ? c.Currency.Code : string.Empty,
+                        IsPaidInDefaultCurrency = !cashier.CurrencyId.HasValue || cashier.CurrencyId.Value == request.DefaultCurrencyId, ConversionFactorAtPayment = cashier.CurrencyConversionFactor,
+                        PayToId = cashier.PayToId, CompanyName = cashier.PayToCompany, PostingDate = cashier.PaidDate, TicketNumber = paid.Select(a => a.TicketNumber).FirstOrDefault(),
+                        AccountPayableLineItemInformationList = paid.Select(a => ReportRow<AccountPayableLineItemInformation>(a.Item)).ToList()
+                    });
                 }
                 return response;
             });
