@@ -30,5 +30,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report.Models
             get { return _selectedReportTemplateTileList; }
             set { _selectedReportTemplateTileList = value; NotifyChanged("SelectedReportTemplateTileList"); }
         }
+
+        // The tile picked in the view's list: picking a tile selects it, picking a selected tile drops it.
+        public ReportTemplateTile ToggledTile
+        {
+            get { return null; }
+            set
+            {
+                if (value == null) return;
+                if (!SelectedReportTemplateTileList.Remove(value)) SelectedReportTemplateTileList.Add(value);
+                NotifyChanged("ToggledTile");
+            }
+        }
     }
 }
