@@ -86,7 +86,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var rows = DispatchAgreementsOf<ServiceAgreementReportInformation>(context, filter);
+                var rows = DispatchReportAgreementsOf<ServiceAgreementReportInformation>(context, filter);
                 return new ServiceAgreementReportResponse { Report = ReportInformationOf(rows, filter.Parameters), Success = true };
             });
         }
@@ -127,7 +127,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var rows = DispatchWorkOrdersOf<WorkOrderReportInformation>(context, filter, false);
+                var rows = DispatchReportWorkOrdersOf<WorkOrderReportInformation>(context, filter, false);
                 return new WorkOrderReportResponse { Report = ReportInformationOf(rows, filter.Parameters), Success = true };
             });
         }
@@ -151,7 +151,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var row = ReportRow<ContainerMovementHistoryReportInformation>(m.Move);
                     row.ContainerNumber = m.Container.DispatchContainerNumber.ToString();
                     row.Description = m.Container.Description;
-                    row.Customer = ReportNameOf(m.Customer);
+                    row.Customer = ReportPersonNameOf(m.Customer);
                     row.ContainerStatus = ((DispatchContainerStatus)m.Move.ContainerStatus).ToString();
                     row.FullAddress = string.Join(" ", new[] { m.Move.Address1, m.Move.Address2, m.Move.City, m.Move.State, m.Move.Zip }.Where(s => !string.IsNullOrEmpty(s)));
                     row.WorkOrderNumber = m.Task != null && orders.ContainsKey(m.Task.WorkOrderId) ? orders[m.Task.WorkOrderId].WorkOrderNumber : (long?)null;
@@ -187,7 +187,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.ServiceAgreement = agreement != null ? agreement.DispatchAgreementNumber : (long?)null;
                     row.LocationId = last != null ? last.Move.LocationId : c.Container.LocationId;
                     row.LocationIsCustomer = last != null && last.Customer != null;
-                    row.LocationName = last != null ? (last.Customer != null ? ReportNameOf(last.Customer) : last.Move.Location) : c.Container.Location;
+                    row.LocationName = last != null ? (last.Customer != null ? ReportPersonNameOf(last.Customer) : last.Move.Location) : c.Container.Location;
                     row.LocationType = row.LocationIsCustomer ? "Customer" : "Yard";
                     row.CustomerNumber = last != null && last.Customer != null ? last.Customer.CustomerNumber : string.Empty;
                     row.LastMoveDate = last != null ? last.Move.EntryDate : (DateTime?)null;
@@ -224,7 +224,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var filter = new ReportFilter(request.Parameters);
                 var response = new PrintWorkOrderResponse { Success = true };
-                response.Report = DispatchWorkOrdersOf<PrintWorkOrderInformation>(context, filter, true);
+                response.Report = DispatchReportWorkOrdersOf<PrintWorkOrderInformation>(context, filter, true);
                 response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
                 return response;
             });
@@ -238,7 +238,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var ids = filter.Parameters.SelectMany(p => new[] { p.GuidValue }.Concat(p.ReportParameterOptions.Select(o => o.GuidValue))).Where(g => g != Guid.Empty).ToList();
                 var response = new PrintTripTicketResponse { Success = true };
-                response.Report = DispatchTaskRowsOf<PrintTripInformation>(context, filter, ids).Select(t =>
+                response.Report = DispatchReportTasksOf<PrintTripInformation>(context, filter, ids).Select(t =>
                 {
                     t.Row.TripId = t.Trip != null ? t.Trip.Id : Guid.Empty;
                     t.Row.TripNumber = t.Trip != null ? t.Trip.TripNumber : 0;
@@ -260,7 +260,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var ids = filter.Parameters.Select(p => p.GuidValue).Where(g => g != Guid.Empty).ToList();
                 var response = new PrintServiceAgreementResponse { Success = true };
-                response.Report = DispatchAgreementsOf<ServiceAgreementFormInformation>(context, new ReportFilter(null)).Where(r => ids.Count == 0 || ids.Contains(r.AgreementId)).ToList();
+                response.Report = DispatchReportAgreementsOf<ServiceAgreementFormInformation>(context, new ReportFilter(null)).Where(r => ids.Count == 0 || ids.Contains(r.AgreementId)).ToList();
                 response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
                 return response;
             });
@@ -326,7 +326,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 // The miles each truck drove on its tasks in the dates, by state of the task's route.
                 var filter = new ReportFilter(request.Parameters);
                 var trucks = filter.Trucks;
-                var tasks = DispatchTaskRowsOf<TruckMileageReportInformation>(context, filter, null).Where(t => t.Truck != null && ReportFilter.In(trucks, t.Truck.Id)).ToList();
+                var tasks = DispatchReportTasksOf<TruckMileageReportInformation>(context, filter, null).Where(t => t.Truck != null && ReportFilter.In(trucks, t.Truck.Id)).ToList();
                 var routeIds = tasks.Where(t => t.Task.RouteId.HasValue).Select(t => t.Task.RouteId.Value).Distinct().ToList();
                 var mileages = context.RouteStateMileageXLinks.Where(m => routeIds.Contains(m.RouteId)).ToList();
                 var rows = new List<TruckMileageReportInformation>();
@@ -368,7 +368,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     .Where(t => ReportFilter.In(drivers, t.Trip.DriverId) && ReportFilter.In(filter.Yards, t.Trip.YardId)).OrderBy(t => t.Trip.TripNumber).ToList();
                 var tripIds = trips.Select(t => t.Trip.Id).ToList();
                 var tasks = context.DispatchTasks.Where(t => tripIds.Contains(t.DispatchTripId)).Select(t => new { Task = t, t.DispatchWorkOrder.WorkOrderNumber, Function = t.DispatchTaskType.DispatchTaskTypeFunction.Name }).ToList();
-                var places = DispatchPlacesOf(context);
+                var places = DispatchReportPlacesOf(context);
                 var rows = trips.Select(t => new DriverTripsReportInformation
                 {
                     TripId = t.Trip.Id, TripNumber = t.Trip.TripNumber, DriverId = t.Trip.DriverId, TripBeginDate = t.Trip.BeginDate, TripEndDate = t.Trip.EndDate,
@@ -386,7 +386,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
         #endregion
             /// <summary>The names of the places a dispatch task goes from or to: yards, yard locations, locations and customer addresses, by id.</summary>
-        private static Dictionary<Guid, string> DispatchPlacesOf(FenlaRaEntities context)
+        private static Dictionary<Guid, string> DispatchReportPlacesOf(FenlaRaEntities context)
         {
             var places = new Dictionary<Guid, string>();
             foreach (var yard in context.Yards.ToList()) places[yard.Id] = yard.YardName;
@@ -397,7 +397,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
 
         /// <summary>A dispatch task of a report with what it rests on and its row.</summary>
-        private sealed class ReportDispatchTask<T>
+        private sealed class DispatchReportTask<T>
         {
             public DispatchTask Task { get; set; }
             public DispatchWorkOrder WorkOrder { get; set; }
@@ -410,7 +410,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// The dispatch tasks done in the report's dates (their last log, else their trip's begin date), or those of the
         /// given trips or work orders, with the work order's customer, container, commodity and the trip's truck and driver.
         /// </summary>
-        private static List<ReportDispatchTask<T>> DispatchTaskRowsOf<T>(FenlaRaEntities context, ReportFilter filter, List<Guid> tripOrWorkOrderIds = null) where T : new()
+        private static List<DispatchReportTask<T>> DispatchReportTasksOf<T>(FenlaRaEntities context, ReportFilter filter, List<Guid> tripOrWorkOrderIds = null) where T : new()
         {
             var tasks = tripOrWorkOrderIds != null
                 ? context.DispatchTasks.Where(t => tripOrWorkOrderIds.Contains(t.DispatchTripId) || tripOrWorkOrderIds.Contains(t.WorkOrderId))
@@ -422,9 +422,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 ContainerType = t.DispatchWorkOrder.DispatchContainerType, Agreement = t.DispatchWorkOrder.DispatchAgreement, Function = t.DispatchTaskType.DispatchTaskTypeFunction.Name,
                 Logged = t.DispatchTaskLogs.Max(l => (DateTime?)l.ActionDateTime)
             }).ToList();
-            var places = DispatchPlacesOf(context);
+            var places = DispatchReportPlacesOf(context);
             var yards = context.Yards.ToDictionary(y => y.Id);
-            var rows = new List<ReportDispatchTask<T>>();
+            var rows = new List<DispatchReportTask<T>>();
             foreach (var t in list)
             {
                 var actionDate = t.Logged ?? (t.Trip != null ? t.Trip.BeginDate : null) ?? t.WorkOrder.WorkOrderDate;
@@ -440,8 +440,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 values["ActionDate"] = actionDate;
                 values["CustomerId"] = t.WorkOrder.CustomerId;
                 values["CustomerAddressId"] = t.WorkOrder.CustomerAddressId;
-                values["CustomerName"] = ReportNameOf(t.Customer);
-                values["Customer"] = ReportNameOf(t.Customer);
+                values["CustomerName"] = ReportPersonNameOf(t.Customer);
+                values["Customer"] = ReportPersonNameOf(t.Customer);
                 values["Company"] = t.Customer != null ? t.Customer.Company : string.Empty;
                 values["CustomerNumber"] = t.Customer != null ? t.Customer.CustomerNumber : string.Empty;
                 values["CustomerAddress"] = t.Address != null ? t.Address.Address1 : (t.Customer != null ? t.Customer.Address1 : string.Empty);
@@ -471,13 +471,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 values["ToLocation"] = places.ContainsKey(t.Task.ToLocationId) ? places[t.Task.ToLocationId] : string.Empty;
                 values["Sequence"] = t.Task.Sequence;
                 values["Directions"] = t.Task.Notes;
-                rows.Add(new ReportDispatchTask<T> { Task = t.Task, WorkOrder = t.WorkOrder, Trip = t.Trip, Truck = t.Truck, Row = ReportSet(new T(), values) });
+                rows.Add(new DispatchReportTask<T> { Task = t.Task, WorkOrder = t.WorkOrder, Trip = t.Trip, Truck = t.Truck, Row = ReportSet(new T(), values) });
             }
             return rows.OrderBy(r => r.Trip != null ? r.Trip.TripNumber : 0).ThenBy(r => r.Task.Sequence).ToList();
         }
 
         /// <summary>The work orders dated in the report's dates (or the chosen ones, when byId), with their customer, trip, truck, driver and container.</summary>
-        private static List<T> DispatchWorkOrdersOf<T>(FenlaRaEntities context, ReportFilter filter, bool byId) where T : new()
+        private static List<T> DispatchReportWorkOrdersOf<T>(FenlaRaEntities context, ReportFilter filter, bool byId) where T : new()
         {
             var start = filter.Start;
             var end = filter.End;
@@ -501,7 +501,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 ReportValuesOf(values, "Yard", yard);
                 if (w.Address != null) ReportValuesOf(values, "Customer", w.Address);
                 values["YardName"] = yard != null ? yard.YardName : string.Empty;
-                values["Customer"] = ReportNameOf(w.Customer);
+                values["Customer"] = ReportPersonNameOf(w.Customer);
                 values["CustomerNumber"] = w.Customer != null ? w.Customer.CustomerNumber : string.Empty;
                 values["CustomerLocation"] = w.Address != null ? w.Address.Company ?? w.Address.Address1 : string.Empty;
                 values["CustomerAddress"] = w.Address != null ? w.Address.Address1 : (w.Customer != null ? w.Customer.Address1 : string.Empty);
@@ -535,7 +535,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
 
         /// <summary>The service agreements in force in the report's dates with their container, last swap and open work order.</summary>
-        private static List<T> DispatchAgreementsOf<T>(FenlaRaEntities context, ReportFilter filter) where T : new()
+        private static List<T> DispatchReportAgreementsOf<T>(FenlaRaEntities context, ReportFilter filter) where T : new()
         {
             var start = filter.Start;
             var end = filter.End;
@@ -553,7 +553,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 ReportValuesOf(values, "Yard", a.Yard);
                 values["AgreementId"] = a.Agreement.Id;
                 values["AgreementNumber"] = a.Agreement.DispatchAgreementNumber;
-                values["CustomerName"] = ReportNameOf(a.Customer);
+                values["CustomerName"] = ReportPersonNameOf(a.Customer);
                 values["CustomerNumber"] = a.Customer != null ? a.Customer.CustomerNumber : string.Empty;
                 values["AddressType"] = a.AddressType != null ? a.AddressType.CodeValue : string.Empty;
                 values["Address1"] = a.Address != null ? a.Address.Address1 : (a.Customer != null ? a.Customer.Address1 : string.Empty);

@@ -315,14 +315,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public SummaryScalePurchaseResponse SummaryScalePurchase(SummaryScalePurchaseRequest request)
         {
-            return Run(request, context => SummaryScalePurchaseOf(context, request, new SummaryScalePurchaseResponse()));
+            return Run(request, context => ReportSummaryScalePurchaseOf(context, request, new SummaryScalePurchaseResponse()));
         }
 
         public SummaryScalePurchaseExtendedResponse SummaryScalePurchaseExtended(SummaryScalePurchaseExtendedRequest request)
         {
             return Run(request, context =>
             {
-                var response = SummaryScalePurchaseOf(context, request, new SummaryScalePurchaseExtendedResponse());
+                var response = ReportSummaryScalePurchaseOf(context, request, new SummaryScalePurchaseExtendedResponse());
                 var rows = response.SummaryScaleInfo.Collection;
                 response.RecordCount = rows.Count;
                 response.SummaryScaleInfo.Collection = ReportPage(rows, request.CurrentPage, request.Take, request.GetRecordCount);
@@ -360,7 +360,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public GetInnerClosedDrawerReportResponse InnerReportClosedDrawer(GetInnerClosedDrawerReportRequest request)
         {
-            return Run(request, context => new GetInnerClosedDrawerReportResponse { InnerReportClosedDrawer = CashierReportOf(context, new ReportFilter(request.Parameters), true), Success = true });
+            return Run(request, context => new GetInnerClosedDrawerReportResponse { InnerReportClosedDrawer = ReportCashierOf(context, new ReportFilter(request.Parameters), true), Success = true });
         }
 
         public GetAgedPayablesReportResponse AgedPayables(GetAgedPayablesReportRequest request)
@@ -396,7 +396,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.YardId = a.Head.YardId;
                     row.YardName = yards.ContainsKey(a.Head.YardId) ? yards[a.Head.YardId].YardName : string.Empty;
                     row.CustomerNumber = customers.ContainsKey(a.Item.PayToId) ? customers[a.Item.PayToId].CustomerNumber : string.Empty;
-                    row.PayToCompany = customers.ContainsKey(a.Item.PayToId) ? ReportNameOf(customers[a.Item.PayToId]) : a.Item.PayToCompany;
+                    row.PayToCompany = customers.ContainsKey(a.Item.PayToId) ? ReportPersonNameOf(customers[a.Item.PayToId]) : a.Item.PayToCompany;
                     row.AmountDue = due;
                     row.IsPayableByWeek = byWeek;
                     row.IsPayableByMonth = !byWeek;
@@ -438,7 +438,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     User user;
                     drawers.TryGetValue(session.DrawerId, out drawer);
                     row.DrawerName = drawer != null ? drawer.DrawerName : string.Empty;
-                    row.Operator = session.UserId.HasValue && users.TryGetValue(session.UserId.Value, out user) ? ReportNameOf(user) : string.Empty;
+                    row.Operator = session.UserId.HasValue && users.TryGetValue(session.UserId.Value, out user) ? ReportPersonNameOf(user) : string.Empty;
                     row.CashPayments = session.CashPayements;
                     row.CheckPayments = payments.Where(p => p.PaymentMethod == (int)PaymentMethod.Check).Sum(p => p.AmountPaid);
                     row.EZCashPayments = payments.Where(p => p.PaymentMethod == (int)PaymentMethod.EZCash).Sum(p => p.AmountPaid);
@@ -503,7 +503,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                return new GetTicketsByClosedDateReportResponse { TicketsByClosedDate = ReportInformationOf(TicketsByClosedDateRowsOf(TicketsByClosedDateLinesOf(context, filter, request.IsByTicketIdList)), filter.Parameters), Success = true };
+                return new GetTicketsByClosedDateReportResponse { TicketsByClosedDate = ReportInformationOf(ReportClosedTicketRowsOf(ReportClosedTicketLinesOf(context, filter, request.IsByTicketIdList)), filter.Parameters), Success = true };
             });
         }
 
@@ -512,7 +512,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var rows = TicketsByClosedDateRowsOf(TicketsByClosedDateLinesOf(context, filter, request.IsByTicketIdList));
+                var rows = ReportClosedTicketRowsOf(ReportClosedTicketLinesOf(context, filter, request.IsByTicketIdList));
                 return new GetTicketsByClosedDateExtendedResponse
                 {
                     RecordCount = rows.Count,
@@ -617,7 +617,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var row = ReportRow<CustomerNameAddressListInformation>(c);
                     UserDefinedListValue type;
                     row.CustomerId = c.Id;
-                    row.Name = ReportNameOf(c);
+                    row.Name = ReportPersonNameOf(c);
                     row.CustomerName = ((c.FirstName ?? string.Empty) + " " + (c.LastName ?? string.Empty)).Trim();
                     row.Address = string.Join(" ", new[] { c.Address1, c.Address2, c.City, c.State, c.Zip }.Where(s => !string.IsNullOrEmpty(s)));
                     row.CustPhone = c.Phone;
@@ -651,7 +651,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var report = CashierReportOf(context, filter, false);
+                var report = ReportCashierOf(context, filter, false);
                 var response = new CashierReport01SelectionResponse { ReportItems = report, Success = true };
                 return response;
             });
@@ -776,7 +776,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var filter = new ReportFilter(request.Parameters);
                 var response = new GetMTDInvTranswithBalanceReportResponse { Success = true };
-                foreach (var a in InventoryAdjustmentsOf(context, filter))
+                foreach (var a in ReportInventoryAdjustmentsOf(context, filter))
                 {
                     var row = ReportRow<MTDInvTranswithBalancesReportInformation>(a.Adjustment);
                     row.Amount = a.Adjustment.Cost;
@@ -810,7 +810,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var rows = ReportTicketLinesOf(context, filter, ParameterDateFilter.Closed_Date).Where(l => l.Head.TicketStatus != (int)TicketHeaderStatus.Void)
                     .GroupBy(l => new { l.Head.CustomerId, l.Head.YardId })
-                    .Select(g => new CustomerActivityReportInformation { CustomerId = g.Key.CustomerId, YardId = g.Key.YardId, YardName = (string)g.First().Values["YardName"], Company = ReportNameOf(g.First().Customer), ExtendedAmount = g.Sum(l => l.Item.ExtendedAmount), NetWeight = g.Sum(l => l.Item.NetWeight) })
+                    .Select(g => new CustomerActivityReportInformation { CustomerId = g.Key.CustomerId, YardId = g.Key.YardId, YardName = (string)g.First().Values["YardName"], Company = ReportPersonNameOf(g.First().Customer), ExtendedAmount = g.Sum(l => l.Item.ExtendedAmount), NetWeight = g.Sum(l => l.Item.NetWeight) })
                     .OrderByDescending(r => r.ExtendedAmount);
                 return new CustomerActivityReportResponse { CustomerActivity = ReportInformationOf(rows, filter.Parameters), Success = true };
             });
@@ -842,7 +842,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var rows = DispatchTaskRowsOf<DispatchServiceHistoryReportInformation>(context, filter).Select(r => r.Row).ToList();
+                var rows = DispatchReportTasksOf<DispatchServiceHistoryReportInformation>(context, filter).Select(r => r.Row).ToList();
                 foreach (var group in rows.GroupBy(r => r.CustomerId)) foreach (var row in group) row.TaskCount = group.Count();
                 return new DispatchServiceHistoryReportResponse { DispatchServiceHistory = ReportInformationOf(rows, filter.Parameters), Success = true };
             });
@@ -888,7 +888,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var rows = InventoryAdjustmentsOf(context, filter).Select(a =>
+                var rows = ReportInventoryAdjustmentsOf(context, filter).Select(a =>
                 {
                     var row = ReportRow<InventoryAdjustmentsReportInformation>(a.Inventory, a.Adjustment);
                     row.InventoryName = a.Inventory.PrintDescription;
@@ -954,7 +954,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // The packs of the chosen inventories made in the dates, with their status.
                 var filter = new ReportFilter(request.Parameters);
-                var rows = PacksOf(context, filter).Select(p =>
+                var rows = ReportPacksOf(context, filter).Select(p =>
                 {
                     var row = ReportRow<InventoryStatusReportInformation>(p.Inventory, p.Pack);
                     row.PackId = p.Pack.Id;
@@ -964,7 +964,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.TagNumber = p.Pack.TagNumber.ToString();
                     row.BaseTagNumber = p.Pack.TagNumber;
                     row.PackStatus = ((PackStatus)p.Pack.PackStatus).ToString();
-                    row.Customer = ReportNameOf(p.Customer);
+                    row.Customer = ReportPersonNameOf(p.Customer);
                     row.YardName = p.YardName;
                     return row;
                 });
@@ -978,7 +978,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // Each inventory's movements in the dates by kind (purchased, processed, shipped, adjusted, transferred) and its balance.
                 var filter = new ReportFilter(request.Parameters);
-                var adjustments = InventoryAdjustmentsOf(context, filter);
+                var adjustments = ReportInventoryAdjustmentsOf(context, filter);
                 var rows = adjustments.GroupBy(a => a.Inventory.Id).Select(g =>
                 {
                     var first = g.First();
@@ -1104,7 +1104,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var shipmentId = shipment.Id;
                     var invoice = shipment.InvoiceHeadId.HasValue ? context.InvoiceHeads.FirstOrDefault(i => i.Id == shipment.InvoiceHeadId.Value) : null;
-                    var values = ShipmentValuesOf(context, shipment);
+                    var values = ReportShipmentValuesOf(context, shipment);
                     foreach (var item in context.ShipmentItems.Where(i => i.ShipmentHeadId == shipmentId).Select(i => new { Item = i, Contract = i.ContractItem, Inventory = i.ContractItem.Inventory }).ToList())
                     {
                         var row = ReportSet(ReportRow<InvoicePrintReportInformation>(shipment, item.Item), values);
@@ -1133,7 +1133,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var shipment in context.ShipmentHeads.Where(s => ids.Contains(s.Id)).ToList())
                 {
                     var shipmentId = shipment.Id;
-                    var values = ShipmentValuesOf(context, shipment);
+                    var values = ReportShipmentValuesOf(context, shipment);
                     foreach (var item in context.ShipmentItems.Where(i => i.ShipmentHeadId == shipmentId).Select(i => new { Item = i, Inventory = i.ContractItem.Inventory }).ToList())
                     {
                         var row = ReportSet(ReportRow<DeliveryTicketPrintReportInformation>(shipment, item.Item), values);
@@ -1163,7 +1163,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var ids = new ReportFilter(request.Parameters).Parameters.Select(p => p.GuidValue).Where(g => g != Guid.Empty).ToList();
                 var shipment = context.ShipmentHeads.FirstOrDefault(s => ids.Contains(s.Id));
                 if (shipment == null) return new GetBillOfLadingReportResponse { FailureInformation = "Shipment not found" };
-                var values = ShipmentValuesOf(context, shipment);
+                var values = ReportShipmentValuesOf(context, shipment);
                 var row = ReportSet(ReportRow<BillOfLadingPrintInformation>(shipment), values);
                 row.BillOfLadingNumber = shipment.ShipmentNumber.ToString();
                 row.DateShipped = shipment.DateShipped ?? shipment.DateCreated;
@@ -1217,7 +1217,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.InventoryId = p.Inventory.Id;
                     row.PackId = p.Pack.Id;
                     row.TagNumber = p.Pack.TagNumber.ToString();
-                    row.Customer = ReportNameOf(p.Customer);
+                    row.Customer = ReportPersonNameOf(p.Customer);
                     row.HasCustomer = p.Customer != null;
                     row.Location = p.Location != null ? p.Location.Name : string.Empty;
                     row.HasLocation = p.Location != null;
@@ -1240,7 +1240,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 // Each shipment shipped in the dates: what it was sold for against what its material cost.
                 var filter = new ReportFilter(request.Parameters);
                 var rows = new List<ShipmentProfitReportInformation>();
-                foreach (var s in ShipmentsOf(context, filter))
+                foreach (var s in ReportShipmentsOf(context, filter))
                 {
                     var row = ReportSet(ReportRow<ShipmentProfitReportInformation>(s.Shipment), s.Values);
                     row.ShipmentId = s.Shipment.Id;
@@ -1295,7 +1295,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var filter = new ReportFilter(request.Parameters);
                 var response = new ShipmentsMtdByInventoryReportResponse { Success = true };
-                foreach (var s in ShipmentsOf(context, filter))
+                foreach (var s in ReportShipmentsOf(context, filter))
                     foreach (var item in s.Items.Where(i => ReportFilter.In(filter.Inventories, i.Inventory.Id)))
                     {
                         var row = ReportSet(ReportRow<ShipmentsMtdReportInformation>(s.Shipment), s.Values);
@@ -1329,7 +1329,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var row = ReportRow<InventoryTagSlipPrintInformation>(p.Yard, p.Pack);
                     row.TagNumber = p.Pack.TagNumber.ToString();
-                    row.Operator = ReportNameOf(p.User);
+                    row.Operator = ReportPersonNameOf(p.User);
                     row.InventoryName = p.Inventory.PrintDescription;
                     row.InventoryCode = p.Inventory.Code;
                     row.PackType = p.Type != null ? p.Type.CodeValue : string.Empty;
@@ -1352,7 +1352,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var rows = lines.SelectMany(l => l.Taxes.Select(t =>
                 {
                     var row = ReportTicketRow<TaxReportInformation>(l);
-                    row.CompanyName = ReportNameOf(l.Customer);
+                    row.CompanyName = ReportPersonNameOf(l.Customer);
                     row.ItemAmount = l.Item.ExtendedAmount;
                     row.TaxName = t.TaxName;
                     row.TaxAmount = t.TaxAmount;
@@ -1421,12 +1421,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public YardTransferReportResponse YardTransferReport(YardTransferReportRequest request)
         {
-            return Run(request, context => new YardTransferReportResponse { ReportData = YardTransfersOf(context, new ReportFilter(request.Parameters), false), Success = true });
+            return Run(request, context => new YardTransferReportResponse { ReportData = ReportYardTransfersOf(context, new ReportFilter(request.Parameters), false), Success = true });
         }
 
         public YardTransferInProgressReportResponse YardTransferInProgressReport(YardTransferInProgressReportRequest request)
         {
-            return Run(request, context => new YardTransferInProgressReportResponse { ReportData = YardTransfersOf(context, new ReportFilter(request.Parameters), true), Success = true });
+            return Run(request, context => new YardTransferInProgressReportResponse { ReportData = ReportYardTransfersOf(context, new ReportFilter(request.Parameters), true), Success = true });
         }
 
         public InvoiceSummaryReportResponse InvoiceSummaryReport(InvoiceSummaryReportRequest request)
@@ -1443,7 +1443,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var invoiceId = invoice.Id;
                     foreach (var shipment in context.ShipmentHeads.Where(s => s.InvoiceHeadId == invoiceId).ToList())
                     {
-                        var values = ShipmentValuesOf(context, shipment);
+                        var values = ReportShipmentValuesOf(context, shipment);
                         var shipmentId = shipment.Id;
                         foreach (var item in context.ShipmentItems.Where(i => i.ShipmentHeadId == shipmentId).ToList())
                         {
@@ -1480,7 +1480,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var filter = new ReportFilter(reqeust.Parameters);
                 var rows = new List<ShipmentSummaryByMaterialReportInformation>();
-                foreach (var s in ShipmentsOf(context, filter))
+                foreach (var s in ReportShipmentsOf(context, filter))
                     foreach (var item in s.Items.Where(i => ReportFilter.In(filter.Inventories, i.Inventory.Id)))
                     {
                         var row = ReportSet(ReportRow<ShipmentSummaryByMaterialReportInformation>(s.Shipment), s.Values);
@@ -1508,7 +1508,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var filter = new ReportFilter(request.Parameters);
                 var response = new ShipmentSummaryReportResponse { Success = true };
-                foreach (var s in ShipmentsOf(context, filter))
+                foreach (var s in ReportShipmentsOf(context, filter))
                 {
                     var row = ReportSet(ReportRow<ShipmentSummaryReportInformation>(s.Shipment), s.Values);
                     row.ContractId = s.Shipment.ContractHeadId;
@@ -1529,7 +1529,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var filter = new ReportFilter(request.Parameters);
                 var response = new InventoryTrendsReportResponse { Success = true };
-                foreach (var a in InventoryAdjustmentsOf(context, filter))
+                foreach (var a in ReportInventoryAdjustmentsOf(context, filter))
                 {
                     var row = ReportRow<InventoryTrendsReportInformation>(a.Adjustment);
                     row.InventoryName = a.Inventory.PrintDescription;
@@ -1568,7 +1568,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     customers.TryGetValue(log.CustomerId, out customer);
                     if (log.CommodityId.HasValue) commodities.TryGetValue(log.CommodityId.Value, out commodity);
                     var row = ReportRow<CustomerRewardsReportInformation>(customer, log);
-                    row.CustomerName = ReportNameOf(customer);
+                    row.CustomerName = ReportPersonNameOf(customer);
                     row.RewardAction = log.Action;
                     row.ActionDate = log.ActionDateTime;
                     row.RewardUnit = log.PointsUnitOfMeasure;
@@ -1641,12 +1641,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.ActionCode = l.Log.Action;
                     row.StatusCode = l.Log.Status;
                     row.Status = ((PackStatus)l.Log.Status).ToString();
-                    row.Operator = ReportNameOf(l.User);
+                    row.Operator = ReportPersonNameOf(l.User);
                     row.GrossWeightDefault = l.Log.GrossWeight;
                     row.TareWeightDefault = l.Log.TareWeight;
                     row.NetWeightDefault = l.Log.NetWeight;
                     row.DefaultUnitOfMeasure = l.Log.UnitOfMeasure;
-                    row.BoughtFrom = ReportNameOf(customer);
+                    row.BoughtFrom = ReportPersonNameOf(customer);
                     row.LogChange = rows.Any(r => r.PackId == l.Pack.Id) ? l.Log.NetWeight - rows.Last(r => r.PackId == l.Pack.Id).NetWeightDefault : l.Log.NetWeight;
                     rows.Add(row);
                 }
@@ -1843,14 +1843,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 values[prefix + property.Name] = property.GetValue(entity, null);
         }
 
-        private static string ReportNameOf(Customer customer)
+        private static string ReportPersonNameOf(Customer customer)
         {
             if (customer == null) return string.Empty;
             var name = ((customer.FirstName ?? string.Empty) + " " + (customer.LastName ?? string.Empty)).Trim();
             return !string.IsNullOrEmpty(customer.Company) ? customer.Company : name;
         }
 
-        private static string ReportNameOf(User user)
+        private static string ReportPersonNameOf(User user)
         {
             return user == null ? string.Empty : ((user.FirstName ?? string.Empty) + " " + (user.LastName ?? string.Empty)).Trim();
         }
@@ -1959,8 +1959,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             ReportValuesOf(values, "Commodity", line.Commodity);
             var paid = line.Payments.Where(p => p.PaymentStatus != (int)PaymentStatus.Void).ToList();
             var status = (TicketHeaderStatus)line.Head.TicketStatus;
-            var customerName = ReportNameOf(line.Customer);
-            var operatorName = ReportNameOf(line.User);
+            var customerName = ReportPersonNameOf(line.Customer);
+            var operatorName = ReportPersonNameOf(line.User);
             var deduction = line.Deductions.FirstOrDefault();
             values["YardName"] = line.Yard != null ? line.Yard.YardName ?? line.Yard.Name : string.Empty;
             values["Company"] = line.Customer != null ? line.Customer.Company : string.Empty;
@@ -1968,7 +1968,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             values["Customer"] = customerName;
             values["Name"] = customerName;
             values["CustomerCompanyName"] = values["Company"];
-            values["PayToCompany"] = ReportNameOf(line.PayTo);
+            values["PayToCompany"] = ReportPersonNameOf(line.PayTo);
             values["PayToCompanyName"] = values["PayToCompany"];
             values["PayToCustomerName"] = values["PayToCompany"];
             values["PayToName"] = values["PayToCompany"];
@@ -2033,7 +2033,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
 
         /// <summary>The lines of the closed (or paid) tickets in the dates, or of the tickets chosen by id (IsByTicketIdList).</summary>
-        private static List<ReportTicketLine> TicketsByClosedDateLinesOf(FenlaRaEntities context, ReportFilter filter, bool byTicketIdList)
+        private static List<ReportTicketLine> ReportClosedTicketLinesOf(FenlaRaEntities context, ReportFilter filter, bool byTicketIdList)
         {
             if (byTicketIdList)
             {
@@ -2047,7 +2047,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// The closed-ticket rows with their paid and balance totals by closed date, by yard and for the whole report
         /// (each ticket's payments counted once, however many lines it has).
         /// </summary>
-        private static List<ClosedTicketsByDateReportInformation> TicketsByClosedDateRowsOf(List<ReportTicketLine> lines)
+        private static List<ClosedTicketsByDateReportInformation> ReportClosedTicketRowsOf(List<ReportTicketLine> lines)
         {
             var rows = lines.Select(l =>
             {
@@ -2077,7 +2077,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return rows;
         }
 
-        private static TResponse SummaryScalePurchaseOf<TResponse>(FenlaRaEntities context, SummaryScalePurchaseRequest request, TResponse response) where TResponse : SummaryScalePurchaseResponse
+        private static TResponse ReportSummaryScalePurchaseOf<TResponse>(FenlaRaEntities context, SummaryScalePurchaseRequest request, TResponse response) where TResponse : SummaryScalePurchaseResponse
         {
             // The purchases of the dates by commodity (type or group), with the weight in pounds, gross tons, net tons and units.
             var filter = new ReportFilter(request.Parameters);
@@ -2149,7 +2149,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// The cashier transactions of the drawer sessions in the dates (or the chosen drawers): ticket payments, voided
         /// payments and cash added or removed, each with the session's balances.
         /// </summary>
-        private static ReportInformation<CashierReport01SelectionInformation> CashierReportOf(FenlaRaEntities context, ReportFilter filter, bool closedOnly)
+        private static ReportInformation<CashierReport01SelectionInformation> ReportCashierOf(FenlaRaEntities context, ReportFilter filter, bool closedOnly)
         {
             var start = filter.Start;
             var end = filter.End;
@@ -2178,8 +2178,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.DrawerName = drawer != null ? drawer.DrawerName : string.Empty;
                     row.YardId = drawer != null ? drawer.YardId : Guid.Empty;
                     row.YardName = drawer != null && yards.ContainsKey(drawer.YardId) ? yards[drawer.YardId].YardName : string.Empty;
-                    row.User = session.UserId.HasValue && userRows.TryGetValue(session.UserId.Value, out user) ? ReportNameOf(user) : string.Empty;
-                    row.CloseOutUser = session.CloseOutUserId.HasValue && userRows.TryGetValue(session.CloseOutUserId.Value, out user) ? ReportNameOf(user) : string.Empty;
+                    row.User = session.UserId.HasValue && userRows.TryGetValue(session.UserId.Value, out user) ? ReportPersonNameOf(user) : string.Empty;
+                    row.CloseOutUser = session.CloseOutUserId.HasValue && userRows.TryGetValue(session.CloseOutUserId.Value, out user) ? ReportPersonNameOf(user) : string.Empty;
                     return row;
                 };
                 foreach (var cashier in context.AccountsPayableCashiers.Where(c => c.CashDrawerId == sessionId).ToList())
@@ -2210,7 +2210,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.TotalPayMethodDeduction = cashier.PaymentMethodDeduction;
                     row.CashRemainderPaid = cashier.CashRemainderPaid;
                     row.CustomerName = !string.IsNullOrEmpty(cashier.PayToCompany) ? cashier.PayToCompany : cashier.PayToCustomerName;
-                    row.Operator = userRows.TryGetValue(cashier.UserId, out user) ? ReportNameOf(user) : string.Empty;
+                    row.Operator = userRows.TryGetValue(cashier.UserId, out user) ? ReportPersonNameOf(user) : string.Empty;
                     row.CurrencyId = cashier.CurrencyId ?? Guid.Empty;
                     row.VoidDate = items.Select(a => a.Item.VoidDate).FirstOrDefault(d => d.HasValue);
                     rows.Add(row);
@@ -2227,7 +2227,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.ReceiptNumberInt = cash.ReceiptNumber;
                     row.ReceiptNumber = cash.ReceiptNumber.ToString();
                     row.CustomerName = cash.Payee;
-                    row.Operator = userRows.TryGetValue(cash.UserId, out user) ? ReportNameOf(user) : string.Empty;
+                    row.Operator = userRows.TryGetValue(cash.UserId, out user) ? ReportPersonNameOf(user) : string.Empty;
                     rows.Add(row);
                 }
                 if (session.CashOverorShort != 0)
@@ -2251,7 +2251,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
 
         /// <summary>The live (not voided) adjustments of the chosen inventories and yards dated in the report's dates, in entry order.</summary>
-        private static List<ReportInventoryAdjustment> InventoryAdjustmentsOf(FenlaRaEntities context, ReportFilter filter)
+        private static List<ReportInventoryAdjustment> ReportInventoryAdjustmentsOf(FenlaRaEntities context, ReportFilter filter)
         {
             var start = filter.Start;
             var end = filter.End;
@@ -2261,7 +2261,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var yards = context.Yards.ToDictionary(y => y.Id);
             return adjustments.OrderBy(a => a.Inventory.Code).ThenBy(a => a.Adjustment.EntryDate).Select(a => new ReportInventoryAdjustment
             {
-                Adjustment = a.Adjustment, Inventory = a.Inventory, Operator = ReportNameOf(a.User),
+                Adjustment = a.Adjustment, Inventory = a.Inventory, Operator = ReportPersonNameOf(a.User),
                 YardName = yards.ContainsKey(a.Inventory.YardId) ? yards[a.Inventory.YardId].YardName : string.Empty
             }).ToList();
         }
@@ -2275,7 +2275,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             public string YardName { get; set; }
         }
 
-        private static List<ReportPack> PacksOf(FenlaRaEntities context, ReportFilter filter)
+        private static List<ReportPack> ReportPacksOf(FenlaRaEntities context, ReportFilter filter)
         {
             var start = filter.Start;
             var end = filter.End;
@@ -2287,7 +2287,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
 
         /// <summary>The names and addresses around a shipment: its yard, bill-to, ship-to, carrier and contract, under the names the print rows use.</summary>
-        private static Dictionary<string, object> ShipmentValuesOf(FenlaRaEntities context, ShipmentHead shipment)
+        private static Dictionary<string, object> ReportShipmentValuesOf(FenlaRaEntities context, ShipmentHead shipment)
         {
             var values = new Dictionary<string, object>();
             var yard = context.Yards.FirstOrDefault(y => y.Id == shipment.YardId);
@@ -2342,7 +2342,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
 
         /// <summary>The shipments shipped in the dates (not voided) of the chosen yards and ship-to customers.</summary>
-        private static List<ReportShipment> ShipmentsOf(FenlaRaEntities context, ReportFilter filter)
+        private static List<ReportShipment> ReportShipmentsOf(FenlaRaEntities context, ReportFilter filter)
         {
             var start = filter.Start;
             var end = filter.End;
@@ -2360,7 +2360,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var mineIds = mine.Select(i => i.Item.Id).ToList();
                 return new ReportShipment
                 {
-                    Shipment = s, Items = mine, Values = ShipmentValuesOf(context, s),
+                    Shipment = s, Items = mine, Values = ReportShipmentValuesOf(context, s),
                     Invoice = s.InvoiceHeadId.HasValue && invoices.ContainsKey(s.InvoiceHeadId.Value) ? invoices[s.InvoiceHeadId.Value] : null,
                     Cost = Math.Abs(costs.Where(c => mineIds.Contains(c.ShipmentItemId)).Sum(c => c.Cost))
                 };
@@ -2368,7 +2368,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
 
         /// <summary>The yard transfers sent in the dates: all of them, or only those not yet received (in progress).</summary>
-        private static ReportInformation<YardTransferReportInformation> YardTransfersOf(FenlaRaEntities context, ReportFilter filter, bool inProgress)
+        private static ReportInformation<YardTransferReportInformation> ReportYardTransfersOf(FenlaRaEntities context, ReportFilter filter, bool inProgress)
         {
             var start = filter.Start;
             var end = filter.End;

@@ -74,7 +74,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         VoidedByUserId = ticket != null ? ticket.VoidedByUserId : null, ReferenceNumber = ticket != null ? ticket.TicketNumber.ToString() : string.Empty,
                         YardId = ticket != null ? ticket.YardId : Guid.Empty, YardName = ticket != null && yards.ContainsKey(ticket.YardId) ? yards[ticket.YardId].YardName : string.Empty
                     };
-                    row.VoidedByUser = row.VoidedByUserId.HasValue && users.TryGetValue(row.VoidedByUserId.Value, out user) ? ReportNameOf(user) : string.Empty;
+                    row.VoidedByUser = row.VoidedByUserId.HasValue && users.TryGetValue(row.VoidedByUserId.Value, out user) ? ReportPersonNameOf(user) : string.Empty;
                     if (ticket != null) row.Items = string.Join(", ", context.TicketItems.Where(i => i.TicketHeadId == ticket.Id).OrderBy(i => i.Sequence).Select(i => i.PrintDescription).ToList());
                     rows.Add(row);
                 }
@@ -117,7 +117,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var log in logs)
                 {
                     var row = ReportRow<TicketItemLogInformation>(log.Log);
-                    row.User = ReportNameOf(log.User);
+                    row.User = ReportPersonNameOf(log.User);
                     response.TicketItemLogList.Add(row);
                 }
                 response.TicketItemTaxLogList = context.TicketItemTaxLogs.Where(t => logIds.Contains(t.TicketItemLogId)).ToList().Select(t => ReportRow<TicketItemTaxLogInformation>(t)).ToList();
@@ -132,7 +132,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // The inventory adjustments that ticket purchases made, with the ticket line they came from.
                 var filter = new ReportFilter(request.Parameters);
-                var adjustments = InventoryAdjustmentsOf(context, filter).Where(a => a.Adjustment.TicketItemId.HasValue).ToList();
+                var adjustments = ReportInventoryAdjustmentsOf(context, filter).Where(a => a.Adjustment.TicketItemId.HasValue).ToList();
                 var itemIds = adjustments.Select(a => a.Adjustment.TicketItemId.Value).ToList();
                 var lines = ReportTicketLinesOf(context, new ReportFilter(null), context.TicketItems.Where(i => itemIds.Contains(i.Id))).ToDictionary(l => l.Item.Id);
                 var rows = new List<PurchasesByInventoryItemInformation>();
@@ -239,7 +239,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.TaxAmount = line.Taxes.Sum(t => t.TaxAmount);
                     row.CommodityGroupId = line.Commodity != null ? line.Commodity.CommodityGroupUdlvId ?? Guid.Empty : Guid.Empty;
                     row.GroupDescription = row.CommodityGroupId != Guid.Empty && codes.TryGetValue(row.CommodityGroupId, out group) ? group.CodeValue : string.Empty;
-                    row.AdjustmentUser = ReportNameOf(log.User);
+                    row.AdjustmentUser = ReportPersonNameOf(log.User);
                     row.IsFreight = line.Commodity != null && line.Commodity.IsFreight;
                     rows.Add(row);
                 }
@@ -254,7 +254,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 // Each ticket line bought into a pack that a shipment in the dates sold: what the line cost against what the shipment sold it for.
                 var filter = new ReportFilter(request.Parameters);
                 var response = new ReportShimpentBrokerageProfitabilityResponse { Success = true };
-                foreach (var s in ShipmentsOf(context, filter))
+                foreach (var s in ReportShipmentsOf(context, filter))
                 {
                     var shipmentItemIds = s.Items.Select(i => i.Item.Id).ToList();
                     var packIds = context.InventoryAdjustments.Where(a => a.ShipmentItemId.HasValue && shipmentItemIds.Contains(a.ShipmentItemId.Value) && a.PackId.HasValue).Select(a => new { a.ShipmentItemId, PackId = a.PackId.Value }).ToList();
@@ -275,7 +275,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         row.TicketInventoryItemDescription = line.Item.PrintDescription;
                         row.ShipmentInventoryId = item.Inventory.Id;
                         row.ShipmentInventoryDescription = item.Inventory.PrintDescription;
-                        row.CustomerCompanyName = ReportNameOf(line.Customer);
+                        row.CustomerCompanyName = ReportPersonNameOf(line.Customer);
                         row.IsLoose = false;
                         row.PackId = pack.Id;
                         row.PackNumber = pack.TagNumber.ToString();
@@ -324,7 +324,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var rows = items.Select(a => new EZCashPaymentReportInformation
                 {
                     PaidDate = a.Item.PaidDate, ReceiptNumber = a.Cashier != null ? a.Cashier.ReceiptNumber : string.Empty, CustomerId = a.Item.PayToId,
-                    CustomerName = customers.ContainsKey(a.Item.PayToId) ? ReportNameOf(customers[a.Item.PayToId]) : a.Item.PayToName,
+                    CustomerName = customers.ContainsKey(a.Item.PayToId) ? ReportPersonNameOf(customers[a.Item.PayToId]) : a.Item.PayToName,
                     EZCashAmount = a.Item.PaymentStatus != (int)PaymentStatus.Void ? a.Item.PaidAmount : 0, VoidAmount = a.Item.PaymentStatus == (int)PaymentStatus.Void ? a.Item.PaidAmount : 0,
                     TicketNumber = a.Head.TicketNumber, YardId = a.Head.YardId, YardName = yards.ContainsKey(a.Head.YardId) ? yards[a.Head.YardId].YardName : string.Empty, AccountPayableAmt = a.Item.AmountDue
                 });
@@ -394,7 +394,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         var row = ReportTicketRow<TicketsAwaitingApprovalReportInformation>(line);
                         row.EntryDate = approval.Link.EntryDate;
                         row.ApprovingUserId = approval.Link.ApproverId;
-                        row.ApprovingUserName = ReportNameOf(approval.User);
+                        row.ApprovingUserName = ReportPersonNameOf(approval.User);
                         row.ApproverNotified = approval.Link.ApproverNotified;
                         rows.Add(row);
                     }
@@ -422,7 +422,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.PurchaseOrderItemId = i.Item.Id;
                     row.YardName = yards.ContainsKey(i.Head.YardId) ? yards[i.Head.YardId].YardName : string.Empty;
                     row.CustomerNumber = i.Customer != null ? i.Customer.CustomerNumber : string.Empty;
-                    row.CustomerName = ReportNameOf(i.Customer);
+                    row.CustomerName = ReportPersonNameOf(i.Customer);
                     row.OrderDescription = i.Head.Description;
                     row.CommodityDescription = i.Item.PrintDescription;
                     row.CommodityCode = i.Commodity != null ? i.Commodity.Code : string.Empty;
@@ -493,7 +493,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var receivable = i.Customer != null && i.Customer.ArUdlvId.HasValue && codes.TryGetValue(i.Customer.ArUdlvId.Value, out account) ? account : null;
                     rows.Add(new GLSalesReportInformation
                     {
-                        TransactionType = "Invoice", InvoiceId = i.Invoice.Id, InvoiceNumber = i.Invoice.InvoiceNumber, InvoiceDate = i.Invoice.InvoiceDate, Company = ReportNameOf(i.Customer),
+                        TransactionType = "Invoice", InvoiceId = i.Invoice.Id, InvoiceNumber = i.Invoice.InvoiceNumber, InvoiceDate = i.Invoice.InvoiceDate, Company = ReportPersonNameOf(i.Customer),
                         ItemDescription = "Accounts receivable", GLAccountId = receivable != null ? receivable.Id : (Guid?)null, GLAccountNumber = receivable != null ? receivable.CodeValue : string.Empty,
                         GLAccountDescription = receivable != null ? receivable.ReportDescription : string.Empty, DebitAmount = i.Invoice.AmountDue
                     });
@@ -503,7 +503,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         var sales = item.Inventory.GlSalesThirdPartyUdlvId.HasValue && codes.TryGetValue(item.Inventory.GlSalesThirdPartyUdlvId.Value, out account) ? account : null;
                         rows.Add(new GLSalesReportInformation
                         {
-                            TransactionType = "Sale", InvoiceId = i.Invoice.Id, InvoiceNumber = i.Invoice.InvoiceNumber, InvoiceDate = i.Invoice.InvoiceDate, Company = ReportNameOf(i.Customer),
+                            TransactionType = "Sale", InvoiceId = i.Invoice.Id, InvoiceNumber = i.Invoice.InvoiceNumber, InvoiceDate = i.Invoice.InvoiceDate, Company = ReportPersonNameOf(i.Customer),
                             ItemDescription = item.Description ?? item.Inventory.PrintDescription, GLAccountId = sales != null ? sales.Id : (Guid?)null, GLAccountNumber = sales != null ? sales.CodeValue : item.Inventory.GeneralLedgerIdCode,
                             GLAccountDescription = sales != null ? sales.ReportDescription : string.Empty, CreditAmount = item.ExtendedAmount
                         });
@@ -520,7 +520,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 // Each shipment line of the dates: the weight shipped against the weight the mill found.
                 var filter = new ReportFilter(request.Parameters);
                 var rows = new List<WeightVariancesByMillReportInformation>();
-                foreach (var s in ShipmentsOf(context, filter))
+                foreach (var s in ReportShipmentsOf(context, filter))
                     foreach (var item in s.Items.Where(i => ReportFilter.In(filter.Inventories, i.Inventory.Id)))
                     {
                         var row = ReportSet(ReportRow<WeightVariancesByMillReportInformation>(s.Shipment), s.Values);
