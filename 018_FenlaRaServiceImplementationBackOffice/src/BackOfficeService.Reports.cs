@@ -1912,16 +1912,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     ? items.Where(i => i.TicketHead.PayToId.HasValue && customers.Contains(i.TicketHead.PayToId.Value))
                     : items.Where(i => customers.Contains(i.TicketHead.CustomerId));
             var pairs = items.Select(i => new { Item = i, Head = i.TicketHead }).ToList();
-            var headIds = pairs.Select(p => p.Head.Id).Distinct().ToList();
-            var itemIds = pairs.Select(p => p.Item.Id).ToList();
-            var customerIds = pairs.Select(p => p.Head.CustomerId).Concat(pairs.Where(p => p.Head.PayToId.HasValue).Select(p => p.Head.PayToId.Value)).Distinct().ToList();
-            var commodityIds = pairs.Select(p => p.Item.CommodityId).Distinct().ToList();
-            var yardIds = pairs.Select(p => p.Head.YardId).Distinct().ToList();
-            var userIds = pairs.Select(p => p.Head.UserId).Distinct().ToList();
-            var customerRows = context.Customers.Where(c => customerIds.Contains(c.Id)).ToDictionary(c => c.Id);
-            var commodityRows = context.Commodities.Where(c => commodityIds.Contains(c.Id)).ToDictionary(c => c.Id);
-            var yardRows = context.Yards.Where(y => yardIds.Contains(y.Id)).ToDictionary(y => y.Id);
-            var userRows = context.Users.Where(u => userIds.Contains(u.Id)).ToDictionary(u => u.Id);
+            // The rows around the lines are read through the same query (no long id lists in the SQL).
+            var headIds = items.Select(i => i.TicketHeadId);
+            var itemIds = items.Select(i => i.Id);
+            var customerRows = context.Customers.Where(c => items.Any(i => i.TicketHead.CustomerId == c.Id || i.TicketHead.PayToId == c.Id)).ToDictionary(c => c.Id);
+            var commodityRows = context.Commodities.Where(c => items.Any(i => i.CommodityId == c.Id)).ToDictionary(c => c.Id);
+            var yardRows = context.Yards.Where(y => items.Any(i => i.TicketHead.YardId == y.Id)).ToDictionary(y => y.Id);
+            var userRows = context.Users.Where(u => items.Any(i => i.TicketHead.UserId == u.Id)).ToDictionary(u => u.Id);
             var payments = context.AccountPayableLineItems.Where(a => headIds.Contains(a.TicketHeadId)).ToList().ToLookup(a => a.TicketHeadId);
             var deductions = context.TicketItemDeductions.Where(d => itemIds.Contains(d.TicketItemId)).ToList().ToLookup(d => d.TicketItemId);
             var taxes = context.TicketItemTaxes.Where(t => itemIds.Contains(t.TicketItemId)).ToList().ToLookup(t => t.TicketItemId);
