@@ -226,7 +226,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     information.ReportFields = GetReportFieldsByTemplate(new GetReportFieldsByTemplateRequest { ReportTemplateId = id, Context = context }).ReportFields;
                     response.TemplateSelected = information;
                 }
-                if (request.TemplateId != Guid.Empty && response.TemplateSelected == null) return new GetReportTemplateResponse { FailureInformation = "Template not found" };
+                if (request.TemplateId != Guid.Empty && response.TemplateList.All(t => t.Id != request.TemplateId)) return new GetReportTemplateResponse { FailureInformation = "Template not found" };
                 return response;
             });
         }

@@ -268,6 +268,13 @@ namespace FenlaRa.Tests
                 Assert.Equal(3, template.TemplateSelected.ReportFields.Count);
                 Assert.Equal(YardId, Assert.Single(template.TemplateSelected.Yards).Id);
                 Assert.False(missing.Success);
+
+                var fields = BackOffice.Call(s => s.GetReportFields(new GetReportFieldsRequest { Id = templateId, TemplateType = GovernmentReportTemplateType.GovernmentReport }));
+                Assert.Equal(2, fields.ReportFields.Count(f => f.ReportFieldDetail != null));
+                Assert.True(BackOffice.Call(s => s.DeleteTemplate(new DeleteTemplateRequest { TemplateId = templateId })).Success);
+                Assert.False(BackOffice.Call(s => s.GetReportTemplate(new GetReportTemplateRequest { TemplateId = templateId })).Success);
+                using (var context = new FenlaRaEntities())
+                    Assert.Equal(0, context.GovernmentReportFieldItemReportTemplateXLinks.Count() + context.GovernmentReportTemplateYardXLinks.Count());
             }
         }
         [Fact]
