@@ -60,7 +60,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var partial = tickets.Where(t => t.Payments.Any(p => p.PaidAmount > 0) && !fully.Contains(t)).ToList();
                 row.TotalTickets = tickets.Count;
                 row.ClosedTickets = tickets.Count(t => t.Head.DateClosed.HasValue);
-                row.HeldTickets = tickets.Count(t => t.Head.TicketStatus == (int)TicketHeaderStatus.Hold);
+                int held = (int)TicketHeaderStatus.Hold;
+                DateTime start = filter.Start, end = filter.End;
+                row.HeldTickets = context.TicketHeads.Where(t => t.TicketStatus == held && t.DateCreated >= start && t.DateCreated <= end).Select(t => t.YardId).ToList().Count(y => ReportFilter.In(filter.Yards, y));
                 row.FullyPaid = fully.Count;
                 row.PartialPaid = partial.Count;
                 row.FullyPaidTicketAmount = fully.Sum(t => t.Payments.Sum(p => p.PaidAmount));
