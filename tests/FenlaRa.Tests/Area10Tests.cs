@@ -39,11 +39,11 @@ namespace FenlaRa.Tests
             AddTicket(1003, Day1.AddHours(11), TicketHeaderStatus.Void, 10m, 30m, 0m);
         }
 
-        private static Guid AddTicket(long number, DateTime closed, TicketHeaderStatus status, decimal net, decimal amount, decimal paid)
+        private static Guid AddTicket(long number, DateTime closed, TicketHeaderStatus status, decimal net, decimal amount, decimal paid, DateTime? paidDate = null, PaymentMethod method = PaymentMethod.Cash)
         {
             var head = new TicketHead { Id = Guid.NewGuid(), TicketNumber = number, YardId = YardId, UserId = UserId, CustomerId = SellerId, PayToId = PayToId, TicketStatus = (int)status, DateCreated = closed.AddHours(-1), DateClosed = closed, VoidedDate = status == TicketHeaderStatus.Void ? closed : (DateTime?)null };
             var item = new TicketItem { Id = Guid.NewGuid(), TicketHeadId = head.Id, CommodityId = CopperId, Sequence = 1, PrintDescription = "Copper #1", Price = 3m, GrossWeight = net + 20m, TareWeight = 20m, NetWeight = net, ExtendedAmount = amount, ScaleUnit = "LB", UnitOfMeasure = "LB", DateCreated = closed };
-            var payable = new AccountPayableLineItem { Id = Guid.NewGuid(), TicketHeadId = head.Id, PayToId = PayToId, AmountDue = amount, PaidAmount = paid, PaidDate = paid > 0 ? closed.AddHours(1) : (DateTime?)null, PaymentMethod = (int)PaymentMethod.Cash, PaymentStatus = (int)PaymentStatus.Open, CreatedDate = closed };
+            var payable = new AccountPayableLineItem { Id = Guid.NewGuid(), TicketHeadId = head.Id, PayToId = PayToId, AmountDue = amount, PaidAmount = paid, PaidDate = paid > 0 ? paidDate ?? closed.AddHours(1) : (DateTime?)null, PaymentMethod = (int)method, PaymentStatus = (int)PaymentStatus.Open, CreatedDate = closed };
             BackOffice.Add(head, item, payable);
             return head.Id;
         }
@@ -398,6 +398,27 @@ namespace FenlaRa.Tests
                 Assert.Equal(new long?[] { 501, 502 }, trip.TripTasks.Select(t => t.WorkOrderNumber));
                 Assert.All(trip.TripTasks, t => Assert.Equal("Swap", t.TaskDescription));
                 Assert.Equal("North Yard", trip.TripTasks[0].FromLocation);
+            }
+        }
+        [Fact]
+        public void BuyingActivitySplitsPaymentsByMethodAndDay()
+        {
+            using (new TestDatabase())
+            {
+                AddTickets();
+                AddTicket(1005, Day1.AddHours(14), TicketHeaderStatus.Paid, 10m, 40m, 40m, Day2.AddHours(8), PaymentMethod.Check);
+
+                var row = Assert.Single(BackOffice.Call(s => s.BuyingActivityReport(new BuyingActivityReportRequest { Parameters = Dates(Day1, Day2) })).BuyingActivityReport.Collection);
+
+                Assert.Equal(3, row.TotalTickets);
+                Assert.Equal(490m, row.TotalPurchaseAmount);
+                Assert.Equal(100m, row.CashSameDay);
+                Assert.Equal(0m, row.CashDifferentDay);
+                Assert.Equal(40m, row.CheckPaidDifferentDay);
+                Assert.Equal(140m, row.CashierTotalPaid);
+                Assert.Equal(1, row.PartialPaid);
+                Assert.Equal(1, row.FullyPaid);
+                Assert.Equal("North Yard", row.YardName);
             }
         }
     }
