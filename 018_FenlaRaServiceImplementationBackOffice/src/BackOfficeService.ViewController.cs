@@ -336,13 +336,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
             if (link.IsLiteral) return link.StaticName ?? string.Empty;
             if (link.IsFieldExpression || link.IsFunctionCall || field == null) return link.FieldExpression ?? link.StaticName ?? string.Empty;
             object row;
-            if (!source.Rows.TryGetValue(field.FieldTable ?? string.Empty, out row))
+            if (!source.Rows.TryGetValue(ViewControllerEntityName(field.FieldTable), out row))
                 row = source.Rows.Values.FirstOrDefault(r => r != null && r.GetType().GetProperty(field.FieldName) != null);
             var property = row != null ? row.GetType().GetProperty(field.FieldName) : null;
             var value = property != null ? property.GetValue(row, null) : null;
             if (value != null && !string.IsNullOrEmpty(field.FKTableName) && !string.IsNullOrEmpty(field.FKFieldName))
             {
-                var type = typeof(FenlaRaEntities).Assembly.GetType("FenlaRa.MiddleTier." + field.FKTableName);
+                var type = typeof(FenlaRaEntities).Assembly.GetType("FenlaRa.MiddleTier." + ViewControllerEntityName(field.FKTableName));
                 var linked = type != null ? context.Set(type).Find(value) : null;
                 var linkedProperty = linked != null ? linked.GetType().GetProperty(field.FKFieldName) : null;
                 value = linkedProperty != null ? linkedProperty.GetValue(linked, null) : null;
@@ -350,6 +350,17 @@ namespace FenlaRa.Service.Implementation.BackOffice
             if (value == null) return string.Empty;
             if (!string.IsNullOrEmpty(link.FieldFormat) && value is IFormattable) return ((IFormattable)value).ToString(link.FieldFormat, System.Globalization.CultureInfo.InvariantCulture);
             return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The entity a field's table names, whether by its entity name (Commodity) or its table name (Commodities).</summary>
+        private static string ViewControllerEntityName(string table)
+        {
+            table = (table ?? string.Empty).Trim().Trim('[', ']');
+            var entities = typeof(FenlaRaEntities).Assembly;
+            if (table.Length == 0 || entities.GetType("FenlaRa.MiddleTier." + table) != null) return table;
+            foreach (var name in new[] { table.EndsWith("ies") ? table.Substring(0, table.Length - 3) + "y" : null, table.EndsWith("es") ? table.Substring(0, table.Length - 2) : null, table.EndsWith("s") ? table.Substring(0, table.Length - 1) : null })
+                if (name != null && entities.GetType("FenlaRa.MiddleTier." + name) != null) return name;
+            return table;
         }
 
         /// <summary>A cell as the client writes it: enclosed in quotes, padded or cut to the field's length for fixed-length files.</summary>

@@ -241,7 +241,7 @@ namespace FenlaRa.Tests
             {
                 AddTickets();
                 var numberField = new GovernmentReportField { Id = Guid.NewGuid(), FieldTable = "TicketHead", FieldName = "TicketNumber", Description = "Ticket" };
-                var countyField = new GovernmentReportField { Id = Guid.NewGuid(), FieldTable = "TicketHead", FieldName = "CustomerId", FKTableName = "Customer", FKFieldName = "County", Description = "County" };
+                var countyField = new GovernmentReportField { Id = Guid.NewGuid(), FieldTable = "TicketHeads", FieldName = "CustomerId", FKTableName = "Customers", FKFieldName = "County", Description = "County" };
                 BackOffice.Add(numberField, countyField);
                 var templateId = Guid.NewGuid();
                 Assert.True(BackOffice.Call(s => s.SaveTemplateSettings(new SaveTemplateSettingsRequest { TemplateToSave = { Id = templateId, TemplateName = "State", Yards = { new TemplateYardInformation { Id = YardId } } } })).Success);
