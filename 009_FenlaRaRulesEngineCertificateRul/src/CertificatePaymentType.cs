@@ -19,8 +19,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
         static CertificatePaymentType()
         {
             Id = Guid.Parse("91dde917-9179-41c0-876f-080696192442");
-            // The request's RuleFileName is compared against this shared static, so it must match
-            // the deployed assembly name for EvaluateRule to run.
+            // Shared by every rule assembly (the last one set wins), so the guard in EvaluateRule names this file itself.
             RuleEngineHelper.RuleFileName = "FenlaRa.RulesEngine.CertificateRules.dll";
             Name = "Payment Rule";
             Description = "Generate payments based on certificates and related commodity (based on Commodity)";
@@ -69,7 +68,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
             {
                 // Every rule plugin sees the request. Only requests naming this plugin's file are
                 // processed, and others leave the response untouched.
-                if ((request.RuleFileName != RuleEngineHelper.RuleFileName)) return;
+                if ((request.RuleFileName != "FenlaRa.RulesEngine.CertificateRules.dll")) return;
                 
                 var ruleInformation = new RulePaymentInformation
                 {

@@ -39,8 +39,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
         static ItemAllowed()
         {
             Id = Guid.Parse("5aad0a81-709d-4527-90d6-9338d38fc3e3"); //hard coded to ensure it doesn't change during upgrades
-            // Static, so whichever rule class in this assembly initializes last sets the shared
-            // file name used by the guard in EvaluateRule.
+            // Shared by every rule assembly (the last one set wins), so the guard in EvaluateRule names this file itself.
             RuleEngineHelper.RuleFileName = "FenlaRa.RulesEngine.CertificateRules.dll";
             Name = "Certificate Purchase Required";
             Description = "Limit Commodity Purchases Without Certificate";
@@ -55,7 +54,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
             try
             {
                 //Since this rule file is called multiple times into hpx we need to make sure that we're not returning rule information for a different rule file.
-                if (request.RuleFileName != RuleEngineHelper.RuleFileName)
+                if (request.RuleFileName != "FenlaRa.RulesEngine.CertificateRules.dll")
                     return;
 
 

@@ -75,8 +75,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
         {
             //public values on init
             Id = Guid.Parse("461A5963-A64C-4585-B6B5-4D688D7DA8AE");
-            // This writes a static on the shared helper, and EvaluateRule compares the request's
-            // file name against it.
+            // Shared by every rule assembly (the last one set wins), so the guard in EvaluateRule names this file itself.
             RuleEngineHelper.RuleFileName = "FenlaRa.RulesEngine.CertificateRules.dll";
             Name = "Payment Rule";
             Description = "Require a specific payment type for amounts over threshold with optional hold days (based on Commodity)";
@@ -97,8 +96,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
             try
             {
                 // Only runs when the request targets this rule's file.
-                // RuleEngineHelper.RuleFileName is a static that the static constructor sets.
-                if (request.RuleFileName != RuleEngineHelper.RuleFileName) return;
+                if (request.RuleFileName != "FenlaRa.RulesEngine.CertificateRules.dll") return;
 
                 var thisRule = new RulePaymentInformation() { RuleStatus = RuleEvaluationStatus.Pass, PaymentMethod = PaymentMethod.Cash };
                 // The existing AP items are copied before the response list is cleared, so the

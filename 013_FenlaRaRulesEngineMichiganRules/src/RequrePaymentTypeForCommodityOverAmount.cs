@@ -44,7 +44,7 @@ namespace FenlaRa.RulesEngine.MichiganRules
         static RequrePaymentTypeForCommodityOverAmount()
         {
             Id = Guid.Parse("461A5963-A64C-4585-B6B5-4D688D7DA8AE");
-            // This sets the file name that EvaluateRule compares against the request.
+            // Shared by every rule assembly (the last one set wins), so the guard in EvaluateRule names this file itself.
             RuleEngineHelper.RuleFileName = "FenlaRa.RulesEngine.MichiganRules.dll";
             Name = "Payment Rule";
             Description = "Require a specific payment type for amounts over threshold with optional hold days (based on Commodity)";
@@ -69,7 +69,7 @@ namespace FenlaRa.RulesEngine.MichiganRules
             {
                 // Several rule assemblies may share the engine, so the rule runs only for requests
                 // aimed at this file name.
-                if (request.RuleFileName != RuleEngineHelper.RuleFileName)
+                if (request.RuleFileName != "FenlaRa.RulesEngine.MichiganRules.dll")
                     return;
 
                 var newRule = new RulePaymentInformation

@@ -68,9 +68,8 @@ namespace FenlaRa.RulesEngine.FloridaRules
             //make sure the rule has been called from the correct rule file
             try
             {
-                // The helper's RuleFileName is the one set by this class's static constructor, so
-                // the rule only runs when called for this assembly.
-                if (request.RuleFileName != RuleEngineHelper.RuleFileName)
+                // The rule only runs when called for this assembly's file.
+                if (request.RuleFileName != "FenlaRa.RulesEngine.FloridaRules.dll")
                     return;
 
                 #region Step 1 - Ignore Rule If Not Known Customer

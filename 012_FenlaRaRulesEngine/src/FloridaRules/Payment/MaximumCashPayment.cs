@@ -31,7 +31,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
         static MaximumCashPayment()
         {
             Id = Guid.Parse("65441D96-15EA-463C-99F0-56FDF2201AF3");
-            // This file name is what requests are matched against at the start of EvaluateRule.
+            // Shared by every rule assembly (the last one set wins), so the guard in EvaluateRule names this file itself.
             RuleEngineHelper.RuleFileName = "FenlaRa.RulesEngine.FloridaRules.dll";
             Name = "Maximum Cash Rule";
             Description = "Limit Cash payments to under a specified amount";
@@ -61,7 +61,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
             try
             {
                 //Don't attempt to run and rules that are not in this Rules dll - just return
-                if (request.RuleFileName != RuleEngineHelper.RuleFileName) return;
+                if (request.RuleFileName != "FenlaRa.RulesEngine.FloridaRules.dll") return;
 
                 // This accepting result is added on every path that does not block or fail. Its
                 // Check method matches the method used for the excess line.

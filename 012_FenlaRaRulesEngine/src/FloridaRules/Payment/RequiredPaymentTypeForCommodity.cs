@@ -43,8 +43,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
         static RequiredPaymentTypeForCommodity()
 		{
 			Id = Guid.Parse("461A5963-A64C-4585-B6B5-4D688D7DA8AE");
-		    // EvaluateRule compares this name with the request, so a request naming another rule
-		    // file is ignored.
+		    // Shared by every rule assembly (the last one set wins), so the guard in EvaluateRule names this file itself.
 		    RuleEngineHelper.RuleFileName = "FenlaRa.RulesEngine.FloridaRules.dll";
 			Name = "Payment Rule";
             Description = "Require a specific payment type based on Commodity";
@@ -62,7 +61,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
 		    try
 		    {
                 // confirm that correct rule is being executed !!
-                if (request.RuleFileName != RuleEngineHelper.RuleFileName) return;
+                if (request.RuleFileName != "FenlaRa.RulesEngine.FloridaRules.dll") return;
 
                 // default setting for response to RuleEngine caller
                 var ruleRet = new RulePaymentInformation
