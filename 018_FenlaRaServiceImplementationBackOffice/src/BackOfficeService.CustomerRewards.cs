@@ -44,12 +44,25 @@ namespace FenlaRa.Service.Implementation.BackOffice
         #region Customer Rewards
         public UpdateCustomerRewardTierResponse UpdateCustomerRewardTier(UpdateCustomerRewardTierRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var customer = context.Customers.FirstOrDefault(c => c.Id == request.CustomerId);
+                if (customer == null) return new UpdateCustomerRewardTierResponse { FailureInformation = "Customer not found" };
+                customer.AwardLevel = request.RewardTier;
+                customer.LastModifiedDate = DateTime.Now;
+                if (!request.BypassSave) context.SaveChanges();
+                return new UpdateCustomerRewardTierResponse { Success = true };
+            });
         }
 
         public GetCustomerRewardPointsBalanceResponse GetCustomerRewardPointsBalance(GetCustomerRewardPointsBalanceRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request as BaseRequest, context =>
+            {
+                var customer = context.Customers.FirstOrDefault(c => c.Id == request.CustomerId);
+                if (customer == null) return new GetCustomerRewardPointsBalanceResponse { FailureInformation = "Customer not found" };
+                return new GetCustomerRewardPointsBalanceResponse { Success = true, PointsBalance = customer.AwardBalance };
+            });
         }
         #endregion
     }
