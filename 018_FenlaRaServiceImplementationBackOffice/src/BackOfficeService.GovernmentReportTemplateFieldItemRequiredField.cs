@@ -37,6 +37,7 @@ using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.WorkOrder;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
 
+using FenlaRa.Service.Contracts.BackOffice.Information.GovernmentReport;
 namespace FenlaRa.Service.Implementation.BackOffice
 {
     public partial class BackOfficeService
@@ -44,32 +45,107 @@ namespace FenlaRa.Service.Implementation.BackOffice
         #region GovernmentReportTemplateFieldItemRequiredField
         public GetGovernmentReportTemplateFieldItemRequiredFieldCollectionResponse GetGovernmentReportTemplateFieldItemRequiredFieldCollection(GetGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var response = new GetGovernmentReportTemplateFieldItemRequiredFieldCollectionResponse { Success = true };
+                foreach (var field in context.GovernmentReportTemplateFieldItemRequiredFields.Where(f => f.GovernmentReportFieldItemReportTemplateXLinkId == request.GovernmentReportFieldItemRportTemplateXLinkId).OrderBy(f => f.DateCreated).ToList())
+                    response.GovernmentReportTemplateFieldItemRequiredFieldCollection.Add(GovernmentReportRequiredFieldOf(field));
+                return response;
+            });
         }
 
         public AddGovernmentReportTemplateFieldItemRequiredFieldResponse AddGovernmentReportTemplateFieldItemRequiredField(AddGovernmentReportTemplateFieldItemRequiredFieldRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var info = request.GovernmentReportTemplateFieldItemRequiredField;
+                if (!context.GovernmentReportFieldItemReportTemplateXLinks.Any(l => l.Id == info.GovernmentReportFieldItemReportTemplateXLinkId))
+                    return new AddGovernmentReportTemplateFieldItemRequiredFieldResponse { FailureInformation = "Template field not found" };
+                var field = new GovernmentReportTemplateFieldItemRequiredField();
+                Mapper.Map(info, field);
+                if (field.Id == Guid.Empty) field.Id = Guid.NewGuid();
+                field.DateCreated = DateTime.Now;
+                field.DateModified = null;
+                context.GovernmentReportTemplateFieldItemRequiredFields.Add(field);
+                if (!request.BypassSave) context.SaveChanges();
+                return new AddGovernmentReportTemplateFieldItemRequiredFieldResponse { Success = true };
+            });
         }
 
         public RemoveGovernmentReportTemplateFieldItemRequiredFieldResponse RemoveGovernmentReportTemplateFieldItemRequiredField(RemoveGovernmentReportTemplateFieldItemRequiredFieldRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var field = context.GovernmentReportTemplateFieldItemRequiredFields.FirstOrDefault(f => f.Id == request.GovernmentReportTemplateFieldItemRequiredFieldId);
+                if (field == null) return new RemoveGovernmentReportTemplateFieldItemRequiredFieldResponse { FailureInformation = "Required field not found" };
+                GovernmentReportRemoveRequiredFields(context, new List<GovernmentReportTemplateFieldItemRequiredField> { field });
+                if (!request.BypassSave) context.SaveChanges();
+                return new RemoveGovernmentReportTemplateFieldItemRequiredFieldResponse { Success = true };
+            });
         }
 
         public UpdateGovernmentReportTemplateFieldItemRequiredFieldResponse UpdateGovernmentReportTemplateFieldItemRequiredField(UpdateGovernmentReportTemplateFieldItemRequiredFieldRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                var info = request.GovernmentReportTemplateFieldItemRequiredField;
+                var field = context.GovernmentReportTemplateFieldItemRequiredFields.FirstOrDefault(f => f.Id == info.Id);
+                if (field == null) return new UpdateGovernmentReportTemplateFieldItemRequiredFieldResponse { FailureInformation = "Required field not found" };
+                GovernmentReportUpdateRequiredField(field, info);
+                if (!request.BypassSave) context.SaveChanges();
+                return new UpdateGovernmentReportTemplateFieldItemRequiredFieldResponse { Success = true };
+            });
         }
 
         public UpdateGovernmentReportTemplateFieldItemRequiredFieldCollectionResponse UpdateGovernmentReportTemplateFieldItemRequiredFieldCollection(UpdateGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                foreach (var info in request.GovernmentReportTemplateFieldItemRequiredFieldCollection)
+                {
+                    var field = info.Id == Guid.Empty ? null : context.GovernmentReportTemplateFieldItemRequiredFields.FirstOrDefault(f => f.Id == info.Id);
+                    if (field == null)
+                    {
+                        field = new GovernmentReportTemplateFieldItemRequiredField { Id = info.Id == Guid.Empty ? Guid.NewGuid() : info.Id, DateCreated = DateTime.Now };
+                        context.GovernmentReportTemplateFieldItemRequiredFields.Add(field);
+                        Mapper.Map(info, field);
+                        field.Id = field.Id == Guid.Empty ? Guid.NewGuid() : field.Id;
+                        field.DateCreated = DateTime.Now;
+                        field.DateModified = null;
+                    }
+                    else GovernmentReportUpdateRequiredField(field, info);
+                }
+                if (!request.BypassSave) context.SaveChanges();
+                return new UpdateGovernmentReportTemplateFieldItemRequiredFieldCollectionResponse { Success = true };
+            });
         }
 
         public UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollectionResponse UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollection(UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest request)
         {
-            throw new NotImplementedException();
+            return Run(request, context =>
+            {
+                // The template field's required fields are removed with the invalid-field log entries that name them.
+                GovernmentReportRemoveRequiredFields(context, context.GovernmentReportTemplateFieldItemRequiredFields.Where(f => f.GovernmentReportFieldItemReportTemplateXLinkId == request.GovernmentReportFieldItemReportTemplateXLinkId).ToList());
+                if (!request.BypassSave) context.SaveChanges();
+                return new UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollectionResponse { Success = true };
+            });
+        }
+
+        private static void GovernmentReportUpdateRequiredField(GovernmentReportTemplateFieldItemRequiredField field, GovernmentReportTemplateFieldItemRequiredFieldInformation info)
+        {
+            var id = field.Id;
+            var created = field.DateCreated;
+            Mapper.Map(info, field);
+            field.Id = id;
+            field.DateCreated = created;
+            field.DateModified = DateTime.Now;
+        }
+
+        private static void GovernmentReportRemoveRequiredFields(FenlaRaEntities context, List<GovernmentReportTemplateFieldItemRequiredField> fields)
+        {
+            var ids = fields.Select(f => f.Id).ToList();
+            context.GovernmentReportInvalidRequiredFieldLogs.RemoveRange(context.GovernmentReportInvalidRequiredFieldLogs.Where(l => ids.Contains(l.GovernmentReportTemplateFieldItemRequiredFieldId)));
+            context.GovernmentReportTemplateFieldItemRequiredFields.RemoveRange(fields);
         }
         #endregion
     }
