@@ -119,7 +119,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var typeInfo in CertificateTypeListOf(context, context.CertificateTypes.Where(t => request.Ids.Contains(t.Id)).OrderBy(t => t.Code).ToList()))
                 {
                     var item = new CertificateTypeForTicketListInformation { CertificateTypeInfo = typeInfo, RestrictsAllCommodities = typeInfo.ApplyAllCommodities };
-                    item.RestrictedCommodities.AddRange(CertificateCommoditiesOf(context, typeInfo.Id).Select(c => new UserDefinedListValueQuickInformation { Id = c.Id, CodeValue = c.PrintDescription }));
+                    item.RestrictedCommodities = CertificateCommoditiesOf(context, typeInfo.Id).Select(c => new UserDefinedListValueQuickInformation { Id = c.Id, CodeValue = c.PrintDescription }).ToList();
                     var valid = CertificateValidOf(context, customerId, typeInfo.Id);
                     if (valid != null)
                     {

@@ -267,7 +267,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var item = new SalesTaxTypeInformation();
                     Mapper.Map(type, item);
-                    item.RelatedTaxes.AddRange(response.SalesTaxList.Where(t => t.SalesTaxTypeId == type.Id));
+                    item.RelatedTaxes = response.SalesTaxList.Where(t => t.SalesTaxTypeId == type.Id).ToList();
                     response.SalesTaxTypeList.Add(item);
                 }
                 foreach (var yard in context.Yards.Where(y => !y.IsDisabled).OrderBy(y => y.Name).ToList())

@@ -51,6 +51,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (!request.IncludeExpiredQuotes) quotes = quotes.Where(q => q.Expiration >= today);
                 if (!request.IncludeDisabled) quotes = quotes.Where(q => !q.IsDisabled);
                 var response = new GetQuoteListByCustomerResponse { Success = true };
+                if (request.GetFullDataset && response.FullQuoteList == null) response.FullQuoteList = new List<QuoteInformation>();
                 foreach (var quote in quotes.OrderByDescending(q => q.QuoteNumber).ToList())
                 {
                     var item = new QuoteListInformation();

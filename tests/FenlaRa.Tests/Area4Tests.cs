@@ -5,6 +5,10 @@ using System.Xml.Serialization;
 using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice.Information.BelmeVexService;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BelmeVexService;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReport;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportTemplateFieldItemRequiredField;
 using Xunit;
 
 namespace FenlaRa.Tests
@@ -115,6 +119,230 @@ namespace FenlaRa.Tests
                 Assert.False(BackOffice.Call(s => s.DeleteCustomer(new DeleteCustomerRequest { Id = id })).Success);
                 Assert.True(BackOffice.Call(s => s.DeleteCustomer(new DeleteCustomerRequest { Id = id, PseudoDelete = true })).Success);
                 Assert.Empty(BackOffice.Call(s => s.SearchCustomers(new SearchCustomersRequest { SearchText = "Ruiz" })).Collection);
+            }
+        }
+
+        // Rewards start over from a given balance plus the points of the customer's tickets (a voided one doesn't count); a reset zeroes all.
+        [Fact]
+        public void RewardsOverrideRecountsTicketPointsAndResetClearsBalances()
+        {
+            using (new TestDatabase())
+            {
+                var id = Guid.NewGuid();
+                var closedId = Guid.NewGuid();
+                var voidId = Guid.NewGuid();
+                BackOffice.Add(Customer(id, "Dee", "Park", "R1"),
+                    new TicketHead { Id = closedId, CustomerId = id, TicketStatus = (int)TicketHeaderStatus.Closed, DateCreated = DateTime.Now },
+                    new TicketHead { Id = voidId, CustomerId = id, TicketStatus = (int)TicketHeaderStatus.Void, DateCreated = DateTime.Now },
+                    new TicketItem { Id = Guid.NewGuid(), TicketHeadId = closedId, PointsAwarded = 30, DateCreated = DateTime.Now },
+                    new TicketItem { Id = Guid.NewGuid(), TicketHeadId = voidId, PointsAwarded = 500, DateCreated = DateTime.Now });
+
+                Assert.Equal(40, BackOffice.Call(s => s.OverrideRewards(new OverrideRewardsRequest { CustomerId = id, StartingAwardBalance = 10, OverrideAllTickets = true })).AwardBalance);
+                Assert.Equal(40, BackOffice.Call(s => s.GetCustomerRewardPointsBalance(new GetCustomerRewardPointsBalanceRequest { CustomerId = id })).PointsBalance);
+                Assert.True(BackOffice.Call(s => s.ResetRewards(new ResetRewardsRequest())).Success);
+                Assert.Equal(0, BackOffice.Call(s => s.GetCustomerRewardPointsBalance(new GetCustomerRewardPointsBalanceRequest { CustomerId = id })).PointsBalance);
+            }
+        }
+
+        // Certificates issued without a number are numbered in turn for the type; an expired one is not active and not valid for a ticket.
+        [Fact]
+        public void CertificateIssuedToCustomerIsNumberedAndCountsOnlyWhileUnexpired()
+        {
+            using (new TestDatabase())
+            {
+                var customerId = Guid.NewGuid();
+                var typeId = Guid.NewGuid();
+                var ticketId = Guid.NewGuid();
+                BackOffice.Add(Customer(customerId, "Eve", "Moss", "C1"), new TicketHead { Id = ticketId, CustomerId = customerId, DateCreated = DateTime.Now });
+                var type = new SaveCertificateTypeRequest();
+                type.CertificateType.Id = typeId;
+                type.CertificateType.Code = "CAT";
+                type.CertificateType.DefaultNumberType = (int)CertificateNumberType.Auto_Generate;
+                Assert.True(BackOffice.Call(s => s.SaveCertificateType(type)).Success);
+                Func<DateTime, SaveCertificateRequest> issue = expires => new SaveCertificateRequest
+                {
+                    Certificate = new CertificateInformation { CustomerId = customerId, CertificateTypeId = typeId, Status = (int)CertificateStatus.Active, ExpirationDate = expires }
+                };
+                var expired = issue(DateTime.Today.AddDays(-1));
+                Assert.True(BackOffice.Call(s => s.SaveCertificate(expired)).Success);
+                Assert.False(BackOffice.Call(s => s.GetCertificateTypesForTicket(new GetCertificateTypesForTicketRequest { Ids = { typeId }, TicketId = ticketId })).CertificateTypes.Single().CustomerHasValidType);
+                Assert.True(BackOffice.Call(s => s.SaveCertificate(issue(DateTime.Today.AddYears(1)))).Success);
+
+                var all = BackOffice.Call(s => s.GetCertificatesByCustomer(new GetCertificatesByCustomerRequest { CustomerId = customerId }));
+                Assert.Equal(new[] { "1", "2" }, all.Certificates.Select(c => c.CertificateNumber).OrderBy(n => n));
+                Assert.Equal("2", Assert.Single(BackOffice.Call(s => s.GetCertificatesByCustomer(new GetCertificatesByCustomerRequest { CustomerId = customerId, ActiveOnly = true })).Certificates).CertificateNumber);
+                var forTicket = BackOffice.Call(s => s.GetCertificateTypesForTicket(new GetCertificateTypesForTicketRequest { Ids = { typeId }, TicketId = ticketId })).CertificateTypes.Single();
+                Assert.True(forTicket.CustomerHasValidType);
+                Assert.Equal("2", forTicket.CustomerRelatedCertificate.CertificateNumber);
+                expired.Certificate.Id = Guid.Empty;
+                expired.Certificate.CertificateTypeId = Guid.NewGuid();
+                Assert.False(BackOffice.Call(s => s.SaveCertificate(expired)).Success);
+            }
+        }
+
+        // A VIN with a good check digit is decoded from the stored pattern and its make and model are added once; a bad check digit is not decoded.
+        [Fact]
+        public void VinIsDecodedAndItsMakeAddedOnce()
+        {
+            using (new TestDatabase())
+            {
+                BackOffice.Add(new VehicleIdentificationNumberDecode { Id = Guid.NewGuid(), VIN = "1M8GDM9AKP", YEAR = "1989", MAKE = "Motor Coach", MODEL = "MC-9" });
+                Func<string, VehicleIdentificationNumberDecodeInformation> decode = vin => BackOffice.Call(s => s.GetVehicleIdentificationDecode(
+                    new Service.Contracts.BackOffice.RequestAndResponse.Vehicle.GetVehicleIdentificationDecodeRequest { VehicleIdentificationNumber = vin })).DecodedVehicleIdentificationNumber;
+
+                var first = decode("1M8GDM9AXKP042788");
+                Assert.True(first.IsValid && first.AddedMake && first.AddedModel);
+                Assert.Equal(1989, first.Year1);
+                var second = decode("1M8GDM9AXKP042788");
+                Assert.False(second.AddedMake || second.AddedModel);
+                Assert.Equal(first.VehicleModelId, second.VehicleModelId);
+                Assert.False(decode("1M8GDM9A1KP042788").IsValid);
+                Assert.True(BackOffice.Call(s => s.GetDoesVehicleMakeExist(new Service.Contracts.BackOffice.RequestAndResponse.Vehicle.GetDoesVehicleMakeExistRequest { Make = "motor coach" })).Exists);
+            }
+        }
+
+        // A saved quote is numbered and listed for its customer with its commodities; once expired it is listed only when asked for.
+        [Fact]
+        public void QuoteIsListedForItsCustomerUntilItExpires()
+        {
+            using (new TestDatabase())
+            {
+                var customerId = Guid.NewGuid();
+                BackOffice.Add(Customer(customerId, "Flo", "Hart", "Q1"));
+                var quote = new QuoteInformation { CustomerId = customerId, Description = "Copper", Expiration = DateTime.Today.AddDays(-1) };
+                quote.Commodities.Add(new QuoteCommodityInformation { CommodityId = Guid.NewGuid(), Price = 2.5m, Weight = 100 });
+                quote.Commodities.Add(new QuoteCommodityInformation { CommodityId = Guid.NewGuid(), Price = 1m, Weight = 50 });
+                Assert.True(BackOffice.Call(s => s.SaveQuote(new SaveQuoteRequest { Quote = quote })).Success);
+
+                Assert.Empty(BackOffice.Call(s => s.GetQuoteListByCustomer(new GetQuoteListByCustomerRequest { CustomerId = customerId })).QuoteList);
+                var listed = Assert.Single(BackOffice.Call(s => s.GetQuoteListByCustomer(new GetQuoteListByCustomerRequest { CustomerId = customerId, IncludeExpiredQuotes = true })).QuoteList);
+                Assert.Equal(1, listed.QuoteNumber);
+                Assert.Equal(2, listed.CommoditiesAssigned);
+            }
+        }
+
+        // A purchase order is numbered with its line amounts; opened for edit it is locked to that user, so another user finds it locked.
+        [Fact]
+        public void PurchaseOrderIsSavedAndLockedToItsEditor()
+        {
+            using (new TestDatabase())
+            {
+                var customerId = Guid.NewGuid();
+                var first = Guid.NewGuid();
+                BackOffice.Add(Customer(customerId, "Gil", "Ames", "P1"), new User { Id = first, UserName = "gil" });
+                var order = new PurchaseOrderHeadInformation { CustomerId = customerId, Description = "Steel" };
+                order.Items.Add(new PurchaseOrderItemInformation { CommodityId = Guid.NewGuid(), Price = 0.25m, OrderWeight = 1000, PrintDescription = "Steel" });
+                Assert.True(BackOffice.Call(s => s.SavePurchaseOrder(new SavePurchaseOrderRequest { PurchaseOrder = order })).Success);
+
+                var opened = BackOffice.Call(s => s.GetPurchaseOrder(new GetPurchaseOrderRequest { Id = order.Id, ForEdit = true, CurrentUserId = first, Workstation = "A" }));
+                Assert.Equal(ItemLockEnum.ItemIsNotLocked, opened.ItemLockEnum);
+                Assert.Equal(1, opened.PurchaseOrder.OrderNumber);
+                Assert.Equal(250m, opened.PurchaseOrder.Items.Single().ExtendedAmount);
+                var other = BackOffice.Call(s => s.GetPurchaseOrder(new GetPurchaseOrderRequest { Id = order.Id, ForEdit = true, CurrentUserId = Guid.NewGuid(), Workstation = "B" }));
+                Assert.Equal(ItemLockEnum.ItemIsLocked, other.ItemLockEnum);
+                Assert.Equal("gil", other.ItemLockedBy);
+                Assert.Equal("Steel", Assert.Single(BackOffice.Call(s => s.GetPurchaseOrderList(new GetPurchaseOrderListRequest { CustomerId = customerId })).PurchaseOrders).Commodities);
+            }
+        }
+
+        // The yard's LeadsOnline settings are saved and read back; the report lists the yard's closed tickets in the range, prices left out when exempt.
+        [Fact]
+        public void LeadsOnlineSettingsAndReportOfTheYardsTickets()
+        {
+            using (new TestDatabase())
+            {
+                var yardId = Guid.NewGuid();
+                var customerId = Guid.NewGuid();
+                var ticketId = Guid.NewGuid();
+                BackOffice.Add(Customer(customerId, "Hal", "Ito", "L1"),
+                    new TicketHead { Id = ticketId, CustomerId = customerId, YardId = yardId, TicketNumber = 77, TicketStatus = (int)TicketHeaderStatus.Closed, DateCreated = DateTime.Now, DateClosed = DateTime.Now },
+                    new TicketHead { Id = Guid.NewGuid(), CustomerId = customerId, YardId = Guid.NewGuid(), TicketNumber = 78, DateCreated = DateTime.Now, DateClosed = DateTime.Now },
+                    new TicketItem { Id = Guid.NewGuid(), TicketHeadId = ticketId, PrintDescription = "Brass", Price = 1.75m, ExtendedAmount = 35m, DateCreated = DateTime.Now });
+                var settings = new SaveLeadsOnlineSettingsRequest();
+                settings.LeadsOnlineSettings.YardId = yardId;
+                settings.LeadsOnlineSettings.StoreId = "S9";
+                Assert.True(BackOffice.Call(s => s.SaveLeadsOnlineSettings(settings)).Success);
+                Assert.Equal("S9", BackOffice.Call(s => s.GetLeadsOnlineData(new GetLeadsOnlineDataRequest { YardId = yardId })).LeadsOnlineSettings.StoreId);
+
+                var report = new GetLeadsOnlineReportRequest();
+                report.LeadsOnlineReportInfo.YardId = yardId;
+                report.LeadsOnlineReportInfo.NewBeginDate = DateTime.Today;
+                report.LeadsOnlineReportInfo.NewEndDate = DateTime.Today.AddDays(1);
+                report.LeadsOnlineReportInfo.IsPriceExempt = true;
+                var lines = BackOffice.Call(s => s.GetLeadsOnlineReport(report)).CsvStringLineList;
+                Assert.Equal(2, lines.Count);
+                Assert.StartsWith("\"77\"", lines[1]);
+                Assert.Contains("\"Brass\"", lines[1]);
+                Assert.DoesNotContain("1.75", lines[1]);
+            }
+        }
+
+        // Paid tickets are picked by receipt number range; a log saved for them counts its items and those that passed.
+        [Fact]
+        public void BelmeVexTransactionsByReceiptRangeAndTheirLog()
+        {
+            using (new TestDatabase())
+            {
+                var yardId = Guid.NewGuid();
+                var customerId = Guid.NewGuid();
+                var serviceId = Guid.NewGuid();
+                BackOffice.Add(Customer(customerId, "Ida", "Lund", "B1"), new MiddleTier.BelmeVexService { Id = serviceId, YardId = yardId });
+                foreach (var receipt in new[] { 5, 6, 9 })
+                {
+                    var ticketId = Guid.NewGuid();
+                    var cashierId = Guid.NewGuid();
+                    BackOffice.Add(new TicketHead { Id = ticketId, CustomerId = customerId, YardId = yardId, TicketNumber = 100 + receipt, DateCreated = DateTime.Now },
+                        new AccountsPayableCashier { Id = cashierId, PayToId = customerId, ReceiptNumber = receipt.ToString(), PaidDate = DateTime.Now },
+                        new AccountPayableLineItem { Id = Guid.NewGuid(), TicketHeadId = ticketId, CashierId = cashierId, PayToId = customerId, CreatedDate = DateTime.Now });
+                }
+                var request = new GetBelmeVexServiceTransactionsRequest { YardId = yardId, FilterType = BelmeVexServiceFilter.Receipt_Number, StartReceiptNumber = 5, EndReceiptNumber = 8 };
+                var transactions = BackOffice.Call(s => s.GetBelmeVexServiceTransactions(request)).Transactions;
+                Assert.Equal(new long[] { 105, 106 }, transactions.Select(t => t.TicketNumber));
+                Assert.Equal("Lund", transactions[0].CustomerInfo.LastName);
+
+                var log = new SaveBelmeVexServiceLogRequest { Log = new BelmeVexServiceLogInformation { BelmeVexServiceId = serviceId } };
+                log.LogItems.Add(new BelmeVexServiceLogItemInformation { TicketNumber = 105, ReceiptNumber = "5" });
+                log.LogItems.Add(new BelmeVexServiceLogItemInformation { TicketNumber = 106, ReceiptNumber = "6", HasErrors = true, Errors = "Rejected" });
+                Assert.True(BackOffice.Call(s => s.SaveBelmeVexServiceLog(log)).Success);
+                var saved = Assert.Single(BackOffice.Call(s => s.GetBelmeVexServiceLogs(new GetBelmeVexServiceLogsRequest { YardId = yardId })).Logs);
+                Assert.Equal(2, saved.ItemCount);
+                Assert.Equal(1, saved.PassedCount);
+                Assert.True(saved.HasErrors);
+            }
+        }
+
+        // A template used for validation requires the customer's zip: an empty zip is invalid until the value is written; without the
+        // required field (removed) nothing is checked.
+        [Fact]
+        public void GovernmentReportTemplateRequiredFieldValidatesTheCustomer()
+        {
+            using (new TestDatabase())
+            {
+                var customerId = Guid.NewGuid();
+                var templateId = Guid.NewGuid();
+                var linkId = Guid.NewGuid();
+                BackOffice.Add(Customer(customerId, "Jo", "Kent", "G1"), new GovernmentReportTemplate { Id = templateId, TemplateName = "State", IsUsedForValidation = true },
+                    new GovernmentReportFieldItemReportTemplateXLink { Id = linkId, ReportTemplateId = templateId, Header = "Zip" });
+                var required = new AddGovernmentReportTemplateFieldItemRequiredFieldRequest();
+                required.GovernmentReportTemplateFieldItemRequiredField.GovernmentReportFieldItemReportTemplateXLinkId = linkId;
+                required.GovernmentReportTemplateFieldItemRequiredField.GovernmentReportValidationType = (int)GovernmentReportValidationType.Customer;
+                required.GovernmentReportTemplateFieldItemRequiredField.FieldTable = "Customers";
+                required.GovernmentReportTemplateFieldItemRequiredField.FieldColumn = "Zip";
+                required.GovernmentReportTemplateFieldItemRequiredField.IsRequired = true;
+                Assert.True(BackOffice.Call(s => s.AddGovernmentReportTemplateFieldItemRequiredField(required)).Success);
+                Assert.True(BackOffice.Call(s => s.GetIsGovernmentReportValidationUsed(new GetIsGovernmentReportValidationUsedRequest())).IsGovernmentReportValidationUsed);
+                var validate = new GetGovernmentReportValidationResultsRequest { RefId = customerId, Type = GovernmentReportValidationType.Customer };
+
+                var result = Assert.Single(BackOffice.Call(s => s.GetGovernmentReportValidationResults(validate)).ResultCollection);
+                Assert.Equal(GovernmentReportValidationResultType.Invalid, result.ResultType);
+                result.Value = "43004";
+                Assert.True(BackOffice.Call(s => s.UpdateGovernmentReportValidationValue(new UpdateGovernmentReportValidationValueRequest { Information = result })).Success);
+                Assert.Equal(GovernmentReportValidationResultType.Valid, BackOffice.Call(s => s.GetGovernmentReportValidationResults(validate)).ResultCollection.Single().ResultType);
+
+                var fieldId = BackOffice.Call(s => s.GetGovernmentReportTemplateFieldItemRequiredFieldCollection(new GetGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest { GovernmentReportFieldItemRportTemplateXLinkId = linkId }))
+                    .GovernmentReportTemplateFieldItemRequiredFieldCollection.Single().Id;
+                Assert.True(BackOffice.Call(s => s.RemoveGovernmentReportTemplateFieldItemRequiredField(new RemoveGovernmentReportTemplateFieldItemRequiredFieldRequest { GovernmentReportTemplateFieldItemRequiredFieldId = fieldId })).Success);
+                Assert.Empty(BackOffice.Call(s => s.GetGovernmentReportValidationResults(validate)).ResultCollection);
             }
         }
 
