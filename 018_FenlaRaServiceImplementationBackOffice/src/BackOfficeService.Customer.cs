@@ -513,7 +513,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 image.FaceImage = images.FaceImage;
                 image.SignatureImage = images.SignatureImage;
                 var customer = context.Customers.FirstOrDefault(c => c.Id == images.CustomerId);
-                if (customer != null && request.HomeYardNameId != null) customer.HomeYardId = request.HomeYardNameId;
+                if (customer != null && customer.HomeYardId == null && request.HomeYardNameId != null) customer.HomeYardId = request.HomeYardNameId;
                 if (!request.BypassSave) context.SaveChanges();
                 return new SaveIdentificationImagesResponse { Success = true };
             });

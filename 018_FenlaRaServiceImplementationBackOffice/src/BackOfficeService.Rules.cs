@@ -221,6 +221,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var item = new CommodityListInformation();
                     Mapper.Map(commodity, item);
+                    if (string.IsNullOrEmpty(item.ForegroundColor)) item.ForegroundColor = "#FFFFFF";
+                    if (string.IsNullOrEmpty(item.BackgroundColor)) item.BackgroundColor = "#000000";
+                    item.YardName = context.Yards.Where(y => y.Id == commodity.YardId).Select(y => y.Name).FirstOrDefault() ?? string.Empty;
                     response.CommodityList.Add(item);
                 }
                 var yardIds = RulesOptionIds(response.ParameterList, ReportParameterControlTypes.DropDownButtonList);
