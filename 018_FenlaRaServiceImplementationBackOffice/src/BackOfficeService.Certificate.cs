@@ -288,7 +288,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         : context.CustomerCertificates.Where(c => c.Id == info.Id).ToList();
                     foreach (var certificate in certificates)
                     {
-                        certificate.LastPrinted = request.DatePrinted;
+                        if (request.DatePrinted != DateTime.MinValue) certificate.LastPrinted = request.DatePrinted;
                         certificate.BatchPrint = info.BatchPrint;
                         certificate.Status = info.Status;
                         if (info.ExpirationDate != null) certificate.ExpirationDate = info.ExpirationDate;
