@@ -167,11 +167,16 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var response = new EvaluateRulesResponse();
                 var rules = RulesCatalog(request.RuleFileName);
                 var eventValue = (int)request.EventType;
-                var configurations = context.RuleConfigurations.Where(c => c.RuleEventType == eventValue && !c.IsDisabled).OrderBy(c => c.Sequence).ToList();
+                var allEvents = (int)RuleEventType.All;
+                // A rule configured for the event, or for all events (then only on the events the rule allows).
+                var configurations = context.RuleConfigurations.Where(c => (c.RuleEventType == eventValue || c.RuleEventType == allEvents) && !c.IsDisabled).OrderBy(c => c.Sequence).ToList();
                 foreach (var configuration in configurations)
                 {
                     var rule = rules.FirstOrDefault(r => r.Id == configuration.RuleId);
                     if (rule == null) continue;
+                    if (configuration.RuleEventType == allEvents && request.EventType != RuleEventType.All &&
+                        (!(rule.AllowedEvents.Contains(RuleEventType.All) || rule.AllowedEvents.Contains(request.EventType)) || rule.DisallowedEvents.Contains(request.EventType)))
+                        continue;
                     response.RulesFound++;
                     rule.Evaluate.Invoke(null, new object[] { request, response, configuration.Id });
                 }

@@ -56,6 +56,46 @@ namespace FenlaRa.Tests
             }
         }
 
+        // Only enabled configurations of the event (or of all events the rule allows) run, and only rules of the requested file.
+        [Fact]
+        public void EvaluateRulesRunsOnlyEnabledConfigurationsOfTheEventAndFile()
+        {
+            using (new TestDatabase())
+            {
+                BackOffice.Add(new RuleConfiguration { Id = Guid.NewGuid(), RuleId = CertificateItemAllowed, RuleEventType = (int)RuleEventType.All, ParameterValue = Xml() },
+                    new RuleConfiguration { Id = Guid.NewGuid(), RuleId = CertificateItemAllowed, RuleEventType = (int)RuleEventType.EvaluatePurchaseItemRules, IsDisabled = true, ParameterValue = Xml() });
+                Func<RuleEventType, string, int> found = (eventType, file) => BackOffice.Call(s => s.EvaluateRules(new EvaluateRulesRequest { EventType = eventType, RuleFileName = file })).RulesFound;
+
+                Assert.Equal(1, found(RuleEventType.EvaluatePurchaseItemRules, CertificateRules));
+                Assert.Equal(0, found(RuleEventType.CloseTicket, CertificateRules));
+                Assert.Equal(0, found(RuleEventType.EvaluatePurchaseItemRules, "FenlaRa.RulesEngine.MichiganRules.dll"));
+            }
+        }
+
+        // A rule configured for a category is listed with its rule's name, reordered, and deleted.
+        [Fact]
+        public void ConfiguredRulesByCategoryAreSavedReorderedAndDeleted()
+        {
+            using (new TestDatabase())
+            {
+                foreach (var sequence in new[] { 0, 1 })
+                    Assert.True(BackOffice.Call(s => s.SaveConfiguredRule(new SaveConfiguredRuleRequest { RuleId = CertificateItemAllowed, RuleCategory = RuleCategory.SaleCommodity, RuleEventType = RuleEventType.SaleCommodity, Sequence = sequence })).Success);
+                Func<System.Collections.Generic.List<RuleQuickInformation>> list = () => BackOffice.Call(s => s.GetConfiguredRulesByCategory(new GetConfiguredRulesByCategoryRequest { Category = RuleCategory.SaleCommodity })).Rules;
+                var rules = list();
+                Assert.Equal(2, rules.Count);
+                Assert.All(rules, r => Assert.Equal("Certificate Purchase Required", r.Name));
+
+                var reorder = new SaveCongfiguredRuleSequenceRequest();
+                reorder.Rules.Add(new RuleQuickInformation { Id = rules[1].Id, Sequence = 0 });
+                reorder.Rules.Add(new RuleQuickInformation { Id = rules[0].Id, Sequence = 1 });
+                Assert.True(BackOffice.Call(s => s.SaveCongfiguredRuleSequence(reorder)).Success);
+                Assert.Equal(rules[1].Id, list()[0].Id);
+                Assert.True(BackOffice.Call(s => s.DeleteRule(new DeleteRuleRequest { RuleConfigurationId = rules[0].Id })).Success);
+                Assert.Equal(rules[1].Id, Assert.Single(list()).Id);
+                Assert.False(BackOffice.Call(s => s.DeleteRule(new DeleteRuleRequest { RuleConfigurationId = rules[0].Id })).Success);
+            }
+        }
+
         // Two records of one seller (same licence) are found by name, flagged as duplicates and merged: the ticket and
         // vehicle of the merged one move to the kept one, and the merged one is no longer found.
         [Fact]
