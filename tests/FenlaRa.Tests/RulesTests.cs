@@ -10,7 +10,7 @@ using Xunit;
 
 namespace FenlaRa.Tests
 {
-    // One class: the rules share RuleEngineHelper.RuleFileName, so they must not run in parallel.
+    // A request names the rule file (FenlaRa.RulesEngine.<State>Rules.dll) whose rules it runs.
     public class RulesTests
     {
         private static readonly Guid SettingsId = Guid.NewGuid();
@@ -144,7 +144,7 @@ namespace FenlaRa.Tests
         private static EvaluateRulesRequest Request(Type rule, params LineItemInformation[] lines)
         {
             RuntimeHelpers.RunClassConstructor(rule.TypeHandle);
-            var request = new EvaluateRulesRequest { LocalComputerSettingId = SettingsId, RuleFileName = RuleEngineHelper.RuleFileName };
+            var request = new EvaluateRulesRequest { LocalComputerSettingId = SettingsId, RuleFileName = string.Join(".", rule.Namespace.Split('.').Take(3)) + ".dll" };
             request.TicketInfo.Id = Guid.NewGuid();
             request.TicketInfo.LineItems.AddRange(lines);
             return request;
