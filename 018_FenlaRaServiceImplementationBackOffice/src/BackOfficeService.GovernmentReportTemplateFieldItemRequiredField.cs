@@ -61,12 +61,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var info = request.GovernmentReportTemplateFieldItemRequiredField;
                 if (!context.GovernmentReportFieldItemReportTemplateXLinks.Any(l => l.Id == info.GovernmentReportFieldItemReportTemplateXLinkId))
                     return new AddGovernmentReportTemplateFieldItemRequiredFieldResponse { FailureInformation = "Template field not found" };
-                var field = new GovernmentReportTemplateFieldItemRequiredField();
-                Mapper.Map(info, field);
-                if (field.Id == Guid.Empty) field.Id = Guid.NewGuid();
-                field.DateCreated = DateTime.Now;
-                field.DateModified = null;
-                context.GovernmentReportTemplateFieldItemRequiredFields.Add(field);
+                context.GovernmentReportTemplateFieldItemRequiredFields.Add(GovernmentReportNewRequiredField(info));
                 if (!request.BypassSave) context.SaveChanges();
                 return new AddGovernmentReportTemplateFieldItemRequiredFieldResponse { Success = true };
             });
@@ -101,20 +96,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                foreach (var info in request.GovernmentReportTemplateFieldItemRequiredFieldCollection)
-                {
-                    var field = info.Id == Guid.Empty ? null : context.GovernmentReportTemplateFieldItemRequiredFields.FirstOrDefault(f => f.Id == info.Id);
-                    if (field == null)
-                    {
-                        field = new GovernmentReportTemplateFieldItemRequiredField { Id = info.Id == Guid.Empty ? Guid.NewGuid() : info.Id, DateCreated = DateTime.Now };
-                        context.GovernmentReportTemplateFieldItemRequiredFields.Add(field);
-                        Mapper.Map(info, field);
-                        field.Id = field.Id == Guid.Empty ? Guid.NewGuid() : field.Id;
-                        field.DateCreated = DateTime.Now;
-                        field.DateModified = null;
-                    }
-                    else GovernmentReportUpdateRequiredField(field, info);
-                }
+                GovernmentReportSaveRequiredFields(context, request.GovernmentReportTemplateFieldItemRequiredFieldCollection);
                 if (!request.BypassSave) context.SaveChanges();
                 return new UpdateGovernmentReportTemplateFieldItemRequiredFieldCollectionResponse { Success = true };
             });
@@ -124,11 +106,38 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                // The template field's required fields are removed with the invalid-field log entries that name them.
-                GovernmentReportRemoveRequiredFields(context, context.GovernmentReportTemplateFieldItemRequiredFields.Where(f => f.GovernmentReportFieldItemReportTemplateXLinkId == request.GovernmentReportFieldItemReportTemplateXLinkId).ToList());
+                // The template field's required fields become those sent: the sent ones are updated or added, the others
+                // removed with the invalid-field log entries that name them.
+                var sent = request.GovernmentReportTemplateFieldItemRequiredFieldCollection ?? new List<GovernmentReportTemplateFieldItemRequiredFieldInformation>();
+                var sentIds = sent.Select(f => f.Id).ToList();
+                GovernmentReportRemoveRequiredFields(context, context.GovernmentReportTemplateFieldItemRequiredFields
+                    .Where(f => f.GovernmentReportFieldItemReportTemplateXLinkId == request.GovernmentReportFieldItemReportTemplateXLinkId && !sentIds.Contains(f.Id)).ToList());
+                foreach (var info in sent) info.GovernmentReportFieldItemReportTemplateXLinkId = request.GovernmentReportFieldItemReportTemplateXLinkId;
+                GovernmentReportSaveRequiredFields(context, sent);
                 if (!request.BypassSave) context.SaveChanges();
                 return new UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollectionResponse { Success = true };
             });
+        }
+
+        /// <summary>Updates the listed required fields that exist (by Id) and adds the others.</summary>
+        private static void GovernmentReportSaveRequiredFields(FenlaRaEntities context, IEnumerable<GovernmentReportTemplateFieldItemRequiredFieldInformation> fields)
+        {
+            foreach (var info in fields)
+            {
+                var field = info.Id == Guid.Empty ? null : context.GovernmentReportTemplateFieldItemRequiredFields.FirstOrDefault(f => f.Id == info.Id);
+                if (field == null) context.GovernmentReportTemplateFieldItemRequiredFields.Add(GovernmentReportNewRequiredField(info));
+                else GovernmentReportUpdateRequiredField(field, info);
+            }
+        }
+
+        private static GovernmentReportTemplateFieldItemRequiredField GovernmentReportNewRequiredField(GovernmentReportTemplateFieldItemRequiredFieldInformation info)
+        {
+            var field = new GovernmentReportTemplateFieldItemRequiredField();
+            Mapper.Map(info, field);
+            if (field.Id == Guid.Empty) field.Id = Guid.NewGuid();
+            field.DateCreated = DateTime.Now;
+            field.DateModified = null;
+            return field;
         }
 
         private static void GovernmentReportUpdateRequiredField(GovernmentReportTemplateFieldItemRequiredField field, GovernmentReportTemplateFieldItemRequiredFieldInformation info)

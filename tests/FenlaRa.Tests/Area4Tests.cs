@@ -6,6 +6,7 @@ using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.Information.BelmeVexService;
+using FenlaRa.Service.Contracts.BackOffice.Information.GovernmentReport;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BelmeVexService;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReport;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportTemplateFieldItemRequiredField;
@@ -379,8 +380,16 @@ namespace FenlaRa.Tests
                 Assert.True(BackOffice.Call(s => s.UpdateGovernmentReportValidationValue(new UpdateGovernmentReportValidationValueRequest { Information = result })).Success);
                 Assert.Equal(GovernmentReportValidationResultType.Valid, BackOffice.Call(s => s.GetGovernmentReportValidationResults(validate)).ResultCollection.Single().ResultType);
 
-                var fieldId = BackOffice.Call(s => s.GetGovernmentReportTemplateFieldItemRequiredFieldCollection(new GetGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest { GovernmentReportFieldItemRportTemplateXLinkId = linkId }))
-                    .GovernmentReportTemplateFieldItemRequiredFieldCollection.Single().Id;
+                var get = new GetGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest { GovernmentReportFieldItemRportTemplateXLinkId = linkId };
+                var fieldId = BackOffice.Call(s => s.GetGovernmentReportTemplateFieldItemRequiredFieldCollection(get)).GovernmentReportTemplateFieldItemRequiredFieldCollection.Single().Id;
+
+                // Replacing the link's required fields with the first one alone keeps it and removes a second one not sent.
+                Assert.True(BackOffice.Call(s => s.AddGovernmentReportTemplateFieldItemRequiredField(required)).Success);
+                var replace = new UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest { GovernmentReportFieldItemReportTemplateXLinkId = linkId };
+                replace.GovernmentReportTemplateFieldItemRequiredFieldCollection.Add(new GovernmentReportTemplateFieldItemRequiredFieldInformation { Id = fieldId, FieldTable = "Customers", FieldColumn = "Zip", IsRequired = true,
+                    GovernmentReportValidationType = (int)GovernmentReportValidationType.Customer });
+                Assert.True(BackOffice.Call(s => s.UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollection(replace)).Success);
+                Assert.Equal(fieldId, BackOffice.Call(s => s.GetGovernmentReportTemplateFieldItemRequiredFieldCollection(get)).GovernmentReportTemplateFieldItemRequiredFieldCollection.Single().Id);
                 Assert.True(BackOffice.Call(s => s.RemoveGovernmentReportTemplateFieldItemRequiredField(new RemoveGovernmentReportTemplateFieldItemRequiredFieldRequest { GovernmentReportTemplateFieldItemRequiredFieldId = fieldId })).Success);
                 Assert.Empty(BackOffice.Call(s => s.GetGovernmentReportValidationResults(validate)).ResultCollection);
             }
