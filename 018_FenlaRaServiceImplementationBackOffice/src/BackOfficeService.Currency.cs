@@ -64,15 +64,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (currency == null) return new GetCurrencyResponse { FailureInformation = "Currency not found" };
                 var denominations = context.Denominations.Where(d => d.CurrencyId == currency.Id).ToList();
                 var conversions = context.CurrencyConversions.Where(c => c.ConvertedCurrencyId == currency.Id).ToList();
-                var inUse = context.Currencies.Where(c => c.Id == currency.Id)
-                    .Select(c => c.Customers.Any() || c.Drawers.Any() || c.TicketHeads.Any() || c.GeneralOptions.Any()
-                                 || c.AccountPayableLineItems.Any() || c.GeneralLedgerVendors.Any() || c.TicketItemTaxes.Any()
-                                 || c.TicketHeadCurrencyConversionLogs.Any())
-                    .FirstOrDefault();
                 return new GetCurrencyResponse
                 {
                     Success = true,
-                    CanDelete = !inUse,
+                    CanDelete = !CurrencyInUse(context, currency.Id),
                     Currency = CurrencyToInformation(currency, denominations, conversions, context.Currencies.ToList())
                 };
             });
@@ -145,11 +140,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var currency = context.Currencies.FirstOrDefault(c => c.Id == request.CurrencyId);
                 if (currency == null) return new DeleteCurrencyResponse { FailureInformation = "Currency not found" };
-                if (currency.Customers.Any() || currency.Drawers.Any() || currency.TicketHeads.Any() || currency.GeneralOptions.Any()
-                    || currency.AccountPayableLineItems.Any() || currency.GeneralLedgerVendors.Any() || currency.TicketItemTaxes.Any()
-                    || currency.TicketHeadCurrencyConversionLogs.Any())
-                    return new DeleteCurrencyResponse { FailureInformation = "The currency " + currency.Code + " is in use and cannot be deleted" };
-                if (currency.Denominations.Any(d => d.CashDrawerCounts.Any()))
+                if (CurrencyInUse(context, currency.Id))
                     return new DeleteCurrencyResponse { FailureInformation = "The currency " + currency.Code + " is in use and cannot be deleted" };
                 foreach (var d in currency.Denominations.ToList()) context.Denominations.Remove(d);
                 foreach (var c in context.CurrencyConversions.Where(c => c.BaseCurrencyId == currency.Id || c.ConvertedCurrencyId == currency.Id).ToList())
@@ -235,6 +226,16 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (factor == 0) return new GetCurrencyConversionFactorResponse { FailureInformation = "No conversion between these currencies" };
                 return new GetCurrencyConversionFactorResponse { Success = true, ConversionFactor = factor };
             });
+        }
+
+        /// <summary>Whether any row refers to the currency or to a denomination of it counted in a drawer (then it cannot be deleted).</summary>
+        private static bool CurrencyInUse(FenlaRaEntities context, Guid currencyId)
+        {
+            return context.Currencies.Where(c => c.Id == currencyId)
+                .Select(c => c.Customers.Any() || c.Drawers.Any() || c.TicketHeads.Any() || c.GeneralOptions.Any()
+                             || c.AccountPayableLineItems.Any() || c.GeneralLedgerVendors.Any() || c.TicketItemTaxes.Any()
+                             || c.TicketHeadCurrencyConversionLogs.Any() || c.Denominations.Any(d => d.CashDrawerCounts.Any()))
+                .FirstOrDefault();
         }
 
         /// <summary>The currency of a yard's general options (Guid.Empty when it has none).</summary>

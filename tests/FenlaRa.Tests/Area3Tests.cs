@@ -44,6 +44,9 @@ namespace FenlaRa.Tests
                 Assert.False(BackOffice.Call(s => s.GetCurrency(new GetCurrencyRequest { CurrencyId = usd })).CanDelete);
                 Assert.False(BackOffice.Call(s => s.DeleteCurrency(new DeleteCurrencyRequest { CurrencyId = usd })).Success);
                 Assert.True(BackOffice.Call(s => s.GetCurrency(new GetCurrencyRequest { CurrencyId = cad.Id })).CanDelete);
+                // A CAD denomination counted in a drawer holds it as well.
+                BackOffice.Add(new CashDrawerCount { Id = Guid.NewGuid(), DenominationId = listed.Denominations.Single().Id });
+                Assert.False(BackOffice.Call(s => s.GetCurrency(new GetCurrencyRequest { CurrencyId = cad.Id })).CanDelete);
 
                 // Closing a CAD ticket logs the factor of the day; a ticket in the yard's currency logs nothing.
                 var ticket = Guid.NewGuid();
