@@ -55,8 +55,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var rule = RulesCatalog(request.RuleFileName).FirstOrDefault(r => r.Id == request.RuleId.Value);
                     if (rule == null) return new GetRuleEventsResponse { FailureInformation = "Rule not found" };
-                    if (!rule.AllowedEvents.Contains(RuleEventType.All)) events = events.Where(e => rule.AllowedEvents.Contains(e)).ToList();
-                    events = events.Where(e => !rule.DisallowedEvents.Contains(e)).ToList();
+                    events = events.Where(e => RulesAllowsEvent(rule, e)).ToList();
                 }
                 var response = new GetRuleEventsResponse { Success = true };
                 response.RuleEvents.AddRange(events.Select(e => new RuleEventQuickInformation { RuleEventType = e, Description = e.GetDescription() }));
@@ -95,10 +94,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var existing = context.RuleConfigurations.Where(c => c.RuleEventType == eventValue).ToList();
                 foreach (var configuration in existing.Where(c => request.RulesToSave.All(r => r.RuleId != c.RuleId)))
                     context.RuleConfigurations.Remove(configuration);
+                var rules = RulesCatalog(null);
                 foreach (var rule in request.RulesToSave)
                 {
                     var configuration = existing.FirstOrDefault(c => c.RuleId == rule.RuleId);
-                    RulesConfigure(context, configuration, rule.RuleId, eventValue, rule.ParameterValue, rule.Sequence, rule.IsDisabled);
+                    RulesConfigure(context, rules, configuration, rule.RuleId, eventValue, rule.ParameterValue, rule.Sequence, rule.IsDisabled);
                 }
                 if (!request.BypassSave) context.SaveChanges();
                 return new SaveRuleEventResponse { Success = true };
@@ -112,9 +112,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var response = new GetRulesResponse { Success = true };
                 foreach (var rule in RulesCatalog(request.RuleFileName))
                 {
-                    if (request.RuleEventType != RuleEventType.All &&
-                        (!(rule.AllowedEvents.Contains(RuleEventType.All) || rule.AllowedEvents.Contains(request.RuleEventType)) || rule.DisallowedEvents.Contains(request.RuleEventType)))
-                        continue;
+                    if (request.RuleEventType != RuleEventType.All && !RulesAllowsEvent(rule, request.RuleEventType)) continue;
                     response.Rules.Add(new RuleQuickInformation { Id = rule.Id, RuleId = rule.Id, Name = rule.Name, Description = rule.Description, Category = rule.Category });
                 }
                 return response;
@@ -150,10 +148,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var existing = context.RuleConfigurations.Where(c => c.RuleId == request.RuleId).ToList();
                 foreach (var configuration in existing.Where(c => request.EventsToSave.All(e => (int)e.RuleEventType != c.RuleEventType)))
                     context.RuleConfigurations.Remove(configuration);
+                var rules = RulesCatalog(null);
                 foreach (var ruleEvent in request.EventsToSave)
                 {
                     var configuration = existing.FirstOrDefault(c => c.RuleEventType == (int)ruleEvent.RuleEventType);
-                    RulesConfigure(context, configuration, request.RuleId, (int)ruleEvent.RuleEventType, ruleEvent.ParameterValue, ruleEvent.Sequence, ruleEvent.IsDisabled);
+                    RulesConfigure(context, rules, configuration, request.RuleId, (int)ruleEvent.RuleEventType, ruleEvent.ParameterValue, ruleEvent.Sequence, ruleEvent.IsDisabled);
                 }
                 if (!request.BypassSave) context.SaveChanges();
                 return new SaveRuleResponse { Success = true };
@@ -174,9 +173,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var rule = rules.FirstOrDefault(r => r.Id == configuration.RuleId);
                     if (rule == null) continue;
-                    if (configuration.RuleEventType == allEvents && request.EventType != RuleEventType.All &&
-                        (!(rule.AllowedEvents.Contains(RuleEventType.All) || rule.AllowedEvents.Contains(request.EventType)) || rule.DisallowedEvents.Contains(request.EventType)))
-                        continue;
+                    if (configuration.RuleEventType == allEvents && request.EventType != RuleEventType.All && !RulesAllowsEvent(rule, request.EventType)) continue;
                     response.RulesFound++;
                     rule.Evaluate.Invoke(null, new object[] { request, response, configuration.Id });
                 }
@@ -382,10 +379,16 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return rules;
         }
 
-        /// <summary>Updates or adds the configuration of a rule on an event; a new one takes the rule's category and default parameters.</summary>
-        private static void RulesConfigure(FenlaRaEntities context, RuleConfiguration configuration, Guid ruleId, int eventValue, string parameterValue, int sequence, bool isDisabled)
+        /// <summary>Whether the rule may run on the event: one it allows (or it allows all) and does not disallow.</summary>
+        private static bool RulesAllowsEvent(RulesCatalogEntry rule, RuleEventType eventType)
         {
-            var rule = RulesCatalog(null).FirstOrDefault(r => r.Id == ruleId);
+            return (rule.AllowedEvents.Contains(RuleEventType.All) || rule.AllowedEvents.Contains(eventType)) && !rule.DisallowedEvents.Contains(eventType);
+        }
+
+        /// <summary>Updates or adds the configuration of a rule on an event; a new one takes the rule's category and default parameters.</summary>
+        private static void RulesConfigure(FenlaRaEntities context, List<RulesCatalogEntry> rules, RuleConfiguration configuration, Guid ruleId, int eventValue, string parameterValue, int sequence, bool isDisabled)
+        {
+            var rule = rules.FirstOrDefault(r => r.Id == ruleId);
             if (configuration == null)
             {
                 configuration = new RuleConfiguration { Id = Guid.NewGuid(), RuleId = ruleId, RuleEventType = eventValue, RuleCategory = rule == null ? (int)RuleCategory.System : (int)rule.Category };
