@@ -36,8 +36,6 @@ using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UserDefinedListVal
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.WorkOrder;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
-using System.IO;
-using System.Xml.Serialization;
 
 namespace FenlaRa.Service.Implementation.BackOffice
 {
@@ -56,7 +54,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var commodities = CertificateCommoditiesOf(context, type.Id);
                 info.RelatedCommodities = commodities.Select(c => c.Id).ToList();
                 info.Commodity = string.Join(", ", commodities.Select(c => c.PrintDescription));
-                info.ParameterList = CertificateParameters(type.RequiredParameters);
+                info.ParameterList = RulesParameterList(type.RequiredParameters);
                 return response;
             });
         }
@@ -76,9 +74,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     context.CertificateTypes.Add(type);
                 }
                 Mapper.Map(info, type);
-                var writer = new StringWriter();
-                new XmlSerializer(typeof(ParameterList)).Serialize(writer, info.ParameterList ?? new ParameterList());
-                type.RequiredParameters = writer.ToString();
+                type.RequiredParameters = RulesParameterXml(info.ParameterList);
                 var links = context.CertificateTypeCommodityXLinks.Where(l => l.CertificateTypeId == type.Id).ToList();
                 var related = info.RelatedCommodities ?? new List<Guid>();
                 context.CertificateTypeCommodityXLinks.RemoveRange(links.Where(l => !related.Contains(l.CommodityId)));
@@ -350,13 +346,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     where link.CertificateTypeId == typeId
                     orderby commodity.PrintDescription
                     select commodity).ToList();
-        }
-
-        private static ParameterList CertificateParameters(string xml)
-        {
-            if (string.IsNullOrWhiteSpace(xml)) return new ParameterList();
-            using (var reader = new StringReader(xml))
-                return (ParameterList)new XmlSerializer(typeof(ParameterList)).Deserialize(reader);
         }
 
         /// <summary>The customer's active, unexpired certificate of the type (the latest), or null.</summary>

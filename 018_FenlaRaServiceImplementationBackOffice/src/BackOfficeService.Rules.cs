@@ -409,7 +409,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static ParameterList RulesParameterList(string xml)
         {
-            if (string.IsNullOrEmpty(xml)) return new ParameterList();
+            if (string.IsNullOrWhiteSpace(xml)) return new ParameterList();
             using (var reader = new StringReader(xml))
                 return (ParameterList)new XmlSerializer(typeof(ParameterList)).Deserialize(reader);
         }
