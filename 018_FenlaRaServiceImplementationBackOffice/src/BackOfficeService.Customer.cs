@@ -217,24 +217,24 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetCustomerComboListsResponse { Success = true };
-                response.IdTypes.AddRange(CustomerListValues(context, UserDefinedType.IdType));
-                response.Genders.AddRange(CustomerListValues(context, UserDefinedType.Gender));
-                response.Races.AddRange(CustomerListValues(context, UserDefinedType.Race));
-                response.HairColors.AddRange(CustomerListValues(context, UserDefinedType.HairColor));
-                response.EyeColors.AddRange(CustomerListValues(context, UserDefinedType.EyeColors));
-                response.CustomerIndustry.AddRange(CustomerListValues(context, UserDefinedType.CustomerIndustry));
-                response.Accounts.AddRange(CustomerListValues(context, UserDefinedType.AccountType));
-                response.AccountManagers.AddRange(CustomerListValues(context, UserDefinedType.AccountManager));
+                response.IdTypes.AddRange(UserDefinedListQuickValues(context, UserDefinedType.IdType));
+                response.Genders.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Gender));
+                response.Races.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Race));
+                response.HairColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.HairColor));
+                response.EyeColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.EyeColors));
+                response.CustomerIndustry.AddRange(UserDefinedListQuickValues(context, UserDefinedType.CustomerIndustry));
+                response.Accounts.AddRange(UserDefinedListQuickValues(context, UserDefinedType.AccountType));
+                response.AccountManagers.AddRange(UserDefinedListQuickValues(context, UserDefinedType.AccountManager));
                 response.PaymentTerms.AddRange(context.PaymentTerms.OrderBy(t => t.Name).ToList().Select(t => new UserDefinedListValueQuickInformation { Id = t.Id, CodeValue = t.Name, ReportDescription = t.Abbreviation }));
-                response.BillingTerms.AddRange(CustomerListValues(context, UserDefinedType.PayTerm));
-                response.Brokers.AddRange(CustomerListValues(context, UserDefinedType.Broker));
-                response.AddressTypes.AddRange(CustomerListValues(context, UserDefinedType.AddressType));
-                response.ContactRoles.AddRange(CustomerListValues(context, UserDefinedType.ContactRole));
-                response.ContactTypes.AddRange(CustomerListValues(context, UserDefinedType.ContactType));
-                response.VehicleColors.AddRange(CustomerListValues(context, UserDefinedType.Colors));
-                response.VehicleBodyStyles.AddRange(CustomerListValues(context, UserDefinedType.VehicleBody));
-                response.ReceivableAccounts.AddRange(CustomerListValues(context, UserDefinedType.GeneralLedger));
-                response.TaxCodeList.AddRange(CustomerListValues(context, UserDefinedType.TaxCode));
+                response.BillingTerms.AddRange(UserDefinedListQuickValues(context, UserDefinedType.PayTerm));
+                response.Brokers.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Broker));
+                response.AddressTypes.AddRange(UserDefinedListQuickValues(context, UserDefinedType.AddressType));
+                response.ContactRoles.AddRange(UserDefinedListQuickValues(context, UserDefinedType.ContactRole));
+                response.ContactTypes.AddRange(UserDefinedListQuickValues(context, UserDefinedType.ContactType));
+                response.VehicleColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Colors));
+                response.VehicleBodyStyles.AddRange(UserDefinedListQuickValues(context, UserDefinedType.VehicleBody));
+                response.ReceivableAccounts.AddRange(UserDefinedListQuickValues(context, UserDefinedType.GeneralLedger));
+                response.TaxCodeList.AddRange(UserDefinedListQuickValues(context, UserDefinedType.TaxCode));
                 response.RewardLevelList.AddRange(context.CommodityRewards.Select(r => r.RewardLevel).Distinct().OrderBy(l => l).ToList());
                 foreach (var priceList in context.PriceLists.Where(p => request.YardId == Guid.Empty || p.YardId == request.YardId).OrderBy(p => p.Name).ToList())
                 {
@@ -285,10 +285,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetCustomerComboListsForScannerResponse { Success = true };
-                response.EyeColors.AddRange(CustomerListValues(context, UserDefinedType.EyeColors));
-                response.Genders.AddRange(CustomerListValues(context, UserDefinedType.Gender));
-                response.HairColors.AddRange(CustomerListValues(context, UserDefinedType.HairColor));
-                response.Races.AddRange(CustomerListValues(context, UserDefinedType.Race));
+                response.EyeColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.EyeColors));
+                response.Genders.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Gender));
+                response.HairColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.HairColor));
+                response.Races.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Race));
                 return response;
             });
         }
@@ -964,16 +964,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
             "SettlementHeads.CustomerId", "ShipmentHeads.ShipFromId", "ShipmentHeads.BillToId", "ShipmentHeads.ShipToId", "ShipmentHeads.CarrierId", "TicketHeads.CustomerId", "TicketHeads.PayToId",
             "TicketHeads.CarrierId", "TransferSentHeads.CarrierId", "Vehicles.CustomerId", "RewardPointsLogs.CustomerId"
         };
-
-        private static List<UserDefinedListValueQuickInformation> CustomerListValues(FenlaRaEntities context, UserDefinedType type)
-        {
-            var name = type.ToString();
-            return (from list in context.UserDefinedLists
-                    join value in context.UserDefinedListValues on list.Id equals value.ListId
-                    where (list.CodeMastEnum == name || list.CodeMast == name) && !value.IsDisabled
-                    orderby value.CodeValue
-                    select new UserDefinedListValueQuickInformation { Id = value.Id, CodeValue = value.CodeValue, ReportDescription = value.ReportDescription }).ToList();
-        }
 
         private static string CustomerDisplayName(Customer customer)
         {

@@ -179,11 +179,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
             });
         }
 
-        /// <summary>The active values of the list of that type (the list whose CodeMastEnum names the type).</summary>
+        /// <summary>The active values of the list of that type (the list whose CodeMastEnum or CodeMast names the type).</summary>
         private static List<UserDefinedListValueQuickInformation> UserDefinedListQuickValues(FenlaRaEntities context, UserDefinedType type)
         {
             var name = type.ToString();
-            return context.UserDefinedListValues.Where(v => v.UserDefinedList.CodeMastEnum == name && !v.IsDisabled).OrderBy(v => v.CodeValue)
+            return context.UserDefinedListValues.Where(v => (v.UserDefinedList.CodeMastEnum == name || v.UserDefinedList.CodeMast == name) && !v.IsDisabled).OrderBy(v => v.CodeValue)
                 .Select(v => new UserDefinedListValueQuickInformation { Id = v.Id, CodeValue = v.CodeValue, ReportDescription = v.ReportDescription })
                 .ToList();
         }

@@ -204,9 +204,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle.GetVehicleComboListsResponse { Success = true };
-                response.VehicleBodyStyles.AddRange(CustomerListValues(context, UserDefinedType.VehicleBody));
-                response.VehicleColors.AddRange(CustomerListValues(context, UserDefinedType.Colors));
-                response.VehicleDpsTypes.AddRange(CustomerListValues(context, UserDefinedType.VehicleDpsType));
+                response.VehicleBodyStyles.AddRange(UserDefinedListQuickValues(context, UserDefinedType.VehicleBody));
+                response.VehicleColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Colors));
+                response.VehicleDpsTypes.AddRange(UserDefinedListQuickValues(context, UserDefinedType.VehicleDpsType));
                 var makes = context.VehicleMakes.Where(m => !request.OnlyEnabled || m.IsDisabled != true).OrderBy(m => m.Make).ToList();
                 var models = context.VehicleModels.Where(m => !request.OnlyEnabled || m.IsDisabled != true).OrderBy(m => m.Model).ToList();
                 foreach (var make in makes)
