@@ -248,6 +248,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (request.OnCashier) query = query.Where(a => a.Message.DisplayCashier);
                 if (request.OnScale) query = query.Where(a => a.Message.DisplayScale);
                 var now = DateTime.Now;
+                var customer = context.Customers.Where(c => c.Id == request.CustomerId).Select(c => new { c.Company, c.FirstName, c.LastName }).FirstOrDefault();
                 var response = new GetMessagesByCustomerResponse { Success = true };
                 foreach (var assignment in query.OrderByDescending(a => a.Message.Priority).ThenBy(a => a.Message.Number).ToList())
                 {
@@ -255,7 +256,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     if (!message.IsPermanent && ((message.BeginDate.HasValue && message.BeginDate.Value.Date > day)
                                                  || (message.EndDate.HasValue && message.EndDate.Value.Date < day))) continue;
                     if (!message.IsEveryTime && assignment.Viewed) continue;
-                    var customer = context.Customers.Where(c => c.Id == assignment.CustomerId).Select(c => new { c.Company, c.FirstName, c.LastName }).FirstOrDefault();
                     response.Messages.Add(new MessageInActionInformation
                     {
                         Id = assignment.Id, MessageId = message.Id, CustomerId = assignment.CustomerId, Viewed = assignment.Viewed, LastViewed = assignment.LastViewed,
