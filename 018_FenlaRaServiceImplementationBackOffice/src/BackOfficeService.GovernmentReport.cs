@@ -314,7 +314,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         where template.IsUsedForValidation && field.GovernmentReportValidationType == typeValue
                         orderby template.TemplateName, link.FieldOrder
                         select new { field, template.Id, template.TemplateName }).ToList();
-            var links = context.TableLinks.ToList();
+            var links = context.TableLinks.OrderBy(l => l.Sequence).ToList();
             return rows.Select(r =>
             {
                 var item = new GovernmentReportValidationFieldInformation();
@@ -322,11 +322,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 item.GovernmentReportTemplateId = r.Id;
                 item.GovernmentReportTemplateName = r.TemplateName;
                 foreach (var link in links.Where(l => string.Equals(l.ToTable, r.field.FieldTable, StringComparison.OrdinalIgnoreCase)))
-                {
-                    var linkInfo = new TableLinkInformation();
-                    Mapper.Map(link, linkInfo);
-                    item.TableLinkCollection.Add(linkInfo);
-                }
+                    item.TableLinkCollection.Add(TableLinkToInformation(link));
                 return item;
             }).ToList();
         }
