@@ -227,15 +227,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var info = request.VehicleMake;
                 var id = request.Id != Guid.Empty ? request.Id : info.Id != Guid.Empty ? info.Id : Guid.NewGuid();
                 if (context.VehicleMakes.Any(m => m.Id != id && m.Make == info.Make)) return new SaveVehicleMakeResponse { FailureInformation = "The make " + info.Make + " already exists" };
-                var make = context.VehicleMakes.FirstOrDefault(m => m.Id == id);
-                if (make == null)
-                {
-                    make = new VehicleMake { Id = id };
-                    context.VehicleMakes.Add(make);
-                }
-                make.Make = info.Make;
-                make.MakeCode = string.IsNullOrEmpty(info.MakeCode) ? info.Make : info.MakeCode;
-                make.IsDisabled = info.IsDisabled ?? false;
+                VehicleSaveMake(context, id, info);
                 foreach (var modelInfo in info.Models)
                     VehicleSaveModel(context, id, modelInfo);
                 if (!request.BypassSave) context.SaveChanges();
@@ -262,15 +254,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var info in request.VehicleMakes)
                 {
                     if (info.Id == Guid.Empty) info.Id = Guid.NewGuid();
-                    var make = context.VehicleMakes.FirstOrDefault(m => m.Id == info.Id);
-                    if (make == null)
-                    {
-                        make = new VehicleMake { Id = info.Id };
-                        context.VehicleMakes.Add(make);
-                    }
-                    make.Make = info.Make;
-                    make.MakeCode = string.IsNullOrEmpty(info.MakeCode) ? info.Make : info.MakeCode;
-                    make.IsDisabled = info.IsDisabled ?? false;
+                    VehicleSaveMake(context, info.Id, info);
                 }
                 foreach (var modelInfo in request.VehicleModels)
                     VehicleSaveModel(context, modelInfo.VehicleMakeId, modelInfo);
@@ -358,6 +342,19 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 Mapper.Map(m, item);
                 return item;
             });
+        }
+
+        private static void VehicleSaveMake(FenlaRaEntities context, Guid id, VehicleMakeInformation info)
+        {
+            var make = context.VehicleMakes.FirstOrDefault(m => m.Id == id);
+            if (make == null)
+            {
+                make = new VehicleMake { Id = id };
+                context.VehicleMakes.Add(make);
+            }
+            make.Make = info.Make;
+            make.MakeCode = string.IsNullOrEmpty(info.MakeCode) ? info.Make : info.MakeCode;
+            make.IsDisabled = info.IsDisabled ?? false;
         }
 
         private static void VehicleSaveModel(FenlaRaEntities context, Guid makeId, VehicleModelInformation info)
