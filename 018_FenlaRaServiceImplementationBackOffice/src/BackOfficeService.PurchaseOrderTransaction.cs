@@ -70,7 +70,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 }
                 Mapper.Map(head, response.PurchaseOrder);
                 response.PurchaseOrder.CreatedBy = context.Users.Where(u => u.Id == head.CreatedByUserId).Select(u => u.UserName).FirstOrDefault() ?? string.Empty;
-                response.PurchaseOrder.Items.AddRange(PurchaseOrderItemsOf(context, head.Id));
+                response.PurchaseOrder.Items.AddRange(PurchaseOrderItemsOf(context, new List<Guid> { head.Id }));
                 return response;
             });
         }
@@ -221,9 +221,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return orders;
         }
 
-        private static List<PurchaseOrderItemInformation> PurchaseOrderItemsOf(FenlaRaEntities context, Guid headId)
+        /// <summary>The items of the orders, in their orders' sequence.</summary>
+        private static List<PurchaseOrderItemInformation> PurchaseOrderItemsOf(FenlaRaEntities context, List<Guid> headIds)
         {
-            return context.PurchaseOrderItems.Where(i => i.PurchaseOrderHeadId == headId).OrderBy(i => i.Sequence).ToList().Select(i =>
+            return context.PurchaseOrderItems.Where(i => headIds.Contains(i.PurchaseOrderHeadId)).OrderBy(i => i.Sequence).ToList().Select(i =>
             {
                 var item = new PurchaseOrderItemInformation();
                 Mapper.Map(i, item);
@@ -231,21 +232,30 @@ namespace FenlaRa.Service.Implementation.BackOffice
             }).ToList();
         }
 
+        /// <summary>The orders as listed, their customers, yards and items read once for all of them.</summary>
         private static List<PurchaseOrderListInformation> PurchaseOrderListOf(FenlaRaEntities context, List<PurchaseOrderHead> heads, bool fullData)
         {
+            var customerIds = heads.Select(h => (Guid?)h.CustomerId).Concat(heads.Select(h => h.SellToId)).Concat(heads.Select(h => h.CarrierId))
+                .Where(id => id != null).Select(id => id.Value).Distinct().ToList();
+            var customers = context.Customers.Where(c => customerIds.Contains(c.Id)).ToList();
+            Func<Guid?, string> customerName = id =>
+            {
+                var customer = id == null ? null : customers.FirstOrDefault(c => c.Id == id.Value);
+                return customer == null ? string.Empty : CustomerDisplayName(customer);
+            };
+            var yardIds = heads.Select(h => h.YardId).Distinct().ToList();
+            var yards = context.Yards.Where(y => yardIds.Contains(y.Id)).Select(y => new { y.Id, y.Name }).ToList();
+            var allItems = PurchaseOrderItemsOf(context, heads.Select(h => h.Id).ToList());
             var list = new List<PurchaseOrderListInformation>();
             foreach (var head in heads)
             {
                 var item = new PurchaseOrderListInformation();
                 Mapper.Map(head, item);
-                var customer = context.Customers.FirstOrDefault(c => c.Id == head.CustomerId);
-                item.Customer = customer == null ? string.Empty : CustomerDisplayName(customer);
-                item.Yard = context.Yards.Where(y => y.Id == head.YardId).Select(y => y.Name).FirstOrDefault() ?? string.Empty;
-                var sellTo = head.SellToId == null ? null : context.Customers.FirstOrDefault(c => c.Id == head.SellToId);
-                item.SellTo = sellTo == null ? string.Empty : CustomerDisplayName(sellTo);
-                var carrier = head.CarrierId == null ? null : context.Customers.FirstOrDefault(c => c.Id == head.CarrierId);
-                item.Carrier = carrier == null ? string.Empty : CustomerDisplayName(carrier);
-                var items = PurchaseOrderItemsOf(context, head.Id);
+                item.Customer = customerName(head.CustomerId);
+                item.Yard = yards.Where(y => y.Id == head.YardId).Select(y => y.Name).FirstOrDefault() ?? string.Empty;
+                item.SellTo = customerName(head.SellToId);
+                item.Carrier = customerName(head.CarrierId);
+                var items = allItems.Where(i => i.PurchaseOrderHeadId == head.Id).ToList();
                 item.Commodities = string.Join(", ", items.Select(i => i.PrintDescription));
                 if (fullData) item.Items.AddRange(items);
                 list.Add(item);
