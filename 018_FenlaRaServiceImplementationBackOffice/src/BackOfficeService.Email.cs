@@ -148,8 +148,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         .Select(a => new KeyValuePair<string, EmailSendType>(a.Trim(), EmailSendType.TO)));
                 else if (send.HasReferenceId)
                 {
-                    var listIds = context.EmailListXLinks.Where(x => x.RefId == send.ReferenceId && x.EmailList.IsActive).Select(x => x.ListId).ToList();
-                    recipients.AddRange(context.EmailXLinks.Where(x => listIds.Contains(x.ListId) && x.Email.IsActive)
+                    recipients.AddRange(EmailActiveLinksOf(context, send.ReferenceId)
                         .Select(x => new { x.Email.Email1, x.Type }).ToList()
                         .Select(x => new KeyValuePair<string, EmailSendType>(x.Email1, (EmailSendType)x.Type)));
                 }
@@ -190,8 +189,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var contract = context.ContractHeads.Where(c => c.Id == request.ContractHeadId).Select(c => new { c.EmailAtClose }).FirstOrDefault();
                 if (contract == null) return new GetShipmentEmailinformationResponse { FailureInformation = "Contract not found" };
-                var listIds = context.EmailListXLinks.Where(x => x.RefId == request.ContractHeadId && x.EmailList.IsActive).Select(x => x.ListId).ToList();
-                var hasAddress = context.EmailXLinks.Any(x => listIds.Contains(x.ListId) && x.Email.IsActive);
+                var hasAddress = EmailActiveLinksOf(context, request.ContractHeadId).Any();
                 return new GetShipmentEmailinformationResponse
                 {
                     Success = true,
@@ -288,6 +286,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     EmailListInformations = EmailListsOf(context, context.EmailLists.Where(l => listIds.Contains(l.Id)), false)
                 };
             });
+        }
+
+        /// <summary>The address links of the reference's active email lists whose address is active.</summary>
+        private static IQueryable<EmailXLink> EmailActiveLinksOf(FenlaRaEntities context, Guid refId)
+        {
+            var listIds = context.EmailListXLinks.Where(x => x.RefId == refId && x.EmailList.IsActive).Select(x => x.ListId).ToList();
+            return context.EmailXLinks.Where(x => listIds.Contains(x.ListId) && x.Email.IsActive);
         }
 
         private static string EmailSystemVariable(FenlaRaEntities context, SystemVariableType type)
