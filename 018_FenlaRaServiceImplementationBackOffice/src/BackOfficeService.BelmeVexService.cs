@@ -117,14 +117,18 @@ namespace FenlaRa.Service.Implementation.BackOffice
                             where service.YardId == request.YardId
                             orderby log.TransferDate descending
                             select log).ToList();
+                var logIds = logs.Select(l => l.Id).ToList();
+                var counts = context.BelmeVexServiceLogItems.Where(i => logIds.Contains(i.BelmeVexServiceLogId)).GroupBy(i => i.BelmeVexServiceLogId)
+                    .Select(g => new { LogId = g.Key, Items = g.Count(), Passed = g.Count(i => !i.HasErrors) }).ToList();
                 var response = new GetBelmeVexServiceLogsResponse { Success = true };
                 foreach (var log in logs)
                 {
                     var item = new BelmeVexServiceLogInformation();
                     Mapper.Map(log, item);
                     item.BelmeVexServiceFilter = (BelmeVexServiceFilter)log.BelmeVexServiceFilter;
-                    item.ItemCount = context.BelmeVexServiceLogItems.Count(i => i.BelmeVexServiceLogId == log.Id);
-                    item.PassedCount = context.BelmeVexServiceLogItems.Count(i => i.BelmeVexServiceLogId == log.Id && !i.HasErrors);
+                    var count = counts.FirstOrDefault(c => c.LogId == log.Id);
+                    item.ItemCount = count == null ? 0 : count.Items;
+                    item.PassedCount = count == null ? 0 : count.Passed;
                     item.HasErrors = item.PassedCount < item.ItemCount;
                     response.Logs.Add(item);
                 }
