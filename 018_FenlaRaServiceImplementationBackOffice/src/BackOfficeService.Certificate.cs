@@ -390,24 +390,33 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return list;
         }
 
+        /// <summary>The certificates as listed, their customers, users, types and yards read once for all of them.</summary>
         private static List<CertificateListInformation> CertificateListOf(FenlaRaEntities context, List<CustomerCertificate> certificates)
         {
+            var customerIds = certificates.Select(c => c.CustomerId).Distinct().ToList();
+            var customers = context.Customers.Where(c => customerIds.Contains(c.Id)).ToList();
+            var userIds = certificates.Select(c => c.UserId).Distinct().ToList();
+            var users = context.Users.Where(u => userIds.Contains(u.Id)).Select(u => new { u.Id, u.UserName }).ToList();
+            var typeIds = certificates.Select(c => c.CertificateTypeId).Distinct().ToList();
+            var types = context.CertificateTypes.Where(t => typeIds.Contains(t.Id)).ToList();
+            var yardIds = certificates.Select(c => c.IssuingYardId).Distinct().ToList();
+            var yards = context.Yards.Where(y => yardIds.Contains(y.Id)).Select(y => new { y.Id, y.Name }).ToList();
             var list = new List<CertificateListInformation>();
             foreach (var certificate in certificates)
             {
                 var item = new CertificateListInformation();
                 Mapper.Map(certificate, item);
-                var customer = context.Customers.FirstOrDefault(c => c.Id == certificate.CustomerId);
+                var customer = customers.FirstOrDefault(c => c.Id == certificate.CustomerId);
                 item.Customer = customer == null ? string.Empty : CustomerDisplayName(customer);
-                item.User = context.Users.Where(u => u.Id == certificate.UserId).Select(u => u.UserName).FirstOrDefault() ?? string.Empty;
-                var type = context.CertificateTypes.FirstOrDefault(t => t.Id == certificate.CertificateTypeId);
+                item.User = users.Where(u => u.Id == certificate.UserId).Select(u => u.UserName).FirstOrDefault() ?? string.Empty;
+                var type = types.FirstOrDefault(t => t.Id == certificate.CertificateTypeId);
                 if (type != null)
                 {
                     item.CertificateType = type.Code;
                     item.ApplicationType = type.ApplicationType;
                     item.IsProvidedByCustomer = type.IsProvidedByCustomer;
                 }
-                item.Yard = context.Yards.Where(y => y.Id == certificate.IssuingYardId).Select(y => y.Name).FirstOrDefault() ?? string.Empty;
+                item.Yard = yards.Where(y => y.Id == certificate.IssuingYardId).Select(y => y.Name).FirstOrDefault() ?? string.Empty;
                 list.Add(item);
             }
             return list;

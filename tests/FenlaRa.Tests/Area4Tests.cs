@@ -211,6 +211,7 @@ namespace FenlaRa.Tests
 
                 var all = BackOffice.Call(s => s.GetCertificatesByCustomer(new GetCertificatesByCustomerRequest { CustomerId = customerId }));
                 Assert.Equal(new[] { "1", "2" }, all.Certificates.Select(c => c.CertificateNumber).OrderBy(n => n));
+                Assert.All(all.Certificates, c => Assert.Equal("Eve Moss CAT", c.Customer + " " + c.CertificateType));
                 Assert.Equal("2", Assert.Single(BackOffice.Call(s => s.GetCertificatesByCustomer(new GetCertificatesByCustomerRequest { CustomerId = customerId, ActiveOnly = true })).Certificates).CertificateNumber);
                 var forTicket = BackOffice.Call(s => s.GetCertificateTypesForTicket(new GetCertificateTypesForTicketRequest { Ids = { typeId }, TicketId = ticketId })).CertificateTypes.Single();
                 Assert.True(forTicket.CustomerHasValidType);
