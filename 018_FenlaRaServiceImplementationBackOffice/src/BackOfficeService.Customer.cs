@@ -110,8 +110,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var page = request.Page > 0 ? (int)request.Page : 1;
                 var count = customers.Count();
                 var response = new SearchCustomersResponse { Success = true, Page = page, TotalPages = (count + take - 1) / take, PaginatedId = request.PaginatedId };
-                foreach (var customer in customers.OrderBy(c => c.LastName).ThenBy(c => c.FirstName).ThenBy(c => c.Company).Skip((page - 1) * take).Take(take).ToList())
-                    response.Collection.Add(CustomerListInformationOf(context, customer));
+                foreach (var customer in CustomerListInformationOf(context, customers.OrderBy(c => c.LastName).ThenBy(c => c.FirstName).ThenBy(c => c.Company).Skip((page - 1) * take).Take(take).ToList()))
+                    response.Collection.Add(customer);
                 return response;
             });
         }
@@ -475,8 +475,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetDuplicateCustomerListResponse { Success = true };
-                foreach (var customer in context.Customers.Where(c => request.CustomerIdList.Contains(c.Id)).ToList())
-                    response.Customers.Add(CustomerListInformationOf(context, customer));
+                response.Customers.AddRange(CustomerListInformationOf(context, context.Customers.Where(c => request.CustomerIdList.Contains(c.Id)).ToList()));
                 return response;
             });
         }
@@ -729,8 +728,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetTypeCustomerResponse { Success = true };
-                foreach (var customer in context.Customers.Where(c => !c.IsDeleted && !c.IsDisabled && c.FreightCarrier == request.FreightCarrier).OrderBy(c => c.Company).ThenBy(c => c.LastName).ToList())
-                    response.Customers.Add(CustomerListInformationOf(context, customer));
+                response.Customers.AddRange(CustomerListInformationOf(context, context.Customers.Where(c => !c.IsDeleted && !c.IsDisabled && c.FreightCarrier == request.FreightCarrier).OrderBy(c => c.Company).ThenBy(c => c.LastName).ToList()));
                 return response;
             });
         }
@@ -785,8 +783,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetCustomerListByIdsResponse { Success = true };
-                foreach (var customer in context.Customers.Where(c => request.CustomerIds.Contains(c.Id)).ToList())
-                    response.CustomersInformation.Add(CustomerListInformationOf(context, customer));
+                response.CustomersInformation.AddRange(CustomerListInformationOf(context, context.Customers.Where(c => request.CustomerIds.Contains(c.Id)).ToList()));
                 return response;
             });
         }
@@ -986,21 +983,34 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static CustomerListInformation CustomerListInformationOf(FenlaRaEntities context, Customer customer)
         {
-            var item = new CustomerListInformation();
-            Mapper.Map(customer, item);
-            item.AccountUdlv = customer.AccountUdlvId;
-            item.PaymentTermsId = customer.PayTermsId;
-            item.PayToOnly = customer.PayTo && !customer.BuyFrom && !customer.SellTo;
-            var payTo = customer.PayToId == customer.Id ? customer : context.Customers.FirstOrDefault(c => c.Id == customer.PayToId);
-            if (payTo != null)
+            return CustomerListInformationOf(context, new List<Customer> { customer }).Single();
+        }
+
+        /// <summary>The customers as listed, their pay-to customers and tax codes read once for all of them.</summary>
+        private static List<CustomerListInformation> CustomerListInformationOf(FenlaRaEntities context, List<Customer> customers)
+        {
+            var payToIds = customers.Where(c => c.PayToId != c.Id).Select(c => c.PayToId).Distinct().ToList();
+            var payTos = context.Customers.Where(c => payToIds.Contains(c.Id)).ToList();
+            var codeIds = customers.Select(c => c.BuyTaxCodeUdlvId).Concat(customers.Select(c => c.SellTaxCodeUdlvId)).Where(id => id != null).Select(id => id.Value).Distinct().ToList();
+            var codes = context.UserDefinedListValues.Where(v => codeIds.Contains(v.Id)).Select(v => new { v.Id, v.CodeValue }).ToList();
+            return customers.Select(customer =>
             {
-                item.PayToCompany = payTo.Company;
-                item.PayToFirstName = payTo.FirstName;
-                item.PayToLastName = payTo.LastName;
-            }
-            item.BuyTaxCode = context.UserDefinedListValues.Where(v => v.Id == customer.BuyTaxCodeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
-            item.SellTaxCode = context.UserDefinedListValues.Where(v => v.Id == customer.SellTaxCodeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
-            return item;
+                var item = new CustomerListInformation();
+                Mapper.Map(customer, item);
+                item.AccountUdlv = customer.AccountUdlvId;
+                item.PaymentTermsId = customer.PayTermsId;
+                item.PayToOnly = customer.PayTo && !customer.BuyFrom && !customer.SellTo;
+                var payTo = customer.PayToId == customer.Id ? customer : payTos.FirstOrDefault(c => c.Id == customer.PayToId);
+                if (payTo != null)
+                {
+                    item.PayToCompany = payTo.Company;
+                    item.PayToFirstName = payTo.FirstName;
+                    item.PayToLastName = payTo.LastName;
+                }
+                item.BuyTaxCode = codes.Where(v => v.Id == customer.BuyTaxCodeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
+                item.SellTaxCode = codes.Where(v => v.Id == customer.SellTaxCodeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
+                return item;
+            }).ToList();
         }
 
         private static CustomerInformation CustomerInformationOf(FenlaRaEntities context, Customer customer)

@@ -113,6 +113,7 @@ namespace FenlaRa.Tests
 
                 var found = BackOffice.Call(s => s.SearchCustomers(new SearchCustomersRequest { SearchText = "walk", SearchFilter = CustomerSearchFilter.Last_Name }));
                 Assert.Equal(new[] { keepId, dupId }.OrderBy(i => i), found.Collection.Select(c => c.Id).OrderBy(i => i));
+                Assert.All(found.Collection, c => Assert.Equal("Walker", c.PayToLastName));
                 var duplicates = BackOffice.Call(s => s.CheckForDuplicateCustomer(new CheckForDuplicateCustomerRequest { IdNumber = "D100", IdState = "OH" }));
                 Assert.True(duplicates.IsDuplicate);
                 Assert.Equal(2, duplicates.CustomerIdList.Count);
