@@ -36,8 +36,6 @@ using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.UserDefinedListVal
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.WorkOrder;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Yard;
-using System.IO;
-using System.Xml.Serialization;
 
 namespace FenlaRa.Service.Implementation.BackOffice
 {
@@ -56,7 +54,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var commodities = CertificateCommoditiesOf(context, type.Id);
                 info.RelatedCommodities = commodities.Select(c => c.Id).ToList();
                 info.Commodity = string.Join(", ", commodities.Select(c => c.PrintDescription));
-                info.ParameterList = CertificateParameters(type.RequiredParameters);
+                info.ParameterList = RulesParameterList(type.RequiredParameters);
                 return response;
             });
         }
@@ -76,9 +74,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     context.CertificateTypes.Add(type);
                 }
                 Mapper.Map(info, type);
-                var writer = new StringWriter();
-                new XmlSerializer(typeof(ParameterList)).Serialize(writer, info.ParameterList ?? new ParameterList());
-                type.RequiredParameters = writer.ToString();
+                type.RequiredParameters = RulesParameterXml(info.ParameterList);
                 var links = context.CertificateTypeCommodityXLinks.Where(l => l.CertificateTypeId == type.Id).ToList();
                 var related = info.RelatedCommodities ?? new List<Guid>();
                 context.CertificateTypeCommodityXLinks.RemoveRange(links.Where(l => !related.Contains(l.CommodityId)));
@@ -352,13 +348,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     select commodity).ToList();
         }
 
-        private static ParameterList CertificateParameters(string xml)
-        {
-            if (string.IsNullOrWhiteSpace(xml)) return new ParameterList();
-            using (var reader = new StringReader(xml))
-                return (ParameterList)new XmlSerializer(typeof(ParameterList)).Deserialize(reader);
-        }
-
         /// <summary>The customer's active, unexpired certificate of the type (the latest), or null.</summary>
         private static CustomerCertificate CertificateValidOf(FenlaRaEntities context, Guid customerId, Guid typeId)
         {
@@ -401,24 +390,33 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return list;
         }
 
+        /// <summary>The certificates as listed, their customers, users, types and yards read once for all of them.</summary>
         private static List<CertificateListInformation> CertificateListOf(FenlaRaEntities context, List<CustomerCertificate> certificates)
         {
+            var customerIds = certificates.Select(c => c.CustomerId).Distinct().ToList();
+            var customers = context.Customers.Where(c => customerIds.Contains(c.Id)).ToList();
+            var userIds = certificates.Select(c => c.UserId).Distinct().ToList();
+            var users = context.Users.Where(u => userIds.Contains(u.Id)).Select(u => new { u.Id, u.UserName }).ToList();
+            var typeIds = certificates.Select(c => c.CertificateTypeId).Distinct().ToList();
+            var types = context.CertificateTypes.Where(t => typeIds.Contains(t.Id)).ToList();
+            var yardIds = certificates.Select(c => c.IssuingYardId).Distinct().ToList();
+            var yards = context.Yards.Where(y => yardIds.Contains(y.Id)).Select(y => new { y.Id, y.Name }).ToList();
             var list = new List<CertificateListInformation>();
             foreach (var certificate in certificates)
             {
                 var item = new CertificateListInformation();
                 Mapper.Map(certificate, item);
-                var customer = context.Customers.FirstOrDefault(c => c.Id == certificate.CustomerId);
+                var customer = customers.FirstOrDefault(c => c.Id == certificate.CustomerId);
                 item.Customer = customer == null ? string.Empty : CustomerDisplayName(customer);
-                item.User = context.Users.Where(u => u.Id == certificate.UserId).Select(u => u.UserName).FirstOrDefault() ?? string.Empty;
-                var type = context.CertificateTypes.FirstOrDefault(t => t.Id == certificate.CertificateTypeId);
+                item.User = users.Where(u => u.Id == certificate.UserId).Select(u => u.UserName).FirstOrDefault() ?? string.Empty;
+                var type = types.FirstOrDefault(t => t.Id == certificate.CertificateTypeId);
                 if (type != null)
                 {
                     item.CertificateType = type.Code;
                     item.ApplicationType = type.ApplicationType;
                     item.IsProvidedByCustomer = type.IsProvidedByCustomer;
                 }
-                item.Yard = context.Yards.Where(y => y.Id == certificate.IssuingYardId).Select(y => y.Name).FirstOrDefault() ?? string.Empty;
+                item.Yard = yards.Where(y => y.Id == certificate.IssuingYardId).Select(y => y.Name).FirstOrDefault() ?? string.Empty;
                 list.Add(item);
             }
             return list;

@@ -110,8 +110,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var page = request.Page > 0 ? (int)request.Page : 1;
                 var count = customers.Count();
                 var response = new SearchCustomersResponse { Success = true, Page = page, TotalPages = (count + take - 1) / take, PaginatedId = request.PaginatedId };
-                foreach (var customer in customers.OrderBy(c => c.LastName).ThenBy(c => c.FirstName).ThenBy(c => c.Company).Skip((page - 1) * take).Take(take).ToList())
-                    response.Collection.Add(CustomerListInformationOf(context, customer));
+                foreach (var customer in CustomerListInformationOf(context, customers.OrderBy(c => c.LastName).ThenBy(c => c.FirstName).ThenBy(c => c.Company).Skip((page - 1) * take).Take(take).ToList()))
+                    response.Collection.Add(customer);
                 return response;
             });
         }
@@ -217,24 +217,24 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetCustomerComboListsResponse { Success = true };
-                response.IdTypes.AddRange(CustomerListValues(context, UserDefinedType.IdType));
-                response.Genders.AddRange(CustomerListValues(context, UserDefinedType.Gender));
-                response.Races.AddRange(CustomerListValues(context, UserDefinedType.Race));
-                response.HairColors.AddRange(CustomerListValues(context, UserDefinedType.HairColor));
-                response.EyeColors.AddRange(CustomerListValues(context, UserDefinedType.EyeColors));
-                response.CustomerIndustry.AddRange(CustomerListValues(context, UserDefinedType.CustomerIndustry));
-                response.Accounts.AddRange(CustomerListValues(context, UserDefinedType.AccountType));
-                response.AccountManagers.AddRange(CustomerListValues(context, UserDefinedType.AccountManager));
+                response.IdTypes.AddRange(UserDefinedListQuickValues(context, UserDefinedType.IdType));
+                response.Genders.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Gender));
+                response.Races.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Race));
+                response.HairColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.HairColor));
+                response.EyeColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.EyeColors));
+                response.CustomerIndustry.AddRange(UserDefinedListQuickValues(context, UserDefinedType.CustomerIndustry));
+                response.Accounts.AddRange(UserDefinedListQuickValues(context, UserDefinedType.AccountType));
+                response.AccountManagers.AddRange(UserDefinedListQuickValues(context, UserDefinedType.AccountManager));
                 response.PaymentTerms.AddRange(context.PaymentTerms.OrderBy(t => t.Name).ToList().Select(t => new UserDefinedListValueQuickInformation { Id = t.Id, CodeValue = t.Name, ReportDescription = t.Abbreviation }));
-                response.BillingTerms.AddRange(CustomerListValues(context, UserDefinedType.PayTerm));
-                response.Brokers.AddRange(CustomerListValues(context, UserDefinedType.Broker));
-                response.AddressTypes.AddRange(CustomerListValues(context, UserDefinedType.AddressType));
-                response.ContactRoles.AddRange(CustomerListValues(context, UserDefinedType.ContactRole));
-                response.ContactTypes.AddRange(CustomerListValues(context, UserDefinedType.ContactType));
-                response.VehicleColors.AddRange(CustomerListValues(context, UserDefinedType.Colors));
-                response.VehicleBodyStyles.AddRange(CustomerListValues(context, UserDefinedType.VehicleBody));
-                response.ReceivableAccounts.AddRange(CustomerListValues(context, UserDefinedType.GeneralLedger));
-                response.TaxCodeList.AddRange(CustomerListValues(context, UserDefinedType.TaxCode));
+                response.BillingTerms.AddRange(UserDefinedListQuickValues(context, UserDefinedType.PayTerm));
+                response.Brokers.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Broker));
+                response.AddressTypes.AddRange(UserDefinedListQuickValues(context, UserDefinedType.AddressType));
+                response.ContactRoles.AddRange(UserDefinedListQuickValues(context, UserDefinedType.ContactRole));
+                response.ContactTypes.AddRange(UserDefinedListQuickValues(context, UserDefinedType.ContactType));
+                response.VehicleColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Colors));
+                response.VehicleBodyStyles.AddRange(UserDefinedListQuickValues(context, UserDefinedType.VehicleBody));
+                response.ReceivableAccounts.AddRange(UserDefinedListQuickValues(context, UserDefinedType.GeneralLedger));
+                response.TaxCodeList.AddRange(UserDefinedListQuickValues(context, UserDefinedType.TaxCode));
                 response.RewardLevelList.AddRange(context.CommodityRewards.Select(r => r.RewardLevel).Distinct().OrderBy(l => l).ToList());
                 foreach (var priceList in context.PriceLists.Where(p => request.YardId == Guid.Empty || p.YardId == request.YardId).OrderBy(p => p.Name).ToList())
                 {
@@ -285,10 +285,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetCustomerComboListsForScannerResponse { Success = true };
-                response.EyeColors.AddRange(CustomerListValues(context, UserDefinedType.EyeColors));
-                response.Genders.AddRange(CustomerListValues(context, UserDefinedType.Gender));
-                response.HairColors.AddRange(CustomerListValues(context, UserDefinedType.HairColor));
-                response.Races.AddRange(CustomerListValues(context, UserDefinedType.Race));
+                response.EyeColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.EyeColors));
+                response.Genders.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Gender));
+                response.HairColors.AddRange(UserDefinedListQuickValues(context, UserDefinedType.HairColor));
+                response.Races.AddRange(UserDefinedListQuickValues(context, UserDefinedType.Race));
                 return response;
             });
         }
@@ -475,8 +475,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetDuplicateCustomerListResponse { Success = true };
-                foreach (var customer in context.Customers.Where(c => request.CustomerIdList.Contains(c.Id)).ToList())
-                    response.Customers.Add(CustomerListInformationOf(context, customer));
+                response.Customers.AddRange(CustomerListInformationOf(context, context.Customers.Where(c => request.CustomerIdList.Contains(c.Id)).ToList()));
                 return response;
             });
         }
@@ -729,8 +728,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetTypeCustomerResponse { Success = true };
-                foreach (var customer in context.Customers.Where(c => !c.IsDeleted && !c.IsDisabled && c.FreightCarrier == request.FreightCarrier).OrderBy(c => c.Company).ThenBy(c => c.LastName).ToList())
-                    response.Customers.Add(CustomerListInformationOf(context, customer));
+                response.Customers.AddRange(CustomerListInformationOf(context, context.Customers.Where(c => !c.IsDeleted && !c.IsDisabled && c.FreightCarrier == request.FreightCarrier).OrderBy(c => c.Company).ThenBy(c => c.LastName).ToList()));
                 return response;
             });
         }
@@ -785,8 +783,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetCustomerListByIdsResponse { Success = true };
-                foreach (var customer in context.Customers.Where(c => request.CustomerIds.Contains(c.Id)).ToList())
-                    response.CustomersInformation.Add(CustomerListInformationOf(context, customer));
+                response.CustomersInformation.AddRange(CustomerListInformationOf(context, context.Customers.Where(c => request.CustomerIds.Contains(c.Id)).ToList()));
                 return response;
             });
         }
@@ -965,16 +962,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
             "TicketHeads.CarrierId", "TransferSentHeads.CarrierId", "Vehicles.CustomerId", "RewardPointsLogs.CustomerId"
         };
 
-        private static List<UserDefinedListValueQuickInformation> CustomerListValues(FenlaRaEntities context, UserDefinedType type)
-        {
-            var name = type.ToString();
-            return (from list in context.UserDefinedLists
-                    join value in context.UserDefinedListValues on list.Id equals value.ListId
-                    where (list.CodeMastEnum == name || list.CodeMast == name) && !value.IsDisabled
-                    orderby value.CodeValue
-                    select new UserDefinedListValueQuickInformation { Id = value.Id, CodeValue = value.CodeValue, ReportDescription = value.ReportDescription }).ToList();
-        }
-
         private static string CustomerDisplayName(Customer customer)
         {
             var name = ((customer.FirstName ?? string.Empty) + " " + (customer.LastName ?? string.Empty)).Trim();
@@ -996,21 +983,34 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static CustomerListInformation CustomerListInformationOf(FenlaRaEntities context, Customer customer)
         {
-            var item = new CustomerListInformation();
-            Mapper.Map(customer, item);
-            item.AccountUdlv = customer.AccountUdlvId;
-            item.PaymentTermsId = customer.PayTermsId;
-            item.PayToOnly = customer.PayTo && !customer.BuyFrom && !customer.SellTo;
-            var payTo = customer.PayToId == customer.Id ? customer : context.Customers.FirstOrDefault(c => c.Id == customer.PayToId);
-            if (payTo != null)
+            return CustomerListInformationOf(context, new List<Customer> { customer }).Single();
+        }
+
+        /// <summary>The customers as listed, their pay-to customers and tax codes read once for all of them.</summary>
+        private static List<CustomerListInformation> CustomerListInformationOf(FenlaRaEntities context, List<Customer> customers)
+        {
+            var payToIds = customers.Where(c => c.PayToId != c.Id).Select(c => c.PayToId).Distinct().ToList();
+            var payTos = context.Customers.Where(c => payToIds.Contains(c.Id)).ToList();
+            var codeIds = customers.Select(c => c.BuyTaxCodeUdlvId).Concat(customers.Select(c => c.SellTaxCodeUdlvId)).Where(id => id != null).Select(id => id.Value).Distinct().ToList();
+            var codes = context.UserDefinedListValues.Where(v => codeIds.Contains(v.Id)).Select(v => new { v.Id, v.CodeValue }).ToList();
+            return customers.Select(customer =>
             {
-                item.PayToCompany = payTo.Company;
-                item.PayToFirstName = payTo.FirstName;
-                item.PayToLastName = payTo.LastName;
-            }
-            item.BuyTaxCode = context.UserDefinedListValues.Where(v => v.Id == customer.BuyTaxCodeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
-            item.SellTaxCode = context.UserDefinedListValues.Where(v => v.Id == customer.SellTaxCodeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
-            return item;
+                var item = new CustomerListInformation();
+                Mapper.Map(customer, item);
+                item.AccountUdlv = customer.AccountUdlvId;
+                item.PaymentTermsId = customer.PayTermsId;
+                item.PayToOnly = customer.PayTo && !customer.BuyFrom && !customer.SellTo;
+                var payTo = customer.PayToId == customer.Id ? customer : payTos.FirstOrDefault(c => c.Id == customer.PayToId);
+                if (payTo != null)
+                {
+                    item.PayToCompany = payTo.Company;
+                    item.PayToFirstName = payTo.FirstName;
+                    item.PayToLastName = payTo.LastName;
+                }
+                item.BuyTaxCode = codes.Where(v => v.Id == customer.BuyTaxCodeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
+                item.SellTaxCode = codes.Where(v => v.Id == customer.SellTaxCodeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
+                return item;
+            }).ToList();
         }
 
         private static CustomerInformation CustomerInformationOf(FenlaRaEntities context, Customer customer)

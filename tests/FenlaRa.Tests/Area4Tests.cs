@@ -6,6 +6,7 @@ using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.Information.BelmeVexService;
+using FenlaRa.Service.Contracts.BackOffice.Information.GovernmentReport;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.BelmeVexService;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReport;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportTemplateFieldItemRequiredField;
@@ -112,6 +113,7 @@ namespace FenlaRa.Tests
 
                 var found = BackOffice.Call(s => s.SearchCustomers(new SearchCustomersRequest { SearchText = "walk", SearchFilter = CustomerSearchFilter.Last_Name }));
                 Assert.Equal(new[] { keepId, dupId }.OrderBy(i => i), found.Collection.Select(c => c.Id).OrderBy(i => i));
+                Assert.All(found.Collection, c => Assert.Equal("Walker", c.PayToLastName));
                 var duplicates = BackOffice.Call(s => s.CheckForDuplicateCustomer(new CheckForDuplicateCustomerRequest { IdNumber = "D100", IdState = "OH" }));
                 Assert.True(duplicates.IsDuplicate);
                 Assert.Equal(2, duplicates.CustomerIdList.Count);
@@ -210,6 +212,7 @@ namespace FenlaRa.Tests
 
                 var all = BackOffice.Call(s => s.GetCertificatesByCustomer(new GetCertificatesByCustomerRequest { CustomerId = customerId }));
                 Assert.Equal(new[] { "1", "2" }, all.Certificates.Select(c => c.CertificateNumber).OrderBy(n => n));
+                Assert.All(all.Certificates, c => Assert.Equal("Eve Moss CAT", c.Customer + " " + c.CertificateType));
                 Assert.Equal("2", Assert.Single(BackOffice.Call(s => s.GetCertificatesByCustomer(new GetCertificatesByCustomerRequest { CustomerId = customerId, ActiveOnly = true })).Certificates).CertificateNumber);
                 var forTicket = BackOffice.Call(s => s.GetCertificateTypesForTicket(new GetCertificateTypesForTicketRequest { Ids = { typeId }, TicketId = ticketId })).CertificateTypes.Single();
                 Assert.True(forTicket.CustomerHasValidType);
@@ -379,8 +382,16 @@ namespace FenlaRa.Tests
                 Assert.True(BackOffice.Call(s => s.UpdateGovernmentReportValidationValue(new UpdateGovernmentReportValidationValueRequest { Information = result })).Success);
                 Assert.Equal(GovernmentReportValidationResultType.Valid, BackOffice.Call(s => s.GetGovernmentReportValidationResults(validate)).ResultCollection.Single().ResultType);
 
-                var fieldId = BackOffice.Call(s => s.GetGovernmentReportTemplateFieldItemRequiredFieldCollection(new GetGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest { GovernmentReportFieldItemRportTemplateXLinkId = linkId }))
-                    .GovernmentReportTemplateFieldItemRequiredFieldCollection.Single().Id;
+                var get = new GetGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest { GovernmentReportFieldItemRportTemplateXLinkId = linkId };
+                var fieldId = BackOffice.Call(s => s.GetGovernmentReportTemplateFieldItemRequiredFieldCollection(get)).GovernmentReportTemplateFieldItemRequiredFieldCollection.Single().Id;
+
+                // Replacing the link's required fields with the first one alone keeps it and removes a second one not sent.
+                Assert.True(BackOffice.Call(s => s.AddGovernmentReportTemplateFieldItemRequiredField(required)).Success);
+                var replace = new UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollectionRequest { GovernmentReportFieldItemReportTemplateXLinkId = linkId };
+                replace.GovernmentReportTemplateFieldItemRequiredFieldCollection.Add(new GovernmentReportTemplateFieldItemRequiredFieldInformation { Id = fieldId, FieldTable = "Customers", FieldColumn = "Zip", IsRequired = true,
+                    GovernmentReportValidationType = (int)GovernmentReportValidationType.Customer });
+                Assert.True(BackOffice.Call(s => s.UpdateAndRemoveGovernmentReportTemplateFieldItemRequiredFieldCollection(replace)).Success);
+                Assert.Equal(fieldId, BackOffice.Call(s => s.GetGovernmentReportTemplateFieldItemRequiredFieldCollection(get)).GovernmentReportTemplateFieldItemRequiredFieldCollection.Single().Id);
                 Assert.True(BackOffice.Call(s => s.RemoveGovernmentReportTemplateFieldItemRequiredField(new RemoveGovernmentReportTemplateFieldItemRequiredFieldRequest { GovernmentReportTemplateFieldItemRequiredFieldId = fieldId })).Success);
                 Assert.Empty(BackOffice.Call(s => s.GetGovernmentReportValidationResults(validate)).ResultCollection);
             }
