@@ -79,11 +79,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// </summary>
         private static void SessionRemoveSecurity(FenlaRaEntities context, List<Session> sessions, Guid clearedByUserId, string workstation)
         {
+            var logClear = clearedByUserId != Guid.Empty && context.Users.Any(u => u.Id == clearedByUserId);
             foreach (var session in sessions)
             {
                 foreach (var item in session.SessionItems.ToList())
                 {
-                    if (clearedByUserId != Guid.Empty && context.Users.Any(u => u.Id == clearedByUserId))
+                    if (logClear)
                         context.SessionClearLogs.Add(new SessionClearLog { Id = Guid.NewGuid(), SessionId = session.Id, SessionItemId = item.Id, UserId = clearedByUserId, SessionUserId = session.CreatedByUserId, Workstation = workstation ?? string.Empty, EntryDate = DateTime.Now });
                     context.SessionItems.Remove(item);
                 }
