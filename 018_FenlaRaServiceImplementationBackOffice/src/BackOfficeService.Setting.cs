@@ -106,7 +106,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingModulesResponse UpdateSettingModules(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingModulesRequest request)
         {
-            return SettingSectionUpdate<SettingModulesInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingModulesResponse>(request, request.SettingId, request.Information, (information, local) =>
+            return SettingSectionUpdate<SettingModulesInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingModulesResponse>(request, request.SettingId, request.Information, (context, information, local) =>
             {
                 local.EnableScrapBuyFeature = information.IsScrapBuyingEnabled;
                 local.EnableUserMenuFeature = information.IsUserMenuEnabled;
@@ -124,7 +124,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCustomerSearchResponse UpdateSettingCustomerSearch(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCustomerSearchRequest request)
         {
-            return SettingSectionUpdate<SettingCustomerSearchInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCustomerSearchResponse>(request, request.SettingId, request.Information, (information, local) =>
+            return SettingSectionUpdate<SettingCustomerSearchInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCustomerSearchResponse>(request, request.SettingId, request.Information, (context, information, local) =>
                 local.DefaultCustomerSearchFilter = (int)information.DefaultCustomerSearchFilter);
         }
 
@@ -151,7 +151,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingBuyResponse UpdateSettingBuy(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingBuyRequest request)
         {
-            return SettingSectionUpdate<SettingBuyInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingBuyResponse>(request, request.SettingId, request.Information, (information, local) =>
+            return SettingSectionUpdate<SettingBuyInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingBuyResponse>(request, request.SettingId, request.Information, (context, information, local) =>
             {
                 local.WarnNoTareWeight = information.WarnIfNoTare;
                 local.WarnWeightChanged = information.WarnIfWeightChange;
@@ -228,7 +228,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingOtherDevicesResponse UpdateSettingOtherDevices(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingOtherDevicesRequest request)
         {
-            return SettingSectionUpdate<SettingOtherDevicesInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingOtherDevicesResponse>(request, request.SettingId, request.Information, (information, local) =>
+            return SettingSectionUpdate<SettingOtherDevicesInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingOtherDevicesResponse>(request, request.SettingId, request.Information, (context, information, local) =>
                 local.EncodeType = (int)information.EncodeType);
         }
 
@@ -252,14 +252,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCheckPrintingResponse UpdateSettingCheckPrinting(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCheckPrintingRequest request)
         {
-            var response = SettingSectionUpdate<SettingCheckPrintingInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCheckPrintingResponse>(request, request.SettingId, request.Information, null);
-            if (!response.Success || request.Information == null) return response;
-            return Run(request, context =>
-            {
-                LocalComputerSettingsCheckAccountSync(context, request.SettingId, request.Information.SettingCheckingAccountCollection ?? new List<SettingCheckingAccountInformation>());
-                if (!request.BypassSave) context.SaveChanges();
-                return response;
-            });
+            return SettingSectionUpdate<SettingCheckPrintingInformation, FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingCheckPrintingResponse>(request, request.SettingId, request.Information, (context, information, local) =>
+                LocalComputerSettingsCheckAccountSync(context, request.SettingId, information.SettingCheckingAccountCollection ?? new List<SettingCheckingAccountInformation>()));
         }
 
         public FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.AddSettingResponse AddSetting(FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.AddSettingRequest request)
@@ -469,9 +463,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
 
         /// <summary>
-        /// Writes one section of a profile's settings into the LocalComputerSetting row of SettingsId (its id kept).
+        /// Writes one section of a profile's settings into the LocalComputerSetting row of SettingsId (its id kept),
+        /// then the section's own columns and rows (fill), in one save.
         /// </summary>
-        private static TResponse SettingSectionUpdate<TInformation, TResponse>(BaseRequest request, Guid settingId, TInformation information, Action<TInformation, LocalComputerSetting> fill)
+        private static TResponse SettingSectionUpdate<TInformation, TResponse>(BaseRequest request, Guid settingId, TInformation information, Action<FenlaRaEntities, TInformation, LocalComputerSetting> fill)
             where TInformation : BaseInformation
             where TResponse : BaseResponse, new()
         {
@@ -481,7 +476,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var local = context.LocalComputerSettings.FirstOrDefault(l => l.SettingsId == settingId);
                 if (local == null) return new TResponse { FailureInformation = "Local computer settings not found" };
                 Mapper.Map(information, local, new MappingOptions { ExcludedFields = { "Id", "SettingsId" } });
-                if (fill != null) fill(information, local);
+                if (fill != null) fill(context, information, local);
                 var setting = context.Settings.FirstOrDefault(s => s.Id == settingId);
                 if (setting != null) setting.LastUpdate = DateTime.Now;
                 if (!request.BypassSave) context.SaveChanges();
