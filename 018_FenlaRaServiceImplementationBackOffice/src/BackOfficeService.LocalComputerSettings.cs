@@ -72,29 +72,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
                 var formSettings = context.FormSettings.Include("FormSettingsParameterXLinks").Where(f => f.LocalComputerSettingsId == profile.Id).ToList();
                 foreach (var information in request.FormSettings ?? new List<FormSettingsInformation>())
-                {
-                    var formSetting = formSettings.FirstOrDefault(f => f.Id == information.Id);
-                    if (formSetting == null)
-                    {
-                        formSetting = new FormSetting { Id = information.Id == Guid.Empty ? Guid.NewGuid() : information.Id };
-                        context.FormSettings.Add(formSetting);
-                    }
-                    formSetting.LocalComputerSettingsId = profile.Id;
-                    formSetting.ReportId = information.ReportId;
-                    formSetting.Printer = information.Printer;
-                    formSetting.Copies = information.Copies;
-                    formSetting.IsPrint = information.IsPrint;
-                    foreach (var parameter in information.FormParameters ?? new List<FormSettingsParameterInformation>())
-                    {
-                        var link = formSetting.FormSettingsParameterXLinks.FirstOrDefault(x => x.FormParameterId == parameter.FormParameterId);
-                        if (link == null)
-                        {
-                            link = new FormSettingsParameterXLink { Id = Guid.NewGuid(), FormSettingsId = formSetting.Id, FormParameterId = parameter.FormParameterId };
-                            context.FormSettingsParameterXLinks.Add(link);
-                        }
-                        link.BoolValue = parameter.BoolValue;
-                    }
-                }
+                    LocalComputerSettingsFormSettingSave(context, formSettings, profile.Id, information.Id, information.ReportId, information.Printer, information.Copies, information.IsPrint,
+                        (information.FormParameters ?? new List<FormSettingsParameterInformation>()).Select(p => new KeyValuePair<Guid, bool>(p.FormParameterId, p.BoolValue)));
 
                 if (request.AccountPrinters != null && request.AccountPrinters.Any())
                     LocalComputerSettingsCheckAccountSync(context, profile.Id, request.AccountPrinters.Select(a => new SettingCheckingAccountInformation { CheckingAccountId = a.CheckAccountId, SettingsId = profile.Id, PrinterName = a.CheckReportPrinter, SavePdfToJpegger = a.PdfToJpegger }).ToList());
@@ -384,6 +363,35 @@ namespace FenlaRa.Service.Implementation.BackOffice
             information.PrintReportName = billOfLading.Report != null ? billOfLading.Report.Name : string.Empty;
             information.Name = billOfLading.UserDefinedListValue != null ? billOfLading.UserDefinedListValue.CodeValue : string.Empty;
             return information;
+        }
+
+        /// <summary>
+        /// Writes one print-form setting of a profile (a new row when its id is not among those stored) and the values
+        /// of its parameters (parameter id, value).
+        /// </summary>
+        private static void LocalComputerSettingsFormSettingSave(FenlaRaEntities context, List<FormSetting> stored, Guid settingsId, Guid id, Guid reportId, string printer, int copies, bool isPrint, IEnumerable<KeyValuePair<Guid, bool>> parameterValues)
+        {
+            var formSetting = stored.FirstOrDefault(f => f.Id == id);
+            if (formSetting == null)
+            {
+                formSetting = new FormSetting { Id = id == Guid.Empty ? Guid.NewGuid() : id };
+                context.FormSettings.Add(formSetting);
+            }
+            formSetting.LocalComputerSettingsId = settingsId;
+            formSetting.ReportId = reportId;
+            formSetting.Printer = printer;
+            formSetting.Copies = copies;
+            formSetting.IsPrint = isPrint;
+            foreach (var parameter in parameterValues)
+            {
+                var link = formSetting.FormSettingsParameterXLinks.FirstOrDefault(x => x.FormParameterId == parameter.Key);
+                if (link == null)
+                {
+                    link = new FormSettingsParameterXLink { Id = Guid.NewGuid(), FormSettingsId = formSetting.Id, FormParameterId = parameter.Key };
+                    context.FormSettingsParameterXLinks.Add(link);
+                }
+                link.BoolValue = parameter.Value;
+            }
         }
 
         /// <summary>

@@ -348,29 +348,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var stored = context.FormSettings.Include("FormSettingsParameterXLinks").Where(f => f.LocalComputerSettingsId == request.SettingId).ToList();
                 foreach (var information in request.InformationCollection ?? new List<FormSettingInformation>())
-                {
-                    var formSetting = stored.FirstOrDefault(f => f.Id == information.Id);
-                    if (formSetting == null)
-                    {
-                        formSetting = new FormSetting { Id = information.Id == Guid.Empty ? Guid.NewGuid() : information.Id };
-                        context.FormSettings.Add(formSetting);
-                    }
-                    formSetting.LocalComputerSettingsId = request.SettingId;
-                    formSetting.ReportId = information.ReportId;
-                    formSetting.Printer = information.Printer;
-                    formSetting.Copies = information.Copies;
-                    formSetting.IsPrint = information.IsPrint;
-                    foreach (var parameter in information.FormParameterCollection ?? new List<FenlaRa.Service.Contracts.BackOffice.Information.Form.FormParameterInformation>())
-                    {
-                        var link = formSetting.FormSettingsParameterXLinks.FirstOrDefault(x => x.FormParameterId == parameter.Id);
-                        if (link == null)
-                        {
-                            link = new FormSettingsParameterXLink { Id = Guid.NewGuid(), FormSettingsId = formSetting.Id, FormParameterId = parameter.Id };
-                            context.FormSettingsParameterXLinks.Add(link);
-                        }
-                        link.BoolValue = parameter.Value;
-                    }
-                }
+                    LocalComputerSettingsFormSettingSave(context, stored, request.SettingId, information.Id, information.ReportId, information.Printer, information.Copies, information.IsPrint,
+                        (information.FormParameterCollection ?? new List<FenlaRa.Service.Contracts.BackOffice.Information.Form.FormParameterInformation>()).Select(p => new KeyValuePair<Guid, bool>(p.Id, p.Value)));
                 if (!request.BypassSave) context.SaveChanges();
                 return new FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting.UpdateSettingFormSettingCollectionResponse { Success = true };
             });
