@@ -150,21 +150,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     payment.LastUpdate = DateTime.Now;
                 }
 
-                if (request.BelmeVexService != null)
-                {
-                    var belmeVex = context.BelmeVexServices.FirstOrDefault(b => b.YardId == yardId);
-                    if (belmeVex == null)
-                    {
-                        belmeVex = new MiddleTier.BelmeVexService { Id = Guid.NewGuid() };
-                        context.BelmeVexServices.Add(belmeVex);
-                    }
-                    Mapper.Map(request.BelmeVexService, belmeVex, new MappingOptions { ExcludedFields = { "Id" } });
-                    belmeVex.YardId = yardId;
-                    var belmeVexId = belmeVex.Id;
-                    context.BelmeVexServiceCameraXLinks.RemoveRange(context.BelmeVexServiceCameraXLinks.Where(c => c.BelmeVexServiceId == belmeVexId));
-                    foreach (var camera in request.BelmeVexService.CameraList ?? new List<FenlaRa.Service.Contracts.BackOffice.Information.BelmeVexService.BelmeVexServiceCameraInformation>())
-                        context.BelmeVexServiceCameraXLinks.Add(new BelmeVexServiceCameraXLink { Id = Guid.NewGuid(), BelmeVexServiceId = belmeVexId, CameraName = camera.CameraName });
-                }
+                if (request.BelmeVexService != null) YardSaveBelmeVexYard(context, yardId, request.BelmeVexService);
 
                 if (request.SalesTax != null)
                 {

@@ -77,6 +77,20 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return yard;
         }
 
+        /// <summary>
+        /// Writes the yard's BelmeVex service row (a new one when the yard has none); its cameras are those given.
+        /// </summary>
+        private static void YardSaveBelmeVexYard(FenlaRaEntities context, Guid yardId, BelmeVexServiceInformation information)
+        {
+            var belmeVex = context.BelmeVexServices.FirstOrDefault(b => b.YardId == yardId);
+            if (belmeVex == null) context.BelmeVexServices.Add(belmeVex = new FenlaRa.MiddleTier.BelmeVexService { Id = Guid.NewGuid(), YardId = yardId });
+            Mapper.Map(information, belmeVex, new MappingOptions { ExcludedFields = new List<string> { "Id", "YardId" } });
+            var belmeVexId = belmeVex.Id;
+            foreach (var camera in context.BelmeVexServiceCameraXLinks.Where(c => c.BelmeVexServiceId == belmeVexId).ToList()) context.BelmeVexServiceCameraXLinks.Remove(camera);
+            foreach (var camera in information.CameraList ?? new List<BelmeVexServiceCameraInformation>())
+                context.BelmeVexServiceCameraXLinks.Add(new BelmeVexServiceCameraXLink { Id = Guid.NewGuid(), BelmeVexServiceId = belmeVexId, CameraName = camera.CameraName });
+        }
+
         public SaveYardResponse SaveYard(SaveYardRequest request)
         {
             return Run(request, context =>
@@ -127,17 +141,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     tax.SalesTaxTypeId = information.SalesTaxTypeId == Guid.Empty ? (Guid?)null : information.SalesTaxTypeId;
                 }
 
-                if (request.BelmeVexService != null)
-                {
-                    var belmeVex = context.BelmeVexServices.FirstOrDefault(b => b.YardId == yardId);
-                    if (belmeVex == null) context.BelmeVexServices.Add(belmeVex = new FenlaRa.MiddleTier.BelmeVexService { Id = Guid.NewGuid(), YardId = yardId });
-                    Mapper.Map(request.BelmeVexService, belmeVex, keepId);
-                    var cameras = request.BelmeVexService.CameraList ?? new List<BelmeVexServiceCameraInformation>();
-                    var belmeVexId = belmeVex.Id;
-                    foreach (var camera in context.BelmeVexServiceCameraXLinks.Where(c => c.BelmeVexServiceId == belmeVexId).ToList()) context.BelmeVexServiceCameraXLinks.Remove(camera);
-                    foreach (var camera in cameras)
-                        context.BelmeVexServiceCameraXLinks.Add(new BelmeVexServiceCameraXLink { Id = Guid.NewGuid(), BelmeVexServiceId = belmeVexId, CameraName = camera.CameraName });
-                }
+                if (request.BelmeVexService != null) YardSaveBelmeVexYard(context, yardId, request.BelmeVexService);
 
                 var gl = request.GlAccountNumbers ?? new List<GlAccountNumberInformation>();
                 foreach (var account in context.GeneralLedgerAccountNumbers.Where(a => a.YardId == yardId).ToList()) context.GeneralLedgerAccountNumbers.Remove(account);
