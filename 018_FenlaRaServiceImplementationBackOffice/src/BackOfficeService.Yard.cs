@@ -244,13 +244,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 response.PaymentOptions = new PaymentOptionsInformation { YardId = yardId };
                 if (payment != null) Mapper.Map(payment, response.PaymentOptions);
 
-                response.SalesTax = context.SalesTaxes.Where(t => t.YardId == yardId).OrderBy(t => t.TaxName).ToList().Select(t =>
-                {
-                    var information = new SalesTaxInformation();
-                    Mapper.Map(t, information, new MappingOptions { ExcludedFields = new List<string> { "Yard" } });
-                    information.SalesTaxTypeId = t.SalesTaxTypeId ?? Guid.Empty;
-                    return information;
-                }).ToList();
+                response.SalesTax = GeneralOptionsSalesTaxes(context, context.SalesTaxes.Where(t => t.YardId == yardId));
                 response.TaxNumber = response.SalesTax.Count;
 
                 response.BelmeVexService = new BelmeVexServiceInformation { CameraList = new List<BelmeVexServiceCameraInformation>() };
