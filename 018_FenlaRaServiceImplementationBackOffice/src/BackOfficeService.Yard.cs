@@ -258,7 +258,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
                 response.LiveFeedCameraExemptData = context.LiveFeedCameraExempts.Where(c => c.YardId == yardId)
                     .Select(c => new LiveFeedCameraExemptInformation { Id = c.Id, YardId = c.YardId, CameraName = c.CameraName }).ToList();
-                response.UdlvGlAccountNumbers = context.UserDefinedListValues.Where(v => v.UserDefinedList.CodeMastEnum == "GeneralLedgerAccount" && !v.IsDisabled)
+                var glList = UserDefinedType.GeneralLedger.ToString();
+                response.UdlvGlAccountNumbers = context.UserDefinedListValues.Where(v => v.UserDefinedList.CodeMastEnum == glList && !v.IsDisabled)
                     .Select(v => new UserDefinedListValueQuickDescInformation { Id = v.Id, CodeValue = v.CodeValue, Description = v.ReportDescription }).ToList();
                 response.YardGlAccountNumbers = context.GeneralLedgerAccountNumbers.Where(a => a.YardId == yardId).ToList().Select(a => new GlAccountNumberInformation
                 {

@@ -225,12 +225,15 @@ namespace FenlaRa.Tests
                 };
                 Assert.True(BackOffice.Call(s => s.SaveYardWithOptions(request)).Success);
                 var id = request.Yard.Id;
+                var glList = new UserDefinedList { Id = Guid.NewGuid(), CodeMast = "General Ledger", CodeMastEnum = UserDefinedType.GeneralLedger.ToString() };
+                BackOffice.Add(glList, new UserDefinedListValue { Id = Guid.NewGuid(), ListId = glList.Id, CodeValue = "4000", ReportDescription = "Sales" });
 
                 var read = BackOffice.Call(s => s.GetYardWithOptions(new GetYardWithOptionsRequest { Id = id }));
                 Assert.Equal("Dayton", read.Yard.City);
                 Assert.True(read.GeneralOptions.InventoryUpdate);
                 Assert.True(read.PaymentOptions.AllowCashPay);
                 Assert.Equal(5.75m, Assert.Single(read.SalesTax).TaxPercent);
+                Assert.Equal("4000", Assert.Single(read.UdlvGlAccountNumbers).CodeValue);
                 Assert.Equal("N1", BackOffice.Call(s => s.GetYardLocationCode(new GetYardLocationCodeRequest { YardId = id })).LocationCode);
                 Assert.Equal(2, BackOffice.Call(s => s.GetRewardTier(new GetRewardTierRequest { YardId = id })).Tier);
                 Assert.Equal(id, Assert.Single(BackOffice.Call(s => s.SearchYards(new SearchYardsRequest { SearchText = "dayton" })).Yards).Id);
