@@ -281,13 +281,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public GetYardTypesResponse GetYardTypes(GetYardTypesRequest request)
         {
-            return Run(request, context =>
-            {
-                var listName = UserDefinedType.CompanyType.ToString();
-                var types = context.UserDefinedListValues.Where(v => v.UserDefinedList.CodeMastEnum == listName && !v.IsDisabled).OrderBy(v => v.CodeValue)
-                    .Select(v => new UserDefinedListValueQuickInformation { Id = v.Id, CodeValue = v.CodeValue, ReportDescription = v.ReportDescription }).ToList();
-                return new GetYardTypesResponse { Success = true, YardTypes = types };
-            });
+            return Run(request, context => new GetYardTypesResponse { Success = true, YardTypes = UserDefinedListQuickValues(context, UserDefinedType.CompanyType) });
         }
 
         public DeleteYardResponse DeleteYard(DeleteYardRequest request)
