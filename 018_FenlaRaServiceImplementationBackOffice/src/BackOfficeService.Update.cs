@@ -119,13 +119,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var version = RegistryVersionRow(context, target);
                 if (request.UpdateType == UpdateType.Schema || request.UpdateType == UpdateType.SingleServerStructure)
                 {
-                    var type = (int)SystemVariableType.DataBaseVersion;
-                    var variable = context.SystemVariables.FirstOrDefault(v => v.VariableType == type);
-                    if (variable == null)
-                        context.SystemVariables.Add(variable = new SystemVariable { Id = Guid.NewGuid(), Name = SystemVariableType.DataBaseVersion.ToString(), VariableType = type });
-                    variable.Value = target;
-                    variable.LastModified = DateTime.Now;
-                    if (request.UserId != Guid.Empty && context.Users.Any(u => u.Id == request.UserId)) variable.ModifiedByUserId = request.UserId;
+                    var modifiedBy = request.UserId != Guid.Empty && context.Users.Any(u => u.Id == request.UserId) ? request.UserId : (Guid?)null;
+                    SystemVariableStore(context, new SystemVariablesInformation { VariableType = (int)SystemVariableType.DataBaseVersion, Value = target, ModifiedByUserId = modifiedBy });
                 }
                 context.DatabaseUpdateLogs.Add(new DatabaseUpdateLog { Id = Guid.NewGuid(), Date = DateTime.Now, Version = target, VersionId = version.Id, Successful = true, Type = (int)request.UpdateType, CompleteIndex = 100 });
                 context.SaveChanges();
