@@ -48,7 +48,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var variable = context.SystemVariables.FirstOrDefault(v => v.VariableType == request.VariableType);
                 if (variable == null) return new GetSystemVariableResponse { FailureInformation = "System variable " + (SystemVariableType)request.VariableType + " not found" };
-                var response = new GetSystemVariableResponse { ServiceVersion = typeof(BackOfficeService).Assembly.GetName().Version.ToString(), Success = true };
+                var response = new GetSystemVariableResponse { ServiceVersion = RegistryServiceVersion(), Success = true };
                 Mapper.Map(variable, response.SystemVariable);
                 return response;
             });
