@@ -261,7 +261,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var glList = UserDefinedType.GeneralLedger.ToString();
                 response.UdlvGlAccountNumbers = context.UserDefinedListValues.Where(v => v.UserDefinedList.CodeMastEnum == glList && !v.IsDisabled)
                     .Select(v => new UserDefinedListValueQuickDescInformation { Id = v.Id, CodeValue = v.CodeValue, Description = v.ReportDescription }).ToList();
-                response.YardGlAccountNumbers = context.GeneralLedgerAccountNumbers.Where(a => a.YardId == yardId).ToList().Select(a => new GlAccountNumberInformation
+                response.YardGlAccountNumbers = context.GeneralLedgerAccountNumbers.Include("UserDefinedListValue").Where(a => a.YardId == yardId).ToList().Select(a => new GlAccountNumberInformation
                 {
                     Id = a.Id,
                     YardId = a.YardId,
