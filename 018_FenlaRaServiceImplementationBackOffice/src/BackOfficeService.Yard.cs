@@ -77,6 +77,20 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return yard;
         }
 
+        /// <summary>
+        /// Writes the yard's BelmeVex service row (a new one when the yard has none); its cameras are those given.
+        /// </summary>
+        private static void YardSaveBelmeVexYard(FenlaRaEntities context, Guid yardId, BelmeVexServiceInformation information)
+        {
+            var belmeVex = context.BelmeVexServices.FirstOrDefault(b => b.YardId == yardId);
+            if (belmeVex == null) context.BelmeVexServices.Add(belmeVex = new FenlaRa.MiddleTier.BelmeVexService { Id = Guid.NewGuid(), YardId = yardId });
+            Mapper.Map(information, belmeVex, new MappingOptions { ExcludedFields = new List<string> { "Id", "YardId" } });
+            var belmeVexId = belmeVex.Id;
+            foreach (var camera in context.BelmeVexServiceCameraXLinks.Where(c => c.BelmeVexServiceId == belmeVexId).ToList()) context.BelmeVexServiceCameraXLinks.Remove(camera);
+            foreach (var camera in information.CameraList ?? new List<BelmeVexServiceCameraInformation>())
+                context.BelmeVexServiceCameraXLinks.Add(new BelmeVexServiceCameraXLink { Id = Guid.NewGuid(), BelmeVexServiceId = belmeVexId, CameraName = camera.CameraName });
+        }
+
         public SaveYardResponse SaveYard(SaveYardRequest request)
         {
             return Run(request, context =>
@@ -127,17 +141,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     tax.SalesTaxTypeId = information.SalesTaxTypeId == Guid.Empty ? (Guid?)null : information.SalesTaxTypeId;
                 }
 
-                if (request.BelmeVexService != null)
-                {
-                    var belmeVex = context.BelmeVexServices.FirstOrDefault(b => b.YardId == yardId);
-                    if (belmeVex == null) context.BelmeVexServices.Add(belmeVex = new FenlaRa.MiddleTier.BelmeVexService { Id = Guid.NewGuid(), YardId = yardId });
-                    Mapper.Map(request.BelmeVexService, belmeVex, keepId);
-                    var cameras = request.BelmeVexService.CameraList ?? new List<BelmeVexServiceCameraInformation>();
-                    var belmeVexId = belmeVex.Id;
-                    foreach (var camera in context.BelmeVexServiceCameraXLinks.Where(c => c.BelmeVexServiceId == belmeVexId).ToList()) context.BelmeVexServiceCameraXLinks.Remove(camera);
-                    foreach (var camera in cameras)
-                        context.BelmeVexServiceCameraXLinks.Add(new BelmeVexServiceCameraXLink { Id = Guid.NewGuid(), BelmeVexServiceId = belmeVexId, CameraName = camera.CameraName });
-                }
+                if (request.BelmeVexService != null) YardSaveBelmeVexYard(context, yardId, request.BelmeVexService);
 
                 var gl = request.GlAccountNumbers ?? new List<GlAccountNumberInformation>();
                 foreach (var account in context.GeneralLedgerAccountNumbers.Where(a => a.YardId == yardId).ToList()) context.GeneralLedgerAccountNumbers.Remove(account);
@@ -240,13 +244,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 response.PaymentOptions = new PaymentOptionsInformation { YardId = yardId };
                 if (payment != null) Mapper.Map(payment, response.PaymentOptions);
 
-                response.SalesTax = context.SalesTaxes.Where(t => t.YardId == yardId).OrderBy(t => t.TaxName).ToList().Select(t =>
-                {
-                    var information = new SalesTaxInformation();
-                    Mapper.Map(t, information, new MappingOptions { ExcludedFields = new List<string> { "Yard" } });
-                    information.SalesTaxTypeId = t.SalesTaxTypeId ?? Guid.Empty;
-                    return information;
-                }).ToList();
+                response.SalesTax = GeneralOptionsSalesTaxes(context, context.SalesTaxes.Where(t => t.YardId == yardId));
                 response.TaxNumber = response.SalesTax.Count;
 
                 response.BelmeVexService = new BelmeVexServiceInformation { CameraList = new List<BelmeVexServiceCameraInformation>() };
@@ -260,9 +258,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
                 response.LiveFeedCameraExemptData = context.LiveFeedCameraExempts.Where(c => c.YardId == yardId)
                     .Select(c => new LiveFeedCameraExemptInformation { Id = c.Id, YardId = c.YardId, CameraName = c.CameraName }).ToList();
-                response.UdlvGlAccountNumbers = context.UserDefinedListValues.Where(v => v.UserDefinedList.CodeMastEnum == "GeneralLedgerAccount" && !v.IsDisabled)
+                var glList = UserDefinedType.GeneralLedger.ToString();
+                response.UdlvGlAccountNumbers = context.UserDefinedListValues.Where(v => v.UserDefinedList.CodeMastEnum == glList && !v.IsDisabled)
                     .Select(v => new UserDefinedListValueQuickDescInformation { Id = v.Id, CodeValue = v.CodeValue, Description = v.ReportDescription }).ToList();
-                response.YardGlAccountNumbers = context.GeneralLedgerAccountNumbers.Where(a => a.YardId == yardId).ToList().Select(a => new GlAccountNumberInformation
+                response.YardGlAccountNumbers = context.GeneralLedgerAccountNumbers.Include("UserDefinedListValue").Where(a => a.YardId == yardId).ToList().Select(a => new GlAccountNumberInformation
                 {
                     Id = a.Id,
                     YardId = a.YardId,
@@ -282,13 +281,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public GetYardTypesResponse GetYardTypes(GetYardTypesRequest request)
         {
-            return Run(request, context =>
-            {
-                var listName = UserDefinedType.CompanyType.ToString();
-                var types = context.UserDefinedListValues.Where(v => v.UserDefinedList.CodeMastEnum == listName && !v.IsDisabled).OrderBy(v => v.CodeValue)
-                    .Select(v => new UserDefinedListValueQuickInformation { Id = v.Id, CodeValue = v.CodeValue, ReportDescription = v.ReportDescription }).ToList();
-                return new GetYardTypesResponse { Success = true, YardTypes = types };
-            });
+            return Run(request, context => new GetYardTypesResponse { Success = true, YardTypes = UserDefinedListQuickValues(context, UserDefinedType.CompanyType) });
         }
 
         public DeleteYardResponse DeleteYard(DeleteYardRequest request)
