@@ -1284,23 +1284,23 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static List<ApprovalListTicketInformation> TicketApprovalsOf(FenlaRaEntities context, Guid ticketId)
         {
             var rows = context.ApprovalListTicketHeadXLinks.Where(x => x.TicketHeadId == ticketId).ToList();
-            var approvals = new List<ApprovalListTicketInformation>();
-            foreach (var row in rows)
+            var listIds = rows.Select(r => r.ListId).Distinct().ToList();
+            var names = context.ApprovalLists.Where(l => listIds.Contains(l.Id)).ToList().ToDictionary(l => l.Id, l => l.Name);
+            return rows.Select(row => TicketApprovalInformation(context, row, names.ContainsKey(row.ListId) ? names[row.ListId] : string.Empty)).ToList();
+        }
+
+        private static ApprovalListTicketInformation TicketApprovalInformation(FenlaRaEntities context, ApprovalListTicketHeadXLink row, string listName)
+        {
+            return new ApprovalListTicketInformation
             {
-                var listId = row.ListId;
-                var list = context.ApprovalLists.FirstOrDefault(l => l.Id == listId);
-                approvals.Add(new ApprovalListTicketInformation
-                {
-                    TicketHeadId = row.TicketHeadId,
-                    ListId = row.ListId,
-                    ListName = list == null ? string.Empty : list.Name,
-                    ApproverId = row.ApproverId,
-                    ApproverName = TicketUserName(context, row.ApproverId),
-                    Status = row.Status,
-                    DateApproved = row.DateApproved
-                });
-            }
-            return approvals;
+                TicketHeadId = row.TicketHeadId,
+                ListId = row.ListId,
+                ListName = listName,
+                ApproverId = row.ApproverId,
+                ApproverName = TicketUserName(context, row.ApproverId),
+                Status = row.Status,
+                DateApproved = row.DateApproved
+            };
         }
 
         private static FenlaRa.Service.Contracts.BackOffice.TicketHeadInformation TicketHeadToInformation(FenlaRaEntities context, TicketHead head)

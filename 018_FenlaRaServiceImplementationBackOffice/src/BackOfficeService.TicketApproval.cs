@@ -286,16 +286,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static List<ApprovalListTicketInformation> TicketApprovalsOfList(FenlaRaEntities context, ApprovalList list, Guid? ticketId)
         {
             var rows = context.ApprovalListTicketHeadXLinks.Where(x => x.ListId == list.Id && (ticketId == null || x.TicketHeadId == ticketId)).ToList();
-            return rows.Select(row => new ApprovalListTicketInformation
-            {
-                TicketHeadId = row.TicketHeadId,
-                ListId = row.ListId,
-                ListName = list.Name,
-                ApproverId = row.ApproverId,
-                ApproverName = TicketUserName(context, row.ApproverId),
-                Status = row.Status,
-                DateApproved = row.DateApproved
-            }).ToList();
+            return rows.Select(row => TicketApprovalInformation(context, row, list.Name)).ToList();
         }
         #endregion
     }
