@@ -110,7 +110,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     foreach (var row in rows) ApprovalSetStatus(row, approval.Status, approval.DateApproved);
                     ticketIds.Add(approval.TicketHeadId);
                 }
-                if (!request.BypassSave) context.SaveChanges();
                 foreach (var ticketId in ticketIds.Distinct()) ApprovalReleaseTicket(context, ticketId);
                 if (!request.BypassSave) context.SaveChanges();
                 return new SaveTicketApprovalResponse { Success = true };
@@ -163,7 +162,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (rows.Count == 0) return new SaveTicketApprovalByTicketHeadIdResponse { FailureInformation = "No approval of these tickets waits for this user" };
                 // One approver approving a ticket answers for each list that asks him.
                 foreach (var row in rows) ApprovalSetStatus(row, (int)TicketApprovalStatus.Approved, null);
-                context.SaveChanges();
                 foreach (var id in ids.Distinct()) ApprovalReleaseTicket(context, id);
                 if (!request.BypassSave) context.SaveChanges();
                 return new SaveTicketApprovalByTicketHeadIdResponse { Success = true };
@@ -244,13 +242,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         /// <summary>
         /// A ticket held for approval (awaiting approval or the controller) is approved once no approval of it is
-        /// pending and at least one was given.
+        /// pending and at least one was given. The rows are read as entities, so the statuses just set on them and
+        /// not yet saved count.
         /// </summary>
         private static void ApprovalReleaseTicket(FenlaRaEntities context, Guid ticketId)
         {
             var head = context.TicketHeads.FirstOrDefault(t => t.Id == ticketId);
             if (head == null || (head.TicketStatus != (int)TicketHeaderStatus.Awaiting_Approval && head.TicketStatus != (int)TicketHeaderStatus.AwaitingController)) return;
-            var statuses = context.ApprovalListTicketHeadXLinks.Where(x => x.TicketHeadId == ticketId).Select(x => x.Status).ToList();
+            var statuses = context.ApprovalListTicketHeadXLinks.Where(x => x.TicketHeadId == ticketId).ToList().Select(x => x.Status).ToList();
             if (statuses.Contains((int)TicketApprovalStatus.Pending) || !statuses.Contains((int)TicketApprovalStatus.Approved)) return;
             head.TicketStatus = (int)TicketHeaderStatus.Approved;
         }
