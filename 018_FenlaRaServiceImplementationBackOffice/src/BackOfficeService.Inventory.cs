@@ -759,7 +759,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return new InventoryAdjustmentLockInformation
             {
                 Id = existing.Id, InventoryId = existing.InventoryId, DateLocked = existing.DateLocked, LockedByUserId = existing.LockedByUserId,
-                LockedByUser = context.Users.Where(u => u.Id == existing.LockedByUserId).Select(u => u.UserName).FirstOrDefault() ?? string.Empty,
+                LockedByUser = TicketUserName(context, existing.LockedByUserId),
                 InventoryName = context.Inventories.Where(i => i.Id == existing.InventoryId).Select(i => i.PrintDescription).FirstOrDefault() ?? string.Empty
             };
         }

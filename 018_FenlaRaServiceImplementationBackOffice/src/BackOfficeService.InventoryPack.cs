@@ -55,7 +55,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var state = PackRegionLockState(context, pack, request, PackRegionLockHours);
                     if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
-                        return new SavePackResponse { FailureInformation = "Pack " + pack.TagNumber + " is locked by " + PackRegionUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
+                        return new SavePackResponse { FailureInformation = "Pack " + pack.TagNumber + " is locked by " + TicketUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
                 }
                 if (context.Packs.Any(p => p.Id != information.Id && p.YardId == information.YardId && p.TagNumber == information.TagNumber))
                     return new SavePackResponse { FailureInformation = "Pack tag number " + information.TagNumber + " is already used in this yard" };
@@ -115,7 +115,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var state = PackRegionLockState(context, pack, request, PackRegionLockHours);
                     if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
-                        return new GetPackResponse { FailureInformation = "Pack " + pack.TagNumber + " is locked by " + PackRegionUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
+                        return new GetPackResponse { FailureInformation = "Pack " + pack.TagNumber + " is locked by " + TicketUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
                     PackRegionSetLock(pack, request);
                     if (!request.BypassSave) context.SaveChanges();
                 }
@@ -541,7 +541,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (pack == null) return new LockPackResponse { PackLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Pack not found" };
                 var state = PackRegionLockState(context, pack, request, PackRegionLockHours);
                 if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
-                    return new LockPackResponse { PackLockEnum = state, FailureInformation = "Pack " + pack.TagNumber + " is locked by " + PackRegionUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
+                    return new LockPackResponse { PackLockEnum = state, FailureInformation = "Pack " + pack.TagNumber + " is locked by " + TicketUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
                 PackRegionSetLock(pack, request);
                 if (!request.BypassSave) context.SaveChanges();
                 return new LockPackResponse { PackLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
@@ -559,7 +559,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 return new CheckPackLockResponse
                 {
                     PackLockEnum = state,
-                    PackLockedBy = locked ? PackRegionUserName(context, pack.PackLockedByUserId) : string.Empty,
+                    PackLockedBy = locked ? TicketUserName(context, pack.PackLockedByUserId) : string.Empty,
                     PackLockedWorkstation = locked ? pack.PackLockedWorkstation ?? string.Empty : string.Empty,
                     Success = true
                 };
@@ -608,7 +608,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     LockedPacks = packs.Select(p => new PackUnlockViewerInformation
                     {
-                        Id = p.Id, PackNumber = p.TagNumber, PackLockedUser = PackRegionUserName(context, p.PackLockedByUserId), PackLockedOn = p.PackLockedOn,
+                        Id = p.Id, PackNumber = p.TagNumber, PackLockedUser = TicketUserName(context, p.PackLockedByUserId), PackLockedOn = p.PackLockedOn,
                         PackLockedWorkstation = p.PackLockedWorkstation, YardName = yards.ContainsKey(p.YardId) ? yards[p.YardId] : string.Empty
                     }).ToList(),
                     Success = true
@@ -644,12 +644,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
             pack.PackLockedByUserId = InventoryRegionUser(request);
             pack.PackLockedOn = DateTime.Now;
             pack.PackLockedWorkstation = PackRegionWorkstation(request);
-        }
-
-        private static string PackRegionUserName(FenlaRaEntities context, Guid? userId)
-        {
-            if (!userId.HasValue) return string.Empty;
-            return context.Users.Where(u => u.Id == userId.Value).Select(u => u.UserName).FirstOrDefault() ?? string.Empty;
         }
 
         private static void PackRegionFill(Pack pack, PackInformation information)

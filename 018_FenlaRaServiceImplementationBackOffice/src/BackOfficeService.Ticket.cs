@@ -462,7 +462,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
                 {
                     response.ItemLockEnum = state;
-                    response.TicketLockedBy = TicketUserName(context, head.TicketLockedBy ?? Guid.Empty);
+                    response.TicketLockedBy = TicketUserName(context, head.TicketLockedBy);
                     response.TicketLockedWorkstation = head.TicketLockedWorkstation ?? string.Empty;
                 }
                 else
@@ -1663,13 +1663,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static string TicketLockedText(FenlaRaEntities context, TicketHead ticket)
         {
-            return "Ticket " + ticket.TicketNumber + " is locked by " + TicketUserName(context, ticket.TicketLockedBy ?? Guid.Empty) + " on workstation: " + ticket.TicketLockedWorkstation;
+            return "Ticket " + ticket.TicketNumber + " is locked by " + TicketUserName(context, ticket.TicketLockedBy) + " on workstation: " + ticket.TicketLockedWorkstation;
         }
 
-        private static string TicketUserName(FenlaRaEntities context, Guid userId)
+        private static string TicketUserName(FenlaRaEntities context, Guid? userId)
         {
-            var user = context.Users.FirstOrDefault(u => u.Id == userId);
-            return user == null ? string.Empty : user.UserName;
+            if (!userId.HasValue) return string.Empty;
+            var user = context.Users.FirstOrDefault(u => u.Id == userId.Value);
+            return user == null ? string.Empty : user.UserName ?? string.Empty;
         }
 
         private static string TicketYardPrefix(FenlaRaEntities context, Guid yardId)
