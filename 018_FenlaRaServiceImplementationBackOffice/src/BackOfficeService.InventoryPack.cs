@@ -626,12 +626,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// </summary>
         private static ItemLockEnum PackRegionLockState(FenlaRaEntities context, Pack pack, BaseRequest request, double hours)
         {
-            if (!pack.PackLockedByUserId.HasValue) return ItemLockEnum.ItemIsNotLocked;
-            if (pack.PackLockedOn.HasValue && pack.PackLockedOn.Value.AddHours(hours) < DateTime.Now) return ItemLockEnum.ItemLockWasExpired;
-            if (pack.PackLockedByUserId.Value != InventoryRegionUser(request)) return ItemLockEnum.ItemIsLocked;
-            return string.Equals(pack.PackLockedWorkstation ?? string.Empty, PackRegionWorkstation(request), StringComparison.OrdinalIgnoreCase)
-                ? ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation
-                : ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation;
+            return TicketLockStateOf(pack.PackLockedByUserId, pack.PackLockedOn, pack.PackLockedWorkstation, InventoryRegionUser(request), PackRegionWorkstation(request), hours);
         }
 
         private static string PackRegionWorkstation(BaseRequest request)

@@ -1646,10 +1646,20 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static ItemLockEnum TicketLockState(TicketHead ticket, BaseRequest request, double hours)
         {
-            if (!ticket.TicketLockedBy.HasValue || ticket.TicketLockedBy == Guid.Empty) return ItemLockEnum.ItemIsNotLocked;
-            if (ticket.TicketLockedOn.HasValue && hours > 0 && ticket.TicketLockedOn.Value.AddHours(hours) < DateTime.Now) return ItemLockEnum.ItemLockWasExpired;
-            if (ticket.TicketLockedBy != request.UserId) return ItemLockEnum.ItemIsLocked;
-            return string.Equals(ticket.TicketLockedWorkstation ?? string.Empty, request.Workstation ?? string.Empty, StringComparison.OrdinalIgnoreCase)
+            if (ticket.TicketLockedBy == Guid.Empty) return ItemLockEnum.ItemIsNotLocked;
+            return TicketLockStateOf(ticket.TicketLockedBy, ticket.TicketLockedOn, ticket.TicketLockedWorkstation, request.UserId, request.Workstation, hours);
+        }
+
+        /// <summary>
+        /// The state of a record lock (its user, time and workstation) as seen by a user on a workstation; a lock older
+        /// than the hours (when given) has expired.
+        /// </summary>
+        private static ItemLockEnum TicketLockStateOf(Guid? lockedBy, DateTime? lockedOn, string lockedWorkstation, Guid userId, string workstation, double hours)
+        {
+            if (!lockedBy.HasValue) return ItemLockEnum.ItemIsNotLocked;
+            if (lockedOn.HasValue && hours > 0 && lockedOn.Value.AddHours(hours) < DateTime.Now) return ItemLockEnum.ItemLockWasExpired;
+            if (lockedBy.Value != userId) return ItemLockEnum.ItemIsLocked;
+            return string.Equals(lockedWorkstation ?? string.Empty, workstation ?? string.Empty, StringComparison.OrdinalIgnoreCase)
                 ? ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation
                 : ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation;
         }
