@@ -55,7 +55,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var state = PackRegionLockState(context, pack, request, PackRegionLockHours);
                     if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
-                        return new SavePackResponse { FailureInformation = "Pack " + pack.TagNumber + " is locked by " + TicketUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
+                        return new SavePackResponse { FailureInformation = PackRegionLockedText(context, pack) };
                 }
                 if (context.Packs.Any(p => p.Id != information.Id && p.YardId == information.YardId && p.TagNumber == information.TagNumber))
                     return new SavePackResponse { FailureInformation = "Pack tag number " + information.TagNumber + " is already used in this yard" };
@@ -115,7 +115,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var state = PackRegionLockState(context, pack, request, PackRegionLockHours);
                     if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
-                        return new GetPackResponse { FailureInformation = "Pack " + pack.TagNumber + " is locked by " + TicketUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
+                        return new GetPackResponse { FailureInformation = PackRegionLockedText(context, pack) };
                     PackRegionSetLock(pack, request);
                     if (!request.BypassSave) context.SaveChanges();
                 }
@@ -541,7 +541,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (pack == null) return new LockPackResponse { PackLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Pack not found" };
                 var state = PackRegionLockState(context, pack, request, PackRegionLockHours);
                 if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
-                    return new LockPackResponse { PackLockEnum = state, FailureInformation = "Pack " + pack.TagNumber + " is locked by " + TicketUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
+                    return new LockPackResponse { PackLockEnum = state, FailureInformation = PackRegionLockedText(context, pack) };
                 PackRegionSetLock(pack, request);
                 if (!request.BypassSave) context.SaveChanges();
                 return new LockPackResponse { PackLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
@@ -574,9 +574,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (pack == null) return new UnlockPackResponse { PackLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Pack not found" };
                 if (!pack.PackLockedByUserId.HasValue) return new UnlockPackResponse { PackLockEnum = ItemLockEnum.ItemIsNotLocked, Success = true };
                 var byOther = pack.PackLockedByUserId.Value != InventoryRegionUser(request);
-                pack.PackLockedByUserId = null;
-                pack.PackLockedOn = null;
-                pack.PackLockedWorkstation = null;
+                PackRegionClearLock(pack);
                 if (!request.BypassSave) context.SaveChanges();
                 return new UnlockPackResponse { PackLockEnum = byOther ? ItemLockEnum.ItemUnlockedByAdministrator : ItemLockEnum.ItemIsNotLocked, Success = true };
             });
@@ -588,11 +586,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var userId = InventoryRegionUser(request);
                 foreach (var pack in context.Packs.Where(p => p.PackLockedByUserId != null && (userId == Guid.Empty || p.PackLockedByUserId == userId)).ToList())
-                {
-                    pack.PackLockedByUserId = null;
-                    pack.PackLockedOn = null;
-                    pack.PackLockedWorkstation = null;
-                }
+                    PackRegionClearLock(pack);
                 if (!request.BypassSave) context.SaveChanges();
                 return new UnlockAllPacksResponse { Success = true };
             });
@@ -639,6 +633,18 @@ namespace FenlaRa.Service.Implementation.BackOffice
             pack.PackLockedByUserId = InventoryRegionUser(request);
             pack.PackLockedOn = DateTime.Now;
             pack.PackLockedWorkstation = PackRegionWorkstation(request);
+        }
+
+        private static void PackRegionClearLock(Pack pack)
+        {
+            pack.PackLockedByUserId = null;
+            pack.PackLockedOn = null;
+            pack.PackLockedWorkstation = null;
+        }
+
+        private static string PackRegionLockedText(FenlaRaEntities context, Pack pack)
+        {
+            return "Pack " + pack.TagNumber + " is locked by " + TicketUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation;
         }
 
         private static void PackRegionFill(Pack pack, PackInformation information)
