@@ -1428,7 +1428,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var isNew = item == null;
             var oldStatus = isNew ? (int?)null : item.TicketItemStatus;
             var changed = isNew || item.Price != line.Price || item.GrossWeight != line.GrossWeight || item.TareWeight != line.TareWeight
-                || item.ExtendedAmount != line.ExtendedAmount || item.Quantity != line.Quantity || item.CommodityId != line.Commodity.Id;
+                || item.ExtendedAmount != line.ExtendedAmount || item.Quantity != line.Quantity || (line.Commodity != null && item.CommodityId != line.Commodity.Id);
             if (isNew)
             {
                 item = new TicketItem { Id = itemId, DateCreated = line.DateCreated == DateTime.MinValue ? DateTime.Now : line.DateCreated };
