@@ -509,11 +509,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 MenuText = c.MenuText,
                 ScalePrice = c.ScalePrice,
                 UnitOfMeasureId = c.ScaleUomId,
-                UnitOfMeasure = c.ScaleUomId.HasValue && units.ContainsKey(c.ScaleUomId.Value) ? units[c.ScaleUomId.Value] : string.Empty,
+                UnitOfMeasure = CommodityRegionLookup(units, c.ScaleUomId),
                 MaxPrice = c.MaxPrice,
                 MaxUnitId = c.MaxPriceUomId,
-                MaxUnit = c.MaxPriceUomId.HasValue && units.ContainsKey(c.MaxPriceUomId.Value) ? units[c.MaxPriceUomId.Value] : string.Empty,
-                Type = types.ContainsKey(c.CommodityTypeUdlvId) ? types[c.CommodityTypeUdlvId] : string.Empty,
+                MaxUnit = CommodityRegionLookup(units, c.MaxPriceUomId),
+                Type = CommodityRegionLookup(types, c.CommodityTypeUdlvId),
                 Shrink = c.Shrink,
                 IsDisabled = c.IsDisabled,
                 ForegroundColor = c.ForegroundColor,
@@ -522,7 +522,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 IsParentItem = c.IsParentItem,
                 ParentId = c.ParentId,
                 YardId = c.YardId,
-                YardName = yards.ContainsKey(c.YardId) ? yards[c.YardId] : string.Empty,
+                YardName = CommodityRegionLookup(yards, c.YardId),
                 IsReward = c.IsReward,
                 CommodityGroupUdlvId = c.CommodityGroupUdlvId
             }).ToList();
@@ -533,8 +533,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var information = new CommodityInformation();
             CommodityRegionCopyValues(commodity, information);
             var units = context.UnitsOfMeasures.ToList().ToDictionary(u => u.Id, u => u.Code);
-            information.ScaleUnitOfMeasure = commodity.ScaleUomId.HasValue && units.ContainsKey(commodity.ScaleUomId.Value) ? units[commodity.ScaleUomId.Value] : string.Empty;
-            information.MaxPriceUnitOfMeasure = commodity.MaxPriceUomId.HasValue && units.ContainsKey(commodity.MaxPriceUomId.Value) ? units[commodity.MaxPriceUomId.Value] : string.Empty;
+            information.ScaleUnitOfMeasure = CommodityRegionLookup(units, commodity.ScaleUomId);
+            information.MaxPriceUnitOfMeasure = CommodityRegionLookup(units, commodity.MaxPriceUomId);
             information.CommodityType = context.UserDefinedListValues.Where(v => v.Id == commodity.CommodityTypeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
             information.Group = commodity.CommodityGroupUdlvId.HasValue ? context.UserDefinedListValues.Where(v => v.Id == commodity.CommodityGroupUdlvId.Value).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty : string.Empty;
             information.YardName = context.Yards.Where(y => y.Id == commodity.YardId).Select(y => y.Name).FirstOrDefault() ?? string.Empty;
@@ -542,12 +542,20 @@ namespace FenlaRa.Service.Implementation.BackOffice
             information.PricingList = context.CommodityPricings.Where(p => p.CommodityId == commodity.Id).OrderBy(p => p.ThresholdQuantity).ToList()
                 .Select(p => new CommodityPricingInformation { Id = p.Id, CommodityId = p.CommodityId, ThresholdQuantity = p.ThresholdQuantity, AddPrice = p.AddPrice, TierPrice = p.TierPrice }).ToList();
             information.RewardList = context.CommodityRewards.Where(r => r.CommodityId == commodity.Id).OrderBy(r => r.RewardLevel).ToList()
-                .Select(r => new CommodityRewardInformation { Id = r.Id, CommodityId = r.CommodityId, Points = r.Points, UomId = r.UomId, RewardLevel = r.RewardLevel, IsReward = true, RewardsUnitOfMeasure = units.ContainsKey(r.UomId) ? units[r.UomId] : string.Empty }).ToList();
+                .Select(r => new CommodityRewardInformation { Id = r.Id, CommodityId = r.CommodityId, Points = r.Points, UomId = r.UomId, RewardLevel = r.RewardLevel, IsReward = true, RewardsUnitOfMeasure = CommodityRegionLookup(units, r.UomId) }).ToList();
             information.InventoryInfo = context.InventoryCommodityXLinks.Where(x => x.CommodityId == commodity.Id).ToList()
                 .Select(x => new InventoryCommodityInformation { Id = x.Id, CommodityId = x.CommodityId, InventoryId = x.InventoryId, CommodityPercentage = x.CommodityPercentage, CostPercentage = x.CostPercentage }).ToList();
             var image = context.CommodityImages.FirstOrDefault(i => i.CommodityId == commodity.Id);
             if (image != null) information.Image = new CommodityImageInformation { Id = image.Id, CommodityId = image.CommodityId, Image = image.Image, DateCreated = image.DateCreated, LastModified = image.LastModified, Name = image.Name, Notes = image.Notes };
             return information;
+        }
+
+        /// <summary>
+        /// The text that a lookup of names or codes (units, yards, list values, items) keeps for the id, else an empty text.
+        /// </summary>
+        private static string CommodityRegionLookup(Dictionary<Guid, string> texts, Guid? id)
+        {
+            return id.HasValue && texts.ContainsKey(id.Value) ? texts[id.Value] : string.Empty;
         }
 
         private static bool CommodityRegionCanDelete(FenlaRaEntities context, Guid commodityId)

@@ -251,13 +251,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var information = new InventoryAdjustmentListInformation();
                     CommodityRegionCopyValues(a, information);
-                    information.InventoryName = names.ContainsKey(a.InventoryId) ? names[a.InventoryId] : string.Empty;
-                    information.UserName = users.ContainsKey(a.UserId) ? users[a.UserId] : string.Empty;
+                    information.InventoryName = CommodityRegionLookup(names, a.InventoryId);
+                    information.UserName = CommodityRegionLookup(users, a.UserId);
                     Func<Guid?, Guid?, string> other = (adjustmentId, inventoryId) =>
                     {
                         if (adjustmentId.HasValue && byId.ContainsKey(adjustmentId.Value)) inventoryId = byId[adjustmentId.Value].InventoryId;
                         else if (adjustmentId.HasValue) inventoryId = context.InventoryAdjustments.Where(o => o.Id == adjustmentId.Value).Select(o => (Guid?)o.InventoryId).FirstOrDefault() ?? inventoryId;
-                        return inventoryId.HasValue && names.ContainsKey(inventoryId.Value) ? names[inventoryId.Value] : string.Empty;
+                        return CommodityRegionLookup(names, inventoryId);
                     };
                     information.AssociatedFromInventory = other(a.FromInventoryAdjustmentId, a.FromInventoryId);
                     information.AssociatedToInventory = other(a.ToInventoryAdjustmentId, a.ToInventoryId);
@@ -803,8 +803,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var information = new InventoryAdjustmentInformation();
                 CommodityRegionCopyValues(a, information);
-                information.FromInventory = a.FromInventoryId.HasValue && names.ContainsKey(a.FromInventoryId.Value) ? names[a.FromInventoryId.Value] : string.Empty;
-                information.ToInventory = a.ToInventoryId.HasValue && names.ContainsKey(a.ToInventoryId.Value) ? names[a.ToInventoryId.Value] : string.Empty;
+                information.FromInventory = CommodityRegionLookup(names, a.FromInventoryId);
+                information.ToInventory = CommodityRegionLookup(names, a.ToInventoryId);
                 return information;
             }).ToList();
         }
@@ -824,9 +824,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     Id = i.Id, Code = i.Code, PrintDescription = i.PrintDescription, MenuText = i.MenuText, DefaultUnitOfMeasure = i.DefaultUom,
                     DefaultUomId = i.DefaultUomId, PriceUomId = i.PriceUomId, Price = i.Price,
-                    PriceUnitOfMeasure = i.PriceUomId.HasValue && units.ContainsKey(i.PriceUomId.Value) ? units[i.PriceUomId.Value] : string.Empty,
-                    PackType = i.PackTypeUdlvId.HasValue && packTypes.ContainsKey(i.PackTypeUdlvId.Value) ? packTypes[i.PackTypeUdlvId.Value] : string.Empty,
-                    IsDisabled = i.IsDisabled, YardId = i.YardId, Yard = yards.ContainsKey(i.YardId) ? yards[i.YardId] : string.Empty,
+                    PriceUnitOfMeasure = CommodityRegionLookup(units, i.PriceUomId),
+                    PackType = CommodityRegionLookup(packTypes, i.PackTypeUdlvId),
+                    IsDisabled = i.IsDisabled, YardId = i.YardId, Yard = CommodityRegionLookup(yards, i.YardId),
                     ForegroundColor = i.ForegroundColor, BackgroundColor = i.BackgroundColor, TextSize = i.TextSize,
                     IsParentItem = i.IsParentItem, ParentId = i.ParentId, AverageCost = i.AverageCost, ReportGroupTypeUdlvId = i.ReportGroupTypeUdlvId, SalesShrinkage = i.SalesShrinkage
                 };

@@ -329,9 +329,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     InventoryPriceList = items.Select(i => new InventoryPriceInformation
                     {
                         InventoryId = i.Id, InventoryCode = i.Code, PrintDescription = i.PrintDescription, Price = i.Price, MinPrice = i.MinPrice,
-                        PriceUnitOfMeasure = i.PriceUomId.HasValue && units.ContainsKey(i.PriceUomId.Value) ? units[i.PriceUomId.Value] : string.Empty,
-                        MinPriceUnitOfMeasure = i.MinPriceUomId.HasValue && units.ContainsKey(i.MinPriceUomId.Value) ? units[i.MinPriceUomId.Value] : string.Empty,
-                        YardId = i.YardId, YardName = yards.ContainsKey(i.YardId) ? yards[i.YardId] : string.Empty
+                        PriceUnitOfMeasure = CommodityRegionLookup(units, i.PriceUomId),
+                        MinPriceUnitOfMeasure = CommodityRegionLookup(units, i.MinPriceUomId),
+                        YardId = i.YardId, YardName = CommodityRegionLookup(yards, i.YardId)
                     }).ToList(),
                     Success = true
                 };
@@ -358,10 +358,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var information = new TransferSentListInformation();
                     CommodityRegionCopyValues(t, information);
-                    information.YardName = yardNames.ContainsKey(t.YardId) ? yardNames[t.YardId] : string.Empty;
-                    information.ToYardName = yardNames.ContainsKey(t.ToYardId) ? yardNames[t.ToYardId] : string.Empty;
+                    information.YardName = CommodityRegionLookup(yardNames, t.YardId);
+                    information.ToYardName = CommodityRegionLookup(yardNames, t.ToYardId);
                     information.Items = context.TransferSentItems.Where(i => i.TransferSentHeadId == t.Id).ToList()
-                        .Select(i => new TransferSentItemListInformation { InventoryName = inventoryNames.ContainsKey(i.InventoryId) ? inventoryNames[i.InventoryId] : string.Empty, Description = i.Description, NetWeight = i.NetWeight }).ToList();
+                        .Select(i => new TransferSentItemListInformation { InventoryName = CommodityRegionLookup(inventoryNames, i.InventoryId), Description = i.Description, NetWeight = i.NetWeight }).ToList();
                     return information;
                 }).ToList();
                 return new GetYardTransfersByStatusResponse { Transfers = list, Success = true };
@@ -603,7 +603,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     LockedPacks = packs.Select(p => new PackUnlockViewerInformation
                     {
                         Id = p.Id, PackNumber = p.TagNumber, PackLockedUser = TicketUserName(context, p.PackLockedByUserId), PackLockedOn = p.PackLockedOn,
-                        PackLockedWorkstation = p.PackLockedWorkstation, YardName = yards.ContainsKey(p.YardId) ? yards[p.YardId] : string.Empty
+                        PackLockedWorkstation = p.PackLockedWorkstation, YardName = CommodityRegionLookup(yards, p.YardId)
                     }).ToList(),
                     Success = true
                 };

@@ -327,18 +327,17 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static PriceListRegionPrice PriceListRegionBest(FenlaRaEntities context, Commodity commodity, Guid customerId, decimal netWeight, DateTime date)
         {
             var units = context.UnitsOfMeasures.ToList().ToDictionary(u => u.Id, u => u.Code);
-            Func<Guid?, string> code = id => id.HasValue && units.ContainsKey(id.Value) ? units[id.Value] : string.Empty;
             var special = PriceListRegionCustomerValues(context, commodity.Id, customerId, date).FirstOrDefault();
             if (special != null)
                 return new PriceListRegionPrice
                 {
                     ListName = special.PriceList.Name, Description = special.Description, PriceType = PriceType.Special,
-                    Amount = PriceListRegionCalculate(special.Operator, special.Amount, commodity.ScalePrice), UnitOfMeasureId = special.UnitOfMeasureId, Uom = code(special.UnitOfMeasureId)
+                    Amount = PriceListRegionCalculate(special.Operator, special.Amount, commodity.ScalePrice), UnitOfMeasureId = special.UnitOfMeasureId, Uom = CommodityRegionLookup(units, special.UnitOfMeasureId)
                 };
             var tier = context.CommodityPricings.Where(p => p.CommodityId == commodity.Id && p.ThresholdQuantity <= netWeight).OrderByDescending(p => p.ThresholdQuantity).FirstOrDefault();
             if (tier != null && tier.ThresholdQuantity > 0)
-                return new PriceListRegionPrice { ListName = "Tier", PriceType = PriceType.Tier, Amount = PriceListRegionTierAmount(commodity, tier), UnitOfMeasureId = commodity.ScaleUomId ?? Guid.Empty, Uom = code(commodity.ScaleUomId) };
-            return new PriceListRegionPrice { ListName = "Scale", PriceType = PriceType.Normal, Amount = commodity.ScalePrice, UnitOfMeasureId = commodity.ScaleUomId ?? Guid.Empty, Uom = code(commodity.ScaleUomId) };
+                return new PriceListRegionPrice { ListName = "Tier", PriceType = PriceType.Tier, Amount = PriceListRegionTierAmount(commodity, tier), UnitOfMeasureId = commodity.ScaleUomId ?? Guid.Empty, Uom = CommodityRegionLookup(units, commodity.ScaleUomId) };
+            return new PriceListRegionPrice { ListName = "Scale", PriceType = PriceType.Normal, Amount = commodity.ScalePrice, UnitOfMeasureId = commodity.ScaleUomId ?? Guid.Empty, Uom = CommodityRegionLookup(units, commodity.ScaleUomId) };
         }
 
         private static void PriceListRegionSaveValue(FenlaRaEntities context, SpecialPriceListValueInformation information)
@@ -373,7 +372,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 Id = v.Id, CommodityId = v.CommodityId, CommodityName = v.Commodity != null ? v.Commodity.PrintDescription : string.Empty, Description = v.Description,
                 PriceListId = v.PriceListId, UnitOfMeasureId = v.UnitOfMeasureId, Operator = v.Operator, Amount = v.Amount, BeginDate = v.BeginDate, EndDate = v.EndDate,
-                NoExpiration = v.NoExpiration, ScalePrice = v.Commodity != null ? v.Commodity.ScalePrice : 0m, UnitOfMeasure = units.ContainsKey(v.UnitOfMeasureId) ? units[v.UnitOfMeasureId] : string.Empty,
+                NoExpiration = v.NoExpiration, ScalePrice = v.Commodity != null ? v.Commodity.ScalePrice : 0m, UnitOfMeasure = CommodityRegionLookup(units, v.UnitOfMeasureId),
                 CalculatedPrice = PriceListRegionCalculate(v.Operator, v.Amount, v.Commodity != null ? v.Commodity.ScalePrice : 0m)
             }).ToList();
             return information;
@@ -387,9 +386,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 PriceListValueId = v.Id, CommodityId = v.CommodityId, CommodityCode = v.Commodity.Code, TicketDescription = v.Description ?? v.Commodity.PrintDescription,
                 PriceList = v.PriceList != null ? v.PriceList.Name : string.Empty, Price = PriceListRegionCalculate(v.Operator, v.Amount, v.Commodity.ScalePrice),
-                UnitOfMeasure = units.ContainsKey(v.UnitOfMeasureId) ? units[v.UnitOfMeasureId] : string.Empty, BeginDate = v.BeginDate, EndDate = v.EndDate,
-                MaxPrice = v.Commodity.MaxPrice, MaxUnitOfMeasure = v.Commodity.MaxPriceUomId.HasValue && units.ContainsKey(v.Commodity.MaxPriceUomId.Value) ? units[v.Commodity.MaxPriceUomId.Value] : string.Empty,
-                YardId = v.Commodity.YardId, YardName = yards.ContainsKey(v.Commodity.YardId) ? yards[v.Commodity.YardId] : string.Empty, IsPerpetual = v.NoExpiration
+                UnitOfMeasure = CommodityRegionLookup(units, v.UnitOfMeasureId), BeginDate = v.BeginDate, EndDate = v.EndDate,
+                MaxPrice = v.Commodity.MaxPrice, MaxUnitOfMeasure = CommodityRegionLookup(units, v.Commodity.MaxPriceUomId),
+                YardId = v.Commodity.YardId, YardName = CommodityRegionLookup(yards, v.Commodity.YardId), IsPerpetual = v.NoExpiration
             }).ToList();
         }
 
@@ -401,9 +400,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return commodities.Select(c => new ExportImportCommodityPriceInformation
             {
                 CommodityId = c.Id, CommodityCode = c.Code, TicketDescription = c.PrintDescription, PriceList = string.Empty, Price = c.ScalePrice,
-                UnitOfMeasure = c.ScaleUomId.HasValue && units.ContainsKey(c.ScaleUomId.Value) ? units[c.ScaleUomId.Value] : string.Empty,
-                MaxPrice = c.MaxPrice, MaxUnitOfMeasure = c.MaxPriceUomId.HasValue && units.ContainsKey(c.MaxPriceUomId.Value) ? units[c.MaxPriceUomId.Value] : string.Empty,
-                YardId = c.YardId, YardName = yards.ContainsKey(c.YardId) ? yards[c.YardId] : string.Empty, IsPerpetual = true
+                UnitOfMeasure = CommodityRegionLookup(units, c.ScaleUomId),
+                MaxPrice = c.MaxPrice, MaxUnitOfMeasure = CommodityRegionLookup(units, c.MaxPriceUomId),
+                YardId = c.YardId, YardName = CommodityRegionLookup(yards, c.YardId), IsPerpetual = true
             }).ToList();
         }
         #endregion

@@ -77,7 +77,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     response.ListName = "Quote";
                     response.Price = quoteItem.Price;
                     response.UnitOfMeasureId = quoteItem.UnitOfMeasureId;
-                    response.UnitOfMeasureCode = units.ContainsKey(quoteItem.UnitOfMeasureId) ? units[quoteItem.UnitOfMeasureId] : string.Empty;
+                    response.UnitOfMeasureCode = CommodityRegionLookup(units, quoteItem.UnitOfMeasureId);
                     response.QuoteCommodityId = quoteItem.Id;
                     response.AvailableQuoteWeight = quoteItem.Weight - quoteItem.WeightUsed;
                     response.OverridePrice = true;
