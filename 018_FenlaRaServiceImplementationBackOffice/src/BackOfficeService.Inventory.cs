@@ -340,9 +340,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         adjustment.FromInventoryId = context.InventoryAdjustments.Local.Where(o => o.Id == adjustment.FromInventoryAdjustmentId.Value).Select(o => (Guid?)o.InventoryId).FirstOrDefault();
                 }
 
-                var locks = InventoryRegionLock(context, inventoryIds, userId);
                 foreach (var inventoryId in inventoryIds) InventoryRegionRecalculate(context, inventoryId);
-                context.InventoryAdjustmentLockings.RemoveRange(locks);
                 if (!request.BypassSave) context.SaveChanges();
                 request.TransactionNumber = transactionNumber;
                 return new SaveInventoryAdjustmentsResponse { Success = true };
@@ -762,13 +760,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 LockedByUser = TicketUserName(context, existing.LockedByUserId),
                 InventoryName = context.Inventories.Where(i => i.Id == existing.InventoryId).Select(i => i.PrintDescription).FirstOrDefault() ?? string.Empty
             };
-        }
-
-        private static List<InventoryAdjustmentLocking> InventoryRegionLock(FenlaRaEntities context, List<Guid> inventoryIds, Guid userId)
-        {
-            var locks = inventoryIds.Select(id => new InventoryAdjustmentLocking { Id = Guid.NewGuid(), InventoryId = id, LockedByUserId = userId, DateLocked = DateTime.Now }).ToList();
-            context.InventoryAdjustmentLockings.AddRange(locks);
-            return locks;
         }
 
         private static bool InventoryRegionCanDelete(FenlaRaEntities context, Guid inventoryId)
