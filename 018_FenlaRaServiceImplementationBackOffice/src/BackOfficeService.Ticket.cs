@@ -113,9 +113,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var state = TicketLockState(head, request, TicketLockHours);
                     if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
                         return new GetTicketResponse { FailureInformation = TicketLockedText(context, head) };
-                    head.TicketLockedBy = request.UserId;
-                    head.TicketLockedOn = DateTime.Now;
-                    head.TicketLockedWorkstation = request.Workstation;
+                    TicketSetLock(head, request);
                     context.SaveChanges();
                 }
                 return new GetTicketResponse
@@ -468,9 +466,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 else
                 {
                     // Free (or the caller's own, or expired): the caller takes the lock.
-                    head.TicketLockedBy = request.UserId;
-                    head.TicketLockedOn = DateTime.Now;
-                    head.TicketLockedWorkstation = request.Workstation;
+                    TicketSetLock(head, request);
                     context.SaveChanges();
                     response.ItemLockEnum = ItemLockEnum.ItemIsNotLocked;
                 }
@@ -1541,9 +1537,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var state = TicketLockState(ticket, request, TicketLockHours);
                 if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
                     return new LockTicketResponse { ItemLockEnum = state, FailureInformation = TicketLockedText(context, ticket) };
-                ticket.TicketLockedBy = request.UserId;
-                ticket.TicketLockedOn = DateTime.Now;
-                ticket.TicketLockedWorkstation = request.Workstation;
+                TicketSetLock(ticket, request);
                 if (!request.BypassSave) context.SaveChanges();
                 return new LockTicketResponse { ItemLockEnum = state, Success = true };
             });
@@ -1662,6 +1656,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return string.Equals(lockedWorkstation ?? string.Empty, workstation ?? string.Empty, StringComparison.OrdinalIgnoreCase)
                 ? ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation
                 : ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation;
+        }
+
+        private static void TicketSetLock(TicketHead ticket, BaseRequest request)
+        {
+            ticket.TicketLockedBy = request.UserId;
+            ticket.TicketLockedOn = DateTime.Now;
+            ticket.TicketLockedWorkstation = request.Workstation;
         }
 
         private static void TicketClearLock(TicketHead ticket)
