@@ -940,8 +940,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     info.TicketStatus = row.head.TicketStatus;
                     info.DateClosed = row.head.DateClosed;
                     info.YardId = row.head.YardId;
-                    info.VehicleMake = TicketValueCode(context, row.vin.VehicleMakeId);
-                    info.VehicleModel = TicketValueCode(context, row.vin.VehicleModelId);
+                    // A VIN's make and model are rows of VehicleMakes and VehicleModels, not list values.
+                    var makeId = row.vin.VehicleMakeId;
+                    var modelId = row.vin.VehicleModelId;
+                    info.VehicleMake = context.VehicleMakes.Where(m => m.Id == makeId).Select(m => m.Make).FirstOrDefault() ?? string.Empty;
+                    info.VehicleModel = context.VehicleModels.Where(m => m.Id == modelId).Select(m => m.Model).FirstOrDefault() ?? string.Empty;
                     info.VehicleColor = TicketValueCode(context, row.vin.ColorId);
                     info.VehicleBody = TicketValueCode(context, row.vin.BodyStyleId);
                     if (!TicketMatchesValue(context, request.VehicleMake, row.vin.VehicleMakeId)

@@ -299,7 +299,8 @@ namespace FenlaRa.Tests
             using (new TestDatabase())
             {
                 AddYardCustomerUsers();
-                var ticket = Ticket(TicketHeaderStatus.Closed, Line(Copper, 100, 0, 3.5m, 350m));
+                var line = Line(Copper, 100, 0, 3.5m, 350m);
+                var ticket = Ticket(TicketHeaderStatus.Closed, line);
                 Save(ticket, UserA);
                 var ford = Guid.NewGuid();
                 BackOffice.Add(new VehicleMake { Id = ford, Make = "Ford" }, new VehicleMake { Id = Guid.NewGuid(), Make = "Dodge" });
@@ -316,6 +317,10 @@ namespace FenlaRa.Tests
                 Assert.Single(Find(Guid.NewGuid(), "ABC").Tickets);
                 using (var context = new FenlaRaEntities()) Assert.Empty(Find(context.VehicleMakes.Single(m => m.Make == "Dodge").Id, "ABC").Tickets);
                 Assert.Empty(Find(ford, "XYZ").Tickets);
+
+                BackOffice.Add(new VehicleIdentificationNumber { Id = Guid.NewGuid(), TicketItemsId = line.Id, VehicleMakeId = ford, VehicleIdNumber = "1FTVIN" });
+                var byVin = BackOffice.Call(s => s.GetTicketsByVehicleIdentificationNumberSearch(new GetTicketsByVehicleIdentificationNumberSearchRequest { StartDate = DateTime.Today, EndDate = DateTime.Today, VinSearchText = "1FT" }));
+                Assert.Equal("Ford", byVin.Tickets.Single().VehicleMake);
             }
         }
     }
