@@ -743,7 +743,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 information.InventoryCode = item != null ? item.Code : string.Empty;
                 information.InventoryName = item != null ? item.PrintDescription : string.Empty;
                 if (useInventoryPrintDescription && item != null) information.PrintDescription = item.PrintDescription;
-                information.Customer = p.Customer != null ? (string.IsNullOrEmpty(p.Customer.Company) ? (p.Customer.FirstName + " " + p.Customer.LastName).Trim() : p.Customer.Company) : string.Empty;
+                information.Customer = ShippingCustomerName(p.Customer);
                 information.Location = p.Location != null ? p.Location.Name : string.Empty;
                 information.Row = p.RowId.HasValue ? context.LocationRows.Where(r => r.Id == p.RowId.Value).Select(r => r.Name).FirstOrDefault() ?? string.Empty : string.Empty;
                 information.PackType = p.UserDefinedListValue != null ? p.UserDefinedListValue.CodeValue : string.Empty;
