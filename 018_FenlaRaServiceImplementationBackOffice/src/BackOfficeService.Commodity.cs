@@ -535,8 +535,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var units = context.UnitsOfMeasures.ToList().ToDictionary(u => u.Id, u => u.Code);
             information.ScaleUnitOfMeasure = CommodityRegionLookup(units, commodity.ScaleUomId);
             information.MaxPriceUnitOfMeasure = CommodityRegionLookup(units, commodity.MaxPriceUomId);
-            information.CommodityType = context.UserDefinedListValues.Where(v => v.Id == commodity.CommodityTypeUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
-            information.Group = commodity.CommodityGroupUdlvId.HasValue ? context.UserDefinedListValues.Where(v => v.Id == commodity.CommodityGroupUdlvId.Value).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty : string.Empty;
+            information.CommodityType = GeneralLedgerCode(context, commodity.CommodityTypeUdlvId);
+            information.Group = GeneralLedgerCode(context, commodity.CommodityGroupUdlvId);
             information.YardName = context.Yards.Where(y => y.Id == commodity.YardId).Select(y => y.Name).FirstOrDefault() ?? string.Empty;
             information.NumberOfUsages = context.TicketItems.Count(t => t.CommodityId == commodity.Id);
             information.PricingList = context.CommodityPricings.Where(p => p.CommodityId == commodity.Id).OrderBy(p => p.ThresholdQuantity).ToList()

@@ -945,8 +945,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var modelId = row.vin.VehicleModelId;
                     info.VehicleMake = context.VehicleMakes.Where(m => m.Id == makeId).Select(m => m.Make).FirstOrDefault() ?? string.Empty;
                     info.VehicleModel = context.VehicleModels.Where(m => m.Id == modelId).Select(m => m.Model).FirstOrDefault() ?? string.Empty;
-                    info.VehicleColor = TicketValueCode(context, row.vin.ColorId);
-                    info.VehicleBody = TicketValueCode(context, row.vin.BodyStyleId);
+                    info.VehicleColor = GeneralLedgerCode(context, row.vin.ColorId);
+                    info.VehicleBody = GeneralLedgerCode(context, row.vin.BodyStyleId);
                     if (!TicketMatchesValue(context, request.VehicleMake, row.vin.VehicleMakeId)
                         || !TicketMatchesValue(context, request.VehicleModel, row.vin.VehicleModelId)
                         || !TicketMatchesValue(context, request.VehicleBody, row.vin.BodyStyleId)
@@ -1034,13 +1034,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
             if (!unitId.HasValue) return string.Empty;
             var unit = context.UnitsOfMeasures.FirstOrDefault(u => u.Id == unitId.Value);
             return unit == null ? string.Empty : unit.Code;
-        }
-
-        private static string TicketValueCode(FenlaRaEntities context, Guid? valueId)
-        {
-            if (!valueId.HasValue) return string.Empty;
-            var value = context.UserDefinedListValues.FirstOrDefault(v => v.Id == valueId.Value);
-            return value == null ? string.Empty : value.CodeValue;
         }
 
         /// <summary>
