@@ -584,8 +584,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var userId = InventoryRegionUser(request);
-                foreach (var pack in context.Packs.Where(p => p.PackLockedByUserId != null && (userId == Guid.Empty || p.PackLockedByUserId == userId)).ToList())
+                // Every pack's lock, as the other UnlockAll operations do: the client's ServiceHelper fills UserId on every request.
+                foreach (var pack in context.Packs.Where(p => p.PackLockedByUserId != null).ToList())
                     PackRegionClearLock(pack);
                 if (!request.BypassSave) context.SaveChanges();
                 return new UnlockAllPacksResponse { Success = true };

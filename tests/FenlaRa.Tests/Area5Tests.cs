@@ -416,6 +416,8 @@ namespace FenlaRa.Tests
                     context.SaveChanges();
                 }
                 Assert.True(lockAs(UserId, "scale1").Success);
+                Assert.True(BackOffice.Call(s => s.UnlockAllPacks(new UnlockAllPacksRequest { UserId = OtherUserId })).Success);
+                Assert.Empty(BackOffice.Call(s => s.GetAllLockedPacks(new GetAllLockedPacksRequest())).LockedPacks);
                 Assert.Equal(ItemLockEnum.ItemDoesNotExist, BackOffice.Call(s => s.LockPack(new LockPackRequest { PackId = Guid.NewGuid(), UserId = UserId })).PackLockEnum);
             }
         }
