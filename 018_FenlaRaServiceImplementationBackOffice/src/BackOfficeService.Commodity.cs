@@ -584,7 +584,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static void CommodityRegionLogPrice(FenlaRaEntities context, BaseRequest request, Guid commodityId, decimal price, Guid? unitId, CommodityPriceType type)
         {
-            var userId = request.UserId != Guid.Empty ? request.UserId : request.CurrentUserId;
+            var userId = InventoryRegionUser(request);
             if (userId == Guid.Empty) return;
             var unit = unitId.HasValue ? context.UnitsOfMeasures.FirstOrDefault(u => u.Id == unitId.Value) : null;
             context.CommodityPriceLogs.Add(new CommodityPriceLog
