@@ -55,7 +55,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var state = PackRegionLockState(context, pack, request, PackRegionLockHours);
                     if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
-                        return new SavePackResponse { FailureInformation = "Pack " + pack.TagNumber + " is locked by " + PackRegionUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
+                        return new SavePackResponse { FailureInformation = PackRegionLockedText(context, pack) };
                 }
                 if (context.Packs.Any(p => p.Id != information.Id && p.YardId == information.YardId && p.TagNumber == information.TagNumber))
                     return new SavePackResponse { FailureInformation = "Pack tag number " + information.TagNumber + " is already used in this yard" };
@@ -115,7 +115,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var state = PackRegionLockState(context, pack, request, PackRegionLockHours);
                     if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
-                        return new GetPackResponse { FailureInformation = "Pack " + pack.TagNumber + " is locked by " + PackRegionUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
+                        return new GetPackResponse { FailureInformation = PackRegionLockedText(context, pack) };
                     PackRegionSetLock(pack, request);
                     if (!request.BypassSave) context.SaveChanges();
                 }
@@ -329,9 +329,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     InventoryPriceList = items.Select(i => new InventoryPriceInformation
                     {
                         InventoryId = i.Id, InventoryCode = i.Code, PrintDescription = i.PrintDescription, Price = i.Price, MinPrice = i.MinPrice,
-                        PriceUnitOfMeasure = i.PriceUomId.HasValue && units.ContainsKey(i.PriceUomId.Value) ? units[i.PriceUomId.Value] : string.Empty,
-                        MinPriceUnitOfMeasure = i.MinPriceUomId.HasValue && units.ContainsKey(i.MinPriceUomId.Value) ? units[i.MinPriceUomId.Value] : string.Empty,
-                        YardId = i.YardId, YardName = yards.ContainsKey(i.YardId) ? yards[i.YardId] : string.Empty
+                        PriceUnitOfMeasure = CommodityRegionLookup(units, i.PriceUomId),
+                        MinPriceUnitOfMeasure = CommodityRegionLookup(units, i.MinPriceUomId),
+                        YardId = i.YardId, YardName = CommodityRegionLookup(yards, i.YardId)
                     }).ToList(),
                     Success = true
                 };
@@ -358,10 +358,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var information = new TransferSentListInformation();
                     CommodityRegionCopyValues(t, information);
-                    information.YardName = yardNames.ContainsKey(t.YardId) ? yardNames[t.YardId] : string.Empty;
-                    information.ToYardName = yardNames.ContainsKey(t.ToYardId) ? yardNames[t.ToYardId] : string.Empty;
+                    information.YardName = CommodityRegionLookup(yardNames, t.YardId);
+                    information.ToYardName = CommodityRegionLookup(yardNames, t.ToYardId);
                     information.Items = context.TransferSentItems.Where(i => i.TransferSentHeadId == t.Id).ToList()
-                        .Select(i => new TransferSentItemListInformation { InventoryName = inventoryNames.ContainsKey(i.InventoryId) ? inventoryNames[i.InventoryId] : string.Empty, Description = i.Description, NetWeight = i.NetWeight }).ToList();
+                        .Select(i => new TransferSentItemListInformation { InventoryName = CommodityRegionLookup(inventoryNames, i.InventoryId), Description = i.Description, NetWeight = i.NetWeight }).ToList();
                     return information;
                 }).ToList();
                 return new GetYardTransfersByStatusResponse { Transfers = list, Success = true };
@@ -541,7 +541,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (pack == null) return new LockPackResponse { PackLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Pack not found" };
                 var state = PackRegionLockState(context, pack, request, PackRegionLockHours);
                 if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
-                    return new LockPackResponse { PackLockEnum = state, FailureInformation = "Pack " + pack.TagNumber + " is locked by " + PackRegionUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation };
+                    return new LockPackResponse { PackLockEnum = state, FailureInformation = PackRegionLockedText(context, pack) };
                 PackRegionSetLock(pack, request);
                 if (!request.BypassSave) context.SaveChanges();
                 return new LockPackResponse { PackLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
@@ -559,7 +559,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 return new CheckPackLockResponse
                 {
                     PackLockEnum = state,
-                    PackLockedBy = locked ? PackRegionUserName(context, pack.PackLockedByUserId) : string.Empty,
+                    PackLockedBy = locked ? TicketUserName(context, pack.PackLockedByUserId) : string.Empty,
                     PackLockedWorkstation = locked ? pack.PackLockedWorkstation ?? string.Empty : string.Empty,
                     Success = true
                 };
@@ -574,9 +574,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (pack == null) return new UnlockPackResponse { PackLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Pack not found" };
                 if (!pack.PackLockedByUserId.HasValue) return new UnlockPackResponse { PackLockEnum = ItemLockEnum.ItemIsNotLocked, Success = true };
                 var byOther = pack.PackLockedByUserId.Value != InventoryRegionUser(request);
-                pack.PackLockedByUserId = null;
-                pack.PackLockedOn = null;
-                pack.PackLockedWorkstation = null;
+                PackRegionClearLock(pack);
                 if (!request.BypassSave) context.SaveChanges();
                 return new UnlockPackResponse { PackLockEnum = byOther ? ItemLockEnum.ItemUnlockedByAdministrator : ItemLockEnum.ItemIsNotLocked, Success = true };
             });
@@ -586,13 +584,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var userId = InventoryRegionUser(request);
-                foreach (var pack in context.Packs.Where(p => p.PackLockedByUserId != null && (userId == Guid.Empty || p.PackLockedByUserId == userId)).ToList())
-                {
-                    pack.PackLockedByUserId = null;
-                    pack.PackLockedOn = null;
-                    pack.PackLockedWorkstation = null;
-                }
+                // Every pack's lock, as the other UnlockAll operations do: the client's ServiceHelper fills UserId on every request.
+                foreach (var pack in context.Packs.Where(p => p.PackLockedByUserId != null).ToList())
+                    PackRegionClearLock(pack);
                 if (!request.BypassSave) context.SaveChanges();
                 return new UnlockAllPacksResponse { Success = true };
             });
@@ -608,8 +602,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     LockedPacks = packs.Select(p => new PackUnlockViewerInformation
                     {
-                        Id = p.Id, PackNumber = p.TagNumber, PackLockedUser = PackRegionUserName(context, p.PackLockedByUserId), PackLockedOn = p.PackLockedOn,
-                        PackLockedWorkstation = p.PackLockedWorkstation, YardName = yards.ContainsKey(p.YardId) ? yards[p.YardId] : string.Empty
+                        Id = p.Id, PackNumber = p.TagNumber, PackLockedUser = TicketUserName(context, p.PackLockedByUserId), PackLockedOn = p.PackLockedOn,
+                        PackLockedWorkstation = p.PackLockedWorkstation, YardName = CommodityRegionLookup(yards, p.YardId)
                     }).ToList(),
                     Success = true
                 };
@@ -626,12 +620,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// </summary>
         private static ItemLockEnum PackRegionLockState(FenlaRaEntities context, Pack pack, BaseRequest request, double hours)
         {
-            if (!pack.PackLockedByUserId.HasValue) return ItemLockEnum.ItemIsNotLocked;
-            if (pack.PackLockedOn.HasValue && pack.PackLockedOn.Value.AddHours(hours) < DateTime.Now) return ItemLockEnum.ItemLockWasExpired;
-            if (pack.PackLockedByUserId.Value != InventoryRegionUser(request)) return ItemLockEnum.ItemIsLocked;
-            return string.Equals(pack.PackLockedWorkstation ?? string.Empty, PackRegionWorkstation(request), StringComparison.OrdinalIgnoreCase)
-                ? ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation
-                : ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation;
+            return TicketLockStateOf(pack.PackLockedByUserId, pack.PackLockedOn, pack.PackLockedWorkstation, InventoryRegionUser(request), PackRegionWorkstation(request), hours);
         }
 
         private static string PackRegionWorkstation(BaseRequest request)
@@ -646,10 +635,16 @@ namespace FenlaRa.Service.Implementation.BackOffice
             pack.PackLockedWorkstation = PackRegionWorkstation(request);
         }
 
-        private static string PackRegionUserName(FenlaRaEntities context, Guid? userId)
+        private static void PackRegionClearLock(Pack pack)
         {
-            if (!userId.HasValue) return string.Empty;
-            return context.Users.Where(u => u.Id == userId.Value).Select(u => u.UserName).FirstOrDefault() ?? string.Empty;
+            pack.PackLockedByUserId = null;
+            pack.PackLockedOn = null;
+            pack.PackLockedWorkstation = null;
+        }
+
+        private static string PackRegionLockedText(FenlaRaEntities context, Pack pack)
+        {
+            return "Pack " + pack.TagNumber + " is locked by " + TicketUserName(context, pack.PackLockedByUserId) + " on " + pack.PackLockedWorkstation;
         }
 
         private static void PackRegionFill(Pack pack, PackInformation information)
@@ -748,7 +743,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 information.InventoryCode = item != null ? item.Code : string.Empty;
                 information.InventoryName = item != null ? item.PrintDescription : string.Empty;
                 if (useInventoryPrintDescription && item != null) information.PrintDescription = item.PrintDescription;
-                information.Customer = p.Customer != null ? (string.IsNullOrEmpty(p.Customer.Company) ? (p.Customer.FirstName + " " + p.Customer.LastName).Trim() : p.Customer.Company) : string.Empty;
+                information.Customer = ShippingCustomerName(p.Customer);
                 information.Location = p.Location != null ? p.Location.Name : string.Empty;
                 information.Row = p.RowId.HasValue ? context.LocationRows.Where(r => r.Id == p.RowId.Value).Select(r => r.Name).FirstOrDefault() ?? string.Empty : string.Empty;
                 information.PackType = p.UserDefinedListValue != null ? p.UserDefinedListValue.CodeValue : string.Empty;

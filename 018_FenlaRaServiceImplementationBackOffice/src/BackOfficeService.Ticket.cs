@@ -113,9 +113,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var state = TicketLockState(head, request, TicketLockHours);
                     if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
                         return new GetTicketResponse { FailureInformation = TicketLockedText(context, head) };
-                    head.TicketLockedBy = request.UserId;
-                    head.TicketLockedOn = DateTime.Now;
-                    head.TicketLockedWorkstation = request.Workstation;
+                    TicketSetLock(head, request);
                     context.SaveChanges();
                 }
                 return new GetTicketResponse
@@ -462,15 +460,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
                 {
                     response.ItemLockEnum = state;
-                    response.TicketLockedBy = TicketUserName(context, head.TicketLockedBy ?? Guid.Empty);
+                    response.TicketLockedBy = TicketUserName(context, head.TicketLockedBy);
                     response.TicketLockedWorkstation = head.TicketLockedWorkstation ?? string.Empty;
                 }
                 else
                 {
                     // Free (or the caller's own, or expired): the caller takes the lock.
-                    head.TicketLockedBy = request.UserId;
-                    head.TicketLockedOn = DateTime.Now;
-                    head.TicketLockedWorkstation = request.Workstation;
+                    TicketSetLock(head, request);
                     context.SaveChanges();
                     response.ItemLockEnum = ItemLockEnum.ItemIsNotLocked;
                 }
@@ -944,10 +940,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     info.TicketStatus = row.head.TicketStatus;
                     info.DateClosed = row.head.DateClosed;
                     info.YardId = row.head.YardId;
-                    info.VehicleMake = TicketValueCode(context, row.vin.VehicleMakeId);
-                    info.VehicleModel = TicketValueCode(context, row.vin.VehicleModelId);
-                    info.VehicleColor = TicketValueCode(context, row.vin.ColorId);
-                    info.VehicleBody = TicketValueCode(context, row.vin.BodyStyleId);
+                    // A VIN's make and model are rows of VehicleMakes and VehicleModels, not list values.
+                    var makeId = row.vin.VehicleMakeId;
+                    var modelId = row.vin.VehicleModelId;
+                    info.VehicleMake = context.VehicleMakes.Where(m => m.Id == makeId).Select(m => m.Make).FirstOrDefault() ?? string.Empty;
+                    info.VehicleModel = context.VehicleModels.Where(m => m.Id == modelId).Select(m => m.Model).FirstOrDefault() ?? string.Empty;
+                    info.VehicleColor = GeneralLedgerCode(context, row.vin.ColorId);
+                    info.VehicleBody = GeneralLedgerCode(context, row.vin.BodyStyleId);
                     if (!TicketMatchesValue(context, request.VehicleMake, row.vin.VehicleMakeId)
                         || !TicketMatchesValue(context, request.VehicleModel, row.vin.VehicleModelId)
                         || !TicketMatchesValue(context, request.VehicleBody, row.vin.BodyStyleId)
@@ -1035,13 +1034,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
             if (!unitId.HasValue) return string.Empty;
             var unit = context.UnitsOfMeasures.FirstOrDefault(u => u.Id == unitId.Value);
             return unit == null ? string.Empty : unit.Code;
-        }
-
-        private static string TicketValueCode(FenlaRaEntities context, Guid? valueId)
-        {
-            if (!valueId.HasValue) return string.Empty;
-            var value = context.UserDefinedListValues.FirstOrDefault(v => v.Id == valueId.Value);
-            return value == null ? string.Empty : value.CodeValue;
         }
 
         /// <summary>
@@ -1284,23 +1276,23 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static List<ApprovalListTicketInformation> TicketApprovalsOf(FenlaRaEntities context, Guid ticketId)
         {
             var rows = context.ApprovalListTicketHeadXLinks.Where(x => x.TicketHeadId == ticketId).ToList();
-            var approvals = new List<ApprovalListTicketInformation>();
-            foreach (var row in rows)
+            var listIds = rows.Select(r => r.ListId).Distinct().ToList();
+            var names = context.ApprovalLists.Where(l => listIds.Contains(l.Id)).ToList().ToDictionary(l => l.Id, l => l.Name);
+            return rows.Select(row => TicketApprovalInformation(context, row, names.ContainsKey(row.ListId) ? names[row.ListId] : string.Empty)).ToList();
+        }
+
+        private static ApprovalListTicketInformation TicketApprovalInformation(FenlaRaEntities context, ApprovalListTicketHeadXLink row, string listName)
+        {
+            return new ApprovalListTicketInformation
             {
-                var listId = row.ListId;
-                var list = context.ApprovalLists.FirstOrDefault(l => l.Id == listId);
-                approvals.Add(new ApprovalListTicketInformation
-                {
-                    TicketHeadId = row.TicketHeadId,
-                    ListId = row.ListId,
-                    ListName = list == null ? string.Empty : list.Name,
-                    ApproverId = row.ApproverId,
-                    ApproverName = TicketUserName(context, row.ApproverId),
-                    Status = row.Status,
-                    DateApproved = row.DateApproved
-                });
-            }
-            return approvals;
+                TicketHeadId = row.TicketHeadId,
+                ListId = row.ListId,
+                ListName = listName,
+                ApproverId = row.ApproverId,
+                ApproverName = TicketUserName(context, row.ApproverId),
+                Status = row.Status,
+                DateApproved = row.DateApproved
+            };
         }
 
         private static FenlaRa.Service.Contracts.BackOffice.TicketHeadInformation TicketHeadToInformation(FenlaRaEntities context, TicketHead head)
@@ -1428,7 +1420,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var isNew = item == null;
             var oldStatus = isNew ? (int?)null : item.TicketItemStatus;
             var changed = isNew || item.Price != line.Price || item.GrossWeight != line.GrossWeight || item.TareWeight != line.TareWeight
-                || item.ExtendedAmount != line.ExtendedAmount || item.Quantity != line.Quantity || item.CommodityId != line.Commodity.Id;
+                || item.ExtendedAmount != line.ExtendedAmount || item.Quantity != line.Quantity || (line.Commodity != null && item.CommodityId != line.Commodity.Id);
             if (isNew)
             {
                 item = new TicketItem { Id = itemId, DateCreated = line.DateCreated == DateTime.MinValue ? DateTime.Now : line.DateCreated };
@@ -1541,9 +1533,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var state = TicketLockState(ticket, request, TicketLockHours);
                 if (state == ItemLockEnum.ItemIsLocked || state == ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation)
                     return new LockTicketResponse { ItemLockEnum = state, FailureInformation = TicketLockedText(context, ticket) };
-                ticket.TicketLockedBy = request.UserId;
-                ticket.TicketLockedOn = DateTime.Now;
-                ticket.TicketLockedWorkstation = request.Workstation;
+                TicketSetLock(ticket, request);
                 if (!request.BypassSave) context.SaveChanges();
                 return new LockTicketResponse { ItemLockEnum = state, Success = true };
             });
@@ -1646,12 +1636,29 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static ItemLockEnum TicketLockState(TicketHead ticket, BaseRequest request, double hours)
         {
-            if (!ticket.TicketLockedBy.HasValue || ticket.TicketLockedBy == Guid.Empty) return ItemLockEnum.ItemIsNotLocked;
-            if (ticket.TicketLockedOn.HasValue && hours > 0 && ticket.TicketLockedOn.Value.AddHours(hours) < DateTime.Now) return ItemLockEnum.ItemLockWasExpired;
-            if (ticket.TicketLockedBy != request.UserId) return ItemLockEnum.ItemIsLocked;
-            return string.Equals(ticket.TicketLockedWorkstation ?? string.Empty, request.Workstation ?? string.Empty, StringComparison.OrdinalIgnoreCase)
+            if (ticket.TicketLockedBy == Guid.Empty) return ItemLockEnum.ItemIsNotLocked;
+            return TicketLockStateOf(ticket.TicketLockedBy, ticket.TicketLockedOn, ticket.TicketLockedWorkstation, request.UserId, request.Workstation, hours);
+        }
+
+        /// <summary>
+        /// The state of a record lock (its user, time and workstation) as seen by a user on a workstation; a lock older
+        /// than the hours (when given) has expired.
+        /// </summary>
+        private static ItemLockEnum TicketLockStateOf(Guid? lockedBy, DateTime? lockedOn, string lockedWorkstation, Guid userId, string workstation, double hours)
+        {
+            if (!lockedBy.HasValue) return ItemLockEnum.ItemIsNotLocked;
+            if (lockedOn.HasValue && hours > 0 && lockedOn.Value.AddHours(hours) < DateTime.Now) return ItemLockEnum.ItemLockWasExpired;
+            if (lockedBy.Value != userId) return ItemLockEnum.ItemIsLocked;
+            return string.Equals(lockedWorkstation ?? string.Empty, workstation ?? string.Empty, StringComparison.OrdinalIgnoreCase)
                 ? ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation
                 : ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation;
+        }
+
+        private static void TicketSetLock(TicketHead ticket, BaseRequest request)
+        {
+            ticket.TicketLockedBy = request.UserId;
+            ticket.TicketLockedOn = DateTime.Now;
+            ticket.TicketLockedWorkstation = request.Workstation;
         }
 
         private static void TicketClearLock(TicketHead ticket)
@@ -1663,13 +1670,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static string TicketLockedText(FenlaRaEntities context, TicketHead ticket)
         {
-            return "Ticket " + ticket.TicketNumber + " is locked by " + TicketUserName(context, ticket.TicketLockedBy ?? Guid.Empty) + " on workstation: " + ticket.TicketLockedWorkstation;
+            return "Ticket " + ticket.TicketNumber + " is locked by " + TicketUserName(context, ticket.TicketLockedBy) + " on workstation: " + ticket.TicketLockedWorkstation;
         }
 
-        private static string TicketUserName(FenlaRaEntities context, Guid userId)
+        private static string TicketUserName(FenlaRaEntities context, Guid? userId)
         {
-            var user = context.Users.FirstOrDefault(u => u.Id == userId);
-            return user == null ? string.Empty : user.UserName;
+            if (!userId.HasValue) return string.Empty;
+            var user = context.Users.FirstOrDefault(u => u.Id == userId.Value);
+            return user == null ? string.Empty : user.UserName ?? string.Empty;
         }
 
         private static string TicketYardPrefix(FenlaRaEntities context, Guid yardId)
