@@ -321,13 +321,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 else
                 {
                     response.ShipmentLockEnum = ItemLockEnum.ItemIsNotLocked;
-                    if (request.LockShipment)
-                    {
-                        shipment.ShipmentLockedByUserId = request.UserId;
-                        shipment.ShipmentLockedOn = DateTime.Now;
-                        shipment.ShipmentLockedWorkstation = request.Workstation;
-                        context.SaveChanges();
-                    }
+                    if (request.LockShipment) ShippingLockWrite(context, new[] { shipment }, ShippingLockShipmentColumns, request);
                 }
                 response.Shipment = ShippingShipmentInfo(context, shipment);
                 return response;

@@ -48,10 +48,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var shipment = context.ShipmentHeads.FirstOrDefault(s => s.Id == request.ShipmentId);
                 if (shipment == null) return new LockShipmentResponse { ShipmentLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Shipment not found" };
-                shipment.ShipmentLockedByUserId = request.UserId;
-                shipment.ShipmentLockedOn = DateTime.Now;
-                shipment.ShipmentLockedWorkstation = request.Workstation;
-                context.SaveChanges();
+                ShippingLockWrite(context, new[] { shipment }, ShippingLockShipmentColumns, request);
                 return new LockShipmentResponse { ShipmentLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
             });
         }
@@ -80,10 +77,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var shipment = context.ShipmentHeads.FirstOrDefault(s => s.Id == request.ShipmentId);
                 if (shipment == null) return new UnlockShipmentResponse { ShipmentLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Shipment not found" };
-                shipment.ShipmentLockedByUserId = null;
-                shipment.ShipmentLockedOn = null;
-                shipment.ShipmentLockedWorkstation = null;
-                context.SaveChanges();
+                ShippingLockWrite(context, new[] { shipment }, ShippingLockShipmentColumns, null);
                 return new UnlockShipmentResponse { ShipmentLockEnum = ItemLockEnum.ItemIsNotLocked, Success = true };
             });
         }
@@ -92,13 +86,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                foreach (var shipment in context.ShipmentHeads.Where(s => s.ShipmentLockedByUserId != null).ToList())
-                {
-                    shipment.ShipmentLockedByUserId = null;
-                    shipment.ShipmentLockedOn = null;
-                    shipment.ShipmentLockedWorkstation = null;
-                }
-                context.SaveChanges();
+                ShippingLockWrite(context, context.ShipmentHeads.Where(s => s.ShipmentLockedByUserId != null).ToList(), ShippingLockShipmentColumns, null);
                 return new UnlockAllShipmentsResponse { Success = true };
             });
         }
@@ -128,13 +116,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var shipments = context.ShipmentHeads.Where(s => s.ShipmentLockedByUserId == request.UserId);
                 if (!string.IsNullOrEmpty(request.WorkstationName)) shipments = shipments.Where(s => s.ShipmentLockedWorkstation == request.WorkstationName);
-                foreach (var shipment in shipments.ToList())
-                {
-                    shipment.ShipmentLockedByUserId = null;
-                    shipment.ShipmentLockedOn = null;
-                    shipment.ShipmentLockedWorkstation = null;
-                }
-                context.SaveChanges();
+                ShippingLockWrite(context, shipments.ToList(), ShippingLockShipmentColumns, null);
                 return new UnlockItemsByUserResponse { Success = true };
             });
         }
@@ -145,10 +127,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var transfer = context.TransferSentHeads.FirstOrDefault(t => t.Id == request.TransferSentId);
                 if (transfer == null) return new LockTransferSentResponse { TransferSentLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Transfer not found" };
-                transfer.LockedByUserId = request.UserId;
-                transfer.LockedOn = DateTime.Now;
-                transfer.LockedWorkstation = request.Workstation;
-                context.SaveChanges();
+                ShippingLockWrite(context, new[] { transfer }, ShippingLockTransferSentColumns, request);
                 return new LockTransferSentResponse { TransferSentLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
             });
         }
@@ -177,10 +156,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var transfer = context.TransferSentHeads.FirstOrDefault(t => t.Id == request.TransferSentId);
                 if (transfer == null) return new UnlockTransferSentResponse { TransferSentLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Transfer not found" };
-                transfer.LockedByUserId = null;
-                transfer.LockedOn = null;
-                transfer.LockedWorkstation = null;
-                context.SaveChanges();
+                ShippingLockWrite(context, new[] { transfer }, ShippingLockTransferSentColumns, null);
                 return new UnlockTransferSentResponse { TransferSentLockEnum = ItemLockEnum.ItemIsNotLocked, Success = true };
             });
         }
@@ -189,13 +165,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                foreach (var transfer in context.TransferSentHeads.Where(t => t.LockedByUserId != null).ToList())
-                {
-                    transfer.LockedByUserId = null;
-                    transfer.LockedOn = null;
-                    transfer.LockedWorkstation = null;
-                }
-                context.SaveChanges();
+                ShippingLockWrite(context, context.TransferSentHeads.Where(t => t.LockedByUserId != null).ToList(), ShippingLockTransferSentColumns, null);
                 return new UnlockAllTransferSentResponse { Success = true };
             });
         }
@@ -206,13 +176,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var transfers = context.TransferSentHeads.Where(t => t.LockedByUserId == request.UserId);
                 if (!string.IsNullOrEmpty(request.WorkstationName)) transfers = transfers.Where(t => t.LockedWorkstation == request.WorkstationName);
-                foreach (var transfer in transfers.ToList())
-                {
-                    transfer.LockedByUserId = null;
-                    transfer.LockedOn = null;
-                    transfer.LockedWorkstation = null;
-                }
-                context.SaveChanges();
+                ShippingLockWrite(context, transfers.ToList(), ShippingLockTransferSentColumns, null);
                 return new UnlockItemsByUserResponse { Success = true };
             });
         }
@@ -242,10 +206,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var booking = context.Bookings.FirstOrDefault(b => b.Id == request.BookingId);
                 if (booking == null) return new LockBookingResponse { BookingLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Booking not found" };
-                booking.LockedByUserId = request.UserId;
-                booking.LockedOn = DateTime.Now;
-                booking.LockedWorkstation = request.Workstation;
-                context.SaveChanges();
+                ShippingLockWrite(context, new[] { booking }, ShippingLockBookingColumns, request);
                 return new LockBookingResponse { BookingLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
             });
         }
@@ -274,10 +235,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var booking = context.Bookings.FirstOrDefault(b => b.Id == request.BookingId);
                 if (booking == null) return new UnlockBookingResponse { BookingLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Booking not found" };
-                booking.LockedByUserId = null;
-                booking.LockedOn = null;
-                booking.LockedWorkstation = null;
-                context.SaveChanges();
+                ShippingLockWrite(context, new[] { booking }, ShippingLockBookingColumns, null);
                 return new UnlockBookingResponse { BookingLockEnum = ItemLockEnum.ItemIsNotLocked, Success = true };
             });
         }
@@ -286,13 +244,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                foreach (var booking in context.Bookings.Where(b => b.LockedByUserId != null).ToList())
-                {
-                    booking.LockedByUserId = null;
-                    booking.LockedOn = null;
-                    booking.LockedWorkstation = null;
-                }
-                context.SaveChanges();
+                ShippingLockWrite(context, context.Bookings.Where(b => b.LockedByUserId != null).ToList(), ShippingLockBookingColumns, null);
                 return new UnlockAllBookingsResponse { Success = true };
             });
         }
@@ -322,13 +274,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var bookings = context.Bookings.Where(b => b.LockedByUserId == request.UserId);
                 if (!string.IsNullOrEmpty(request.WorkstationName)) bookings = bookings.Where(b => b.LockedWorkstation == request.WorkstationName);
-                foreach (var booking in bookings.ToList())
-                {
-                    booking.LockedByUserId = null;
-                    booking.LockedOn = null;
-                    booking.LockedWorkstation = null;
-                }
-                context.SaveChanges();
+                ShippingLockWrite(context, bookings.ToList(), ShippingLockBookingColumns, null);
                 return new UnlockItemsByUserResponse { Success = true };
             });
         }
@@ -339,10 +285,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var packList = context.PackListHeads.FirstOrDefault(p => p.Id == request.PackListId);
                 if (packList == null) return new LockPackListResponse { PackListLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Pack list not found" };
-                packList.LockedByUserId = request.UserId;
-                packList.LockedOn = DateTime.Now;
-                packList.LockedWorkstation = request.Workstation;
-                context.SaveChanges();
+                ShippingLockWrite(context, new[] { packList }, ShippingLockPackListColumns, request);
                 return new LockPackListResponse { PackListLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
             });
         }
@@ -371,10 +314,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var packList = context.PackListHeads.FirstOrDefault(p => p.Id == request.PackListId);
                 if (packList == null) return new UnlockPackListResponse { PackListLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Pack list not found" };
-                packList.LockedByUserId = null;
-                packList.LockedOn = null;
-                packList.LockedWorkstation = null;
-                context.SaveChanges();
+                ShippingLockWrite(context, new[] { packList }, ShippingLockPackListColumns, null);
                 return new UnlockPackListResponse { PackListLockEnum = ItemLockEnum.ItemIsNotLocked, Success = true };
             });
         }
@@ -383,13 +323,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                foreach (var packList in context.PackListHeads.Where(p => p.LockedByUserId != null).ToList())
-                {
-                    packList.LockedByUserId = null;
-                    packList.LockedOn = null;
-                    packList.LockedWorkstation = null;
-                }
-                context.SaveChanges();
+                ShippingLockWrite(context, context.PackListHeads.Where(p => p.LockedByUserId != null).ToList(), ShippingLockPackListColumns, null);
                 return new UnlockAllPackListsResponse { Success = true };
             });
         }
@@ -421,15 +355,51 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var packLists = context.PackListHeads.Where(p => p.LockedByUserId == request.UserId);
                 if (!string.IsNullOrEmpty(request.WorkstationName)) packLists = packLists.Where(p => p.LockedWorkstation == request.WorkstationName);
-                foreach (var packList in packLists.ToList())
-                {
-                    packList.LockedByUserId = null;
-                    packList.LockedOn = null;
-                    packList.LockedWorkstation = null;
-                }
-                context.SaveChanges();
+                ShippingLockWrite(context, packLists.ToList(), ShippingLockPackListColumns, null);
                 return new UnlockItemsByUserResponse { Success = true };
             });
+        }
+
+        private static readonly Action<ShipmentHead, Guid?, DateTime?, string> ShippingLockShipmentColumns = (shipment, userId, lockedOn, workstation) =>
+        {
+            shipment.ShipmentLockedByUserId = userId;
+            shipment.ShipmentLockedOn = lockedOn;
+            shipment.ShipmentLockedWorkstation = workstation;
+        };
+
+        private static readonly Action<TransferSentHead, Guid?, DateTime?, string> ShippingLockTransferSentColumns = (transfer, userId, lockedOn, workstation) =>
+        {
+            transfer.LockedByUserId = userId;
+            transfer.LockedOn = lockedOn;
+            transfer.LockedWorkstation = workstation;
+        };
+
+        private static readonly Action<Booking, Guid?, DateTime?, string> ShippingLockBookingColumns = (booking, userId, lockedOn, workstation) =>
+        {
+            booking.LockedByUserId = userId;
+            booking.LockedOn = lockedOn;
+            booking.LockedWorkstation = workstation;
+        };
+
+        private static readonly Action<PackListHead, Guid?, DateTime?, string> ShippingLockPackListColumns = (packList, userId, lockedOn, workstation) =>
+        {
+            packList.LockedByUserId = userId;
+            packList.LockedOn = lockedOn;
+            packList.LockedWorkstation = workstation;
+        };
+
+        /// <summary>
+        /// Locks the rows for the request's user and workstation (or, with no request, unlocks them) and saves. The
+        /// entities name their lock columns differently: setColumns writes a row's user, time and workstation.
+        /// </summary>
+        private static void ShippingLockWrite<T>(FenlaRaEntities context, IEnumerable<T> rows, Action<T, Guid?, DateTime?, string> setColumns, BaseRequest lockFor)
+        {
+            foreach (var row in rows)
+            {
+                if (lockFor == null) setColumns(row, null, null, null);
+                else setColumns(row, lockFor.UserId, DateTime.Now, lockFor.Workstation);
+            }
+            context.SaveChanges();
         }
 
         /// <summary>
