@@ -90,9 +90,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var paid = lines.Where(l => l.PaymentStatus == (int)PaymentStatus.Paid).ToList();
                 head.AmountPaid = paid.Sum(l => l.PaidAmount);
                 head.AmountPaidInAssignedCurrency = paid.Sum(l => l.PaidAmountInAssignedCurrency);
-                head.ReceiptNumbers = lines.Where(l => l.CashierId.HasValue)
-                    .Select(l => context.AccountsPayableCashiers.Where(c => c.Id == l.CashierId).Select(c => c.ReceiptNumber).FirstOrDefault())
-                    .Where(r => !string.IsNullOrEmpty(r)).Distinct().ToList();
+                head.ReceiptNumbers = response.ApLineItems.Select(l => l.ReceiptNumber).Where(r => !string.IsNullOrEmpty(r)).Distinct().ToList();
                 head.CurrencyId = ticket.CurrencyId;
                 var currency = ticket.CurrencyId.HasValue ? context.Currencies.FirstOrDefault(c => c.Id == ticket.CurrencyId.Value) : null;
                 head.CurrencyCode = currency != null ? currency.Code ?? string.Empty : string.Empty;
