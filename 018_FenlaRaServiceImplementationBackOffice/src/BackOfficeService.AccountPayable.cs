@@ -704,7 +704,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var drawer = context.CashDrawers.FirstOrDefault(d => d.Id == cashDrawerId.Value);
             if (drawer == null) return;
             drawer.CashPayements += amount;
-            drawer.CashinDrawer = drawer.BeginingBalance + drawer.CashAdded - drawer.CashRemoved - drawer.CashPayements;
+            drawer.CashinDrawer = DrawerBalance(drawer);
         }
 
         /// <summary>A ticket whose lines are all paid (or void) is Paid; with some paid, Partial_Paid; else Closed.</summary>
