@@ -276,6 +276,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     ? query.Where(i => i.InvoiceDate >= start && i.InvoiceDate < end)
                     : query.Where(i => i.DateCreated >= start && i.DateCreated < end);
                 if (request.CurrencyId != Guid.Empty) query = query.Where(i => i.CurrencyId == request.CurrencyId);
+                if (!request.IncludeModifiedInvoices) query = query.Where(i => i.AdjustmentDate == null);
                 var defaultCurrencyId = context.GeneralOptions.Where(o => o.YardId == request.YardId).Select(o => (Guid?)o.CurrencyId).FirstOrDefault();
                 var defaultCode = context.Currencies.Where(c => c.Id == defaultCurrencyId).Select(c => c.Code).FirstOrDefault() ?? string.Empty;
                 var arAccount = GeneralLedgerAccountCode(context, request.YardId, GlAccountType.AccountsReceivable, request.CurrencyId);
@@ -313,7 +314,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     foreach (var shipment in shipments)
                         foreach (var item in context.ShipmentItems.Where(i => i.ShipmentHeadId == shipment.Id).ToList())
                             info.ShipmentItemInformationList.Add(GeneralLedgerInvoiceItem(context, item, shipment));
-                    if (!request.IncludeModifiedInvoices && invoice.AdjustmentDate.HasValue) continue;
                     response.GeneralLedgerInvoiceInformationList.Add(info);
                 }
                 return response;
