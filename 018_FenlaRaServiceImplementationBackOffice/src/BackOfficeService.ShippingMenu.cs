@@ -60,7 +60,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var response = new GetContractComboListsResponse { Success = true };
                 foreach (var type in request.RequestList ?? new List<UserDefinedType>())
                 {
-                    var values = ShippingMenuListValues(context, type);
+                    var values = CustomerListValues(context, type);
                     switch (type)
                     {
                         case UserDefinedType.BillOfLadingName: response.BillOfLadingTypes = values; break;
@@ -170,17 +170,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return context.Packs.Where(p => inventoryIds.Contains(p.InventoryId) && p.PackStatus == closed
                                             && !context.PackListItems.Any(i => i.PackId == p.Id && context.PackListHeads.Any(h => h.Id == i.PackListHeadId && h.PackListStatus != voidedList))
                                             && !context.TransferPackListItems.Any(i => i.PackId == p.Id && context.TransferPackListHeads.Any(h => h.Id == i.TransferPackListHeadId && h.PackListStatus != voidedList)));
-        }
-
-        private static List<UserDefinedListValueQuickInformation> ShippingMenuListValues(FenlaRaEntities context, UserDefinedType type)
-        {
-            var name = type.ToString();
-            return (from v in context.UserDefinedListValues
-                    join l in context.UserDefinedLists on v.ListId equals l.Id
-                    where (l.CodeMastEnum == name || l.CodeMast == name) && !v.IsDisabled
-                    orderby v.CodeValue
-                    select new { v.Id, v.CodeValue, v.ReportDescription }).ToList()
-                .Select(v => new UserDefinedListValueQuickInformation { Id = v.Id, CodeValue = v.CodeValue, ReportDescription = v.ReportDescription }).ToList();
         }
 
         /// <summary>
