@@ -146,7 +146,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 cashDrawer.CashOverorShort = counted - cashDrawer.EndingBalance;
                 foreach (var denomination in request.Denominations)
                 {
-                    var denominationId = denomination.DenominationId != Guid.Empty ? denomination.DenominationId : denomination.Id;
+                    var denominationId = DrawerDenominationId(denomination);
                     var count = context.CashDrawerCounts.FirstOrDefault(c => c.CashDrawerId == cashDrawer.Id && c.DenominationId == denominationId);
                     if (count == null)
                     {
@@ -179,7 +179,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     {
                         Id = Guid.NewGuid(),
                         CashDrawerId = next.Id,
-                        DenominationId = denomination.DenominationId != Guid.Empty ? denomination.DenominationId : denomination.Id,
+                        DenominationId = DrawerDenominationId(denomination),
                         BeginningCount = denomination.Count
                     });
                 if (!request.BypassSave) context.SaveChanges();
@@ -374,7 +374,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var response = new GetDenominationCountResponse { Success = true };
                 foreach (var denomination in request.DenominationList)
                 {
-                    var denominationId = denomination.DenominationId != Guid.Empty ? denomination.DenominationId : denomination.Id;
+                    var denominationId = DrawerDenominationId(denomination);
                     var count = counts.FirstOrDefault(c => c.DenominationId == denominationId);
                     response.DenominationList.Add(new DenominationInformation
                     {
@@ -440,6 +440,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static decimal DrawerBalance(CashDrawer cashDrawer)
         {
             return cashDrawer.BeginingBalance + cashDrawer.CashAdded - cashDrawer.CashRemoved - cashDrawer.CashPayements;
+        }
+
+        /// <summary>The denomination a counted line stands for: its DenominationId, else its own Id (as GetDenominations fills both).</summary>
+        private static Guid DrawerDenominationId(DenominationInformation denomination)
+        {
+            return denomination.DenominationId != Guid.Empty ? denomination.DenominationId : denomination.Id;
         }
 
         private static void DrawerApplyAddRemove(CashDrawer cashDrawer, bool isAdded, decimal amount)
