@@ -63,11 +63,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var cashierIds = rows.Select(r => GeneralLedgerCashierId(r, request.GlTransferType)).Where(id => id != Guid.Empty).Distinct().ToList();
                     foreach (var cashier in context.AccountsPayableCashiers.Where(c => cashierIds.Contains(c.Id)).ToList())
-                    {
-                        cashier.TransferredToAccounting = true;
-                        cashier.DateTransferredToAccounting = now;
-                        cashier.GeneralLedgerTransferLogId = logId;
-                    }
+                        GeneralLedgerMarkPayment(cashier, now, logId);
                 }
                 if (!request.BypassSave) context.SaveChanges();
                 return new SetGeneralLedgerTransferDateResponse { Success = true };
@@ -104,16 +100,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         {
                             var voidCashier = context.AccountsPayableCashiers.FirstOrDefault(c => c.Id == voided);
                             if (voidCashier == null) continue;
-                            voidCashier.TransferredToAccounting = true;
-                            voidCashier.DateTransferredToAccounting = item.Date;
-                            voidCashier.GeneralLedgerTransferLogId = item.GeneralLedgerTransferId;
+                            GeneralLedgerMarkPayment(voidCashier, item.Date, item.GeneralLedgerTransferId);
                         }
-                        if (item.GlTransferItemType != GlTransferCategory.Void)
-                        {
-                            cashier.TransferredToAccounting = true;
-                            cashier.DateTransferredToAccounting = item.Date;
-                            cashier.GeneralLedgerTransferLogId = item.GeneralLedgerTransferId;
-                        }
+                        if (item.GlTransferItemType != GlTransferCategory.Void) GeneralLedgerMarkPayment(cashier, item.Date, item.GeneralLedgerTransferId);
                         break;
                 }
                 if (!request.BypassSave) context.SaveChanges();
@@ -401,11 +390,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var now = DateTime.Now;
                 var logId = request.GeneralLedgerId == Guid.Empty ? (Guid?)null : request.GeneralLedgerId;
                 foreach (var cashier in GeneralLedgerUntransferredPayments(context, request.YardId, request.CurrencyId).Where(c => c.PaidDate < start).ToList())
-                {
-                    cashier.TransferredToAccounting = true;
-                    cashier.DateTransferredToAccounting = now;
-                    cashier.GeneralLedgerTransferLogId = logId;
-                }
+                    GeneralLedgerMarkPayment(cashier, now, logId);
                 foreach (var log in GeneralLedgerUntransferredLogs(context, request.YardId, request.CurrencyId).Where(l => l.ActionDateTime < start).ToList())
                 {
                     log.TransferDate = now;
@@ -610,6 +595,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 default:
                     return row.CashId;
             }
+        }
+
+        /// <summary>Marks a payment (cashier row) as transferred to the general ledger on the date, under the transfer log.</summary>
+        private static void GeneralLedgerMarkPayment(AccountsPayableCashier cashier, DateTime date, Guid? logId)
+        {
+            cashier.TransferredToAccounting = true;
+            cashier.DateTransferredToAccounting = date;
+            cashier.GeneralLedgerTransferLogId = logId;
         }
 
         private static void GeneralLedgerSaveGenericProperty(FenlaRaEntities context, Guid yardId, Guid referenceId, Guid userId, string xml)
