@@ -258,17 +258,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     if (checkResult == null) return new SaveAccountPayableCashierFromApLineResponse { FailureInformation = "Checking account not found" };
                     response.CheckId = checkResult.Id;
                 }
-                if (method == PaymentMethod.CreditCard)
-                {
-                    context.AccountsPayableCreditCards.Add(new AccountsPayableCreditCard
-                    {
-                        Id = Guid.NewGuid(),
-                        AccountsPayableCashierId = cashier.Id,
-                        AuthorizationNumber = request.ApCreditCardInfo.AuthorizationNumber,
-                        Memo = request.ApCreditCardInfo.Memo,
-                        Status = (int)CreditCardStatus.Paid
-                    });
-                }
+                if (method == PaymentMethod.CreditCard) ApNewCreditCard(context, cashier, request.ApCreditCardInfo);
                 ApDrawerPayment(context, request.CashDrawerId, ApCashOut(method, paid, request.CashRemainderPaid));
                 ApUpdateTicketStatus(context, line.TicketHeadId, line);
 
@@ -687,6 +677,18 @@ namespace FenlaRa.Service.Implementation.BackOffice
             };
             context.AccountsPayableChecks.Add(check);
             return check;
+        }
+
+        private static void ApNewCreditCard(FenlaRaEntities context, AccountsPayableCashier cashier, AccountPayableCreditCardInformation info)
+        {
+            context.AccountsPayableCreditCards.Add(new AccountsPayableCreditCard
+            {
+                Id = Guid.NewGuid(),
+                AccountsPayableCashierId = cashier.Id,
+                AuthorizationNumber = info.AuthorizationNumber,
+                Memo = info.Memo,
+                Status = (int)CreditCardStatus.Paid
+            });
         }
 
         /// <summary>The cash that leaves the drawer: a cash payment whole, an EZ cash payment its cash remainder.</summary>

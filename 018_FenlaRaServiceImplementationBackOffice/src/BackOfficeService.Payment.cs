@@ -119,15 +119,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     if (check == null) return new SavePaymentBatchResponse { FailureInformation = "Checking account not found" };
                     response.CheckId = check.Id;
                 }
-                if (method == PaymentMethod.CreditCard)
-                    context.AccountsPayableCreditCards.Add(new AccountsPayableCreditCard
-                    {
-                        Id = Guid.NewGuid(),
-                        AccountsPayableCashierId = cashier.Id,
-                        AuthorizationNumber = request.ApCreditCardInfo.AuthorizationNumber,
-                        Memo = request.ApCreditCardInfo.Memo,
-                        Status = (int)CreditCardStatus.Paid
-                    });
+                if (method == PaymentMethod.CreditCard) ApNewCreditCard(context, cashier, request.ApCreditCardInfo);
                 ApDrawerPayment(context, cashier.CashDrawerId, ApCashOut(method, paid, cashier.CashRemainderPaid));
                 foreach (var line in lines) ApUpdateTicketStatus(context, line.TicketHeadId, line);
                 if (!request.BypassSave) context.SaveChanges();
