@@ -622,8 +622,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var accountType = (int)type;
             var rows = context.GeneralLedgerAccountNumbers.Where(g => g.YardId == yardId && g.AccountType == accountType).ToList();
             var row = rows.FirstOrDefault(g => g.CurrencyId == currencyId) ?? rows.FirstOrDefault(g => g.CurrencyId == null) ?? rows.FirstOrDefault();
-            if (row == null) return string.Empty;
-            return context.UserDefinedListValues.Where(v => v.Id == row.GlAccountUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
+            return row == null ? string.Empty : GeneralLedgerCode(context, row.GlAccountUdlvId);
         }
 
         /// <summary>The transfer's date range, yards and currency, as the client's report parameters name them.</summary>
