@@ -90,9 +90,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var paid = lines.Where(l => l.PaymentStatus == (int)PaymentStatus.Paid).ToList();
                 head.AmountPaid = paid.Sum(l => l.PaidAmount);
                 head.AmountPaidInAssignedCurrency = paid.Sum(l => l.PaidAmountInAssignedCurrency);
-                head.ReceiptNumbers = lines.Where(l => l.CashierId.HasValue)
-                    .Select(l => context.AccountsPayableCashiers.Where(c => c.Id == l.CashierId).Select(c => c.ReceiptNumber).FirstOrDefault())
-                    .Where(r => !string.IsNullOrEmpty(r)).Distinct().ToList();
+                head.ReceiptNumbers = response.ApLineItems.Select(l => l.ReceiptNumber).Where(r => !string.IsNullOrEmpty(r)).Distinct().ToList();
                 head.CurrencyId = ticket.CurrencyId;
                 var currency = ticket.CurrencyId.HasValue ? context.Currencies.FirstOrDefault(c => c.Id == ticket.CurrencyId.Value) : null;
                 head.CurrencyCode = currency != null ? currency.Code ?? string.Empty : string.Empty;
@@ -260,17 +258,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     if (checkResult == null) return new SaveAccountPayableCashierFromApLineResponse { FailureInformation = "Checking account not found" };
                     response.CheckId = checkResult.Id;
                 }
-                if (method == PaymentMethod.CreditCard)
-                {
-                    context.AccountsPayableCreditCards.Add(new AccountsPayableCreditCard
-                    {
-                        Id = Guid.NewGuid(),
-                        AccountsPayableCashierId = cashier.Id,
-                        AuthorizationNumber = request.ApCreditCardInfo.AuthorizationNumber,
-                        Memo = request.ApCreditCardInfo.Memo,
-                        Status = (int)CreditCardStatus.Paid
-                    });
-                }
+                if (method == PaymentMethod.CreditCard) ApNewCreditCard(context, cashier, request.ApCreditCardInfo);
                 ApDrawerPayment(context, request.CashDrawerId, ApCashOut(method, paid, request.CashRemainderPaid));
                 ApUpdateTicketStatus(context, line.TicketHeadId, line);
 
@@ -691,6 +679,18 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return check;
         }
 
+        private static void ApNewCreditCard(FenlaRaEntities context, AccountsPayableCashier cashier, AccountPayableCreditCardInformation info)
+        {
+            context.AccountsPayableCreditCards.Add(new AccountsPayableCreditCard
+            {
+                Id = Guid.NewGuid(),
+                AccountsPayableCashierId = cashier.Id,
+                AuthorizationNumber = info.AuthorizationNumber,
+                Memo = info.Memo,
+                Status = (int)CreditCardStatus.Paid
+            });
+        }
+
         /// <summary>The cash that leaves the drawer: a cash payment whole, an EZ cash payment its cash remainder.</summary>
         private static decimal ApCashOut(PaymentMethod method, decimal amount, decimal cashRemainder)
         {
@@ -706,7 +706,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var drawer = context.CashDrawers.FirstOrDefault(d => d.Id == cashDrawerId.Value);
             if (drawer == null) return;
             drawer.CashPayements += amount;
-            drawer.CashinDrawer = drawer.BeginingBalance + drawer.CashAdded - drawer.CashRemoved - drawer.CashPayements;
+            drawer.CashinDrawer = DrawerBalance(drawer);
         }
 
         /// <summary>A ticket whose lines are all paid (or void) is Paid; with some paid, Partial_Paid; else Closed.</summary>

@@ -63,11 +63,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     var cashierIds = rows.Select(r => GeneralLedgerCashierId(r, request.GlTransferType)).Where(id => id != Guid.Empty).Distinct().ToList();
                     foreach (var cashier in context.AccountsPayableCashiers.Where(c => cashierIds.Contains(c.Id)).ToList())
-                    {
-                        cashier.TransferredToAccounting = true;
-                        cashier.DateTransferredToAccounting = now;
-                        cashier.GeneralLedgerTransferLogId = logId;
-                    }
+                        GeneralLedgerMarkPayment(cashier, now, logId);
                 }
                 if (!request.BypassSave) context.SaveChanges();
                 return new SetGeneralLedgerTransferDateResponse { Success = true };
@@ -104,16 +100,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         {
                             var voidCashier = context.AccountsPayableCashiers.FirstOrDefault(c => c.Id == voided);
                             if (voidCashier == null) continue;
-                            voidCashier.TransferredToAccounting = true;
-                            voidCashier.DateTransferredToAccounting = item.Date;
-                            voidCashier.GeneralLedgerTransferLogId = item.GeneralLedgerTransferId;
+                            GeneralLedgerMarkPayment(voidCashier, item.Date, item.GeneralLedgerTransferId);
                         }
-                        if (item.GlTransferItemType != GlTransferCategory.Void)
-                        {
-                            cashier.TransferredToAccounting = true;
-                            cashier.DateTransferredToAccounting = item.Date;
-                            cashier.GeneralLedgerTransferLogId = item.GeneralLedgerTransferId;
-                        }
+                        if (item.GlTransferItemType != GlTransferCategory.Void) GeneralLedgerMarkPayment(cashier, item.Date, item.GeneralLedgerTransferId);
                         break;
                 }
                 if (!request.BypassSave) context.SaveChanges();
@@ -276,6 +265,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     ? query.Where(i => i.InvoiceDate >= start && i.InvoiceDate < end)
                     : query.Where(i => i.DateCreated >= start && i.DateCreated < end);
                 if (request.CurrencyId != Guid.Empty) query = query.Where(i => i.CurrencyId == request.CurrencyId);
+                if (!request.IncludeModifiedInvoices) query = query.Where(i => i.AdjustmentDate == null);
                 var defaultCurrencyId = context.GeneralOptions.Where(o => o.YardId == request.YardId).Select(o => (Guid?)o.CurrencyId).FirstOrDefault();
                 var defaultCode = context.Currencies.Where(c => c.Id == defaultCurrencyId).Select(c => c.Code).FirstOrDefault() ?? string.Empty;
                 var arAccount = GeneralLedgerAccountCode(context, request.YardId, GlAccountType.AccountsReceivable, request.CurrencyId);
@@ -313,7 +303,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     foreach (var shipment in shipments)
                         foreach (var item in context.ShipmentItems.Where(i => i.ShipmentHeadId == shipment.Id).ToList())
                             info.ShipmentItemInformationList.Add(GeneralLedgerInvoiceItem(context, item, shipment));
-                    if (!request.IncludeModifiedInvoices && invoice.AdjustmentDate.HasValue) continue;
                     response.GeneralLedgerInvoiceInformationList.Add(info);
                 }
                 return response;
@@ -401,11 +390,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var now = DateTime.Now;
                 var logId = request.GeneralLedgerId == Guid.Empty ? (Guid?)null : request.GeneralLedgerId;
                 foreach (var cashier in GeneralLedgerUntransferredPayments(context, request.YardId, request.CurrencyId).Where(c => c.PaidDate < start).ToList())
-                {
-                    cashier.TransferredToAccounting = true;
-                    cashier.DateTransferredToAccounting = now;
-                    cashier.GeneralLedgerTransferLogId = logId;
-                }
+                    GeneralLedgerMarkPayment(cashier, now, logId);
                 foreach (var log in GeneralLedgerUntransferredLogs(context, request.YardId, request.CurrencyId).Where(l => l.ActionDateTime < start).ToList())
                 {
                     log.TransferDate = now;
@@ -612,6 +597,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
             }
         }
 
+        /// <summary>Marks a payment (cashier row) as transferred to the general ledger on the date, under the transfer log.</summary>
+        private static void GeneralLedgerMarkPayment(AccountsPayableCashier cashier, DateTime date, Guid? logId)
+        {
+            cashier.TransferredToAccounting = true;
+            cashier.DateTransferredToAccounting = date;
+            cashier.GeneralLedgerTransferLogId = logId;
+        }
+
         private static void GeneralLedgerSaveGenericProperty(FenlaRaEntities context, Guid yardId, Guid referenceId, Guid userId, string xml)
         {
             var property = context.GenericProperties.FirstOrDefault(p => p.YardId == yardId && p.ReferenceId == referenceId);
@@ -629,8 +622,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var accountType = (int)type;
             var rows = context.GeneralLedgerAccountNumbers.Where(g => g.YardId == yardId && g.AccountType == accountType).ToList();
             var row = rows.FirstOrDefault(g => g.CurrencyId == currencyId) ?? rows.FirstOrDefault(g => g.CurrencyId == null) ?? rows.FirstOrDefault();
-            if (row == null) return string.Empty;
-            return context.UserDefinedListValues.Where(v => v.Id == row.GlAccountUdlvId).Select(v => v.CodeValue).FirstOrDefault() ?? string.Empty;
+            return row == null ? string.Empty : GeneralLedgerCode(context, row.GlAccountUdlvId);
         }
 
         /// <summary>The transfer's date range, yards and currency, as the client's report parameters name them.</summary>
