@@ -60,7 +60,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var response = new GetContractComboListsResponse { Success = true };
                 foreach (var type in request.RequestList ?? new List<UserDefinedType>())
                 {
-                    var values = CustomerListValues(context, type);
+                    var values = UserDefinedListQuickValues(context, type);
                     switch (type)
                     {
                         case UserDefinedType.BillOfLadingName: response.BillOfLadingTypes = values; break;
