@@ -267,9 +267,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public GetWorkOrdersByTripIdResponse GetWorkOrdersByTripId(GetWorkOrdersByTripIdRequest request)
         {
-            return Run(request, context => context.DispatchTrips.Any(t => t.Id == request.TripId)
-                ? new GetWorkOrdersByTripIdResponse { Success = true }
-                : new GetWorkOrdersByTripIdResponse { FailureInformation = "Trip not found" });
+            return Run(request, context =>
+            {
+                var trip = context.DispatchTrips.FirstOrDefault(t => t.Id == request.TripId);
+                if (trip == null) return new GetWorkOrdersByTripIdResponse { FailureInformation = "Trip not found" };
+                return new GetWorkOrdersByTripIdResponse { WorkOrders = trip.DispatchWorkOrders.OrderBy(w => w.WorkOrderNumber).Select(WorkOrderInfoOf).ToList(), Success = true };
+            });
         }
 
         public MergeTripResponse MergeTrip(MergeTripRequest request)

@@ -74,6 +74,7 @@ namespace FenlaRa.Tests
                 Assert.True(Call(s => s.CheckTruckAndDriverAvailable(new CheckTruckAndDriverAvailableRequest { TruckAndDriverForTrips = new List<TruckAndDriverForTripInformation> { check } })).TruckAndDriverForTrips.Single().DriverAvailability.IsAvailable);
 
                 Assert.Equal(new[] { workOrder.Id }, Call(s => s.ScheduleTrip(new ScheduleTripRequest { TripId = trip.Id, BeginDate = day, Status = (int)TripStatus.WorkOrdersIssued })).WorkOrders);
+                Assert.Equal(new[] { workOrder.Id }, Call(s => s.GetWorkOrdersByTripId(new GetWorkOrdersByTripIdRequest { TripId = trip.Id })).WorkOrders.Select(w => w.Id));
                 Assert.Equal("1", Call(s => s.SearchTrip(new SearchTripRequest { SearchText = "Haul" })).Trips.Single().TripNumber.ToString());
             }
         }
