@@ -51,7 +51,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (driver == null) return new GetMobileDispatchInformationResponse { FailureInformation = "Driver not found" };
                 var trips = context.DispatchTrips.Where(t => t.DriverId == driver.Id && !t.IsCompleted && t.TripStatus != (int)TripStatus.Cancelled && t.TripStatus != (int)TripStatus.Merged)
                     .OrderBy(t => t.BeginDate).ToList().Select(t => MobileTripOf(context, t)).ToList();
-                var addressIds = trips.SelectMany(t => t.WorkOrders).Select(w => context.DispatchWorkOrders.Where(x => x.Id == w.Id).Select(x => x.CustomerAddressId).FirstOrDefault()).Where(id => id.HasValue).Select(id => id.Value).Distinct().ToList();
+                var workOrderIds = trips.SelectMany(t => t.WorkOrders).Select(w => w.Id).ToList();
+                var addressIds = context.DispatchWorkOrders.Where(w => workOrderIds.Contains(w.Id) && w.CustomerAddressId != null).Select(w => w.CustomerAddressId.Value).Distinct().ToList();
                 var customerIds = trips.SelectMany(t => t.WorkOrders).Select(w => w.CustomerId).Distinct().ToList();
                 var info = new MobileDispatchInformation
                 {
