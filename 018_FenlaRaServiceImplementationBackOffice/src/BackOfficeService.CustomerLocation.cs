@@ -143,7 +143,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// <summary>An address's opening hours (the days open kept as a comma list of day numbers); a new set for an address without.</summary>
         private static CustomerAddressHoursInformation CustomerAddressHoursOf(CustomerAddress address)
         {
-            var info = new CustomerAddressHoursInformation { CustomerAddressId = address.Id, CustomerAddress = (address.Address1 + ", " + address.City).Trim(',', ' ') };
+            var info = new CustomerAddressHoursInformation { CustomerAddressId = address.Id, CustomerAddress = DispatchAddressLine(address) };
             var hours = address.CustomerAddressHours.FirstOrDefault();
             if (hours == null) return info;
             Mapper.Map(hours, info, new MappingOptions { ExcludedFields = new List<string> { "CustomerAddress" } });

@@ -116,7 +116,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return agreements.OrderBy(a => a.DispatchAgreementNumber).ToList().Select(a => new DispatchAgreementListInformation
             {
                 Id = a.Id, BeginDate = a.BeginDate, CustomerAddressId = a.CustomerAddressId ?? Guid.Empty,
-                CustomerAddress = a.CustomerAddress != null ? (a.CustomerAddress.Address1 + ", " + a.CustomerAddress.City).Trim(',', ' ') : string.Empty
+                CustomerAddress = DispatchAddressLine(a.CustomerAddress)
             }).ToList();
         }
     }

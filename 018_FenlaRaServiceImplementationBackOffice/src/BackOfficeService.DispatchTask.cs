@@ -254,7 +254,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             var yardLocation = context.YardLocations.Where(y => y.Id == locationId).Select(y => y.Description).FirstOrDefault();
             if (yardLocation != null) return yardLocation;
-            var address = context.CustomerAddresses.FirstOrDefault(a => a.Id == locationId);
+            return DispatchAddressLine(context.CustomerAddresses.FirstOrDefault(a => a.Id == locationId));
+        }
+
+        /// <summary>A customer address as the dispatch screens show it in one line: street and city.</summary>
+        private static string DispatchAddressLine(CustomerAddress address)
+        {
             return address == null ? string.Empty : (address.Address1 + ", " + address.City).Trim(',', ' ');
         }
     }

@@ -59,7 +59,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         CustomerId = request.CustomerId, LocationsCount = addressIds.Count,
                         ContainersOnSiteCount = context.DispatchContainers.Count(c => addressIds.Contains(c.LocationId)),
                         LastServiceDate = finished != null ? finished.DispatchTrip.EndDate : null,
-                        LastLocationServiced = finished != null && finished.CustomerAddress != null ? (finished.CustomerAddress.Address1 + ", " + finished.CustomerAddress.City).Trim(',', ' ') : string.Empty,
+                        LastLocationServiced = finished != null ? DispatchAddressLine(finished.CustomerAddress) : string.Empty,
                         NextServiceScheduled = next
                     },
                     Success = true

@@ -373,7 +373,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 Id = w.Id, CustomerId = w.CustomerId, CustomerAddressId = w.CustomerAddressId, AgreementId = w.AgreementId, CommodityId = w.CommodityId,
                 Customer = w.Customer != null ? DispatchCustomerName(w.Customer) : string.Empty,
-                CustomerAddress = w.CustomerAddress != null ? (w.CustomerAddress.Address1 + ", " + w.CustomerAddress.City).Trim(',', ' ') : string.Empty,
+                CustomerAddress = DispatchAddressLine(w.CustomerAddress),
                 TaskType = w.DispatchTaskTypeFunction != null ? w.DispatchTaskTypeFunction.Name : string.Empty,
                 ContainerType = w.DispatchContainerType != null ? w.DispatchContainerType.Type : string.Empty,
                 Commodity = w.Commodity != null ? w.Commodity.PrintDescription : string.Empty,
