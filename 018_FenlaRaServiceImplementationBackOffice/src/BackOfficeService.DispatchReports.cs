@@ -225,7 +225,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var response = new PrintWorkOrderResponse { Success = true };
                 response.Report = DispatchReportWorkOrdersOf<PrintWorkOrderInformation>(context, filter, true);
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -236,7 +236,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // The tasks of the chosen trips in their order.
                 var filter = new ReportFilter(request.Parameters);
-                var ids = filter.Parameters.SelectMany(p => new[] { p.GuidValue }.Concat(p.ReportParameterOptions.Select(o => o.GuidValue))).Where(g => g != Guid.Empty).ToList();
+                var ids = filter.ChosenIds;
                 var response = new PrintTripTicketResponse { Success = true };
                 response.Report = DispatchReportTasksOf<PrintTripInformation>(context, filter, ids).Select(t =>
                 {
@@ -248,7 +248,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     t.Row.Status = t.Trip != null ? ((TripStatus)t.Trip.TripStatus).ToString() : string.Empty;
                     return t.Row;
                 }).OrderBy(r => r.TripNumber).ThenBy(r => r.Sequence).ToList();
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -261,7 +261,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var ids = filter.Parameters.Select(p => p.GuidValue).Where(g => g != Guid.Empty).ToList();
                 var response = new PrintServiceAgreementResponse { Success = true };
                 response.Report = DispatchReportAgreementsOf<ServiceAgreementFormInformation>(context, new ReportFilter(null)).Where(r => ids.Count == 0 || ids.Contains(r.AgreementId)).ToList();
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -271,7 +271,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var ids = filter.Parameters.SelectMany(p => new[] { p.GuidValue }.Concat(p.ReportParameterOptions.Select(o => o.GuidValue))).Where(g => g != Guid.Empty).ToList();
+                var ids = filter.ChosenIds;
                 var response = new PrintDispatchContainerResponse { Success = true };
                 foreach (var c in context.DispatchContainers.Where(c => ids.Contains(c.Id)).Select(c => new { Container = c, Type = c.DispatchContainerType, Commodity = c.Commodity, Yard = c.Yard }).ToList())
                 {
@@ -286,7 +286,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.Address = c.Container.Address1;
                     response.Report.Add(row);
                 }
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -481,7 +481,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             var start = filter.Start;
             var end = filter.End;
-            var ids = filter.Parameters.SelectMany(p => new[] { p.GuidValue }.Concat(p.ReportParameterOptions.Select(o => o.GuidValue))).Where(g => g != Guid.Empty).ToList();
+            var ids = filter.ChosenIds;
             var orders = byId ? context.DispatchWorkOrders.Where(w => ids.Contains(w.Id)) : context.DispatchWorkOrders.Where(w => w.WorkOrderDate >= start && w.WorkOrderDate <= end);
             var statuses = filter.Parameters.Where(p => p.ParameterType == ReportParameterControlTypes.WorkOrderStatusList).SelectMany(p => p.ReportParameterOptions.Select(o => o.EnumValue)).ToList();
             var list = orders.Select(w => new

@@ -1286,7 +1286,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     response.ReportData.Add(row);
                 }
                 response.DateRange.Add(new ReportExtendedDateInfo { StartDate = filter.Start, EndDate = filter.End });
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -1731,8 +1731,22 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
             public List<Guid> Ids(params ReportParameterControlTypes[] types)
             {
-                return Of(types).SelectMany(p => new[] { p.GuidValue }.Concat((p.ReportParameterOptions ?? new List<ReportParameterOptionInformation>()).Select(o => o.GuidValue)))
+                return IdsOf(Of(types));
+            }
+
+            /// <summary>The ids chosen in any parameter, for the reports printed for the rows the caller picked.</summary>
+            public List<Guid> ChosenIds { get { return IdsOf(_parameters); } }
+
+            private static List<Guid> IdsOf(IEnumerable<ReportParameterInformation> parameters)
+            {
+                return parameters.SelectMany(p => new[] { p.GuidValue }.Concat((p.ReportParameterOptions ?? new List<ReportParameterOptionInformation>()).Select(o => o.GuidValue)))
                     .Where(g => g != Guid.Empty).Distinct().ToList();
+            }
+
+            /// <summary>The parameters by name with their values, as the printed forms are given them.</summary>
+            public List<KeyValuePair<string, object>> NamedValues
+            {
+                get { return _parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList(); }
             }
 
             public List<Guid> Yards { get { return Ids(ReportParameterControlTypes.PickYard, ReportParameterControlTypes.PickSingleYard, ReportParameterControlTypes.CurrentYard, ReportParameterControlTypes.Yard, ReportParameterControlTypes.YardId, ReportParameterControlTypes.YardList, ReportParameterControlTypes.YardSelector, ReportParameterControlTypes.YardCheckbox); } }
@@ -2036,7 +2050,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             if (byTicketIdList)
             {
-                var ids = filter.Parameters.SelectMany(p => new[] { p.GuidValue }.Concat(p.ReportParameterOptions.Select(o => o.GuidValue))).Where(g => g != Guid.Empty).ToList();
+                var ids = filter.ChosenIds;
                 return ReportTicketLinesOf(context, new ReportFilter(null), context.TicketItems.Where(i => ids.Contains(i.TicketHeadId)));
             }
             return ReportTicketLinesOf(context, filter, ParameterDateFilter.Closed_Date).Where(l => l.Head.DateClosed.HasValue && l.Head.TicketStatus != (int)TicketHeaderStatus.Void).ToList();

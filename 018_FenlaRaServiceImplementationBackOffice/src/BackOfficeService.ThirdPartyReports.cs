@@ -186,7 +186,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.CustomerNumber = line.PayTo != null ? line.PayTo.CustomerNumber : string.Empty;
                     response.Report.Add(row);
                 }
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
