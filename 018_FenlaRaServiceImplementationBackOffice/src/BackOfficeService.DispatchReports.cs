@@ -210,7 +210,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var rows = context.Drivers.Where(d => !d.IsDisabled).ToList().Where(d => ReportFilter.In(filter.Yards, d.YardId) && ReportFilter.In(drivers, d.Id)).OrderBy(d => d.LastName).Select(d =>
                 {
                     var row = ReportRow<DriverComplianceReportInformation>(d);
-                    row.DriverName = ((d.FirstName ?? string.Empty) + " " + (d.LastName ?? string.Empty)).Trim();
+                    row.DriverName = ReportPersonNameOf(d);
                     row.YardName = yards.ContainsKey(d.YardId) ? yards[d.YardId].YardName : string.Empty;
                     return row;
                 });
@@ -372,7 +372,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var rows = trips.Select(t => new DriverTripsReportInformation
                 {
                     TripId = t.Trip.Id, TripNumber = t.Trip.TripNumber, DriverId = t.Trip.DriverId, TripBeginDate = t.Trip.BeginDate, TripEndDate = t.Trip.EndDate,
-                    Driver = t.Driver != null ? ((t.Driver.FirstName ?? string.Empty) + " " + (t.Driver.LastName ?? string.Empty)).Trim() : string.Empty,
+                    Driver = ReportPersonNameOf(t.Driver),
                     TruckNumber = t.Truck != null ? t.Truck.TruckNumber : string.Empty, TruckType = t.Type != null ? t.Type.Type : string.Empty,
                     TripTasks = tasks.Where(x => x.Task.DispatchTripId == t.Trip.Id).OrderBy(x => x.Task.Sequence).Select(x => new DriverTripTaskInformation
                     {
@@ -464,7 +464,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 values["TruckNumber"] = t.Truck != null ? t.Truck.TruckNumber : string.Empty;
                 values["TruckType"] = t.TruckType != null ? t.TruckType.Type : string.Empty;
                 values["DriverId"] = t.Trip != null ? t.Trip.DriverId : null;
-                values["Driver"] = t.Driver != null ? ((t.Driver.FirstName ?? string.Empty) + " " + (t.Driver.LastName ?? string.Empty)).Trim() : string.Empty;
+                values["Driver"] = ReportPersonNameOf(t.Driver);
                 values["FromLocationId"] = t.Task.FromLocationId;
                 values["ToLocationId"] = t.Task.ToLocationId;
                 values["FromLocation"] = places.ContainsKey(t.Task.FromLocationId) ? places[t.Task.FromLocationId] : string.Empty;
@@ -515,7 +515,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 values["ContainerNumber"] = w.Container != null ? w.Container.DispatchContainerNumber : (long?)null;
                 values["TruckType"] = w.TruckType != null ? w.TruckType.Type : string.Empty;
                 values["TruckNumber"] = w.Truck != null ? w.Truck.TruckNumber : string.Empty;
-                values["Driver"] = w.Driver != null ? ((w.Driver.FirstName ?? string.Empty) + " " + (w.Driver.LastName ?? string.Empty)).Trim() : string.Empty;
+                values["Driver"] = ReportPersonNameOf(w.Driver);
                 values["Commodity"] = w.Commodity != null ? w.Commodity.PrintDescription : string.Empty;
                 values["Agreement"] = w.Agreement != null ? w.Agreement.DispatchAgreementNumber : (long?)null;
                 values["HaulingFee"] = w.Agreement != null ? w.Agreement.HaulingFee : (decimal?)null;

@@ -1871,6 +1871,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return user == null ? string.Empty : ((user.FirstName ?? string.Empty) + " " + (user.LastName ?? string.Empty)).Trim();
         }
 
+        private static string ReportPersonNameOf(Driver driver)
+        {
+            return driver == null ? string.Empty : ((driver.FirstName ?? string.Empty) + " " + (driver.LastName ?? string.Empty)).Trim();
+        }
+
         private static ReportInformation<T> ReportInformationOf<T>(IEnumerable<T> rows, List<ReportParameterInformation> parameters)
         {
             var information = new ReportInformation<T> { ReportParameterCollection = parameters ?? new List<ReportParameterInformation>() };
