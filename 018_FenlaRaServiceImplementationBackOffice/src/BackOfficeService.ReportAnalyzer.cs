@@ -88,9 +88,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var accountTypes = filter.AccountTypes;
                 var codes = context.UserDefinedListValues.ToDictionary(v => v.Id);
-                var customers = context.Customers.Where(c => !c.IsDeleted).OrderBy(c => c.Company).ThenBy(c => c.LastName).ToList()
-                    .Where(c => ReportFilter.In(filter.Customers, c.Id) && ReportFilter.In(accountTypes, c.AccountUdlvId)).ToList();
-                var payToNumbers = customers.ToDictionary(c => c.Id, c => c.CustomerNumber);
+                var all = context.Customers.Where(c => !c.IsDeleted).OrderBy(c => c.Company).ThenBy(c => c.LastName).ToList();
+                var customers = all.Where(c => ReportFilter.In(filter.Customers, c.Id) && ReportFilter.In(accountTypes, c.AccountUdlvId)).ToList();
+                var payToNumbers = all.ToDictionary(c => c.Id, c => c.CustomerNumber);
                 var rows = customers.Select(c =>
                 {
                     var row = ReportRow<CustomerBusinessRelationshipReportInformation>(c);
@@ -426,12 +426,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             var codes = context.UserDefinedListValues.ToDictionary(v => v.Id);
             var yards = context.Yards.ToDictionary(y => y.Id);
-            var commodities = context.Commodities.Where(c => !taxableOnly || c.Taxable).Select(c => new { Commodity = c, Unit = c.UnitsOfMeasure }).OrderBy(c => c.Commodity.Code).ToList()
-                .Where(c => ReportFilter.In(filter.Yards, c.Commodity.YardId) && ReportFilter.In(filter.Commodities, c.Commodity.Id)).ToList();
+            var all = context.Commodities.Select(c => new { Commodity = c, Unit = c.UnitsOfMeasure }).OrderBy(c => c.Commodity.Code).ToList();
+            var names = all.ToDictionary(c => c.Commodity.Id, c => c.Commodity.PrintDescription);
+            var commodities = all.Where(c => (!taxableOnly || c.Commodity.Taxable) && ReportFilter.In(filter.Yards, c.Commodity.YardId) && ReportFilter.In(filter.Commodities, c.Commodity.Id)).ToList();
             var rows = commodities.Select(c =>
             {
                 Yard yard;
                 UserDefinedListValue value;
+                string soldAs;
                 yards.TryGetValue(c.Commodity.YardId, out yard);
                 var row = ReportRow<CommodityReportInformation>(yard, c.Commodity);
                 row.CommodityId = c.Commodity.Id;
@@ -444,7 +446,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 row.SpecialGroup = c.Commodity.GovMetalUdlvId.HasValue && codes.TryGetValue(c.Commodity.GovMetalUdlvId.Value, out value) ? value.CodeValue : string.Empty;
                 row.ReportValue = c.Commodity.GovValue;
                 row.SoldAsId = c.Commodity.ParentId;
-                row.SoldAs = commodities.Where(p => p.Commodity.Id == c.Commodity.ParentId).Select(p => p.Commodity.PrintDescription).FirstOrDefault() ?? c.Commodity.PrintDescription;
+                row.SoldAs = names.TryGetValue(c.Commodity.ParentId, out soldAs) && soldAs != null ? soldAs : c.Commodity.PrintDescription;
                 row.SoldAsPercentage = 100m - c.Commodity.Shrink;
                 return row;
             });

@@ -130,6 +130,23 @@ namespace FenlaRa.Tests
         }
 
         [Fact]
+        public void ListsNameThePayToAndSoldAsThatTheirFilterLeavesOut()
+        {
+            using (new TestDatabase())
+            {
+                var payer = new Customer { Id = PayToId, PayToId = PayToId, Company = "Ace Holdings", CustomerNumber = "12" };
+                var seller = new Customer { Id = SellerId, PayToId = PayToId, Company = "Ace Salvage", CustomerNumber = "11" };
+                var bulk = new Commodity { Id = Guid.NewGuid(), YardId = YardId, Code = "CU", PrintDescription = "Copper" };
+                var wire = new Commodity { Id = CopperId, YardId = YardId, Code = "CUW", PrintDescription = "Copper wire", ParentId = bulk.Id, Taxable = true };
+                BackOffice.Add(payer, seller, bulk, wire);
+                var pick = new ReportParameterInformation { ParameterType = ReportParameterControlTypes.PickCustomer, GuidValue = SellerId };
+                var relationship = BackOffice.Call(s => s.GetCustomerBusinessRelationshipReport(new GetCustomerBusinessRelationshipReportRequest { Parameters = new List<ReportParameterInformation> { pick } }));
+                Assert.Equal(12, Assert.Single(relationship.GetCustomerBusinessRelationshipReport.Collection).PayToCustomerNumber);
+                Assert.Equal("Copper", Assert.Single(BackOffice.Call(s => s.GetCommodityTaxableReportData(new GetCommodityReportRequest())).CommodityLineItems.Collection).SoldAs);
+            }
+        }
+
+        [Fact]
         public void ThirdPartyTicketStatusTotalsEachYard()
         {
             using (new TestDatabase())
