@@ -56,6 +56,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var reasons = context.VoidReasons.Where(v => v.EntryDate >= start && v.EntryDate <= end).OrderBy(v => v.EntryDate).ToList().Where(v => types.Count == 0 || types.Contains(v.VoidType)).ToList();
                 var refIds = reasons.Select(v => v.ReferenceId).ToList();
                 var tickets = context.TicketHeads.Where(t => refIds.Contains(t.Id)).ToDictionary(t => t.Id);
+                var ticketItems = context.TicketItems.Where(i => refIds.Contains(i.TicketHeadId)).OrderBy(i => i.Sequence).Select(i => new { i.TicketHeadId, i.PrintDescription }).ToList().ToLookup(i => i.TicketHeadId, i => i.PrintDescription);
                 var users = context.Users.ToDictionary(u => u.Id);
                 var yards = context.Yards.ToDictionary(y => y.Id);
                 var codes = context.UserDefinedListValues.ToDictionary(v => v.Id);
@@ -75,7 +76,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         YardId = ticket != null ? ticket.YardId : Guid.Empty, YardName = ticket != null && yards.ContainsKey(ticket.YardId) ? yards[ticket.YardId].YardName : string.Empty
                     };
                     row.VoidedByUser = row.VoidedByUserId.HasValue && users.TryGetValue(row.VoidedByUserId.Value, out user) ? ReportPersonNameOf(user) : string.Empty;
-                    if (ticket != null) row.Items = string.Join(", ", context.TicketItems.Where(i => i.TicketHeadId == ticket.Id).OrderBy(i => i.Sequence).Select(i => i.PrintDescription).ToList());
+                    if (ticket != null) row.Items = string.Join(", ", ticketItems[ticket.Id]);
                     rows.Add(row);
                 }
                 var response = new VoidedItemsReportResponse { Success = true };
@@ -486,6 +487,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var invoices = context.InvoiceHeads.Where(i => i.VoidDate == null && i.InvoiceDate >= start && i.InvoiceDate <= end).Select(i => new { Invoice = i, i.Customer }).ToList()
                     .Where(i => ReportFilter.In(filter.Yards, i.Invoice.YardId) && ReportFilter.In(filter.Customers, i.Invoice.CustomerId)).OrderBy(i => i.Invoice.InvoiceNumber).ToList();
                 var codes = context.UserDefinedListValues.ToDictionary(v => v.Id);
+                var invoiceIds = invoices.Select(i => i.Invoice.Id).ToList();
+                var sold = context.ShipmentItems.Where(s => s.ShipmentHead.InvoiceHeadId.HasValue && invoiceIds.Contains(s.ShipmentHead.InvoiceHeadId.Value))
+                    .Select(s => new { s.ShipmentHead.InvoiceHeadId, s.Description, s.ExtendedAmount, Inventory = s.ContractItem.Inventory }).ToList().ToLookup(s => s.InvoiceHeadId.Value);
                 var rows = new List<GLSalesReportInformation>();
                 foreach (var i in invoices)
                 {
@@ -497,8 +501,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         ItemDescription = "Accounts receivable", GLAccountId = receivable != null ? receivable.Id : (Guid?)null, GLAccountNumber = receivable != null ? receivable.CodeValue : string.Empty,
                         GLAccountDescription = receivable != null ? receivable.ReportDescription : string.Empty, DebitAmount = i.Invoice.AmountDue
                     });
-                    var invoiceId = i.Invoice.Id;
-                    foreach (var item in context.ShipmentItems.Where(s => s.ShipmentHead.InvoiceHeadId == invoiceId).Select(s => new { s.Description, s.ExtendedAmount, Inventory = s.ContractItem.Inventory }).ToList())
+                    foreach (var item in sold[i.Invoice.Id])
                     {
                         var sales = item.Inventory.GlSalesThirdPartyUdlvId.HasValue && codes.TryGetValue(item.Inventory.GlSalesThirdPartyUdlvId.Value, out account) ? account : null;
                         rows.Add(new GLSalesReportInformation
