@@ -1439,15 +1439,17 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var start = filter.Start;
                 var end = filter.End;
                 var invoices = context.InvoiceHeads.Where(i => i.InvoiceDate >= start && i.InvoiceDate <= end).ToList().Where(i => ReportFilter.In(filter.Yards, i.YardId) && ReportFilter.In(filter.Customers, i.CustomerId)).ToList();
+                var invoiceIds = invoices.Select(i => i.Id).ToList();
+                var shipments = context.ShipmentHeads.Where(s => s.InvoiceHeadId.HasValue && invoiceIds.Contains(s.InvoiceHeadId.Value)).ToList();
+                var shipmentIds = shipments.Select(s => s.Id).ToList();
+                var items = context.ShipmentItems.Where(i => shipmentIds.Contains(i.ShipmentHeadId)).ToList().ToLookup(i => i.ShipmentHeadId);
                 var rows = new List<InvoiceSummaryReportInformation>();
                 foreach (var invoice in invoices)
                 {
-                    var invoiceId = invoice.Id;
-                    foreach (var shipment in context.ShipmentHeads.Where(s => s.InvoiceHeadId == invoiceId).ToList())
+                    foreach (var shipment in shipments.Where(s => s.InvoiceHeadId == invoice.Id))
                     {
                         var values = ReportShipmentValuesOf(context, shipment);
-                        var shipmentId = shipment.Id;
-                        foreach (var item in context.ShipmentItems.Where(i => i.ShipmentHeadId == shipmentId).ToList())
+                        foreach (var item in items[shipment.Id])
                         {
                             var row = ReportSet(ReportRow<InvoiceSummaryReportInformation>(shipment), values);
                             row.InvoiceId = invoice.Id;
