@@ -339,9 +339,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var commodities = context.Commodities.Where(c => !c.IsDisabled).ToList().Where(c => ReportFilter.In(filter.Yards, c.YardId) && ReportFilter.In(filter.Commodities, c.Id)).ToList();
+                var all = context.Commodities.ToList();
+                var commodities = all.Where(c => !c.IsDisabled && ReportFilter.In(filter.Yards, c.YardId) && ReportFilter.In(filter.Commodities, c.Id)).ToList();
                 var yards = context.Yards.ToDictionary(y => y.Id);
-                var parents = commodities.ToDictionary(c => c.Id);
+                var parents = all.ToDictionary(c => c.Id);
                 var rows = commodities.OrderBy(c => c.Code).Select((c, i) =>
                 {
                     var row = ReportRow<CommodityPriceListReportInformation>(c);

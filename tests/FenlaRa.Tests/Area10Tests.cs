@@ -143,6 +143,8 @@ namespace FenlaRa.Tests
                 var relationship = BackOffice.Call(s => s.GetCustomerBusinessRelationshipReport(new GetCustomerBusinessRelationshipReportRequest { Parameters = new List<ReportParameterInformation> { pick } }));
                 Assert.Equal(12, Assert.Single(relationship.GetCustomerBusinessRelationshipReport.Collection).PayToCustomerNumber);
                 Assert.Equal("Copper", Assert.Single(BackOffice.Call(s => s.GetCommodityTaxableReportData(new GetCommodityReportRequest())).CommodityLineItems.Collection).SoldAs);
+                var pickWire = new ReportParameterInformation { ParameterType = ReportParameterControlTypes.PickCommodity, GuidValue = CopperId };
+                Assert.Equal("Copper", Assert.Single(BackOffice.Call(s => s.CommodityPriceListReport(new GetCommodityPriceListReportRequest { Parameters = new List<ReportParameterInformation> { pickWire } })).CommodityPriceListReport.Collection).ParentPrintDescription);
             }
         }
 
