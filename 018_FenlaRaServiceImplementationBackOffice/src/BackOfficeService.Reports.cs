@@ -679,7 +679,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var check in checks.OrderBy(c => c.Check.CheckNumber))
                 {
                     var paid = lineItems.Where(a => a.Item.CashierId == check.Cashier.Id).ToList();
-                    foreach (var item in paid.Count > 0 ? paid.Cast<object>() : new object[] { null })
+                    foreach (var line in paid.DefaultIfEmpty())
                     {
                         var row = ReportRow<CheckRegisterReportInformation>(check.Check);
                         row.AccountPayableCheckId = check.Check.Id;
@@ -690,7 +690,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         row.CheckAccountName = check.Account.Name;
                         row.CustomerNumber = customers.ContainsKey(check.Cashier.PayToId) ? customers[check.Cashier.PayToId].CustomerNumber : string.Empty;
                         row.VoidDate = check.Check.CheckStatus == (int)CheckStatus.Void ? check.Cashier.PaidDate : (DateTime?)null;
-                        var line = paid.FirstOrDefault(p => p == item);
                         if (line != null)
                         {
                             row.TicketNumber = line.Head.TicketNumber;
