@@ -754,10 +754,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var yards = context.Yards.ToDictionary(y => y.Id);
                 var customerIds = checks.Select(c => c.Cashier.PayToId).Distinct().ToList();
                 var customers = context.Customers.Where(c => customerIds.Contains(c.Id)).ToDictionary(c => c.Id);
+                var cashierIds = checks.Select(c => c.Cashier.Id).ToList();
+                var tickets = context.AccountPayableLineItems.Where(a => a.CashierId.HasValue && cashierIds.Contains(a.CashierId.Value)).Select(a => new { CashierId = a.CashierId.Value, a.TicketHead.TicketNumber }).ToList()
+                    .GroupBy(a => a.CashierId).ToDictionary(g => g.Key, g => g.Min(a => a.TicketNumber));
                 var rows = checks.OrderBy(c => c.Check.CheckNumber).Select(c =>
                 {
                     var row = ReportRow<ClearedUnClearedPaymentsInformation>(c.Check);
-                    var ticket = context.AccountPayableLineItems.Where(a => a.CashierId == c.Cashier.Id).Select(a => a.TicketHead.TicketNumber).FirstOrDefault();
+                    long ticket;
+                    tickets.TryGetValue(c.Cashier.Id, out ticket);
                     row.PaidDate = c.Cashier.PaidDate;
                     row.CheckAccountName = c.Account.Name;
                     row.YardId = c.Cashier.YardId;
