@@ -367,8 +367,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var trips = context.DispatchTrips.Where(t => t.BeginDate >= start && t.BeginDate <= end).Select(t => new { Trip = t, Driver = t.Driver, Truck = t.Truck, Type = t.Truck.TruckType }).ToList()
                     .Where(t => ReportFilter.In(drivers, t.Trip.DriverId) && ReportFilter.In(filter.Yards, t.Trip.YardId)).OrderBy(t => t.Trip.TripNumber).ToList();
                 var tripIds = trips.Select(t => t.Trip.Id).ToList();
-                var tasks = context.DispatchTasks.Where(t => tripIds.Contains(t.DispatchTripId)).Select(t => new { Task = t, t.DispatchWorkOrder.WorkOrderNumber, Function = t.DispatchTaskType.DispatchTaskTypeFunction.Name }).ToList();
-                var places = DispatchReportPlacesOf(context);
+                var tripTasks = context.DispatchTasks.Where(t => tripIds.Contains(t.DispatchTripId));
+                var tasks = tripTasks.Select(t => new { Task = t, t.DispatchWorkOrder.WorkOrderNumber, Function = t.DispatchTaskType.DispatchTaskTypeFunction.Name }).ToList();
+                var places = DispatchReportPlacesOf(context, tripTasks);
                 var rows = trips.Select(t => new DriverTripsReportInformation
                 {
                     TripId = t.Trip.Id, TripNumber = t.Trip.TripNumber, DriverId = t.Trip.DriverId, TripBeginDate = t.Trip.BeginDate, TripEndDate = t.Trip.EndDate,
@@ -385,14 +386,18 @@ namespace FenlaRa.Service.Implementation.BackOffice
             });
         }
         #endregion
-            /// <summary>The names of the places a dispatch task goes from or to: yards, yard locations, locations and customer addresses, by id.</summary>
-        private static Dictionary<Guid, string> DispatchReportPlacesOf(FenlaRaEntities context)
+        /// <summary>
+        /// The names of the places the tasks go from or to (yards, yard locations, locations and customer addresses), by id;
+        /// only those places are read, through the tasks' own query.
+        /// </summary>
+        private static Dictionary<Guid, string> DispatchReportPlacesOf(FenlaRaEntities context, IQueryable<DispatchTask> tasks)
         {
+            var ids = tasks.Select(t => t.FromLocationId).Concat(tasks.Select(t => t.ToLocationId));
             var places = new Dictionary<Guid, string>();
-            foreach (var yard in context.Yards.ToList()) places[yard.Id] = yard.YardName;
-            foreach (var location in context.YardLocations.ToList()) places[location.Id] = location.Description;
-            foreach (var location in context.Locations.ToList()) places[location.Id] = location.Name;
-            foreach (var address in context.CustomerAddresses.ToList()) places[address.Id] = string.Join(" ", new[] { address.Company, address.Address1, address.City }.Where(s => !string.IsNullOrEmpty(s)));
+            foreach (var yard in context.Yards.Where(y => ids.Contains(y.Id)).ToList()) places[yard.Id] = yard.YardName;
+            foreach (var location in context.YardLocations.Where(y => ids.Contains(y.Id)).ToList()) places[location.Id] = location.Description;
+            foreach (var location in context.Locations.Where(l => ids.Contains(l.Id)).ToList()) places[location.Id] = location.Name;
+            foreach (var address in context.CustomerAddresses.Where(a => ids.Contains(a.Id)).ToList()) places[address.Id] = string.Join(" ", new[] { address.Company, address.Address1, address.City }.Where(s => !string.IsNullOrEmpty(s)));
             return places;
         }
 
@@ -422,7 +427,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 ContainerType = t.DispatchWorkOrder.DispatchContainerType, Agreement = t.DispatchWorkOrder.DispatchAgreement, Function = t.DispatchTaskType.DispatchTaskTypeFunction.Name,
                 Logged = t.DispatchTaskLogs.Max(l => (DateTime?)l.ActionDateTime)
             }).ToList();
-            var places = DispatchReportPlacesOf(context);
+            var places = DispatchReportPlacesOf(context, tasks);
             var yards = context.Yards.ToDictionary(y => y.Id);
             var rows = new List<DispatchReportTask<T>>();
             foreach (var t in list)
