@@ -73,7 +73,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Report.GetBasicReportFormCollectionResponse { Success = true };
-                foreach (var form in context.Reports.Where(r => r.FormType != null && r.FormType != (int)FormType.Not_A_Form).OrderBy(r => r.Name).ToList())
+                foreach (var form in ReportForms(context).OrderBy(r => r.Name).ToList())
                     response.InformationCollection.Add(new BasicReportInformation { Id = form.Id, Name = form.Name, Description = form.Description, UserCreated = form.UserCreated, FormType = (FormType)form.FormType.Value });
                 return response;
             });
@@ -132,6 +132,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static IQueryable<Report> ReportsNotForms(FenlaRaEntities context)
         {
             return context.Reports.Where(r => r.FormType == null || r.FormType == (int)FormType.Not_A_Form);
+        }
+
+        private static IQueryable<Report> ReportForms(FenlaRaEntities context)
+        {
+            return context.Reports.Where(r => r.FormType != null && r.FormType != (int)FormType.Not_A_Form);
         }
 
         private static List<ReportQuickInformation> ReportQuickOf(FenlaRaEntities context, IQueryable<Report> reports)

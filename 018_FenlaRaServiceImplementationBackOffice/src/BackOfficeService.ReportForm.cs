@@ -48,7 +48,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var forms = context.Reports.Where(r => r.FormType != null && r.FormType != (int)FormType.Not_A_Form);
+                var forms = ReportForms(context);
                 if (request.FormType.HasValue) forms = forms.Where(r => r.FormType == request.FormType.Value);
                 var categories = context.CategoryFormTypes.ToList();
                 var response = new GetReportFormByFormTypeResponse { Success = true };
