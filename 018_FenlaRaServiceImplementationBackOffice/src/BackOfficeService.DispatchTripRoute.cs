@@ -84,7 +84,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var response = new SaveTripsResponse { WorkOrders = new List<Guid>(), Success = true };
                 foreach (var trip in request.Trips ?? new List<DispatchTripInformation>())
                 {
-                    var saved = SaveTrip(new SaveTripRequest { Trip = trip, UserId = request.UserId, Workstation = request.Workstation, Context = context });
+                    var saved = SaveTrip(new SaveTripRequest { Trip = trip, UserId = request.UserId, CurrentUserId = request.CurrentUserId, Workstation = request.Workstation, Context = context });
                     if (!saved.Success) return new SaveTripsResponse { FailureInformation = saved.FailureInformation };
                     response.PrintWorkOrder |= saved.PrintWorkOrder;
                     response.WorkOrders.AddRange(saved.WorkOrders);
