@@ -210,7 +210,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var rows = context.Drivers.Where(d => !d.IsDisabled).ToList().Where(d => ReportFilter.In(filter.Yards, d.YardId) && ReportFilter.In(drivers, d.Id)).OrderBy(d => d.LastName).Select(d =>
                 {
                     var row = ReportRow<DriverComplianceReportInformation>(d);
-                    row.DriverName = ((d.FirstName ?? string.Empty) + " " + (d.LastName ?? string.Empty)).Trim();
+                    row.DriverName = ReportPersonNameOf(d);
                     row.YardName = yards.ContainsKey(d.YardId) ? yards[d.YardId].YardName : string.Empty;
                     return row;
                 });
@@ -225,7 +225,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(request.Parameters);
                 var response = new PrintWorkOrderResponse { Success = true };
                 response.Report = DispatchReportWorkOrdersOf<PrintWorkOrderInformation>(context, filter, true);
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -236,7 +236,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // The tasks of the chosen trips in their order.
                 var filter = new ReportFilter(request.Parameters);
-                var ids = filter.Parameters.SelectMany(p => new[] { p.GuidValue }.Concat(p.ReportParameterOptions.Select(o => o.GuidValue))).Where(g => g != Guid.Empty).ToList();
+                var ids = filter.ChosenIds;
                 var response = new PrintTripTicketResponse { Success = true };
                 response.Report = DispatchReportTasksOf<PrintTripInformation>(context, filter, ids).Select(t =>
                 {
@@ -248,7 +248,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     t.Row.Status = t.Trip != null ? ((TripStatus)t.Trip.TripStatus).ToString() : string.Empty;
                     return t.Row;
                 }).OrderBy(r => r.TripNumber).ThenBy(r => r.Sequence).ToList();
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -261,7 +261,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var ids = filter.Parameters.Select(p => p.GuidValue).Where(g => g != Guid.Empty).ToList();
                 var response = new PrintServiceAgreementResponse { Success = true };
                 response.Report = DispatchReportAgreementsOf<ServiceAgreementFormInformation>(context, new ReportFilter(null)).Where(r => ids.Count == 0 || ids.Contains(r.AgreementId)).ToList();
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -271,7 +271,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var ids = filter.Parameters.SelectMany(p => new[] { p.GuidValue }.Concat(p.ReportParameterOptions.Select(o => o.GuidValue))).Where(g => g != Guid.Empty).ToList();
+                var ids = filter.ChosenIds;
                 var response = new PrintDispatchContainerResponse { Success = true };
                 foreach (var c in context.DispatchContainers.Where(c => ids.Contains(c.Id)).Select(c => new { Container = c, Type = c.DispatchContainerType, Commodity = c.Commodity, Yard = c.Yard }).ToList())
                 {
@@ -286,7 +286,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.Address = c.Container.Address1;
                     response.Report.Add(row);
                 }
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -367,12 +367,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var trips = context.DispatchTrips.Where(t => t.BeginDate >= start && t.BeginDate <= end).Select(t => new { Trip = t, Driver = t.Driver, Truck = t.Truck, Type = t.Truck.TruckType }).ToList()
                     .Where(t => ReportFilter.In(drivers, t.Trip.DriverId) && ReportFilter.In(filter.Yards, t.Trip.YardId)).OrderBy(t => t.Trip.TripNumber).ToList();
                 var tripIds = trips.Select(t => t.Trip.Id).ToList();
-                var tasks = context.DispatchTasks.Where(t => tripIds.Contains(t.DispatchTripId)).Select(t => new { Task = t, t.DispatchWorkOrder.WorkOrderNumber, Function = t.DispatchTaskType.DispatchTaskTypeFunction.Name }).ToList();
-                var places = DispatchReportPlacesOf(context);
+                var tripTasks = context.DispatchTasks.Where(t => tripIds.Contains(t.DispatchTripId));
+                var tasks = tripTasks.Select(t => new { Task = t, t.DispatchWorkOrder.WorkOrderNumber, Function = t.DispatchTaskType.DispatchTaskTypeFunction.Name }).ToList();
+                var places = DispatchReportPlacesOf(context, tripTasks);
                 var rows = trips.Select(t => new DriverTripsReportInformation
                 {
                     TripId = t.Trip.Id, TripNumber = t.Trip.TripNumber, DriverId = t.Trip.DriverId, TripBeginDate = t.Trip.BeginDate, TripEndDate = t.Trip.EndDate,
-                    Driver = t.Driver != null ? ((t.Driver.FirstName ?? string.Empty) + " " + (t.Driver.LastName ?? string.Empty)).Trim() : string.Empty,
+                    Driver = ReportPersonNameOf(t.Driver),
                     TruckNumber = t.Truck != null ? t.Truck.TruckNumber : string.Empty, TruckType = t.Type != null ? t.Type.Type : string.Empty,
                     TripTasks = tasks.Where(x => x.Task.DispatchTripId == t.Trip.Id).OrderBy(x => x.Task.Sequence).Select(x => new DriverTripTaskInformation
                     {
@@ -385,14 +386,18 @@ namespace FenlaRa.Service.Implementation.BackOffice
             });
         }
         #endregion
-            /// <summary>The names of the places a dispatch task goes from or to: yards, yard locations, locations and customer addresses, by id.</summary>
-        private static Dictionary<Guid, string> DispatchReportPlacesOf(FenlaRaEntities context)
+        /// <summary>
+        /// The names of the places the tasks go from or to (yards, yard locations, locations and customer addresses), by id;
+        /// only those places are read, through the tasks' own query.
+        /// </summary>
+        private static Dictionary<Guid, string> DispatchReportPlacesOf(FenlaRaEntities context, IQueryable<DispatchTask> tasks)
         {
+            var ids = tasks.Select(t => t.FromLocationId).Concat(tasks.Select(t => t.ToLocationId));
             var places = new Dictionary<Guid, string>();
-            foreach (var yard in context.Yards.ToList()) places[yard.Id] = yard.YardName;
-            foreach (var location in context.YardLocations.ToList()) places[location.Id] = location.Description;
-            foreach (var location in context.Locations.ToList()) places[location.Id] = location.Name;
-            foreach (var address in context.CustomerAddresses.ToList()) places[address.Id] = string.Join(" ", new[] { address.Company, address.Address1, address.City }.Where(s => !string.IsNullOrEmpty(s)));
+            foreach (var yard in context.Yards.Where(y => ids.Contains(y.Id)).ToList()) places[yard.Id] = yard.YardName;
+            foreach (var location in context.YardLocations.Where(y => ids.Contains(y.Id)).ToList()) places[location.Id] = location.Description;
+            foreach (var location in context.Locations.Where(l => ids.Contains(l.Id)).ToList()) places[location.Id] = location.Name;
+            foreach (var address in context.CustomerAddresses.Where(a => ids.Contains(a.Id)).ToList()) places[address.Id] = string.Join(" ", new[] { address.Company, address.Address1, address.City }.Where(s => !string.IsNullOrEmpty(s)));
             return places;
         }
 
@@ -422,7 +427,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 ContainerType = t.DispatchWorkOrder.DispatchContainerType, Agreement = t.DispatchWorkOrder.DispatchAgreement, Function = t.DispatchTaskType.DispatchTaskTypeFunction.Name,
                 Logged = t.DispatchTaskLogs.Max(l => (DateTime?)l.ActionDateTime)
             }).ToList();
-            var places = DispatchReportPlacesOf(context);
+            var places = DispatchReportPlacesOf(context, tasks);
             var yards = context.Yards.ToDictionary(y => y.Id);
             var rows = new List<DispatchReportTask<T>>();
             foreach (var t in list)
@@ -464,7 +469,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 values["TruckNumber"] = t.Truck != null ? t.Truck.TruckNumber : string.Empty;
                 values["TruckType"] = t.TruckType != null ? t.TruckType.Type : string.Empty;
                 values["DriverId"] = t.Trip != null ? t.Trip.DriverId : null;
-                values["Driver"] = t.Driver != null ? ((t.Driver.FirstName ?? string.Empty) + " " + (t.Driver.LastName ?? string.Empty)).Trim() : string.Empty;
+                values["Driver"] = ReportPersonNameOf(t.Driver);
                 values["FromLocationId"] = t.Task.FromLocationId;
                 values["ToLocationId"] = t.Task.ToLocationId;
                 values["FromLocation"] = places.ContainsKey(t.Task.FromLocationId) ? places[t.Task.FromLocationId] : string.Empty;
@@ -481,7 +486,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             var start = filter.Start;
             var end = filter.End;
-            var ids = filter.Parameters.SelectMany(p => new[] { p.GuidValue }.Concat(p.ReportParameterOptions.Select(o => o.GuidValue))).Where(g => g != Guid.Empty).ToList();
+            var ids = filter.ChosenIds;
             var orders = byId ? context.DispatchWorkOrders.Where(w => ids.Contains(w.Id)) : context.DispatchWorkOrders.Where(w => w.WorkOrderDate >= start && w.WorkOrderDate <= end);
             var statuses = filter.Parameters.Where(p => p.ParameterType == ReportParameterControlTypes.WorkOrderStatusList).SelectMany(p => p.ReportParameterOptions.Select(o => o.EnumValue)).ToList();
             var list = orders.Select(w => new
@@ -515,7 +520,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 values["ContainerNumber"] = w.Container != null ? w.Container.DispatchContainerNumber : (long?)null;
                 values["TruckType"] = w.TruckType != null ? w.TruckType.Type : string.Empty;
                 values["TruckNumber"] = w.Truck != null ? w.Truck.TruckNumber : string.Empty;
-                values["Driver"] = w.Driver != null ? ((w.Driver.FirstName ?? string.Empty) + " " + (w.Driver.LastName ?? string.Empty)).Trim() : string.Empty;
+                values["Driver"] = ReportPersonNameOf(w.Driver);
                 values["Commodity"] = w.Commodity != null ? w.Commodity.PrintDescription : string.Empty;
                 values["Agreement"] = w.Agreement != null ? w.Agreement.DispatchAgreementNumber : (long?)null;
                 values["HaulingFee"] = w.Agreement != null ? w.Agreement.HaulingFee : (decimal?)null;

@@ -339,9 +339,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var filter = new ReportFilter(request.Parameters);
-                var commodities = context.Commodities.Where(c => !c.IsDisabled).ToList().Where(c => ReportFilter.In(filter.Yards, c.YardId) && ReportFilter.In(filter.Commodities, c.Id)).ToList();
+                var all = context.Commodities.ToList();
+                var commodities = all.Where(c => !c.IsDisabled && ReportFilter.In(filter.Yards, c.YardId) && ReportFilter.In(filter.Commodities, c.Id)).ToList();
                 var yards = context.Yards.ToDictionary(y => y.Id);
-                var parents = commodities.ToDictionary(c => c.Id);
+                var parents = all.ToDictionary(c => c.Id);
                 var rows = commodities.OrderBy(c => c.Code).Select((c, i) =>
                 {
                     var row = ReportRow<CommodityPriceListReportInformation>(c);
@@ -678,7 +679,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var check in checks.OrderBy(c => c.Check.CheckNumber))
                 {
                     var paid = lineItems.Where(a => a.Item.CashierId == check.Cashier.Id).ToList();
-                    foreach (var item in paid.Count > 0 ? paid.Cast<object>() : new object[] { null })
+                    foreach (var line in paid.DefaultIfEmpty())
                     {
                         var row = ReportRow<CheckRegisterReportInformation>(check.Check);
                         row.AccountPayableCheckId = check.Check.Id;
@@ -689,7 +690,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         row.CheckAccountName = check.Account.Name;
                         row.CustomerNumber = customers.ContainsKey(check.Cashier.PayToId) ? customers[check.Cashier.PayToId].CustomerNumber : string.Empty;
                         row.VoidDate = check.Check.CheckStatus == (int)CheckStatus.Void ? check.Cashier.PaidDate : (DateTime?)null;
-                        var line = paid.FirstOrDefault(p => p == item);
                         if (line != null)
                         {
                             row.TicketNumber = line.Head.TicketNumber;
@@ -754,10 +754,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var yards = context.Yards.ToDictionary(y => y.Id);
                 var customerIds = checks.Select(c => c.Cashier.PayToId).Distinct().ToList();
                 var customers = context.Customers.Where(c => customerIds.Contains(c.Id)).ToDictionary(c => c.Id);
+                var cashierIds = checks.Select(c => c.Cashier.Id).ToList();
+                var tickets = context.AccountPayableLineItems.Where(a => a.CashierId.HasValue && cashierIds.Contains(a.CashierId.Value)).Select(a => new { CashierId = a.CashierId.Value, a.TicketHead.TicketNumber }).ToList()
+                    .GroupBy(a => a.CashierId).ToDictionary(g => g.Key, g => g.Min(a => a.TicketNumber));
                 var rows = checks.OrderBy(c => c.Check.CheckNumber).Select(c =>
                 {
                     var row = ReportRow<ClearedUnClearedPaymentsInformation>(c.Check);
-                    var ticket = context.AccountPayableLineItems.Where(a => a.CashierId == c.Cashier.Id).Select(a => a.TicketHead.TicketNumber).FirstOrDefault();
+                    long ticket;
+                    tickets.TryGetValue(c.Cashier.Id, out ticket);
                     row.PaidDate = c.Cashier.PaidDate;
                     row.CheckAccountName = c.Account.Name;
                     row.YardId = c.Cashier.YardId;
@@ -1286,7 +1290,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     response.ReportData.Add(row);
                 }
                 response.DateRange.Add(new ReportExtendedDateInfo { StartDate = filter.Start, EndDate = filter.End });
-                response.Parameters = filter.Parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList();
+                response.Parameters = filter.NamedValues;
                 return response;
             });
         }
@@ -1439,15 +1443,17 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var start = filter.Start;
                 var end = filter.End;
                 var invoices = context.InvoiceHeads.Where(i => i.InvoiceDate >= start && i.InvoiceDate <= end).ToList().Where(i => ReportFilter.In(filter.Yards, i.YardId) && ReportFilter.In(filter.Customers, i.CustomerId)).ToList();
+                var invoiceIds = invoices.Select(i => i.Id).ToList();
+                var shipments = context.ShipmentHeads.Where(s => s.InvoiceHeadId.HasValue && invoiceIds.Contains(s.InvoiceHeadId.Value)).ToList();
+                var shipmentIds = shipments.Select(s => s.Id).ToList();
+                var items = context.ShipmentItems.Where(i => shipmentIds.Contains(i.ShipmentHeadId)).ToList().ToLookup(i => i.ShipmentHeadId);
                 var rows = new List<InvoiceSummaryReportInformation>();
                 foreach (var invoice in invoices)
                 {
-                    var invoiceId = invoice.Id;
-                    foreach (var shipment in context.ShipmentHeads.Where(s => s.InvoiceHeadId == invoiceId).ToList())
+                    foreach (var shipment in shipments.Where(s => s.InvoiceHeadId == invoice.Id))
                     {
                         var values = ReportShipmentValuesOf(context, shipment);
-                        var shipmentId = shipment.Id;
-                        foreach (var item in context.ShipmentItems.Where(i => i.ShipmentHeadId == shipmentId).ToList())
+                        foreach (var item in items[shipment.Id])
                         {
                             var row = ReportSet(ReportRow<InvoiceSummaryReportInformation>(shipment), values);
                             row.InvoiceId = invoice.Id;
@@ -1731,8 +1737,22 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
             public List<Guid> Ids(params ReportParameterControlTypes[] types)
             {
-                return Of(types).SelectMany(p => new[] { p.GuidValue }.Concat((p.ReportParameterOptions ?? new List<ReportParameterOptionInformation>()).Select(o => o.GuidValue)))
+                return IdsOf(Of(types));
+            }
+
+            /// <summary>The ids chosen in any parameter, for the reports printed for the rows the caller picked.</summary>
+            public List<Guid> ChosenIds { get { return IdsOf(_parameters); } }
+
+            private static List<Guid> IdsOf(IEnumerable<ReportParameterInformation> parameters)
+            {
+                return parameters.SelectMany(p => new[] { p.GuidValue }.Concat((p.ReportParameterOptions ?? new List<ReportParameterOptionInformation>()).Select(o => o.GuidValue)))
                     .Where(g => g != Guid.Empty).Distinct().ToList();
+            }
+
+            /// <summary>The parameters by name with their values, as the printed forms are given them.</summary>
+            public List<KeyValuePair<string, object>> NamedValues
+            {
+                get { return _parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList(); }
             }
 
             public List<Guid> Yards { get { return Ids(ReportParameterControlTypes.PickYard, ReportParameterControlTypes.PickSingleYard, ReportParameterControlTypes.CurrentYard, ReportParameterControlTypes.Yard, ReportParameterControlTypes.YardId, ReportParameterControlTypes.YardList, ReportParameterControlTypes.YardSelector, ReportParameterControlTypes.YardCheckbox); } }
@@ -1855,6 +1875,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static string ReportPersonNameOf(User user)
         {
             return user == null ? string.Empty : ((user.FirstName ?? string.Empty) + " " + (user.LastName ?? string.Empty)).Trim();
+        }
+
+        private static string ReportPersonNameOf(Driver driver)
+        {
+            return driver == null ? string.Empty : ((driver.FirstName ?? string.Empty) + " " + (driver.LastName ?? string.Empty)).Trim();
         }
 
         private static ReportInformation<T> ReportInformationOf<T>(IEnumerable<T> rows, List<ReportParameterInformation> parameters)
@@ -2036,7 +2061,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             if (byTicketIdList)
             {
-                var ids = filter.Parameters.SelectMany(p => new[] { p.GuidValue }.Concat(p.ReportParameterOptions.Select(o => o.GuidValue))).Where(g => g != Guid.Empty).ToList();
+                var ids = filter.ChosenIds;
                 return ReportTicketLinesOf(context, new ReportFilter(null), context.TicketItems.Where(i => ids.Contains(i.TicketHeadId)));
             }
             return ReportTicketLinesOf(context, filter, ParameterDateFilter.Closed_Date).Where(l => l.Head.DateClosed.HasValue && l.Head.TicketStatus != (int)TicketHeaderStatus.Void).ToList();
