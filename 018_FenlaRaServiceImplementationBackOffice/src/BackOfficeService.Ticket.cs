@@ -1060,7 +1060,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static decimal TicketBalanceDue(FenlaRaEntities context, Guid ticketId)
         {
             var lines = context.AccountPayableLineItems.Where(a => a.TicketHeadId == ticketId && a.VoidDate == null).ToList();
-            if (lines.Count == 0) return TicketTotal(context, ticketId);
+            if (lines.Count == 0) return ApTicketTotal(context, ticketId).Item1;
             return lines.Sum(a => a.AmountDue - a.PaidAmount);
         }
 

@@ -59,6 +59,9 @@ namespace FenlaRa.Tests
 
                 var list = BackOffice.Call(s => s.GetTicketListByCustomer(new GetTicketListByCustomerRequest { CustomerId = CustomerId, StartDate = DateTime.Today, EndDate = DateTime.Today }));
                 Assert.Equal(3172.5m, list.Tickets.Single().TicketTotal);
+                // Before any payable is made, the ticket owes its lines with their taxes, as its payables will.
+                BackOffice.Add(new TicketItemTax { Id = Guid.NewGuid(), TicketItemId = read.Ticket.LineItems.Single(l => l.Commodity.Id == Copper).Id, TaxAmount = 27.5m, DateApplied = DateTime.Today });
+                Assert.Equal(3200m, BackOffice.Call(s => s.GetTicketPayListByCustomer(new GetTicketPayListByCustomerRequest { CustomerId = CustomerId })).TicketIdList.Single().Amount);
                 // The next ticket of the yard takes the next number.
                 Assert.Equal(2, BackOffice.Call(s => s.GetNextNumber(new GetNextNumberRequest { NumberType = NextNumberType.Ticket, YardId = YardId })).NextNumber);
             }
