@@ -1,26 +1,20 @@
 using System;
 using System.Collections.Generic;
-using CODE.Framework.Wpf.Mvvm;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 {
     /// <summary>
-    /// Screen model of the trip plan details: the trips shown and the one selected. The first
-    /// commit holds no view for it.
+    /// Screen model of the trip plan details: the trip planning screen for the trips given by id,
+    /// with the one given selected.
     /// </summary>
-    public class TripPlanDetailsViewModel : ViewModel
+    public class TripPlanDetailsViewModel : TripPlanViewModel
     {
-        public TripPlanDetailsViewModel(List<Guid> trips, Guid selectedId)
+        public TripPlanDetailsViewModel(List<Guid> trips, Guid selectedId) : base(false, trips ?? new List<Guid>(), selectedId)
         {
-            TripIds = trips ?? new List<Guid>();
-            SelectedId = selectedId;
         }
 
         public TripPlanDetailsViewModel(Guid id) : this(new List<Guid> { id }, id)
         {
         }
-
-        public List<Guid> TripIds { get; }
-        public Guid SelectedId { get; }
     }
 }
