@@ -12,7 +12,7 @@ using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 namespace FenlaRa.Client.BackOffice.Wpf
 {
     /// <summary>
-    /// Opens the home shell, then the sign-in over it.
+    /// Opens the home shell, the update screen (which registers the workstation), then the sign-in over it.
     /// </summary>
     public partial class App : Application
     {
@@ -23,6 +23,7 @@ namespace FenlaRa.Client.BackOffice.Wpf
             if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FenlaRa.db")))
                 FenlaRaEntities.CreateDatabase();
             Controller.Action("Home", "Start");
+            Controller.Action("Update", "Update");
             Controller.Action("User", "Login");
         }
 
