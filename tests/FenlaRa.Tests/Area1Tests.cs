@@ -218,7 +218,7 @@ namespace FenlaRa.Tests
             {
                 var request = new SaveYardWithOptionsRequest
                 {
-                    Yard = new YardInformation { Name = "North Yard", City = "Dayton", State = "OH" },
+                    Yard = new YardInformation { Name = "North Yard", City = "Dayton", State = "OH", Headquarters = true, CustomerNumberPrefix = "E-" },
                     GeneralOptions = new GeneralOptionsInformation { InventoryUpdate = true, JpeggerLocationCode = "N1", LoyaltyTier = 2 },
                     PaymentOptions = new PaymentOptionsInformation { AllowCashPay = true },
                     SalesTax = new List<SalesTaxInformation> { new SalesTaxInformation { TaxName = "State", TaxPercent = 5.75m, CollectTax = true } }
@@ -230,6 +230,8 @@ namespace FenlaRa.Tests
 
                 var read = BackOffice.Call(s => s.GetYardWithOptions(new GetYardWithOptionsRequest { Id = id }));
                 Assert.Equal("Dayton", read.Yard.City);
+                Assert.True(read.Yard.Headquarters);
+                Assert.Equal("E-", read.Yard.CustomerNumberPrefix);
                 Assert.True(read.GeneralOptions.InventoryUpdate);
                 Assert.True(read.PaymentOptions.AllowCashPay);
                 Assert.Equal(5.75m, Assert.Single(read.SalesTax).TaxPercent);

@@ -77,5 +77,35 @@ namespace FenlaRa.Service.Contracts.BackOffice.Information.Yard
 
         [DataMember(IsRequired = true)]
         public string Zip { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string Country { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string Phone { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string Fax { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string Division { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string CompanyIdentifier { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public Guid? CompanyTypeUdlvId { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string CustomerNumberPrefix { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string FederalTaxIdNumber { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public bool Headquarters { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public bool IsDisabled { get; set; }
     }
 }
