@@ -21,5 +21,26 @@ namespace FenlaRa.Service.Contracts.BackOffice
 
         [DataMember(IsRequired = true)]
         public string Caption { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string ControllerName { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string ViewName { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public string IconBrushResource { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public Guid UserMenuItemAndUserXLinkId { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public int AccessCount { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public DateTime LastAccess { get; set; }
+
+        [DataMember(IsRequired = true)]
+        public int PositionInList { get; set; }
     }
 }

@@ -46,10 +46,20 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                // The items of the positions the user holds.
+                // The items of the positions the user holds, with the user's access row of each (an item without one
+                // has no chosen position: 999, as the client's bottom).
                 var positionIds = ShortcutUserPositionIds(context, request.UserId);
+                var links = context.UserMenuItemAndUserXLinks.Where(l => l.UserId == request.UserId).ToList();
                 var items = context.UserMenuItems.Where(i => !i.IsDisabled && i.UserMenuItemAndPositionXLinks.Any(l => positionIds.Contains(l.PositionId)))
-                    .OrderBy(i => i.Caption).Select(i => new UserMenuQuickInformation { Name = i.Name, UserMenuItemId = i.Id, Caption = i.Caption }).ToList();
+                    .OrderBy(i => i.Caption).ToList().Select(i =>
+                    {
+                        var link = links.FirstOrDefault(l => l.UserMenuItemId == i.Id) ?? new UserMenuItemAndUserXLink { PositionInList = 999 };
+                        return new UserMenuQuickInformation
+                        {
+                            Name = i.Name, UserMenuItemId = i.Id, Caption = i.Caption, ControllerName = i.ControllerName, ViewName = i.ViewName, IconBrushResource = i.IconBrushResource,
+                            UserMenuItemAndUserXLinkId = link.Id, AccessCount = link.AccessCount, LastAccess = link.LastAccess ?? DateTime.MinValue, PositionInList = link.PositionInList
+                        };
+                    }).ToList();
                 return new GetUserMenuItemsQuickInformationResponse { Success = true, UserMenuItems = items };
             });
         }

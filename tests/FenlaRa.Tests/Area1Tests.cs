@@ -185,7 +185,7 @@ namespace FenlaRa.Tests
             {
                 var clerk = NewUser("clerk");
                 var desk = new Position { Id = Guid.NewGuid(), Name = "Desk" };
-                var tickets = new UserMenuItem { Id = Guid.NewGuid(), Name = "tickets", Caption = "Tickets" };
+                var tickets = new UserMenuItem { Id = Guid.NewGuid(), Name = "tickets", Caption = "Tickets", ControllerName = "Ticket", ViewName = "List" };
                 var reports = new UserMenuItem { Id = Guid.NewGuid(), Name = "reports", Caption = "Reports" };
                 BackOffice.Add(clerk, desk, tickets, reports, new UserPositionYardXLink { Id = Guid.NewGuid(), UserId = clerk.Id, PostionId = desk.Id, YardId = Guid.NewGuid() });
 
@@ -204,6 +204,9 @@ namespace FenlaRa.Tests
                     }));
                 using (var context = new FenlaRaEntities())
                     Assert.Equal(2, context.UserMenuItemAndUserXLinks.Single().AccessCount);
+                var shown = Assert.Single(BackOffice.Call(s => s.GetUserMenuList(new GetUserMenuItemsQuickInformationRequest { UserId = clerk.Id })).UserMenuItems);
+                Assert.Equal("Ticket", shown.ControllerName);
+                Assert.Equal(2, shown.AccessCount);
 
                 var link = BackOffice.Call(s => s.GetUserMenuItemPositionXLinkList(new GetUserMenuItemPositionXLinkListRequest())).UserMenuPositionXLinkItems.Single();
                 BackOffice.Call(s => s.SaveUserMenuItemPositionXLinkList(new SaveUserMenuItemPositionXLinkListRequest { DeletedXLinkItems = new List<UserMenuItemPositionXLinkInformation> { link } }));
