@@ -324,8 +324,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UserMenu
         }
 
         /// <summary>
-        /// Sends the whole link list, covering every position and not just the selected one. The
-        /// response is ignored, and isBusy marks the view busy while the call runs.
+        /// Sends the whole link list, covering every position and not just the selected one, and the
+        /// links removed from it. The response is ignored, and isBusy marks the view busy while the
+        /// call runs.
         /// </summary>
         private void Save()
         {
@@ -333,7 +334,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UserMenu
                 () =>
                 {
                     // The request carries the same list instance that the handlers keep editing.
-                    return SaveUserMenuItemPositionXLinkList(new SaveUserMenuItemPositionXLinkListRequest { UserMenuPositionXLinkItems = UserMenuItemPositionXLinks });
+                    return SaveUserMenuItemPositionXLinkList(new SaveUserMenuItemPositionXLinkListRequest { UserMenuPositionXLinkItems = UserMenuItemPositionXLinks, DeletedXLinkItems = _deletedUserMenuItemPositionXLinks });
                 },
                 response =>
                 { }, isBusy: this);
@@ -352,11 +353,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UserMenu
             if (info != null)
             {
                 UserMenuItemPositionXLinks.Remove(info);
+                _deletedUserMenuItemPositionXLinks.Add(info);
             }
         }
 
         #endregion Non Public Methods
 
         private PositionButton _selectedPosition;
+
+        private readonly List<UserMenuItemPositionXLinkInformation> _deletedUserMenuItemPositionXLinks = new List<UserMenuItemPositionXLinkInformation>();
     }
 }
