@@ -185,7 +185,7 @@ namespace FenlaRa.Tests
             {
                 var clerk = NewUser("clerk");
                 var desk = new Position { Id = Guid.NewGuid(), Name = "Desk" };
-                var tickets = new UserMenuItem { Id = Guid.NewGuid(), Name = "tickets", Caption = "Tickets" };
+                var tickets = new UserMenuItem { Id = Guid.NewGuid(), Name = "tickets", Caption = "Tickets", ControllerName = "Ticket", ViewName = "List" };
                 var reports = new UserMenuItem { Id = Guid.NewGuid(), Name = "reports", Caption = "Reports" };
                 BackOffice.Add(clerk, desk, tickets, reports, new UserPositionYardXLink { Id = Guid.NewGuid(), UserId = clerk.Id, PostionId = desk.Id, YardId = Guid.NewGuid() });
 
@@ -204,6 +204,9 @@ namespace FenlaRa.Tests
                     }));
                 using (var context = new FenlaRaEntities())
                     Assert.Equal(2, context.UserMenuItemAndUserXLinks.Single().AccessCount);
+                var shown = Assert.Single(BackOffice.Call(s => s.GetUserMenuList(new GetUserMenuItemsQuickInformationRequest { UserId = clerk.Id })).UserMenuItems);
+                Assert.Equal("Ticket", shown.ControllerName);
+                Assert.Equal(2, shown.AccessCount);
 
                 var link = BackOffice.Call(s => s.GetUserMenuItemPositionXLinkList(new GetUserMenuItemPositionXLinkListRequest())).UserMenuPositionXLinkItems.Single();
                 BackOffice.Call(s => s.SaveUserMenuItemPositionXLinkList(new SaveUserMenuItemPositionXLinkListRequest { DeletedXLinkItems = new List<UserMenuItemPositionXLinkInformation> { link } }));
@@ -218,7 +221,7 @@ namespace FenlaRa.Tests
             {
                 var request = new SaveYardWithOptionsRequest
                 {
-                    Yard = new YardInformation { Name = "North Yard", City = "Dayton", State = "OH" },
+                    Yard = new YardInformation { Name = "North Yard", City = "Dayton", State = "OH", Headquarters = true, CustomerNumberPrefix = "E-" },
                     GeneralOptions = new GeneralOptionsInformation { InventoryUpdate = true, JpeggerLocationCode = "N1", LoyaltyTier = 2 },
                     PaymentOptions = new PaymentOptionsInformation { AllowCashPay = true },
                     SalesTax = new List<SalesTaxInformation> { new SalesTaxInformation { TaxName = "State", TaxPercent = 5.75m, CollectTax = true } }
@@ -230,6 +233,8 @@ namespace FenlaRa.Tests
 
                 var read = BackOffice.Call(s => s.GetYardWithOptions(new GetYardWithOptionsRequest { Id = id }));
                 Assert.Equal("Dayton", read.Yard.City);
+                Assert.True(read.Yard.Headquarters);
+                Assert.Equal("E-", read.Yard.CustomerNumberPrefix);
                 Assert.True(read.GeneralOptions.InventoryUpdate);
                 Assert.True(read.PaymentOptions.AllowCashPay);
                 Assert.Equal(5.75m, Assert.Single(read.SalesTax).TaxPercent);
