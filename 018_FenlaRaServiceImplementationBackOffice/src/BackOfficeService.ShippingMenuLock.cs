@@ -48,6 +48,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var shipment = context.ShipmentHeads.FirstOrDefault(s => s.Id == request.ShipmentId);
                 if (shipment == null) return new LockShipmentResponse { ShipmentLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Shipment not found" };
+                var heldBy = ShippingLockHeldBy(context, shipment.ShipmentLockedByUserId, shipment.ShipmentLockedOn, shipment.ShipmentLockedWorkstation, request, "Shipment " + shipment.ShipmentNumber);
+                if (heldBy != null) return new LockShipmentResponse { ShipmentLockEnum = ItemLockEnum.ItemIsLocked, FailureInformation = heldBy };
                 ShippingLockWrite(context, new[] { shipment }, ShippingLockShipmentColumns, request);
                 return new LockShipmentResponse { ShipmentLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
             });
@@ -127,6 +129,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var transfer = context.TransferSentHeads.FirstOrDefault(t => t.Id == request.TransferSentId);
                 if (transfer == null) return new LockTransferSentResponse { TransferSentLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Transfer not found" };
+                var heldBy = ShippingLockHeldBy(context, transfer.LockedByUserId, transfer.LockedOn, transfer.LockedWorkstation, request, "Transfer " + transfer.TransferNumber);
+                if (heldBy != null) return new LockTransferSentResponse { TransferSentLockEnum = ItemLockEnum.ItemIsLocked, FailureInformation = heldBy };
                 ShippingLockWrite(context, new[] { transfer }, ShippingLockTransferSentColumns, request);
                 return new LockTransferSentResponse { TransferSentLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
             });
@@ -206,6 +210,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var booking = context.Bookings.FirstOrDefault(b => b.Id == request.BookingId);
                 if (booking == null) return new LockBookingResponse { BookingLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Booking not found" };
+                var heldBy = ShippingLockHeldBy(context, booking.LockedByUserId, booking.LockedOn, booking.LockedWorkstation, request, "Booking " + booking.BookingNumber);
+                if (heldBy != null) return new LockBookingResponse { BookingLockEnum = ItemLockEnum.ItemIsLocked, FailureInformation = heldBy };
                 ShippingLockWrite(context, new[] { booking }, ShippingLockBookingColumns, request);
                 return new LockBookingResponse { BookingLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
             });
@@ -285,6 +291,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var packList = context.PackListHeads.FirstOrDefault(p => p.Id == request.PackListId);
                 if (packList == null) return new LockPackListResponse { PackListLockEnum = ItemLockEnum.ItemDoesNotExist, FailureInformation = "Pack list not found" };
+                var heldBy = ShippingLockHeldBy(context, packList.LockedByUserId, packList.LockedOn, packList.LockedWorkstation, request, "Pack list " + packList.PackListNumber);
+                if (heldBy != null) return new LockPackListResponse { PackListLockEnum = ItemLockEnum.ItemIsLocked, FailureInformation = heldBy };
                 ShippingLockWrite(context, new[] { packList }, ShippingLockPackListColumns, request);
                 return new LockPackListResponse { PackListLockEnum = ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation, Success = true };
             });
@@ -415,6 +423,17 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     ? ItemLockEnum.ItemIsLockedByCurrentUserOnSameWorkstation
                     : ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation;
             return ItemLockEnum.ItemIsLocked;
+        }
+
+        /// <summary>
+        /// Who holds a shipping record's lock ("what is locked by user on workstation ...") when another user or another
+        /// workstation holds it, as the ticket and dispatch locks refuse; null when the caller may take it.
+        /// </summary>
+        private static string ShippingLockHeldBy(FenlaRaEntities context, Guid? lockedBy, DateTime? lockedOn, string workstation, BaseRequest request, string what)
+        {
+            var state = ShippingLockStateOf(lockedBy, lockedOn, workstation, request, 4);
+            if (state != ItemLockEnum.ItemIsLocked && state != ItemLockEnum.ItemIsLockedByCurrentUserOnDifferentWorkstation) return null;
+            return what + " is locked by " + ShippingLockUserName(context, lockedBy) + " on workstation " + workstation;
         }
 
         private static string ShippingLockUserName(FenlaRaEntities context, Guid? userId)

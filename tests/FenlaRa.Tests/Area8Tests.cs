@@ -358,6 +358,7 @@ namespace FenlaRa.Tests
                 var shipment = NewShipment(contract, 10000);
                 BackOffice.Call(s => s.SaveShipment(new SaveShipmentRequest { Shipment = shipment }));
                 Assert.True(BackOffice.Call(s => s.LockShipment(new LockShipmentRequest { ShipmentId = shipment.Id, UserId = ann, Workstation = "SCALE1" })).Success);
+                Assert.Equal("Shipment 1 is locked by ann on workstation SCALE1", BackOffice.Call(s => s.LockShipment(new LockShipmentRequest { ShipmentId = shipment.Id, UserId = bob, Workstation = "OFFICE" })).FailureInformation);
 
                 var check = BackOffice.Call(s => s.CheckShipmentLock(new CheckShipmentLockRequest { ShipmentId = shipment.Id, UserId = bob, Workstation = "OFFICE" }));
                 Assert.Equal(ItemLockEnum.ItemIsLocked, check.ShipmentLockEnum);
