@@ -116,7 +116,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return agreements.OrderBy(a => a.DispatchAgreementNumber).ToList().Select(a => new DispatchAgreementListInformation
             {
                 Id = a.Id, BeginDate = a.BeginDate, CustomerAddressId = a.CustomerAddressId ?? Guid.Empty,
-                CustomerAddress = DispatchAddressLine(a.CustomerAddress)
+                CustomerAddress = DispatchAddressLine(a.CustomerAddress), CustomerId = a.CustomerId, Customer = a.Customer == null ? string.Empty : DispatchCustomerName(a.Customer),
+                CommodityId = a.CommodityId, Commodity = a.Commodity == null ? string.Empty : a.Commodity.PrintDescription, ExpectedDaysBetweenSwaps = a.ExpectedDaysBetweenSwaps,
+                ContainerTypeId = a.ContainerTypeId, ContainerType = a.DispatchContainerType == null ? string.Empty : a.DispatchContainerType.Type, ContainerCount = a.ContainerCount,
+                EndDate = a.EndDate, PriorityType = a.PriorityType, IsDisabled = a.IsDisabled, DispatchAgreementNumber = a.DispatchAgreementNumber, WorkOrderNotes = a.WorkOrderNotes,
+                OriginatingYardId = a.OriginatingYardId
             }).ToList();
         }
     }

@@ -178,7 +178,9 @@ namespace FenlaRa.Tests
                 var read = Call(s => s.GetDispatchAgreement(new GetDispatchAgreementRequest { DispatchAgreementId = agreement.Id })).DispatchAgreement;
                 Assert.Equal(1, read.DispatchAgreementNumber);
                 Assert.Equal(PriorityType.B, read.PriorityType);
-                Assert.Equal("1 Main St, Flint", Call(s => s.GetDispatchAgreementList(new GetDispatchAgreementListRequest { CustomerId = CustomerId })).DispatchAgreements.Single().CustomerAddress);
+                var listed = Call(s => s.GetDispatchAgreementList(new GetDispatchAgreementListRequest { CustomerId = CustomerId })).DispatchAgreements.Single();
+                Assert.Equal("1 Main St, Flint", listed.CustomerAddress);
+                Assert.Equal(new object[] { "Acme Demolition", 1L, (int)PriorityType.B, agreement.EndDate }, new object[] { listed.Customer, listed.DispatchAgreementNumber, listed.PriorityType, listed.EndDate });
                 agreement.EndDate = DateTime.Today.AddDays(-1);
                 Assert.Equal("The agreement ends before it begins", Call(s => s.SaveDispatchAgreement(new SaveDispatchAgreementRequest { DispatchAgreement = agreement })).FailureInformation);
 
