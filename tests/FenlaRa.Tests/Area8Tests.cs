@@ -84,6 +84,21 @@ namespace FenlaRa.Tests
         }
 
         [Fact]
+        public void ShipmentListAnswersOnlyThePageAskedFor()
+        {
+            using (new TestDatabase())
+            {
+                AddBasics();
+                var contract = NewContract(NewItem(Steel, 0.10m));
+                BackOffice.Call(s => s.SaveContract(new SaveContractRequest { Contract = contract }));
+                for (var i = 0; i < 3; i++) BackOffice.Call(s => s.SaveShipment(new SaveShipmentRequest { Shipment = NewShipment(contract, 1000) }));
+                var second = BackOffice.Call(s => s.GetShipmentExtendedList(new GetShipmentExtendedListRequest { Page = 2, Take = 2 }));
+                Assert.Equal(new long[] { 1 }, second.CustomShipmentInfo.Select(s => s.ShipmentNumber));
+                Assert.Equal(2, second.TotalPages);
+            }
+        }
+
+        [Fact]
         public void InvoiceOnMillWeightsPreviewsAndVoidingReleasesItsShipments()
         {
             using (new TestDatabase())
