@@ -79,6 +79,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
         public string FilterByDisplay => TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.LblFilterBy).Text;
 
+        public bool IncludeFinished { get; set; }
+
+        public bool IncludeVoided { get; set; }
+
         public ObservableCollection<BookingListDataViewModel> BookingCollection
         {
             get => _bookingCollection;
@@ -196,7 +200,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void ShowAllMethod()
         {
             AsyncWorker.Execute(
-                () => GetBookingList(new GetBookingListRequest { Yards = SelectedYardCollection.Select(yd => yd.Id).ToList() }),
+                () => GetBookingList(new GetBookingListRequest { IncludeFinished = IncludeFinished, IncludeVoided = IncludeVoided, Yards = SelectedYardCollection.Select(yd => yd.Id).ToList() }),
                 response =>
                 {
                     if (response.Success)
@@ -247,7 +251,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }
 
             AsyncWorker.Execute(
-                () => SearchBooking(new SearchBookingRequest { SearchText = SearchString, Yards = SelectedYardCollection.Select(yd => yd.Id).ToList() }),
+                () => SearchBooking(new SearchBookingRequest { IncludeFinished = IncludeFinished, IncludeVoided = IncludeVoided, SearchText = SearchString, Yards = SelectedYardCollection.Select(yd => yd.Id).ToList() }),
                 response =>
                 {
                     if (response.Success)

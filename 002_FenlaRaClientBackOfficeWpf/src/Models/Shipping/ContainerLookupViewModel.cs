@@ -78,6 +78,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         }
 
         public bool IncludeOffSite { get; set; }
+        public bool IncludeVoided { get; set; }
         public string IncludeOffSiteDisplay
         {
             get { return TextOptions.TextList.First(t => (int)t.BindingCodeEnum == 580).Text + "?"; }
@@ -216,7 +217,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             // The yard ids are read when the request is built. An empty selection sends an empty
             // list, and the service decides what that returns.
-            AsyncWorker.Execute(() => GetContainerList(new GetContainerListRequest(){Yards = SelectedYardCollection.Select(yd=>yd.Id).ToList(),IncludeOffSite = this.IncludeOffSite}), response =>
+            AsyncWorker.Execute(() => GetContainerList(new GetContainerListRequest(){Yards = SelectedYardCollection.Select(yd=>yd.Id).ToList(),IncludeOffSite = this.IncludeOffSite,IncludeVoided = this.IncludeVoided}), response =>
             {
                 if (response.Success)
                 {
@@ -274,7 +275,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }
             // If every word was a single letter, SearchString is now empty but the request is
             // still sent with that empty text.
-            AsyncWorker.Execute(() => SearchContainer(new SearchContainerRequest(){SearchText = this.SearchString,Yards = SelectedYardCollection.Select(yd=>yd.Id).ToList(),IncludeOffSite = this.IncludeOffSite}), response =>
+            AsyncWorker.Execute(() => SearchContainer(new SearchContainerRequest(){SearchText = this.SearchString,Yards = SelectedYardCollection.Select(yd=>yd.Id).ToList(),IncludeOffSite = this.IncludeOffSite,IncludeVoided = this.IncludeVoided}), response =>
             {
                 if (response.Success)
                 {
