@@ -84,6 +84,21 @@ namespace FenlaRa.Tests
         }
 
         [Fact]
+        public void ShipmentListAnswersOnlyThePageAskedFor()
+        {
+            using (new TestDatabase())
+            {
+                AddBasics();
+                var contract = NewContract(NewItem(Steel, 0.10m));
+                BackOffice.Call(s => s.SaveContract(new SaveContractRequest { Contract = contract }));
+                for (var i = 0; i < 3; i++) BackOffice.Call(s => s.SaveShipment(new SaveShipmentRequest { Shipment = NewShipment(contract, 1000) }));
+                var second = BackOffice.Call(s => s.GetShipmentExtendedList(new GetShipmentExtendedListRequest { Page = 2, Take = 2 }));
+                Assert.Equal(new long[] { 1 }, second.CustomShipmentInfo.Select(s => s.ShipmentNumber));
+                Assert.Equal(2, second.TotalPages);
+            }
+        }
+
+        [Fact]
         public void InvoiceOnMillWeightsPreviewsAndVoidingReleasesItsShipments()
         {
             using (new TestDatabase())
@@ -358,6 +373,7 @@ namespace FenlaRa.Tests
                 var shipment = NewShipment(contract, 10000);
                 BackOffice.Call(s => s.SaveShipment(new SaveShipmentRequest { Shipment = shipment }));
                 Assert.True(BackOffice.Call(s => s.LockShipment(new LockShipmentRequest { ShipmentId = shipment.Id, UserId = ann, Workstation = "SCALE1" })).Success);
+                Assert.Equal("Shipment 1 is locked by ann on workstation SCALE1", BackOffice.Call(s => s.LockShipment(new LockShipmentRequest { ShipmentId = shipment.Id, UserId = bob, Workstation = "OFFICE" })).FailureInformation);
 
                 var check = BackOffice.Call(s => s.CheckShipmentLock(new CheckShipmentLockRequest { ShipmentId = shipment.Id, UserId = bob, Workstation = "OFFICE" }));
                 Assert.Equal(ItemLockEnum.ItemIsLocked, check.ShipmentLockEnum);
