@@ -973,7 +973,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var prefix = yardId == null ? null : context.Yards.Where(y => y.Id == yardId).Select(y => y.CustomerNumberPrefix).FirstOrDefault();
             prefix = prefix ?? string.Empty;
             long highest = 0;
-            foreach (var number in context.Customers.Where(c => c.CustomerNumber.StartsWith(prefix)).Select(c => c.CustomerNumber).ToList())
+            var customers = prefix.Length == 0 ? context.Customers.Where(c => c.CustomerNumber != null) : context.Customers.Where(c => c.CustomerNumber.StartsWith(prefix));
+            foreach (var number in customers.Select(c => c.CustomerNumber).ToList())
             {
                 long value;
                 if (long.TryParse(number.Substring(prefix.Length), out value) && value > highest) highest = value;

@@ -129,7 +129,7 @@ namespace FenlaRa.Tests
             }
         }
 
-        // A new customer gets the next number of its yard's prefix and is its own pay-to; a second save replaces its addresses;
+        // A new customer gets the next number of its yard's prefix (of all numbers without a prefix) and is its own pay-to; a second save replaces its addresses;
         // a customer with tickets is not deleted but can be marked deleted.
         [Fact]
         public void CustomerSaveNumbersReplacesAddressesAndDeleteKeepsCustomersWithTickets()
@@ -137,7 +137,8 @@ namespace FenlaRa.Tests
             using (new TestDatabase())
             {
                 var yardId = Guid.NewGuid();
-                BackOffice.Add(new Yard { Id = yardId, Name = "North", CustomerNumberPrefix = "N", CreationDate = DateTime.Now }, Customer(Guid.NewGuid(), "Old", "One", "Z1", "N41"));
+                BackOffice.Add(new Yard { Id = yardId, Name = "North", CustomerNumberPrefix = "N", CreationDate = DateTime.Now }, Customer(Guid.NewGuid(), "Old", "One", "Z1", "N41"),
+                    Customer(Guid.NewGuid(), "Al", "Two", "Z2", "7"));
                 var request = new SaveCustomerRequest();
                 request.Customer.FirstName = "Cy";
                 request.Customer.LastName = "Ruiz";
@@ -150,6 +151,10 @@ namespace FenlaRa.Tests
                 Assert.Equal("N42", saved.Customer.CustomerNumber);
                 Assert.Equal(id, saved.Customer.PayToId);
                 Assert.Equal(2, saved.Addresses.Count);
+                var unprefixed = new SaveCustomerRequest();
+                unprefixed.Customer.LastName = "Lee";
+                Assert.True(BackOffice.Call(s => s.SaveCustomer(unprefixed)).Success);
+                Assert.Equal("8", BackOffice.Call(s => s.GetCustomer(new GetCustomerRequest { Id = unprefixed.Customer.Id })).Customer.CustomerNumber);
 
                 request.Customer.CustomerNumber = "N42";
                 request.Addresses.RemoveAt(1);
