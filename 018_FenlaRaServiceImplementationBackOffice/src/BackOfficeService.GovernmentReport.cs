@@ -135,7 +135,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (string.IsNullOrWhiteSpace(request.TemplateName)) return new CopyGovernmentReportTemplateResponse { FailureInformation = "The copy needs a name" };
                 if (context.GovernmentReportTemplates.Any(t => t.TemplateName == request.TemplateName)) return new CopyGovernmentReportTemplateResponse { FailureInformation = "A template named " + request.TemplateName + " exists" };
                 var copy = new GovernmentReportTemplate();
-                Mapper.Map(template, copy);
+                Mapper.Map(template, copy, new MappingOptions { ExcludedFields = { "GovernmentReportFieldItemReportTemplateXLinks", "GovernmentReportGenerationLogs", "GovernmentReportTemplateYardXLinks" } });
                 copy.Id = Guid.NewGuid();
                 copy.TemplateName = request.TemplateName;
                 copy.TransferDate = null;
@@ -143,14 +143,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var link in context.GovernmentReportFieldItemReportTemplateXLinks.AsNoTracking().Where(l => l.ReportTemplateId == template.Id).ToList())
                 {
                     var linkCopy = new GovernmentReportFieldItemReportTemplateXLink();
-                    Mapper.Map(link, linkCopy);
+                    Mapper.Map(link, linkCopy, new MappingOptions { ExcludedFields = { "GovernmentReportField", "GovernmentReportTemplate", "GovernmentReportTemplateFieldItemRequiredFields" } });
                     linkCopy.Id = Guid.NewGuid();
                     linkCopy.ReportTemplateId = copy.Id;
                     context.GovernmentReportFieldItemReportTemplateXLinks.Add(linkCopy);
                     foreach (var required in context.GovernmentReportTemplateFieldItemRequiredFields.AsNoTracking().Where(r => r.GovernmentReportFieldItemReportTemplateXLinkId == link.Id).ToList())
                     {
                         var requiredCopy = new GovernmentReportTemplateFieldItemRequiredField();
-                        Mapper.Map(required, requiredCopy);
+                        Mapper.Map(required, requiredCopy, new MappingOptions { ExcludedFields = { "GovernmentReportFieldItemReportTemplateXLink" } });
                         requiredCopy.Id = Guid.NewGuid();
                         requiredCopy.GovernmentReportFieldItemReportTemplateXLinkId = linkCopy.Id;
                         requiredCopy.DateCreated = DateTime.Now;

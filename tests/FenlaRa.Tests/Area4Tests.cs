@@ -360,7 +360,7 @@ namespace FenlaRa.Tests
         }
 
         // A template used for validation requires the customer's zip: an empty zip is invalid until the value is written; without the
-        // required field (removed) nothing is checked.
+        // required field (removed) nothing is checked. The template with its yard is copied.
         [Fact]
         public void GovernmentReportTemplateRequiredFieldValidatesTheCustomer()
         {
@@ -369,8 +369,10 @@ namespace FenlaRa.Tests
                 var customerId = Guid.NewGuid();
                 var templateId = Guid.NewGuid();
                 var linkId = Guid.NewGuid();
+                var yardId = Guid.NewGuid();
                 BackOffice.Add(Customer(customerId, "Jo", "Kent", "G1"), new GovernmentReportTemplate { Id = templateId, TemplateName = "State", IsUsedForValidation = true },
-                    new GovernmentReportFieldItemReportTemplateXLink { Id = linkId, ReportTemplateId = templateId, Header = "Zip" });
+                    new GovernmentReportFieldItemReportTemplateXLink { Id = linkId, ReportTemplateId = templateId, Header = "Zip" }, new Yard { Id = yardId, Name = "North", CreationDate = DateTime.Now },
+                    new GovernmentReportTemplateYardXLink { Id = Guid.NewGuid(), GovernmentReportTemplateId = templateId, YardId = yardId });
                 var required = new AddGovernmentReportTemplateFieldItemRequiredFieldRequest();
                 required.GovernmentReportTemplateFieldItemRequiredField.GovernmentReportFieldItemReportTemplateXLinkId = linkId;
                 required.GovernmentReportTemplateFieldItemRequiredField.GovernmentReportValidationType = (int)GovernmentReportValidationType.Customer;
@@ -399,6 +401,7 @@ namespace FenlaRa.Tests
                 Assert.Equal(fieldId, BackOffice.Call(s => s.GetGovernmentReportTemplateFieldItemRequiredFieldCollection(get)).GovernmentReportTemplateFieldItemRequiredFieldCollection.Single().Id);
                 Assert.True(BackOffice.Call(s => s.RemoveGovernmentReportTemplateFieldItemRequiredField(new RemoveGovernmentReportTemplateFieldItemRequiredFieldRequest { GovernmentReportTemplateFieldItemRequiredFieldId = fieldId })).Success);
                 Assert.Empty(BackOffice.Call(s => s.GetGovernmentReportValidationResults(validate)).ResultCollection);
+                Assert.True(BackOffice.Call(s => s.CopyGovernmentReportTemplate(new CopyGovernmentReportTemplateRequest { TemplateId = templateId, TemplateName = "State 2" })).Success);
             }
         }
 
