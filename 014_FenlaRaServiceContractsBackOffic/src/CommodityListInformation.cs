@@ -144,6 +144,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         public Guid YardId { get; set; }
 
         /// <summary>
+        /// The name of the commodity's yard, which the commodity lists show as its yard.
         /// Name and MenuText are required on the wire like every other member here, and both
         /// default to empty.
         /// </summary>

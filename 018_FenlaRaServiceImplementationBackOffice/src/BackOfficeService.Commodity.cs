@@ -505,7 +505,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 Id = c.Id,
                 Code = c.Code,
                 PrintDescription = c.PrintDescription,
-                Name = c.PrintDescription,
+                Name = CommodityRegionLookup(yards, c.YardId),
                 MenuText = c.MenuText,
                 ScalePrice = c.ScalePrice,
                 UnitOfMeasureId = c.ScaleUomId,

@@ -69,6 +69,7 @@ namespace FenlaRa.Tests
                 var listed = BackOffice.Call(s => s.GetCommodityList(new GetCommodityListRequest { YardList = new List<YardListInformation> { new YardListInformation { Id = YardId } } })).CommodityList.Single();
                 Assert.Equal("LB", listed.UnitOfMeasure);
                 Assert.Equal("North", listed.YardName);
+                Assert.Equal("North", listed.Name);
                 Assert.Equal(3.25m, BackOffice.Call(s => s.GetCommodity(new GetCommodityRequest { Id = copper.Id })).Commodity.PricingList.Single().TierPrice);
 
                 var twin = new CommodityInformation { Id = Guid.NewGuid(), YardId = YardId, Code = "cu1", PrintDescription = "Twin" };
