@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace FenlaRa.Service.Contracts.BackOffice
@@ -5,5 +6,10 @@ namespace FenlaRa.Service.Contracts.BackOffice
     [DataContract]
     public class YardInventoryListInformation
     {
+        [DataMember]
+        public Guid Id { get; set; }
+
+        [DataMember]
+        public string Name { get; set; }
     }
 }

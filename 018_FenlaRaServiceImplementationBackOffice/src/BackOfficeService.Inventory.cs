@@ -103,7 +103,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var yards = request.Yards ?? new List<Guid>();
                 var valid = context.Yards.Where(y => !y.IsDisabled && yards.Contains(y.Id)).ToList();
-                return new GetValidYardsForInventoryResponse { ValidYards = valid.Select(y => new YardInventoryListInformation()).ToList(), Success = true };
+                return new GetValidYardsForInventoryResponse { ValidYards = valid.Select(y => new YardInventoryListInformation { Id = y.Id, Name = y.Name }).ToList(), Success = true };
             });
         }
 

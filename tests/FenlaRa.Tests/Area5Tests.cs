@@ -278,7 +278,9 @@ namespace FenlaRa.Tests
                 AddBasics(lead);
                 Save(UserId, Adjustment(lead.Id, 100, 50, DateTime.Today.AddDays(-3)));
                 Save(UserId, Adjustment(lead.Id, -250, 0, DateTime.Today.AddDays(-2)));
-                Func<List<InventoryNegativesListInformation>> negatives = () => BackOffice.Call(s => s.GetInventoryNegatives(new GetInventoryNegativesRequest { BeginningDate = DateTime.Today.AddDays(-10), YardId = YardId })).InventoryNegativesList;
+                var yard = BackOffice.Call(s => s.GetValidYardsForInventory(new GetValidYardsForInventoryRequest { Yards = new List<Guid> { YardId } })).ValidYards.Single();
+                Assert.Equal("North", yard.Name);
+                Func<List<InventoryNegativesListInformation>> negatives = () => BackOffice.Call(s => s.GetInventoryNegatives(new GetInventoryNegativesRequest { BeginningDate = DateTime.Today.AddDays(-10), YardId = yard.Id })).InventoryNegativesList;
 
                 var negative = negatives().Single();
                 Assert.Equal(-150m, negative.LowestCumulativeLoose);
