@@ -129,7 +129,7 @@ namespace FenlaRa.Tests
             }
         }
 
-        // A new customer gets the next number of its yard's prefix and is its own pay-to; a second save replaces its addresses;
+        // A new customer gets the next number of its yard's prefix (of all numbers without a prefix) and is its own pay-to; a second save replaces its addresses;
         // a customer with tickets is not deleted but can be marked deleted.
         [Fact]
         public void CustomerSaveNumbersReplacesAddressesAndDeleteKeepsCustomersWithTickets()
@@ -137,7 +137,8 @@ namespace FenlaRa.Tests
             using (new TestDatabase())
             {
                 var yardId = Guid.NewGuid();
-                BackOffice.Add(new Yard { Id = yardId, Name = "North", CustomerNumberPrefix = "N", CreationDate = DateTime.Now }, Customer(Guid.NewGuid(), "Old", "One", "Z1", "N41"));
+                BackOffice.Add(new Yard { Id = yardId, Name = "North", CustomerNumberPrefix = "N", CreationDate = DateTime.Now }, Customer(Guid.NewGuid(), "Old", "One", "Z1", "N41"),
+                    Customer(Guid.NewGuid(), "Al", "Two", "Z2", "7"));
                 var request = new SaveCustomerRequest();
                 request.Customer.FirstName = "Cy";
                 request.Customer.LastName = "Ruiz";
@@ -150,6 +151,10 @@ namespace FenlaRa.Tests
                 Assert.Equal("N42", saved.Customer.CustomerNumber);
                 Assert.Equal(id, saved.Customer.PayToId);
                 Assert.Equal(2, saved.Addresses.Count);
+                var unprefixed = new SaveCustomerRequest();
+                unprefixed.Customer.LastName = "Lee";
+                Assert.True(BackOffice.Call(s => s.SaveCustomer(unprefixed)).Success);
+                Assert.Equal("8", BackOffice.Call(s => s.GetCustomer(new GetCustomerRequest { Id = unprefixed.Customer.Id })).Customer.CustomerNumber);
 
                 request.Customer.CustomerNumber = "N42";
                 request.Addresses.RemoveAt(1);
@@ -355,7 +360,7 @@ namespace FenlaRa.Tests
         }
 
         // A template used for validation requires the customer's zip: an empty zip is invalid until the value is written; without the
-        // required field (removed) nothing is checked.
+        // required field (removed) nothing is checked. The template with its yard is copied.
         [Fact]
         public void GovernmentReportTemplateRequiredFieldValidatesTheCustomer()
         {
@@ -364,8 +369,10 @@ namespace FenlaRa.Tests
                 var customerId = Guid.NewGuid();
                 var templateId = Guid.NewGuid();
                 var linkId = Guid.NewGuid();
+                var yardId = Guid.NewGuid();
                 BackOffice.Add(Customer(customerId, "Jo", "Kent", "G1"), new GovernmentReportTemplate { Id = templateId, TemplateName = "State", IsUsedForValidation = true },
-                    new GovernmentReportFieldItemReportTemplateXLink { Id = linkId, ReportTemplateId = templateId, Header = "Zip" });
+                    new GovernmentReportFieldItemReportTemplateXLink { Id = linkId, ReportTemplateId = templateId, Header = "Zip" }, new Yard { Id = yardId, Name = "North", CreationDate = DateTime.Now },
+                    new GovernmentReportTemplateYardXLink { Id = Guid.NewGuid(), GovernmentReportTemplateId = templateId, YardId = yardId });
                 var required = new AddGovernmentReportTemplateFieldItemRequiredFieldRequest();
                 required.GovernmentReportTemplateFieldItemRequiredField.GovernmentReportFieldItemReportTemplateXLinkId = linkId;
                 required.GovernmentReportTemplateFieldItemRequiredField.GovernmentReportValidationType = (int)GovernmentReportValidationType.Customer;
@@ -394,6 +401,7 @@ namespace FenlaRa.Tests
                 Assert.Equal(fieldId, BackOffice.Call(s => s.GetGovernmentReportTemplateFieldItemRequiredFieldCollection(get)).GovernmentReportTemplateFieldItemRequiredFieldCollection.Single().Id);
                 Assert.True(BackOffice.Call(s => s.RemoveGovernmentReportTemplateFieldItemRequiredField(new RemoveGovernmentReportTemplateFieldItemRequiredFieldRequest { GovernmentReportTemplateFieldItemRequiredFieldId = fieldId })).Success);
                 Assert.Empty(BackOffice.Call(s => s.GetGovernmentReportValidationResults(validate)).ResultCollection);
+                Assert.True(BackOffice.Call(s => s.CopyGovernmentReportTemplate(new CopyGovernmentReportTemplateRequest { TemplateId = templateId, TemplateName = "State 2" })).Success);
             }
         }
 

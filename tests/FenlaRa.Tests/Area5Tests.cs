@@ -69,6 +69,7 @@ namespace FenlaRa.Tests
                 var listed = BackOffice.Call(s => s.GetCommodityList(new GetCommodityListRequest { YardList = new List<YardListInformation> { new YardListInformation { Id = YardId } } })).CommodityList.Single();
                 Assert.Equal("LB", listed.UnitOfMeasure);
                 Assert.Equal("North", listed.YardName);
+                Assert.Equal("North", listed.Name);
                 Assert.Equal(3.25m, BackOffice.Call(s => s.GetCommodity(new GetCommodityRequest { Id = copper.Id })).Commodity.PricingList.Single().TierPrice);
 
                 var twin = new CommodityInformation { Id = Guid.NewGuid(), YardId = YardId, Code = "cu1", PrintDescription = "Twin" };
@@ -277,7 +278,9 @@ namespace FenlaRa.Tests
                 AddBasics(lead);
                 Save(UserId, Adjustment(lead.Id, 100, 50, DateTime.Today.AddDays(-3)));
                 Save(UserId, Adjustment(lead.Id, -250, 0, DateTime.Today.AddDays(-2)));
-                Func<List<InventoryNegativesListInformation>> negatives = () => BackOffice.Call(s => s.GetInventoryNegatives(new GetInventoryNegativesRequest { BeginningDate = DateTime.Today.AddDays(-10), YardId = YardId })).InventoryNegativesList;
+                var yard = BackOffice.Call(s => s.GetValidYardsForInventory(new GetValidYardsForInventoryRequest { Yards = new List<Guid> { YardId } })).ValidYards.Single();
+                Assert.Equal("North", yard.Name);
+                Func<List<InventoryNegativesListInformation>> negatives = () => BackOffice.Call(s => s.GetInventoryNegatives(new GetInventoryNegativesRequest { BeginningDate = DateTime.Today.AddDays(-10), YardId = yard.Id })).InventoryNegativesList;
 
                 var negative = negatives().Single();
                 Assert.Equal(-150m, negative.LowestCumulativeLoose);
