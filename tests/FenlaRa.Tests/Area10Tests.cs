@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
+using CODE.Framework.Services.Client;
 using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
@@ -10,6 +12,7 @@ using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.SqLite;
 using FenlaRa.SqLite.Helpers;
 using Xunit;
+using Security = FenlaRa.Service.Contracts.Security;
 
 namespace FenlaRa.Tests
 {
@@ -247,8 +250,8 @@ namespace FenlaRa.Tests
                 Assert.True(BackOffice.Call(s => s.DeleteReport(new DeleteReportRequest { ReportId = reportId })).Success);
                 using (var context = new FenlaRaEntities())
                 {
-                    Assert.Equal(0, context.ReportParameters.Count() + context.ReportParameterOptions.Count() + context.ReportAndReportTagUdlvXLinks.Count());
-                    Assert.Equal("Drawers", context.Reports.Single().Name);
+                    Assert.Equal(0, context.ReportParameters.Count(p => p.ReportId == reportId) + context.ReportParameterOptions.Count() + context.ReportAndReportTagUdlvXLinks.Count());
+                    Assert.Equal("Drawers", context.Reports.Single(r => r.Name == "Tickets Closed" || r.Name == "Drawers").Name);
                 }
             }
         }
@@ -304,7 +307,7 @@ namespace FenlaRa.Tests
                 Guid positionId = Guid.NewGuid(), roleId = Guid.NewGuid(), tagId = Guid.NewGuid(), byRole = Guid.NewGuid(), byTag = Guid.NewGuid();
                 BackOffice.Add(
                     new Report { Id = byRole, Name = "Aged Payables", LastUpdate = Day1 },
-                    new Report { Id = byTag, Name = "Buying Activity", LastUpdate = Day1 },
+                    new Report { Id = byTag, Name = "Daily Buys", LastUpdate = Day1 },
                     new Report { Id = Guid.NewGuid(), Name = "Cashier Receipt", FormType = (int)FormType.Cashier_Receipt, LastUpdate = Day1 },
                     new UserAndPositionXLink { Id = Guid.NewGuid(), UserId = UserId, PositionId = positionId },
                     new RoleAndPositionXLink { Id = Guid.NewGuid(), PositionId = positionId, RoleId = roleId },
@@ -313,13 +316,37 @@ namespace FenlaRa.Tests
                 Func<List<string>> mine = () => BackOffice.Call(s => s.LoadReports(new GetReportByCategoryRequest { UserId = UserId })).ReportItems.Select(r => r.Name).ToList();
 
                 Assert.Equal(new[] { "Aged Payables" }, mine());
-                Assert.Equal(new[] { "Buying Activity" }, BackOffice.Call(s => s.LoadReportByCategory(new GetReportByCategoryRequest { UserDefinedValueId = tagId })).ReportItems.Select(r => r.Name));
-                Assert.Equal(2, BackOffice.Call(s => s.LoadReportByCategory(new GetReportByCategoryRequest { SelectAll = true })).ReportItems.Count);
-                Assert.Equal(tagId, Assert.Single(BackOffice.Call(s => s.GetReportInfo(new GetReportInfoRequest { ReportName = "Buying Activity" })).ReportInfo.TagIds));
+                Assert.Equal(new[] { "Daily Buys" }, BackOffice.Call(s => s.LoadReportByCategory(new GetReportByCategoryRequest { UserDefinedValueId = tagId })).ReportItems.Select(r => r.Name));
+                Assert.DoesNotContain(BackOffice.Call(s => s.LoadReportByCategory(new GetReportByCategoryRequest { SelectAll = true })).ReportItems, r => r.Name == "Cashier Receipt");
+                Assert.Equal(tagId, Assert.Single(BackOffice.Call(s => s.GetReportInfo(new GetReportInfoRequest { ReportName = "Daily Buys" })).ReportInfo.TagIds));
 
                 Assert.True(BackOffice.Call(s => s.AddReportToRoleXLink(new AddReportToRoleXLinkRequest { ReportId = byTag, RoleId = roleId })).Success);
                 Assert.True(BackOffice.Call(s => s.AddReportToRoleXLink(new AddReportToRoleXLinkRequest { ReportId = byTag, RoleId = roleId })).Success);
-                Assert.Equal(new[] { "Aged Payables", "Buying Activity" }, mine());
+                Assert.Equal(new[] { "Aged Payables", "Daily Buys" }, mine());
+            }
+        }
+
+        [Fact]
+        public void ANewDatabaseOffersTheAdministratorReportsThatRunFromTheirSeededParameters()
+        {
+            using (new TestDatabase())
+            {
+                AddTickets();
+                Security.IsUserValidResponse admin = null;
+                ServiceClient.Call<Security.ISecurityService>(s => admin = s.IsUserValid(new Security.IsUserValidRequest { UserName = "admin", Password = "admin" }));
+
+                // A report for each of the client's 85 report commands; the layout reads as the renderer reads it.
+                var reports = BackOffice.Call(s => s.LoadReports(new GetReportByCategoryRequest { UserId = admin.UserId })).ReportItems;
+                Assert.Equal(85, reports.Select(r => r.TypeName).Distinct().Count());
+                var buying = Assert.Single(reports, r => r.TypeName == "BuyingActivityExtended");
+                Assert.Equal("Report", XElement.Parse(BackOffice.Call(s => s.GetReportInfo(new GetReportInfoRequest { ReportId = buying.ReportId })).ReportInfo.Definition).Name.LocalName);
+
+                // The parameter screen's date pickers fill the date filters, and the report is given its filters.
+                var parameters = BackOffice.Call(s => s.GetReportParameters(new GetReportParameterRequest { ReportId = buying.ReportId })).ReportParameters;
+                parameters.Single(p => p.ParameterType == ReportParameterControlTypes.DateFieldControl).DateValue = Day2;
+                parameters.Single(p => p.ParameterType == ReportParameterControlTypes.EndDateFieldControl).DateValue = Day2.AddDays(1).AddTicks(-1);
+                var row = Assert.Single(BackOffice.Call(s => s.BuyingActivityReport(new BuyingActivityReportRequest { Parameters = parameters.Where(p => p.IsFilter).ToList() })).BuyingActivityReport.Collection);
+                Assert.Equal(1, row.TotalTickets);
             }
         }
 
