@@ -48,10 +48,11 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                // AlphaCustomerReportInformation carries no members: one row for each live customer, by name.
+                // One row for each live customer, by name (the company, or the person's name without one).
                 var filter = new ReportFilter(request.Parameters);
-                var count = context.Customers.Count(c => !c.IsDeleted);
-                return new GetAlphaCustomerReportResponse { AlphaCustomer = ReportInformationOf(Enumerable.Range(0, count).Select(i => new AlphaCustomerReportInformation()), filter.Parameters), Success = true };
+                var rows = context.Customers.Where(c => !c.IsDeleted).ToList()
+                    .Select(c => new AlphaCustomerReportInformation { CustomerNumber = c.CustomerNumber, Company = c.Company, City = c.City, Zip = c.Zip, Name = ReportPersonNameOf(c) }).OrderBy(r => r.Name);
+                return new GetAlphaCustomerReportResponse { AlphaCustomer = ReportInformationOf(rows, filter.Parameters), Success = true };
             });
         }
 

@@ -148,6 +148,7 @@ namespace FenlaRa.Tests
                 Assert.Equal("Copper", Assert.Single(BackOffice.Call(s => s.GetCommodityTaxableReportData(new GetCommodityReportRequest())).CommodityLineItems.Collection).SoldAs);
                 var pickWire = new ReportParameterInformation { ParameterType = ReportParameterControlTypes.PickCommodity, GuidValue = CopperId };
                 Assert.Equal("Copper", Assert.Single(BackOffice.Call(s => s.CommodityPriceListReport(new GetCommodityPriceListReportRequest { Parameters = new List<ReportParameterInformation> { pickWire } })).CommodityPriceListReport.Collection).ParentPrintDescription);
+                Assert.Equal(new[] { "12", "11" }, BackOffice.Call(s => s.GetAlphaCustomer(new GetAlphaCustomerReportRequest())).AlphaCustomer.Collection.Select(r => r.CustomerNumber));
             }
         }
 
