@@ -539,6 +539,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 
             // Set before mapping so the request carries this report's id even after a clear.
             ReportId = reportId;
+            // What the screen doesn't edit (IsFilter, Caption2, Caption3) is kept from the parameter as it was loaded.
+            if (SelectedParameter != null && SelectedParameter.Id == Id) Mapper.Map(SelectedParameter, response.ReportParameterToSave);
             Mapper.Map(this, response.ReportParameterToSave);
 
             foreach (var parameterOption in ReportParameterOptions)
