@@ -24,13 +24,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 			}
 		}
 
-		public string Description
+		public string ReportDescription
 		{
 			get { return _description; }
 			set
 			{
 				_description = value;
-				NotifyChanged("Description");
+				NotifyChanged("ReportDescription");
 			}
 		}
 

@@ -273,7 +273,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 // after a report is selected.
                 LoadSecondUserCategoryList();
                 // SelectedReport is read before LoadAllReports clears and refills the report list.
-                Controller.Notification(SelectedReport.ReportName + "\n new tags were saved", "");
+                Controller.Notification(SelectedReport.Name + "\n new tags were saved", "");
                 LoadAllReports();
             }
             else
