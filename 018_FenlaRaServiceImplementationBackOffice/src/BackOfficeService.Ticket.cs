@@ -96,7 +96,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (request.YardId != Guid.Empty) query = query.Where(t => t.YardId == request.YardId);
                 if (request.HomeMenuId != Guid.Empty) query = query.Where(t => t.HomeMenuId == request.HomeMenuId);
                 var tickets = TicketExtendedInformations(context, query.OrderByDescending(t => t.DateCreated).ToList(), request.SearchTerm);
-                var response = new GetTicketExtendedListResponse { Success = true };
+                var response = new GetTicketExtendedListResponse { Success = true, PaginatedId = request.PaginatedId };
                 response.Tickets = TicketPage(tickets, request.Page, request.Take, response);
                 return response;
             });
@@ -335,7 +335,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (request.YardId != Guid.Empty) query = query.Where(t => t.YardId == request.YardId);
                 if (request.HomeMenuId != Guid.Empty) query = query.Where(t => t.HomeMenuId == request.HomeMenuId);
                 var tickets = TicketExtendedInformations(context, query.OrderByDescending(t => t.DateCreated).ToList(), request.SearchTerm);
-                var response = new GetHeldTicketsByCustomerResponse { Success = true, TileFields = new List<FenlaRa.Service.Contracts.BackOffice.Information.TicketViewListFieldInformation>() };
+                var response = new GetHeldTicketsByCustomerResponse { Success = true, PaginatedId = request.PaginatedId, TileFields = new List<FenlaRa.Service.Contracts.BackOffice.Information.TicketViewListFieldInformation>() };
                 response.Tickets = TicketPage(tickets, request.Page, request.Take, response);
                 response.CustomTickets = response.Tickets.Select(t => new TicketListCustomTileInformation
                 {

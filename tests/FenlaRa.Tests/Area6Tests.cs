@@ -101,8 +101,10 @@ namespace FenlaRa.Tests
 
                 var count = BackOffice.Call(s => s.CheckCustomerHeldTickets(new CheckCustomerHeldTicketsRequest { CustomerId = CustomerId, YardId = YardId }));
                 Assert.Equal(1, count.TicketCount);
-                var held = BackOffice.Call(s => s.GetHeldTicketsByCustomer(new GetHeldTicketsByCustomerRequest { CustomerId = CustomerId, SearchTerm = "truck" }));
+                var paging = Guid.NewGuid();
+                var held = BackOffice.Call(s => s.GetHeldTicketsByCustomer(new GetHeldTicketsByCustomerRequest { CustomerId = CustomerId, SearchTerm = "truck", PaginatedId = paging }));
                 Assert.Equal(ticket.Id, held.Tickets.Single().Id);
+                Assert.Equal(paging, held.PaginatedId);
                 Assert.Equal(350m, held.Tickets.Single().TicketAmount);
                 Assert.Null(BackOffice.Call(s => s.GetTicket(new GetTicketRequest { Id = ticket.Id })).Ticket.DateClosed);
 
@@ -220,8 +222,10 @@ namespace FenlaRa.Tests
                 var read = BackOffice.Call(s => s.GetTicket(new GetTicketRequest { Id = paid.Id, IncludeItemLogs = true })).Ticket.LineItems.Single();
                 Assert.Equal(new[] { "Add", "Edited" }, read.Logs.Select(l => l.Action));
                 Assert.Equal(400m, read.ExtendedAmount);
-                var paidList = BackOffice.Call(s => s.GetTicketExtendedList(new GetTicketExtendedListRequest { TicketStatus = TicketHeaderStatus.Paid, YardId = YardId }));
+                var paging = Guid.NewGuid();
+                var paidList = BackOffice.Call(s => s.GetTicketExtendedList(new GetTicketExtendedListRequest { TicketStatus = TicketHeaderStatus.Paid, YardId = YardId, PaginatedId = paging }));
                 Assert.Equal(paid.Id, paidList.Tickets.Single().Id);
+                Assert.Equal(paging, paidList.PaginatedId);
                 Assert.Equal(1, paidList.TotalPages);
                 Assert.Equal(paid.Id, BackOffice.Call(s => s.GetTicketHeaderByTicketNumber(new GetTicketHeaderByTicketNumberRequest { TicketNumber = "1", YardId = YardId })).TicketHead.Id);
                 Assert.False(BackOffice.Call(s => s.GetTicketHeaderByTicketNumber(new GetTicketHeaderByTicketNumberRequest { TicketNumber = "x1" })).Success);
