@@ -174,6 +174,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 head = TicketSaveHead(context, request.Ticket, request, head);
                 foreach (var item in request.Ticket.LineItems ?? new List<LineItemInformation>())
                     TicketSaveItem(context, head, item, request.UserId, null);
+                // An approver's pending row that comes back with a date is approved, and the ticket released, as SaveTicketApprovalByTicketHeadId does.
+                var pending = (int)TicketApprovalStatus.Pending;
+                var approvals = (request.Ticket.Approvals ?? new List<ApprovalListTicketInformation>()).Where(a => a.DateApproved.HasValue).ToList();
+                foreach (var approval in approvals)
+                    foreach (var row in context.ApprovalListTicketHeadXLinks.Where(x => x.TicketHeadId == head.Id && x.ListId == approval.ListId && x.ApproverId == approval.ApproverId && x.Status == pending).ToList())
+                        ApprovalSetStatus(row, (int)TicketApprovalStatus.Approved, approval.DateApproved);
+                if (approvals.Count > 0) ApprovalReleaseTicket(context, head.Id);
                 if (head.TicketStatus == (int)TicketHeaderStatus.Void && !wasVoid) TicketVoid(context, head, request.UserId);
                 if (head.TicketStatus == (int)TicketHeaderStatus.Void && request.VoidCorrespondingPacks)
                 {

@@ -202,6 +202,15 @@ namespace FenlaRa.Tests
                 Assert.Equal(TicketHeaderStatus.Approved, approved.TicketStatus);
                 Assert.NotNull(approved.Approvals.Single().DateApproved);
                 Assert.Empty(BackOffice.Call(s => s.GetTicketsByApprovalUser(new GetTicketsByApprovalUserRequest { UserId = UserB, StartDate = DateTime.Today, EndDate = DateTime.Today })).Tickets);
+
+                // On the Buy screen the approver's row comes back dated with the saved ticket.
+                var onBuy = Ticket(TicketHeaderStatus.Awaiting_Approval, Line(Brass, 10, 0, 2m, 20m));
+                Save(onBuy, UserA);
+                var row = BackOffice.Call(s => s.AddApprovalToTicket(new AddApprovalToTicketRequest { TicketHeadId = onBuy.Id, ListId = list.Info.Id })).TicketApprovals.Single();
+                row.DateApproved = DateTime.Now;
+                onBuy.Approvals = new List<ApprovalListTicketInformation> { row };
+                Save(onBuy, UserB);
+                Assert.Equal(TicketHeaderStatus.Approved, BackOffice.Call(s => s.GetTicket(new GetTicketRequest { Id = onBuy.Id })).Ticket.TicketStatus);
             }
         }
 
