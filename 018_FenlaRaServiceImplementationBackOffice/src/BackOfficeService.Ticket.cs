@@ -393,11 +393,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
+                // The customer is looked up only when one is named: paying or voiding one ticket asks for the number alone.
                 var customer = context.Customers.FirstOrDefault(c => c.Id == request.CustomerId);
-                if (customer == null) return new GetReceiptNumberAndCustomerNameResponse { FailureInformation = "Customer not found" };
+                if (customer == null && request.CustomerId != Guid.Empty) return new GetReceiptNumberAndCustomerNameResponse { FailureInformation = "Customer not found" };
                 var info = new CustomerListInformation();
                 Mapper.Map(customer, info);
-                var payTo = context.Customers.FirstOrDefault(c => c.Id == customer.PayToId);
+                var payTo = customer == null ? null : context.Customers.FirstOrDefault(c => c.Id == customer.PayToId);
                 if (payTo != null)
                 {
                     info.PayToCompany = payTo.Company;

@@ -97,6 +97,8 @@ namespace FenlaRa.Tests
                 Guid cashDrawerId;
                 var customerId = Setup(out cashDrawerId);
                 var line = Payable(customerId, 1001, 120m);
+                // The pay screen draws the receipt number naming no customer.
+                Assert.Equal(1, BackOffice.Call(s => s.GetReceiptNumberAndCustomerName(new GetReceiptNumberAndCustomerNameRequest { NextNumberRequest = new GetNextNumberRequest { YardId = YardId, NumberType = NextNumberType.Receipt } })).NextNumberResponse.NextNumber);
 
                 var paid = Pay(line, PaymentMethod.Cash, 7001, cashDrawerId);
 
