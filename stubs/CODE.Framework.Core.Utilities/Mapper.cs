@@ -7,7 +7,8 @@ using System.Reflection;
 namespace CODE.Framework.Core.Utilities
 {
     /// <summary>
-    /// Copies public readable source properties to like-named, like-typed public writable destination properties.
+    /// Copies public readable source properties to like-named, like-typed public writable destination properties;
+    /// an enum and an integral type (or their nullable forms) convert by the enum's value.
     /// </summary>
     public static class Mapper
     {
@@ -38,10 +39,14 @@ namespace CODE.Framework.Core.Utilities
                 try
                 {
                     var value = pair.Source.GetValue(source, null);
+                    var from = Nullable.GetUnderlyingType(pair.Source.PropertyType) ?? pair.Source.PropertyType;
+                    var to = Nullable.GetUnderlyingType(target.PropertyType) ?? target.PropertyType;
                     if (target.PropertyType.IsAssignableFrom(pair.Source.PropertyType))
                         target.SetValue(destination, value, null);
-                    else if (value != null && (Nullable.GetUnderlyingType(target.PropertyType) ?? target.PropertyType) == (Nullable.GetUnderlyingType(pair.Source.PropertyType) ?? pair.Source.PropertyType))
+                    else if (value != null && to == from)
                         target.SetValue(destination, value, null);
+                    else if (value != null && to.IsEnum != from.IsEnum && Integral(to) && Integral(from))
+                        target.SetValue(destination, to.IsEnum ? Enum.ToObject(to, value) : Convert.ChangeType(value, to), null);
                 }
                 catch (Exception)
                 {
@@ -50,6 +55,9 @@ namespace CODE.Framework.Core.Utilities
             }
             return success;
         }
+
+        // An enum counts as its underlying integral type.
+        private static bool Integral(Type type) => Type.GetTypeCode(type) >= TypeCode.SByte && Type.GetTypeCode(type) <= TypeCode.UInt64;
 
         // Public instance non-indexer properties; where a derived class hides one by name, the derived one wins.
         private static IEnumerable<PropertyInfo> Properties(Type type) =>

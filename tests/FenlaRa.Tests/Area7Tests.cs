@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using CODE.Framework.Core.Utilities;
 using FenlaRa.GeneralLedger.Commands;
 using FenlaRa.GeneralLedger.Objects;
 using FenlaRa.GeneralLedger.Objects.Args;
@@ -296,6 +297,21 @@ namespace FenlaRa.Tests
                     BackOffice.Call(s => s.ChangeDrawer(new ChangeDrawerRequest { DrawerId = drawer.Id, CashDrawerId = drawer.CashDrawerId, UserId = Guid.NewGuid() })).FailureInformation);
                 Assert.Equal(UserId, BackOffice.Call(s => s.GetDrawerList(new GetDrawerListRequest())).DrawerList.Single().CurrentUserId);
                 Assert.True(BackOffice.Call(s => s.GetIsDrawerCurrencyValid(new GetIsDrawerCurrencyValidRequest { DrawerId = drawer.Id, CurrencyId = CurrencyId })).IsValid);
+            }
+        }
+
+        [Fact]
+        public void DrawerSavedOpenFromTheDrawerScreenIsAnOpenDrawer()
+        {
+            using (new TestDatabase())
+            {
+                Guid cashDrawerId;
+                Setup(out cashDrawerId);
+                // The drawer screen maps its model, whose status is an int as the entity's is, onto the contract that it saves.
+                var request = new SaveDrawerRequest();
+                Mapper.Map(new Drawer { DrawerName = "Till 2", YardId = YardId, CurrentDrawerStatus = (int)DrawerStatusType.Open }, request.Drawer);
+                Assert.True(BackOffice.Call(s => s.SaveDrawer(request)).Success);
+                Assert.Contains("Till 2", BackOffice.Call(s => s.GetDrawerList(new GetDrawerListRequest { OpenDrawerOnly = true })).DrawerList.Select(d => d.DrawerName));
             }
         }
 
