@@ -68,7 +68,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             this.VoidedByUserId = default(System.Nullable<System.Guid>);
             this.PayAfterDate = default(System.Nullable<System.DateTime>);
             this.CreatedDate = DateTime.Now;
-            this.RequiredPayMethod = PaymentMethod.None;
+            this.RequirePayMethod = PaymentMethod.None;
             this.UserId = Guid.Empty;
             this.VoidCashierId = default(Guid?);
             this.CurrencyId = default(Guid?);
@@ -439,7 +439,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
         public System.Nullable<System.Guid> CashierId { get; set; }
 
-        public PaymentMethod RequiredPayMethod { get; set; }
+        public PaymentMethod RequirePayMethod { get; set; }
 
 
         public Guid UserId { get; set; }
