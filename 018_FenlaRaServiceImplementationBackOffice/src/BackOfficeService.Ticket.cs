@@ -96,7 +96,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (request.YardId != Guid.Empty) query = query.Where(t => t.YardId == request.YardId);
                 if (request.HomeMenuId != Guid.Empty) query = query.Where(t => t.HomeMenuId == request.HomeMenuId);
                 var tickets = TicketExtendedInformations(context, query.OrderByDescending(t => t.DateCreated).ToList(), request.SearchTerm);
-                var response = new GetTicketExtendedListResponse { Success = true };
+                var response = new GetTicketExtendedListResponse { Success = true, PaginatedId = request.PaginatedId };
                 response.Tickets = TicketPage(tickets, request.Page, request.Take, response);
                 return response;
             });
@@ -174,6 +174,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 head = TicketSaveHead(context, request.Ticket, request, head);
                 foreach (var item in request.Ticket.LineItems ?? new List<LineItemInformation>())
                     TicketSaveItem(context, head, item, request.UserId, null);
+                // An approver's pending row that comes back with a date is approved, and the ticket released, as SaveTicketApprovalByTicketHeadId does.
+                var pending = (int)TicketApprovalStatus.Pending;
+                var approvals = (request.Ticket.Approvals ?? new List<ApprovalListTicketInformation>()).Where(a => a.DateApproved.HasValue).ToList();
+                foreach (var approval in approvals)
+                    foreach (var row in context.ApprovalListTicketHeadXLinks.Where(x => x.TicketHeadId == head.Id && x.ListId == approval.ListId && x.ApproverId == approval.ApproverId && x.Status == pending).ToList())
+                        ApprovalSetStatus(row, (int)TicketApprovalStatus.Approved, approval.DateApproved);
+                if (approvals.Count > 0) ApprovalReleaseTicket(context, head.Id);
                 if (head.TicketStatus == (int)TicketHeaderStatus.Void && !wasVoid) TicketVoid(context, head, request.UserId);
                 if (head.TicketStatus == (int)TicketHeaderStatus.Void && request.VoidCorrespondingPacks)
                 {
@@ -335,7 +342,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (request.YardId != Guid.Empty) query = query.Where(t => t.YardId == request.YardId);
                 if (request.HomeMenuId != Guid.Empty) query = query.Where(t => t.HomeMenuId == request.HomeMenuId);
                 var tickets = TicketExtendedInformations(context, query.OrderByDescending(t => t.DateCreated).ToList(), request.SearchTerm);
-                var response = new GetHeldTicketsByCustomerResponse { Success = true, TileFields = new List<FenlaRa.Service.Contracts.BackOffice.Information.TicketViewListFieldInformation>() };
+                var response = new GetHeldTicketsByCustomerResponse { Success = true, PaginatedId = request.PaginatedId, TileFields = new List<FenlaRa.Service.Contracts.BackOffice.Information.TicketViewListFieldInformation>() };
                 response.Tickets = TicketPage(tickets, request.Page, request.Take, response);
                 response.CustomTickets = response.Tickets.Select(t => new TicketListCustomTileInformation
                 {
@@ -386,11 +393,12 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
+                // The customer is looked up only when one is named: paying or voiding one ticket asks for the number alone.
                 var customer = context.Customers.FirstOrDefault(c => c.Id == request.CustomerId);
-                if (customer == null) return new GetReceiptNumberAndCustomerNameResponse { FailureInformation = "Customer not found" };
+                if (customer == null && request.CustomerId != Guid.Empty) return new GetReceiptNumberAndCustomerNameResponse { FailureInformation = "Customer not found" };
                 var info = new CustomerListInformation();
                 Mapper.Map(customer, info);
-                var payTo = context.Customers.FirstOrDefault(c => c.Id == customer.PayToId);
+                var payTo = customer == null ? null : context.Customers.FirstOrDefault(c => c.Id == customer.PayToId);
                 if (payTo != null)
                 {
                     info.PayToCompany = payTo.Company;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using CODE.Framework.Core.Utilities;
 using FenlaRa.GeneralLedger.Commands;
 using FenlaRa.GeneralLedger.Objects;
 using FenlaRa.GeneralLedger.Objects.Args;
@@ -97,6 +98,8 @@ namespace FenlaRa.Tests
                 Guid cashDrawerId;
                 var customerId = Setup(out cashDrawerId);
                 var line = Payable(customerId, 1001, 120m);
+                // The pay screen draws the receipt number naming no customer.
+                Assert.Equal(1, BackOffice.Call(s => s.GetReceiptNumberAndCustomerName(new GetReceiptNumberAndCustomerNameRequest { NextNumberRequest = new GetNextNumberRequest { YardId = YardId, NumberType = NextNumberType.Receipt } })).NextNumberResponse.NextNumber);
 
                 var paid = Pay(line, PaymentMethod.Cash, 7001, cashDrawerId);
 
@@ -294,6 +297,21 @@ namespace FenlaRa.Tests
                     BackOffice.Call(s => s.ChangeDrawer(new ChangeDrawerRequest { DrawerId = drawer.Id, CashDrawerId = drawer.CashDrawerId, UserId = Guid.NewGuid() })).FailureInformation);
                 Assert.Equal(UserId, BackOffice.Call(s => s.GetDrawerList(new GetDrawerListRequest())).DrawerList.Single().CurrentUserId);
                 Assert.True(BackOffice.Call(s => s.GetIsDrawerCurrencyValid(new GetIsDrawerCurrencyValidRequest { DrawerId = drawer.Id, CurrencyId = CurrencyId })).IsValid);
+            }
+        }
+
+        [Fact]
+        public void DrawerSavedOpenFromTheDrawerScreenIsAnOpenDrawer()
+        {
+            using (new TestDatabase())
+            {
+                Guid cashDrawerId;
+                Setup(out cashDrawerId);
+                // The drawer screen maps its model, whose status is an int as the entity's is, onto the contract that it saves.
+                var request = new SaveDrawerRequest();
+                Mapper.Map(new Drawer { DrawerName = "Till 2", YardId = YardId, CurrentDrawerStatus = (int)DrawerStatusType.Open }, request.Drawer);
+                Assert.True(BackOffice.Call(s => s.SaveDrawer(request)).Success);
+                Assert.Contains("Till 2", BackOffice.Call(s => s.GetDrawerList(new GetDrawerListRequest { OpenDrawerOnly = true })).DrawerList.Select(d => d.DrawerName));
             }
         }
 
