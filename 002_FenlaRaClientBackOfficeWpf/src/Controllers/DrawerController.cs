@@ -78,9 +78,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
 
         public CODE.Framework.Wpf.Mvvm.ActionResult DrawerListModal()
         {
-            // The view name is lower-case "list" while other actions use "List"; it is paired with
-            // a different view model.
-            return ViewModal("list", new DrawerListPanelViewModel());
+            return ViewModal(new DrawerListPanelViewModel());
         }
 
         public CODE.Framework.Wpf.Mvvm.ActionResult SelectDrawerForReport(Guid yardId)
