@@ -135,9 +135,9 @@ namespace FenlaRa.Tests
         {
             using (new TestDatabase())
             {
-                var listId = Guid.NewGuid();
-                BackOffice.Add(new UserDefinedList { Id = listId, CodeMast = "Void reasons", CodeMastEnum = UserDefinedType.TicketVoidReason.ToString(), LastUpdate = DateTime.Now });
-                var list = BackOffice.Call(s => s.GetUserDefinedLists(new GetUserDefinedListsRequest())).UserDefinedLists.Single();
+                // A new database holds one list for each type.
+                var list = BackOffice.Call(s => s.GetUserDefinedLists(new GetUserDefinedListsRequest())).UserDefinedLists.Single(l => l.CodeMast == UserDefinedType.TicketVoidReason.ToString());
+                var listId = list.Id;
                 list.UserDefinedListValues.Add(new UserDefinedListValueInformation { CodeValue = "DUP", ReportDescription = "Duplicate" });
                 list.UserDefinedListValues.Add(new UserDefinedListValueInformation { CodeValue = "ERR", ReportDescription = "Error" });
                 list.UserDefinedListValues.Add(new UserDefinedListValueInformation { CodeValue = "OLD", IsDisabled = true });
