@@ -42,6 +42,8 @@ namespace FenlaRa.Tests
         {
             using (new TestDatabase())
             {
+                // The update screen's start reads the system lock before it registers the workstation.
+                Assert.Equal("false", BackOffice.Call(s => s.GetSystemVariable(new GetSystemVariableRequest { VariableType = (int)SystemVariableType.SystemLock })).SystemVariable?.Value);
                 IsUserValidResponse signedIn = null;
                 ServiceClient.Call<ISecurityService>(s => signedIn = s.IsUserValid(new IsUserValidRequest { UserName = "admin", Password = "admin" }));
                 Assert.True(signedIn.Success, signedIn.FailureInformation);
