@@ -1048,14 +1048,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
         protected virtual void LoadDefaults()
         {
-            // A new list gets its Id on the client, and it starts as Active with no units and no
+            // A new list gets its Id on the client, and it starts as Held with no units and no
             // seal. The packs are loaded after these fields are set.
             Id = Guid.NewGuid();
             CreatedByUserId = FenlaRaPrincipal.CurrentUserId;
             DateCreated = DateTime.Now;
             SealNumber = String.Empty;
             Units = 0;
-            PackListStatus = (int)FenlaRa.Service.Contracts.BackOffice.PackListStatus.Active;
+            PackListStatus = (int)FenlaRa.Service.Contracts.BackOffice.PackListStatus.Held;
             LoadPackingListPacksAsync();
         }
         static GetPackBySearchStringResponse GetPackBySearchString(GetPackBySearchStringRequest request)

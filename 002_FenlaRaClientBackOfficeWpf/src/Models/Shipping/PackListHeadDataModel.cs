@@ -31,7 +31,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             DateCreated = DateTime.Now;
             SealNumber = string.Empty;
             Units = 0;
-            PackListStatus = (int) FenlaRa.Service.Contracts.BackOffice.PackListStatus.Active;
+            PackListStatus = (int) FenlaRa.Service.Contracts.BackOffice.PackListStatus.Held;
             Items = new List<PackListItemDataModel>();
         }
 

@@ -470,7 +470,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
                             }).ToList();
 
-                    // Shipped weight sums the net weight of this item only on Complete pack lists,
+                    // Shipped weight sums the net weight of this item only on Shipped pack lists,
                     // without unit conversion. Balance is order weight minus shipped weight. For
                     // example, order 1000.456 is stored as "1000.46"; shipped 250.5 + 300 = 550.5;
                     // balance is 449.96.
@@ -481,7 +481,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                         // back here to compute the balance.
                         var pesoOrden = decimal.Parse(packListContractItemInfo.OrderWeight);
 
-                        foreach (var packList in response.PackLists.Where(p => p.PackListStatus == (int)PackListStatus.Complete))
+                        foreach (var packList in response.PackLists.Where(p => p.PackListStatus == (int)PackListStatus.Shipped))
                         {
                             // The lambda below captures this copy of the current item.
                             var info = packListContractItemInfo;
