@@ -315,8 +315,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             if (ShipmentStatus == ShipmentStatus.Closed)
                 if (DateShipped == null) return;
 
-            // Pending shipments never touch inventory.
-            if (ShipmentStatus == ShipmentStatus.Pending) return;
+            // Shipments on hold never touch inventory.
+            if (ShipmentStatus == ShipmentStatus.Held) return;
             bool voidExisting;
             // A closed shipment that already has a ship date voids the earlier inventory
             // adjustments before new ones are posted. Any other status reaching this point voids

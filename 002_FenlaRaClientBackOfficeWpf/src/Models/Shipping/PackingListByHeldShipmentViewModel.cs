@@ -301,11 +301,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // This method shows no error message.
             ShipmentCollection.Clear();
 
-            // The request returns only active shipments that have a pack list, limited to the
+            // The request returns only held shipments that have a pack list, limited to the
             // selected yards.
             AsyncWorker.Execute(() => GetShipmentExtendedList(new GetShipmentExtendedListRequest
             {
-                Status = ShipmentStatus.Active,
+                Status = ShipmentStatus.Held,
                 SettingsId = ComputerSettings.SettingsId,
                 YardIds = SelectedYardCollection.Select(y => y.Id).ToList(),
                 WithPackList = true
@@ -390,7 +390,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 SearchText = SearchString,
                 Yards = SelectedYardCollection.Select(yard => yard.Id).ToList(),
-                Status = ShipmentStatus.Active,
+                Status = ShipmentStatus.Held,
                 PackListFilter = true,
                 SettingsId =  ComputerSettings.SettingsId,
              }),
