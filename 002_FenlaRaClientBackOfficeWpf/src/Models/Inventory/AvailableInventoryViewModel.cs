@@ -461,7 +461,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             AsyncWorker.Execute(() =>
                       GetPacksByPackStatus(new GetPacksByPackStatusRequest
                       {
-                          PackStatus = PackStatus.Available,
+                          PackStatus = PackStatus.Closed,
                           YardIds = SelectedYards.Select(x => x.Id).ToList(),
                           UseInventoryPrintDescription = SelectedInventoryAvailableFilter == InventoryAvailableFilter.Inventory_Description
                       }),

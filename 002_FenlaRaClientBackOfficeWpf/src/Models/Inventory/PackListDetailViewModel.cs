@@ -205,7 +205,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 case PackProcessStatus.Beginning:
                     // Beginning means on hand or void and closed on or before the current
                     // inventory date. A pack with no closed date never counts here.
-                    e.Accepted = ((item.PackStatus == Service.Contracts.BackOffice.PackStatus.OnHand || item.PackStatus == Service.Contracts.BackOffice.PackStatus.Void) && (item.DateClosed.HasValue && item.DateClosed <= CurrentInventoryDateTime));
+                    e.Accepted = ((item.PackStatus == Service.Contracts.BackOffice.PackStatus.Closed || item.PackStatus == Service.Contracts.BackOffice.PackStatus.Void) && (item.DateClosed.HasValue && item.DateClosed <= CurrentInventoryDateTime));
                     break;
                 case PackProcessStatus.Purchased:
                     e.Accepted = item.Purchased;
@@ -216,7 +216,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                     e.Accepted = ((item.DateClosed.HasValue && item.DateClosed >= CurrentInventoryDateTime) && (item.PackStatus != Service.Contracts.BackOffice.PackStatus.Sold));
                     break;
                 case PackProcessStatus.Available:
-                    e.Accepted = item.PackStatus == Service.Contracts.BackOffice.PackStatus.OnHand;
+                    e.Accepted = item.PackStatus == Service.Contracts.BackOffice.PackStatus.Closed;
                     break;
                 case PackProcessStatus.Shipped:
                     e.Accepted = item.PackStatus == Service.Contracts.BackOffice.PackStatus.Shipped;
@@ -390,7 +390,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                         var desiredUnit2 = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), _currentUnit);
                         transferWgt += UnitConverter.ConvertToUnit(pack.NetWeight, packUnit2, desiredUnit2, false);
                         break;
-                    case PackStatus.OnHand:
+                    case PackStatus.Closed:
                         var packUnit3 = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), pack.UnitOfMeasure);
                         var desiredUnit3 = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), _currentUnit);
                         availableWgt += UnitConverter.ConvertToUnit(pack.NetWeight, packUnit3, desiredUnit3, false);

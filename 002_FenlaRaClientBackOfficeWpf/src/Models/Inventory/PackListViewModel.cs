@@ -268,9 +268,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         /// </summary>
         private void AssignViewName()
         {
-            if (PackType == PackStatus.Active)
+            if (PackType == PackStatus.Closed)
                 ViewTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ActivePackTitle).Text;
-            if (PackType == PackStatus.Processed)
+            if (PackType == PackStatus.Held)
                 ViewTitle = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.ProcessedPackTitle).Text;
         }
 
@@ -432,19 +432,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                             Mapper.Map(pk, pack);
 
                             // Each status shows a different date in Text3: void date for voided
-                            // packs, creation date for processed packs, closed date for active
+                            // packs, creation date for held (open) packs, closed date for closed
                             // packs.
                             if (PackType == PackStatus.Void)
                             {
                                 pack.Text3 = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Void).Text + ": " + pack.VoidDate.ToString();
                             }
 
-                            if (PackType == PackStatus.Processed)
+                            if (PackType == PackStatus.Held)
                             {
                                 pack.Text3 = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Open).Text + ": " + pack.DateCreated.ToString();
                             }
 
-                            if (PackType == PackStatus.Active)
+                            if (PackType == PackStatus.Closed)
                             {
                                 pack.Text3 = TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Closed).Text + ": " + pack.DateClosed.ToString();
                             }
