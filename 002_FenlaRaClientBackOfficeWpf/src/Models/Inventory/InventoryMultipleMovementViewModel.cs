@@ -695,7 +695,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
     private void GetNextNumber()
     {
-      SaveMovement(Helper.GetNextNumber(NextNumberType.Movement));
+      SaveMovement(Helper.GetNextNumber(NextNumberType.InventoryAdjustment));
     }
 
     #region Service Calls
