@@ -1295,12 +1295,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
 					.Select(a => new { a.item, a.fromWeight, toWeight = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), a.item.UnitOfMeasure) })
 					 .Sum(a => UnitConverter.ConvertToUnit(a.item.OrderWeight, a.fromWeight, a.toWeight, false));
 
-				// "Manifest" weight counts only shipped item lines that belong to shipments still
-				// marked NotShipped. Lines with any other item status are left out of every total.
-				List<ShipmentItemDataModel> manifestItems = ShipmentsDataList.Where(shipments => shipments.ShipmentStatus == ShipmentStatus.NotShipped).SelectMany(shipments => shipments.ShipmentItems.Where(item => item.ShipmentItemStatus == ShipmentItemStatus.Shipped)).ToList();
-				// Only Shipped and Closed shipments count toward shipped weight and mill weight.
-				// Other shipment statuses add nothing here.
-				List<ShipmentItemDataModel> shippedItems = ShipmentsDataList.Where(shipments => shipments.ShipmentStatus == ShipmentStatus.Shipped || shipments.ShipmentStatus == ShipmentStatus.Closed).SelectMany(shipments => shipments.ShipmentItems.Where(item => item.ShipmentItemStatus == ShipmentItemStatus.Shipped)).ToList();
+				// "Manifest" weight counts only item lines that are not void and belong to shipments
+				// still Held (not yet shipped). Void lines are left out of every total.
+				List<ShipmentItemDataModel> manifestItems = ShipmentsDataList.Where(shipments => shipments.ShipmentStatus == ShipmentStatus.Held).SelectMany(shipments => shipments.ShipmentItems.Where(item => item.ShipmentItemStatus != ShipmentItemStatus.Void)).ToList();
+				// Only Closed (shipped) and Billed (invoiced) shipments count toward shipped weight
+				// and mill weight. Other shipment statuses add nothing here.
+				List<ShipmentItemDataModel> shippedItems = ShipmentsDataList.Where(shipments => shipments.ShipmentStatus == ShipmentStatus.Billed || shipments.ShipmentStatus == ShipmentStatus.Closed).SelectMany(shipments => shipments.ShipmentItems.Where(item => item.ShipmentItemStatus != ShipmentItemStatus.Void)).ToList();
 
 				// This is parsed once and reused for every shipment and shipment item. An empty or
 				// unknown contract unit throws and skips all the totals below.

@@ -445,15 +445,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     "{0:0.00}",
                     Math.Round(UnitConverter.ConvertToUnit(this.OrderWeight, itemUom, parentUom, false), 4));
 
-            // Only Active and Complete shipments count toward shipped weight and mill weight.
-            // Preview shipments are summed separately below as manifest weight, and all other
-            // statuses are ignored.
+            // Only Closed (shipped) and Billed (invoiced) shipments count toward shipped weight
+            // and mill weight. Held shipments are summed separately below as manifest weight, and
+            // all other statuses are ignored. Void lines count nowhere.
             var orderedFilteredShipments =
                 this.Parent.ShipmentsDataList.Where(
                     shipments =>
-                    shipments.ShipmentStatus == ShipmentStatus.Active
-                    || shipments.ShipmentStatus == ShipmentStatus.Complete)
-                    .SelectMany(shipments => shipments.ShipmentItems.Where(item => item.ContractItemId == this.Id && item.ShipmentItemStatus == ShipmentItemStatus.Active))
+                    shipments.ShipmentStatus == ShipmentStatus.Closed
+                    || shipments.ShipmentStatus == ShipmentStatus.Billed)
+                    .SelectMany(shipments => shipments.ShipmentItems.Where(item => item.ContractItemId == this.Id && item.ShipmentItemStatus != ShipmentItemStatus.Void))
                     .ToList();
 
             // Each item is converted from its own unit into the contract head's unit before
@@ -483,14 +483,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                           : string.Empty;
 
             var previewFilteredShipments =
-                this.Parent.ShipmentsDataList.Where(shipments => shipments.ShipmentStatus == ShipmentStatus.Preview)
+                this.Parent.ShipmentsDataList.Where(shipments => shipments.ShipmentStatus == ShipmentStatus.Held)
                     .SelectMany(
                         shipments =>
                         shipments.ShipmentItems.Where(
                             item => item.ContractItemId == this.Id && item.ShipmentItemStatus
-                                    == ShipmentItemStatus.Active)).ToList();
+                                    != ShipmentItemStatus.Void)).ToList();
 
-            // Same conversion as for the shipped items, applied to preview items. Their
+            // Same conversion as for the shipped items, applied to held items. Their
             // TotalDefaultNetWeight is overwritten on the shared objects too.
             foreach (var previewShipmentItem in previewFilteredShipments)
             {

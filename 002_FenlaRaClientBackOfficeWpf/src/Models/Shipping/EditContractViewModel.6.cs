@@ -79,9 +79,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // below.
             itemData.ContractHeadConversionWeight = UnitOfMeasureHelper.GetConversionWeightEnum(ContractHeadData.ContractItems.First(x => x.Id == itemData.ContractItemId).UnitOfMeasure);
 
-            // Only shipments that are not complete take the current contract price; complete
-            // shipments keep the price they were saved with.
-            if (shipmentHeadDataModel.ShipmentStatus != ShipmentStatus.Complete)
+            // Only shipments that are not invoiced (Billed) take the current contract price;
+            // invoiced shipments keep the price they were saved with.
+            if (shipmentHeadDataModel.ShipmentStatus != ShipmentStatus.Billed)
               itemData.Price = ContractHeadData.ContractItems.First(x => x.Id == itemData.ContractItemId).Price;
             shipmentHeadDataModel.ShipmentItems.Add(itemData);
           }

@@ -554,9 +554,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                         // The catch below wraps that error with the material and shipment number.
                         var contractItemConversionWeight = UnitOfMeasureHelper.GetConversionWeightEnum(ContractHeadData.ContractItems.First(x => x.Id == lineItem.ContractItemId).UnitOfMeasure);
 
-                        // Probable shipments price from their own line. All other statuses use the
-                        // current contract item price.
-                        decimal contractItemPrice = shipment.ShipmentStatus != ShipmentStatus.Probable ? ContractHeadData.ContractItems.First(x => x.Id == lineItem.ContractItemId).Price : lineItem.Price;
+                        // Invoiced (Billed) shipments price from their own line. All other statuses
+                        // use the current contract item price.
+                        decimal contractItemPrice = shipment.ShipmentStatus != ShipmentStatus.Billed ? ContractHeadData.ContractItems.First(x => x.Id == lineItem.ContractItemId).Price : lineItem.Price;
                         decimal contractItemRercoveryPercentage = ContractHeadData.ContractItems.First(x => x.Id == lineItem.ContractItemId).RecoveryPercentage;
 
                         var shipmentItemRecoveryPercentage = lineItem.RecoveryPercentage;
