@@ -677,7 +677,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 			// weight log entry to this row's Id.
 			var scaleParameters = new ScaleParameters
 			{
-				ScaleStyle = ScaleStyle.SetWeight,
+				ScaleStyle = ScaleStyle.Gross_Weight,
 				TicketData = null,
 				GrossOrQuantityValue = LooseWeight,
 				ReferenceData = new WeightReferenceDataModel

@@ -489,7 +489,7 @@ Positive weights increase loose inventory.";
             // The current loose weight is passed as the starting value for the scale dialog.
             ScaleHelperViewModel.CallScale(new ScaleParameters()
             {
-                ScaleStyle = ScaleStyle.NoQuantity,
+                ScaleStyle = ScaleStyle.Gross_Weight,
                 GrossOrQuantityValue = MovementAdjustment.LooseWeight
             }, ScaleCallback);
         }

@@ -832,7 +832,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void EditGrossWeight()
         {
             if (SelectedPack == null) return;  //check if an item is selected
-            GetScaleInput(ScaleStyle.GrossOnly);
+            GetScaleInput(ScaleStyle.Gross_Weight);
         }
         private void EditInternalPackNumber()
         {
@@ -906,7 +906,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void EditTareWeight()
         {
             if (SelectedPack == null) return; //check if an item is selected
-            GetScaleInput(ScaleStyle.TareOnly);
+            GetScaleInput(ScaleStyle.Tare_Weight);
         }
         private void GetScaleInput(ScaleStyle scaleStyle)
         {
@@ -951,10 +951,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
             switch (scaleStyle)
             {
-                case ScaleStyle.GrossOnly:
+                case ScaleStyle.Gross_Weight:
                     scaleValue = SelectedPack.GrossWeight;
                     break;
-                case ScaleStyle.TareOnly:
+                case ScaleStyle.Tare_Weight:
                     scaleValue = SelectedPack.TareWeight;
                     break;
                 case ScaleStyle.Quantity:
@@ -1419,7 +1419,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             switch (scaleViewModel.ScaleStyle)
             {
-                case ScaleStyle.GrossOnly:
+                case ScaleStyle.Gross_Weight:
                     SelectedPack.GrossUnitOfMeasure = scaleViewModel.UnitsOfMeasure;
                     // The scale's total weight goes into GrossWeight, and the raw scale reading is
                     // kept separately with its unit.
@@ -1427,7 +1427,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     SelectedPack.ScaleGrossWeight = scaleViewModel.ScaleWeight;
                     break;
 
-                case ScaleStyle.TareOnly:
+                case ScaleStyle.Tare_Weight:
                     SelectedPack.TareUnitOfMeasure = scaleViewModel.UnitsOfMeasure;
                     SelectedPack.TareWeight = scaleViewModel.TotalWeight;
                     SelectedPack.ScaleTareWeight = scaleViewModel.ScaleWeight;
