@@ -92,9 +92,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                         Controller.CloseViewForModel(this);
                     }
 
-                    // Preselect the first line whose status is Ak. If there is none, the selection
+                    // Preselect the first line whose status is Open. If there is none, the selection
                     // is null.
-                    SelectedApLineItem = ApLineItems.FirstOrDefault(a => a.PaymentStatus == PaymentStatus.Ak);
+                    SelectedApLineItem = ApLineItems.FirstOrDefault(a => a.PaymentStatus == PaymentStatus.Open);
                     // An empty property name signals that all properties changed, so every binding
                     // refreshes after Mapper.Map has filled this model.
                     NotifyChanged("");

@@ -50,9 +50,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 		}
 		private bool CanPayLine()
 		{
-		    // A line can be paid only once, only while NotIntiated, and not while another payment
+		    // A line can be paid only once, only while Open, and not while another payment
 		    // is running.
-		    return SelectedApLineItem != null && SelectedApLineItem.PaymentStatus == PaymentStatus.NotIntiated && !IsPayingLine;
+		    return SelectedApLineItem != null && SelectedApLineItem.PaymentStatus == PaymentStatus.Open && !IsPayingLine;
         }
 
         #region VoidApLine
@@ -370,11 +370,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
             if (data.Permission == true)
             {
-                // Even with permission, lines that are NotIntiated or PaidInFull are not voided
+                // Even with permission, lines that are Open or Paid are not voided
                 // from this path. Only other statuses continue.
-                if (ApLineItems.Count == 1 && SelectedApLineItem.PaymentStatus == PaymentStatus.NotIntiated) { return; }
+                if (ApLineItems.Count == 1 && SelectedApLineItem.PaymentStatus == PaymentStatus.Open) { return; }
                 if (SelectedApLineItem.PaymentStatus == PaymentStatus.Paid) { return; }
-                if (SelectedApLineItem.PaymentStatus == PaymentStatus.NotIntiated) { return; }
+                if (SelectedApLineItem.PaymentStatus == PaymentStatus.Open) { return; }
 
                 VoidSelectedLineItem();
             }
@@ -389,9 +389,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         public bool UpdateViewApTotals()
         {
             PaidAmount = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.Paid).Sum(l => l.PaidAmount);
-            AmountDue = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.NotIntiated).Sum(l => l.AmountDue);
+            AmountDue = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.Open).Sum(l => l.AmountDue);
             PaidAmountInAssignedCurrency = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.Paid).Sum(l => l.PaidAmountInAssignedCurrency);
-            AmountDueInAssignedCurrency = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.NotIntiated).Sum(l => l.AmountDueInAssignedCurrency);
+            AmountDueInAssignedCurrency = ApLineItems.Where(l => l.PaymentStatus == PaymentStatus.Open).Sum(l => l.AmountDueInAssignedCurrency);
 
             // Unallocated is what remains of the ticket total, for example 500 - (300 paid + 150
             // due) = 50. Void lines count toward neither part.

@@ -282,10 +282,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     }
 
                     // With auto-pay on, the ticket is unlocked and the session cleared as soon as
-                    // no line is still New, even if an unallocated amount remains.
+                    // no line is still Open, even if an unallocated amount remains.
                     if (YardOptions.EnableCashAutoPay || YardOptions.EnableEzCashAutoPay || YardOptions.EnableCheckAutoPay)
                     {
-                        if (ApLineItems.All(l => l.PaymentStatus!=PaymentStatus.NotIntiated))
+                        if (ApLineItems.All(l => l.PaymentStatus!=PaymentStatus.Open))
                         {
                             UnlockTicket(false);
                             ClearSession(request, CurrentSession.SessionId);
@@ -293,7 +293,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     }
                     // The view closes only when every line is settled and nothing is left
                     // unallocated.
-                    if (ApLineItems.All(l => l.PaymentStatus != PaymentStatus.NotIntiated) && UnallocatedAmount == 0)
+                    if (ApLineItems.All(l => l.PaymentStatus != PaymentStatus.Open) && UnallocatedAmount == 0)
                     {
                         UnlockTicket(false); 
                      Controller.CloseViewForModel(this);
