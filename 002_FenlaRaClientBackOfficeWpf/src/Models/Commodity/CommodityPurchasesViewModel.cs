@@ -359,8 +359,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
             LoadTicketsIsEnabled = CommodityName != string.Empty;
             if (LoadTicketsIsEnabled)
             {
-                //pick first selection of Quickdate for equal to Open, otherwise quit
-                var selectedQD = QuickDates.FirstOrDefault(t => t.QdType == QuickDateType.Open);
+                //pick first selection of Quickdate for equal to AllDates, otherwise quit
+                var selectedQD = QuickDates.FirstOrDefault(t => t.QdType == QuickDateType.AllDates);
                 if (selectedQD != null)
                 {
                     SelectedQuickDate = selectedQD;

@@ -545,9 +545,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         private void LoadQuickDates()
         {
             QuickDates = new QuickDate().GetDefaultList(this).ConvertToObservableType<QuickDate, QuickDate>();
-            // Defaults to the ToDate entry. The SelectedQuickDate setter also marks that entry as
+            // Defaults to the AllDates entry. The SelectedQuickDate setter also marks that entry as
             // selected.
-            SelectedQuickDate = QuickDates.FirstOrDefault(qd => qd.QdType == QuickDateType.ToDate);
+            SelectedQuickDate = QuickDates.FirstOrDefault(qd => qd.QdType == QuickDateType.AllDates);
         }
 
         private void Print()
