@@ -300,7 +300,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 string priceListText = Helper.GetTextOptionsText(TextBindingName.PriceList_Manual);
                 string description = string.Empty;
 
-                if (model.SelectedPriceListItem != null && model.Price == model.SelectedPriceListItem.Price && model.SelectedPriceListItem.PriceType == (int)PriceType.Special)
+                if (model.SelectedPriceListItem != null && model.Price == model.SelectedPriceListItem.Price && model.SelectedPriceListItem.PriceType == (int)PriceType.PriceList)
                 {
                     if (!string.IsNullOrEmpty(model.SelectedPriceListItem.ListName))
                     {
