@@ -302,13 +302,13 @@ namespace FenlaRa.Tests
             {
                 var menu = new MenuInformation
                 {
-                    Name = "Ferrous", Rows = 2, Columns = 3, MenuType = (int)MenuType.Point,
+                    Name = "Ferrous", Rows = 2, Columns = 3, MenuType = (int)MenuType.Commodity,
                     Buttons = new List<MenuButtonInformation> { new MenuButtonInformation { Caption = "Shred", Row = 1, Column = 2, BehaviorType = TouchViewActionBehavior.Blank } }
                 };
                 Assert.True(BackOffice.Call(s => s.SaveButtonMenu(new SaveButtonMenuRequest { Menu = menu })).Success);
                 var read = BackOffice.Call(s => s.GetButtonMenu(new GetButtonMenuRequest { Id = menu.Id })).Menu;
                 Assert.Equal("Shred", Assert.Single(read.Buttons).Caption);
-                Assert.Equal(menu.Id, Assert.Single(BackOffice.Call(s => s.GetButtonMenuList(new GetButtonMenuListRequest { MenuType = MenuType.Point })).Menus).Id);
+                Assert.Equal(menu.Id, Assert.Single(BackOffice.Call(s => s.GetButtonMenuList(new GetButtonMenuListRequest { MenuType = MenuType.Commodity })).Menus).Id);
                 Assert.Empty(BackOffice.Call(s => s.GetButtonMenuList(new GetButtonMenuListRequest { MenuType = MenuType.Inventory })).Menus);
 
                 var queried = DateTime.Now;

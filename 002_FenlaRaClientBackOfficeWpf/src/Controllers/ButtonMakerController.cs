@@ -11,14 +11,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
     public class ButtonMakerController : Controller
     {
         /// <summary>
-        /// Returns the view used to design the point menu buttons
+        /// Returns the view used to design the commodity menu buttons
         /// </summary>
         /// <returns></returns>
         public ActionResult Design()
         {
             // Design and DesignForInventory share DesignViewModel; only the MenuType argument
             // differs.
-            return View(new DesignViewModel(MenuType.Point));
+            return View(new DesignViewModel(MenuType.Commodity));
         }
 
         /// <summary>

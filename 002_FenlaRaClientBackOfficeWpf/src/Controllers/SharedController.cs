@@ -94,18 +94,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
         {
             // The parameterless lookups pass null for the options. Only the overloads that take
             // availableOptions forward a caller's collection.
-            return ViewModal(new MenuLookupViewModel(MenuType.Unset, null));
+            return ViewModal(new MenuLookupViewModel(MenuType.Commodity, null));
         }
 
         public ActionResult MenuLookup(ObservableCollection<ReportParameterOptionViewModel> availableOptions)
         {
-            return ViewModal(new MenuLookupViewModel(MenuType.Unset, availableOptions));
+            return ViewModal(new MenuLookupViewModel(MenuType.Commodity, availableOptions));
         }
 
         public ActionResult MenuLookupForInventory()
         {
             // This differs from MenuLookup only by MenuType.Inventory, where the others pass
-            // MenuType.Unset.
+            // MenuType.Commodity.
             return ViewModal(new MenuLookupViewModel(MenuType.Inventory, null));
         }
 

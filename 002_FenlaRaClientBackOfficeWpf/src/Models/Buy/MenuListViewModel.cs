@@ -116,7 +116,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         {
             this.MenuList.Clear();
             AsyncWorker.Execute(
-                () => GetButtonMenuList(new GetButtonMenuListRequest() { MenuType = MenuType.ButtonMenu }),
+                () => GetButtonMenuList(new GetButtonMenuListRequest() { MenuType = MenuType.Commodity }),
                 response =>
                     {
                         if (response.Success)
