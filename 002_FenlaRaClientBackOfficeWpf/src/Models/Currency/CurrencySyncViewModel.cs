@@ -24,7 +24,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Currency
             // response carrying its message.
             try
             {
-                var systemVariableResponse = GetSystemVariable(new GetSystemVariableRequest{ VariableType = (int)SystemVariableType.AccountingSystemFileName});
+                var systemVariableResponse = GetSystemVariable(new GetSystemVariableRequest{ VariableType = (int)SystemVariableType.General_Ledger_FileName});
 
                 // A missing variable, a null value or an empty file name all lead to the same
                 // failure message.
