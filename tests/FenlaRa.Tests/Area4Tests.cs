@@ -80,8 +80,8 @@ namespace FenlaRa.Tests
             using (new TestDatabase())
             {
                 foreach (var sequence in new[] { 0, 1 })
-                    Assert.True(BackOffice.Call(s => s.SaveConfiguredRule(new SaveConfiguredRuleRequest { RuleId = CertificateItemAllowed, RuleCategory = RuleCategory.SaleCommodity, RuleEventType = RuleEventType.SaleCommodity, Sequence = sequence })).Success);
-                Func<System.Collections.Generic.List<RuleQuickInformation>> list = () => BackOffice.Call(s => s.GetConfiguredRulesByCategory(new GetConfiguredRulesByCategoryRequest { Category = RuleCategory.SaleCommodity })).Rules;
+                    Assert.True(BackOffice.Call(s => s.SaveConfiguredRule(new SaveConfiguredRuleRequest { RuleId = CertificateItemAllowed, RuleCategory = RuleCategory.TicketItem, RuleEventType = RuleEventType.SaleCommodity, Sequence = sequence })).Success);
+                Func<System.Collections.Generic.List<RuleQuickInformation>> list = () => BackOffice.Call(s => s.GetConfiguredRulesByCategory(new GetConfiguredRulesByCategoryRequest { Category = RuleCategory.TicketItem })).Rules;
                 var rules = list();
                 Assert.Equal(2, rules.Count);
                 Assert.All(rules, r => Assert.Equal("Certificate Purchase Required", r.Name));

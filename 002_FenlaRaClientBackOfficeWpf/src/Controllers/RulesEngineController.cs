@@ -31,7 +31,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers {
 
 		public ActionResult DisclosureRuleList() {
 			// checkForChanges is false, so leaving this view does not prompt about unsaved edits.
-			return View("RuleByCategory", new RuleByCategoryListViewModel(RuleCategory.Disclosure), checkForChanges: false);
+			return View("RuleByCategory", new RuleByCategoryListViewModel(RuleCategory.Disclaimer), checkForChanges: false);
 		}
 		
 		public ActionResult PaymentRuleList()

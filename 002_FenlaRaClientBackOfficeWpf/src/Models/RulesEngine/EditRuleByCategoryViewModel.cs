@@ -250,15 +250,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine
             }
             else
             {
-                // A parking rule always uses the single parking fee rule, with no chooser shown.
-                if(RuleCategory == RuleCategory.Parking)
+                // A disclaimer rule always uses the single parking fee rule, with no chooser shown.
+                if(RuleCategory == RuleCategory.Disclaimer)
                 {
                     RuleId = Guid.Parse("41F06786-908C-4FCB-9105-0EA1E066286D");
                     RuleEventType = RuleEventType.ParkingTransactionFee;
                     LoadRule();
                 }
 
-                if (RuleCategory == RuleCategory.SaleCommodity)
+                if (RuleCategory == RuleCategory.TicketItem)
                 {
                     // The rules file name decides whether certificate-based rules are offered.
                     // With it, the user picks the rule type in a message box, and LoadRule runs
@@ -296,7 +296,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine
                     
                 }
 
-                if (RuleCategory == RuleCategory.CompositeCommodity)
+                if (RuleCategory == RuleCategory.Payment)
                 {
 
                     var actions = new List<IViewAction>
