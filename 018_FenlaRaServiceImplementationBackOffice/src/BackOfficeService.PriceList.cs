@@ -188,7 +188,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 }));
                 prices.AddRange(PriceListRegionCustomerValues(context, commodity.Id, request.CustomerId, DateTime.Now).Select(v => new PriceListInformation
                 {
-                    ListName = v.PriceList.Name, Description = v.Description, PriceType = (int)PriceType.Special, Amount = PriceListRegionCalculate(v.Operator, v.Amount, commodity.ScalePrice),
+                    ListName = v.PriceList.Name, Description = v.Description, PriceType = (int)PriceType.PriceList, Amount = PriceListRegionCalculate(v.Operator, v.Amount, commodity.ScalePrice),
                     UnitOfMeasureId = v.UnitOfMeasureId, Uom = code(v.UnitOfMeasureId)
                 }));
                 var maxUnit = commodity.MaxPriceUomId.HasValue && units.ContainsKey(commodity.MaxPriceUomId.Value) ? units[commodity.MaxPriceUomId.Value] : null;

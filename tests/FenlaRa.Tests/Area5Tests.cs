@@ -166,6 +166,7 @@ namespace FenlaRa.Tests
 
                 var lookup = BackOffice.Call(s => s.GetPricingList(new GetPricingListRequest { CommodityId = steel.Id, CustomerId = customerId })).PriceList;
                 Assert.Equal(new[] { "Scale", "Tier", "Dealers" }, lookup.Select(p => p.ListName));
+                Assert.Equal((int)PriceType.PriceList, lookup[2].PriceType); // the price look-up and buy screen keep a PriceList row's description
 
                 using (var context = new FenlaRaEntities())
                 {
