@@ -692,6 +692,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         Inactive,
         Verified,
         Completed,
+        Scheduled,
     }
 
     public enum PosiPayReportRangeType

@@ -2,6 +2,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
 {
     public enum WorkOrderStatusType
     {
-        Scheduled
+        Scheduled = (int)WorkOrderStatus.Scheduled
     }
 }

@@ -41,6 +41,7 @@ namespace FenlaRa.Tests
 
                 var workOrder = new WorkOrderInformation { CustomerId = CustomerId, CustomerAddressId = AddressId, TaskTypeFunctionId = function.Id, SourceYardId = YardId, WorkOrderDate = DateTime.Today };
                 Assert.Equal(1, Call(s => s.SaveWorkOrder(new SaveWorkOrderRequest { WorkOrder = workOrder })).WorkOrderNumber);
+                Assert.Equal(new[] { workOrder.Id }, Call(s => s.GetWorkOrdersForBuy(new GetWorkOrdersForBuyRequest { YardId = YardId, StartDate = DateTime.Today })).WorkOrders.Select(w => w.Id));
 
                 var day = DateTime.Today.AddHours(8);
                 var trip = new DispatchTripInformation
