@@ -42,6 +42,7 @@ namespace FenlaRa.Tests
                 var workOrder = new WorkOrderInformation { CustomerId = CustomerId, CustomerAddressId = AddressId, TaskTypeFunctionId = function.Id, SourceYardId = YardId, WorkOrderDate = DateTime.Today };
                 Assert.Equal(1, Call(s => s.SaveWorkOrder(new SaveWorkOrderRequest { WorkOrder = workOrder })).WorkOrderNumber);
                 Assert.Equal(new[] { workOrder.Id }, Call(s => s.GetWorkOrdersForBuy(new GetWorkOrdersForBuyRequest { YardId = YardId, StartDate = DateTime.Today })).WorkOrders.Select(w => w.Id));
+                Assert.Equal(PriorityType.Unknown, (PriorityType)Call(s => s.GetWorkOrder(new GetWorkOrderRequest { WorkOrderId = workOrder.Id })).WorkOrder.PriorityType);
 
                 var day = DateTime.Today.AddHours(8);
                 var trip = new DispatchTripInformation
