@@ -1,6 +1,7 @@
 namespace FenlaRa.Client.BackOffice.Wpf.Controllers
 {
     using CODE.Framework.Wpf.Mvvm;
+    using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
     using FenlaRa.Client.BackOffice.Wpf.Models.Update;
 
     public class UpdateController : Controller
@@ -11,6 +12,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
         public ActionResult Update()
         {
             var modal = new UpdateViewModel();
+            modal.OnException += (s, a) => MessageBoxHelper.ShowError(a.Exception.Message);
+            modal.OnStatus += (s, a) => StatusMessageHelper.Show(a.Status, ApplicationStatus.Error);
             return ViewModal(modal);
         }
     }
