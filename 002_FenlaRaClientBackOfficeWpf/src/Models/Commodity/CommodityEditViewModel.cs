@@ -48,6 +48,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
 
         public CommodityEditLabels Labels { get; set; }
 
+        public CurrentSession CurrentSession { get; } = new CurrentSession { ModelId = Guid.NewGuid() };
+
         /// <summary>
         /// True while the commodity is being loaded, so edits made by the load are not taken as
         /// user changes.
@@ -58,6 +60,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
         {
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Save), false, (a, o) => Save(), brushResourceKey: "CODE.Framework-Icon-Save"));
             Actions.Add(new CloseCurrentViewAction(this, Helper.GetTextOptionsText(TextBindingName.Close), true));
+            // Releases the server session held for the commodity when the view closes, saved or not.
+            Closed += (sender, args) =>
+            {
+                var request = new SaveCommodityRequest { CurrentSession = SessionHelper.ProcessSession(CurrentSession, CurrentSession.ItemIds, this) };
+                SessionHelper.PostServiceClearSession(request, CurrentSession.ModelId, CurrentSession.SessionId);
+            };
         }
 
         private void LoadData()
@@ -65,7 +73,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
             IsLoading = true;
             AsyncWorker.Execute(
                 () => new ServiceHelper().Call<IBackOfficeService>(service => service.GetCommodityComboLists(new GetCommodityComboListsRequest())) as GetCommodityComboListsResponse ?? ServiceHelper.PopulateNullResponse<GetCommodityComboListsResponse>(),
-                () => Id == Guid.Empty ? null : new ServiceHelper().Call<IBackOfficeService>(service => service.GetCommodity(new GetCommodityRequest { Id = Id })) as GetCommodityResponse ?? ServiceHelper.PopulateNullResponse<GetCommodityResponse>(),
+                () => Id == Guid.Empty ? null : new ServiceHelper().Call<IBackOfficeService>(service => service.GetCommodity(new GetCommodityRequest { Id = Id, CurrentSession = SessionHelper.ProcessSession(CurrentSession, Id, this) })) as GetCommodityResponse ?? ServiceHelper.PopulateNullResponse<GetCommodityResponse>(),
                 (lists, commodity) =>
                 {
                     if (!lists.Success)
@@ -124,7 +132,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
 
         private void Save()
         {
-            var request = new SaveCommodityRequest();
+            var request = new SaveCommodityRequest { CurrentSession = SessionHelper.ProcessSession(CurrentSession, Model.Id, this) };
             Mapper.Map(Model, request.Commodity);
             request.Commodity.PricingList = Model.PricingCollection.Select(p => new CommodityPricingInformation { Id = p.Id, CommodityId = Model.Id, ThresholdQuantity = p.ThresholdQuantity, AddPrice = p.AddPrice, TierPrice = p.TierPrice }).ToList();
             request.Commodity.RewardList = Model.RewardsCollection.Select(r => new CommodityRewardInformation { Id = r.Id, CommodityId = Model.Id, Points = r.Points, UomId = r.UomId, RewardLevel = r.RewardLevel, IsReward = true }).ToList();

@@ -96,7 +96,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
         internal override void ShowAll()
         {
-            var request = new GetTripListRequest { StartDate = StartDate, EndDate = EndDate, YardIds = SelectedYardCollection.Select(y => y.Id).ToList() };
+            var request = new GetTripListRequest { StartDate = StartDate, EndDate = EndDate, YardIds = SelectedYardCollection.Select(y => y.Id).ToList(), SkipSessionValidation = true };
             AsyncWorker.Execute(() => GetTripList(request), response =>
             {
                 if (response.Success) SetTripCollection(response.Trips);

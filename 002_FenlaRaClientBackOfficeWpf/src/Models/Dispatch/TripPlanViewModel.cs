@@ -136,7 +136,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         public void RefreshData()
         {
             var yards = new List<Guid> { YardOptions.YardId };
-            AsyncWorker.Execute(() => GetWorkOrdersForTripPlanning(new GetWorkOrdersForTripPlanningRequest { WorkOrderUnassigned = true, Current = true, Future = true, Past = true, SourceYardIds = yards }), response =>
+            AsyncWorker.Execute(() => GetWorkOrdersForTripPlanning(new GetWorkOrdersForTripPlanningRequest { WorkOrderUnassigned = true, Current = true, Future = true, Past = true, SourceYardIds = yards, SkipSessionValidation = true }), response =>
             {
                 if (!response.Success)
                 {
@@ -150,13 +150,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             }, this);
 
             if (TripIds != null)
-                AsyncWorker.Execute(() => GetTripsById(new GetTripsByIdRequest { TripIds = TripIds }), response =>
+                AsyncWorker.Execute(() => GetTripsById(new GetTripsByIdRequest { TripIds = TripIds, SkipSessionValidation = true }), response =>
                 {
                     if (response.Success) SetTrips(response.Trips.Select(t => TripRow(t, t.TripStatus, t.WorkOrders)));
                     else MessageBoxHelper.ShowError(response.FailureInformation);
                 }, this);
             else
-                AsyncWorker.Execute(() => GetTripList(new GetTripListRequest { StartDate = StartDate, EndDate = EndDate, YardIds = yards, GetFullWorkOrders = true }), response =>
+                AsyncWorker.Execute(() => GetTripList(new GetTripListRequest { StartDate = StartDate, EndDate = EndDate, YardIds = yards, GetFullWorkOrders = true, SkipSessionValidation = true }), response =>
                 {
                     if (response.Success) SetTrips(response.Trips.Select(t => TripRow(t, t.TripStatus, t.FullWorkOrders)));
                     else MessageBoxHelper.ShowError(response.FailureInformation);
@@ -199,7 +199,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         public void UpdateWorkOrderTripInfo(List<WorkOrderTripQuickInformation> workOrders)
         {
             var response = new ServiceHelper().Call<IBackOfficeService>(service =>
-                service.UpdateWorkOrderTripInfo(new UpdateWorkOrderTripInfoRequest { WorkOrders = workOrders })) as UpdateWorkOrderTripInfoResponse
+                service.UpdateWorkOrderTripInfo(new UpdateWorkOrderTripInfoRequest { WorkOrders = workOrders, SkipSessionValidation = true })) as UpdateWorkOrderTripInfoResponse
                 ?? ServiceHelper.PopulateNullResponse<UpdateWorkOrderTripInfoResponse>();
             if (!response.Success)
                 MessageBoxHelper.ShowError(response.FailureInformation);
