@@ -563,22 +563,22 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     }
                     break;
 
-                case ReportParameterControlTypes.InformationSelector:
+                case ReportParameterControlTypes.MultiCommodityPicker:
                     var commodityStack = CreateStackPanelMultiSelect("Commodity", "Select Commodity", "GetMultiCommodityCommand");
                     stack.Children.Add(commodityStack);
                     break;
 
-                case ReportParameterControlTypes.InventorySelector:
+                case ReportParameterControlTypes.MultiInventoryPicker:
                     var inventoryStack = CreateStackPanelMultiSelect("Inventory", "GetMultiInventoryCommand.Caption", "GetMultiInventoryCommand");
                     stack.Children.Add(inventoryStack);
                     break;
 
-                case ReportParameterControlTypes.CustomerSelector:
+                case ReportParameterControlTypes.PickCustomer:
                     var customerStack = CreateStackPanelMultiSelect("CustomerName", "Select Customer", "GetCustomerCommand");
                     stack.Children.Add(customerStack);
                     break;
 
-                case ReportParameterControlTypes.YardSelector:
+                case ReportParameterControlTypes.PickYard:
                     var yardStack = CreateStackPanel();
 
                     // DefaultValue must be non-null here. For "hidden", the visibility of both the
@@ -599,22 +599,22 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(yardStack);
                     break;
 
-                case ReportParameterControlTypes.AccountingManagerSelector:
+                case ReportParameterControlTypes.PickAccountManager:
                     var accountManagerStack = CreateStackPanelMultiSelect("AccountManagerName", "Select Account Manager", "GetAccountManagerCommand");
                     stack.Children.Add(accountManagerStack);
                     break;
 
-                case ReportParameterControlTypes.CustomerIndustrySelector:
+                case ReportParameterControlTypes.PickCustomerIndustry:
                     var customerIndustryStack = CreateStackPanelMultiSelect("CustomerIndustryName", "Select Customer Industry", "GetCustomerIndustryCommand");
                     stack.Children.Add(customerIndustryStack);
                     break;
 
-                case ReportParameterControlTypes.CommodityGroupSelector:
+                case ReportParameterControlTypes.CommodityGroup:
                     var commodityGroupStack = CreateStackPanelMultiSelect("CommodityGroupName", "Select Commodity Group", "GetCommodityGroupCommand");
                     stack.Children.Add(commodityGroupStack);
                     break;
 
-                case ReportParameterControlTypes.InventoryGroupSelector:
+                case ReportParameterControlTypes.PickInventoryGroup:
                     // Only the exact, case-sensitive text "select one" adds the extra label bound
                     // to SelectOneDisplay. The padding change applies to the caption label, not to
                     // that new label.
@@ -631,12 +631,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(InventoryGroupStack);
                     break;
 
-                case ReportParameterControlTypes.AccountingAccountType:
+                case ReportParameterControlTypes.PickAccountType:
                     var accountTypeStack = CreateStackPanelMultiSelect("AccountTypeName", "Select Account Type", "GetAccountTypeCommand");
                     stack.Children.Add(accountTypeStack);
                     break;
 
-                case ReportParameterControlTypes.PaymentTypeSelector:
+                case ReportParameterControlTypes.PickPaymentMethod:
                     var paymentTypeStack = CreateStackPanelMultiSelect("PaymentMethodName", "Select Payment Type", "GetPaymentTypeCommand");
                     stack.Children.Add(paymentTypeStack);
                     break;
@@ -669,7 +669,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(parameterDateFilter);
                     break;
 
-                case ReportParameterControlTypes.PackStatus:
+                case ReportParameterControlTypes.PackStatusList:
                     var packStatusStack = CreateStackPanelMultiSelect("PackStatus", "GetPackStatusCommand.Caption", "GetPackStatusCommand");
                     stack.Children.Add(packStatusStack);
                     break;
@@ -686,12 +686,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(scalePurchaseFilter);
                     break;
 
-                case ReportParameterControlTypes.MenuSelector:
+                case ReportParameterControlTypes.PickMenu:
                     var menuSelector = CreateStackPanelMultiSelect("MenuName", "Select Scale Menu", "GetMenuCommand");
                     stack.Children.Add(menuSelector);
                     break;
 
-                case ReportParameterControlTypes.UserSelector:
+                case ReportParameterControlTypes.PickUser:
                     var userSelector = CreateStackPanelMultiSelect("UserName", "Select Users", "GetUserCommand");
                     stack.Children.Add(userSelector);
                     break;
@@ -701,12 +701,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(drawerSelector);
                     break;
 
-                case ReportParameterControlTypes.TransactionTypeFilter:
+                case ReportParameterControlTypes.PickTransactionType:
                     var transactionTypes = CreateStackPanelMultiSelect("TransactionTypes", "Select Transaction Types", "GetTransactionsCommand");
                     stack.Children.Add(transactionTypes);
                     break;
 
-                case ReportParameterControlTypes.CheckingAccountSelector:
+                case ReportParameterControlTypes.PickCheckAccount:
                     var checkAccount = CreateStackPanelMultiSelect("CheckAccountName", "Select Checking Accounts", "GetCheckingAccountsCommand");
                     stack.Children.Add(checkAccount);
                     break;
@@ -758,7 +758,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(parameterCustTypeFilter);
                     break;
 
-                case ReportParameterControlTypes.CustomerState:
+                case ReportParameterControlTypes.AgedPayablesFilter:
                     var agedPayablesFilter = CreateComboBox("AgedPayablesFilter", "AgedPayablesFilterList");
                     agedPayablesFilter.SelectedIndex = GetEnumIndex<AgedPayablesFilter>(parameter);
                     stack.Children.Add(agedPayablesFilter);
@@ -776,7 +776,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(buyCustomerTypeFilter);
                     break;
 
-                case ReportParameterControlTypes.PeriodicTotalsFilt:
+                case ReportParameterControlTypes.PeriodicTotalsGroup:
                     var periodicPeriodFilt = CreateComboBox("PeriodicTotalsFilter", "PeriodicTotalsFilterList");
                     periodicPeriodFilt.SelectedIndex = GetEnumIndex<PeriodicTotalsGroup>(parameter);
                     stack.Children.Add(periodicPeriodFilt);
@@ -792,7 +792,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(buttonEndDatez);
                     break;
 
-                case ReportParameterControlTypes.SortFilter:
+                case ReportParameterControlTypes.CommoditySort:
                     var parameterCommoditySortFilter = CreateComboBox("CommoditySortFilter", "CommoditySortFilterList");
                     parameterCommoditySortFilter.SelectedIndex = GetEnumIndex<CommoditySort>(parameter);
                     stack.Children.Add(parameterCommoditySortFilter);
@@ -804,19 +804,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(parameterGroupYardParent);
                     break;
 
-                case ReportParameterControlTypes.GraphTime:
+                case ReportParameterControlTypes.GraphTimeScaleFilter:
                     var parameterGraphTimeScale = CreateComboBox("GraphTimeScaleFilter", "GraphTimeScaleFilterList");
                     parameterGraphTimeScale.SelectedIndex = GetEnumIndex<GraphTimeScaleFilter>(parameter);
                     stack.Children.Add(parameterGraphTimeScale);
                     break;
 
-                case ReportParameterControlTypes.ShipmentInvoiceStatus:
+                case ReportParameterControlTypes.ShipmentInvoiceStatusFilter:
                     var parameterShipmentInvoiceStatus = CreateComboBox("ShipmentInvoiceStatusFilter", "ShipmentInvoiceStatusFilterList");
                     parameterShipmentInvoiceStatus.SelectedIndex = GetEnumIndex<ShipmentInvoiceStatusFilter>(parameter);
                     stack.Children.Add(parameterShipmentInvoiceStatus);
                     break;
 
-                case ReportParameterControlTypes.InvoiceTransferStatus:
+                case ReportParameterControlTypes.InvoiceTransferStatusFilter:
                     var parameterInvoiceTransferStatusFilter = CreateComboBox("InvoiceTransferStatusFilter", "InvoiceTransferStatusFilterList");
                     parameterInvoiceTransferStatusFilter.SelectedIndex = GetEnumIndex<InvoiceTransferStatusFilter>(parameter);
                     stack.Children.Add(parameterInvoiceTransferStatusFilter);
@@ -846,27 +846,27 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(bookingsStack);
                     break;
 
-                case ReportParameterControlTypes.VoidFilter:
+                case ReportParameterControlTypes.PickVoidType:
                     var voidFilter = CreateStackPanelMultiSelect("VoidTypes", "Select Void Types", "GetVoidTypesCommand");
                     stack.Children.Add(voidFilter);
                     break;
 
-                case ReportParameterControlTypes.ContainerTypeSelector:
+                case ReportParameterControlTypes.PickContainerType:
                     var containerTypeFilter = CreateStackPanelMultiSelect("ContainerTypes", "GetContainerTypesCommand.Caption", "GetContainerTypesCommand");
                     stack.Children.Add(containerTypeFilter);
                     break;
 
-                case ReportParameterControlTypes.TruckSelector:
+                case ReportParameterControlTypes.PickTruck:
                     var truckSelector = CreateStackPanelMultiSelect("Trucks", "GetTrucksCommand.Caption", "GetTrucksCommand");
                     stack.Children.Add(truckSelector);
                     break;
 
-                case ReportParameterControlTypes.TruckStatusSelector:
+                case ReportParameterControlTypes.PickTruckStatus:
                     var truckStatusSelector = CreateStackPanelMultiSelect("TruckStatuses", "GetTruckStatusesCommand.Caption", "GetTruckStatusesCommand");
                     stack.Children.Add(truckStatusSelector);
                     break;
 
-                case ReportParameterControlTypes.TruckTypeSelector:
+                case ReportParameterControlTypes.PickTruckType:
                     var truckTypeSelector = CreateStackPanelMultiSelect("TruckTypes", "GetTruckTypesCommand.Caption", "GetTruckTypesCommand");
                     stack.Children.Add(truckTypeSelector);
                     break;
@@ -889,22 +889,22 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(parameterTruckGroupBy);
                     break;
 
-                case ReportParameterControlTypes.WorkOrderStatusSelector:
+                case ReportParameterControlTypes.WorkOrderStatusList:
                     var workOrderStatusSelector = CreateStackPanelMultiSelect("WorkOrderStatuses", "GetWorkOrderCommand.Caption", "GetWorkOrderCommand");
                     stack.Children.Add(workOrderStatusSelector);
                     break;
 
-                case ReportParameterControlTypes.YardLocationSelector:
+                case ReportParameterControlTypes.PickYardLocation:
                     var yardLocationsSelector = CreateStackPanelMultiSelect("YardLocations", "GetYardLocationsCommand.Caption", "GetYardLocationsCommand");
                     stack.Children.Add(yardLocationsSelector);
                     break;
 
-                case ReportParameterControlTypes.ContainerSelector:
+                case ReportParameterControlTypes.PickContainer:
                     var containerSelector = CreateStackPanelMultiSelect("Containers", "GetContainersCommand.Caption", "GetContainersCommand");
                     stack.Children.Add(containerSelector);
                     break;
 
-                case ReportParameterControlTypes.ContainerStatusSelector:
+                case ReportParameterControlTypes.ContainerStatusList:
                     var containerStatusSelector = CreateStackPanelMultiSelect("ContainerStatuses", "GetContainerStatusesCommand.Caption", "GetContainerStatusesCommand");
                     stack.Children.Add(containerStatusSelector);
                     break;
@@ -921,7 +921,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(parameterContainerOrderByFilter);
                     break;
 
-                case ReportParameterControlTypes.PickContainer:
+                case ReportParameterControlTypes.PickSingleContainer:
                     var containerFilter = CreateStackPanelMultiSelect("SelectedContainerName", "Select Container", "GetContainerCommand");
                     stack.Children.Add(containerFilter);
                     break;
@@ -933,7 +933,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(currencyFilter);
                     break;
 
-                case ReportParameterControlTypes.DriverSelector:
+                case ReportParameterControlTypes.PickDriver:
                     var driverSelector = CreateStackPanelMultiSelect("Drivers", "GetDriversCommand.Caption", "GetDriversCommand");
                     stack.Children.Add(driverSelector);
                     break;
@@ -944,24 +944,24 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(parameterDriverDateFilter);
                     break;
 
-                case ReportParameterControlTypes.CertificateTypeSelector:
+                case ReportParameterControlTypes.PickCertificateType:
                     var certificateTypeSelector = CreateStackPanelMultiSelect("CertificateTypes", "GetCertificateTypeCommand.Caption", "GetCertificateTypeCommand");
                     stack.Children.Add(certificateTypeSelector);
                     break;
 
-                case ReportParameterControlTypes.CustomerStatisticsFilter:
+                case ReportParameterControlTypes.CustomerRankingValue:
                     var customerStatisticsFilter = CreateComboBox("CustomerRankingValue", "CustomerRankingValueList");
                     customerStatisticsFilter.SelectedIndex = GetEnumIndex<ParameterCustomerRankingValue>(parameter);
                     stack.Children.Add(customerStatisticsFilter);
                     break;
 
-                case ReportParameterControlTypes.CustomerDateFilter:
+                case ReportParameterControlTypes.CustomerListDateFilter:
                     var parameterCustomerDateFilter = CreateComboBox("CustomerDateFilter", "CustomerDateFilterList");
                     parameterCustomerDateFilter.SelectedIndex = GetEnumIndex<CustomerListDateFilter>(parameter);
                     stack.Children.Add(parameterCustomerDateFilter);
                     break;
 
-                case ReportParameterControlTypes.ServiceHistoryFilter:
+                case ReportParameterControlTypes.ServiceHistoryValue:
                     var serviceHistoryFilter = CreateComboBox("ServiceHistoryValue", "ServiceHistoryValueList");
                     serviceHistoryFilter.SelectedIndex = GetEnumIndex<ParameterServiceHistoryValue>(parameter);
                     stack.Children.Add(serviceHistoryFilter);

@@ -105,10 +105,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         private void SetYardDefaultValue()
         {
             // Users with multi-yard access keep the yard parameter visible. For everyone else the
-            // first DefaultYard or Yard parameter gets the "hidden" default.
+            // first DefaultYard or PickYard parameter gets the "hidden" default.
             if (!_multiyardAccess)
             {
-                ReportParameterViewModel currentYardParam = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.DefaultYard || p.ParameterType == ReportParameterControlTypes.Yard);
+                ReportParameterViewModel currentYardParam = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.DefaultYard || p.ParameterType == ReportParameterControlTypes.PickYard);
                 if (currentYardParam != null)
                 {
                     currentYardParam.DefaultValue = "hidden";

@@ -202,7 +202,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 // a non-void date parameter exists.
                 var param =
                 Parameters.FirstOrDefault(
-                    parameter => parameter.ParameterType == ReportParameterControlTypes.DateTypeFilter);
+                    parameter => parameter.ParameterType == ReportParameterControlTypes.DateFilter);
                 // The removals below are by position, so this list must keep at least four entries
                 // in this order. Reordering or shrinking ParameterDateFilter changes which options
                 // are hidden, or makes RemoveAt throw.
@@ -549,7 +549,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _dateFilter = value;
                 NotifyChanged("DateFilter");
-                OnPropertyChanged(ReportParameterControlTypes.DateTypeFilter, _dateFilter);
+                OnPropertyChanged(ReportParameterControlTypes.DateFilter, _dateFilter);
             }
         }
 
@@ -582,8 +582,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _serviceHistoryValue = value;
                 NotifyChanged("ServiceHistoryValue");
-                // The key sent to the report is ServiceHistorySelect, which does not match the
-                // property's name.
                 OnPropertyChanged(ReportParameterControlTypes.ServiceHistoryValue, _serviceHistoryValue);
             }
         }
@@ -599,7 +597,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 _text = value;
                 NotifyChanged("CustomerCount");
-                OnPropertyChanged(ReportParameterControlTypes.TextBox, _text);
+                OnPropertyChanged(ReportParameterControlTypes.Text, _text);
             }
         }
 

@@ -189,7 +189,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 // SelectedContainerName unchanged and sends no notice.
                 if (_selectedContainer == null) return;
 
-                var parameter = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.DispatchContainerId);
+                var parameter = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickSingleContainer);
                 if (parameter != null) parameter.GuidValue = _selectedContainer.Id;
 
                 SelectedContainerName = value.UserDispatchContainerNumber.ToString();

@@ -289,7 +289,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
     {
       var results = new ViewResultEventSinks();
       results.ViewClosed += GetAccountManagerResults;
-      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.AccountManager);
+      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickAccountManager);
       if (selectedOption != null && selectedOption.AvailableOptions.Any())
         Controller.Action("Shared", "AccountManagerLookup", new { availableOptions = selectedOption.AvailableOptions }, results);
       else
@@ -305,14 +305,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var result = args.ViewResult.Model as AccountManagerLookupViewModel;
       if (result == null || result.IsCancel || !result.Success)
         return;
-      OnPropertyChanged(ReportParameterControlTypes.AccountManager, result.SelectedAccountManager);
+      OnPropertyChanged(ReportParameterControlTypes.PickAccountManager, result.SelectedAccountManager);
     }
 
     private void GetCustomerIndustry()
     {
       var results = new ViewResultEventSinks();
       results.ViewClosed += GetCustomerIndustryResults;
-      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.CustomerIndustryPick);
+      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickCustomerIndustry);
       if (selectedOption != null && selectedOption.AvailableOptions.Any())
         Controller.Action("Shared", "CustomerIndustryLookup", new { availableOptions = selectedOption.AvailableOptions }, results);
       else
@@ -324,14 +324,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var result = args.ViewResult.Model as CustomerIndustryLookupViewModel;
       if (result == null || result.IsCancel || !result.Success)
         return;
-      OnPropertyChanged(ReportParameterControlTypes.CustomerIndustryPick, result.SelectedCustomerIndustry);
+      OnPropertyChanged(ReportParameterControlTypes.PickCustomerIndustry, result.SelectedCustomerIndustry);
     }
 
     private void GetCommodityGroup()
     {
       var results = new ViewResultEventSinks();
       results.ViewClosed += GetCommodityGroupResults;
-      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.CommodityGroupPick);
+      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.CommodityGroup);
       if (selectedOption != null && selectedOption.AvailableOptions.Any())
         Controller.Action("Shared", "CommodityGroupLookup", new { availableOptions = selectedOption.AvailableOptions }, results);
       else
@@ -343,14 +343,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var result = args.ViewResult.Model as CommodityGroupLookupViewModel;
       if (result == null || result.IsCancel || !result.Success)
         return;
-      OnPropertyChanged(ReportParameterControlTypes.CommodityGroupPick, result.SelectedCommodityGroup);
+      OnPropertyChanged(ReportParameterControlTypes.CommodityGroup, result.SelectedCommodityGroup);
     }
 
     private void GetAccountType()
     {
       var results = new ViewResultEventSinks();
       results.ViewClosed += GetAccountTypeResults;
-      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.AccountType);
+      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickAccountType);
       if (selectedOption != null && selectedOption.AvailableOptions.Any())
         Controller.Action("Shared", "AccountTypeLookup", new { availableOptions = selectedOption.AvailableOptions }, results);
       else
@@ -362,7 +362,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var result = args.ViewResult.Model as AccountTypeLookupViewModel;
       if (result == null || result.IsCancel || !result.Success)
         return;
-      OnPropertyChanged(ReportParameterControlTypes.AccountType, result.SelectedAccountType);
+      OnPropertyChanged(ReportParameterControlTypes.PickAccountType, result.SelectedAccountType);
     }
 
     #region private static GetYardListResponse GetYardList(GetYardListRequest request)
@@ -417,7 +417,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var results = new ViewResultEventSinks();
       results.ViewClosed += GetCheckingAccountsResults;
 
-      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.CheckingAccountId);
+      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickCheckAccount);
       if (selectedOption != null && selectedOption.AvailableOptions.Any())
         Controller.Action("Shared", "CheckingAccountLookupMultiSelect", new { yards = _yards, availableOptions = selectedOption.AvailableOptions }, results);
       else
@@ -429,7 +429,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var results = new ViewResultEventSinks();
       results.ViewClosed += GetCustomerResults;
 
-      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.CustomerList);
+      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickCustomer);
       if (selectedOption != null && selectedOption.AvailableOptions.Any())
         Controller.Action("Customer", "CustomerLookupMultiSelect", new { availableOptions = selectedOption.AvailableOptions }, results);
       else
@@ -441,7 +441,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var result = args.ViewResult.Model as CustomerLookupMultiSelectViewModel;
       if (result == null || result.IsCancel || !result.Success)
         return;
-      OnPropertyChanged(ReportParameterControlTypes.CustomerList, result.SelectedCustomers);
+      OnPropertyChanged(ReportParameterControlTypes.PickCustomer, result.SelectedCustomers);
     }
 
 
@@ -450,7 +450,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var results = new ViewResultEventSinks();
       results.ViewClosed += GetDrawersResults;
 
-      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.DrawerId);
+      var selectedOption = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickDrawer);
       if (selectedOption != null && selectedOption.AvailableOptions.Any())
         Controller.Action("Shared", "DrawerLookupMultiSelect", new { yards = _yards, availableOptions = selectedOption.AvailableOptions }, results);
       else
@@ -464,7 +464,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var result = args.ViewResult.Model as DrawerLookupViewModel;
       if (result == null || result.IsCancel || !result.Success)
         return;
-      OnPropertyChanged(ReportParameterControlTypes.DrawerId, result.SelectedDrawers);
+      OnPropertyChanged(ReportParameterControlTypes.PickDrawer, result.SelectedDrawers);
     }
 
     private void GetCheckingAccountsResults(object sender, ViewResultEventArgs args)
@@ -472,7 +472,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
       var result = args.ViewResult.Model as CheckingAccountLookupViewModel;
       if (result == null || result.IsCancel || !result.Success)
         return;
-      OnPropertyChanged(ReportParameterControlTypes.CheckingAccountId, result.SelectedCheckingAccounts);
+      OnPropertyChanged(ReportParameterControlTypes.PickCheckAccount, result.SelectedCheckingAccounts);
     }
     #endregion
   }

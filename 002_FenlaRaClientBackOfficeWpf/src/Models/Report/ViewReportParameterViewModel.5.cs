@@ -23,7 +23,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 
             // Only the first parameter of this type is used. Any later duplicates are ignored for
             // both the options and the result.
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlInventoryGroup);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickInventoryGroup);
             // A missing parameter and a parameter with no options lead to the same call without
             // options. This lets the lookup decide what to list when nothing is restricted.
             if (param != null && param.AvailableOptions.Any())
@@ -58,7 +58,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
             // The selection is passed on keyed by parameter type. Each handler must use the same
             // type as its opener, or the choice lands on the wrong parameter.
-            OnPropertyChanged(ReportParameterControlTypes.ddlInventoryGroup, viewModel.SelectedInventoryGroups);
+            OnPropertyChanged(ReportParameterControlTypes.PickInventoryGroup, viewModel.SelectedInventoryGroups);
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             intentions.ViewClosed += GetMenuResults;
 
             // Only the first menu parameter is considered.
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlMenu);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickMenu);
             // Options are forwarded only when there is at least one. Otherwise the lookup gets
             // null parameters.
             if (param != null && param.AvailableOptions.Any())
@@ -101,7 +101,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
             // Nothing is written when the dialog is cancelled or not successful, so the earlier
             // menu choice stays.
-            OnPropertyChanged(ReportParameterControlTypes.ddlMenu, viewModel.SelectedMenu);
+            OnPropertyChanged(ReportParameterControlTypes.PickMenu, viewModel.SelectedMenu);
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             // but is false, the per-yard branch below is taken. Renaming that parameter would
             // silently route every call to the per-yard lookup.
             var isYesNoConsolidateYard = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.YesNo && p.ParameterName.ToLowerInvariant() == "yesno consolidate yard");
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlMultipleCommodity);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.MultiCommodityPicker);
             // A missing switch and an unchecked switch behave the same way. Only a present and
             // true YesNo parameter leads to the SingleCommodity lookup in the else branch.
             if (isYesNoConsolidateYard == null || !isYesNoConsolidateYard.BoolValue)
@@ -172,7 +172,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             // Cancelled or failed lookups return early, so the commodity parameter keeps its
             // previous selection.
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
-            OnPropertyChanged(ReportParameterControlTypes.ddlMultipleCommodity, viewModel.SelectedCommodities);
+            OnPropertyChanged(ReportParameterControlTypes.MultiCommodityPicker, viewModel.SelectedCommodities);
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             // consolidate-yard parameter. Changing the name test in one method and not the other
             // would make them disagree.
             var isYesNoConsolidateYard = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.YesNo && p.ParameterName.ToLowerInvariant() == "yesno consolidate yard");
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlMultipleInventory);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.MultiInventoryPicker);
             if (isYesNoConsolidateYard == null || !isYesNoConsolidateYard.BoolValue)
             {
                 if (param != null && param.AvailableOptions.Any())
@@ -238,9 +238,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             var viewModel = args.ViewResult.Model as InventoryLookupMultiSelectViewModel;
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
-            // The selected inventory goes to ddlMultipleInventory only on a successful,
+            // The selected inventory goes to MultiInventoryPicker only on a successful,
             // non-cancelled close.
-            OnPropertyChanged(ReportParameterControlTypes.ddlMultipleInventory, viewModel.SelectedInventory);
+            OnPropertyChanged(ReportParameterControlTypes.MultiInventoryPicker, viewModel.SelectedInventory);
         }
 
 
@@ -256,8 +256,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             // The certificate type handler is attached before the lookup opens.
             intentions.ViewClosed += GetCertificateTypesClosed;
 
-            // The first ddlMultipleCertificateType parameter supplies the options, if it has any.
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlMultipleCertificateType);
+            // The first PickCertificateType parameter supplies the options, if it has any.
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickCertificateType);
             if (param != null && param.AvailableOptions.Any())
             {
                 Controller.Action(controller: "Certificate",
@@ -286,7 +286,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             // checks neither IsCancel nor Success, so whatever collection the lookup holds is
             // passed on.
             if (viewModel == null) return;
-            OnPropertyChanged(ReportParameterControlTypes.ddlMultipleCertificateType, viewModel.SelectedCertificateTypeCollection);
+            OnPropertyChanged(ReportParameterControlTypes.PickCertificateType, viewModel.SelectedCertificateTypeCollection);
         }
 
 
@@ -302,9 +302,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             // The pack status handler is attached before the lookup opens.
             intentions.ViewClosed += GetPackStatusResults;
 
-            // The first ddlMultiplePackStatus parameter supplies the options. With none, the
+            // The first PackStatusList parameter supplies the options. With none, the
             // lookup gets null parameters.
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlMultiplePackStatus);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PackStatusList);
             if (param != null && param.AvailableOptions.Any())
             {
                 Controller.Action(controller: "Shared",
@@ -331,7 +331,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var viewModel = args.ViewResult.Model as PackStatusLookupViewModel;
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
             // The pack status selection is written only after a successful, non-cancelled close.
-            OnPropertyChanged(ReportParameterControlTypes.ddlMultiplePackStatus, viewModel.SelectedPackStatus);
+            OnPropertyChanged(ReportParameterControlTypes.PackStatusList, viewModel.SelectedPackStatus);
         }
 
         /// <summary>
@@ -342,9 +342,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var intentions = new ViewResultEventSinks();
             // The payment type handler is attached before the pay method lookup opens.
             intentions.ViewClosed += GetPaymentTypeResults;
-            // The payment parameter is looked up by ddlMultiplePaymentType. The handler below
+            // The payment parameter is looked up by PickPaymentMethod. The handler below
             // writes back to that same type.
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlMultiplePaymentType);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickPaymentMethod);
             if (param != null && param.AvailableOptions.Any())
             {
                 Controller.Action(controller: "Shared",
@@ -370,7 +370,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var viewModel = args.ViewResult.Model as PayMethodLookupViewModel;
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
             // Nothing changes on cancel or failure.
-            OnPropertyChanged(ReportParameterControlTypes.ddlMultiplePaymentType, viewModel.SelectedPaymentType);
+            OnPropertyChanged(ReportParameterControlTypes.PickPaymentMethod, viewModel.SelectedPaymentType);
         }
 
         /// <summary>
@@ -382,9 +382,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             var viewModel = args.ViewResult.Model as TransactionTypeLookupViewModel;
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
-            // The transaction type selection goes to ddlTransactionType, the same type
+            // The transaction type selection goes to PickTransactionType, the same type
             // GetTransactionTypes reads its options from.
-            OnPropertyChanged(ReportParameterControlTypes.ddlTransactionType, viewModel.SelectedTransactionTypes);
+            OnPropertyChanged(ReportParameterControlTypes.PickTransactionType, viewModel.SelectedTransactionTypes);
         }
 
         /// <summary>
@@ -395,7 +395,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var intentions = new ViewResultEventSinks();
             // The transaction type handler is attached before the lookup opens.
             intentions.ViewClosed += GetTransactionTypeResults;
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlTransactionType);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickTransactionType);
             if (param != null && param.AvailableOptions.Any())
             {
                 Controller.Action(controller: "Shared",
@@ -420,7 +420,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var intentions = new ViewResultEventSinks();
             // The void type handler is attached before the lookup opens.
             intentions.ViewClosed += GetVoidTypeResults;
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlMultipleVoidTypes);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickVoidType);
             if (param != null && param.AvailableOptions.Any())
             {
                 Controller.Action(controller: "Shared",
@@ -446,7 +446,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var viewModel = args.ViewResult.Model as VoidTypeLookupViewModel;
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
             // The void type selection is written only on a successful, non-cancelled close.
-            OnPropertyChanged(ReportParameterControlTypes.ddlMultipleVoidTypes, viewModel.SelectedVoidTypes);
+            OnPropertyChanged(ReportParameterControlTypes.PickVoidType, viewModel.SelectedVoidTypes);
         }
 
         /// <summary>
@@ -457,7 +457,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var intentions = new ViewResultEventSinks();
             // The container type handler is attached before the lookup opens.
             intentions.ViewClosed += GetContainerTypeResults;
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlMultipleContainerTypes);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickContainerType);
             if (param != null && param.AvailableOptions.Any())
             {
                 Controller.Action(controller: "Shared",
@@ -483,7 +483,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var viewModel = args.ViewResult.Model as ContainerTypeLookupViewModel;
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
             // The container type selection is written only on a successful, non-cancelled close.
-            OnPropertyChanged(ReportParameterControlTypes.ddlMultipleContainerTypes, viewModel.SelectedContainerTypes);
+            OnPropertyChanged(ReportParameterControlTypes.PickContainerType, viewModel.SelectedContainerTypes);
         }
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var intentions = new ViewResultEventSinks();
             // The truck handler is attached before the lookup opens.
             intentions.ViewClosed += GetTruckResults;
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlTruck);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickTruck);
             if (param != null && param.AvailableOptions.Any())
             {
                 Controller.Action(controller: "Shared",
@@ -519,8 +519,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             var viewModel = args.ViewResult.Model as TruckLookupViewModel;
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
-            // The truck selection goes back to ddlTruck only on success.
-            OnPropertyChanged(ReportParameterControlTypes.ddlTruck, viewModel.SelectedTrucks);
+            // The truck selection goes back to PickTruck only on success.
+            OnPropertyChanged(ReportParameterControlTypes.PickTruck, viewModel.SelectedTrucks);
         }
 
         /// <summary>
@@ -531,7 +531,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var intentions = new ViewResultEventSinks();
             // The truck status handler is attached before the lookup opens.
             intentions.ViewClosed += GetTruckStatusResults;
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlTruckStatus);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickTruckStatus);
             if (param != null && param.AvailableOptions.Any())
             {
                 Controller.Action(controller: "Shared",
@@ -556,8 +556,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             var viewModel = args.ViewResult.Model as TruckStatusLookupViewModel;
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
-            // The truck status selection goes back to ddlTruckStatus only on success.
-            OnPropertyChanged(ReportParameterControlTypes.ddlTruckStatus, viewModel.SelectedTruckStatuses);
+            // The truck status selection goes back to PickTruckStatus only on success.
+            OnPropertyChanged(ReportParameterControlTypes.PickTruckStatus, viewModel.SelectedTruckStatuses);
         }
         
         /// <summary>
@@ -568,7 +568,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             var intentions = new ViewResultEventSinks();
             // The truck type handler is attached before the lookup opens.
             intentions.ViewClosed += GetTruckTypeResults;
-            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.ddlTruckType);
+            var param = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickTruckType);
             if (param != null && param.AvailableOptions.Any())
             {
                 Controller.Action(controller: "Shared",
@@ -593,8 +593,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             var viewModel = args.ViewResult.Model as TruckTypeLookupViewModel;
             if (viewModel == null || viewModel.IsCancel || !viewModel.Success) return;
-            // The truck type selection goes back to ddlTruckType only on success.
-            OnPropertyChanged(ReportParameterControlTypes.ddlTruckType, viewModel.SelectedTruckTypes);
+            // The truck type selection goes back to PickTruckType only on success.
+            OnPropertyChanged(ReportParameterControlTypes.PickTruckType, viewModel.SelectedTruckTypes);
         }
     }
 }

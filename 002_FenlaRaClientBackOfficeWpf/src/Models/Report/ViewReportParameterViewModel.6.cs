@@ -24,7 +24,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             sinks.ViewClosed += GetWorkOrderStatusResults;
             // The first parameter of this type is used. Any later parameter of the same type is
             // ignored.
-            var workOrderStatuses = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.WorkOrderStatus);
+            var workOrderStatuses = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.WorkOrderStatusList);
             // Existing options are handed to the lookup only when the parameter exists and has at
             // least one. Otherwise the dialog opens with no preset.
             if (workOrderStatuses != null && workOrderStatuses.AvailableOptions.Any())
@@ -43,15 +43,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 return;
 
             // The selected statuses are pushed into the report parameters under the
-            // WorkOrderStatus type.
-            OnPropertyChanged(ReportParameterControlTypes.WorkOrderStatus, result.SelectedWorkOrderStatuses);
+            // WorkOrderStatusList type.
+            OnPropertyChanged(ReportParameterControlTypes.WorkOrderStatusList, result.SelectedWorkOrderStatuses);
         }
 
         private void GetYardLocations()
         {
             ViewResultEventSinks sinks = new ViewResultEventSinks();
             sinks.ViewClosed += GetYardLocationResults;
-            var workOrderStatuses = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.YardLocation);
+            var workOrderStatuses = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickYardLocation);
             if (workOrderStatuses != null && workOrderStatuses.AvailableOptions.Any())
             {
                 // The location lookup is filtered by the yards currently held in _yards, so
@@ -68,7 +68,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             if (result == null || result.IsCancel || !result.Success)
                 return;
 
-            OnPropertyChanged(ReportParameterControlTypes.YardLocation, result.SelectedYardLocations);
+            OnPropertyChanged(ReportParameterControlTypes.PickYardLocation, result.SelectedYardLocations);
         }
 
 
@@ -76,7 +76,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             ViewResultEventSinks sinks = new ViewResultEventSinks();
             sinks.ViewClosed += GetContainerResults;
-            var containers = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.Container);
+            var containers = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickContainer);
             if (containers != null && containers.AvailableOptions.Any())
             {
                 Controller.Action("Shared", "ContainerLookupMultiSelect", new { options = containers.AvailableOptions }, sinks);
@@ -91,7 +91,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             if (result == null || result.IsCancel || !result.Success)
                 return;
 
-            OnPropertyChanged(ReportParameterControlTypes.Container, result.SelectedContainers);
+            OnPropertyChanged(ReportParameterControlTypes.PickContainer, result.SelectedContainers);
         }
 
         private void GetContainerStatus()
@@ -120,7 +120,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             ViewResultEventSinks sinks = new ViewResultEventSinks();
             sinks.ViewClosed += GetDriverResults;
-            var containerSatus = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.Driver);
+            var containerSatus = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickDriver);
             if (containerSatus != null && containerSatus.AvailableOptions.Any())
             {
                 // Drivers are filtered by the same yard list as yard locations.
@@ -136,14 +136,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             if (result == null || result.IsCancel || !result.Success)
                 return;
 
-            OnPropertyChanged(ReportParameterControlTypes.Driver, result.SelectedDrivers);
+            OnPropertyChanged(ReportParameterControlTypes.PickDriver, result.SelectedDrivers);
         }
 
         private void GetUsers()
         {
             ViewResultEventSinks sinks = new ViewResultEventSinks();
             sinks.ViewClosed += GetUsersResults;
-            var containerSatus = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.User);
+            var containerSatus = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickUser);
             if (containerSatus != null && containerSatus.AvailableOptions.Any())
             {
                 Controller.Action("Shared", "UserLookupMultiSelect", new { options = containerSatus.AvailableOptions }, sinks);
@@ -158,7 +158,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             if (result == null || result.IsCancel || !result.Success)
                 return;
 
-            OnPropertyChanged(ReportParameterControlTypes.User, result.SelectedUsers);
+            OnPropertyChanged(ReportParameterControlTypes.PickUser, result.SelectedUsers);
         }
 
         /// <summary>
@@ -169,8 +169,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             ViewResultEventSinks sinks = new ViewResultEventSinks();
             sinks.ViewClosed += GetYardResults;
-            var yardParameter = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.Yard);
-            // Available options are passed whenever a Yard parameter exists, even if its option
+            var yardParameter = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickYard);
+            // Available options are passed whenever a PickYard parameter exists, even if its option
             // list is empty.
             if (yardParameter != null)
             {
@@ -196,7 +196,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 
             // The yard choice is applied before the yard-related parameters are reset, so the
             // reset runs against the newly picked yards.
-            OnPropertyChanged(ReportParameterControlTypes.Yard, result.SelectedYards);
+            OnPropertyChanged(ReportParameterControlTypes.PickYard, result.SelectedYards);
             ResetYardRelatedParameters();
         }
 

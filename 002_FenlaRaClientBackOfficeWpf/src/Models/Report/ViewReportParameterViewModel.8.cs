@@ -437,7 +437,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         private void LoadYardList()
         {
             // check whether one of the parameters is a yard parameter
-            if (Parameters.Any(p => p.ParameterType == ReportParameterControlTypes.Yard))
+            if (Parameters.Any(p => p.ParameterType == ReportParameterControlTypes.PickYard))
             {
                 AsyncWorker.Execute(() => GetYardsPermission(new GetYardsPermissionRequest()),
                     RequestAndResponse =>

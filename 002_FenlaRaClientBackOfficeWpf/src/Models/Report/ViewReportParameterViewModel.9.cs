@@ -63,7 +63,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         /// </summary>
         public void ResetYardRelatedParameters()
         {
-            var yardLocationsParm = Parameters.FirstOrDefault(model => model.ParameterType == ReportParameterControlTypes.YardLocations);
+            var yardLocationsParm = Parameters.FirstOrDefault(model => model.ParameterType == ReportParameterControlTypes.PickYardLocation);
             var drawersTypeParm = Parameters.FirstOrDefault(t => t.ParameterType == ReportParameterControlTypes.DrawerTypes);
             
             // Drawer types are reloaded instead of cleared, so this list stays filled after a yard
@@ -72,7 +72,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             {
                 LoadDrawerTypes();
             }
-            var commodityParm = Parameters.FirstOrDefault(t => t.ParameterType == ReportParameterControlTypes.Commodity);
+            var commodityParm = Parameters.FirstOrDefault(t => t.ParameterType == ReportParameterControlTypes.MultiCommodityPicker);
 
             // Clearing runs only when the list holds options, so a report whose commodity list was
             // never loaded gets no notification and keeps its current Commodity text.
@@ -82,7 +82,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 Commodity = string.Empty;
                 Controller.Notification(Helper.GetTextOptionsText(TextBindingName.CommodityUpdated));
             }
-            var drawersParm = Parameters.FirstOrDefault(t => t.ParameterType == ReportParameterControlTypes.Drawers);
+            var drawersParm = Parameters.FirstOrDefault(t => t.ParameterType == ReportParameterControlTypes.PickDrawer);
 
             if (drawersParm != null && drawersParm.AvailableOptions.Any())
             {
@@ -125,7 +125,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 YardLocations = string.Empty;
                 Controller.Notification(Helper.GetTextOptionsText(TextBindingName.YardLocationUpdated));
             }
-            var driver = Parameters.FirstOrDefault(t => t.ParameterType == ReportParameterControlTypes.Driver);
+            var driver = Parameters.FirstOrDefault(t => t.ParameterType == ReportParameterControlTypes.PickDriver);
 
             if (driver != null && driver.AvailableOptions.Any())
             {
