@@ -102,9 +102,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var start = request.Parameters.Where(p => p.ParameterType == ReportParameterControlTypes.StartDate).Select(p => (DateTime?)p.DateValue).FirstOrDefault() ?? DateTime.MinValue;
-                var end = request.Parameters.Where(p => p.ParameterType == ReportParameterControlTypes.EndDate).Select(p => (DateTime?)p.DateValue).FirstOrDefault() ?? DateTime.MaxValue;
-                var endDay = end == DateTime.MaxValue ? end : end.Date.AddDays(1);
+                var filter = new ReportFilter(request.Parameters);
+                var start = filter.Start;
+                var end = filter.End;
+                var endDay = end == ReportFilter.MaxDate ? DateTime.MaxValue : end.Date.AddDays(1);
                 var response = new GetGovernmentReportInvalidRequiredFieldLogReportResponse { Success = true };
                 response.DateRange.Add(new ReportExtendedDateInfo { StartDate = start, EndDate = end });
                 var logs = context.GovernmentReportInvalidRequiredFieldLogs.Where(l => l.DateCreated >= start && l.DateCreated < endDay).ToList();

@@ -47,11 +47,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var parameters = request.Parameters ?? new List<ReportParameterInformation>();
-                var start = parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.StartDate);
-                var end = parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.EndDate);
-                var range = parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.DateFilter);
-                var from = start != null ? start.DateValue.Date : range != null ? range.DateValue.Date : DateTime.MinValue;
-                var to = end != null ? end.DateValue.Date.AddDays(1) : range != null ? range.SecondaryDateValue.Date.AddDays(1) : DateTime.MaxValue;
+                var filter = new ReportFilter(parameters);
+                var from = filter.Start.Date;
+                var to = filter.End == ReportFilter.MaxDate ? DateTime.MaxValue : filter.End.Date.AddDays(1);
                 var yard = parameters.FirstOrDefault(p => (p.ParameterType == ReportParameterControlTypes.PickYard || p.ParameterType == ReportParameterControlTypes.PickSingleYard) && p.GuidValue != Guid.Empty);
                 var voided = (int)ShipmentStatus.Void;
 

@@ -9,6 +9,7 @@ using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportInvalidRequiredFieldLog;
 using FenlaRa.SqLite;
 using FenlaRa.SqLite.Helpers;
 using Xunit;
@@ -343,11 +344,23 @@ namespace FenlaRa.Tests
                 Assert.Equal("Report", XElement.Parse(BackOffice.Call(s => s.GetReportInfo(new GetReportInfoRequest { ReportId = buying.ReportId })).ReportInfo.Definition).Name.LocalName);
 
                 // The parameter screen's date pickers fill the date filters, and the report is given its filters.
-                var parameters = BackOffice.Call(s => s.GetReportParameters(new GetReportParameterRequest { ReportId = buying.ReportId })).ReportParameters;
-                parameters.Single(p => p.ParameterType == ReportParameterControlTypes.DateFieldControl).DateValue = Day2;
-                parameters.Single(p => p.ParameterType == ReportParameterControlTypes.EndDateFieldControl).DateValue = Day2.AddDays(1).AddTicks(-1);
-                var row = Assert.Single(BackOffice.Call(s => s.BuyingActivityReport(new BuyingActivityReportRequest { Parameters = parameters.Where(p => p.IsFilter).ToList() })).BuyingActivityReport.Collection);
+                Func<Guid, List<ReportParameterInformation>> onDay2 = reportId =>
+                {
+                    var seeded = BackOffice.Call(s => s.GetReportParameters(new GetReportParameterRequest { ReportId = reportId })).ReportParameters;
+                    seeded.Single(p => p.ParameterType == ReportParameterControlTypes.DateFieldControl).DateValue = Day2;
+                    seeded.Single(p => p.ParameterType == ReportParameterControlTypes.EndDateFieldControl).DateValue = Day2.AddDays(1).AddTicks(-1);
+                    return seeded.Where(p => p.IsFilter).ToList();
+                };
+                var parameters = onDay2(buying.ReportId);
+                var row = Assert.Single(BackOffice.Call(s => s.BuyingActivityReport(new BuyingActivityReportRequest { Parameters = parameters })).BuyingActivityReport.Collection);
                 Assert.Equal(1, row.TotalTickets);
+
+                // The government report's missing fields, logged on each day, are read for the dates its seeded pickers fill.
+                var other = AddTicket(1004, Day2.AddHours(12), TicketHeaderStatus.Closed, 10m, 30m, 0m);
+                BackOffice.Add(new GovernmentReportInvalidRequiredFieldLog { Id = Guid.NewGuid(), TicketHeadId = AddTicket(1005, Day1.AddHours(12), TicketHeaderStatus.Closed, 1m, 3m, 0m), DateCreated = Day1.AddHours(12) },
+                    new GovernmentReportInvalidRequiredFieldLog { Id = Guid.NewGuid(), TicketHeadId = other, DateCreated = Day2.AddHours(12) });
+                var government = Assert.Single(reports, r => r.TypeName == "GovernmentReportInvalidRequiredFieldLogReport");
+                Assert.Equal(1004, Assert.Single(BackOffice.Call(s => s.GetGovernmentReportInvalidRequiredFieldLogReport(new GetGovernmentReportInvalidRequiredFieldLogReportRequest { Parameters = onDay2(government.ReportId) })).TicketHeadCollection).TicketNumber);
             }
         }
 

@@ -202,6 +202,14 @@ namespace FenlaRa.Tests
                 Assert.Equal(7, overridden.ShipmentNumber);
                 Assert.Equal("Gross", overridden.Source);
                 Assert.Equal("North", overridden.YardName);
+
+                // Its seeded report's date pickers fill the date filters, as the parameter screen does, and the report reads those dates.
+                Guid reportId;
+                using (var context = new FenlaRaEntities()) reportId = context.Reports.Single(r => r.TypeName == "ShipmentScaleOverrideExtended").Id;
+                var parameters = BackOffice.Call(s => s.GetReportParameters(new GetReportParameterRequest { ReportId = reportId })).ReportParameters;
+                parameters.Single(p => p.ParameterType == ReportParameterControlTypes.DateFieldControl).DateValue = new DateTime(2026, 3, 1);
+                parameters.Single(p => p.ParameterType == ReportParameterControlTypes.EndDateFieldControl).DateValue = new DateTime(2026, 4, 1).AddTicks(-1);
+                Assert.Equal(7, BackOffice.Call(s => s.OverridesSalesScaleWeight(new GetSalesScaleWeightOverridesReportRequest { Parameters = parameters.Where(p => p.IsFilter).ToList() })).ReportItems.Collection.Single().ShipmentNumber);
             }
         }
 
