@@ -361,6 +361,12 @@ namespace FenlaRa.Tests
                     new GovernmentReportInvalidRequiredFieldLog { Id = Guid.NewGuid(), TicketHeadId = other, DateCreated = Day2.AddHours(12) });
                 var government = Assert.Single(reports, r => r.TypeName == "GovernmentReportInvalidRequiredFieldLogReport");
                 Assert.Equal(1004, Assert.Single(BackOffice.Call(s => s.GetGovernmentReportInvalidRequiredFieldLogReport(new GetGovernmentReportInvalidRequiredFieldLogReportRequest { Parameters = onDay2(government.ReportId) })).TicketHeadCollection).TicketNumber);
+
+                // Buying Activity's customer picker, holding the customer picked in its options as the picker's command leaves it, lets
+                // through only that customer's tickets (the ticket of another customer closed the same day is left out).
+                using (var context = new FenlaRaEntities()) { context.TicketHeads.Find(other).CustomerId = PayToId; context.SaveChanges(); }
+                parameters.Single(p => p.ParameterType == ReportParameterControlTypes.PickCustomer).ReportParameterOptions.Add(new ReportParameterOptionInformation { GuidValue = SellerId });
+                Assert.Equal(1, Assert.Single(BackOffice.Call(s => s.BuyingActivityReport(new BuyingActivityReportRequest { Parameters = parameters })).BuyingActivityReport.Collection).TotalTickets);
             }
         }
 
