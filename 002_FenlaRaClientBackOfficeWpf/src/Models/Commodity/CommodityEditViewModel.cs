@@ -5,6 +5,7 @@ using System.Linq;
 using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
+using FenlaRa.Client.BackOffice.Wpf.Classes.Abstract;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using FenlaRa.Client.BackOffice.Wpf.Models.Commodity.Models;
 using FenlaRa.Client.BackOffice.Wpf.Models.Shared;
@@ -16,7 +17,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
     /// Edit screen for one commodity (Guid.Empty adds a new one). CommodityIds are the ids of the
     /// list the commodity was opened from. Loads the combo lists, then the commodity, into Model.
     /// </summary>
-    public class CommodityEditViewModel : ViewModel
+    public class CommodityEditViewModel : IdentifiableViewModel
     {
         public CommodityEditViewModel(Guid id, List<Guid> commodityIds)
         {
@@ -47,8 +48,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
         public CommodityEditModel Model { get; set; }
 
         public CommodityEditLabels Labels { get; set; }
-
-        public CurrentSession CurrentSession { get; } = new CurrentSession { ModelId = Guid.NewGuid() };
 
         /// <summary>
         /// True while the commodity is being loaded, so edits made by the load are not taken as
