@@ -711,7 +711,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(checkAccount);
                     break;
 
-                case ReportParameterControlTypes.YardList:
+                case ReportParameterControlTypes.PickSingleYard:
                     var yardListCombo = new ComboBox { DisplayMemberPath = "Name" };
                     var binderYard = new Binding("SelectedYard");
                     var yardListBinding = new Binding("YardList");
@@ -752,7 +752,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(amountComCustType);
                     break;
 
-                case ReportParameterControlTypes.CustomerTypeFilter:
+                case ReportParameterControlTypes.SearchCustomerbyState:
                     var parameterCustTypeFilter = CreateComboBox("SearchCustomerbyState", "SearchCustomerbyStateList");
                     parameterCustTypeFilter.SelectedIndex = GetEnumIndex<AbbreviatedUSTerritoriesandStates>(parameter);
                     stack.Children.Add(parameterCustTypeFilter);
@@ -841,7 +841,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     stack.Children.Add(parameterGlChecks);
                     break;
 
-                case ReportParameterControlTypes.BookingsSelector:
+                case ReportParameterControlTypes.PickSingleBooking:
                     var bookingsStack = CreateStackPanelMultiSelect("SelectedBookingName", "Select Booking", "GetBookingCommand");
                     stack.Children.Add(bookingsStack);
                     break;
@@ -945,7 +945,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     break;
 
                 case ReportParameterControlTypes.PickCertificateType:
-                    var certificateTypeSelector = CreateStackPanelMultiSelect("CertificateTypes", "GetCertificateTypeCommand.Caption", "GetCertificateTypeCommand");
+                    var certificateTypeSelector = CreateStackPanelMultiSelect("CertificateType", "GetCertificateTypeCommand.Caption", "GetCertificateTypeCommand");
                     stack.Children.Add(certificateTypeSelector);
                     break;
 

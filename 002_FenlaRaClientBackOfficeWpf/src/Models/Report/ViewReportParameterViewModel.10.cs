@@ -16,7 +16,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         /// <summary>
         /// Copies the start and end dates picked in the quick-date dialog into the date-range pair
         /// named by dateRange. If the dialog result holds no SelectQuickDateViewModel nothing
-        /// changes, and any control type other than QuickDates1 to 3 is ignored.
+        /// changes, and any control type other than DateRange1 to 3 is ignored.
         /// </summary>
         private void GetQuickDateSelectionClosed(ReportParameterControlTypes dateRange, ViewResultEventArgs args)
         {
@@ -24,15 +24,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             if (viewModel == null) return;
             switch (dateRange)
             {
-                case ReportParameterControlTypes.QuickDates1:
+                case ReportParameterControlTypes.DateRange1:
                     DateRangeStart1 = viewModel.StartDate;
                     DateRangeEnd1 = viewModel.EndDate;
                     break;
-                case ReportParameterControlTypes.QuickDates2:
+                case ReportParameterControlTypes.DateRange2:
                     DateRangeStart2 = viewModel.StartDate;
                     DateRangeEnd2 = viewModel.EndDate;
                     break;
-                case ReportParameterControlTypes.QuickDates3:
+                case ReportParameterControlTypes.DateRange3:
                     DateRangeStart3 = viewModel.StartDate;
                     DateRangeEnd3 = viewModel.EndDate;
                     break;

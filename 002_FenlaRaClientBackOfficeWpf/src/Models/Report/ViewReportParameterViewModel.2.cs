@@ -29,6 +29,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         public ViewAction GetTruckTypesCommand { get; set; }
         public ViewAction GetContainersCommand { get; set; }
         public ViewAction GetDriversCommand { get; set; }
+        public ViewAction GetCertificateTypeCommand { get; set; }
         public ViewAction GetContainerCommand { get; set; }
         public ViewAction GetContainerStatusesCommand { get; set; }
         public ViewAction GetYardLocationsCommand { get; set; }

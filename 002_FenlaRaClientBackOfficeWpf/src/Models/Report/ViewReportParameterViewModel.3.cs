@@ -168,7 +168,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 // SelectedBookingName, and no change notice is sent.
                 if (_selectedBooking == null) return;
 
-                var parameter = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.BookingNumber);
+                var parameter = Parameters.FirstOrDefault(p => p.ParameterType == ReportParameterControlTypes.PickSingleBooking);
                 if (parameter != null) parameter.GuidValue = _selectedBooking.Id;
 
                 SelectedBookingName = value.BookingNumber;
@@ -411,7 +411,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 // notice.
                 if (_selectedYard == null) return;
 
-                var yardParam = Parameters.FirstOrDefault(par => par.ParameterType == ReportParameterControlTypes.YardName);
+                var yardParam = Parameters.FirstOrDefault(par => par.ParameterType == ReportParameterControlTypes.PickSingleYard);
                 if (yardParam != null)
                     yardParam.GuidValue = _selectedYard.Id;
                 // _yards is cleared and refilled so it always holds exactly the one selected yard.

@@ -99,11 +99,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             GetYardLocationsCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.YardLocation), false, (a, o) => GetYardLocations());
             GetContainerCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Container), false, (a, o) => GetContainer());
             GetDriversCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.Driver), false, (a, o) => GetDrivers());
+            GetCertificateTypeCommand = new ViewAction(Helper.GetTextOptionsText(TextBindingName.CertificateType), false, (a, o) => GetCertificateTypes());
             // Each quick-date command passes its own control type, so the chosen range is applied
             // only to that date field.
-            GetQuickDateCommand1 = new ViewAction("Get Quick Date", false, (a, o) => GetQuickDateSelection(ReportParameterControlTypes.Date1));
-            GetQuickDateCommand2 = new ViewAction("Get Quick Date", false, (a, o) => GetQuickDateSelection(ReportParameterControlTypes.Date2));
-            GetQuickDateCommand3 = new ViewAction("Get Quick Date", false, (a, o) => GetQuickDateSelection(ReportParameterControlTypes.Date3));
+            GetQuickDateCommand1 = new ViewAction("Get Quick Date", false, (a, o) => GetQuickDateSelection(ReportParameterControlTypes.DateRange1));
+            GetQuickDateCommand2 = new ViewAction("Get Quick Date", false, (a, o) => GetQuickDateSelection(ReportParameterControlTypes.DateRange2));
+            GetQuickDateCommand3 = new ViewAction("Get Quick Date", false, (a, o) => GetQuickDateSelection(ReportParameterControlTypes.DateRange3));
         }
     }
 }
