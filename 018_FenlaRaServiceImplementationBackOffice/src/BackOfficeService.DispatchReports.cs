@@ -297,7 +297,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 // The ticket lines in the dates with the seller's county, state and zip, for the state's report.
                 var filter = new ReportFilter(request.Parameters);
-                var state = filter.Text(ReportParameterControlTypes.SearchCustomerbyState);
+                var stateValue = filter.Enum(ReportParameterControlTypes.SearchCustomerbyState, 0);
+                var state = stateValue > 0 ? ((AbbreviatedUSTerritoriesandStates)stateValue).ToString() : null;
                 var codes = context.UserDefinedListValues.ToDictionary(v => v.Id);
                 var rows = ReportTicketLinesOf(context, filter, ParameterDateFilter.Closed_Date)
                     .Where(l => l.Head.TicketStatus != (int)TicketHeaderStatus.Void && l.Customer != null && (string.IsNullOrEmpty(state) || string.Equals(l.Customer.State, state, StringComparison.OrdinalIgnoreCase)))

@@ -50,13 +50,13 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var filter = new ReportFilter(parameters);
                 var from = filter.Start.Date;
                 var to = filter.End == ReportFilter.MaxDate ? DateTime.MaxValue : filter.End.Date.AddDays(1);
-                var yard = parameters.FirstOrDefault(p => (p.ParameterType == ReportParameterControlTypes.PickYard || p.ParameterType == ReportParameterControlTypes.PickSingleYard) && p.GuidValue != Guid.Empty);
+                var pickedYards = filter.Yards;
                 var voided = (int)ShipmentStatus.Void;
 
                 // A sale whose weights differ from what its scale read: the scale weight was overridden.
                 var shipments = context.ShipmentHeads.Where(s => s.ShipmentStatus != voided && s.DateCreated >= from && s.DateCreated < to
                                                                  && (s.GrossWeight != s.ScaleGrossWeight || s.TareWeight != s.ScaleTareWeight));
-                if (yard != null) shipments = shipments.Where(s => s.YardId == yard.GuidValue);
+                if (pickedYards.Count > 0) shipments = shipments.Where(s => pickedYards.Contains(s.YardId));
                 var rows = shipments.OrderBy(s => s.DateCreated).ToList();
 
                 var customerIds = rows.Select(s => s.ShipToId).Distinct().ToList();

@@ -367,6 +367,11 @@ namespace FenlaRa.Tests
                 using (var context = new FenlaRaEntities()) { context.TicketHeads.Find(other).CustomerId = PayToId; context.SaveChanges(); }
                 parameters.Single(p => p.ParameterType == ReportParameterControlTypes.PickCustomer).ReportParameterOptions.Add(new ReportParameterOptionInformation { GuidValue = SellerId });
                 Assert.Equal(1, Assert.Single(BackOffice.Call(s => s.BuyingActivityReport(new BuyingActivityReportRequest { Parameters = parameters })).BuyingActivityReport.Collection).TotalTickets);
+
+                // State by County or Zip, with a state chosen as the parameter screen stores it, answers only that state's sellers.
+                var byState = onDay2(Assert.Single(reports, r => r.TypeName == "StateByCountyOrZip").ReportId);
+                byState.Single(p => p.ParameterType == ReportParameterControlTypes.SearchCustomerbyState).EnumValue = (int)AbbreviatedUSTerritoriesandStates.OH;
+                Assert.Equal(1, BackOffice.Call(s => s.StateByCountyOrZipReport(new StateByCountyOrZipExtendedRequest { Parameters = byState })).RecordCount);
             }
         }
 

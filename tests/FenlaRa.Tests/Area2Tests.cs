@@ -203,12 +203,15 @@ namespace FenlaRa.Tests
                 Assert.Equal("Gross", overridden.Source);
                 Assert.Equal("North", overridden.YardName);
 
-                // Its seeded report's date pickers fill the date filters, as the parameter screen does, and the report reads those dates.
+                // Its seeded report's date pickers fill the date filters, as the parameter screen does, and the report reads those dates;
+                // its yard picker, holding North in its options as the picker's command leaves it, leaves out another yard's override.
+                BackOffice.Add(new ShipmentHead { Id = Guid.NewGuid(), YardId = Guid.NewGuid(), ShipmentNumber = 10, DateCreated = new DateTime(2026, 3, 3), GrossWeight = 1, ScaleGrossWeight = 2 });
                 Guid reportId;
                 using (var context = new FenlaRaEntities()) reportId = context.Reports.Single(r => r.TypeName == "ShipmentScaleOverrideExtended").Id;
                 var parameters = BackOffice.Call(s => s.GetReportParameters(new GetReportParameterRequest { ReportId = reportId })).ReportParameters;
                 parameters.Single(p => p.ParameterType == ReportParameterControlTypes.DateFieldControl).DateValue = new DateTime(2026, 3, 1);
                 parameters.Single(p => p.ParameterType == ReportParameterControlTypes.EndDateFieldControl).DateValue = new DateTime(2026, 4, 1).AddTicks(-1);
+                parameters.Single(p => p.ParameterType == ReportParameterControlTypes.PickYard).ReportParameterOptions.Add(new ReportParameterOptionInformation { GuidValue = yardId });
                 Assert.Equal(7, BackOffice.Call(s => s.OverridesSalesScaleWeight(new GetSalesScaleWeightOverridesReportRequest { Parameters = parameters.Where(p => p.IsFilter).ToList() })).ReportItems.Collection.Single().ShipmentNumber);
             }
         }
