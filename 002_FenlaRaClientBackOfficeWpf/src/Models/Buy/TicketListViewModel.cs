@@ -384,9 +384,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                 return ;
             }
 
-            // Only pending line items that have a cashier get a receipt. One receipt is printed
+            // Only paid line items that have a cashier get a receipt. One receipt is printed
             // for each such item.
-            var payables = payable.ApLineItems.Where(py => py.CashierId != null && py.PaymentStatus == PaymentStatus.Pending).ToList();
+            var payables = payable.ApLineItems.Where(py => py.CashierId != null && py.PaymentStatus == PaymentStatus.Paid).ToList();
             // The barcode stays "0" unless a check payment returns a successful reprint barcode.
             // Once it is set, later items in the loop keep that value.
             var barcode = "0";
@@ -569,8 +569,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             if (payable == null) {
                 return;
             }
-            // Uses the same pending line item filter and barcode handling as the receipt reprint.
-            var payables = payable.ApLineItems.Where(py => py.CashierId != null && py.PaymentStatus == PaymentStatus.Pending).ToList();
+            // Uses the same paid line item filter and barcode handling as the receipt reprint.
+            var payables = payable.ApLineItems.Where(py => py.CashierId != null && py.PaymentStatus == PaymentStatus.Paid).ToList();
             var barcode = "0";
             if (ComputerSettings.RemittanceAdviceReportId == null) {
                 MessageBoxHelper.Show("No receipt form template selected to print", "");
@@ -636,7 +636,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             if (payable == null) {
                 return;
             }
-            var payables = payable.ApLineItems.Where(py => py.CashierId != null && py.PaymentStatus == PaymentStatus.Pending).ToList();
+            var payables = payable.ApLineItems.Where(py => py.CashierId != null && py.PaymentStatus == PaymentStatus.Paid).ToList();
             if (ComputerSettings.PoliceTicketReportId == null) {
                 MessageBoxHelper.Show("No receipt form template selected to preview", "");
                 return;
@@ -708,7 +708,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             if (payable == null) {
                 return;
             }
-            var payables = payable.ApLineItems.Where(py => py.CashierId != null && py.PaymentStatus == PaymentStatus.Pending).ToList();
+            var payables = payable.ApLineItems.Where(py => py.CashierId != null && py.PaymentStatus == PaymentStatus.Paid).ToList();
             // The image report is looked up by internal name, not by a computer setting. One
             // preview opens for each pending line item.
             var report = Helper.LoadInternalReport("TicketImages");

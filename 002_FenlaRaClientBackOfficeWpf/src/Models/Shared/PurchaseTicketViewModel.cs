@@ -1471,9 +1471,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             if (payableInfo == null)
                 return;
 
-            // Only closed payables that have a cashier id produce an image preview. With none,
+            // Only paid payables that have a cashier id produce an image preview. With none,
             // nothing is shown and no message appears.
-            var payableCashierIds = payableInfo.ApLineItems.Where(py => py.CashierId.HasValue && py.PaymentStatus == Service.Contracts.BackOffice.PaymentStatus.Closed).ToList();
+            var payableCashierIds = payableInfo.ApLineItems.Where(py => py.CashierId.HasValue && py.PaymentStatus == Service.Contracts.BackOffice.PaymentStatus.Paid).ToList();
 
             var imgFormReport = Helper.LoadInternalReport("TicketImages");
             if (imgFormReport == null)
