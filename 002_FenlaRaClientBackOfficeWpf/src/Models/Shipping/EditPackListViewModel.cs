@@ -1028,7 +1028,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         }
 
         /// <summary>
-        /// Handles the new-pack dialog. Only packs that were saved and are still pending carry on.
+        /// Handles the new-pack dialog. Only packs that were saved and closed carry on.
         /// How many contract items carry the pack's inventory decides the path: more than one opens
         /// the picker, exactly one adds the pack directly, and none offers to create a contract
         /// item if the contract allows it.
@@ -1043,7 +1043,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             if (viewModel.PackInfo == null || viewModel.PackInfo.Id == Guid.Empty)
                 return;
 
-            if (viewModel.PackInfo.PackStatus != PackStatus.Pending)
+            if (viewModel.PackInfo.PackStatus != PackStatus.Closed)
                 return;
 
             var itemCount = ItemInfoCollection.Where(item => item.InventoryId == viewModel.PackInfo.InventoryId).ToList();
