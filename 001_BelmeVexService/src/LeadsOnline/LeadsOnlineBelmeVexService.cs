@@ -71,7 +71,7 @@ namespace BelmeVexService.LeadsOnline
         {
             // Every value is escaped, so characters like "<" or "&" in a name or password cannot
             // break the XML.
-            return String.Format(@"<?xml version=""1.0"" encoding=""utf - 8""?>
+            return String.Format(@"<?xml version=""1.0"" encoding=""utf-8""?>
                     <soap:Envelope xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" xmlns:soap=""http://schemas.xmlsoap.org/soap/envelope/"">
                         <soap:Body>
                             <CheckDoNotBuy2 xmlns=""http://www.leadsonline.com/"">
