@@ -57,9 +57,9 @@ namespace BelmeVexService.OhioDps.Classes
         {
             // Format indexes are swapped on purpose so court prints before case number and offense
             // class before offense. A three-character height is split after the first character,
-            // e.g. "510" shows as "5 10". Height must not be null here or Length throws.
+            // e.g. "510" shows as "5 10". A null height is shown blank.
             return String.Format("Name: {0}\nAlias: {1}\nSex: {2}\nEthnicity: {3}\nEye Color: {4}\nHairColor: {5}\nHeight: {6}\nWeight: {7}\nAge: {8}\nDate of Birth: {9}\nDriver License Issue State: {10}\nDriver License Number: {11}\nCourt & Case #: {13} - {12}\nCourt Date: {14}\nOffense: {16} - {15}",
-                FullName, Alias, Sex, Ethnicity, EyeColor, HairColor, Height.Length == 3 ? Height.Substring(0, 1) + " " + Height.Substring(1, 2) : Height, Weight, Age, Dob, DLIssueState, DLNumber, ConvictionCaseNo, ConvictionCourt, ConvictionDate,
+                FullName, Alias, Sex, Ethnicity, EyeColor, HairColor, Height != null && Height.Length == 3 ? Height.Substring(0, 1) + " " + Height.Substring(1, 2) : Height, Weight, Age, Dob, DLIssueState, DLNumber, ConvictionCaseNo, ConvictionCourt, ConvictionDate,
                 ConvictionOffense, ConvictionOffenseClass);
         }
     }
