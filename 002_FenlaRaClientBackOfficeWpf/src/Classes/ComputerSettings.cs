@@ -2194,6 +2194,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             // The first parameter whose type matches wins, and later duplicates are ignored. The
             // types are compared as integers, so ParameterTypeEnum must use the same numbering as
             // FormParameterType.
+            if (parameters == null)
+                return false;
             var parameter = parameters.FirstOrDefault(par => par.ParameterValue.ParameterTypeEnum == (int)type);
             // A missing parameter reads as false, so an absent option is the same as one switched
             // off.
