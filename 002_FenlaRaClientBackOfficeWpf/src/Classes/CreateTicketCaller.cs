@@ -238,10 +238,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             // The yard memo is shown in a message box and is not printed.
             if (!string.IsNullOrEmpty(yardMemoText))
                 MessageBoxHelper.Show(yardMemoText);
-            // Only the ValueReceipt text is passed on, and it fills the report's Disclaimer
-            // parameter; the FormDisclaimer text is built but not used here, and the BillOfLading
+            // Only the FormDisclaimer text is passed on, and it fills the report's Disclaimer
+            // parameter; the ValueReceipt text is built but not used here, and the BillOfLading
             // text goes only to the message box.
-            PrintScaleTicket(footNoteText, customerId, printPrices);
+            PrintScaleTicket(formDiscliamerText, customerId, printPrices);
         }
 
         void PrintScaleTicket(string formdisclaimer, Guid customerId, Boolean printPrices)
