@@ -27,8 +27,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 
         private void CreateHeldFreightTicket()
         {
-            // Both checks come before a ticket number is taken, so a bad rate never uses up a
-            // number.
+            // These checks come before a ticket number is taken, so a bad rate or unit never uses
+            // up a number.
             if (string.IsNullOrEmpty(Data.FreightRate.UnitOfMeasure))
             {
                 StatusMessageHelper.Show("Freight Rate U/M is empty");
@@ -38,6 +38,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
             if (Data.FreightRate.CommodityId==Guid.Empty)
             {
                 StatusMessageHelper.Show("Freight Rate commodity is empty");
+                return;
+            }
+            ConversionWeight dataConversionWeight;
+            if (!Enum.TryParse(Data.UnitOfMeasure, out dataConversionWeight))
+            {
+                StatusMessageHelper.Show("Ticket U/M is not a weight unit");
                 return;
             }
 
@@ -85,11 +91,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                                            var data = new CommodityData { Id = Data.FreightRate.CommodityId };
                                            var commodity = new CommodityListInformation { Id = data.Id, PrintDescription = data.PrintDescription };
 
-                                           // Enum.Parse throws on an unknown unit name. The rate's
-                                           // unit was checked for empty above, but the data's own
-                                           // unit was not.
-                                           var sourceConversionWeight =
-                                               (ConversionWeight)Enum.Parse(typeof(ConversionWeight), Data.UnitOfMeasure);
+                                           // Enum.Parse throws on an unknown unit name. The data's
+                                           // own unit was parsed above; the rate's unit was
+                                           // checked only for empty.
+                                           var sourceConversionWeight = dataConversionWeight;
                                            var targetConversionWeight = (ConversionWeight)Enum.Parse(typeof(ConversionWeight),
                                                                                                      Data.FreightRate.UnitOfMeasure);
                                            // Net weight is converted into the rate's unit so it
