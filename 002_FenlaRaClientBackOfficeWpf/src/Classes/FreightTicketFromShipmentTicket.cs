@@ -57,13 +57,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         {
 
 
-            // Both unit strings must match ConversionWeight names exactly. Enum.Parse is
-            // case-sensitive here and throws on anything else.
+            // The scale unit must match a ConversionWeight name exactly. The rate unit is matched
+            // ignoring case, so "ea" and "ld" rates parse as EA and LD.
             var fromUnitConversion =
                       (ConversionWeight)Enum.Parse(typeof(ConversionWeight), Data.UnitOfMeasure);
             var toUnitConversion =
                       (ConversionWeight)
-                      Enum.Parse(typeof(ConversionWeight), Data.FreightRate.UnitOfMeasure);
+                      Enum.Parse(typeof(ConversionWeight), Data.FreightRate.UnitOfMeasure, true);
 
             // Net weight converted from the scale unit into the rate's unit. It is used only for
             // the per-weight amount.
