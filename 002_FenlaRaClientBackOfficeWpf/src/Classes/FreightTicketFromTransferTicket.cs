@@ -14,15 +14,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         private readonly CommodityListInformation _commodity;
 
         /// <summary>
-        /// Only the commodity's Id is taken from the argument; the other fields come from mapping a
-        /// fresh CommodityData carrying just that Id, so the name and price are whatever that data
-        /// holds.
+        /// The commodity argument is mapped onto a fresh CommodityListInformation, so its name and
+        /// price are carried over.
         /// </summary>
         public FreightTicketFromTransferTicket(FreightTicketData data, CommodityListInformation commodity) : base(data)
         {
-            var cData = new CommodityData {Id = commodity.Id};
             _commodity = new CommodityListInformation();
-            Mapper.Map(cData, _commodity);
+            Mapper.Map(commodity, _commodity);
 
             // Create runs inside the constructor, so numbering and the save start as soon as the
             // object is built.
@@ -91,13 +89,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 
         private void CreateFreightTicketLineItem(TicketInformation tkt)
         {
-            // Enum.Parse throws on an empty or unknown unit, and this runs in the save callback
-            // after the ticket is already stored.
-            var sourceConversionWeight = (ConversionWeight) Enum.Parse(typeof (ConversionWeight), Data.UnitOfMeasure);
-            var targetConversionWeight = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), Data.FreightRate.UnitOfMeasure);
+            // The unit names go through UnitOfMeasureHelper, so an empty or unknown unit does not
+            // throw in the save callback after the ticket is already stored.
             // Net weight is converted into the rate's unit, so 2000 net in one unit becomes the
             // matching amount in the rate's unit before it is multiplied by the rate.
-            var quantity = UnitConverter.ConvertToUnit(Data.GrossWeight - Data.TareWeight, sourceConversionWeight, targetConversionWeight);
+            var quantity = UnitConverter.ConvertToUnit(Data.GrossWeight - Data.TareWeight, Data.UnitOfMeasure, Data.FreightRate.UnitOfMeasure);
 
             var lineItem = new LineItemInformation
                            {
