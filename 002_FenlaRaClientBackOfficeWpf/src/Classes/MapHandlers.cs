@@ -305,9 +305,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         public static string GetMapDurationDisplay(bool isInSeconds, double time)
         {
             TimeSpan t = isInSeconds ? TimeSpan.FromSeconds(time) : TimeSpan.FromMinutes(time);
-            return String.Format((!t.Hours.Equals(0) ? "{0:D2}hrs " : "") +
+            return String.Format((!((int)t.TotalHours).Equals(0) ? "{0:D2}hrs " : "") +
                                  (!t.Minutes.Equals(0) ? "{1:D2}mins " : "") +
-                                  (!t.Seconds.Equals(0) ? "{2:D2}secs " : ""), t.Hours, t.Minutes, t.Seconds, t.Milliseconds);
+                                  (!t.Seconds.Equals(0) ? "{2:D2}secs " : ""), (int)t.TotalHours, t.Minutes, t.Seconds, t.Milliseconds);
         }
     }
 
