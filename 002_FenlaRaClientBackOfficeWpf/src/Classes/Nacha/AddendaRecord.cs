@@ -45,8 +45,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
 
         /// <summary>
         /// Fields are joined with no fixed width, so the record length depends on
-        /// PaymentRelatedInformation. PadRight adds zeros after the digits, e.g. sequence 1 gives
-        /// "1000".
+        /// PaymentRelatedInformation. PadLeft adds zeros before the sequence digits, e.g. sequence 1 gives
+        /// "0001".
         /// </summary>
         public override string ToString()
         {
@@ -54,8 +54,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
                 "7", // Addenda type code
                 "05", // Payment relate information type code 
                 PaymentRelatedInformation, // Payment related information 80 chars
-                SequenceNumber.ToString().PadRight(4, '0'), // Addenda sequence number
-                _parent.TraceNumber.ToString().PadRight(7,'0')); // entry detail sequence number
+                SequenceNumber.ToString().PadLeft(4, '0'), // Addenda sequence number
+                _parent.TraceNumber.ToString().PadLeft(7,'0')); // entry detail sequence number
         }
     }
 }
