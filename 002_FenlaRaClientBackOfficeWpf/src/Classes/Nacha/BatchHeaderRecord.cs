@@ -75,11 +75,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
             return string.Format("{0}{1}{2}{3}{4}{5}{6}{7}{8}{9}{10}{11}{12}"
                                                 , 5 //Record Type Code
                                                 , (int)this.ServiceClassCode //Service Class Code
-                                                , this.CompanyName.ToUpper().PadRight(16) //Company Name
+                                                , this.CompanyName.ToUpper().PadRight(16).Substring(0, 16) //Company Name
                                                 , this.CompanyDiscretionaryData.ToUpper().PadRight(20) //Company Discretionary Data
                                                 , ("1" + this.CompanyIdentification).PadRight(10) //Company Identification
                                                 , Enum.GetName(typeof(StandardEntryClassCodes), this.StandardEntryClassCode).ToUpper() //Standard Entry Class Code
-                                                , this.CompanyEntryDescription.ToUpper().PadRight(10) //Company Entry Description
+                                                , this.CompanyEntryDescription.ToUpper().PadRight(10).Substring(0, 10) //Company Entry Description
                                                 , this.CompanyDescriptiveDate.ToString(NachaFile.DATE_FORMAT) //Company Descriptive Date
                                                 , this.EffectiveEntryDate.ToString(NachaFile.DATE_FORMAT) //Effective Entry Date
                                                 , string.Empty.PadLeft(3) //Settlement Date
