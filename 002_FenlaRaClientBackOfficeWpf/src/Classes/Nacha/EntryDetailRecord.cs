@@ -134,7 +134,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
                                                 , this.DfiAccountNumber.PadRight(17) //DFI Account Number
                                                 , this.Amount.ToString().PadLeft(10, '0')//Amount
                                                 , this.IndividualIdentificationNumber.PadRight(15)//Individual Identification Number
-                                                , this.IndividualName.ToUpper().PadRight(22) //Individual Name
+                                                , this.IndividualName.ToUpper().PadRight(22).Substring(0, 22) //Individual Name
                                                 , string.Empty.PadRight(2) //Discretionary Data
                                                 , this.AddendaRecords.Any() ? 1 : 0 //Addenda Record Indicator
                                                 , this._parent.BatchHeaderRecord.OriginatingDfiIdentification + this.TraceNumber.ToString().PadLeft(7, '0')); //Trace Number
