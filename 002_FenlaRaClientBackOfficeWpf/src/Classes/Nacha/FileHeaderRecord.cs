@@ -79,8 +79,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
                                                 , "094" //Record Size
                                                 , "10" //Blocking Factor
                                                 , "1" //Format Code
-                                                , this.ImmediateDestinationName.ToUpper().PadRight(23) //Immediate Destination Name
-                                                , this.ImmediateOriginName.ToUpper().PadRight(23) //Immediate Origin Name
+                                                , this.ImmediateDestinationName.ToUpper().PadRight(23).Substring(0, 23) //Immediate Destination Name
+                                                , this.ImmediateOriginName.ToUpper().PadRight(23).Substring(0, 23) //Immediate Origin Name
                                                 , string.Empty.PadRight(8)); //Reference Code
         }
     }
