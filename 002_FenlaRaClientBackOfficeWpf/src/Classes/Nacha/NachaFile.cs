@@ -138,6 +138,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
                 sb.AppendLine(batch.BatchControlRecord.ToString());
             }
             sb.AppendLine(FileControlRecord.ToString());
+            var fillerCount = GenerateBlockCount() * 10 - (2 + GenerateEntryAddendaCount() + 2 * Batches.Count);
+            var filler = new string('9', FileHeaderRecord.ToString().Length);
+            for (var i = 0; i < fillerCount; i++)
+            {
+                sb.AppendLine(filler);
+            }
             return sb.ToString();
         }
     }
