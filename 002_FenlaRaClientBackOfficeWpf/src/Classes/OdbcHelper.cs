@@ -16,10 +16,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         #region PInvoke declarations
 
         [DllImport("odbc32.dll")]
-        private static extern int SQLAllocEnv(ref int EnvHandle);
+        private static extern int SQLAllocEnv(ref IntPtr EnvHandle);
 
         [DllImport("odbc32.dll")]
-        private static extern int SQLDataSources(int EnvHandle, int Direction, StringBuilder ServerName, int ServerNameBufferLenIn,
+        private static extern int SQLDataSources(IntPtr EnvHandle, int Direction, StringBuilder ServerName, int ServerNameBufferLenIn,
             ref int ServerNameBufferLenOut, StringBuilder Driver, int DriverBufferLenIn, ref int DriverBufferLenOut);
 
         #endregion
@@ -42,7 +42,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
         public static List<string> GetOdbcDataSources()
         {
             List<string> dataSources = new List<string>();
-            int env = 0;
+            IntPtr env = IntPtr.Zero;
             if (SQLAllocEnv(ref env) != -1)
             {
                 int ret;
