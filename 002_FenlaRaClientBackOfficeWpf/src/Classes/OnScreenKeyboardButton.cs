@@ -130,9 +130,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                         break;
 
                     case "<-":
-                        // Nothing is deleted when the caret is at the start; with a selection, the
-                        // selection and one character before it are both removed.
-                        if (startText.Length > 0)
+                        // Without a selection nothing is deleted when the caret is at the start;
+                        // with a selection, only the selection is removed.
+                        if (KeyboardEx.CurrentTextBox.SelectionLength > 0)
+                        {
+                            KeyboardEx.CurrentTextBox.Text = startText + endText;
+                            KeyboardEx.CurrentTextBox.SelectionStart = iSelStart;
+                        }
+                        else if (startText.Length > 0)
                         {
                             string newText = startText.Remove(startText.Length - 1) +  endText;
                             KeyboardEx.CurrentTextBox.Text = newText;
