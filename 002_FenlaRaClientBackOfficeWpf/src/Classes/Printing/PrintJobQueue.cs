@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using CODE.Framework.Core.Utilities;
 using FenlaRa.Client.BackOffice.Wpf.Models.Report;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Classes.Printing
@@ -80,9 +81,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Printing
                 }
                 if (printJob != null)
                 {
-                    printJob.LoadReport();
-                    // An exception from a job ends the worker thread and no later jobs print.
-                    printJob.PrintReport();
+                    try
+                    {
+                        printJob.LoadReport();
+                        // An exception from a job is caught here so later jobs still print.
+                        printJob.PrintReport();
+                    }
+                    catch (Exception ex)
+                    {
+                        LoggingMediator.Log("PrintJobQueue: a print job failed", ex, LogEventType.Error);
+                    }
                 }
                 else
                 {
