@@ -338,9 +338,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 
         internal static void UpdateSettingsId(Guid? settingsId = null)
         {
-            // GetClientRegistry returns null when the call fails, and the SettingsId read below
-            // assumes it succeeded.
+            // GetClientRegistry returns null when the call fails; that case is reported and
+            // nothing is sent.
             var clientRegistryInformation = GetClientRegistry();
+            if (clientRegistryInformation == null)
+            {
+                OnStatusEvent("Unable to find client registry");
+                return;
+            }
 
             // Sends an update only when the server holds no profile yet or a caller names one; an
             // existing profile is otherwise left as it is. With no argument and no local default,
