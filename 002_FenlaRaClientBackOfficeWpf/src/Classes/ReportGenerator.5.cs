@@ -40,7 +40,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 				AllowNull = true
 			};
 
-			switch (responseParameter.Value.GetType().Name)
+			switch (responseParameter.Value?.GetType().Name)
 			{
 				case "Boolean":
 					filterParam.Type = ReportParameterType.Boolean;
@@ -51,10 +51,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
 					hasType = true;
 					break;
 				case "Float":
+				case "Single":
+				case "Double":
 					filterParam.Type = ReportParameterType.Float;
 					hasType = true;
 					break;
 				case "Integer":
+				case "Int32":
 					filterParam.Type = ReportParameterType.Integer;
 					hasType = true;
 					break;
