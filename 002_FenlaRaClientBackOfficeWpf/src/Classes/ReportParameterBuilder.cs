@@ -360,7 +360,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     break;
 
                 // The pair is bound to EndDate and ComparativeEndDate. The first picker cannot
-                // browse before StartDate, and the second cannot browse past ComparativeStartDate.
+                // browse before StartDate, and the second cannot browse before ComparativeStartDate.
                 case ReportParameterControlTypes.ToDate:
                     var dateStackSix = new BidirectionalStackPanel();
                     var dateStackSeven = new BidirectionalStackPanel();
@@ -389,7 +389,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     var datepickerEndDateTwo = new DatePicker();
                     var bindingEndDateCompaTwo = new Binding("ComparativeEndDate");
                     var bindingComparativeEndDateTwo = new Binding("ComparativeStartDate");
-                    datepickerEndDateTwo.SetBinding(DatePicker.DisplayDateEndProperty, bindingComparativeEndDateTwo);
+                    datepickerEndDateTwo.SetBinding(DatePicker.DisplayDateStartProperty, bindingComparativeEndDateTwo);
                     datepickerEndDateTwo.SetBinding(DatePicker.SelectedDateProperty, bindingEndDateCompaTwo);
                     if (!string.IsNullOrEmpty(parameter.DefaultValue))
                     {
