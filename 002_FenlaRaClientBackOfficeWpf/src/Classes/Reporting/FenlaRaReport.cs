@@ -32,8 +32,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Reporting
             {
                 id = YardOptions.YardId;
             }
-            // The format has two placeholders, an empty prefix then the ticket number; the other
-            // viewer methods use only {0}, so only the empty first argument reaches their command.
+            // The format has two placeholders, an empty prefix then the ticket number, as in the
+            // other viewer methods.
             var command = MultiViewer.OpenString(id, "Table=images Field=ticket_nbr Value={0}{1}",
                 new object[] {"", ticketNumber});
             return GetBathFilePath(ticketNumber, command);
@@ -46,7 +46,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Reporting
             {
                 id = YardOptions.YardId;
             }
-            var command = MultiViewer.OpenString(id, "Table=shipments Field=ticket_nbr Value={0}", new object[] {"", ticketNumber});
+            var command = MultiViewer.OpenString(id, "Table=shipments Field=ticket_nbr Value={0}{1}", new object[] {"", ticketNumber});
             return GetBathFilePath(ticketNumber, command);
         }
 
@@ -57,7 +57,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Reporting
             {
                 id = YardOptions.YardId;
             }
-            var command = MultiViewer.OpenString(id, "Table=invtags Field=ticket_nbr Value={0}",
+            var command = MultiViewer.OpenString(id, "Table=invtags Field=ticket_nbr Value={0}{1}",
                 new object[] {"", ticketNumber});
             return GetBathFilePath(ticketNumber, command);
         }
