@@ -189,10 +189,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                     NotyifyCurrentViewModel(response);
 
                     ActivateScanner();
+                    return;
                 }
 
-                // Runs after the recursive call has been started, not after it finished, so it can
-                // set CancelRequest on a read that was just started.
+                // Runs only when the read was cancelled, so no newly started read is affected.
                 if (Scan != null) Scan.CancelRequest = true;
 
             }
