@@ -137,8 +137,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes
                 return;
             // The handler's sender may supply the action list when the caller passed none.
             var actions = sender as List<IViewAction>;
-            if (actions != null && _invalidSessionActions == null)
-                _invalidSessionActions = actions;
+            if (_invalidSessionActions == null)
+                _invalidSessionActions = actions ?? new List<IViewAction>();
             _invalidSessionActions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.LabelValidSession), false));
             if (InvalidSessionHandler != null)
             {
