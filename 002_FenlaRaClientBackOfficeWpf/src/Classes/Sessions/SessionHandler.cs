@@ -115,9 +115,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Sessions
 
             if (!response.WasSessionObtained || !response.SessionId.HasValue)
             {
-                // The check looks at InvalidSessionHandler but UnableToObtainSessionHandler is the
-                // one raised, so the second must also be set.
-                if (InvalidSessionHandler != null)
+                // UnableToObtainSessionHandler is the one raised, so it is the one checked.
+                if (UnableToObtainSessionHandler != null)
                 {
                     var viewActions = new List<IViewAction>();
                     // Override is offered only when the service gives no time until the other lock
@@ -234,7 +233,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Sessions
             // Once the last item is gone the registry drops the session, so the server side
             // session is released too.
             if (CurrentSessions.Instance.GetModelSession(modelId) == null)
-                InactivateSession(modelId);
+                InactivateSession(new RemoveSessionRequest { SessionId = currentSession.SessionId });
 
             return true;
         }
