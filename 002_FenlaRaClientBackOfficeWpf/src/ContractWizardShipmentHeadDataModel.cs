@@ -17,8 +17,8 @@ namespace FenlaRa.Client.BackOffice.Wpf
     {
         private decimal _shipmentInventoryCost;
         /// <summary>
-        /// Setting this raises ShipmentCostDisplay, not ExtendedAmount, so a binding to
-        /// ExtendedAmount itself is not told about the change.
+        /// Setting this raises ExtendedAmount, so a binding to
+        /// ExtendedAmount itself is told about the change.
         /// </summary>
         public decimal ExtendedAmount
         {
@@ -29,7 +29,7 @@ namespace FenlaRa.Client.BackOffice.Wpf
             set
             {
                 _shipmentInventoryCost = value;
-                NotifyChanged("ShipmentCostDisplay");
+                NotifyChanged("ExtendedAmount");
             }
         }
         private bool _billEnabled;
