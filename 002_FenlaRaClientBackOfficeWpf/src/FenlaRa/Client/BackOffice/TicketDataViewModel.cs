@@ -604,8 +604,8 @@ namespace FenlaRa.Client.BackOffice
 
                 NotifyChanged("GovernmentReportValidationResultCollection");
 
-                // The background brush is notified here, but the foreground brush and a change to
-                // the result type are not.
+                // The background brush is notified here, but the foreground brush is not; a change
+                // to the result type notifies both.
                 NotifyChanged("ValidationResultBrush");
             }
         }
@@ -620,6 +620,8 @@ namespace FenlaRa.Client.BackOffice
                 _governmentReportValidationResultType = value;
 
                 NotifyChanged("GovernmentReportValidationResultType");
+                NotifyChanged("ValidationResultBrush");
+                NotifyChanged("ValidationResultForegroundBrush");
             }
         }
         /// <summary>
