@@ -190,6 +190,7 @@ namespace FenlaRa.Client.BackOffice
             {
                 if (_deductionType == value)
                 {
+                    _deductionTypeInitialized = true;
                     return;
                 }
 
@@ -222,6 +223,7 @@ namespace FenlaRa.Client.BackOffice
                     case 0:
                         this.DeductWeight = amount;
                         this.DeductDollarAmount = 0;
+                        this.DeductDollarAmountInAssignedCurrency = 0;
                         this.DeductWeightDescription = _parent == null ? "" : _parent.SelectedOption.Name;
                         this.DeductDollarAmountDescription = "";
                         // The display value and description are copied after the weight fields are
@@ -252,6 +254,7 @@ namespace FenlaRa.Client.BackOffice
                                 _parent.TicketItem.PreDeductionNetWeight * Math.Round((amount / 100),2),
                                 0, MidpointRounding.AwayFromZero);
                         this.DeductDollarAmount = 0;
+                        this.DeductDollarAmountInAssignedCurrency = 0;
                         // The whole-number percent is kept apart from the weight. It rounds half
                         // away from zero, so 12.5 is stored as 13, while the weight above was
                         // worked from 12%.
@@ -673,8 +676,9 @@ namespace FenlaRa.Client.BackOffice
             }
 
             // Deductions and taxes are matched by position: the item at index i in x is compared
-            // with index i in y. An empty list on x passes without looking at y. y's list must be
-            // at least as long as x's, or indexing it throws.
+            // with index i in y. The deduction lists must be the same length. An empty tax list on
+            // x passes without looking at y; y's tax list must be at least as long as x's, or
+            // indexing it throws.
             return (
                 x.Id == y.Id
                 && x.Commodity.Id == y.Commodity.Id
@@ -693,6 +697,7 @@ namespace FenlaRa.Client.BackOffice
                 && x.ScaleGrossWeight == y.ScaleGrossWeight
                 && x.ScaleTareWeight == y.ScaleTareWeight
                 && x.NetWeight == y.NetWeight
+                && x.LineItemDeduction.Count == y.LineItemDeduction.Count
                 && x.LineItemDeduction.TrueForAll(itm =>
                 {
                     LineItemDeductionInformation other = y.LineItemDeduction[x.LineItemDeduction.IndexOf(itm)];
@@ -942,9 +947,9 @@ namespace FenlaRa.Client.BackOffice
 
             if (x.AwardBalance != y.AwardBalance) return false;
             if (x.AwardLevel != y.AwardLevel) return false;
-            // Line items are matched by position, as in the line comparer. y must hold at least as
-            // many lines as x, and an empty list on x passes.
-            return x.LineItems.TrueForAll(itm =>
+            // Line items are matched by position, as in the line comparer. x and y must hold the
+            // same number of lines.
+            return x.LineItems.Count == y.LineItems.Count && x.LineItems.TrueForAll(itm =>
             {
                 LineItemInformation other = y.LineItems[x.LineItems.IndexOf(itm)];
                 LineItemInformationComparer comparer = new LineItemInformationComparer();
