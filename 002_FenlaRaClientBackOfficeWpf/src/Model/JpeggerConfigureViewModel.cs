@@ -212,8 +212,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Model
                             // clear it.
                             YardOptions.IsJpeggerConnected = true;
 
-                            // Saving happens after the active address is chosen above, because the
-                            // request sends YardOptions.JpeggerIpAddress and JpeggerIpPort.
+                            // Saving happens after the tested side's address and port are written
+                            // to the options above, because the request sends them.
                             Save(isExternal);
                         }
                         // Runs after both success and failure, so the message always matches the
@@ -244,7 +244,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Model
             return returnValue;
         }
         /// <summary>
-        /// Stores the active address for the yard. A failure is only shown to the user, and the
+        /// Stores the tested side's address for the yard. A failure is only shown to the user, and the
         /// local options keep the new values.
         /// </summary>
         private void Save(bool isExternal)
@@ -255,8 +255,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Model
                         new SaveJpeggerConfigurationRequest
                         {
                             YardId = YardOptions.YardId,
-                            IpAddress = YardOptions.JpeggerIpAddress,
-                            IpPort = YardOptions.JpeggerIpPort,
+                            IpAddress = isExternal ? YardOptions.JpeggerExternalIpAddress : YardOptions.JpeggerInternalIpAddress,
+                            IpPort = isExternal ? YardOptions.JpeggerExternalIpPort : YardOptions.JpeggerInternalIpPort,
                             IsExternal = isExternal
                         });
                 }, response =>
