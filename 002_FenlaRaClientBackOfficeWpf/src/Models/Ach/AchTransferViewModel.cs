@@ -358,7 +358,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach
 
                     response.FederalTaxIdNumber = yard.FederalTaxIdNumber.Replace("-", String.Empty).Replace(" ", String.Empty);
 
-                    if ((response.FederalTaxIdNumber.Length != 9) && response.FederalTaxIdNumber.All(Char.IsDigit))
+                    if ((response.FederalTaxIdNumber.Length != 9) || !response.FederalTaxIdNumber.All(Char.IsDigit))
                     {
                         errorBuilder.AppendLine(String.Format("The Federal Tax Id Number from {0} is not 9 digits.",
                                                               String.IsNullOrEmpty(yard.Name)
@@ -370,7 +370,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach
 
                     response.RoutingNumber = checkAccount.RouteNo.Replace("-", String.Empty).Replace(" ", String.Empty);
 
-                    if ((response.RoutingNumber.Length != 9) && response.RoutingNumber.All(Char.IsDigit))
+                    if ((response.RoutingNumber.Length != 9) || !response.RoutingNumber.All(Char.IsDigit))
                     {
                         errorBuilder.AppendLine(String.Format("The routing number for {0} is not 9 digits.",
                                                               String.IsNullOrEmpty(checkAccount.Name)
@@ -498,14 +498,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach
             // One timestamp is captured and used for both the file name prefix and the log. This
             // keeps them in agreement.
             DateTime transferDate = DateTime.Now;
+            // The path that WriteAchFile writes, for the messages and the log.
+            var achFilePath = Path.Combine(AchTransferSettings.FileFolderLocation,
+                                           String.Format("{0}{1}.txt", AchTransferSettings.DatePrefix
+                                                                           ? transferDate.ToString("yyyyMMddHHmmss")
+                                                                           : String.Empty, AchTransferSettings.FileName));
 
             // Write the file
 
-            UpdateBusyOverlay(String.Format("Writing file at {0}{1}.txt",
-                                            AchTransferSettings.FileFolderLocation,
-                                            AchTransferSettings.DatePrefix
-                                                ? transferDate.ToString("yyyyMMddHHmmss")
-                                                : String.Empty));
+            UpdateBusyOverlay(String.Format("Writing file at {0}", achFilePath));
 
             bool fileWritten = await WriteAchFile(processFoundChecksResponse.NachaFile, transferDate);
 
@@ -513,11 +514,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach
             {
                 StopBusyOverlay();
 
-                MessageBoxHelper.ShowError(String.Format("Unable to write the file at {0}{1}.txt",
-                                                         AchTransferSettings.FileFolderLocation,
-                                                         AchTransferSettings.DatePrefix
-                                                             ? transferDate.ToString("yyyyMMddHHmmss")
-                                                             : String.Empty),
+                MessageBoxHelper.ShowError(String.Format("Unable to write the file at {0}", achFilePath),
                                            "ACH File Error");
 
                 return;
@@ -532,10 +529,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Ach
                         {
                             Id = Guid.NewGuid(),
                             CheckAccountId = SelectedCheckAccount.Id,
-                            FileName = String.Format("{0}{1}.txt", AchTransferSettings.FileFolderLocation,
-                                                     AchTransferSettings.DatePrefix
-                                                         ? transferDate.ToString("yyyyMMddHHmmss")
-                                                         : String.Empty),
+                            FileName = achFilePath,
                             TransferDate = transferDate,
                             AchTransferFilter = SelectedAchTransferFilter,
                             StartDate =
