@@ -356,13 +356,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
             var response =
                 new ServiceHelper().Call<ISecurityService>(service => service.SavePositionAndRoles(request)) as
                 BaseResponse;
-            // A null response shows no error, and the view closes whether or not the save worked.
-            if (response != null && !response.Success)
+            // The view stays open when the save fails or the server cannot be reached.
+            if (response == null)
+            {
+                StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.FailedToContactServer), ApplicationStatus.Error);
+                return;
+            }
+            if (!response.Success)
             {
                 MessageBoxHelper.ShowError(response.FailureInformation);
+                return;
             }
 
-            // Runs on every path, including after the error message has been shown.
+            // Runs only after a successful save.
             Controller.CloseViewForModel(this);
         }
 
