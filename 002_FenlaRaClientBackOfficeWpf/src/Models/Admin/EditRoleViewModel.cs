@@ -173,13 +173,20 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
             var serviceHelper = new ServiceHelper();
             var response = serviceHelper.Call<ISecurityService>(service => service.SaveRoleAndPositions(request));
 
+            if (response == null)
+            {
+                StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.ErrorMessageWebServiceEndpointCommunication), ApplicationStatus.Error);
+                return;
+            }
+
             if(!response.Success)
             {                
                 MessageBoxHelper.ShowError(response.FailureInformation);
+                return;
             }
 
-            // The view closes whether or not the save succeeded, so on failure the user sees the
-            // error but loses unsaved edits.
+            // The view closes only after a successful save, so on failure the user sees the
+            // error and keeps unsaved edits.
             Controller.CloseViewForModel(this);
 
 
