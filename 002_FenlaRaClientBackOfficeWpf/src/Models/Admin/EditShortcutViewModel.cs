@@ -189,10 +189,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
                     IconImage = new byte[fsInfo.Length];
                     fs.Read(IconImage, 0, (int)fsInfo.Length);
                 }
-                // Setting IconImage already clears the cache and notifies; this repeats it and
-                // raises a notification for the calling member.
+                // Setting IconImage clears the cache and notifies IconImage; the cache is cleared
+                // again once the bytes are read and Image is notified so the bound icon refreshes.
                 _image = null;
-                NotifyChanged();
+                NotifyChanged("Image");
             }
             catch (System.Exception)
             {
@@ -271,11 +271,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
                 image.StreamSource = mem;
                 try
                 {
-                    // Bad image data is swallowed here; the image is still frozen and returned, so
-                    // the caller receives an object and not null.
+                    // Bad image data yields null rather than an exception.
                     image.EndInit();
                 }
-                catch (System.Exception) { } // on failure, ignore this image
+                catch (System.Exception) { return null; } // on failure, ignore this image
             }
             // Freezing makes the bitmap read-only so it can be shared across threads by WPF
             // bindings.
