@@ -169,6 +169,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex
 
             // Runs for every event type so that can-execute state follows the overlay flags.
             InvalidateAllActions();
+            LoadActions();
         }
 
         /// <summary>
@@ -290,7 +291,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex
         /// </summary>
         private void RetryTransfer()
         {
-            if (CurrentTransfer.BusyOverlay)
+            if (CurrentTransfer.BusyOverlay || PastTransfers.BusyOverlay)
                 return;
 
             if (PastTransfers.SelectedLog == null)
