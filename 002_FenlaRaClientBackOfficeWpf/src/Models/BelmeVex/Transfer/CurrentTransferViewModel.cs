@@ -860,7 +860,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
                                                         // Responses are matched to tickets by receipt
                                                         // number. Any returned error marks the ticket failed
                                                         // and keeps its messages.
-                                                        var paidTransaction = paidTransactions.FirstOrDefault(x => x.TransactionData.TranNumber == submissionResponse.TranNumber);
+                                                        var paidTransaction = paidTransactions.FirstOrDefault(x => x.TransactionData != null && x.TransactionData.TranNumber == submissionResponse.TranNumber);
                                                         if (paidTransaction != null)
                                                         {
                                                             foreach (var error in submissionResponse.Errors)
@@ -918,16 +918,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
             // and Min would throw on an empty list.
             var logId = Guid.NewGuid();
             var transferDate = DateTime.UtcNow;
+            // Dates and ticket numbers are compared as values, not as text.
+            var paidDates = paidTransactions.Select(x => DateTime.TryParse(x.PaidDate, out dateTimeParsedValue) ? (DateTime?)dateTimeParsedValue : null).ToList();
+            var ticketNumbers = paidTransactions.Select(x => long.TryParse(x.TicketNumber, out ticketNumberParsedValue) ? ticketNumberParsedValue : 0).ToList();
             var request = new SaveBelmeVexServiceLogRequest
             {
                 Log = new BelmeVexServiceLogInformation
                 {
                     Id = logId,
                     BelmeVexServiceId = YardOptions.BelmeVexServiceId,
-                    EndDate = DateTime.TryParse(paidTransactions.Max(x => x.PaidDate), out dateTimeParsedValue) ? dateTimeParsedValue : DateTime.UtcNow,
-                    StartDate = DateTime.TryParse(paidTransactions.Min(x => x.PaidDate), out dateTimeParsedValue) ? dateTimeParsedValue : DateTime.UtcNow,
-                    EndTicketNumber = long.TryParse(paidTransactions.Max(x => x.TicketNumber), out ticketNumberParsedValue) ? ticketNumberParsedValue : 0,
-                    StartTicketNumber = long.TryParse(paidTransactions.Min(x => x.TicketNumber), out ticketNumberParsedValue) ? ticketNumberParsedValue : 0,
+                    EndDate = paidDates.Max() ?? DateTime.UtcNow,
+                    StartDate = paidDates.Min() ?? DateTime.UtcNow,
+                    EndTicketNumber = ticketNumbers.Max(),
+                    StartTicketNumber = ticketNumbers.Min(),
                     EndReceiptNumber = paidTransactions.Max(x => x.ReceiptNumber),
                     StartReceiptNumber = paidTransactions.Min(x => x.ReceiptNumber),
                     TransferDate = transferDate,
@@ -1035,7 +1038,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.BelmeVex.Transfer
 
                                             foreach (var submissionResponse in submissionResponses)
                                             {
-                                                var paidTransaction = paidTransactions.FirstOrDefault(x => x.TransactionData.TranNumber == submissionResponse.TranNumber);
+                                                var paidTransaction = paidTransactions.FirstOrDefault(x => x.TransactionData != null && x.TransactionData.TranNumber == submissionResponse.TranNumber);
                                                 if (paidTransaction != null)
                                                 {
                                                     foreach (var error in submissionResponse.Errors)
