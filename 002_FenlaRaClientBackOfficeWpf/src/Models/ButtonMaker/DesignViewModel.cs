@@ -437,11 +437,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
 
         /// <summary>
         /// A negative value removes only the last column (Columns - 1) before shrinking, whatever
-        /// its size, so buttons in it are dropped. Columns never goes below 1, and the last
-        /// remaining column's buttons are still removed, then refilled with blanks.
+        /// its size, so buttons in it are dropped. Columns never goes below 1, and removing the
+        /// only remaining column does nothing.
         /// </summary>
         private void AddColumns(int columns)
         {
+            if (columns < 0 && Columns <= 1)
+                return;
             if (columns < 0)
             {
                 var column = Columns - 1;
@@ -499,10 +501,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
 
         /// <summary>
         /// Same rule as AddColumns: a negative value drops the buttons in the last row, and Rows is
-        /// clamped to at least 1.
+        /// clamped to at least 1, so removing the only remaining row does nothing.
         /// </summary>
         private void AddRow(int rows)
         {
+            if (rows < 0 && Rows <= 1)
+                return;
             if (rows < 0)
             {
                 var row = Rows - 1;
@@ -661,7 +665,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
         {
             if (editButtonViewModel.IsCancel) return;
             if (editButtonViewModel.IsButtonRemove)
+            {
                 TouchActions.Remove(SelectedAction);
+                Save();
+            }
             else if (editButtonViewModel.IsSaved)
             {
                 SelectedAction.OverrideYardCaption = editButtonViewModel.OverrideYardCaption;
@@ -678,8 +685,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
                 SelectedAction.FontSize = editButtonViewModel.FontSize;
                 Save();
             }
-            // Refills the cell left empty when a button is removed. The removal path does not call
-            // Save, so it is saved by the next change.
+            // Refills the cell left empty when a button is removed.
             AddButtonsToEmptySpaces();
         }
 
