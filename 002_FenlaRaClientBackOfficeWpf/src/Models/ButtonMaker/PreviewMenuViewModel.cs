@@ -270,6 +270,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker {
     public void LoadButtons(Guid menuId) {
       // Clears the grid at once so old buttons vanish while the request runs.
       TouchActions.Clear();
+      if (SelectedYard == null) {
+        return;
+      }
       AsyncWorker.Execute(
         () => {
           var request = new GetButtonMenuByYardRequest {
