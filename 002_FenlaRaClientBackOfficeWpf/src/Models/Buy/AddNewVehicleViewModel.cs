@@ -299,12 +299,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             var viewModel = e.ViewResult.Model as StringChangeViewModel;
             if (viewModel == null || viewModel.IsCancel) return;
 
-            // SelectedVehicle is read when this request is built. Adding a model therefore assumes
-            // a make is selected; with none selected, reading Id on the null make throws.
+            // The selected make is read before this request is built. Adding a model needs a make;
+            // with none selected, nothing is added.
+            var selectedMake = SelectedVehicle;
+            if (selectedMake == null) return;
             AsyncWorker.Execute(
                 () => GetDoesVehicleModelExist(new GetDoesVehicleModelExistRequest
                 {
-                    MakeId = SelectedVehicle.Id,
+                    MakeId = selectedMake.Id,
                     Model = viewModel.Value
                 }),
                 response =>
