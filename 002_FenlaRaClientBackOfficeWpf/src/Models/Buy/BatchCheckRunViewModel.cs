@@ -611,6 +611,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             CustomerListInformation custInfo = GetCustomerInfo(batchCheckItem.CustomerId);
 
+            if (custInfo == null)
+            {
+                Messenger.SendMessage("Error", "Error gathering customer information.", MessageBoxButtons.OK, ApplicationStatus.Error);
+                return false;
+            }
+
             // Amount uses the total in the assigned currency, not the AmountDue total shown as
             // CheckAmount.
             PayByCheckModel checkData = new PayByCheckModel
