@@ -353,13 +353,21 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             // pay-to is always taken from the new selection.
             if (TicketInfo.CustomerId != Guid.Empty && !ComputerSettings.ChangePaytoWithCust)
             {
+                // The pay-to is replaced only once the user answers, and the ticket is saved again
+                // with the new pay-to.
+                doNotChangePayTo = true;
                 // When PayToCompany is blank after trimming, the prompt names the pay-to by first
                 // and last name.
                 MessageBoxHelper.ShowQuestion($"Do you want to keep the current pay to customer, {(TicketInfo.PayToCompany.Trim() == String.Empty ? TicketInfo.PayToFirstName + " " + TicketInfo.PayToLastName : TicketInfo.PayToCompany)}, for this ticket?", "Change Pay To Customer", r =>
                 {
-                    if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
+                    if (r.ModelMessageBox.Result != MessageBoxResults.Yes)
                     {
-                        doNotChangePayTo = true;
+                        SetPayToImplementation(customer, payToCust);
+                        if (String.IsNullOrEmpty(TicketInfo.PayToCompany))
+                        {
+                            TicketInfo.PayToCompany = TicketInfo.PayToFirstName + " " + TicketInfo.PayToLastName;
+                        }
+                        UpdateTicket(GetTicketInformation());
                     }
                 });
             }
@@ -377,14 +385,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             if (!doNotChangePayTo)
             {
-                // An explicitly chosen pay-to customer wins. Otherwise the pay-to saved on the
-                // selling customer is used, and PayToNumber falls back to that customer's own
-                // CustomerNumber.
-                TicketInfo.PayToId = payToCust == null ? customer.PayToId : payToCust.Id;
-                TicketInfo.PayToCompany = payToCust == null ? customer.PayToCompany : payToCust.Company;
-                TicketInfo.PayToFirstName = payToCust == null ? customer.PayToFirstName : payToCust.FirstName;
-                TicketInfo.PayToLastName = payToCust == null ? customer.PayToLastName : payToCust.LastName;
-                TicketInfo.PayToNumber = payToCust == null ? customer.CustomerNumber : payToCust.CustomerNumber;
+                SetPayToImplementation(customer, payToCust);
             }
 
             TicketInfo.AwardBalance = customer.AwardBalance;
@@ -399,6 +400,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             TicketInfo.RestrictItemsToPriceList = customer.RestrictItemsToPriceList;
 
             UpdatePackCustomer();
+        }
+
+        private void SetPayToImplementation(CustomerListDataViewModel customer, CustomerListDataViewModel payToCust)
+        {
+            // An explicitly chosen pay-to customer wins. Otherwise the pay-to saved on the
+            // selling customer is used, and PayToNumber falls back to that customer's own
+            // CustomerNumber.
+            TicketInfo.PayToId = payToCust == null ? customer.PayToId : payToCust.Id;
+            TicketInfo.PayToCompany = payToCust == null ? customer.PayToCompany : payToCust.Company;
+            TicketInfo.PayToFirstName = payToCust == null ? customer.PayToFirstName : payToCust.FirstName;
+            TicketInfo.PayToLastName = payToCust == null ? customer.PayToLastName : payToCust.LastName;
+            TicketInfo.PayToNumber = payToCust == null ? customer.CustomerNumber : payToCust.CustomerNumber;
         }
 
         private void BlockedSaleReset()
