@@ -124,7 +124,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 if (rates.Count == 1)
                 {
                     _selectedFreightRate = rates.First();
-                    FreightTicket(relatedticketId, callBack);
+                    FreightTicket(relatedticketId, callBack, fromAction);
                 }
                 else
                 {
