@@ -369,9 +369,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                     deduct.IsEdited = true;
                 }
                     
-                // The total covers only active percentage deductions, even though every type 2
-                // deduction was recomputed above.
-                SelectedLineItem.DeductWeight = SelectedLineItem.ItemDeductions.Where(d => d.DeductionType == 2 && d.TicketItemDeductionStatus == 0).Sum(w => w.DeductWeight);
+                // The total covers weight (type 0) and percentage (type 2) deductions that are not
+                // status 1, as on deduction entry.
+                SelectedLineItem.DeductWeight = SelectedLineItem.ItemDeductions.Where(d => d.TicketItemDeductionStatus != 1 && (d.DeductionType == 2 || d.DeductionType == 0)).Sum(w => w.DeductWeight);
             }
 
             if (scaleViewModel.ScaleStyle == ScaleStyle.Unit) {
