@@ -632,8 +632,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 lineItem.PackId = eventArgs.PackId;
                 lineItem.PackNumber = eventArgs.PackNumber;
                 // Adding to inventory stays turned off only when the updated line is still the
-                // selected one. SelectedLineItem is assumed not to be null at this point.
-                if (SelectedLineItem.Id == lineItem.Id)
+                // selected one. Nothing changes when no line is selected.
+                if (SelectedLineItem != null && SelectedLineItem.Id == lineItem.Id)
                 {
                     _canAddToInventory = false;
                     InvalidateAllActions();
