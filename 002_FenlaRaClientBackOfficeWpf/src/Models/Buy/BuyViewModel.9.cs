@@ -199,8 +199,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         private void UpdateTicket(TicketInformation ticketInfo, Action<Guid> callBack = null, bool isHoldTicket = false, bool isVoidTicket = false, bool isCurrentTicket = false, bool voidCorrespondingPacks = false)
         {
-            // Pay and update controls stay disabled until a save succeeds. Only the success branch
-            // turns them back on.
+            // Pay and update controls stay disabled until the save returns. Both the success and
+            // failure branches turn them back on.
             EnableUpdateControls(true);
             var ticket = PrepareTicket(ticketInfo);
             AsyncWorker.Execute(() =>
@@ -351,6 +351,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
     
                                                 else
                                                 {
+                                                    EnableUpdateControls();
                                                     if(!response.SuppressMessage)
                                                     StatusMessageHelper.Show(response.FailureInformation, ApplicationStatus.Error);
                                                 }
