@@ -118,7 +118,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             // home menu.
             if (model.Permission)
             {
-                LockTicket(TicketInfo.Id);
+                LockTicket(response.Ticket.Id);
                 LoadTicketImplementation(response);
             }
             else
