@@ -189,7 +189,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         /// </summary>
         private void OnClosed(object sender, EventArgs e)
         {
-            this.UnlockTicket(this.TicketInfo.Id, true);
+            if (this.TicketInfo != null)
+                this.UnlockTicket(this.TicketInfo.Id, true);
             this.TicketInfo = null;
             this._onMenu = false;
             ComputerSettings.BuyActive = false;
