@@ -53,13 +53,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         public CommodityPickerViewModel()
         {
-            // Without a configured buy menu there is nothing to show: the user is told and the
-            // view closes before any buttons or actions are added.
+            // Without a configured buy menu there is nothing to show: the user is told, no buttons
+            // or actions are added, and the view is closed once it has opened.
             if (!ComputerSettings.BuyMenuId.HasValue)
             {
                 MessageBoxHelper.Show("Please set a Buy Menu Id for this Profile.", "", MessageBoxButtons.Ok,
                     MessageBoxImages.Error);
-                Controller.CloseViewForModel(this);
+                System.Windows.Application.Current.Dispatcher.BeginInvoke(
+                    System.Windows.Threading.DispatcherPriority.ApplicationIdle,
+                    new Action(() => Controller.CloseViewForModel(this)));
                 return;
             }
 
