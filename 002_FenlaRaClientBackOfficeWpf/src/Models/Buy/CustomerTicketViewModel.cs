@@ -23,6 +23,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
 
         private string _textBox = string.Empty;
+        private string _textBox2 = string.Empty;
 
         public CustomerTicketViewModel() : base()
         {
@@ -59,7 +60,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         } 
 
         /// <summary>
-        /// TextBox1 and TextBox2 share one field, so writing either changes both.
+        /// TextBox1 and TextBox2 each keep their own field.
         /// </summary>
         public string TextBox1
         {
@@ -72,8 +73,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         public string TextBox2
         {
-            get { return _textBox; }
-            set { _textBox = value; }
+            get { return _textBox2; }
+            set { _textBox2 = value; }
         }
         public bool IsTextBox1 { get; set; }
 
