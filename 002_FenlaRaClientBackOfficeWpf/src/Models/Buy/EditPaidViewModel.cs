@@ -145,7 +145,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         {
             CustomerEditViewModel model = args.ViewResult.Model as CustomerEditViewModel;
 
-            if (model == null)
+            if (model == null || !model.IsSaved)
             {
                 return;
             }
@@ -173,6 +173,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         private void EditVin()
         {
+            if (SelectedLineItem == null)
+            {
+                return;
+            }
             var sinks = new ViewResultEventSinks();
             sinks.ViewClosed += VinEditClose;
             Controller.Action("Buy", "VinEditPaid", new { ticketItemsId = SelectedLineItem.Id }, sinks);
@@ -680,20 +684,21 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             }
 
             int myReceiptNumber;
+            _barcode = "0";
 
 
             // The EzCash lookup is only attempted for check payments when direct EzCash is off and
             // the receipt number parses as an int. A barcode replaces _barcode only when the
-            // response is successful and marked as a reprint. Otherwise the field keeps its
-            // previous value, which starts as "0".
+            // response is successful and marked as a reprint. Otherwise the field stays "0", the
+            // value set just above.
             if (((paymentMethod == PaymentMethod.Check) && (!ComputerSettings.EzCashDirectEnabled)) && int.TryParse(SelectedReceiptNumber, out myReceiptNumber))
             {
                 var ezCashResponse = Jpegger.EzCash(myReceiptNumber, amountPaid, paidDate);
 
                 if (ezCashResponse.Success && ezCashResponse.Reprint)
                 {
-                    // _barcode is a field, so a barcode fetched for one receipt carries over to
-                    // later reprints from this screen.
+                    // _barcode is set back to "0" before each reprint, so a barcode fetched for
+                    // one receipt does not carry over to later reprints from this screen.
                     _barcode = ezCashResponse.Barcode;
                 }
             }
@@ -1121,8 +1126,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 {
                     var trailer = model.Model.SelectedTrailer;
                     TrailerId = trailer.Id;
-                    // Trailer body id is not updated here, unlike the vehicle, which sets all four
-                    // ids.
+                    TrailerBodyId = trailer.BodyId ?? Guid.Empty;
                     TrailerModelId = trailer.ModelId ?? Guid.Empty;
                     TrailerMakeId = trailer.MakeId ?? Guid.Empty;
                     TrailerMake = trailer.Make ?? "";
@@ -1136,6 +1140,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     TrailerId = Guid.Empty;
                     TrailerModelId = Guid.Empty;
                     TrailerMakeId = Guid.Empty;
+                    TrailerBodyId = Guid.Empty;
                     TrailerMake = string.Empty;
                     TrailerModel = string.Empty;
                     TrailerBody = string.Empty;
