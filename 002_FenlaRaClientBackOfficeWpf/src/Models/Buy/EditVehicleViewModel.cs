@@ -229,6 +229,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 						{
 							Id = vehicle.Id,
 							CustomerId = vehicle.CustomerId,
+							Year = vehicle.Year,
 							BodyId = vehicle.BodyUdlvId,
 							Plate = vehicle.Plate,
 							State = vehicle.State,
