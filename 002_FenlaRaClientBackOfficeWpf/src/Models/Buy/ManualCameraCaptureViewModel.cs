@@ -103,7 +103,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 new ViewAction(
                     "Cancel",
                     false,
-                    (a, o) => { ViewModelExtensions.Cancel(this); }));
+                    (a, o) =>
+                        {
+                            this.StopLiveFeed();
+                            ViewModelExtensions.Cancel(this);
+                        }));
         }
 
         #endregion
@@ -256,6 +260,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     StatusMessageHelper.Show("Manual Capture Successfully Completed.", ApplicationStatus.Information);
 
                 // Close current view.
+                this.StopLiveFeed();
                 Controller.CloseViewForModel(this);
             }
         }
@@ -379,7 +384,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         /// </summary>
         private void StartLiveFeed()
         {
-            if (this.SelectedCamera == null)
+            if (this.SelectedCamera == null || this.LiveFeedViewModel == null)
             {
                 return;
             }
@@ -389,7 +394,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         }
 
         /// <summary>
-        /// Never called in this class, so the feed is not stopped when the view closes here.
+        /// Stops the feed when the view closes after a capture or a cancel.
         /// </summary>
         private void StopLiveFeed()
         {
