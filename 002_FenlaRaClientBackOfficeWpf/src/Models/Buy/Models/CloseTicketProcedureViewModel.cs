@@ -19,6 +19,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
     {
         private Action _onComplete;
         private Queue<Action> Actions;
+        private bool _signatureAfterFingerprint;
 
         public CloseTicketProcedureViewModel(Action onComplete)
         {
@@ -482,7 +483,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
         {
             // When the setting is off, certificates are not checked, but CopyDocuments still runs
             // later.
-            if (!ComputerSettings.WarnNoCertificate)
+            if (!ComputerSettings.WarnNoCertificate || Model.TicketInfo.CertificatesNeeded == null)
             {
                 Next();
 
@@ -799,12 +800,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
                 return;
             }
 
-            // Both of these can run when neither capture uses the combined view; each will later
-            // reach JpeggerCameraCapture, so Next may then be called twice.
+            // When both run without the combined view, the signature capture starts after the
+            // fingerprint reader closes, so the queue advances only once.
+            _signatureAfterFingerprint = fingerPrintAtClose && !webFingerPrintReader && signatureAtClose && !mobileSignatureEnabled;
             if (fingerPrintAtClose && !webFingerPrintReader)
                 FingerprintWebCall(fingerprintJpegger);
-
-            if (signatureAtClose && !mobileSignatureEnabled)
+            else if (signatureAtClose && !mobileSignatureEnabled)
                 MobileSignatureCapture();
         }
 
@@ -877,7 +878,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy.Models
             // Next is held back only when the user cancels; a failed read is reported but closing
             // still continues.
             if (viewModel.Cancel == false)
-                Next();
+            {
+                if (_signatureAfterFingerprint)
+                    MobileSignatureCapture();
+                else
+                    Next();
+            }
         }
 
         private static GetRewardTierResponse GetRewardTier(GetRewardTierRequest request)
