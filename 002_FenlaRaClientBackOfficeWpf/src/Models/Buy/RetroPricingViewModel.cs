@@ -225,6 +225,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             AsyncWorker.Execute(() =>
             {
                 var response = new RepriceTicketsResponse();
+                var anyTicketFailed = false;
 
                 foreach (var ticket in ticketsToReprice)
                 {
@@ -258,11 +259,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                     if (ticketItemsSavedSuccessfully)
                     {
                         ticket.Approved = true;
-                        // The flag is overwritten per ticket, so the outcome reflects only the
-                        // last ticket that got this far. A ticket skipped for a failed line does
-                        // not set it to false.
-                        response.Success = SaveTicket(ticket);
+                        // The outcome stays true only while every ticket so far has saved. A
+                        // ticket skipped for a failed line also sets it to false.
+                        ticketItemsSavedSuccessfully = SaveTicket(ticket);
                     }
+
+                    anyTicketFailed |= !ticketItemsSavedSuccessfully;
+                    response.Success = !anyTicketFailed;
                 }
 
                 return response;
