@@ -531,11 +531,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 // which clears the link.
                 RelatedWorkOrderId = model.SelectedWorkOrder?.Id;
                 RelatedWorkOrderNumber = model.SelectedWorkOrder?.WorkOrderNumber.ToString() ?? String.Empty;
-                // The question is asked even when no request was selected. On Yes,
-                // SelectedWorkOrder is then read without a null check.
+                // The question is asked even when no request was selected. On Yes, the customer
+                // is changed only when a request was selected.
                 MessageBoxHelper.ShowQuestion("The selected service request has been changed.  Do you want to change the customer as well?", "Service Request Changing", MessageBoxButtons.YesNo, x =>
                 {
-                    if (x.ModelMessageBox.Result == MessageBoxResults.Yes)
+                    if (x.ModelMessageBox.Result == MessageBoxResults.Yes && model.SelectedWorkOrder != null)
                     {
 
                         var request = new GetCustomerListInformationRequest { Id = model.SelectedWorkOrder.CustomerId };
@@ -548,10 +548,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                             var customer = new CustomerListDataViewModel();
                             CODE.Framework.Core.Utilities.Mapper.Map(response.Customer, customer);
                             Customer = customer;
+                            CustomerNumber = customer.CustomerNumber;
+                            Company = string.IsNullOrEmpty(customer.Company)
+                                        ? customer.FirstName + " " + customer.LastName
+                                        : customer.Company;
                            
-                            // The customer info is loaded asynchronously, so SaveIdToJPegger below
-                            // runs with the Company and CustomerNumber values that were there
-                            // before the load.
+                            // The customer info is loaded asynchronously, so Company and
+                            // CustomerNumber are set above for SaveIdToJPegger below.
                             LoadCustomerTicketInfo();
                             // On a closed ticket, changing the customer saves the new customer's
                             // ID image to JPEGger. This needs the yard option plus a PDF directory
@@ -1089,8 +1092,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
     #endregion Get Transport Types
 
     /// <summary>
-    /// Builds the approval list from the ticket data. It keeps one approval per approver, the first
-    /// one found, skips Deleted ones, and keeps only approvers permitted for this yard.
+    /// Builds the approval list from the ticket data. It skips Void (deleted) ones, keeps one approval per
+    /// approver, the first remaining one found, and keeps only approvers permitted for this yard.
     /// </summary>
     private void SetApprovals(ApprovalListTicketDataModel approval)
     {
@@ -1099,7 +1102,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         return;
       Approvals = new List<ApprovalListTicketViewModel>();
 
-      foreach (var app in approval.AllUsers.Where(a => a.TicketApproval != null).Select(itm => itm.TicketApproval).ToList().GroupBy(u => u.ApproverId).Select(u => u.First()).ToList())
+      foreach (var app in approval.AllUsers.Where(a => a.TicketApproval != null).Select(itm => itm.TicketApproval).Where(t => t.Status != (int)TicketApprovalStatus.Void).ToList().GroupBy(u => u.ApproverId).Select(u => u.First()).ToList())
       {
         if (app.Status != (int)TicketApprovalStatus.Void)
         {
