@@ -251,7 +251,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
         private void ApplySortListType(int index) {
             if (TicketList == null)
                 return;
-            TicketList.SafeClear();
             var sortTicketList = new List<TicketExtendedListDataViewModel>().AsEnumerable();
 
             switch (index) {
@@ -279,6 +278,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                     sortTicketList = TicketList.OrderByDescending(t => t.CompanyName);
                     break;
             }
+            sortTicketList = sortTicketList.ToList();
+            TicketList.SafeClear();
             TicketList = sortTicketList.ConvertToObservableType<TicketExtendedListDataViewModel, TicketExtendedListDataViewModel>();
         }
 
