@@ -423,10 +423,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             if (VehicleIdNumber != string.Empty)
             {
                 // The service call runs on a worker. The callback runs later, after the user may
-                // have typed more, so it can apply results from an older VIN.
-                AsyncWorker.Execute(() => GetVehicleIdentificationDecode(new GetVehicleIdentificationDecodeRequest{VehicleIdentificationNumber = VehicleIdNumber}),
+                // have typed more, so results for a VIN that is no longer current are ignored.
+                var requestedVin = VehicleIdNumber;
+                AsyncWorker.Execute(() => GetVehicleIdentificationDecode(new GetVehicleIdentificationDecodeRequest{VehicleIdentificationNumber = requestedVin}),
                     response =>
                     {
+                        if (requestedVin != VehicleIdNumber)
+                            return;
                         if (response.Success)
                         {
                             // Fields are filled only for a valid decode started by typing. The
