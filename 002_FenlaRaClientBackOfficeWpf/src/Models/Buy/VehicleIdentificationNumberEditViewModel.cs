@@ -183,8 +183,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
           action: (a, o) =>
           {
             SaveData();
-
-            Controller.CloseViewForModel(this);
           },
           iconResource: "CODE.Framework-Icon-Save"));
 
