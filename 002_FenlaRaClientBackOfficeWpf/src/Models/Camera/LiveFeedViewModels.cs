@@ -433,10 +433,48 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Camera
             var request = WebRequest.Create(requestInfo.Uri);
             foreach (var head in requestInfo.Headers)
             {
-                request.Headers.Add(head.Key, head.Value);
+                AddHeader(request, head.Key, head.Value);
             }
 
             return request;
+        }
+
+        private static void AddHeader(WebRequest request, HttpRequestHeader key, string value)
+        {
+            var httpRequest = request as HttpWebRequest;
+            if (httpRequest == null)
+            {
+                request.Headers.Add(key, value);
+                return;
+            }
+
+            // Restricted headers must be set through their properties.
+            switch (key)
+            {
+                case HttpRequestHeader.Accept:
+                    httpRequest.Accept = value;
+                    break;
+                case HttpRequestHeader.Connection:
+                    if (value.Equals("keep-alive", StringComparison.OrdinalIgnoreCase))
+                        httpRequest.KeepAlive = true;
+                    else if (value.Equals("close", StringComparison.OrdinalIgnoreCase))
+                        httpRequest.KeepAlive = false;
+                    else
+                        httpRequest.Connection = value;
+                    break;
+                case HttpRequestHeader.UserAgent:
+                    httpRequest.UserAgent = value;
+                    break;
+                case HttpRequestHeader.Referer:
+                    httpRequest.Referer = value;
+                    break;
+                case HttpRequestHeader.ContentType:
+                    httpRequest.ContentType = value;
+                    break;
+                default:
+                    request.Headers.Add(key, value);
+                    break;
+            }
         }
 
         /// <summary>
