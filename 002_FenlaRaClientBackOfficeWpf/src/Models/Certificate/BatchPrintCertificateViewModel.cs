@@ -178,7 +178,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 {
                     _printCertificateCollection = batchCollection.ToList();
 
-                    var notAddedItems = unprintedCollection.Where(it => !batchCollection.Contains(it)).ToList();
+                    var notAddedItems = unprintedCollection.Where(it => !batchCollection.Any(b => b.Id == it.Id)).ToList();
 
                     _printCertificateCollection = _printCertificateCollection.Concat(notAddedItems).ToList();
                 }
@@ -588,7 +588,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 // through a callback into SingleFileCapture.
                 if (SavePdfToFolder)
                 {
-                    SavePdf(reportId, parameters);
+                    SavePdf(reportId, parameters, certificate);
                 }
             }
 
@@ -599,7 +599,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         /// The folder chosen on screen takes precedence over the machine-wide FormPdfDirectory
         /// setting. If both are empty, the user is told to set one up and nothing is saved.
         /// </summary>
-        private void SavePdf(Guid reportId, List<Report.ReportParameterViewModel> parameters)
+        private void SavePdf(Guid reportId, List<Report.ReportParameterViewModel> parameters, CertificateQuickListDataViewModel certificate)
         {
             var directory = string.IsNullOrEmpty(PdfFolderFilePath) ? ComputerSettings.FormPdfDirectory : PdfFolderFilePath;
             if (string.IsNullOrEmpty(directory))
@@ -620,7 +620,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                             Table = "cust_certs",
                             Camera_Name = ComputerSettings.CameraPdf,
                             Location = YardOptions.JpeggerLocationCode,
-                            Event_Code = "BATCH PRINT CERTIFICATE"
+                            Event_Code = "BATCH PRINT CERTIFICATE",
+                            Cust_Nbr = Helper.GetCustomerUpdateListInfo(certificate.CustomerId).CustomerNumber,
+                            Cust_Name = certificate.Customer,
+                            Cert_Nbr = certificate.CertificateNumber
                         }
                 });
         }
@@ -644,31 +647,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             }
 
 
-            // Customer numbers are looked up one certificate at a time through the helper as the
-            // query is enumerated.
-            var query = _printCertificateCollection.Select(c =>
-                          new
-                              {
-                                  cust = c.CustomerId, 
-                                  name = c.Customer,
-                                  cert = c.CertificateNumber,
-                                  id = c.Id,
-                                  cust_Nbr = Helper.GetCustomerUpdateListInfo(c.CustomerId).CustomerNumber
-                              });
-
-            foreach (var item in query)
+            // The customer and certificate details were filled in by SavePdf for the one
+            // certificate this saved file belongs to. A failed capture only shows a status
+            // message naming the customer.
+            if (!Classes.Jpegger.SingleFileCapture(info))
             {
-                info.Cust_Nbr = item.cust_Nbr;
-                info.Cust_Name = item.name;
-                info.Cert_Nbr = item.cert;
-                info.File_Name = info.File_Name;
-               
-                // A failed capture only shows a status message naming the customer, and the loop
-                // continues with the rest.
-                if (!Classes.Jpegger.SingleFileCapture(info))
-                {
-                    StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.UnprintedCertificateText) + ": "  + item.name);
-                }
+                StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.UnprintedCertificateText) + ": "  + info.Cust_Name);
             }
         }
 
