@@ -13,6 +13,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 		string _certificateNumber;
 		DateTime? _lastPrinted;
 		DateTime? _expirationDate;
+		DateTime? _computedExpirationDate;
 		string _expirationDateDisplay;
 		bool _isNew;
 		bool _isRenewal;
@@ -58,9 +59,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 				// Types without both an expiry unit and an amount never set an expiry date.
 				if (_selectedCertificateType.ExpirationDateType == null || _selectedCertificateType.TimeToExpiration == null)
 					return;
-			    // An expiry date already set, for example one mapped from a loaded certificate, is
-			    // never overwritten, so changing the type later keeps the first computed date.
-			    if (ExpirationDate != null)
+			    // An expiry date set elsewhere, for example one mapped from a loaded certificate, is
+			    // never overwritten; a date computed here is recomputed when the type changes.
+			    if (ExpirationDate != null && ExpirationDate != _computedExpirationDate)
 				    return;
 
 			    // TimeToExpiration is a count in the unit given by ExpirationDateType, so the name
@@ -85,6 +86,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 					    ExpirationDate = DateCreated.AddYears(days).Date;
 						break;
 			    }
+			    _computedExpirationDate = ExpirationDate;
 		    }
 	    }
 	    public System.Collections.Generic.List<FenlaRa.Service.Contracts.BackOffice.EnumsForBinding<FenlaRa.Service.Contracts.BackOffice.CertificateStatus>> StatusList
