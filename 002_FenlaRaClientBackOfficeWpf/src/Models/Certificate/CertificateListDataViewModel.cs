@@ -62,6 +62,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 			{
 				_isLoaded = value;
 				NotifyChanged(() => Editable);
+				NotifyChanged(() => ViewButtonVisibility);
+				NotifyChanged(() => CustomerProvidedButtonsVisibility);
+				NotifyChanged(() => ScanCertificateButtonVisibility);
 			}
 		}
 
