@@ -491,12 +491,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 if (RelatedCommodities.Any(c => c == commodity.Id)) continue;
                 RelatedCommodities.Add(commodity.Id);
             }
-            // Commodity holds a name only when exactly one is chosen. It takes the first returned
-            // item's name, which may not be the one commodity that is left when duplicates were
-            // skipped.
+            // Commodity holds a name only when exactly one is chosen. It takes the name of the
+            // returned item that matches the one commodity left, and keeps the current name if
+            // that commodity was not returned.
             if (RelatedCommodities.Count == 1)
             {
-                Commodity = item.First().PrintDescription;
+                var single = item.FirstOrDefault(c => c.Id == RelatedCommodities[0]);
+                if (single != null) Commodity = single.PrintDescription;
             }
             // CommodityDisplay has no setter that raises a change, so it has to be announced here
             // after the list is edited.
