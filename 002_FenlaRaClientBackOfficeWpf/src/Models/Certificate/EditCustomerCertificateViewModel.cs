@@ -35,9 +35,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 			// Save stays disabled until Certificate exists; LoadCertificate invalidates actions
 			// once it has been built.
 			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Save), false, (a, o) => Save(), (a, o) => Certificate != null));
-			// Scan has no CanExecute check, so running it before loading finishes reaches a null
-			// Certificate or Customer.
-			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Scan), false, (a, o) => Scan(), visualResourceKey: "CODE.Framework-Icon-Save"));
+			// Scan, like Save, stays disabled until Certificate exists.
+			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Scan), false, (a, o) => Scan(), (a, o) => Certificate != null, visualResourceKey: "CODE.Framework-Icon-Save"));
 			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel), false, (a, o) => this.Cancel(), visualResourceKey: "CODE.Framework-Icon-ClosePane"));
         }
 		/// <summary>
@@ -51,7 +50,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 			LoadCertificateLists(certificate.CustomerId);
 
 			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Update), false, (a, o) => Save(), (a, o) => Certificate != null));
-			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Scan), false, (a, o) => Scan(), visualResourceKey: "CODE.Framework-Icon-Save"));
+			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Scan), false, (a, o) => Scan(), (a, o) => Certificate != null, visualResourceKey: "CODE.Framework-Icon-Save"));
 			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel), false, (a, o) => this.Cancel(), visualResourceKey: "CODE.Framework-Icon-ClosePane"));
 		}
 		#endregion Constructors
@@ -238,7 +237,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 			UpdatePrintDate();
 			// Only certificate types flagged SaveToCustCerts are scanned; for others the request
 			// is dropped.
-			if (Certificate.SelectedCertificateType.SaveToCustCerts)
+			if (Certificate.SelectedCertificateType != null && Certificate.SelectedCertificateType.SaveToCustCerts)
 			{
 				// The file name is rebuilt with the current time, replacing the one set in
 				// SavePdf.
