@@ -123,6 +123,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 
 
                 Mapper.Map(typeInformation, item);
+                if (item.CustomerId != CustomerId)
+                    continue;
                 CertificateCollection.Add(item);
             }
             // Selects the first row, or null when the result is empty. Going through the setter
