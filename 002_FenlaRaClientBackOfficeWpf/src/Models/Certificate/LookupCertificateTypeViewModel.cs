@@ -91,21 +91,20 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                     {
                         foreach (var certificateType in response.CertificateTypes)
                         {
-                            // Types already in the list are skipped; the rest are only converted,
-                            // and the converted result is not added to the list.
+                            // Types already in the list are skipped; the rest are converted and
+                            // added to the list.
                             var exitingCertificateType = CertificateTypeCollection.FirstOrDefault(c => c.Id == certificateType.Id);
                             if (exitingCertificateType == null)
                             {
                                 lock (_listLock)
                                 {
-                                    certificateType.ConvertToType<CertificateTypeListInformation, CertificateTypeListDataViewModel>();
+                                    CertificateTypeCollection.Add(certificateType.ConvertToType<CertificateTypeListInformation, CertificateTypeListDataViewModel>());
                                 }
                             }
                         }
 
-                        // Runs after the ids reply, but the full list load started earlier may not
-                        // have finished yet, so options whose types are not listed yet stay
-                        // unselected.
+                        // Runs after the ids reply; the full list load started earlier may not
+                        // have finished yet, so the types added above make the options selectable.
                         SelectCertificateTypesFromAvailableOptions();
                     }
                     else
