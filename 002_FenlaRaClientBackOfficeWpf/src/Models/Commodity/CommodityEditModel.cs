@@ -78,6 +78,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
     private Guid _id;
     private bool _initialIsParentItem;
     private List<InventoryQuickListDataModel> _inventoryList;
+    private List<InventoryQuickListDataModel> _fullInventoryList;
     private bool _isActive;
     private bool _isAutoAdd;
     private bool _isCommodity;
@@ -405,6 +406,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
       set
       {
         _inventoryList = value;
+        _fullInventoryList = value;
         NotifyChanged("InventoryList");
       }
     }
@@ -738,13 +740,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
       set
       {
         _shrinkDisplay = value;
-        // Zero returns early, so Shrink keeps its previous value and no notice is raised. Clearing
-        // the display field therefore does not reset Shrink.
-        if (value == 0)
-          return;
         // The display value is a percentage and Shrink is stored as a fraction. For example, 2.5
         // gives 0.025.
         Shrink = value/100;
+        // Zero returns early after Shrink is set, so no ShrinkDisplay notice is raised for it.
+        if (value == 0)
+          return;
         NotifyChanged("ShrinkDisplay");
       }
     }
@@ -783,10 +784,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
         // Listeners are not told that the yard was cleared.
         if (_yardId == Guid.Empty)
           return;
-        // The list is replaced by its own filtered copy, so each later yard change filters only
-        // what is left from the previous one. Entries for other yards are not restored here.
-        // InventoryList must not be null.
-        InventoryList = InventoryList.Where(list => list.YardId == _yardId).ToList();
+        // The list is filtered from the full list last assigned to InventoryList, so each yard
+        // change sees entries for every yard. InventoryList must not be null.
+        _inventoryList = _fullInventoryList.Where(list => list.YardId == _yardId).ToList();
         NotifyChanged("InventoryList");
         // The alert goes out after InventoryList has been narrowed, so listeners see the filtered
         // list. The YardId notice is raised last.
