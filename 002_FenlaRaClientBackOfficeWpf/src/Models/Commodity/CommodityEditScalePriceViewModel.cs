@@ -278,7 +278,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
             {
                 "Do you wish to save your changes?".ShowQuestion("Save Changes", MessageBoxButtons.YesNoCancel, r => {
                     // Save is started asynchronously and not awaited. The editor opens in this
-                    // same callback whatever the answer was.
+                    // same callback unless the answer was Cancel.
+                    if (r.ModelMessageBox.Result == MessageBoxResults.Cancel) return;
                     if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
                     {
                         Save();
@@ -320,6 +321,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
                 {
                     // As with Edit, Save is started and the view is closed without waiting for it
                     // to finish.
+                    if (r.ModelMessageBox.Result == MessageBoxResults.Cancel) return;
                     if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
                     {
                         Save();
