@@ -767,6 +767,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
 
       private void ShowAllMethod()
       {
+         _parentOnly = false;
          // Resetting the checkbox here also sends ShowParentItemsOnly as false in the request
          // built below.
          IsParentChecked = false; //Change checkbox if color is changed in AddCommodity screen
@@ -845,6 +846,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
 
       private void ShowAllParentMethod()
       {
+         _parentOnly = true;
          Commodities.Clear();
          SearchString = "";
 
@@ -921,7 +923,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
       private void CreateChildrenCheck(object sender, ViewResultEventArgs args)
       {
          var commodityMulitSelect = args.ViewResult.Model as CommodityLookupMultiSelectViewModel;
-         if (commodityMulitSelect == null || commodityMulitSelect.IsCancel) return;
          // If any are chosen create children
          if (commodityMulitSelect.SelectedCommodities.Any())
          {
@@ -959,7 +960,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
          var commodityMulitSelect = args.ViewResult.Model as CommodityLookupMultiSelectViewModel;
          var commoidtyList = new List<CommodityListInformation>();
          var yardList = new List<YardListInformation>();
-         if (commodityMulitSelect == null || commodityMulitSelect.IsCancel) return;
 
          foreach (var commodity in commodityMulitSelect.SelectedCommodities)
          {
@@ -1007,7 +1007,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
          // selections behind for a later save.
          ParentCommoidtyPushPriceList.Clear();
          ParentYardPushPriceList.Clear();
-         if (commodityMulitSelect == null || commodityMulitSelect.IsCancel) return;
 
          if (commodityMulitSelect.SelectedCommodities.Any())
          {
@@ -1102,7 +1101,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
       private void CreateInventory(object sender, ViewResultEventArgs args)
       {
          var commodityMulitSelect = args.ViewResult.Model as CommodityToInventoryCreationViewModel;
-         if (commodityMulitSelect == null || commodityMulitSelect.IsCancel) return;
 
          CreateNewInventory(sender, args);
       }
