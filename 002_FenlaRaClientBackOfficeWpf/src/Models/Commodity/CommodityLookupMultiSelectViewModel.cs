@@ -356,6 +356,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
         selected.Add(clvm);
       }
       Commodities.Clear();
+      SelectedCommodities.Clear();
       foreach (CommodityListDataViewModel select in selected)
       {
         Commodities.Add(select);
@@ -412,6 +413,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
         selected.Add(clvm);
       }
       Commodities.Clear();
+      SelectedCommodities.Clear();
       foreach (CommodityListDataViewModel select in selected)
       {
         Commodities.Add(select);
@@ -513,6 +515,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
         selected.Add(clvm);
       }
       Commodities.Clear();
+      SelectedCommodities.Clear();
       foreach (CommodityListDataViewModel select in selected)
       {
         Commodities.Add(select);
