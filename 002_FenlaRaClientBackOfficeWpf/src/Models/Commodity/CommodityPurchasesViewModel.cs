@@ -413,8 +413,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
                             });
                         }
 
-                        // Loaded tickets come in service order; the current sort choice is not
+                        // Loaded tickets come in service order; the current sort choice is
                         // applied again after a reload.
+                        SortTickets(SortTicketCriteria);
                         NotifyChanged("Tickets");
                         
                         return;
