@@ -115,9 +115,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             {
                 _printDescription = value;
                 NotifyChanged("PrintDescription");
-                // Throws if PrintDescription is set to null, because Contains is called on the new
-                // value.
-                if (_printDescription.Contains("PARENT"))
+                // Contains is only called when the new value is not null.
+                if (_printDescription != null && _printDescription.Contains("PARENT"))
                 {
                     NotifyChanged("PrintDescription");
                 }
