@@ -559,7 +559,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             SelectedPack = AvailablePacks.FirstOrDefault(pack => pack.TagNumber == TagNumber);
             if (SelectedPack != null)
             {
-                AddtoPackList();
+                AddtoPackList(true);
                 return;
             }
             Controller.Notification(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PackNotFound).Text.Replace("<br>", Environment.NewLine).Replace("<#>", TagNumber.ToString()));
@@ -569,11 +569,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
         /// Behaves differently depending on the view. In material view, it adds every highlighted
         /// available pack under the currently selected contract item. In tag view, it adds
         /// SelectedPack under the contract item whose InventoryId matches the pack. If more than
-        /// one item matches, it opens a picker and lets PickContractItem finish the add.
+        /// one item matches, it opens a picker and lets PickContractItem finish the add. A pack
+        /// found by its tag number is added the tag-view way in either view.
         /// </summary>
-        void AddtoPackList()
+        void AddtoPackList(bool byTagNumber = false)
         {
-            if (MaterialViewEnabled)
+            if (MaterialViewEnabled && !byTagNumber)
             {
                 if (!SelectedAvailablePackCollection.Any()) return;
                 var addedPacks = new List<PackDataViewModel>();
@@ -622,8 +623,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             var relatedContractItem = Contract.ContractItems.Where(item => item.InventoryId == SelectedPack.InventoryId).ToList();
             if (!relatedContractItem.Any()) return;
             // When several contract items share the pack's inventory, the add is deferred to the
-            // picker. SelectedPack must still point to the same pack when the picker closes, since
-            // PickContractItem copies its pack details from SelectedPack.
+            // picker. PickContractItem looks the pack up by the id passed to the picker.
             if (relatedContractItem.Count() > 1)
             {
                 var eventSinks = new ViewResultEventSinks();
@@ -757,8 +757,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
         /// <summary>
         /// Completes an add deferred to the contract item picker, both from tag view and after
         /// creating a new pack. The list item's pack id comes from the picker. The PackInfo details
-        /// come from SelectedPack, and this path does not move packs between panels or recalculate
-        /// totals.
+        /// come from the available pack with that id, which is then moved to the existing panels
+        /// and the totals recalculated.
         /// </summary>
         private void PickContractItem(object sender, ViewResultEventArgs args)
         {
@@ -766,6 +766,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             if (contractItemVM == null) return;
             if (contractItemVM.SelectedItem == null) return;
             var contractItem = Contract.ContractItems.FirstOrDefault(itm => itm.Id == contractItemVM.SelectedItem.ContractItemId);
+            var pack = AvailablePacks.FirstOrDefault(p => p.Id == contractItemVM.PackId);
+            if (pack == null) return;
             PackList.Items.Add(new PackListItemDataModel
             {
                 Id = Guid.NewGuid(),
@@ -778,22 +780,23 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                 Price = contractItem == null ? 0 : contractItem.Price,
                 PackInfo = new PackListPackModel
                 {
-                    Id = SelectedPack.Id,
-                    InventoryId = SelectedPack.InventoryId,
-                    Location = SelectedPack.Location,
-                    Row = SelectedPack.Row,
-                    PackType = SelectedPack.PackType,
-                    PackTypeUdlvId = SelectedPack.PackTypeUdlvId,
-                    TagNumber = SelectedPack.TagNumber,
-                    PrintDescription = SelectedPack.PrintDescription,
-                    DateCreated = SelectedPack.DateCreated,
-                    DateClosed = SelectedPack.DateClosed,
-                    UnitOfMeasure = SelectedPack.UnitOfMeasure,
-                    GrossWeight = SelectedPack.GrossWeight,
-                    TareWeight = SelectedPack.TareWeight,
-                    NetWeight = SelectedPack.NetWeight
+                    Id = pack.Id,
+                    InventoryId = pack.InventoryId,
+                    Location = pack.Location,
+                    Row = pack.Row,
+                    PackType = pack.PackType,
+                    PackTypeUdlvId = pack.PackTypeUdlvId,
+                    TagNumber = pack.TagNumber,
+                    PrintDescription = pack.PrintDescription,
+                    DateCreated = pack.DateCreated,
+                    DateClosed = pack.DateClosed,
+                    UnitOfMeasure = pack.UnitOfMeasure,
+                    GrossWeight = pack.GrossWeight,
+                    TareWeight = pack.TareWeight,
+                    NetWeight = pack.NetWeight
                 }
             });
+            UpdatePackListAdd(new List<PackDataViewModel> { pack });
             NotifyChanged("PackListPrintEnabled");
         }
 
@@ -873,7 +876,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             }
             else
             {
-                if (SelectedPack == null) return;
+                if (SelectedPack == null || !ExistingPacks.Contains(SelectedPack)) return;
                 var removedPack = PackList.Items.FirstOrDefault(item => item.PackId == SelectedPack.Id);
                 if (removedPack != null)
                     PackList.Items.Remove(removedPack);
@@ -1011,7 +1014,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 
         /// <summary>
         /// Appends packs for all of the contract's inventory items to AvailablePacks and to the
-        /// cache without clearing either first, so a pack already loaded can appear twice. When
+        /// cache, skipping packs the cache already holds. When
         /// addSelectedPackId is given, the matching packs are moved straight to the existing
         /// panels.
         /// </summary>
@@ -1024,6 +1027,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                     {
                         foreach (var pack in response.AvailablePacks)
                         {
+                            if (Info.OpenedPacks.Any(p => p.Id == pack.Id)) continue;
                             var pk = new PackDataViewModel();
                             Mapper.Map(pack, pk);
                             pk.IsOnPackList = false;
@@ -1033,8 +1037,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
 
                         if (addSelectedPackId != null)
                         {
-                            // Uses Where instead of FirstOrDefault so that duplicates created by
-                            // the append above all move together.
+                            // Uses Where instead of FirstOrDefault so that every pack with this
+                            // id moves together.
                             var addPacks = AvailablePacks.Where(p => p.Id == addSelectedPackId).ToList();
                             if (addPacks.Any())
                                 UpdatePackListAdd(addPacks);
@@ -1189,6 +1193,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             {
                 var eventSinks = new ViewResultEventSinks();
                 eventSinks.ViewClosed += PickContractItem;
+                var newPack = new PackDataViewModel();
+                Mapper.Map(invpkVM.PackInfo, newPack);
+                newPack.IsOnPackList = false;
+                AvailablePacks.Add(newPack);
+                Info.OpenedPacks.Add(newPack);
                 Controller.Action("Shipping", "SelectContractItem", new { contractItems = relatedContractItem, packId = invpkVM.PackInfo.Id }, eventSinks);
                 return;
             }
