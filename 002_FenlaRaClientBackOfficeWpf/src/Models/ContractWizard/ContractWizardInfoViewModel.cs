@@ -795,11 +795,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             Mapper.Map(Contract, newContract);
             var newShipment = new ShipmentHeadInformation();
             Mapper.Map(Shipment, newShipment);
-            // The request carries the contract and the yard from yard options. This yard may
+            // The request carries the contract, the shipment and the yard from yard options. This yard may
             // differ from the contract's own YardId, which IsValid checks.
             var results = SaveSpotContract(new SaveSpotContractRequest()
             {
                 Contract = newContract,
+                Shipment = newShipment,
                 YardId = YardOptions.YardId,
             });
 
