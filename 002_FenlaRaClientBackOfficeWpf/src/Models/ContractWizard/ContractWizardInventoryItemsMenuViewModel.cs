@@ -419,13 +419,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
             //since we are adding to the contract, first see if the item can be added first
             if (SelectedTouchActionButton.BehaviorType == TouchViewActionBehavior.AddInventory)
             {
-                // A button with no usable inventory id does nothing, and the menu stays disabled
-                // until a later refresh.
+                // A button with no usable inventory id adds nothing, and the menu is refreshed.
                 if (SelectedTouchActionButton.InventoryId == null || SelectedTouchActionButton.InventoryId == Guid.Empty)
+                {
+                    RefreshItemView();
                     return;
+                }
                 //get the item
                 SelectedInventoryId = SelectedTouchActionButton.InventoryId.Value;
                 LoadInventory();
+            }
+            else if (SelectedTouchActionButton.BehaviorType != TouchViewActionBehavior.GoToMenu)
+            {
+                RefreshItemView();
             }
         }
 
@@ -452,6 +458,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                 else
                 {
                     MessageBoxHelper.ShowError(response.FailureInformation);
+                    RefreshItemView();
                     return;
                 }
             }, this);
@@ -670,6 +677,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                     return;
                 SelectedShipmentItem.IsManualCostOverride = true;
                 SelectedShipmentItem.InvoiceUnitOfMeasure = SelectedContractItem.UnitOfMeasure;
+                SelectedShipmentItem.Price = SelectedContractItem.Price;
 
                 // Uses the item's scale unit and its new invoice unit. Both must be
                 // ConversionWeight names or Enum.Parse throws.
@@ -787,10 +795,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                     Shipment.UnitOfMeasureId = scaleViewModel.UnitsOfMeasureId;
                 }
             }
-            // The scale unit is taken from this reading, while the item's own UnitOfMeasure stays
-            // the yard default set when the item was added. UpdateItemWeights later reprices with
-            // the stored unit, not this one.
+            // The scale unit is taken from this reading and stored on the item, so
+            // UpdateItemWeights later reprices with this unit.
             var scaleUom = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), scaleViewModel.UnitsOfMeasure);
+            SelectedShipmentItem.UnitOfMeasure = scaleViewModel.UnitsOfMeasure;
             var invoiceUom = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), SelectedShipmentItem.InvoiceUnitOfMeasure);
 
             // Net is recomputed from the item's stored gross and tare, so it stays right whichever
