@@ -194,12 +194,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
         }
 
         /// <summary>
-        /// Saves the current page, then hands off to shipment entry, then closes. The Update result
-        /// is ignored here, so LaunchShipment runs even when the save fails.
+        /// Saves the current page, then hands off to shipment entry, then closes. When the save
+        /// fails the wizard stays open and a message is shown.
         /// </summary>
         private void CloseWizardImplementation()
         {
-            CurrentPage.Update();
+            if (!CurrentPage.Update())
+            {
+                Controller.Notification(
+                    TextOptions.TextList.First(r => r.BindingCodeEnum == TextBindingName.SaveFail).Text);
+                return;
+            }
             LaunchShipment();
             Controller.CloseViewForModel(this);
         }
