@@ -98,9 +98,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Currency
 
             var filterItem = (UserDefinedListValueInformation) e.Item;
 
-            // The item is accepted when there are no rows, or when at least one row has a
-            // different base currency. With two rows on different currencies, every item passes.
-            e.Accepted = !_parent.Conversions.Any() || _parent.Conversions.Any(itm => itm.BaseCurrencyId != filterItem.Id);
+            // The item is accepted when it is this row's own base currency, or when no other
+            // row uses it as its base currency.
+            e.Accepted = filterItem.Id == BaseCurrencyId || !_parent.Conversions.Any(itm => itm.Id != Id && itm.BaseCurrencyId == filterItem.Id);
 
             NotifyChanged("BaseCurrencyView");
 
