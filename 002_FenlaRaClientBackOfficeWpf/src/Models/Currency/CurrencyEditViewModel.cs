@@ -451,8 +451,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Currency
             Id = Guid.NewGuid();
             Code = String.Empty;
             Description = String.Empty;
-            // Goes through the IsDisabled setter, so IsActive becomes true as well.
+            // Goes through the IsDisabled setter, so IsActive becomes true as well. Re-setting it
+            // through IsActive raises the IsActive and InactiveVisible notifications.
             IsDisabled = false;
+            IsActive = !IsDisabled;
             // The collections are replaced rather than cleared. The setters notify, so bindings
             // move to the new instances.
             Denominations = new ObservableCollection<DenominationDataModel>();
