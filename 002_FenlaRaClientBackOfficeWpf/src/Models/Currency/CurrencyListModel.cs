@@ -14,8 +14,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Currency
         public CurrencyListModel()
         {
             CanSyncCurrency = false;
-            // Starts as an empty model rather than null.
-            SelectedCurrencyModel = new CurrencyModel();
+            // Starts with no selection.
+            SelectedCurrencyModel = null;
             CurrencyModelList = new ObservableCollection<CurrencyModel>();
         }
 
