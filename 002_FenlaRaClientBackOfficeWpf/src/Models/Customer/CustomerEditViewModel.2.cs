@@ -108,7 +108,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             {
                 _raceRequired = value;
                 RaceRequiredColorBrush = value ? Brushes.Yellow : Brushes.White;
-                GenderRequiredColorBrush = value ? Brushes.Yellow : Brushes.White;
+                GenderRequiredColorBrush = _genderRequired ? Brushes.Yellow : Brushes.White;
                 NotifyChanged("RaceRequiredColorBrush");
             }
         }
