@@ -448,15 +448,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             get
             {
                 // The getter recomputes the flag from the SpecialPricingBased string each time, so
-                // the backing field only caches the last read. The setter always stores "Customer"
-                // even when false is passed, so clearing this radio option does not switch the
-                // basis to PayTo.
+                // the backing field only caches the last read. The setter stores "Customer" when
+                // true is passed and "PayTo" when false is passed, so clearing this radio option
+                // switches the basis to PayTo.
                 _specialPricingBasedOnCustomer = (SpecialPricingBased == SpecialPricingBasis.Customer.ToString());
                 return _specialPricingBasedOnCustomer;
             }
             set
             {
-                SpecialPricingBased = SpecialPricingBasis.Customer.ToString();
+                SpecialPricingBased = value ? SpecialPricingBasis.Customer.ToString() : SpecialPricingBasis.PayTo.ToString();
                 _specialPricingBasedOnCustomer = value;
                 _specialPricingBasedOnPayTo = !value;
                 NotifyChanged("SpecialPricingBasedOnPayTo");
@@ -468,14 +468,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             get
             {
                 // This mirrors the Customer flag. The string decides the value, and setting either
-                // flag writes only its own enum name, so turning one flag off never selects the
+                // flag to false writes the other enum name, so turning one flag off selects the
                 // other.
                 _specialPricingBasedOnPayTo = (SpecialPricingBased == SpecialPricingBasis.PayTo.ToString());
                 return _specialPricingBasedOnPayTo;
             }
             set
             {
-                SpecialPricingBased = SpecialPricingBasis.PayTo.ToString();
+                SpecialPricingBased = value ? SpecialPricingBasis.PayTo.ToString() : SpecialPricingBasis.Customer.ToString();
                 _specialPricingBasedOnPayTo = value;
                 _specialPricingBasedOnCustomer = !value;
                 NotifyChanged("SpecialPricingBasedOnCustomer");
