@@ -513,7 +513,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 }
             }
             //Keep the Id the same
-            Id = OriginalId;
+            if (resetId)
+            {
+                Id = OriginalId;
+            }
             NotifyChanged();
         }
     }
