@@ -321,11 +321,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer {
 
          if (_page == 1) {
             Customers.Clear();
+            SelectedCustomers.Clear();
             foreach (var _customer in _selectedCustomers) {
                Customers.Add(_customer);
-               // The copies are added to SelectedCustomers without clearing it first, so after
-               // this step the collection holds both the old and the new instances of each
-               // selected customer.
+               // SelectedCustomers is cleared first, so after this step the collection holds
+               // only the new instance of each selected customer.
                SelectedCustomers.Add(_customer);
             }
          }
