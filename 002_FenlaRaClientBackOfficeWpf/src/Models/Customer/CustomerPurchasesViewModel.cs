@@ -366,15 +366,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
              // The service call runs off the UI thread. The completion callback is where Tickets
              // is cleared and refilled, so the bound collection changes only there.
              // ModelStatus.Loading is passed in for the duration of the call.
+             var customerId = CustomerId;
              AsyncWorker.Execute(() => GetTicketListByCustomer(new GetTicketListByCustomerRequest
                                                                    {
-                                                                       CustomerId = CustomerId,
+                                                                       CustomerId = customerId,
                                                                        StartDate = StartDate,
                                                                        EndDate = EndDate
                                                                    }),
 
                                  (response) =>
                                      {
+                                         if (customerId != CustomerId) return;
                                          if (response.Success)
                                          {
                                              // On a failed response the existing list is left
@@ -399,6 +401,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                                                                       Description2 = ticketListInformation.TicketStatus.ToString()
                                                                   });
                                              }
+                                             // The current sort choice is applied again after a
+                                             // reload.
+                                             SortTickets(SortTicketCriteria);
                                          }
                                          else
                                          {
