@@ -180,7 +180,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
         /// </summary>
         public void Save()
         {
-            AsyncWorker.Execute(() => SaveIdentificationImages(new SaveIdentificationImagesRequest()
+            var request = new SaveIdentificationImagesRequest()
             {
                 HomeYardNameId = YardOptions.YardId,
                 Images =
@@ -190,7 +190,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                     SignatureImage = ImageToByte(ImageSignature),
                     CustomerId = CustomerId
                 }
-            }), response =>
+            };
+            AsyncWorker.Execute(() => SaveIdentificationImages(request), response =>
             {
                 if (response.Success)
                 {
