@@ -130,10 +130,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             get { return _orderWeight; }
             set
             {
-                // No change notification is raised for OrderWeight, OrderWeightDisplay or
-                // WeightRemaining; only the extended amount refreshes.
+                // Change notifications are raised for OrderWeight, OrderWeightDisplay and
+                // WeightRemaining; the extended amount refreshes as well.
                 _orderWeight = value;
                 CalculateExtendedAmount();
+                NotifyChanged("OrderWeight");
+                NotifyChanged("OrderWeightDisplay");
+                NotifyChanged("WeightRemaining");
+                NotifyChanged("WeightRemainingDisplay");
             }
         }
 
