@@ -29,9 +29,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             LoadActions();
 
             // The first list of orders is only requested once the yard list has loaded, so the
-            // request carries the yard selection. This call leaves _isShowAll unchanged, so
-            // NextPage keeps whichever mode was last set.
-            YardCollectionLoadedEventHandler += (s, a) => ShowAll(true);
+            // request carries the yard selection. This call sets _isShowAll, so NextPage
+            // continues listing all orders.
+            YardCollectionLoadedEventHandler += (s, a) => ShowAll();
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             _requestCustomerId = customerId;
             LoadCustomer();
 
-            YardCollectionLoadedEventHandler += (s, a) => ShowAll(true);
+            YardCollectionLoadedEventHandler += (s, a) => ShowAll();
         }
         #endregion
 
@@ -179,7 +179,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                         var result =
                             Controller.Action("Customer", "PurchaseOrderAdd",
                                                 _requestCustomerId != Guid.Empty
-                                                    ? new { _requestCustomerId }
+                                                    ? new { CustomerId = _requestCustomerId }
                                                     : null).Result as
                             ViewResult;
                         if (result != null)
