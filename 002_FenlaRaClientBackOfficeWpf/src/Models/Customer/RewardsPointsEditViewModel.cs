@@ -231,18 +231,20 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                 return;
             }
 
-            // The request is built inside the worker delegate, so the toggle, date, customer and
-            // balance are read when the call runs, not when the user confirmed.
-            AsyncWorker.Execute(
-                () =>
-                ApplyOverrideToCustomerExecute(new OverrideRewardsRequest
+            // The request is built before the worker starts, so the toggle, date, customer and
+            // balance are those in place when the user confirmed.
+            var customer = SelectedCustomer;
+            var request = new OverrideRewardsRequest
                     {
                         OverrideAllTickets = OverrideAllTickets,
                         DateFrom = DateFrom,
-                        CustomerId = SelectedCustomer.Id,
+                        CustomerId = customer.Id,
                         StartingAwardBalance = StartingAwardBalance,
                         UserId = FenlaRaPrincipal.CurrentUserId
-                    }),
+                    };
+            AsyncWorker.Execute(
+                () =>
+                ApplyOverrideToCustomerExecute(request),
                 response =>
                 {
                     OverrideRewardsResponse localOverrideResponse = response;
@@ -250,10 +252,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                     if (localOverrideResponse.Success)
                     {
                         StatusMessageHelper.Show(@"Override of reward points was successful.", ApplicationStatus.Ready);
-                        // The returned balance is written onto the same instance that is already
-                        // selected. The setter is never called, so the change is raised by hand
-                        // for the bindings to refresh.
-                        SelectedCustomer.AwardBalance = response.AwardBalance;
+                        // The returned balance is written onto the instance that was selected when
+                        // the user confirmed. The setter is never called, so the change is raised
+                        // by hand for the bindings to refresh.
+                        customer.AwardBalance = response.AwardBalance;
                         NotifyChanged("SelectedCustomer");
                     }
                     else
@@ -519,6 +521,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
 
         private void TriggerSearch(bool isPageReset)
         {
+            if (!isPageReset && IsLoading)
+            {
+                return;
+            }
+
             if (isPageReset)
             {
                 _page = 1;
