@@ -448,6 +448,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 _customerCity = value;
                 NotifyChanged("CustomerCity");
+                NotifyChanged("CustomerCityStateZipDisplay");
             }
         }
         public string CustomerState
@@ -457,6 +458,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 _customerState = value;
                 NotifyChanged("CustomerState");
+                NotifyChanged("CustomerCityStateZipDisplay");
             }
         }
         public string CustomerZip
@@ -466,6 +468,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 _customerZip = value;
                 NotifyChanged("CustomerZip");
+                NotifyChanged("CustomerCityStateZipDisplay");
             }
         }
         public string CustomerCityStateZipDisplay
