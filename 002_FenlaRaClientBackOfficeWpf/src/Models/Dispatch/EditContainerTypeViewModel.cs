@@ -245,17 +245,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
     {
       // Adding to the selection raises CollectionChanged on the selection collection, not on the
       // list being enumerated, so the loop is not broken by its own additions. Items already
-      // selected are added again, so the selection can hold duplicates.
+      // selected are skipped, so the selection holds no duplicates.
       foreach (var r in TruckTypesAvailableList)
       {
-        SelectedTruckTypesAvailable.Add(r);
+        if (!SelectedTruckTypesAvailable.Contains(r))
+          SelectedTruckTypesAvailable.Add(r);
       }
     }
     private void SelectAllUnavailable()
     {
       foreach (var r in TruckTypesNotAvailableList)
       {
-        SelectedTruckTypesNotAvailable.Add(r);
+        if (!SelectedTruckTypesNotAvailable.Contains(r))
+          SelectedTruckTypesNotAvailable.Add(r);
       }
     }
     
