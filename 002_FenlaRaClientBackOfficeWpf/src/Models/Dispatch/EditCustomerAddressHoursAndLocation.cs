@@ -234,6 +234,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
           MessageBoxHelper.ShowWarning(FenlaRa.Client.BackOffice.Wpf.Classes.Helper.GetTextOptionsText(TextBindingName.WantToSaveChanges), FenlaRa.Client.BackOffice.Wpf.Classes.Helper.GetTextOptionsText(TextBindingName.NotSaved), MessageBoxButtons.YesNoCancel, m => {
             if (m.ModelMessageBox.Result == MessageBoxResults.Yes)
             {
+              SaveData();
               _selectedAddress = value;
               SetAddressInformation();
             }
