@@ -771,11 +771,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             var driver = new DriverInformation();
             Mapper.Map(this, driver);
 
-            // After mapping, the id of the loaded User object overrides the UserId copied by the
-            // mapper.
+            // After mapping, the selected UserId is written to the driver explicitly.
             if (User != null)
             {
-                driver.UserId = User.Id;
+                driver.UserId = UserId;
             }
 
             AsyncWorker.Execute(() => SaveDriver(new SaveDriverRequest {Driver = driver}), response =>
