@@ -352,8 +352,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 			viewSinks.ViewClosed = (a, o) => GetCustomerLocationClosed(isFrom, (ViewResultEventArgs) o);
 
 			// The list is built from TasksView, so tasks marked Complete (removed) are not
-			// counted. Every visible task is expected to have a SelectedWorkOrder here.
-			var customerIds = TasksView.Cast<DispatchTaskDataModel>().
+			// counted. Visible tasks without a SelectedWorkOrder are skipped.
+			var customerIds = TasksView.Cast<DispatchTaskDataModel>().Where(x => x.SelectedWorkOrder != null).
 				Select(x => x.SelectedWorkOrder.CustomerId).Distinct().ToList();
 
 			Controller.Action("Customer", "CustomersAddressLookup", new {customerIds}, viewSinks);
@@ -663,9 +663,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 		{
 			foreach (var tk in TaskCollection)
 			{
-				// This returns from the whole loop rather than skipping one task. During a non-UI
-				// call, the first task with saved notes stops updates for all later tasks.
-				if (tk.NotesSaved && !fromUI) return;
+				// During a non-UI call, a task with saved notes is skipped and later tasks are
+				// still updated.
+				if (tk.NotesSaved && !fromUI) continue;
 
 				var workContainer = string.IsNullOrEmpty(tk.WorkOrderContainerTypeDisplay) ? "" : tk.WorkOrderContainerTypeDisplay + Environment.NewLine;
 				var workCommodity = string.IsNullOrEmpty(tk.WorkOrderCommodityTypeDisplay) ? "" : tk.WorkOrderCommodityTypeDisplay + Environment.NewLine;
@@ -889,9 +889,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 				latitude = cust.Latitude;
 				longitude = cust.Longitude;
 			}
-			// The next task is taken by position in TaskCollection, not by Sequence. If
-			// SelectedTask is not found, IndexOf returns -1, so the lookup uses index 0.
-			var nextTask = TaskCollection.ElementAtOrDefault(TaskCollection.IndexOf(SelectedTask) + 1);
+			// The next task is the following active task by Sequence. If SelectedTask is not
+			// found, IndexOf returns -1, so the lookup uses index 0.
+			var orderedTasks = TaskCollection.Where(tk => tk == SelectedTask || tk.TaskStatus != TaskStatus.Completed).OrderBy(tk => tk.Sequence).ToList();
+			var nextTask = orderedTasks.ElementAtOrDefault(orderedTasks.IndexOf(SelectedTask) + 1);
 
 			if (isFrom)
 			{
@@ -1056,7 +1057,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 			if (!tasks.Any()) return;
 
 			//Can't promote sequence to zero
-			if (selTask.Sequence == 1 && !directionIsDown) return;
+			if (selTask.Sequence <= 1 && !directionIsDown) return;
 
 			//Do nothing if your at the end of the road.
 			if (tasks.Count == selTask.Sequence && directionIsDown) return;
