@@ -220,9 +220,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         {
             foreach (var itm in ContainerTypesAvailableList)
             {
-                // Items already selected are added again, so the selection can hold duplicates;
-                // the move handlers then visit such an item twice.
-                SelectedContainerTypesAvailable.Add(itm);
+                // Items already selected are skipped, so the selection holds each item once.
+                if (!SelectedContainerTypesAvailable.Contains(itm))
+                    SelectedContainerTypesAvailable.Add(itm);
             }
         }
 
@@ -230,7 +230,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         {
             foreach (var itm in ContainerTypesNotAvailableList)
             {
-                SelectedContainerTypesNotAvailable.Add(itm);
+                if (!SelectedContainerTypesNotAvailable.Contains(itm))
+                    SelectedContainerTypesNotAvailable.Add(itm);
             }
         }
 
