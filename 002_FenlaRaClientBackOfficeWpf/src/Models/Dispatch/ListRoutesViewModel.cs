@@ -286,6 +286,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 // actually searched.
                 SearchString = string.Join(" ", tempWordSet);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (tempWordSet.Length == 0)
+                    return;
             }
             var selectedStateList = StateList.Where(itm => itm.IsChecked == true).Select(itm => itm.Value).ToList();
 
