@@ -311,12 +311,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 		{
 			List<int> types = PriorityTypeList.Where(itm => itm.IsChecked).Select(itm => itm.Value).ToList();
 
-			// Only the This Week quick date pushes EndDate toward the end of its day. The addition
-			// runs on every call, so repeated refreshes keep moving EndDate later (e.g. 00:00
-			// becomes 23:59:59.4, then the next day's 23:58:59 after a second call).
+			// Only the This Week quick date pushes EndDate toward the end of its day. The time is
+			// counted from the start of that day, so repeated refreshes leave EndDate where it is.
 			if (SelectedQuickDate.QdType == QuickDateType.ThisWeek)
 			{
-				EndDate = EndDate.AddHours(23d).AddMinutes(59.99);
+				EndDate = EndDate.Date.AddHours(23d).AddMinutes(59.99);
 			}
 
 			// The service call runs off the UI thread. The callback replaces the collection or
@@ -373,11 +372,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
 			List<int> types = PriorityTypeList.Where(itm => itm.IsChecked).Select(itm => itm.Value).ToList();
 
-			// Same adjustment as in ShowAllMethod: EndDate grows by about a day on each search
-			// while This Week stays selected.
+			// Same adjustment as in ShowAllMethod: EndDate stays at the end of its day on each
+			// search while This Week stays selected.
 			if (SelectedQuickDate.QdType == QuickDateType.ThisWeek)
 			{
-				EndDate = EndDate.AddHours(23d).AddMinutes(59.99);
+				EndDate = EndDate.Date.AddHours(23d).AddMinutes(59.99);
 			}
 
 			AsyncWorker.Execute(() => SearchWorkOrder(new SearchWorkOrderRequest
