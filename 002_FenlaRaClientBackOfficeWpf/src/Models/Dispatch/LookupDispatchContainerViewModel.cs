@@ -173,7 +173,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             if (result == null) return;
             if (result.IsCancel) return;
 
-            Mapper.Map(result, SelectedDispatchContainer);
+            var viewmodel = new DispatchContainerListDataViewModel();
+            Mapper.Map(result, viewmodel);
+            SelectedDispatchContainer = viewmodel;
 
             // After a successful add, the lookup itself closes as well.
             Controller.CloseViewForModel(this);
