@@ -225,13 +225,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             ExcludeAssigned = true;
             MultiYardVisibility = Visibility.Collapsed;
             ExtraSearchStyleVisibility = Visibility.Collapsed;
-            // Loaded is static, so this handler stays attached after the dialog closes, and each
-            // new instance adds another one. Firing it from any instance reloads every dialog that
-            // subscribed.
-            Loaded += (sender, args) =>
+            // Loaded is static, so this handler removes itself after its first run; it does not
+            // stay attached after the dialog closes or reload other dialogs.
+            EventHandler<EventArgs> loadedHandler = null;
+            loadedHandler = (sender, args) =>
             {
+                Loaded -= loadedHandler;
                 ShowAllMethod();
             };
+            Loaded += loadedHandler;
         }
 
         private void LoadQuickDates()
@@ -452,13 +454,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
         internal override void ShowAll()
         {
-            // This resets all local filters and then fetches again. StartDate and ExcludeAssigned
-            // keep their current values.
+            // This resets all local filters and then fetches again. StartDate, ExcludeAssigned and
+            // a preset work order type keep their current values.
             SearchString = string.Empty;
             SearchTerms.Clear();
             SelectedQuickDate = QuickDates.FirstOrDefault(x => x.QdType == QuickDateType.AllDates);
             SelectedWorkOrderStatus = "All";
-            SelectedWorkOrderType = "All";
+            if (WorkOrderTypeVisibility == Visibility.Visible)
+            {
+                SelectedWorkOrderType = "All";
+            }
+
             ShowAllMethod();
         }
 
