@@ -99,7 +99,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         public override string Text2 { get { return !_isForDriver ? string.Format("{0}", Driver) : string.Format("{0} - {1}", (BeginDate ?? DateCreated).ToShortTimeString(), (EndDate == null) ? "" : EndDate.Value.ToShortTimeString()); } }
         public override string Text3 { get { return string.Format("{0}", Truck); } }
         public override string Text4 { get { return string.Format("{0}", Yard); } }
-        public override string Text5 { get { return string.Format("{0}:{1}", Helper.GetTextOptionsText(TextBindingName.DateStarted), EndDate == null ? Helper.GetTextOptionsText(TextBindingName.EndedDate) :  EndDate.Value.ToShortDateString()); } }
+        public override string Text5 { get { return string.Format("{0}:{1}", Helper.GetTextOptionsText(TextBindingName.DateStarted), BeginDate == null ? "--/--" :  BeginDate.Value.ToShortDateString()); } }
         /// <summary>
         /// Dates use a fixed MM/dd/yy pattern, so Text6 ignores the current culture, unlike Text2
         /// and Text5. A missing date shows as "--/--".
