@@ -48,6 +48,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         YardListDataViewModel _selectedYard;
         DateTime _startDate;
         Timer _t;
+        int _tripLoadVersion;
+        int _tripOverlayVersion;
         ObservableCollection<DispatchTaskDataModel> _tasks;
         Dictionary<string, SolidColorBrush> _taskStatusColors;
         ObservableCollection<TripListDataViewModel> _trips;
@@ -605,8 +607,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         /// </summary>
         async void LoadTrips(bool fromTimer = false)
         {
+            int version = ++_tripLoadVersion;
             if (!fromTimer)
             {
+                _tripOverlayVersion = version;
                 _t?.Stop();
                 _t?.Start();
                 BusyOverlay = true;
@@ -620,16 +624,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             GetTripListResponse response = await GetTripList(request);
             // When the call fails, the existing Trips and Tasks are left as they were. A failed
             // background refresh keeps showing the last good data.
-            if (response.Success)
+            if (version == _tripLoadVersion && response.Success)
             {
                 SetTripCollection(response);
             }
-            else if (!response.SuppressMessage)
+            else if (version == _tripLoadVersion && !response.SuppressMessage)
             {
                 StatusMessageHelper.Show(response.FailureInformation, ApplicationStatus.ErrorWithModelMessageBox, DispatcherPriority.ApplicationIdle);
             }
 
-            if (!fromTimer)
+            if (!fromTimer && version == _tripOverlayVersion)
             {
                 BusyOverlay = false;
                 BusyOverlayText = "";
