@@ -237,9 +237,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
             set
             {
                 _addRemoveReasonUdlvId = value;
-                // The change is announced under the name SelectedReason, not the property's own
-                // name.
-                NotifyChanged("SelectedReason");
+                // The change is announced under the property's own name.
+                NotifyChanged("AddRemoveReasonUdlvId");
             }
         }
 
@@ -543,7 +542,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                 {
                     Id = this.FromCashDrawerIdForEdit,
                     CashDrawerId = this.FromCashDrawer.CashDrawerId,
-                    Amount = this.Amount * -1,
+                    Amount = this.Amount,
                     IsAdded = false,
                     Payee = this.Payee,
                     AddRemoveReasonUdlvId = this.AddRemoveReasonUdlvId,
