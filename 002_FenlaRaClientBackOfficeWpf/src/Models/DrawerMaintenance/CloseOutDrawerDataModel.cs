@@ -54,7 +54,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
             set
             {
                 _drawerName = value;
-                NotifyChanged("_drawerName");
+                NotifyChanged("DrawerName");
             }
         }
 
