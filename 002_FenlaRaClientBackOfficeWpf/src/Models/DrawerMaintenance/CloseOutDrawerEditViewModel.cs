@@ -517,6 +517,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                             _lockScreen.UnlockScreen();
                             // The preview flag is reset after each save so a later call saves for
                             // real unless set again.
+                            var wasPreview = _isPreview;
                             _isPreview = false;
                             // When a preview action is pending, it runs instead of clearing the
                             // drawer or closing the view.
@@ -526,9 +527,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                             }
                             else
                             {
-                                // Only a save with no pending preview action clears the drawer
-                                // from the lock screen details.
-                                LockScreenDetails.ClearDrawer(CashDrawerId);
+                                // Only a final save with no pending preview action clears the
+                                // drawer from the lock screen details.
+                                if (!wasPreview)
+                                    LockScreenDetails.ClearDrawer(CashDrawerId);
                                 if (closeViewModel)
                                     Controller.CloseViewForModel(this);
                             }
