@@ -307,11 +307,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                                                     if (!Drawer.CurrencyId.HasValue)
                                                       Drawer.CurrencyId = YardOptions.CurrencyId;
                                                     Drawer.IsDisabled = response.Drawer.IsDisabled;
+                                                    RefreshSelections();
                                                     
                                                     // A drawer that already exists cannot move to
                                                     // another yard. Only new drawers keep the yard
                                                     // choice open.
                                                     CanChangeYard = false;
+                                                    NotifyChanged("CanChangeYard");
                                                   }
                                                   else
                                                   {
