@@ -124,7 +124,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                 denomination.PropertyChanged += CalculateCount;
 
                 denomination.OpenKeypadCmd = new ViewAction(@"Open keypad",
-                    customActivationMethod: (a, o) => OpendKeypad());
+                    customActivationMethod: (a, o) => { SelectedDenomination = denomination; OpendKeypad(); });
 
                 DenominationList.Add(denomination);
             }
