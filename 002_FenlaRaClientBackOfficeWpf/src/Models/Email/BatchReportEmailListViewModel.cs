@@ -136,6 +136,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
 
         private void DeleteBatchReportEmailRequest(Service.Contracts.BackOffice.Information.BatchReportEmailInformation batchReportEmail)
         {
+            if (batchReportEmail == null)
+            {
+                StatusMessageHelper.Show(Helper.GetTextOptionsText(Service.Contracts.BackOffice.TextBindingName.BatchReportEmailEemptyWarning));
+                return;
+            }
             // Leaves the confirmation to the delete helper, which calls DeleteBatchReportEmail
             // with the item.
             DeleteHelperViewModel.DeleteRequest(DeleteBatchReportEmail, batchReportEmail);
