@@ -485,6 +485,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
 
         private void EmailInformationListReplyTo_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Remove || e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                _replyTo = null;
+            }
+
             if (e.NewItems != null)
             {
                 foreach (EmailButton kvp in e.NewItems)
@@ -674,7 +679,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
         /// </summary>
         private void RemoveFromMainList(EmailButton item)
         {
-            var emailInformation = EmailInformationList.FirstOrDefault(e => e.Id == item.Id);
+            var emailInformation = EmailInformationList.FirstOrDefault(e => e.Id == item.Id && e.SendType != EmailSendType.ReplyTo);
 
             EmailInformationList.Remove(emailInformation);
         }
@@ -717,6 +722,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
                     }
 
                     EmailInformationList.Add(emailInformation);
+                }
+                else
+                {
+                    var info = EmailInformationList.Where(e => e.SendType == EmailSendType.ReplyTo).ToList();
+
+                    for (var i = 0; i < info.Count(); i++)
+                    {
+                        EmailInformationList.Remove(info[i]);
+                    }
                 }
 
                 NotifyChanged("EmailInformationListReplyTo");
@@ -783,7 +797,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
         /// <summary>
         /// Dropping a contact back on the search results takes it off the list completely. It is
         /// removed from the main list and from To, CC and BCC. This also runs when Search adds
-        /// results, but those never match a selected Id, so nothing is removed then.
+        /// results, but those never match a To, CC or BCC entry, so nothing is removed then.
         /// </summary>
         private void SearchResults_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
