@@ -91,7 +91,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
             RefId = refId;
             LoadActions();
             Initialize();
-            GetEmails();
+            if (!includeDispatch)
+                GetEmails();
             CanAdd = true;
             CanEdit = true;
             CanDelete = true;
@@ -320,10 +321,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
         private void AddEmailInformation()
         {
             if (SelectedEmail == null)
-            {
                 SelectedEmail = new EmailDispatchDataModel(_userYardList);
-                Mapper.Map(this, SelectedEmail.Email);
-            }
+            Mapper.Map(this, SelectedEmail.Email);
             if (IsValidEmail(SelectedEmail.Email.Email))
             {
                 var email = new EmailInformation
@@ -425,6 +424,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
 
         private void DeleteEmailRequest()
         {
+            if (SelectedEmail == null)
+                return;
             MessageBoxHelper.Show(
                 string.Format(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.EmailDeleteConfirmation).Text, SelectedEmail.Email.Name),
                 buttons: MessageBoxButtons.YesNo,
@@ -567,6 +568,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Email
                 {
                     MessageBoxHelper.ShowError(response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
                 }
+                GetEmails();
             }, this);
             
         }
