@@ -37,6 +37,11 @@ namespace Microsoft.Office.Interop.Excel
         xlAnd = 1
     }
 
+    public enum XlFileFormat
+    {
+        xlExcel8 = 56
+    }
+
     public enum XlRangeAutoFormat
     {
         xlRangeAutoFormatClassic1 = 1

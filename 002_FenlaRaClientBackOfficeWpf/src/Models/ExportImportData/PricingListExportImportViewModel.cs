@@ -746,10 +746,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
                 // Save changes
                 if (x.ModelMessageBox.Result == MessageBoxResults.Yes)
                 {
-                    // A non-empty inventory list takes priority over both commodity saves,
-                    // whichever Save action was pressed. RefreshView clears InventoryPriceList
-                    // after a save so that later commodity saves are not diverted.
-                    if (InventoryPriceList.Any())
+                    // The inventory save runs only while the imported inventory grid is shown.
+                    // RefreshView clears InventoryPriceList after a save.
+                    if (IsInventoryPriceListVisible == Visibility.Visible)
                     {
                         SaveInventoryImport();
                         return;
@@ -1133,8 +1132,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
                                                    YardName = row["YardName"].ToString()
                                                });
 
-                        // Replaces the list reference. Save tests this list first, so any row here
-                        // routes the next save to inventory.
+                        // Replaces the list reference. Save sends this list while the inventory
+                        // grid is shown.
                         InventoryPriceList = rows.ToList();
                     }
                 }
@@ -1215,7 +1214,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
                 ((Range)workSheet.Rows[2].Columns[1]).Select();
                 // SaveAs uses the path from the save dialog. That dialog defaults to the .xls
                 // extension in the temp folder.
-                workSheet.SaveAs(path);
+                if (string.Equals(Path.GetExtension(path), ".xls", StringComparison.OrdinalIgnoreCase)) workSheet.SaveAs(path, XlFileFormat.xlExcel8);
+                else workSheet.SaveAs(path);
             }
             finally
             {
