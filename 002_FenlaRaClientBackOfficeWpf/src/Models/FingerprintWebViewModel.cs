@@ -271,7 +271,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                 Success = false;
                 FailureInformation = "Fingerprint Scanner program not defined";
                 Controller.CloseViewForModel(this);
+                OnClosed(new EventArgs());
                 // Close Window
+                return;
             }
 
             // Verify Fingerprint Scanner Program Exists
@@ -280,7 +282,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                 Success = false;
                 FailureInformation = $"Configuration for USB Fingerprint Scanner Program is invalid\r\n{ComputerSettings.FingerprintScannerUsbCaptureProgramPath}";
                 Controller.CloseViewForModel(this);
+                OnClosed(new EventArgs());
                 // Close Window
+                return;
             }
 
 
@@ -302,6 +306,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
 
                 try
                 {
+                    if (File.Exists(commandStringLog))
+                        File.Delete(commandStringLog);
                     using (Process proc = Process.Start(startInfo))
                     {
                         proc.WaitForExit();
@@ -312,10 +318,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                     LoggingMediator.Log(ex);
                     Success = false;
                     FailureInformation = "Error running Fingerprint Scanner program";
+                    return null;
                 }
 
-                // The log path is handed on even when starting the program failed, so a stale log
-                // from an earlier run can still be read.
+                // The log path is handed on only after the program ran; any log from an earlier
+                // run is removed before it starts.
                 return commandStringLog;
                 
             }, commandStringLog =>
