@@ -207,6 +207,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
 
             SetGeneralLedgerVendor();
 
+            if (Parameters.YardId != Guid.Empty)
+                LoadLastestLogInformation();
+
             // Parameters are loaded once, on the first non-null currency. Later currency changes
             // only update CurrencyId and the vendor.
             if (!AreParametersLoaded)
@@ -474,12 +477,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
                                                            {
                                                                if (r.Success)
                                                                {
-                                                                   // Finalizing runs off the UI thread, and its true or
-                                                                   // false result is not inspected. "Transfer
-                                                                   // Complete." is shown and the callbacks fire in both
-                                                                   // cases.
+                                                                   // Finalizing runs off the UI thread. Only a true
+                                                                   // result shows "Transfer Complete." and fires the
+                                                                   // callbacks.
                                                                    AsyncWorker.Execute(() => FinalizeTransfer(r.Id, ReportData, transferResponse), r4 =>
                                                                                                                                                           {
+                                                                                                                                                              if (!r4)
+                                                                                                                                                              {
+                                                                                                                                                                  StatusMessageHelper.Show("Transfer failed while marking items as transferred.", ApplicationStatus.Alert, DispatcherPriority.ApplicationIdle);
+                                                                                                                                                                  return;
+                                                                                                                                                              }
                                                                                                                                                               StatusMessageHelper.Show("Transfer Complete.",
                                                                                                                                                                    ApplicationStatus.Busy,
                                                                                                                                                                    DispatcherPriority.ApplicationIdle);
@@ -557,8 +564,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
 
                 return true;
             }
-            catch
+            catch (Exception exception)
             {
+                LoggingMediator.Log(exception.Message, LogEventType.Message);
                 return false;
             }
         }
@@ -920,11 +928,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
         /// </summary>
         private void LoadLastestLogInformation()
         {
-            // The yard id is captured before the asynchronous call. SelectedCurrency is still read
-            // when the call actually runs.
+            // The yard id and currency id are captured before the asynchronous call. Without a
+            // selected currency nothing is loaded; a later currency change loads it.
             var yardId = Parameters.YardId;
 
-            AsyncWorker.Execute(() => BuyBaseViewModel<T>.GetLastGeneralLedgerTransferLog(new GetLastGeneralLedgerTransferLogRequest { YardId = yardId, CurrencyId = SelectedCurrency.Id}), response =>
+            if (SelectedCurrency == null)
+                return;
+
+            var currencyId = SelectedCurrency.Id;
+
+            AsyncWorker.Execute(() => BuyBaseViewModel<T>.GetLastGeneralLedgerTransferLog(new GetLastGeneralLedgerTransferLogRequest { YardId = yardId, CurrencyId = currencyId}), response =>
                                                            {
                                                                if (response.Success)
                                                                {
