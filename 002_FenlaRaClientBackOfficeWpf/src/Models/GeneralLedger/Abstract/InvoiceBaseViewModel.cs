@@ -264,12 +264,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.Abstract
                             // unmarked.
                             if (Guid.TryParse(XmlHelper.GetAttribute(invoice, "Id"),out id))
                             {
-                                SetGeneralLedgerInvoiceTransfer(new SetGeneralLedgerInvoiceTransferRequest
+                                var markResponse = SetGeneralLedgerInvoiceTransfer(new SetGeneralLedgerInvoiceTransferRequest
                                                                     {
                                                                         InvoiceId = id,
                                                                         IsTransfered = true,
                                                                         TransferedDate = transDate
                                                                     });
+
+                                if (!markResponse.Success)
+                                    MessageBoxHelper.ShowError(String.Format(
+                                        "Failed to mark invoice as transferred :: {0}\r\nError Message :: {1}",
+                                        invNum ?? "N/A",
+                                        markResponse.FailureInformation), "Error");
                             }
                         }
                         else
