@@ -50,6 +50,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
 			{
 				_flatFileTemplate = value;
 				NotifyChanged(() => FlatFileTemplate);
+				InvalidateAllActions();
 			}
 		}
 
@@ -206,11 +207,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
 			// Add, Save and Cancel are disabled while the add-field view is open, so the template
 			// cannot be saved or closed mid-selection.
 			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.AddNewField), false,
-				(a, o) => AddFlatFileTemplateFieldRequest(), (a, o) => IsPartialViewVisible == false));
+				(a, o) => AddFlatFileTemplateFieldRequest(), (a, o) => IsPartialViewVisible == false && FlatFileTemplate != null));
 
 			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Save), false,
 				(a, o) => Save(),
-				(a, o) => IsPartialViewVisible == false));
+				(a, o) => IsPartialViewVisible == false && FlatFileTemplate != null));
 
 
 			Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Cancel), false, (a, o) => Close(true),
