@@ -132,8 +132,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
                 Yards = new List<YardListInformation>();
             }
 
-            // Only active yards are listed. The callback fills the existing list in place, and
-            // when the configured yard is among them, it is preselected in the model parameters.
+            // Only active yards are listed. The callback fills the list and republishes it as a new
+            // instance, and when the configured yard is among them, it is preselected in the model parameters.
             AsyncWorker.Execute(() => GetYardList(new GetYardListRequest { ActiveOnly = true }),
                 response =>
                 {
@@ -143,6 +143,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
                         {
                             Yards.Add(y);
                         }
+                        Yards = new List<YardListInformation>(Yards);
                         var yard = Yards.FirstOrDefault(y => y.Id == YardOptions.YardId);
                         if (yard != null)
                         {
