@@ -172,10 +172,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
                             foreach (var yard in response.Yards)
                             {
                                 // Items are added to a plain List, which raises no collection
-                                // change events, so bound views may not see yards added after
-                                // binding.
+                                // change events, so a new list is assigned afterwards to notify
+                                // bound views.
                                 Yards.Add(yard);
                             }
+                            Yards = new List<YardListInformation>(Yards);
                         }
                         else
                         {
