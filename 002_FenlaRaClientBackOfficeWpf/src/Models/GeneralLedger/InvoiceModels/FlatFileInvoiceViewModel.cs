@@ -32,8 +32,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.InvoiceModels
         private const string FLATFILEINVOICEIDENTIFIER = "D8B52DB6-AFB1-40B0-A1AE-7CBFB9715EA8";
 
         /// <summary>
-        /// The two loads run on the async worker, so the template list and the saved settings can
-        /// arrive in either order.
+        /// The loads run on the async worker; the saved settings are read once the template list
+        /// has arrived, since they are keyed by the template id.
         /// </summary>
         public FlatFileInvoiceViewModel()
         {
@@ -43,7 +43,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.InvoiceModels
             GetFilePathCommand = new ViewAction("", false, (a, o) => GetFilePath());
             EditFlatFileTemplateCommand = new ViewAction("Edit Flat File Template", false, (a, o) => EditFlatFileTemplate());
             LoadFlatFileTemplateCollection();
-            LoadParameters();
         }
 
         public ICommand EditFlatFileTemplateCommand { get; set; }
@@ -168,7 +167,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.InvoiceModels
 
                     // This throws when no template matches the selected id, before the settings
                     // are saved.
-                    var args = GetFlatFileArgs(Parameters);
+                    FlatFileInvoiceArgs args;
+                    try
+                    {
+                        args = GetFlatFileArgs(Parameters);
+                    }
+                    catch (Exception ex)
+                    {
+                        IsLoading = false;
+                        StatusMessageHelper.Show(ex.Message, ApplicationStatus.Warning, DispatcherPriority.ApplicationIdle);
+                        return;
+                    }
                     args.TransferGroupObjects = items;
 
                     // Settings are saved before the transfer starts, under the template id, and
@@ -205,7 +214,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.InvoiceModels
             }
 
             // Fields come from the template's field collection, which the initial template load
-            // leaves empty (IncludeFields is false); it is filled only by the field reload after a
+            // fills (IncludeFields is true); it is filled again by the field reload after a
             // template save or after the edit view closes.
             var fields = new List<CellInformation>();
             foreach (var field in template.FlatFileTemplateFieldCollection)
@@ -276,7 +285,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.InvoiceModels
         {
             AsyncWorker.Execute(() => GetFlatFileTemplateCollection(new GetFlatFileTemplateCollectionRequest
             {
-                IncludeFields = false,
+                IncludeFields = true,
                 FlatFileType = FlatFileType.Invoice
             }), response =>
             {
@@ -289,6 +298,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger.InvoiceModels
                 // Templates are sorted by name, so after the load the first name alphabetically is
                 // selected.
                 SetFlatFileTemplateCollection(response.InformationCollection.OrderBy(o => o.Name));
+                LoadParameters();
             });
         }
 
