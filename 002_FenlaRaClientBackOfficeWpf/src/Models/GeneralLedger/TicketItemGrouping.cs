@@ -59,15 +59,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
 
         public override int GetHashCode()
         {
-            // Throws NullReferenceException if Item, ClassCodeId, UnitOfMeasure or Vendor is null,
-            // although Equals compares those fields null-safely. Description is left out of the
+            // A null Item, ClassCodeId, UnitOfMeasure or Vendor hashes as 0, matching the
+            // null-safe comparison in Equals. Description is left out of the
             // hash; that is allowed, since equal objects still hash alike.
-            return Item.GetHashCode() ^
-                   ClassCodeId.GetHashCode() ^
+            return (Item == null ? 0 : Item.GetHashCode()) ^
+                   (ClassCodeId == null ? 0 : ClassCodeId.GetHashCode()) ^
                    Factor.GetHashCode() ^
                    Cost.GetHashCode() ^
-                   UnitOfMeasure.GetHashCode() ^
-                   Vendor.GetHashCode() ^
+                   (UnitOfMeasure == null ? 0 : UnitOfMeasure.GetHashCode()) ^
+                   (Vendor == null ? 0 : Vendor.GetHashCode()) ^
                    TicketItemPercentage.GetHashCode() ^
                    SettlementNumber.GetHashCode() ^
                    TicketNumber.GetHashCode() ^
