@@ -129,11 +129,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
             var ids = ValidateTicketItemLogsModel.TicketItemLogInformationList.Select(log => log.TicketItemId).Distinct();
             var response = GetTicketItemsByIdList(new GetTicketItemsByIdListRequest { TicketItemIdList = ids.ToList() });
 
-            // On a failed call the previous list is kept, so a later run can validate against data
-            // from an earlier range.
+            // On a failed call the list is cleared, so validation finds no data for this range.
             if (response.Success)
             {
                 SetTicketItemItems(response.TicketItemInformationList);
+            }
+            else
+            {
+                SetTicketItemItems(new List<TicketItemInformation>());
             }
         }
 
@@ -148,6 +151,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
             if (response.Success)
             {
                 SetTicketItemLogs(response.TicketItemLogInformationList);
+            }
+            else
+            {
+                SetTicketItemLogs(new List<TicketItemLogInformation>());
             }
         }
 
@@ -166,7 +173,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
         /// a mismatch it posts a log that negates every logged total, then one that restates the
         /// line's current values, so the logs afterwards sum to the line. Example: logs 30 + 20 =
         /// 50, line 45 gives entries of -50 and +45. Returns false when either list is empty or a
-        /// first-part post fails; earlier lines stay corrected.
+        /// post fails; earlier lines stay corrected.
         /// </summary>
         private bool ValidateData()
         {
@@ -193,9 +200,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
 
                     if (ticketItemInformation.ExtendedAmount != totalExtendedAmount)
                     {
-                        // Part 2 is posted only after part 1 succeeds. Its own result is ignored,
-                        // so if it fails, the logs for that line net to zero instead of the line
-                        // amount.
+                        // Part 2 is posted only after part 1 succeeds. If part 2 fails, the issue
+                        // is reported and validation stops.
                         if (CreateTicketItemLog(
                             ticketItemInformation,
                             new BasicTicketItemLogInformation
@@ -212,7 +218,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
                             // they sort in posting order; both carry Sequence 1.
                             Thread.Sleep(5);
 
-                            CreateTicketItemLog(
+                            if (!CreateTicketItemLog(
                                 ticketItemInformation,
                                 new BasicTicketItemLogInformation
                                 {
@@ -222,7 +228,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
                                     TareWeight = ticketItemInformation.TareWeight,
                                     NetWeight = ticketItemInformation.NetWeight,
                                     Quantity = ticketItemInformation.Quantity
-                                });
+                                }))
+                            {
+                                OnError(this,
+                                        new ValidateTicketItemLogsEventArgs
+                                        {
+                                            Status =
+                                                string.Format(
+                                                    "A logging issue was found for item '{0}' but failed to be reversed.",
+                                                    ticketItemInformation.PrintDescription)
+                                        });
+
+                                return false;
+                            }
                         }
                         else
                         {
