@@ -342,9 +342,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
             if (getUserDefinedListCollectionResponse == null || !getUserDefinedListCollectionResponse.Success)
                 return;
 
-            // Replaces the collection object rather than filling it. Bindings keep seeing the old
-            // instance unless they read the property again.
-            UserDefinedListCollection = new ObservableCollection<BasicUserDefinedListInformation>(getUserDefinedListCollectionResponse.UserDefinedListCollection);
+            // Fills the existing collection object rather than replacing it, so bindings on it see
+            // the loaded lists.
+            UserDefinedListCollection.Clear();
+            foreach (var userDefinedListInformation in getUserDefinedListCollectionResponse.UserDefinedListCollection)
+                UserDefinedListCollection.Add(userDefinedListInformation);
             // An entry whose Id is Guid.Empty is placed ahead of all the lists from the service.
             UserDefinedListCollection.Insert(0, new BasicUserDefinedListInformation { Id = Guid.Empty });
         }
