@@ -740,7 +740,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
             set
             {
                 _selectedTemplate = value;
-                TemplateType = _selectedTemplate.TemplateType;
+                if (_selectedTemplate != null)
+                {
+                    TemplateType = _selectedTemplate.TemplateType;
+                }
                 NotifyChanged("SelectedTemplate");
                 ClearData();
                 LoadReportFieldsForSelectedTemplate();
@@ -2113,6 +2116,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
             {
                 Helpers.MessageBoxHelper.Show("Could not create CSV File", "CSV File Error",
                                               MessageBoxButtons.OK, MessageBoxImages.Hand);
+                throw;
             }
         }
 
@@ -2590,6 +2594,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
         public DataTable ToDataTable(IList<string> data)
         {
             var dt = new DataTable();
+            data = data.ToList();
 
             var columnData = data.FirstOrDefault();
             if (columnData != null)
