@@ -164,11 +164,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
 
             customer.IsValidating = false;
 
-            // For a customer whose BuyFrom is false, the busy flag is set back to true after being
-            // cleared, so it stays on once this handler returns.
+            // For a customer whose BuyFrom is false, the busy flag stays cleared as well.
             if (!customer.BuyFrom)
             {
-                customer.IsValidating = true;
+                customer.IsValidating = false;
             }
 
             // The response is passed as the sender, and the event fires only when the reply is of
