@@ -40,6 +40,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         private string _selectedYardsDisplay;
         private decimal _tareWeight;
         private ObservableCollection<YardListDataViewModel> _yards;
+        private int _loadPacksRequest;
 
         #endregion 
 
@@ -55,8 +56,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             // The yards must be loaded before any pack response is applied, because LoadPacks
             // looks up each pack's yard name in Yards. If the yard is missing, First throws.
             LoadYards();
-            // With the initial filter assignment this makes two asynchronous loads. Each one
-            // clears PacksSummaries before refilling it.
+            // With the initial filter assignment this makes two asynchronous loads. Only the
+            // response of the latest one clears PacksSummaries and refills it.
             LoadPacks();
         }
 
@@ -436,8 +437,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             SelectedSearchFilter = InventoryAvailableSearchFilter.Code;
 
             InventoryAvailableFilterTypes = new ObservableCollection<EnumsForBinding<InventoryAvailableFilter>>(EnumSupport.GetEnumForBinding<InventoryAvailableFilter>());
-            // This starts an early LoadPacks request. Its response is applied after the yards are
-            // loaded, because only then does the constructor return to the UI dispatcher.
+            // This starts an early LoadPacks request. The constructor starts a newer one after the
+            // yards are loaded, so only the response of that newer request is applied.
             SelectedInventoryAvailableFilter = InventoryAvailableFilter.Inventory_Description;
         }
         /// <summary>Load Actions</summary>
@@ -458,6 +459,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         {
             // The service is called on a worker thread. The response callback changes collections
             // that are bound to the UI.
+            var loadRequest = ++_loadPacksRequest;
             AsyncWorker.Execute(() =>
                       GetPacksByPackStatus(new GetPacksByPackStatusRequest
                       {
@@ -467,6 +469,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                       }),
                 response =>
                 {
+                    if (loadRequest != _loadPacksRequest)
+                    {
+                        return;
+                    }
                     if (response.Success)
                     {
                         PacksSummaries.Clear();
