@@ -225,7 +225,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 case PacksDetailsAvailableSearchFilter.Print_Description:
                     return pack.PrintDescription.ToUpper().Contains(PacksViewSearchString.ToUpper());
                 case PacksDetailsAvailableSearchFilter.Pack_Type:
-                    return pack.PackType.ToUpper().Contains(PacksViewSearchString.ToUpper());
+                    return pack.PackType != null && pack.PackType.ToUpper().Contains(PacksViewSearchString.ToUpper());
                 default:
                     return false;
             }
