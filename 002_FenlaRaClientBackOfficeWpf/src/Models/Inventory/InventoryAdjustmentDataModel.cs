@@ -649,6 +649,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 		private void UpdateMovementAdjustments()
         {
 		    // When neither unit is found, tu is null and reading CodeValue throws.
+		    if (_yardUnit == null)
+		        _yardUnit = UnitList.FirstOrDefault(unit => unit.CodeValue == (YardOptions.DefaultScaleWeight == DefaultScaleWeight.LB ? ConversionWeight.LB.ToString() : ConversionWeight.Ton.ToString()));
 		    var tu = _defUnit ?? _yardUnit;
 
             InventoryId = SelectedInventory.Id;
