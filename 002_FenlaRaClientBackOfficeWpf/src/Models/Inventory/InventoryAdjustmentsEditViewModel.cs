@@ -726,12 +726,12 @@ Positive weights increase loose inventory.";
                 Controller.Notification("Adjustments must occur\r\nwithin current inventory \r\nmonth");
                 return;
             }
-            // Flags rows whose cost per unit differs from the average cost. The per-unit cost is
-            // rounded to 2 places and the average to 4. Example: Cost 150, LooseWeight 1000 gives
+            // Flags rows whose cost per unit differs from the average cost. Both the per-unit cost
+            // and the average are rounded to 4 places. Example: Cost 150, LooseWeight 1000 gives
             // 0.15; an average of 0.1500 passes, but 0.1523 is flagged. Zero-weight rows are
             // skipped so there is no division by zero, and rows already overridden are skipped
             // too.
-            List<InventoryAdjustmentDataModel> overridelist = InventoryAdjustmentList.Where(adjust => (!adjust.IsManualCostOverride && (adjust.LooseWeight != Decimal.Zero && (Math.Round((adjust.Cost/adjust.LooseWeight), 2) != Math.Round(adjust.AverageCost, 4))))).ToList();
+            List<InventoryAdjustmentDataModel> overridelist = InventoryAdjustmentList.Where(adjust => (!adjust.IsManualCostOverride && (adjust.LooseWeight != Decimal.Zero && (Math.Round((adjust.Cost/adjust.LooseWeight), 4) != Math.Round(adjust.AverageCost, 4))))).ToList();
             if (overridelist.Any())
             {
                 MessageBoxHelper.Show("The following adjustments have costs that are not based on existing inventory:\r\n" + overridelist.Select(item => item.PrintDescription).Aggregate((current, next) => current + "\r\n" + next + "\r\n") + " Would you like to lock these costs?", "Lock Adjustment Cost",
@@ -1357,9 +1357,15 @@ Positive weights increase loose inventory.";
                         {
                             // Selection is disabled on this path, so setting the item here does
                             // not reload its full list.
-                            SelectedInventory = _inventoryList.FirstOrDefault(inv => inv.Id == adjustment.InventoryId);
-                            // The item lookup is not checked for null before
-                            // SelectedInventory.YardId is read.
+                            InventoryQuickListDataModel inventoryItem = _inventoryList.FirstOrDefault(inv => inv.Id == adjustment.InventoryId);
+                            // An item missing from the loaded list is fetched from the service
+                            // before SelectedInventory.YardId is read.
+                            if (inventoryItem == null)
+                            {
+                                inventoryItem = new InventoryQuickListDataModel { Id = adjustment.InventoryId };
+                                LoadInventoryListItem(inventoryItem);
+                            }
+                            SelectedInventory = inventoryItem;
                             SelectedYard =  YardCollection.FirstOrDefault(yard => yard.Id == SelectedInventory.YardId);
                             var adjustmentList = new InventoryAdjustmentDataModel(null, false);
                             Mapper.Map(adjustment, adjustmentList);
