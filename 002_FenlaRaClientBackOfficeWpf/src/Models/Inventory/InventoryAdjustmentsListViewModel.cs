@@ -47,10 +47,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         #region Properties
         /// <summary>
         /// Field initializers run before the constructor body, so this date is fixed when the
-        /// object is created. For example, month 3 and year 2024 give "3-01-2024", which
-        /// Convert.ToDateTime parses using the current culture's date order.
+        /// object is created. For example, month 3 and year 2024 give March 1, 2024, whatever the
+        /// current culture's date order.
         /// </summary>
-        public DateTime CurrentInventoryDateTime = Convert.ToDateTime(DateMonth + "-01-" + DateYear);
+        public DateTime CurrentInventoryDateTime = new DateTime(DateYear, DateMonth, 1);
         public DateTime CurrentDateTime = DateTime.Now;
         /// <summary>
         /// This and DateYear are static and read YardOptions only once per process, so a later
