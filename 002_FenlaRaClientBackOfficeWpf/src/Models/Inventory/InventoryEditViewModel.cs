@@ -398,7 +398,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             }
 
             // A new item marked as parent always goes through promotion, because
-            // InitialIsParentItem is only set by LoadData for an item that exists. An existing
+            // InitialIsParentItem is only set for an item that was loaded or saved. An existing
             // parent that stays a parent falls through to a plain save.
             if ((Model.IsParentItem && Model.InitialIsParentItem == false) || (Model.IsParentItem && _isNewItem))
             {
@@ -866,8 +866,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             Model.DefaultLocationId = null;
             Model.DefaultLocationRowId = null;
 
-            // This flag is set only here and never cleared, so the screen treats the item as new
-            // until it is reopened.
+            // This flag is set only here and cleared once a save succeeds, so the screen treats
+            // the item as new until it is saved.
             _isNewItem = true;
         }
 
@@ -995,8 +995,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                     {
                         var viewModel = new InventoryListDataViewModel();
                         Mapper.Map(item, viewModel);
-                        viewModel.Foreground = (SolidColorBrush)new BrushConverter().ConvertFromString(item.ForegroundColor);
-                        viewModel.TileBackgroundBrush = (SolidColorBrush)new BrushConverter().ConvertFromString(item.BackgroundColor);
+                        viewModel.Foreground = string.IsNullOrEmpty(item.ForegroundColor) ? null : (SolidColorBrush)new BrushConverter().ConvertFromString(item.ForegroundColor);
+                        viewModel.TileBackgroundBrush = string.IsNullOrEmpty(item.BackgroundColor) ? null : (SolidColorBrush)new BrushConverter().ConvertFromString(item.BackgroundColor);
                         viewModel.ParentImage = viewModel.IsParentItem ? Model.ParentImageBrush : null;
                         Model.RelatedInventoryList.Add(viewModel);
                     }
@@ -1079,6 +1079,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
               {
                   if (response.Success)
                   {
+                      _isNewItem = false;
+                      Model.InitialIsParentItem = Model.IsParentItem;
                       // Only navigation passes both arguments; a plain save keeps the current
                       // model. If the save fails, the screen stays on the current item and the
                       // next item is never loaded.
