@@ -189,6 +189,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
       {
         if (response.Success)
         {
+          UnitList.Clear();
+          AdjustmentReasonList.Clear();
           foreach (CommodityUnitListInformation unit in response.CommodityUnits)
           {
             UnitList.Add(new UserDefinedComboListViewModel { Id = unit.Id, CodeValue = unit.Code });
@@ -583,6 +585,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         return;
       }
 
+      if (Movement.FromAdjustment.SelectedInventory == null)
+      {
+        Controller.Notification("Select a source\r\ninventory");
+        return;
+      }
+
       // Moving more than is on hand is allowed, but only after the user confirms. A Cancel answer
       // ends the move here.
       if (Movement.FromAdjustment.LooseWeight > Movement.FromAdjustment.SelectedInventory.TotalOnHand)
@@ -721,14 +729,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
       request.InventoryAdjustments = MovementAdjustments();
 
-      // Clears the screen straight away, while the save is still running. The inventory list is
-      // reloaded a second time once the save succeeds.
-      Reset();
-
+      // Clears the screen only once the save succeeds. The inventory list is then reloaded a
+      // second time.
       AsyncWorker.Execute(() => SaveInventoryAdjustments(request), (response) =>
       {
         if (response.Success)
         {
+          Reset();
           if (voidItems)
           {
             StatusMessageHelper.Show("Inventory movements have been voided.");
