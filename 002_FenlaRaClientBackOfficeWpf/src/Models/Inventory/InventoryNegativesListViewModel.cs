@@ -171,7 +171,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 				{
 					ParameterName = "CurrentInventoryDate",
 					DateValue = Convert.ToDateTime(SelectedYard.CurrentInventoryMonth + "-01-" +
-						SelectedYard.CurrentInventoryYear),
+						SelectedYard.CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture),
 					IsFilter = true,
 					ParameterType = ReportParameterControlTypes.ComboboxList
 				}
