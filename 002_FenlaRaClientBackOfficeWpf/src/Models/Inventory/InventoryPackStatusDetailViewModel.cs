@@ -131,7 +131,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         /// The material view is re-filtered only for a non-empty yard, and only once the view has a
         /// source.
         /// </summary>
-        public Guid SelectedYardId { get { return _selectedYardId; } set { _selectedYardId = value; if (_selectedYardId != Guid.Empty && InventoryView != null && InventoryView.View != null) InventoryView.View.Refresh(); } }
+        public Guid SelectedYardId { get { return _selectedYardId; } set { _selectedYardId = value; if (_selectedYardId != Guid.Empty && InventoryView != null && InventoryView.View != null) InventoryView.View.Refresh(); NotifyChanged("SelectedYardId"); } }
         public ObservableCollection<YardListDataViewModel> YardList { get { return _yardList; } set { _yardList = value; NotifyChanged("YardList"); } }
 
         public int TotalPacks { get { return _totalPacks; } set { _totalPacks = value; NotifyChanged("TotalPacks"); } }
@@ -449,7 +449,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 new ReportParameterViewModel
                 {
                     ParameterName = "Yard",
-                    GuidValue = YardOptions.YardId,
+                    GuidValue = SelectedYardId,
                     IsFilter = true,
                     ParameterType = ReportParameterControlTypes.Yard
                 }
