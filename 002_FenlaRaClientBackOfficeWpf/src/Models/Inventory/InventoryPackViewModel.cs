@@ -691,6 +691,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                                            {
                                                PackInfo.GrossWeight = packInfo.GrossWeight;
                                                PackInfo.TareWeight = packInfo.TareWeight;
+                                               PackInfo.Quantity = packInfo.Quantity;
                                                PackInfo.UnitOfMeasure = packInfo.UnitOfMeasure;
                                                PackInfo.UnitOfMeasureId = packInfo.UnitOfMeasureId;
                                                PackInfo.CustomerId = packInfo.CustomerId;
@@ -734,6 +735,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                                                if (selectedPackType != null)
                                                {
                                                    PackInfo.PackTypeUdlvId = selectedPackType.Id;
+                                                   SelectedPackTypeDisplay = selectedPackType.CodeValue;
                                                }
                                            }
                                            InventoryItemDisplay = invItem.Code;
