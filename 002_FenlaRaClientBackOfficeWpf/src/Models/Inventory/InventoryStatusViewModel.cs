@@ -172,11 +172,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
             set
             {
-                // The field is set before the null check, so clearing the selection stores null
-                // but raises no change notification and leaves the action states as they were.
+                // The field is set before the null check, so clearing the selection stores null,
+                // raises the change notification and refreshes the action states without loading.
                 _selectedInventory = value;
                 if (_selectedInventory == null)
                 {
+                    NotifyChanged(nameof(SelectedInventory));
+                    InvalidateAllActions();
                     return;
                 }
 
@@ -457,7 +459,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                         // A refresh after recalculation passes true to keep the item the user had
                         // chosen; otherwise the item given to the constructor is picked. If no id
                         // matches, SelectedInventory becomes null, and the setter then skips
-                        // loading and does not raise notifications.
+                        // loading but still raises notifications and refreshes the actions.
                         SelectedInventory = useSelected ? InventoryList.FirstOrDefault(inv => inv.Id == selectedInventoryId) : InventoryList.FirstOrDefault(inv => inv.Id == LoadedInventoryId);
                     }
                     else
