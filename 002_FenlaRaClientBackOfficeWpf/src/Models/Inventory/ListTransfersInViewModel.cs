@@ -27,8 +27,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
         public ListTransfersInViewModel()
         {
-            // The load runs asynchronously, so Items stays null until the response arrives; any
-            // sort choice made before then would fail on the null view.
+            // The load runs asynchronously, so Items stays null until the response arrives; a
+            // sort choice made before then is applied once the view exists.
             LoadTransfers();
             LoadSortDescriptions();
 
@@ -115,6 +115,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
         private void ApplySortListType(int index)
         {
+            if (Items == null)
+            {
+                return;
+            }
+
             //LOAD DATE ASC
             if (index == 0)
             {
@@ -227,6 +232,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                     // The view is made only after the list is filled and then reused by sorting;
                     // TransferList is the source, so changes to it show in the view.
                     Items = CollectionViewSource.GetDefaultView(TransferList);
+                    ApplySortListType(_selectedSortType);
                     Items.Refresh();
                     NotifyChanged();
                 }
