@@ -51,9 +51,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             InventoryName = string.Empty;
             InventoryCode = string.Empty;
             Purchased = false;
-            // DateShipped starts as the current time rather than null, so DateShippedDisplay shows
-            // a date even for unshipped packs.
-            DateShipped = DateTime.Now;
+            // DateShipped starts as null like the other unset dates, so DateShippedDisplay stays
+            // blank for unshipped packs.
+            DateShipped = null;
             NumberPrefix = string.Empty;
             Cost = 0M;
             Quantity = 0M;
@@ -246,9 +246,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                     _netWeight = GrossWeight - TareWeight;
                 }
 
-                // Only NetWeight is announced. NetWeightDisplay raises no notification of its own,
-                // so bindings to it do not refresh here.
+                // NetWeight and NetWeightDisplay are both announced so bindings to either refresh.
                 NotifyChanged("NetWeight");
+                NotifyChanged("NetWeightDisplay");
             }
         }
 
