@@ -495,9 +495,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         private void SetSemaphore()
         {
             int semaphoreValue;
-            // Any integer ThreadCount is accepted; zero or negative are not rejected before
-            // constructing the semaphore.
-            if (int.TryParse(ThreadCount, out semaphoreValue))
+            // A positive integer ThreadCount is used; anything else falls back to Maxthread.
+            if (int.TryParse(ThreadCount, out semaphoreValue) && semaphoreValue > 0)
             {
                 _semaphore = new SemaphoreSlim(semaphoreValue);
             }
@@ -509,7 +508,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
         private void StopWatchManager(object obj)
         {
-            while (_totalInventoryItems > _processedInventoryItems)
+            while (_totalInventoryItems > _processedInventoryItems && !CancellationToken.IsCancellationRequested)
             {
                 Action stopWatch = SetEstimatedTimeRemaining;
                 Application.Current.Dispatcher.Invoke(stopWatch, DispatcherPriority.ApplicationIdle);
