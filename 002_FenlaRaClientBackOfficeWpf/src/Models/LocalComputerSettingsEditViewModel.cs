@@ -1281,6 +1281,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                                                     bol.Save();
                                                 }
                                             }
+                                            _copyProfile = false;
                                             
                                             // When this profile becomes the workstation profile,
                                             // the registry and the app setting are both pointed at
@@ -1570,7 +1571,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                     MessageBoxHelper.Show("You have not saved this Profile and a corresponding scale has been created. Close without saving?", "Close Without Saving", MessageBoxButtons.OKCancel, MessageBoxImages.Warning, r =>
                                                                                                                                                                                                        {
                                                                                                                                                                                                            if (r.ModelMessageBox.Result == MessageBoxResults.OK)
+                                                                                                                                                                                                           {
+                                                                                                                                                                                                               CheckForOrphanScale();
+                                                                                                                                                                                                               CheckForOrphanTicketViewSettings();
                                                                                                                                                                                                                DeleteOrphans();
+                                                                                                                                                                                                           }
                                                                                                                                                                                                        });
         }
 
@@ -1591,14 +1596,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         }
 
         /// <summary>
-        /// The orphan cleanups and the prompt run asynchronously. The view is closed without
-        /// waiting for them.
+        /// The orphan cleanups run asynchronously. The view is closed without waiting for them.
+        /// When the prompt is needed, the view closes only after it is confirmed.
         /// </summary>
         private void Close()
         {
+            if (_promptOnClose && !IsSaved)
+            {
+                CheckSave();
+                return;
+            }
             CheckForOrphanScale();
             CheckForOrphanTicketViewSettings();
-            CheckSave();
             
             Controller.CloseViewForModel(this);
         }
@@ -2101,8 +2110,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
             if (RegistryHelper.GetClientRegistrySettingsId() == ProfileData.Id)
                 IsWorkstationProfile = true;
 
-            // From here on, OCR list failures and printer-check failures no longer show message
-            // boxes, because both are guarded by !_dataLoaded.
+            // From here on, OCR list failures no longer show message boxes, because they are
+            // guarded by !_dataLoaded.
             _dataLoaded = true;
             // Subscribers set in the constructor load the form categories and the check-printing
             // model. They need SettingsId, which only exists at this point.
@@ -2215,8 +2224,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
 
         /// <summary>
         /// Blocks the save when any public property whose name contains "Printer" is null, or when
-        /// any checking account has a null printer. An empty string still passes. The message
-        /// appears only before loading has finished, and after that the save is skipped silently.
+        /// any checking account has a null printer. An empty string still passes. A message is
+        /// shown and the save is skipped.
         /// </summary>
         private void PrinterCheck()
         {
@@ -2224,17 +2233,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                 .Where(p => p.Name.Contains("Printer"))
                 .Any(info => info.GetValue(LocalComputerSettingsData, null) == null))
             {
-                if (!_dataLoaded)
-                    MessageBoxHelper.Show("Printer configuration is invalid for this workstation. Please check printers", "",
-                                          MessageBoxButtons.OK, MessageBoxImages.Question);
+                MessageBoxHelper.Show("Printer configuration is invalid for this workstation. Please check printers", "",
+                                      MessageBoxButtons.OK, MessageBoxImages.Question);
                 return;
             }
 
             if (CheckAccounts.Any(c => c.CheckReportPrinter == null))
             {
-                if (!_dataLoaded)
-                    MessageBoxHelper.Show("Checking Account Printer configuration is invalid for this workstation.", "",
-                                          MessageBoxButtons.OK, MessageBoxImages.Question);
+                MessageBoxHelper.Show("Checking Account Printer configuration is invalid for this workstation.", "",
+                                      MessageBoxButtons.OK, MessageBoxImages.Question);
                 return;
             }
             Save();
@@ -2242,12 +2249,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
 
         /// <summary>
         /// An enabled feature without a menu is an error when menus exist. For buying, when no buy
-        /// menus exist at all, _createMenu is set instead of an error. _createMenu is never reset
-        /// here, so once set it stays set for the life of this editor.
+        /// menus exist at all, _createMenu is set instead of an error. _createMenu is reset at the
+        /// start of each run.
         /// </summary>
         private void RunValidations()
         {
             Errors.Clear();
+            _createMenu = false;
             if (LocalComputerSettingsData.EnableScrapBuyFeature)
             {
                 if (!LocalComputerSettingsData.BuyMenuId.HasValue)
