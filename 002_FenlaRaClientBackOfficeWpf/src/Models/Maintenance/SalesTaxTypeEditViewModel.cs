@@ -151,6 +151,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
       }
     }
 
+    private bool _taxTypesLoaded;
     private ObservableCollection<SalesTaxTypeInformation> _salesTaxTypesList;
     public ObservableCollection<SalesTaxTypeInformation> SalesTaxTypesList
     {
@@ -195,6 +196,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
 
     private void Save()
     {
+     if (!_taxTypesLoaded)
+     {
+       MessageBoxHelper.ShowError(Helper.GetTextOptionsText(TextBindingName.SalesTaxTypes), Helper.GetTextOptionsText(TextBindingName.SalesTaxTypes), priority: DispatcherPriority.ApplicationIdle);
+       return;
+     }
+
      // The request takes a snapshot of the list as it is when Save is clicked; the view closes
      // only after a successful reply.
      AsyncWorker.Execute(() => SaveTaxTypes(new SaveTaxTypesRequest
@@ -237,9 +244,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
       AsyncWorker.Execute(() => GetTaxTypes(new GetTaxTypesRequest { IncludeRelatedTaxes = true }), delegate(GetTaxTypesResponse response)
       {
 
-        // On failure the list stays as it was and no message is shown, unlike Save.
+        // On failure the list stays as it was, the failure is shown as in Save, and saving stays blocked.
         if (response.Success)
         {
+          _taxTypesLoaded = true;
           // A fresh collection replaces the old one, so any rows added before the reply arrives
           // are dropped.
           SalesTaxTypesList = new ObservableCollection<SalesTaxTypeInformation>();
@@ -247,6 +255,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
           // The empty name raises change notification for every property, which makes the view
           // pick up the new collection, since the SalesTaxTypesList setter raises nothing.
           NotifyChanged("");
+        }
+        else
+        {
+          MessageBoxHelper.ShowError(response.FailureInformation, response.FailureInformation, priority: DispatcherPriority.ApplicationIdle);
         }
       }, this);
     }
