@@ -214,6 +214,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
       {
         Classes.Helpers.MessageBoxHelper.Show("Error saving signature. Check save directory and retry.");
         Signature = new StrokeCollection();
+        return;
       }
 
       // CombineBitmap reads back the two files written above by path, so those file names must
@@ -311,10 +312,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         using (var gfx = Graphics.FromImage(dest))
         {
           gfx.Clear(System.Drawing.Color.White);
-          // The disclaimer is drawn 20 px down, yet the signature starts at img.Height. For a 100
-          // px disclaimer, the signature begins at y=100 and covers its last 20 px rows.
-          gfx.DrawImage(img, 0, 20);
-          gfx.DrawImage(img1, 0, img.Height);
+          // The disclaimer is drawn at the top and the signature starts 20 px below it. For a 100
+          // px disclaimer, the signature begins at y=120.
+          gfx.DrawImage(img, 0, 0);
+          gfx.DrawImage(img1, 0, img.Height + 20);
         }
 
         // The merged image is encoded as BMP bytes, whatever extension the transfer file name
