@@ -812,6 +812,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ProgramOptions
             Description = string.Empty;
             NextNo = 0;
             _originalCheckNumber = 0;
+            CheckingAccountNumberList.SafeClear();
             CheckNoChanges = true;
             GlAccountUdlvId = null;
             RouteNo = string.Empty;
@@ -837,8 +838,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ProgramOptions
             NotifyChanged();
         }
         /// <summary>
-        /// An unsaved account with an empty Id has no check history, so it keeps whatever list is
-        /// already loaded.
+        /// An unsaved account with an empty Id has no check history; LoadDefaultsCheck has
+        /// already emptied its list.
         /// </summary>
         private void LoadUsedCheckNumbers()
         {
