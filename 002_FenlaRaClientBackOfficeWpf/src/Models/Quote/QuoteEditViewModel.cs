@@ -130,12 +130,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Quote
         }
 
         /// <summary>
-        /// This reads Quote without a null check, so it relies on the quote having loaded before
-        /// the action is used.
+        /// Ignored while the quote is still loading or when no commodity line is selected.
         /// </summary>
         private void RemoveQuoteCommodity()
         {
-            if (Quote.SelectedQuoteCommodity == null)
+            if (Quote == null || Quote.SelectedQuoteCommodity == null)
                 return;
 
             Quote.Commodities.Remove(Quote.SelectedQuoteCommodity);
@@ -201,7 +200,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Quote
                 return;
 
             var customer = vm.SelectedCustomer;
-            if (customer == null)
+            if (customer == null || Quote == null)
                 return;
 
             // A customer with no company name is shown as first name, a space, then last name,
@@ -218,7 +217,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Quote
         /// </summary>
         private void GetCommodity()
         {
-            if (Quote.SelectedQuoteCommodity == null)
+            if (Quote == null || Quote.SelectedQuoteCommodity == null)
                 return;
 
             var result = new ViewResultEventSinks();
@@ -375,6 +374,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Quote
 
         private void Save()
         {
+            if (Quote == null)
+                return;
+
             AsyncWorker.Execute(
                 () =>
                     {
