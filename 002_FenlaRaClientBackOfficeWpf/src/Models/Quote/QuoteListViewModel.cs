@@ -374,9 +374,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Quote
 
         private void SetCustomer(CustomerInformation customer)
         {
-            SelectedCustomer = new CustomerListDataViewModel();
-            Mapper.Map(customer, SelectedCustomer);
-            NotifyChanged("SelectedCustomer");
+            var selectedCustomer = new CustomerListDataViewModel();
+            Mapper.Map(customer, selectedCustomer);
+            SelectedCustomer = selectedCustomer;
 
             
             _allowAdd = true;
