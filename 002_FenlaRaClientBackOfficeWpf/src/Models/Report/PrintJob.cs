@@ -260,12 +260,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         /// <param name="printerSettings"></param>
         private static void PrintXpsImplementation(PrinterSettings printerSettings)
         {
-            // The printer must be found in the printer information list; otherwise this throws on
-            // the background thread, outside the catch below.
+            // The printer must be found in the printer information list; otherwise the failure is
+            // logged and nothing is printed.
             var printerInformation = Helper.GetPrinterInformation().FirstOrDefault(p => p.Name == printerSettings.PrinterName);
             if (printerInformation == null)
             {
-                throw new Exception(string.Format("Unable to locate printer '{0}'", printerSettings.PrinterName));
+                LoggingMediator.Log(new Exception(string.Format("Unable to locate printer '{0}'", printerSettings.PrinterName)), LogEventType.Exception);
+                return;
             }
 
             try
