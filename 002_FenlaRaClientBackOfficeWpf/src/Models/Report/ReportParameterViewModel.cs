@@ -463,12 +463,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         /// <value>The text1.</value>
         public override string Text1
         {
-            // Text1 is built from ParameterName rather than ParameterType, despite the caption
-            // label, and changes to ParameterName raise no notice for Text1, so a bound list line
-            // keeps its old text until refreshed.
+            // Text1 is built from ParameterType, and changes to ParameterType raise no notice for
+            // Text1, so a bound list line keeps its old text until refreshed.
             get
             {
-                return "Control Type: " + ParameterName;
+                return "Control Type: " + ParameterType;
             }
         }
 
