@@ -101,15 +101,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 response =>
                     {
                         if (response.Success)
+                        {
                             Controller.Notification("Save successful.");
+                            // The view closes only after a successful save; on failure it stays open
+                            // so the edits are kept and the user can retry.
+                            Controller.CloseViewForModel(this);
+                        }
                         else
                             MessageBoxHelper.ShowError(response.FailureInformation);
                     },
                 this, ModelStatus.InProgress);
-            // Runs right after the save is queued, without waiting for the response, so the view
-            // closes while the save may still be in progress and the result handler shows its
-            // message after the dialog is gone.
-            Controller.CloseViewForModel(this);
         }
         #endregion
 
