@@ -675,7 +675,7 @@ Positive weights increase loose inventory.";
                 SelectedDate = _loadedInventoryTime == null ? DateTime.Now.Date : _loadedInventoryTime.Value.Date,
                 SelectedTime = _loadedInventoryTime == null ? DateTime.Now : Convert.ToDateTime(_loadedInventoryTime.Value.ToLongTimeString()),
                 YardName = (yard == null ? "" : yard.Name),
-                CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear),
+                CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture),
                 SalesShrinkage = SelectedInventory.SalesShrinkage
             };
             InventoryAdjustmentList.Add(adjustment);
@@ -695,7 +695,7 @@ Positive weights increase loose inventory.";
                 SelectedDate = DateTime.Now.Date,
                 SelectedTime = DateTime.Now,
                 AdjustmentType = (int)AdjustmentType.Movement,
-                CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear),
+                CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture),
                 IsMovement = true
             };
             EnableMovement = true;
@@ -1293,7 +1293,7 @@ Positive weights increase loose inventory.";
                             if (adjUnit == null)
                                 adjUnit = unit ?? defaultUnit;
                             UserDefinedComboListViewModel uom = adjUnit;
-                            adjustmentList.CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear);
+                            adjustmentList.CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture);
                             adjustmentList.AverageCost = SelectedInventory.AverageCost;
                             adjustmentList.AdjustmentAverageCost = SelectedInventory.AverageCost;
                             adjustmentList.Code = SelectedInventory.Code;
@@ -1375,7 +1375,7 @@ Positive weights increase loose inventory.";
                             // price unit comes first, then the default unit.
                             var adjUnit = unit ?? defaultUnit;
                             UserDefinedComboListViewModel uom = adjUnit;
-                            adjustmentList.CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear);
+                            adjustmentList.CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture);
                             adjustmentList.AverageCost = SelectedInventory.AverageCost;
                             adjustmentList.AdjustmentAverageCost = SelectedInventory.AverageCost;
                             adjustmentList.Code = SelectedInventory.Code;
@@ -1526,7 +1526,7 @@ Positive weights increase loose inventory.";
                                 YardListDataViewModel yardItem =
                                     YardCollection.FirstOrDefault(yd => yd.Id == inventoryItem.YardId);
 
-                                adjustmentList.CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear);
+                                adjustmentList.CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture);
                                 adjustmentList.Code = inventoryItem.Code;
                                 adjustmentList.InventoryPrice = inventoryItem.Price;
                                 adjustmentList.PrintDescription = inventoryItem.InventoryName;

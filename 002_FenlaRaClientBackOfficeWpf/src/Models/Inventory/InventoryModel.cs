@@ -167,7 +167,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
             CurrentInventoryYear = SelectedYard.CurrentInventoryYear;
             // Builds a month-day-year string such as "March-01-2024" and parses it with the
             // current culture; a month or year the parser cannot read throws here.
-            CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear);
+            CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture);
             CurrentInventoryDateDisplay = CurrentInventoryMonth + " " + CurrentInventoryYear;
             CurrentInventoryDate = (CurrentInventoryDateTime).ToString();
             CurrentInventoryMonthBegin = CurrentInventoryDateTime.Month + "/01/" + CurrentInventoryDateTime.Year;

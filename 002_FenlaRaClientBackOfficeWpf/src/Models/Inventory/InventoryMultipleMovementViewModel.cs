@@ -328,7 +328,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                SelectedDate = Movement.FromAdjustment.SelectedDate,
                SelectedTime = Movement.FromAdjustment.SelectedTime,
                AdjustmentType = (int)AdjustmentType.Movement,
-               CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear),
+               CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture),
                IsMovement = true
             });
 
@@ -470,7 +470,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
           SelectedDate = DateTime.Now.Date,
           SelectedTime = DateTime.Now,
           AdjustmentType = (int)AdjustmentType.Movement,
-          CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear),
+          CurrentInventoryDateTime = Convert.ToDateTime(CurrentInventoryMonth + "-01-" + CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture),
           IsMovement = true
         }
       };

@@ -122,7 +122,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                // Builds the first day of the current inventory period as "month-01-year" text,
                // e.g. month 3 and year 2024 give "3-01-2024"; the parse follows the machine's
                // culture, so the month-first order is assumed.
-               DateTime invDate = Convert.ToDateTime(YardOptions.CurrentInventoryMonth + "-01-" + YardOptions.CurrentInventoryYear);
+               DateTime invDate = Convert.ToDateTime(YardOptions.CurrentInventoryMonth + "-01-" + YardOptions.CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture);
 
                // A pack voided on or after the first day of the current inventory month may be
                // restored; one voided earlier may not.

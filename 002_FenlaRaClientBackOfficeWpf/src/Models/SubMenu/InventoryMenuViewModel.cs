@@ -901,7 +901,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
                     {
                       Id = SelectedInventoryId,
                       BeginningDate =
-                        Convert.ToDateTime(YardOptions.CurrentInventoryMonth + "-01-" + YardOptions.CurrentInventoryYear),
+                        Convert.ToDateTime(YardOptions.CurrentInventoryMonth + "-01-" + YardOptions.CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture),
                       DisplayUom = YardOptions.DefaultScaleWeight.ToString(),
                       CurrentDate = DateTime.Now.Date
                     };

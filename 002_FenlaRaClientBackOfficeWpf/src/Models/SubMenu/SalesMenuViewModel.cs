@@ -826,7 +826,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
 				() => GetInventoryForShippingMenu(new GetInventoryForShippingMenuRequest
 				{
 					Id = SelectedInventoryId,
-					BeginningDate = Convert.ToDateTime(YardOptions.CurrentInventoryMonth + "-01-" + YardOptions.CurrentInventoryYear),
+					BeginningDate = Convert.ToDateTime(YardOptions.CurrentInventoryMonth + "-01-" + YardOptions.CurrentInventoryYear, System.Globalization.CultureInfo.InvariantCulture),
 					DisplayUom = YardOptions.DefaultScaleWeight.ToString(),
 					CurrentDate = DateTime.Now.Date
 				}),
