@@ -191,6 +191,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 // searched.
                 SearchString = string.Join(" ", newValue);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (newValue.Length == 0)
+                    return;
             }
 
             AsyncWorker.Execute(() => SearchCertificateType(new SearchCertificateTypeRequest

@@ -187,12 +187,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             // Words of one character are dropped; with "a cert b", the search runs on "cert" only.
             var filteredWords = origWords.Where(t => t.Trim().Length > 1).ToArray();
             // The search box is rewritten and the user notified only when a word was removed. A
-            // search made only of single letters therefore ends up empty and is still sent.
+            // search made only of single letters therefore ends up empty and is not sent.
             if (origWords.Count != filteredWords.Length)
             {
                 SearchString = string.Join(" ", filteredWords);
 
                 Controller.Notification("Single letters will be ignored in the search");
+                if (filteredWords.Length == 0)
+                    return;
             }
 
             // The request carries only the search text and no CustomerId, so the results are not

@@ -224,9 +224,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             if (searchParameters.Count != fixedSearchParameters.Length)
             {
                 // The search box is rewritten to the filtered words so the user sees what was
-                // sent; if every word was one letter, the search text sent is empty.
+                // sent; if every word was one letter, nothing is sent.
                 SearchString = String.Join(" ", fixedSearchParameters);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (fixedSearchParameters.Length == 0)
+                    return;
             }
             AsyncWorker.Execute(() => SearchCertificateType(new SearchCertificateTypeRequest
             {

@@ -394,6 +394,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
             }
 
             this.ValidateSearchString();
+            if (this.SearchString.Length == 0)
+                return;
             AsyncWorker.Execute(
                 () =>
                 {

@@ -266,6 +266,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 			{
 				SearchString = string.Join(" ", s2);
 				Controller.Notification("Single letters will be ignored in the search");
+				if (s2.Length == 0)
+					return;
 			}
 
 			List<int> types = (from itm in PriorityTypeList

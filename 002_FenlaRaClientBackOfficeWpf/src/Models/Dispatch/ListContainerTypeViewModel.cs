@@ -198,10 +198,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 SearchString = string.Join(" ", trackList);
 
                 Controller.Notification("Single letters will be ignored in the search", "", "", "");
+                if (trackList.Length == 0)
+                    return;
             }
 
-            // If every term was a single letter the search text becomes empty and the request is
-            // still sent with it.
             AsyncWorker.Execute(() => SearchDispatchContainerType(
                 new SearchDispatchContainerTypeRequest() { SearchText = SearchString, IsAllowOverride = AllowOverride, IsTagRequired = TagRequired }),
                 response =>

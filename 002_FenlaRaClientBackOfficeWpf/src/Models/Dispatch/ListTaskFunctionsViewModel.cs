@@ -278,6 +278,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 // We have at least one short word...
                 SearchString = string.Join(" ", longWords);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (longWords.Length == 0)
+                    return;
             }
             var types = TaskTypeList.Where(itm => itm.IsChecked).Select(itm => itm.Value).ToList();
 

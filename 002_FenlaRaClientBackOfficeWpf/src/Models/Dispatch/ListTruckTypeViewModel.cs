@@ -253,9 +253,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             var filteredWordList = words.Where(t => t.Trim().Length > 1).ToArray();
             if (words.Count != filteredWordList.Length)
             {
-                // If every word was a single letter, the search is still sent with empty text.
+                // If every word was a single letter, no search is sent.
                 SearchString = string.Join(" ", filteredWordList);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (filteredWordList.Length == 0)
+                    return;
             }
 
             AsyncWorker.Execute(

@@ -343,6 +343,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 // actually searched for.
                 SearchString = String.Join(" ", removedSplit);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (removedSplit.Length == 0)
+                    return;
             }
 
             var statuses = TruckStatusList.Where(itm => itm.IsChecked).Select(itm => itm.Id).ToList();

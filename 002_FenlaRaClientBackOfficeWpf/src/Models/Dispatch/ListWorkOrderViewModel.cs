@@ -368,6 +368,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 			{
 				SearchString = string.Join(" ", retSearch);
 				Controller.Notification("Single letters will be ignored in the search");
+				if (retSearch.Length == 0)
+					return;
 			}
 
 			List<int> types = PriorityTypeList.Where(itm => itm.IsChecked).Select(itm => itm.Value).ToList();

@@ -304,12 +304,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             var filteredWords = justWords.Where(t => t.Trim().Length > 1).ToArray();
 
             // When the counts differ, at least one word of one character was dropped. Only then is
-            // SearchString rewritten and the user told. If every word is one character, the search
-            // still runs, with an empty SearchString.
+            // SearchString rewritten and the user told. If every word is one character, no search
+            // runs.
             if (justWords.Count != filteredWords.Length)
             {
                 SearchString = string.Join(" ", filteredWords);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (filteredWords.Length == 0)
+                    return;
             }
 
             var zoneIds = ZoneList.Where(itm => itm.IsChecked).Select(itm => itm.Id).ToList();

@@ -230,13 +230,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             var found = SearchString.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             // Words shorter than two characters are removed. Example: "a main st" becomes "main
             // st", and the search box is rewritten to match and a notice is shown. When every word
-            // was a single letter, the search still runs, using an empty search text.
+            // was a single letter, no search runs.
             var fixedFound = found.Where(t => t.Trim().Length > 1).ToArray();
 
             if (found.Count != fixedFound.Length)
             {
                 SearchString = string.Join(" ", fixedFound);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (fixedFound.Length == 0)
+                    return;
             }
             var types = PriorityTypeList
                 .Where(itm => itm.IsChecked).Select(itm => (int)itm.Value).ToList(); 

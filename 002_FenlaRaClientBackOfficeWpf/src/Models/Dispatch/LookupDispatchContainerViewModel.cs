@@ -564,6 +564,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 // is sent to the service in SearchText.
                 SearchString = string.Join(" ", shortSearchComponentRemoved);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (shortSearchComponentRemoved.Length == 0)
+                    return;
             }
             var containerStatuses = ContainerStatusList.Where(itm => itm.IsChecked).Select(itm => itm.Value).ToList();
             var containerTypes = ContainerTypeCollection.Where(itm => itm.IsChecked).Select(itm => itm.Id).ToList();

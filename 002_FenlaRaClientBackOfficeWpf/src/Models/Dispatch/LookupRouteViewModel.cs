@@ -372,6 +372,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 SearchString = string.Join(" ", validTerms);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (validTerms.Length == 0)
+                    return;
             }
 
             var states = StateList.Where(itm => itm.IsChecked).Select(itm => itm.Value).ToList();

@@ -367,6 +367,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 SearchString = string.Join(" ", longerThanOne);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (longerThanOne.Length == 0)
+                    return;
             }
 
             AsyncWorker.Execute(() =>

@@ -392,6 +392,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             {
                 SearchString = string.Join(" ", trimString);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (trimString.Length == 0)
+                    return;
             }
             var types = (from itm in PriorityTypeList where itm.IsChecked select itm.Value).ToList();
 

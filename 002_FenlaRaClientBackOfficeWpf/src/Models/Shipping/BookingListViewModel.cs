@@ -307,6 +307,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 SearchString = string.Join(" ", validTerms);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (validTerms.Length == 0)
+                    return;
             }
 
             AsyncWorker.Execute(

@@ -247,6 +247,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 SearchString = string.Join(" ", goodWords);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (goodWords.Length == 0)
+                    return;
 
             }
 

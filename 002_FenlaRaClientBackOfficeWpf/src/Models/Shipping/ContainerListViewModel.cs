@@ -218,9 +218,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 SearchString = (string.Join(" ", filteredList));
                 Controller.Notification("Single letters will be ignored in the search");
+                if (filteredList.Length == 0)
+                    return;
             }
 
-            // If every word was a single letter, the search still runs with an empty SearchText.
             AsyncWorker.Execute(() => SearchContainer(new SearchContainerRequest
             {
                 IncludeVoided = IncludeVoided,

@@ -272,9 +272,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 SearchString = string.Join(" ", unignoredKeywords);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (unignoredKeywords.Length == 0)
+                    return;
             }
-            // If every word was a single letter, SearchString is now empty but the request is
-            // still sent with that empty text.
             AsyncWorker.Execute(() => SearchContainer(new SearchContainerRequest(){SearchText = this.SearchString,Yards = SelectedYardCollection.Select(yd=>yd.Id).ToList(),IncludeOffSite = this.IncludeOffSite,IncludeVoided = this.IncludeVoided}), response =>
             {
                 if (response.Success)

@@ -571,6 +571,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 SearchString = string.Join(" ", trimmed);
 
                 Controller.Notification("Single letters will be ignored in the search");
+                if (trimmed.Length == 0)
+                    return;
             }
 
             AsyncWorker.Execute(() =>

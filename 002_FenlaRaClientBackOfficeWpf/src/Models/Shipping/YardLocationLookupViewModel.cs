@@ -243,6 +243,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 // actually searched for.
                 SearchString = String.Join(" ", newSearch);
                 Controller.Notification("Single letters will be ignored in the search", "");
+                if (newSearch.Length == 0)
+                    return;
             }
 
             var selectedZones = ZoneList.Where(itm => itm.IsChecked).Select(itm => itm.Id).ToList();

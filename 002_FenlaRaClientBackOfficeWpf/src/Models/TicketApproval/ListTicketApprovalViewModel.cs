@@ -196,6 +196,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
                 SearchString = string.Join(" ", filtered);
 
                 Controller.Notification("Single letters will be ignored in the search", "", "");
+                if (filtered.Length == 0)
+                    return;
             }
 
             CODE.Framework.Wpf.Mvvm.AsyncWorker.Execute(() => SearchTicketApproval(new SearchTicketApprovalRequest { SearchText = SearchString, IncludeInactive = IncludeInactive }), response =>

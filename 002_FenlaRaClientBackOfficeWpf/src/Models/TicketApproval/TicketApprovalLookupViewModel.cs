@@ -225,6 +225,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
                 // is sent in the request below.
                 SearchString = string.Join(" ", newSplit);
                 Controller.Notification("Single letters will be ignored in the search");
+                if (newSplit.Length == 0)
+                    return;
             }
 
             AsyncWorker.Execute(
