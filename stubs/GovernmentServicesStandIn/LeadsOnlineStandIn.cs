@@ -1,4 +1,5 @@
 // Stand-in for the LeadsOnline web service's CheckDoNotBuy2 SOAP operation.
+using System.IO;
 using System.Security;
 using System.Text;
 using System.Xml;
@@ -11,8 +12,10 @@ namespace GovernmentServicesStandIn
 
         private string CheckDoNotBuy2(string body, out int status)
         {
+            // The request is read from its bytes, as a SOAP server reads it, so its XML declaration counts.
             var request = new XmlDocument { XmlResolver = null };
-            request.LoadXml(body);
+            try { request.Load(new MemoryStream(Encoding.UTF8.GetBytes(body))); }
+            catch (XmlException e) { return Fault(1, "Bad request: " + e.Message, out status); }
             var call = request.GetElementsByTagName("CheckDoNotBuy2", "http://www.leadsonline.com/").Item(0);
             if (call == null)
                 return Fault(1, "Internal error: unknown operation.", out status);

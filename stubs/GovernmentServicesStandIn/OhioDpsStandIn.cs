@@ -21,8 +21,7 @@ namespace GovernmentServicesStandIn
                     Dob = e.Dob?.ToString("yyyy-MM-dd") ?? string.Empty,
                     e.DLNumber,
                     DLIssueState = e.DLState,
-                    SourceAgencyName = e.Agency,
-                    Height = string.Empty
+                    SourceAgencyName = e.Agency
                 }));
         }
 

@@ -66,6 +66,8 @@ namespace FenlaRa.Tests
             var match = Assert.Single(response.DoNotBuyData);
             Assert.Equal("Jane Doe", match.FullName);
             Assert.Equal("Detroit PD", match.SourceAgencyName);
+            // The buy screen shows each match as its text; the listed entry has no height.
+            Assert.Contains("Height: \nWeight", match.ToString());
         }
 
         [Fact]
