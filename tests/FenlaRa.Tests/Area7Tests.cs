@@ -343,6 +343,40 @@ namespace FenlaRa.Tests
         }
 
         [Fact]
+        public void AchFileKeepsEveryRecordAt94CharactersInBlocksOfTen()
+        {
+            // The ACH screen builds the file from the yard, its bank and each check's payee this way.
+            var file = new Client.BackOffice.Wpf.Classes.Nacha.NachaFile();
+            file.FileHeaderRecord = new Client.BackOffice.Wpf.Classes.Nacha.FileHeaderRecord
+            {
+                ImmediateOriginName = "Main Yard Metal Recycling Company", ImmediateOrigin = "123456789",
+                ImmediateDestinationName = "First National Bank Of Ohio", ImmediateDestination = "041000124", FileCount = 1
+            };
+            var batch = new Client.BackOffice.Wpf.Classes.Nacha.Batch
+            {
+                BatchHeaderRecord =
+                {
+                    CompanyName = "Main Yard Metal Recycling Company", CompanyDiscretionaryData = "MAIN", CompanyIdentification = "123456789",
+                    CompanyEntryDescription = "VENDOR PMT", CompanyDescriptiveDate = DateTime.Now, EffectiveEntryDate = DateTime.Now.AddDays(1),
+                    OriginatingDfiIdentification = "04100012", BatchNumber = 1
+                },
+                BatchControlRecord = { CompanyIdentification = "123456789", OriginatingDfiIdentification = "04100012", BatchNumber = 1 }
+            };
+            batch.EntryDetailRecords.Add(new Client.BackOffice.Wpf.Classes.Nacha.EntryDetailRecord(batch)
+            {
+                ReceivingDfi = "041000124", DfiAccountNumber = "987654321", Amount = 1000,
+                IndividualName = "Northern Ohio Scrap Haulers Incorporated", TraceNumber = 1, CheckNumber = "100"
+            });
+            batch.GenerateBatchControlFields();
+            file.Batches.Add(batch);
+            file.GenerateFileControlFields();
+
+            var lines = file.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(10, lines.Length);
+            Assert.All(lines, line => Assert.Equal(94, line.Length));
+        }
+
+        [Fact]
         public void FlatFileTemplateKeepsTheFieldsItIsSavedWith()
         {
             using (new TestDatabase())

@@ -11,7 +11,7 @@ namespace FenlaRa.Tests
         public void SendMessageDeliversToTheSmtpServer()
         {
             using (var server = SimpleSmtpServer.Start())
-            using (var client = new Client("127.0.0.1", server.Configuration.Port))
+            using (var client = new Email.Client("127.0.0.1", server.Configuration.Port))
             using (var message = new Message("yard@example.com", "buyer@example.com"))
             {
                 message.SetSubject("Ticket 42");
