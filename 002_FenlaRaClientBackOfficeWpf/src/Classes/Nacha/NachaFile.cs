@@ -138,8 +138,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Nacha
                 sb.AppendLine(batch.BatchControlRecord.ToString());
             }
             sb.AppendLine(FileControlRecord.ToString());
-            var fillerCount = GenerateBlockCount() * 10 - (2 + GenerateEntryAddendaCount() + 2 * Batches.Count);
-            var filler = new string('9', FileHeaderRecord.ToString().Length);
+            // Lines of nines fill the last block; the counts come from the control fields.
+            var fillerCount = FileControlRecord.BlockCount * 10 - (2 + FileControlRecord.EntryAddendaCount + 2 * Batches.Count);
+            var filler = new string('9', 94);
             for (var i = 0; i < fillerCount; i++)
             {
                 sb.AppendLine(filler);
