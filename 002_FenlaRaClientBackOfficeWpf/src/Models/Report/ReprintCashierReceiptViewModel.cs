@@ -38,9 +38,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
     {
         private TicketInformation _ticketInfo = new TicketInformation();
         /// <summary>
-        /// Starts as "0" and is overwritten only when an EzCash reprint lookup succeeds. Because it
-        /// is a field, a later receipt that does no lookup sends whatever value was stored last as
-        /// its Barcode parameter.
+        /// Set back to "0" for each report and overwritten only when an EzCash reprint lookup
+        /// succeeds, so a receipt that does no lookup sends "0" as its Barcode parameter.
         /// </summary>
         private string _barcode = "0";
         private string _formDisclaimer;
@@ -110,7 +109,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 
 
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.PreviewReceipt),
-                        false, (action, o) => PreviewTransactionForm(), (a, o) => (SelectedReceipt != null), brushResourceKey: "CODE.Framework-Icon-PreviewLink"));
+                        false, (action, o) => LoadTransactionInfo(), (a, o) => (SelectedReceipt != null), brushResourceKey: "CODE.Framework-Icon-PreviewLink"));
 
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.PoliceReport),
                         false, (action, o) => LoadImageInfo(), (a, o) => (SelectedReceipt != null), brushResourceKey: "CODE.Framework-Icon-PreviewLink"));
@@ -447,7 +446,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 {
                     if (response.Success)
                     {
-                        // Sets TicketInfo. The later reports read TicketInfo.YardId, so the Yard
+                        // Sets TicketInfo. The receipt and transaction reports read TicketInfo.YardId, so the Yard
                         // parameter follows the ticket last loaded by this method or by
                         // LoadTicketInfo.
                         Mapper.Map(response.Ticket, TicketInfo);
@@ -512,6 +511,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     tickets.Append(t + " ");
                 }
             }
+            _barcode = "0";
             // The barcode lookup runs only for EzCash payments when direct EzCash is off, and only
             // when the receipt number parses as an int.
             if (SelectedReceipt.PaymentMethod == PaymentMethod.EZCash && !ComputerSettings.EzCashDirectEnabled)
@@ -533,7 +533,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                                      new ReportParameterViewModel {ParameterName = "IsReprint", BoolValue = true,  ParameterType = ReportParameterControlTypes.Hidden},
                                      new ReportParameterViewModel {ParameterName = "TicketNumbers", TextValue = string.IsNullOrEmpty(tickets.ToString()) ? SelectedReceipt.TicketNumbers[0].ToString() : tickets.ToString().Trim(), ParameterType = ReportParameterControlTypes.MultipleLineTextBox},
                                      new ReportParameterViewModel {ParameterName = "NumberPrintCopies", TextValue = PrintCopies.ToString(), ParameterType = ReportParameterControlTypes.TextBox},
-                                     new ReportParameterViewModel {ParameterName = "Yard", GuidValue = TicketInfo.YardId == Guid.Empty ? YardOptions.YardId : TicketInfo.YardId, IsFilter = true,  ParameterType = ReportParameterControlTypes.TextBox},
+                                     new ReportParameterViewModel {ParameterName = "Yard", GuidValue = SelectedReceipt.YardId == Guid.Empty ? YardOptions.YardId : SelectedReceipt.YardId, IsFilter = true,  ParameterType = ReportParameterControlTypes.TextBox},
                                      new ReportParameterViewModel {ParameterName = "Barcode", TextValue = _barcode, ParameterType = ReportParameterControlTypes.TextBox},
                                  };
             var reportId = ComputerSettings.RemittanceAdviceReportId;
@@ -612,6 +612,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         private void PreviewReceipt(bool isInvoice = false)
         {
             if (SelectedReceipt == null) return;
+            _barcode = "0";
             // The invoice and the cashier receipt use different templates but share the cashier
             // receipt printer check below.
             var reportId = isInvoice ? ComputerSettings.InvoiceReportId : ComputerSettings.CashierReceiptReportId;
@@ -668,6 +669,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         private void PrintReceipt()
         {
             if (SelectedReceipt == null) return;
+            _barcode = "0";
             var reportId = ComputerSettings.CashierReceiptReportId;
             if (reportId == null)
             {
@@ -715,9 +717,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         }
 
         /// <summary>
-        /// Builds the transaction form from the police ticket template. This can be called from the
-        /// action directly or after LoadTransactionInfo, so the disclaimer and yard come from
-        /// whatever was loaded last.
+        /// Builds the transaction form from the police ticket template. It is called after
+        /// LoadTransactionInfo, so the disclaimer and yard come from the ticket loaded there.
         /// </summary>
         private void PreviewTransactionForm()
         {
@@ -796,7 +797,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                                  {
                                      new ReportParameterViewModel {ParameterName = "ReceiptNumber", ParameterType = ReportParameterControlTypes.TextBox, TextValue = SelectedReceipt.ReceiptNumber, IsFilter = true},
                                      new ReportParameterViewModel {ParameterName = "YardMemo", ParameterType = ReportParameterControlTypes.TextBox, TextValue = YardOptions.YardMemo},
-                                     new ReportParameterViewModel {ParameterName = "Yard", GuidValue = TicketInfo.YardId == Guid.Empty ? YardOptions.YardId : TicketInfo.YardId, IsFilter = true,  ParameterType = ReportParameterControlTypes.TextBox},
+                                     new ReportParameterViewModel {ParameterName = "Yard", GuidValue = SelectedReceipt.YardId == Guid.Empty ? YardOptions.YardId : SelectedReceipt.YardId, IsFilter = true,  ParameterType = ReportParameterControlTypes.TextBox},
                                      new ReportParameterViewModel {ParameterName = "TicketNumbers", TextValue = string.IsNullOrEmpty(tickets.ToString()) ? SelectedReceipt.TicketNumbers[0].ToString() : tickets.ToString().Trim(), ParameterType = ReportParameterControlTypes.MultipleLineTextBox},
                                                                   
                                  };
