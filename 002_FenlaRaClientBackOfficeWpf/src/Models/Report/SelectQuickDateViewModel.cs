@@ -32,9 +32,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         public QuickDate SelectedQuickDate
         {
             get { return _selectedQuickDate; }
-            // The new value is marked selected before notifying, so assigning null throws here;
-            // the earlier selection is not unmarked.
-            set { _selectedQuickDate = value; _selectedQuickDate.IsSelected = true; NotifyChanged("SelectedQuickDate"); }
+            // The new value is marked selected before notifying;
+            // the earlier selection is unmarked.
+            set { if (_selectedQuickDate != null) _selectedQuickDate.IsSelected = false; _selectedQuickDate = value; if (_selectedQuickDate != null) _selectedQuickDate.IsSelected = true; NotifyChanged("SelectedQuickDate"); }
 
         }
 
