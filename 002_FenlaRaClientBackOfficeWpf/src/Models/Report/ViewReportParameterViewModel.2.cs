@@ -597,7 +597,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             set
             {
                 _text = value;
-                NotifyChanged("CustomerCount");
+                NotifyChanged("Text");
                 OnPropertyChanged(ReportParameterControlTypes.Text, _text);
             }
         }
