@@ -238,11 +238,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     {
                         // The previous list entry becomes the secondary date. For months [Jan,
                         // Feb, Mar], picking Mar gives Feb. Picking the first entry, or a month
-                        // not in the list (IndexOf returns -1, which also fails the index != 0
-                        // test but then reads index -2), falls to the else branch only when index
-                        // is 0.
+                        // not in the list (IndexOf returns -1), falls to the else branch.
                         var index = InventoryMonths.IndexOf(_selectedinventoryMonth);
-                        if (InventoryMonths.Count > 1 && index != 0)
+                        if (InventoryMonths.Count > 1 && index > 0)
                             parameterReportDateForSorting.SecondaryDateValue = InventoryMonths.ElementAt(index - 1);
                         else
                             parameterReportDateForSorting.SecondaryDateValue = DateTime.Now;
