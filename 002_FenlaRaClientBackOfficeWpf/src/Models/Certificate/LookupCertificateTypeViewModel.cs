@@ -17,7 +17,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 {
     /// <summary>
     /// Lookup dialog for certificate types; the selection left in SelectedCertificateTypeCollection
-    /// when the view closes is the result, and null means the caller asked for a reset.
+    /// is the result when Success is set by Select or Reset, and null means the caller asked for a reset.
     /// </summary>
     public class LookupCertificateTypeViewModel : SearchViewModel
     {
@@ -41,6 +41,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         }
 
         public ObservableCollection<ReportParameterOptionViewModel> AvailableOptions { get; set; }
+
+        public bool Success { get; set; }
 
         public string ViewTitle
         {
@@ -148,6 +150,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             if (SelectedCertificateTypeCollection == null)
                 return;
 
+            Success = true;
             Controller.CloseViewForModel(this);
         }
 
@@ -156,6 +159,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             // Setting null rather than clearing tells the caller to drop every selected type; it
             // also raises the change notification before closing.
             SelectedCertificateTypeCollection = null;
+            Success = true;
             Controller.CloseViewForModel(this);
         }
 

@@ -282,10 +282,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         private void GetCertificateTypesClosed(object sender, ViewResultEventArgs args)
         {
             var viewModel = args.ViewResult.Model as LookupCertificateTypeViewModel;
-            // This handler returns only when the model is not a LookupCertificateTypeViewModel. It
-            // checks neither IsCancel nor Success, so whatever collection the lookup holds is
-            // passed on.
-            if (viewModel == null) return;
+            // Closed or cancelled lookups return early, so the certificate type parameter keeps
+            // its previous selection.
+            if (viewModel == null || !viewModel.Success) return;
             OnPropertyChanged(ReportParameterControlTypes.PickCertificateType, viewModel.SelectedCertificateTypeCollection);
         }
 
