@@ -27,14 +27,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine
         public bool IsDisabled { get; set; }
         public bool YesNoEnforceAllYards
         {
-            get { return Parameters.First(p => p.ParameterName == "UseWeight").BoolValue; }
-            set { Parameters.First(p => p.ParameterName == "UseWeight").BoolValue = value; NotifyChanged("YesNoEnforceAllYards"); }
+            get { return Parameters.First(p => p.ParameterName == "MultiYard").BoolValue; }
+            set { Parameters.First(p => p.ParameterName == "MultiYard").BoolValue = value; NotifyChanged("YesNoEnforceAllYards"); }
         }
 
         public bool YesNoUseWeight
         {
-            get { return Parameters.First(p => p.ParameterName == "MultiYard").BoolValue; }
-            set { Parameters.First(p => p.ParameterName == "MultiYard").BoolValue = value; NotifyChanged("YesNoUseWeight"); }
+            get { return Parameters.First(p => p.ParameterName == "UseWeight").BoolValue; }
+            set { Parameters.First(p => p.ParameterName == "UseWeight").BoolValue = value; NotifyChanged("YesNoUseWeight"); }
         }
         public string Days
         {
