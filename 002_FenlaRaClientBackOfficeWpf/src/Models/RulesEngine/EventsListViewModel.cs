@@ -20,7 +20,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine
       // The command has no canExecute, so it runs even with nothing selected; SelectedEvent is
       // read when executed, not when created.
       EditCommand = new ViewAction("Edit",
-                                  execute: (action, o) => Controller.Action("RulesEngine", "EditEvent", new { SelectedEvent.RuleEventType }));
+                                  execute: (action, o) => { if (SelectedEvent != null) Controller.Action("RulesEngine", "EditEvent", new { SelectedEvent.RuleEventType }); });
 
       Actions.Add( new CloseCurrentViewAction(this, "Close"));
       
