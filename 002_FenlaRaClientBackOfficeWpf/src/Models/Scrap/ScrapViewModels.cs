@@ -64,6 +64,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Scrap {
       {
         _AddRow += ",*";
       }
+      NotifyChanged("AddRow");
     }
 
     public void AddColumntoGrid()
