@@ -242,12 +242,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         }
 
         /// <summary>
-        /// Adds every loaded entry without checking for ones already selected, so a second call or
-        /// prior preselection leaves duplicates in SelectedAccountManager.
+        /// Adds every loaded entry whose Id is not already selected, so a second call or prior
+        /// preselection leaves no duplicates in SelectedAccountManager.
         /// </summary>
         void SelectAllAccountManagers() {
             foreach (var accountManager in AccountManager) {
-                SelectedAccountManager.Add(accountManager);
+                if (SelectedAccountManager.All(c => c.Id != accountManager.Id)) {
+                    SelectedAccountManager.Add(accountManager);
+                }
             }
         }
 
