@@ -76,8 +76,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         public decimal AmountDue { get; set; }
 
         /// <summary>
-        /// Unlike the paid amount, this setter does not raise UnPaidAmountDisplay, so a bound
-        /// unpaid-amount string keeps its old text until refreshed.
+        /// Like the paid amount, this setter also raises UnPaidAmountDisplay because that string
+        /// is computed from this value.
         /// </summary>
         public decimal AmountDueInAssignedCurrency
         {
@@ -86,6 +86,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             {
                 _amountDueInAssignedCurrency = value;
                 NotifyChanged("AmountDueInAssignedCurrency");
+                NotifyChanged("UnPaidAmountDisplay");
             }
         }
 
