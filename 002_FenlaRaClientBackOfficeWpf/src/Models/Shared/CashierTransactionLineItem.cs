@@ -113,12 +113,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         }
 
         /// <summary>
-        /// Adds cash, check and EzCash only; a card payment (method 8) leaves the total at zero
-        /// even though CardAmount is nonzero.
+        /// Adds cash, check, card and EzCash amounts.
         /// </summary>
         public decimal TotalAmount
         {
-            get { return (CashAmount + CheckAmount + EzCashAmount); }
+            get { return (CashAmount + CheckAmount + CardAmount + EzCashAmount); }
         }
 
         public String PaidDateDisplay
