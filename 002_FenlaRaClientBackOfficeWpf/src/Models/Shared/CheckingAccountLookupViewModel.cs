@@ -394,14 +394,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
       this.CheckingAccounts.Clear();
       this.SearchString = "";
       this.ShowProgress = true;
-      // Runs off the UI thread; the response handler only fills CheckingAccounts, and ShowProgress
-      // is set to true here but is not reset anywhere in this class.
+      // Runs off the UI thread; the response handler fills CheckingAccounts, and ShowProgress
+      // is set to true here and reset when the response arrives.
       AsyncWorker.Execute(() => GetCheckingAccountList(new GetCheckingAccountListRequest
       {
         YardIds = yardids
       }),
       response =>
       {
+        this.ShowProgress = false;
         if (response.Success)
         {
           foreach (var account in response.CheckingAccounts)
@@ -421,6 +422,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
               }
             }
           }
+        }
+        else
+        {
+          MessageBoxHelper.ShowError(response.FailureInformation);
         }
       }, this, ModelStatus.Loading);
 
