@@ -257,11 +257,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 
         /// <summary>
         /// This opens the check register report for the selected account and the current date
-        /// range. It assumes SelectedCheckingAccount is set, because its Id and Name are read
-        /// without a null check.
+        /// range. With no account selected, a status message is shown and nothing opens.
         /// </summary>
         private void CheckRegister()
         {
+            if (SelectedCheckingAccount == null)
+            {
+                StatusMessageHelper.Show("No Checking Account selected.", ApplicationStatus.Failed);
+                return;
+            }
             var reportResponse = Helper.LoadInternalReport("CheckRegister");
             // A missing report or an empty ReportId means the internal report is not set up. In
             // that case the user gets text message 908 instead.
@@ -405,6 +409,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                     var selectedChecks = ChecksView.Cast<CheckListDataViewModel>().Where(x => x.IsSelected);
                     foreach (CheckListDataViewModel selectedCheck in selectedChecks)
                     {
+                        SelectedChecksTotalAmount = SelectedChecksTotalAmount - selectedCheck.Amount;
                         selectedCheck.IsSelected = false;
                     }
                 }
@@ -873,7 +878,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 
 
         /// <summary>
-        /// Only visible checks are selected. The running total is not changed here.
+        /// Only visible checks are selected. The running total gains each newly selected amount.
         /// </summary>
         private void SelectAll()
         {
@@ -885,6 +890,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 
                     foreach (CheckListDataViewModel t in checksView)
                     {
+                        if (!t.IsSelected)
+                        {
+                            SelectedChecksTotalAmount = SelectedChecksTotalAmount + t.Amount;
+                        }
                         t.IsSelected = true;
                     }
 
