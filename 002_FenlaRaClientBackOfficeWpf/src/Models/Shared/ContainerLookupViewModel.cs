@@ -291,7 +291,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 		{
 			foreach (var container in Containers)
 			{
-				SelectedContainers.Add(container);
+				if (SelectedContainers.All(s => s.Id != container.Id))
+					SelectedContainers.Add(container);
 			}
 		}
 
@@ -345,7 +346,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 							CodeValue = type.UserDispatchContainerNumber + " - " + type.Description,
 							Description = type.UserDispatchContainerNumber
 						};
-						Containers.Add(typegroup);
+						if (Containers.All(am => am.Id != typegroup.Id))
+							Containers.Add(typegroup);
 					}
 				}
 				else
