@@ -303,7 +303,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         {
             foreach (var group in ContainerTypes)
             {
-                SelectedContainerTypes.Add(group);
+                if (SelectedContainerTypes.All(s => s.Id != group.Id))
+                    SelectedContainerTypes.Add(group);
             }
         }
 
@@ -355,7 +356,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                                CodeValue = type.Description,
                                Description = type.Description,
                            };
-                           ContainerTypes.Add(typegroup);
+                           if (ContainerTypes.All(am => am.Id != typegroup.Id))
+                               ContainerTypes.Add(typegroup);
                        }
                    }
                    else
