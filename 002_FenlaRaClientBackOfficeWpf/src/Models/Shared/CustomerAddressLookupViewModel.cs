@@ -367,11 +367,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             // fields only. Company and customer names are not searched.
             var searchString = SearchString.ToLowerInvariant();
 
-            return data.Address1.ToLowerInvariant().Contains(searchString) ||
-                   data.Address2.ToLowerInvariant().Contains(searchString) ||
-                   data.City.ToLowerInvariant().Contains(searchString) ||
-                   data.State.ToLowerInvariant().Contains(searchString) ||
-                   data.Zip.ToLowerInvariant().Contains(searchString);
+            return (data.Address1 ?? string.Empty).ToLowerInvariant().Contains(searchString) ||
+                   (data.Address2 ?? string.Empty).ToLowerInvariant().Contains(searchString) ||
+                   (data.City ?? string.Empty).ToLowerInvariant().Contains(searchString) ||
+                   (data.State ?? string.Empty).ToLowerInvariant().Contains(searchString) ||
+                   (data.Zip ?? string.Empty).ToLowerInvariant().Contains(searchString);
         }
     }
 }
