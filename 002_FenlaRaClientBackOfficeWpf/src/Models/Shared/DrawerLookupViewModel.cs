@@ -353,6 +353,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                     }),
                 (GetDrawersByYardResponse response) =>
                 {
+                    ShowProgress = false;
                     if (response.Success)
                     {
                         foreach (DrawerListInformation drawer in response.DrawerList)
