@@ -319,7 +319,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                                     CodeValue = type.LastName + ", " + type.FirstName,
                                     Description = type.EmployeeNumber
                                 };
-                                Drivers.Add(driverList);
+                                if (Drivers.All(am => am.Id != driverList.Id))
+                                {
+                                    Drivers.Add(driverList);
+                                }
                             }
                         }
                         else
