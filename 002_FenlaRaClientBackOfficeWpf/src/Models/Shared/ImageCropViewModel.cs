@@ -152,6 +152,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         }
         private ImageSource _imageToSource;
         private bool _isSelecting;
+        private System.Windows.Point _anchor;
 
         public Visibility ImageVisibility
         {
@@ -247,6 +248,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         {
             _isSelecting = true;
             var p = e.GetPosition(sender as UIElement);
+            _anchor = p;
             Canvas.SetLeft(SelectionRectangle, p.X);
             Canvas.SetTop(SelectionRectangle, p.Y);
             SelectionRectangle.Visibility = Visibility.Visible;
@@ -265,13 +267,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 try
                 {
                     var p = e.GetPosition(sender as UIElement);
-                    var left = Canvas.GetLeft(SelectionRectangle);
-                    var top = Canvas.GetTop(SelectionRectangle);
-                    // Width and height are absolute distances from the anchor, but the anchor
-                    // stays at the press point, so dragging up or left still grows the box down
-                    // and right from where the button went down.
-                    double w = left > p.X ? left - p.X : p.X - left;
-                    double h = top > p.Y ? top - p.Y : p.Y - top;
+                    var left = Math.Min(_anchor.X, p.X);
+                    var top = Math.Min(_anchor.Y, p.Y);
+                    Canvas.SetLeft(SelectionRectangle, left);
+                    Canvas.SetTop(SelectionRectangle, top);
+                    // Width and height are absolute distances from the press point, and the box
+                    // corner moves so it spans from the press point to the pointer.
+                    double w = Math.Abs(p.X - _anchor.X);
+                    double h = Math.Abs(p.Y - _anchor.Y);
                     SelectionRectangle.Width = w;
                     SelectionRectangle.Height = h;
                     NotifyChanged("SelectionRectangle");
@@ -317,18 +320,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 // The new bitmap takes the box's size truncated to whole pixels, so a box under
                 // one pixel wide or high gives a zero size and the Bitmap constructor throws,
                 // which lands in the catch below and returns null.
-                var newImage = new Bitmap((int) SelectionRectangle.Width, (int) SelectionRectangle.Height);
+                var scale = Math.Min(Canvas.Width / b.Width, Canvas.Height / b.Height);
+                var offsetX = (Canvas.Width - b.Width * scale) / 2;
+                var offsetY = (Canvas.Height - b.Height * scale) / 2;
+                var newImage = new Bitmap((int) (SelectionRectangle.Width / scale), (int) (SelectionRectangle.Height / scale));
                 using (var graphicsHandle = Graphics.FromImage(newImage))
                 {
                     var dest = new System.Drawing.Rectangle(0, 0, newImage.Width, newImage.Height);
-                    var x = (int) Canvas.GetLeft(SelectionRectangle);
-                    var y = (int) Canvas.GetTop(SelectionRectangle);
-                    var width = (int) SelectionRectangle.Width;
-                    var height = (int) SelectionRectangle.Height;
-                    // Source coordinates are read straight from canvas positions, so they equal
-                    // image pixels only while the canvas is sized to the bitmap's PixelWidth and
-                    // PixelHeight; after a crop the canvas is fixed at 400 by 400 and that match
-                    // no longer holds.
+                    var x = (int) ((Canvas.GetLeft(SelectionRectangle) - offsetX) / scale);
+                    var y = (int) ((Canvas.GetTop(SelectionRectangle) - offsetY) / scale);
+                    var width = (int) (SelectionRectangle.Width / scale);
+                    var height = (int) (SelectionRectangle.Height / scale);
+                    // Source coordinates are canvas positions mapped to image pixels through the
+                    // uniform scale and centring offset of the bitmap within the canvas.
                     var source = new System.Drawing.Rectangle(x, y, width, height);
                     // Drawing a source rectangle that reaches past the bitmap edge leaves the
                     // uncovered part of the new bitmap transparent instead of failing.
@@ -367,9 +371,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             try
             {
 
-                // A crop started from a BitmapImage reads its StreamSource, so that stream must
-                // still be open and readable at this point.
-                var bmp = _originalBitmap == null ? ImageToCrop.GetBitmapFromByteArray() : new Bitmap(_originalBitmap.StreamSource);
+                // A first crop from a BitmapImage encodes its pixels; later crops read the cropped
+                // bytes held in ImageToCrop.
+                var bmp = _originalBitmap == null || ImageToCrop != null ? ImageToCrop.GetBitmapFromByteArray() : BitmapFromSource(_originalBitmap);
                 var newImage = CropAtRect(bmp);
                 // If CropAtRect failed it returned null and this call throws, which the catch here
                 // reports as a status message.
@@ -410,6 +414,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             {
                 StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.Error) + @": " + ex.Message, ApplicationStatus.Failure);
             }
+        }
+
+        private static Bitmap BitmapFromSource(BitmapSource source)
+        {
+            var encoder = new BmpBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create(source));
+            var ms = new MemoryStream();
+            encoder.Save(ms);
+            ms.Position = 0;
+            return new Bitmap(ms);
         }
 
         #endregion
