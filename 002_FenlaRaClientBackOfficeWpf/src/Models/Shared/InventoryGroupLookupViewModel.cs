@@ -310,14 +310,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         }
 
         /// <summary>
-        /// Adds every group without checking SelectedInventoryGroups, so groups already selected
-        /// appear twice.
+        /// Adds every group whose id is not already in SelectedInventoryGroups.
         /// </summary>
         private void SelectAllInventoryGroups()
         {
             foreach (var userDefinedValuesDataModel in InventoryGroups)
             {
-                SelectedInventoryGroups.Add(userDefinedValuesDataModel);
+                if (!SelectedInventoryGroups.Any(c => c.Id == userDefinedValuesDataModel.Id))
+                    SelectedInventoryGroups.Add(userDefinedValuesDataModel);
             }
         }
 
