@@ -205,10 +205,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared {
 		}
 
 		private void SelectAllMenus() {
-			// Adds every menu without checking what is already selected, so entries picked earlier
-			// appear twice.
+			// Adds every menu not already selected, matched by Id.
 			foreach (var menu in Menus)
-				SelectedMenu.Add(menu);
+				if (SelectedMenu.All(s => s.Id != menu.Id))
+					SelectedMenu.Add(menu);
 		}
 
 		private void SelectMenusFromAvailableOptions() {
