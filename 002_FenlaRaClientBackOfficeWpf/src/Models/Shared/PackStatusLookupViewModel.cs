@@ -34,8 +34,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
             // never built.
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.SelectAll).Text, false, (a, o) =>
             {
-                // Adds every status without checking SelectedPackStatus, so items already selected
-                // end up listed twice.
+                // Adds every status not already in SelectedPackStatus.
                 SelectAllPackStatuss();
             }, cssClass: "CODE.Framework-Icon-SelectAll"));
 
@@ -198,7 +197,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         {
             foreach (var item in PackStatus)
             {
-                SelectedPackStatus.Add(item);
+                if (!SelectedPackStatus.Any(c => c.Value == item.Value))
+                {
+                    SelectedPackStatus.Add(item);
+                }
             }
         }
 
