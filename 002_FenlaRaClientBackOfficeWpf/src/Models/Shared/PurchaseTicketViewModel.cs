@@ -455,7 +455,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
         {
             get
             {
-                return MaterialDollars - TaxDollars;
+                return MaterialDollars + TaxDollars;
             }
         }
 
@@ -1825,8 +1825,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                     TotalAmount = response.ApTicketHead.TotalAmount;
 
                     // This increment fires before LoadAccountInformation, which adds the fourth
-                    // count itself. On failure there is no increment here, and
-                    // LoadAccountInformation is not called.
+                    // count itself. On failure LoadAccountInformation is not called, so both
+                    // counts are added here.
                     _loadCount++;
 
                     if (_loadCount == _totalLoads)
@@ -1837,6 +1837,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                 else
                 {
                     MessageBoxHelper.ShowError(response.FailureInformation);
+
+                    _loadCount += 2;
+
+                    if (_loadCount == _totalLoads)
+                        NotifyChanged(string.Empty);
                 }
             }, this);
         }
