@@ -347,7 +347,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                     foreach (var type in response.Trucks)
                     {
                         var typegroup = new UserDefinedValuesDataModel { Id = type.Id, CodeValue = type.Description, Description = type.Description };
-                        Trucks.Add(typegroup);
+                        if (Trucks.All(am => am.Id != typegroup.Id))
+                            Trucks.Add(typegroup);
                     }
 
                 }
