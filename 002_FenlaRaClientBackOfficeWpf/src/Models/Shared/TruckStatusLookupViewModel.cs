@@ -292,8 +292,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 				{
 					if (response.Success)
 					{
-						// Entries are added without an Id check, so a status the by-id load added
-						// first can appear twice.
+						// Entries are checked by Id, so a status the by-id load added first is
+						// not added again.
 						foreach (var type in response.Statuses)
 						{
 							var newType = new UserDefinedValuesDataModel
@@ -302,7 +302,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 								CodeValue = type.CodeValue,
 								Description = type.ReportDescription
 							};
-							TruckStatuses.Add(newType);
+							lock (_listLock)
+							{
+								if (TruckStatuses.All(am => am.Id != newType.Id))
+									TruckStatuses.Add(newType);
+							}
 						}
 					}
 					else
