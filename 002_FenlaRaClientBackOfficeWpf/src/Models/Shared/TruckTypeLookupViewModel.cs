@@ -319,7 +319,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                         Description = truckTypeInformation.Description
                     }))
                     {
-                        TruckTypes.Add(dataModel);
+                        lock (_listLock)
+                        {
+                            if (TruckTypes.All(am => am.Id != dataModel.Id))
+                            {
+                                TruckTypes.Add(dataModel);
+                            }
+                        }
                     }
                 }
                 else
