@@ -214,6 +214,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 		{
 			// Non-public properties are included, so a private VoidReason setter on the record is
 			// still written.
+			if (VoidRequestHelperModel.Object == null)
+			{
+				return;
+			}
 			var properties = VoidRequestHelperModel.Object.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             SetValue(properties, "VoidReason", VoidRequestHelperModel.Object, voidReasonDataModel);
 		}
