@@ -357,7 +357,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
 							CodeValue = type.Description,
 							Description = type.Description,
 						};
-						YardLocations.Add(yardgroup);
+						lock (_listLock)
+						{
+							if (YardLocations.All(am => am.Id != yardgroup.Id))
+								YardLocations.Add(yardgroup);
+						}
 					}
 				}
 				else
