@@ -36,10 +36,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             LoadYardList();
             MultiYardVisibility = System.Windows.Visibility.Visible;
 
-            if (canAddEdit)
+            if (canAddEdit && _canAddShipment)
             {
-                // Add and Edit are only offered when canAddEdit is true; _canAddShipment is not
-                // consulted here.
+                // Add and Edit are only offered when canAddEdit is true and the user holds the
+                // ShipmentAddEdit role.
                 Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.BtnBookingNew).Text, execute: (a, o) =>
                 {
                     // The list is refreshed when the add or edit view closes, so a new or changed
