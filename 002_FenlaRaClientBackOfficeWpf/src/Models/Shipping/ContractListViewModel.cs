@@ -103,6 +103,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         /// <summary>The _show progress.</summary>
         private bool _showProgress;
 
+        /// <summary>The text of the current customer search.</summary>
+        private string _searchText = String.Empty;
+
         /// <summary>The contract list view model.</summary>
         /// <param name="islookup">The islookup.</param>
         public ContractListViewModel(bool islookup = false, decimal containerWeight = 0)
@@ -124,7 +127,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             LoadActions();
             // In customer mode the first customer page is listed as soon as yards are loaded,
             // without a search text.
-            YardCollectionLoadedEventHandler += (s, a) => ShowAllMethod();
+            YardCollectionLoadedEventHandler += (s, a) => { _isShowAll = true; ShowAllMethod(); };
         }
 
         /// <summary>
@@ -378,10 +381,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 {
                     var tempCheckedYards = new List<YardListDataViewModel>();
                     SelectedYardCollection.ToList().ForEach(tempCheckedYards.Add);
-                    // Appends rather than replaces, so each switch into contract mode can add the
-                    // same yards to the unlimited list again; the customer-mode setter copies that
-                    // list back in full.
-                    YardCollection.ToList().ForEach(_unlimitedYardCollection.Add);
+                    // Appends only yards whose Id is not yet in the unlimited list; the
+                    // customer-mode setter copies that list back in full.
+                    YardCollection.Where(y => _unlimitedYardCollection.All(u => u.Id != y.Id)).ToList().ForEach(_unlimitedYardCollection.Add);
                     YardCollection.Clear();
                     SelectedYardCollection.Clear();
                     _limitedYardCollection.ToList().ForEach(YardCollection.Add);
@@ -945,6 +947,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             if (isPageReset)
             {
                 _page = 1;
+                _searchText = SearchString;
             }
 
             TriggerSearchMethod();
@@ -986,7 +989,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             // Blank or whitespace-only text never searches, and a request already running makes
             // this call a no-op rather than queueing it.
-            if (String.IsNullOrEmpty(SearchString.Trim()) || IsLoading)
+            if (String.IsNullOrEmpty(_searchText.Trim()) || IsLoading)
             {
                 return;
             }
@@ -996,7 +999,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 () => SearchCustomers(
                     new SearchCustomersRequest
                         {
-                            SearchText = SearchString, 
+                            SearchText = _searchText, 
                             SellTo = true, 
                             Page = _page, 
                             Take = TAKE, 
@@ -1059,8 +1062,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 CustomerCollection.Add(customer);
             }
 
-            // Clearing the text after each result means NextPage in search mode sends an empty
-            // string and is ignored by TriggerSearchMethod.
+            // The text is cleared after each result; NextPage in search mode reuses the text
+            // stored when the search began.
             SearchString = String.Empty;
 
             InvalidateAllActions();
