@@ -116,9 +116,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // Save is enabled only while CanSave is true. That stays false when the user declines
             // to take over a locked booking or the override is refused.
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Save).Text, false, (a, o) => PreSave(), (a, o) => CanSave, icon: "CODE.Framework-Icon-Save", maximumWidth: 10000));
-            // Voiding does not check CanSave here. The void helper gets the VoidContract role to
+            // Voiding is enabled only while CanSave is true. The void helper gets the VoidContract role to
             // check, and the booking is then saved through PreSave.
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.VOID_BOOKING).Text, false, (a, o) => VoidBooking(), icon: "CODE.Framework-Icon-Discard", maximumWidth: 10000));
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.VOID_BOOKING).Text, false, (a, o) => VoidBooking(), (a, o) => CanSave, icon: "CODE.Framework-Icon-Discard", maximumWidth: 10000));
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Close).Text, false, (a, o) => Controller.CloseViewForModel(this), icon: "CODE.Framework-Icon-ClosePane", maximumWidth: 10000));
 
             EditShipmentCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.VIEW_SHIPMENT).Text, false, (a, o) => EditShipment());
