@@ -260,7 +260,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }
         }
 
-        public Guid YardId { get; set; }
+        private Guid _yardId;
+        public Guid YardId
+        {
+            get { return _yardId; }
+            set
+            {
+                _yardId = value;
+                NotifyChanged("YardId");
+                if (InventoryView != null && InventoryView.View != null) InventoryView.View.Refresh();
+            }
+        }
         public string InventoryCode { get; set; }
         public int? ExpectedShipments { get; set; }
 
