@@ -29,8 +29,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                                       {
                                                           CurrentSession = SessionHelper.ProcessSession(CurrentSession, CurrentSession.ItemIds, this)
                                                       };
-                                    // Each item's OrderWeight is converted from the contract's
-                                    // UnitOfMeasure to the item's own UnitOfMeasure, then summed.
+                                    // Each item's OrderWeight is converted from the item's own
+                                    // UnitOfMeasure to the contract's UnitOfMeasure, then summed.
                                     // Both unit strings must be ConversionWeight member names, or
                                     // Enum.Parse throws. With no items, the total is 0. The total
                                     // is set before the head is mapped so the request carries it.
@@ -38,12 +38,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                         {
                                             item,
                                             fromWeight = (ConversionWeight)Enum.Parse(
-                                                                        typeof(ConversionWeight), ContractHeadData.UnitOfMeasure)
+                                                                        typeof(ConversionWeight), item.UnitOfMeasure)
                                         }).Select(a => new
                                         {
                                             a,
                                             toWeight = (ConversionWeight)Enum.Parse(
-                                                            typeof(ConversionWeight), a.item.UnitOfMeasure)
+                                                            typeof(ConversionWeight), ContractHeadData.UnitOfMeasure)
                                         })
                                         .Select(a => UnitConverter.ConvertToUnit(a.a.item.OrderWeight, a.a.fromWeight, a.toWeight)).Sum();
 
