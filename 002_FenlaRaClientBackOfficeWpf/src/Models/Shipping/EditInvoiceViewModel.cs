@@ -427,15 +427,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             set
             {
                 _adjustmentAmount = value;
-                // A null or zero adjustment returns before any recalculation, so clearing the
-                // field leaves the tax amounts and NewAmountDue from the last non-zero adjustment
-                // in place.
-                if (!_adjustmentAmount.HasValue || _adjustmentAmount == decimal.Zero) return;
+                // A null or zero adjustment recalculates from MerchandiseAmount alone and returns.
+                if (!_adjustmentAmount.HasValue || _adjustmentAmount == decimal.Zero) { CalculateNewAmount(); return; }
                 foreach (var taxInformation in TaxList.Where(tx => !tx.IsOverride))
                 {
                     // Only non-override taxes are recalculated here, on AmountDue plus the
                     // adjustment with default banker's rounding. CalculateNewAmount, called next,
-                    // then recomputes every tax in the list from MerchandiseAmount.
+                    // then recomputes every non-override tax from MerchandiseAmount.
                     taxInformation.TaxAmount = Math.Round(taxInformation.TaxPercent / 100 * (AmountDue + _adjustmentAmount.Value), 2);
                 }
 
@@ -518,7 +516,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 // Each tax is rounded to cents before it is summed, away from zero on midpoints.
                 // For example, 8.25% of (100 + -10 = 90) is 7.425, which becomes 7.43, so
                 // NewAmountDue = 90 + 7.43 = 97.43.
-                taxInformation.TaxAmount = Math.Round(taxInformation.TaxPercent / 100 * preTaxAmount, 2, MidpointRounding.AwayFromZero);
+                if (!taxInformation.IsOverride) taxInformation.TaxAmount = Math.Round(taxInformation.TaxPercent / 100 * preTaxAmount, 2, MidpointRounding.AwayFromZero);
                 newTaxAmount += taxInformation.TaxAmount;
             }
 
@@ -586,7 +584,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                          // Visibility is only ever switched to Visible. With no
                                          // taxes the section keeps its collapsed default.
                                          if (TaxList.Any()) TaxVisibility = Visibility.Visible;
-                                         // Recomputes every tax amount in the list, including
+                                         // Recomputes every tax amount in the list, except
                                          // those just flagged as overrides, and sets NewAmountDue.
                                          CalculateNewAmount();
 
@@ -730,13 +728,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     ReportId = reportId,
                     Directory = ComputerSettings.FormPdfDirectory,
                     Parameters = parameters,
-                    UniqueIdentifier = string.Format("I{0}", InvoiceNumberDisplay),
+                    UniqueIdentifier = string.Format("I{0}", InvoiceNumber),
                     OnComplete = SingleFileCapture,
                     OnCompleteParameter = new JpeggerInformation
                                           {
                                               Table = "",
                                               Camera_Name = ComputerSettings.CameraPdf,
-                                              Ticket_Nbr = string.Format("I{0}", InvoiceNumberDisplay),
+                                              Ticket_Nbr = string.Format("I{0}", InvoiceNumber),
                                               Location = YardOptions.JpeggerLocationCode,
                                               Event_Code = "Sales_Invoice_Document"
                                           }
