@@ -307,9 +307,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     AvailablePacks.Remove(SelectedPack);
                     RefreshPackList();
                     FindAndSelectPack();
+                    UpdateContractItemBalance(SelectedPack, true); //Ran into latency issues binding these together.
                 }
 
-                UpdateContractItemBalance(SelectedPack, true); //Ran into latency issues binding these together.
                 RefreshPackList();
             }
         }
@@ -609,11 +609,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                              {
                                                  if (AddContractItem(inventoryItem))
                                                  {
-                                                     // Both pack lists are emptied so the reload rebuilds
-                                                     // them against the contract items, including the
-                                                     // item just added.
+                                                     // The available list is emptied so the reload rebuilds
+                                                     // it against the contract items, including the
+                                                     // item just added. Existing packs are kept.
                                                      AvailablePacks.Clear();
-                                                     ExistingPacks.Clear();
                                                      
                                                      LoadPackingListPacksAsync(null,
                                                      () =>
@@ -1150,6 +1149,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             if (pack != null)
             {
                 var selected = AvailablePacks.FirstOrDefault(p => p.Id == pack.Id);
+                var chosenItem = ItemInfoCollection.FirstOrDefault(i => i.ContractItemId == result.SelectedItem.ContractItemId);
+                if (chosenItem != null)
+                    chosenItem.Balance = GetUpdatedContractItemBalance(chosenItem.UnitOfMeasure, chosenItem.Balance,
+                                                                       selected ?? pack.ConvertToType<PackListPackInformation, PackDataViewModel>(),
+                                                                       true).ToString(CultureInfo.InvariantCulture);
                 if (selected == null)
                 {
                     LoadPackingListPacksAsync(pack.Id, () => FindAndSelectPack(pack.Id));
