@@ -69,6 +69,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private decimal _totalGrossWeight;
         private decimal _totalNetWeight;
         private decimal _totalTareWeight;
+        private bool _shipmentCheckFailed;
 
         public bool NotInvoiced = true;
 
@@ -1525,6 +1526,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     // The shipment check runs synchronously inside the prompt callback, before
                     // anything is changed.
                     var shipmentnumber = PackListOnShipment();
+                    if (_shipmentCheckFailed) return;
                     if (shipmentnumber == null)
                     {
                         PackListStatus = (int)FenlaRa.Service.Contracts.BackOffice.PackListStatus.Void;
@@ -1549,6 +1551,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             long? result = null;
 
             var response = CheckPackListOnShipment(new CheckPackListOnShipmentRequest { PackListId = Id });
+            _shipmentCheckFailed = !response.Success;
             if (!response.Success)
                 MessageBoxHelper.ShowError(response.FailureInformation);
             else
