@@ -515,6 +515,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         }
 
         /// <summary>
+        /// The container lookup whose container weight is currently included in the tare.
+        /// </summary>
+        private ContainerLookupViewModel _containerLookupApplied;
+
+        /// <summary>
         /// Gets the container results.
         /// </summary>
         /// <param name="sender">The sender.</param>
@@ -524,6 +529,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             var model = args.ViewResult.Model as ContainerLookupViewModel;
             if (model == null)
                 return;
+            if (_containerLookupApplied != null && _containerLookupApplied.SelectedContainer != null)
+                TareWeight -= _containerLookupApplied.SelectedContainer.NetWeight;
+            _containerLookupApplied = model;
             if (model.SelectedContainer == null)
             {
                 ContainerNumber = "";
@@ -533,10 +541,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 ContainerNumber = model.SelectedContainer.ContainerNumber.ToString();
                 ContainerId = model.SelectedContainer.Id;
-                // Adds the container's NetWeight to the current tare rather than replacing it, so
-                // picking a container twice adds its weight twice; clearing the selection does not
-                // subtract it. Example: tare 2,000 plus a container with NetWeight 4,500 gives
-                // 6,500.
+                // Adds the container's NetWeight to the current tare after any previously chosen
+                // container's weight has been taken off. Example: tare 2,000 plus a container with
+                // NetWeight 4,500 gives 6,500.
                 TareWeight += model.SelectedContainer.NetWeight;
             }
         }
