@@ -175,6 +175,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             if (!response.Success)
             {
                 MessageBoxHelper.ShowError(response.FailureInformation);
+                return;
             }
 
             var contract = response.ShipmentContractData;
@@ -308,7 +309,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 var dispatchWorkOrder =  GetWorkOrder(new GetWorkOrderRequest
                 { WorkOrderId = _dispatchWorkOrderId.Value, SkipSessionValidation = true });
 
-                RelatedWorkOrderNumber = dispatchWorkOrder.WorkOrder.WorkOrderNumber.ToString();
+                if (dispatchWorkOrder.Success)
+                    RelatedWorkOrderNumber = dispatchWorkOrder.WorkOrder.WorkOrderNumber.ToString();
+                else
+                    MessageBoxHelper.ShowError(dispatchWorkOrder.FailureInformation);
             }
 
             // Customer data loads before components are initialized. The ship-to load itself runs
