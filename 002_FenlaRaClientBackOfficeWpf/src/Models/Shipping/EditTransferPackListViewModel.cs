@@ -1133,7 +1133,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     Mapper.Map(transferSentItem, item);
                     // The new item is numbered one past the transfer's item count.
                     item.Sequence = Transfer.ItemCount + 1;
-                    ItemInfoCollection.Add(item);
+                    if (!ReferenceEquals(ItemInfoCollection, Transfer.Items)) ItemInfoCollection.Add(item);
                     Transfer.Items.Add(item);
                     NotifyChanged("ItemInfoCollection");
                     SelectedItemInfo = ItemInfoCollection.FirstOrDefault(x => x.Id == item.Id);
