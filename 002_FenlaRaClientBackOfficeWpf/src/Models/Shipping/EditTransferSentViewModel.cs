@@ -1296,6 +1296,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
         private void OnClose()
         {
+            UnlockTransfer();
             var request = new SaveTransferSentRequest
             {
                 CurrentSession = SessionHelper.ProcessSession(CurrentSession, CurrentSession.ItemIds, this)
