@@ -92,7 +92,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             set
             {
                 _searchButtonIsEnabledSpecial = value;
-                NotifyChanged("SearchButtonIsEnabledSpecial ");
+                NotifyChanged("SearchButtonIsEnabledSpecial");
             }
         }
         bool _searchButtonIsEnabledSpecial;
@@ -404,6 +404,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             }),
             response =>
             {
+                if (SelectedContract == null || SelectedContract.Id != contractId) return;
                 if (response.Success)
                 {
                     foreach (var datoServicio in response.PackLists)
@@ -479,7 +480,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                         var menosPesado = default(decimal);
                         // OrderWeight was formatted with the invariant culture above and is parsed
                         // back here to compute the balance.
-                        var pesoOrden = decimal.Parse(packListContractItemInfo.OrderWeight);
+                        var pesoOrden = decimal.Parse(packListContractItemInfo.OrderWeight, CultureInfo.InvariantCulture);
 
                         foreach (var packList in response.PackLists.Where(p => p.PackListStatus == (int)PackListStatus.Shipped))
                         {
