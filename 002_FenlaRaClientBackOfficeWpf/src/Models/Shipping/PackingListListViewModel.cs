@@ -101,7 +101,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, (a, o) => this.Cancel(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Undo"));
 
             // Refreshing the view runs PackListFilter again against the current PackListNumber.
-            SearchPackListsCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PackListNumberRequired).Text, false, (a, o) => PackListView.View.Refresh(), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "");
+            SearchPackListsCommand = new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.PackListNumberRequired).Text, false, (a, o) => { if (PackListView.View != null) PackListView.View.Refresh(); }, null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "");
         }
 
         #endregion
