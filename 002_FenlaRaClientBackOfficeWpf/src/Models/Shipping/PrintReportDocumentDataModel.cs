@@ -73,7 +73,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     IsEnabled = ComputerSettings.SalesInvoiceIsPrint;
                     ReportId = ComputerSettings.SalesInvoiceReportId;
                     SelectedPrinter = PrinterList.FirstOrDefault(printer => printer == ComputerSettings.SalesInvoicePrinter);
-                    PrintCopies = ComputerSettings.SalesOrderPrintCopies;
+                    PrintCopies = ComputerSettings.SalesInvoicePrintCopies;
                     break;
                 case ShipmentDocument.SalesOrder:
 
