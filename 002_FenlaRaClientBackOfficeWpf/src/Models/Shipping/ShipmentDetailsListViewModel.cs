@@ -29,6 +29,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private DateTime? _timeDelivered;
         private DateTime? _dayDelivered;
         private int _loadCounter;
+        private GetContractItemCollectionResponse _contractItemResponse;
 
         public ShipmentDetailsListViewModel(Guid shipmentHeadId, Guid contractHeadId)
         {
@@ -351,17 +352,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 return;
             }
-            // Only contract items for this shipment's yard are kept. YardId comes from the
-            // shipment load, so if this response arrives before the shipment has been mapped,
-            // YardId may still be Guid.Empty and the filter sees that value.
-            foreach (var contractItemResponse in response.InformationCollection.Where(i => i.YardId == YardId))
-            {
-                var item = contractItemResponse.ConvertToType<ContractItemInformation, ContractItemModel>();
-                ContractItemCollection.Add(item);
-            }
-            // Actions are rebuilt now because the Add New action depends on how many contract
-            // items were loaded.
-            LoadActions();
+            // The response is kept until the shipment has been mapped, because YardId comes from
+            // the shipment load.
+            _contractItemResponse = response;
             // Counts one of the two loads that LoadComplete waits for.
             _loadCounter++;
             LoadComplete();
@@ -374,6 +367,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // ContractItemCollection (from the contract) must be filled before each item can be
             // matched to its contract item.
             if (_loadCounter != 2) return; // Load both the Shipment and ContractItemCollection before setting the Conversion Weight
+            // Only contract items for this shipment's yard are kept.
+            foreach (var contractItemResponse in _contractItemResponse.InformationCollection.Where(i => i.YardId == YardId))
+            {
+                var item = contractItemResponse.ConvertToType<ContractItemInformation, ContractItemModel>();
+                ContractItemCollection.Add(item);
+            }
+            // Actions are rebuilt now because the Add New action depends on how many contract
+            // items were loaded.
+            LoadActions();
             foreach (var item in ShipmentItems)
             {
                 // First() throws if a shipment item's ContractItemId has no match in
@@ -476,13 +478,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
         private void RemoveShipmentItemRequest(ShipmentItemDataModel shipmentItem)
         {
-            // Only an explicit No keeps the item. The remaining branch also runs for Cancel, which
-            // marks the item Inactive.
+            // Only an explicit Yes marks the item Inactive. No and Cancel keep the item.
             MessageBoxHelper.ShowQuestion("Are you sure you want to remove this shipment item?", "Confirmation", MessageBoxButtons.YesNoCancel, 
                 result =>
                 {
                     var model = result.Model as MessageBoxViewModel;
-                    if (model == null || model.Result == MessageBoxResults.No) return;
+                    if (model == null || model.Result != MessageBoxResults.Yes) return;
                     // Removal only marks the item Inactive. It stays in ShipmentItems and is still
                     // sent when saving.
                     shipmentItem.ShipmentItemStatus = ShipmentItemStatus.Inactive;
