@@ -161,9 +161,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             {
                 _price = value;
                 NotifyChanged("Price");
-                // Price changes affect Profit too, but only "ExtendedAmountDisplay" is raised
-                // here.
+                // Price changes affect Profit too, so both "ExtendedAmountDisplay" and "Profit"
+                // are raised here.
                 NotifyChanged("ExtendedAmountDisplay");
+                NotifyChanged("Profit");
             }
         }
         public string PriceUnitOfMeasure { get; set; }
