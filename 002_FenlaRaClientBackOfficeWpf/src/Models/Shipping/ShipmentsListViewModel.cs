@@ -478,6 +478,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 PaginatedId = _paginatedId
             };
             var res = await GetShipmentExtendedList(request);
+            if (request.PaginatedId != _paginatedId)
+                return;
             // The id check drops a page answered for an earlier list: ShowAllMethod and
             // TriggerSearchMethod issue a new _paginatedId each time, so a late reply from a
             // superseded request is ignored.
@@ -596,8 +598,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 PaginatedId = _paginatedId
             };
             var res = await SearchShipment(request);
-            // Unlike LoadExtendedList, search replies are not checked against _paginatedId, so a
-            // late reply from an earlier search can still be applied.
+            // Like LoadExtendedList, a late reply from an earlier search is dropped by comparing
+            // the request id with the current _paginatedId.
+            if (request.PaginatedId != _paginatedId)
+                return;
             if (res.Success)
             {
                 if (!string.IsNullOrEmpty(res.FailureInformation))
