@@ -61,7 +61,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                     // Only the first item is synced to the head weights; other items are left as
                     // they are. Net is recomputed, e.g. gross 1200 and tare 200 give 200 less,
                     // 1000.
-                    if (transfer.GrossWeight.Equals(item.GrossWeight) == false)
+                    if (transfer.GrossWeight.Equals(item.GrossWeight) == false || transfer.TareWeight.Equals(item.TareWeight) == false)
                     {
                         item.GrossWeight = transfer.GrossWeight;
                         item.TareWeight = transfer.TareWeight;
