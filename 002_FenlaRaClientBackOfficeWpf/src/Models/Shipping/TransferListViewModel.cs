@@ -93,10 +93,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                                        "CODE.Framework-Icon-Add"));
 
             // Placing on hold is offered only for a Submitted transfer. It calls EditTransfer
-            // without the on-hold flag, so it follows the same path as Edit.
+            // with the on-hold flag set.
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CommandTransferPlaceOnHold).Text,
                                        false,
-                                       (a, o) => EditTransfer(shippingMenu),
+                                       (a, o) => EditTransfer(shippingMenu, true),
                                        (a, o) => SelectedTransfer != null && SelectedTransfer.Status == TransferSentStatus.Submitted,
                                        string.Empty,
                                        string.Empty,
@@ -162,7 +162,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             SearchTransfersCommand = new ViewAction(
                 TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CommandSearchTransfer).Text,
                 false,
-                (a, o) => TransferView.View.Refresh(),
+                (a, o) => { if (TransferView.View != null) TransferView.View.Refresh(); },
                 null);
             // Loading yards leads to ShowAll, which loads the transfers, so the list fills once
             // the yards arrive.
@@ -378,7 +378,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             set
             {
                 _selectedTransferStatus = value;
-                TransferView.View.Refresh();
+                if (TransferView != null && TransferView.View != null)
+                {
+                    TransferView.View.Refresh();
+                }
             }
         }
 
