@@ -1249,9 +1249,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                 delegate(GetTransferPackingListResponse response)
                 {
                     // A failure is reported unless the response asks to suppress the message.
-                    if (!response.Success && !response.SuppressMessage)
+                    if (!response.Success)
                     {
-                        StatusMessageHelper.Show(response.FailureInformation, ApplicationStatus.Error, DispatcherPriority.ApplicationIdle);
+                        if (!response.SuppressMessage)
+                            StatusMessageHelper.Show(response.FailureInformation, ApplicationStatus.Error, DispatcherPriority.ApplicationIdle);
                         return;
                     }
 
@@ -1335,9 +1336,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
         private void UpdateFreightFactoredCost()
         {
-            // Nothing changes unless factoring is on and there is a non-zero freight charge; a
-            // null charge counts as none.
-            if (!Transfer.FactorFreightChargeInCost || Transfer.FreightCharge == null || Transfer.FreightCharge == 0)
+            // Nothing changes unless factoring is on, there is a non-zero freight charge and a
+            // non-zero gross weight; a null charge counts as none.
+            if (!Transfer.FactorFreightChargeInCost || Transfer.FreightCharge == null || Transfer.FreightCharge == 0 || Transfer.GrossWeight == 0)
                 return;
 
             foreach (var item in Transfer.Items)
