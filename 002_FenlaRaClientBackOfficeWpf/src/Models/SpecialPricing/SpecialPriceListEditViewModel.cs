@@ -245,8 +245,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
             Description = string.Empty;
             IsPopUpPrice = false;
             // YardId goes through its setter here too, which starts a commodity load for the
-            // default yard.
-            YardId = YardOptions.YardId;
+            // default yard. The single-commodity screen keeps the yard it was opened with.
+            if (!_isSingleCommodity) YardId = YardOptions.YardId;
             // Only the single-commodity screen ties the list to the current yard. Otherwise Yard
             // stays Guid.Empty.
             Yard = _isSingleCommodity ? YardId : Guid.Empty;
@@ -447,13 +447,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
                                     {
                                         // Disabled commodities are left out, so they can't be
                                         // chosen for new rows. A row that already points to one
-                                        // keeps its CommodityId.
+                                        // keeps its CommodityId. Earlier commodities are removed
+                                        // first; the blank entry stays.
+                                        foreach (var old in CommodityList.Where(x => x.Id != Guid.Empty).ToList())
+                                        {
+                                            CommodityList.Remove(old);
+                                        }
                                         foreach (var c in response.CommodityList.Where(c => !c.IsDisabled))
                                         {
                                             // Code joins the code and the description with a tab,
                                             // e.g. "100" and "Copper" become "100\tCopper". Items
-                                            // are appended and the list is never cleared, so each
-                                            // reload adds another set after the earlier ones.
+                                            // are appended after the blank entry.
                                             CommodityList.Add(new CommodityListDataViewModel
                                                 {
                                                     Id = c.Id,
