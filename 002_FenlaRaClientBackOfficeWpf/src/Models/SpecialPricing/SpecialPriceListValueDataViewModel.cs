@@ -92,6 +92,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
 					this.ScaleDisplay = this.ScalePrice.ToString("N4") + "/" + this.UnitOfMeasure;
 				}
 				this.NotifyChanged("ScalePrice");
+				this.NotifyChanged("CalculatedPriceDisplay");
 			}
 		}
 
@@ -116,9 +117,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
 		public string Operator
 		{
 			get { return this._operator; }
-			// Only CalculatedPrice is notified, since the operator is shown through the derived
-			// price.
-			set { this._operator = value; this.NotifyChanged("CalculatedPrice"); }
+			// Only CalculatedPrice and its display are notified, since the operator is shown
+			// through the derived price.
+			set { this._operator = value; this.NotifyChanged("CalculatedPrice"); this.NotifyChanged("CalculatedPriceDisplay"); }
 		}
 
 		public decimal Amount
@@ -129,6 +130,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
 				this._amount = value;
 				this.NotifyChanged("CalculatedPrice");
 				this.NotifyChanged("AmountDisplay");
+				this.NotifyChanged("CalculatedPriceDisplay");
 			}
 		}
 
