@@ -27,6 +27,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
 		/// </summary>
 		private short _page = 1;
 		private readonly object _padLock = new object();
+		private int _searchVersion;
 
 		public SpecialPriceListViewModel()
 			: base(AutoCompleteType.PriceList, false)
@@ -122,6 +123,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
 		{
 			if (isPageReset)
 			{
+				this._searchVersion++;
 				this._page = 1;
 			}
 
@@ -135,6 +137,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
 		private void Search()
 		{
 			var list = this.SearchString.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+			var version = this._searchVersion;
 			AsyncWorker.Execute(
 				() =>
 				{
@@ -151,7 +154,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SpecialPricing
 							Take = TAKE
 						};
 						var response = GetPriceListCollection(request);
-						Action action = () => this.SetPriceListCollection(response.Collection);
+						Action action = () =>
+						{
+							if (version == this._searchVersion)
+							{
+								this.SetPriceListCollection(response.Collection);
+							}
+						};
 						if (response.Success)
 						{
 							// The collection is changed on the UI thread, synchronously, so the
