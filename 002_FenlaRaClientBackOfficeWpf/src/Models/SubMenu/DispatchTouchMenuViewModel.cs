@@ -425,7 +425,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
 
     private void AddContainer()
     {
-      if (SelectedCustomer == null)
+      if (SelectedCustomer == null || SelectedCustomerAddress == null)
         return;
 
       var sinks = new ViewResultEventSinks();
@@ -663,6 +663,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
         SelectCustomerDisplay();
         return;
       }
+
+      if (SelectedLocation == null)
+        return;
 
       var sinks = new ViewResultEventSinks();
       sinks.ViewClosed += EditLocationClosed;
@@ -1533,12 +1536,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
 
     private void UpdateWorkOrderAgreement(Guid? agreementId, long? agrNum)
     {
+      var workOrder = SelectedWorkOrder;
+      if (workOrder == null)
+        return;
+
       AsyncWorker.Execute(
         () =>
         {
           return UpdateWorkOrderAgreement(new UpdateWorkOrderAgreementRequest()
           {
-            WorkOrderId = SelectedWorkOrder.Id,
+            WorkOrderId = workOrder.Id,
             AgreementId = agreementId
           });
         },
@@ -1546,8 +1553,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SubMenu
         {
           if (response.Success)
           {
-            SelectedWorkOrder.AgreementId = agreementId;
-            SelectedWorkOrder.RelatedAgreementNumber = agrNum;
+            workOrder.AgreementId = agreementId;
+            workOrder.RelatedAgreementNumber = agrNum;
             NotifyChanged("SelectedWorkOrder");
           }
           else
