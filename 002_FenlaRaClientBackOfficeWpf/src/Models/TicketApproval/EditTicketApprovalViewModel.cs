@@ -128,13 +128,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
 			MessageBoxHelper.ShowQuestion(Helper.GetTextOptionsText(TextBindingName.SaveBeforeExiting), Helper.GetTextOptionsText(TextBindingName.Exit),
 				MessageBoxButtons.YesNoCancel, r =>
 				{
-					// Yes saves, and the view then closes only if the save succeeds. Any other
-					// answer closes the view without saving.
+					// Yes saves, and the view then closes only if the save succeeds. No closes
+					// the view without saving. Cancel keeps the view open.
 					if (r.ModelMessageBox.Result == MessageBoxResults.Yes)
 					{
 						PreSave();
 					}
-					else
+					else if (r.ModelMessageBox.Result == MessageBoxResults.No)
 					{
 						Controller.CloseViewForModel(this);
 					}
