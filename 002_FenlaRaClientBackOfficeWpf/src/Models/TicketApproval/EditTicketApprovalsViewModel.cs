@@ -128,7 +128,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
             Tickets = new List<BasicTicketHeadInformation>();
             Guid? selected = null;
             if (SelectedTicket != null)
-                selected = _loadedTickets.FirstOrDefault(t => t == SelectedTicket.Id);
+                selected = _loadedTickets.Cast<Guid?>().FirstOrDefault(t => t == SelectedTicket.Id);
             foreach (var tktId in _loadedTickets)
             {
                 var tkt = Helper.GetBasicTicketHead(tktId);
@@ -170,11 +170,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
         private void ApproveTicket()
         {
             // The save runs in the background, and the result is handled in the callback.
+            var approved = SelectedTicket;
             AsyncWorker.Execute(() =>
             {
                 return SaveTicketApprovalByTicketHeadId(new SaveTicketApprovalByTicketHeadIdRequest
                 {
-                    TicketHeadIds = new List<Guid> { SelectedTicket.Id }
+                    TicketHeadIds = new List<Guid> { approved.Id }
                 });
             },
             (SaveTicketApprovalByTicketHeadIdResponse response) =>
@@ -183,6 +184,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
                 {
                     StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.AddOrUpdateMessage), ApplicationStatus.Ready, DispatcherPriority.ApplicationIdle);
                     // Passing true drops the approved ticket before the reload.
+                    SelectedTicket = Tickets.First(t => t.Id == approved.Id);
                     Refresh(true);
                 }
                 else
