@@ -142,9 +142,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
             }
 
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.CancelButton), false, (action, record) => Controller.CloseViewForModel(this), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane"));
-            // Select clears both selections before closing, so the caller sees null for
+            // Select closes the view and keeps both selections, so the caller can read
             // SelectedApprovals and SelectedApproval.
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.SelectButton), false, (action, record) => { SelectedApprovals = null; SelectedApproval = null; Controller.CloseViewForModel(this); }, null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane"));
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.SelectButton), false, (action, record) => Controller.CloseViewForModel(this), null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane"));
         }
 
 
@@ -160,7 +160,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
         {
             ApprovalCollection.Clear();
             // The selection is emptied along with the rows so it never holds items that are no
-            // longer shown; it can be null after Select has run.
+            // longer shown; it can be null because the property setter accepts null.
             if (SelectedApprovals != null) SelectedApprovals.Clear();
             // Duplicate ids from the service collapse to their first occurrence, then lists with
             // the most users come first. For example, ids A, A, B with 2, 5 and 3 users give A (2
