@@ -185,7 +185,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         {
             get { return _itemDeductions; }
 
-            // Only replacing the list raises TotalDeduction and Total is not raised. Adding to or
+            // Only replacing the list raises TotalDeduction and Total. Adding to or
             // editing the existing list raises nothing, so the derived totals are not refreshed
             // until some other notification fires.
             set
@@ -193,6 +193,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                 _itemDeductions = value;
                 NotifyChanged("ItemDeductions");
                 NotifyChanged("TotalDeduction");
+                NotifyChanged("Total");
             }
         }
 
@@ -387,13 +388,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
         {
             get { return _ticketItemTaxList; }
 
-            // Only replacing the list raises TotalTax and Total is not raised. Changing a tax row
+            // Only replacing the list raises TotalTax and Total. Changing a tax row
             // in place does not refresh the totals by itself.
             set
             {
                 _ticketItemTaxList = value;
                 NotifyChanged("TicketItemTaxList");
                 NotifyChanged("TotalTax");
+                NotifyChanged("Total");
             }
         }
 
