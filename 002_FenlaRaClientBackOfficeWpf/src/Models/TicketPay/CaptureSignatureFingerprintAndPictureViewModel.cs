@@ -556,10 +556,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 			if (EnableSignature)
 			{
 				LoggingMediator.Log("InitializeSignature: EnabledSig", LogEventType.Information);
-				// Both calls in this file pass no captureInfo, so enabling the signature always
-				// replaces any capture info set by a constructor. The object is built from the
+				// Both calls in this file pass no captureInfo, so any capture info set by a
+				// constructor is kept, and only when there is none is a new one built. The object is built from the
 				// current TicketNumber and ReceiptNumber.
-				SignatureCaptureInfo = captureInfo ?? new JpeggerCameraCaptureInformation
+				SignatureCaptureInfo = captureInfo ?? SignatureCaptureInfo ?? new JpeggerCameraCaptureInformation
 				{
 					HasFileName = true,
 					SpecifyJpeggerTable = "Images",
@@ -656,7 +656,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 			{
 				FingerPrintVisibility = Visibility.Visible;
 
-				FingerPrintCaptureInfo = captureInfo ?? new JpeggerCameraCaptureInformation
+				FingerPrintCaptureInfo = captureInfo ?? FingerPrintCaptureInfo ?? new JpeggerCameraCaptureInformation
 				{
 					SpecifyJpeggerTable = "Images",
 					ReferenceId = TicketHeadId,
