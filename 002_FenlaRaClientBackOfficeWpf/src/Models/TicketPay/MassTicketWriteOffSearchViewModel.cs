@@ -264,17 +264,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         }
 
         /// <summary>
-        /// Fetches tickets only when none are cached, so a list already loaded is sent as is, even
-        /// if the dates have changed since.
+        /// Fetches tickets again for the current selection and dates, so the list sent matches
+        /// the dates passed along.
         /// </summary>
         private void GetWriteOff()
         {
             if (SelectedCustomers == null || SelectedCustomers.Any() == false) return;
 
-            if (Tickets == null || Tickets.Any() == false)
-            {
-                GetTickets();
-            }
+            GetTickets();
 
             // A second check is needed because GetTickets may fail or return nothing; in that case
             // nothing is opened.
@@ -420,6 +417,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             if (IsLoading) return;
 
             IsLoading = true;
+            _page = 1;
 
             // The checked groups are read before the background call, so toggling a group during
             // the call does not affect it.
@@ -467,11 +465,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             if (_page == 1)
             {
                 Customers.Clear();
+                SelectedCustomers.Clear();
                 foreach (var item in customerVms)
                 {
                     Customers.Add(item);
-                    // The copies are added to SelectedCustomers without first clearing it, so the
-                    // earlier entries stay and each add triggers a ticket fetch.
+                    // The copies replace the earlier entries in SelectedCustomers, and each add
+                    // triggers a ticket fetch.
                     SelectedCustomers.Add(item);
                 }
             }
