@@ -103,12 +103,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
         }
 
         /// <summary>
-        /// A new collection has no CollectionChanged handler attached, so the total is refreshed by
-        /// hand here.
+        /// Reuses the existing collection when there is one, so the CollectionChanged handler stays
+        /// attached; the total is also refreshed by hand here.
         /// </summary>
         private void ClearAllTickets()
         {
-            SelectedApLineItems = new ObservableCollection<ApLineItemPayModel>();
+            if (SelectedApLineItems == null)
+                SelectedApLineItems = new ObservableCollection<ApLineItemPayModel>();
+            else
+                SelectedApLineItems.Clear();
             NotifyChanged("TotalAmountSelectedDisplay2");
         }
 
@@ -262,13 +265,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
 
         /// <summary>
-        /// If the drawer fails to load, the run just stops and the remaining groups stay queued. An
-        /// invalid selection unlocks the screen so the user is not left locked out.
+        /// If the drawer fails to load, the run stops and the screen is unlocked. An invalid
+        /// selection unlocks the screen so the user is not left locked out.
         /// </summary>
         private void HandleLoadCashDrawerResponse(bool success)
         {
             if (!success)
+            {
+                LockScreenHelper.UnlockScreen();
                 return;
+            }
 
             if (IsValidSelection())
                 PaySelected();
