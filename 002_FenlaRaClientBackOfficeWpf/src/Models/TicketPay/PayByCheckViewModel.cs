@@ -283,9 +283,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     {
                         Accounts.Clear();
 
-                        // With no accounts, the view is closed. The loop below then runs over
+                        // With no enabled accounts, the view is closed. The loop below then adds
                         // nothing, and the default selection finds no account.
-                        if (response.CheckingAccounts.Count == 0)
+                        if (response.CheckingAccounts.All(a => a.IsDisabled))
                         {
                             StatusMessageHelper.Show("You must setup a checking account in order to pay by check.");
                             Controller.CloseViewForModel(this);
@@ -293,7 +293,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                         foreach (CheckingAccountListInformation checkingAccount in response.CheckingAccounts)
                         {
                             // Disabled accounts are never offered, so an account list of only
-                            // disabled ones leaves the list empty without closing the view.
+                            // disabled ones leaves the list empty and the view is closed above.
                             if (!checkingAccount.IsDisabled)
                             {
                                 Accounts.Add(new CheckingAccountsListDataViewModel
