@@ -150,6 +150,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 MessageBoxHelper.ShowQuestion("Have your recovered " + totalAmount + "?", "VOID Line", MessageBoxButtons.YesNo,
                         x =>
                         {
+                            if (x.ModelMessageBox.Result != MessageBoxResults.Yes) { return; }
                             VoidPaidLine(apLinesToVoid);
                         });
             }
@@ -163,7 +164,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     // With this card status the cashier is told the card transaction cannot be
                     // voided again, but may still record the void here.
                     if (ezCashInquireResponse.CardStatus == "VD")
-                        MessageBoxHelper.ShowError("Unable to void line.  The EzCash transaction has already been voided.\r\n\r\nWould you like to continue the void?", "VOID LINE", MessageBoxButtons.YesNo,x => VoidPaidLine(apLinesToVoid));
+                        MessageBoxHelper.ShowError("Unable to void line.  The EzCash transaction has already been voided.\r\n\r\nWould you like to continue the void?", "VOID LINE", MessageBoxButtons.YesNo,x => { if (x.ModelMessageBox.Result == MessageBoxResults.Yes) VoidPaidLine(apLinesToVoid); });
 
                     else
                     { 
@@ -215,16 +216,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                             MessageBoxHelper.Show(msg, "VOID LINE", MessageBoxButtons.OKCancel, MessageBoxImages.Information,
                                 x =>
                                 {
-                                    MessageBoxHelper.ShowQuestion(ezCashVoidResponse.FailureString + "\r\n Would you like to void anyway?", "VOID Line", MessageBoxButtons.YesNo, y => VoidPaidLine(apLinesToVoid));
+                                    if (x.ModelMessageBox.Result != MessageBoxResults.OK) { return; }
+                                    MessageBoxHelper.ShowQuestion(ezCashVoidResponse.FailureString + "\r\n Would you like to void anyway?", "VOID Line", MessageBoxButtons.YesNo, y => { if (y.ModelMessageBox.Result == MessageBoxResults.Yes) VoidPaidLine(apLinesToVoid); });
                                 });
                         }
                         else
-                            MessageBoxHelper.ShowQuestion(ezCashVoidResponse.FailureString + "\r\n Would you like to void anyway?", "VOID Line", MessageBoxButtons.YesNo, x => VoidPaidLine(apLinesToVoid));
+                            MessageBoxHelper.ShowQuestion(ezCashVoidResponse.FailureString + "\r\n Would you like to void anyway?", "VOID Line", MessageBoxButtons.YesNo, x => { if (x.ModelMessageBox.Result == MessageBoxResults.Yes) VoidPaidLine(apLinesToVoid); });
                     }
                 }
                 else
                     MessageBoxHelper.ShowError(ezCashInquireResponse.FailureString + "\r\n Unable to void line.\r\nWould you like to void anyway?",
-                            "VOID LINE", MessageBoxButtons.YesNo, x => VoidPaidLine(apLinesToVoid));
+                            "VOID LINE", MessageBoxButtons.YesNo, x => { if (x.ModelMessageBox.Result == MessageBoxResults.Yes) VoidPaidLine(apLinesToVoid); });
             }
             else
             {
