@@ -87,6 +87,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     // It is safe to call the normal pay ticket routine. 
                     PayTicketImplementation();
                 }
+                else if (isCustomerChange)
+                {
+                }
                 else
                 {
                     Controller.CloseViewForModel(this);
