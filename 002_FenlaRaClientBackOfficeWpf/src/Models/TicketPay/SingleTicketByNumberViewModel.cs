@@ -176,6 +176,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 if (LockScreenDetails.UserApplicationInfo(FenlaRaPrincipal.CurrentUserId) == null)
                 { LockScreenDetails.AddUserDetails(new UserStateDataViewModel {UserId = FenlaRaPrincipal.CurrentUserId, DrawerId = Guid.Empty,
                     CashDrawerId = Guid.Empty, DrawerName = string.Empty}); } 
+                OpenTicketPay();
             }
         }
 
