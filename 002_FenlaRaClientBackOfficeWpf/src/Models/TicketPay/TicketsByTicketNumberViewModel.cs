@@ -220,7 +220,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
         /// <summary>
         /// The manual signature and fingerprint actions work on exactly one selected ticket. The
-        /// first entered ticket number is used as that ticket.
+        /// selected line's ticket number is used as that ticket.
         /// </summary>
         private bool UseManualPeripherals()
         {
@@ -249,9 +249,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 return;
             }
-            // Convert.ToInt32 throws if the text is longer than Int32 allows, even though the
-            // value is stored in a long.
-            long ticketNumber = Convert.ToInt32(TicketsEntered.First());
+            // The ticket number is taken from the single selected line.
+            long ticketNumber = SelectedApLineItems.First().TicketNumber;
             var ticketInfo = Helper.GetTicketInformation(Helper.GetTicketIdFromNumber(ticketNumber.ToString(),
                                                                                       YardOptions.YardId));
             var rulesResponse = RulesHelper.EvaluateRules(RuleEventType.SignatureDisclaimer, ticketInfo);
@@ -316,7 +315,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             {
                 return;
             }
-            long ticketNumber = Convert.ToInt32(TicketsEntered.First());
+            long ticketNumber = SelectedApLineItems.First().TicketNumber;
 
             var ticketInfo = Helper.GetTicketInformation(Helper.GetTicketIdFromNumber(ticketNumber.ToString(),
                                                                                       YardOptions.YardId));
@@ -610,7 +609,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 {
                     TicketNumber = Convert.ToInt32(ticketToLookup),
                     Yards = new List<Guid> { YardOptions.YardId },
-                    CurrencyId = SelectedCurrency != null ? SelectedCurrency.Id : YardOptions.Id,
+                    CurrencyId = SelectedCurrency != null ? SelectedCurrency.Id : YardOptions.CurrencyId,
                     CurrentSession = SessionHelper.ProcessSession(CurrentSession, ticketId, this),
                     CheckForCashCard = true
                 };
