@@ -608,12 +608,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                             {
                                 Items.Clear();
                                 _shipmentType2 = value;
-                                NotifyChanged("ShipmentType2");
                             }
+                            // A No answer is notified too, so the picker goes back to the kept type.
+                            NotifyChanged("ShipmentType2");
+                            NotifyChanged("ShipmentType");
+                            NotifyChanged("ShipmentTypeChangeEnabled");
                         }, 15, null, null, DispatcherPriority.ApplicationIdle);
+                    return;
                 }
-                // The new value is stored right away, whatever the user later answers. A Yes
-                // answer then clears the items and stores the value again.
+                // When the warning is shown, the value is stored only on a Yes answer, which also
+                // clears the items.
                 _shipmentType2 = value;
                 NotifyChanged("ShipmentType2");
                 NotifyChanged("ShipmentType");
@@ -1478,10 +1482,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             // the default unit.
             UpdateItemWeight();
 
-            // Freight is factored again after each scale reading. Because it adds to Cost, every
-            // reading stacks another share.
+            // Freight is factored again after each scale reading. A share applied before is
+            // removed first, so readings do not stack shares.
             UpdateFreightFactoredCost();
         }
+
+        /// <summary>The cost each item was left at by the last freight factoring.</summary>
+        private readonly Dictionary<TransferSentItemDataModel, decimal> _freightFactoredCosts = new Dictionary<TransferSentItemDataModel, decimal>();
 
         /// <summary>
         /// Updates the freight factored cost.
@@ -1496,9 +1503,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
 
             foreach (var item in Items)
             {
-                // The cost before freight is kept on the item before it is raised. Each call adds
-                // the freight again on top of the current Cost, so repeated calls stack the
-                // charge.
+                // The cost before freight is kept on the item before it is raised. A cost still
+                // holding an earlier call's share goes back to its pre-freight value first, so
+                // repeated calls do not stack the charge; a cost recalculated since has none.
+                decimal factoredCost;
+                if (_freightFactoredCosts.TryGetValue(item, out factoredCost) && item.Cost == factoredCost)
+                    item.Cost = item.PreFreightChargeCost;
                 item.PreFreightChargeCost = item.Cost;
                 // UnitOfMeasure and each item's UnitOfMeasure must be names of ConversionWeight
                 // values. Enum.Parse throws on any other text, including null or empty.
@@ -1517,6 +1527,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 // With a charge of 100, a head gross of 2000 and an item gross of 500, the item
                 // cost rises by 25.
                 item.Cost +=  FreightCharge.Value * (1 - ((GrossWeight - item.TempGrossWeight) / GrossWeight));
+                _freightFactoredCosts[item] = item.Cost;
             }
         }
 
