@@ -99,8 +99,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             Sequence = 0;
             GrossWeight = 0;
             TareWeight = 0;
-            // Setting NetWeight runs CalculateTotalCost. ScaleUnitOfMeasure is only assigned
-            // further down, so this first run sees it unset.
+            // Setting AverageCost and NetWeight runs CalculateTotalCost. ScaleUnitOfMeasure is only
+            // assigned further down, so these first runs see it unset.
             NetWeight = 0;
             MarginCost = 0;
             InternalPackNumber = string.Empty;
@@ -266,6 +266,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             set
             {
                 _averageCost = value;
+                CalculateTotalCost();
                 NotifyChanged("AverageCostDisplay");
                 NotifyChanged("ScalePriceDisplay");
             }
@@ -501,8 +502,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                     ? CommodityUnitList.FirstOrDefault(unit => unit.Id == UnitOfMeasureId)
                     : CommodityUnitList.FirstOrDefault(unit => unit.Id == SelectedInventory.PriceUomId);
                 Description = _selectedInventory.InventoryName;
-                // AverageCost is set here, but Cost isn't recalculated until NetWeight or
-                // MarginCost next changes.
+                // Setting AverageCost here also recalculates Cost.
                 AverageCost = _selectedInventory.AverageCost;
                 TotalOnHand = _selectedInventory.TotalOnHand;
                 TotalPacked = _selectedInventory.TotalPacked;
@@ -593,7 +593,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
         public decimal ConvertedAverageCost
         {
             get { return _convertedAverageCost; }
-            set { _convertedAverageCost = value; NotifyChanged("ConvertedAverageCost"); NotifyChanged("AverageCostDisplay"); }
+            set { _convertedAverageCost = value; NotifyChanged("ConvertedAverageCost"); NotifyChanged("AverageCostDisplay"); NotifyChanged("ScalePriceDisplay"); NotifyChanged("InventoryCostDisplay"); }
         }
 
 
