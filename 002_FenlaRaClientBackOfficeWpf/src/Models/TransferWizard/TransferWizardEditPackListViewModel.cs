@@ -900,15 +900,21 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
         /// </summary>
         private void LoadPackByTagNumber()
         {
-            // InternalPackNumber must not be null here, or ToLower throws. A pack with a null
-            // internal number also throws.
-            SelectedPack = ExistingPacks.FirstOrDefault(pack => pack.TagNumber.ToString(CultureInfo.InvariantCulture).ToLower() == InternalPackNumber.ToLower() || pack.InternalPackNumber.ToLower() == InternalPackNumber.ToLower());
+            // InternalPackNumber is null until something is typed, and then there is nothing to
+            // search for. A pack with a null internal number can still match by tag number.
+            if (InternalPackNumber == null) return;
+            SelectedPack = ExistingPacks.FirstOrDefault(pack => pack.TagNumber.ToString(CultureInfo.InvariantCulture).ToLower() == InternalPackNumber.ToLower() || pack.InternalPackNumber?.ToLower() == InternalPackNumber.ToLower());
             if (SelectedPack == null)
             {
-                SelectedPack = AvailablePacks.FirstOrDefault(pack => pack.TagNumber.ToString(CultureInfo.InvariantCulture).ToLower() == InternalPackNumber.ToLower() || pack.InternalPackNumber.ToLower() == InternalPackNumber.ToLower());
+                SelectedPack = AvailablePacks.FirstOrDefault(pack => pack.TagNumber.ToString(CultureInfo.InvariantCulture).ToLower() == InternalPackNumber.ToLower() || pack.InternalPackNumber?.ToLower() == InternalPackNumber.ToLower());
                 if (SelectedPack != null)
                 {
+                    // The found pack is added as in tag view, whichever view is showing.
+                    var materialView = _materialViewEnabled;
+                    _materialViewEnabled = false;
                     AddtoPackList();
+                    _materialViewEnabled = materialView;
+                    NotifyChanged("");
                 }
                 else
                 {
@@ -1115,7 +1121,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             else
             {
 
-                if (SelectedPack == null) return;
+                if (SelectedPack == null || !ExistingPacks.Contains(SelectedPack)) return;
                 var packData = PackList.Items.FirstOrDefault(item => item.PackId == SelectedPack.Id);
                 if (packData != null)
                 {
@@ -1286,8 +1292,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
 
         /// <summary>
         /// Fetches available packs again after a new pack is created, then moves the new pack onto
-        /// the list by Id. The new rows are appended to AvailablePacks and to the cache without
-        /// clearing either first.
+        /// the list by Id. The new rows replace the previous available packs in AvailablePacks
+        /// and in the cache.
         /// </summary>
         private void LoadAvailablePacks(Guid? packToAdd = null)
         {
@@ -1301,6 +1307,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 {
                     if (response.Success)
                     {
+                        foreach (var old in AvailablePacks)
+                        {
+                            Info.OpenedPacks.Remove(old);
+                        }
+
+                        AvailablePacks.Clear();
                         foreach (var pk in response.AvailablePacks)
                         {
                             var pack = new PackDataViewModel();
@@ -1360,13 +1372,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 var target = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), Transfer.UnitOfMeasure);
                 var source = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), pk.UnitOfMeasure);
 
-                // The converted value overwrites GrossWeight and TareWeight in place. Existing
-                // packs keep their original UnitOfMeasure, so a later call converts them again
-                // from that unit. For example, 1000 lb treated as lb again stays 1000, but a kg
-                // pack would be converted a second time.
+                // The converted value overwrites GrossWeight and TareWeight in place, and the pack
+                // takes the transfer unit, so a later call leaves the weights as they are.
                 pk.GrossWeight = Math.Round(UnitConverter.ConvertToUnit(pk.GrossWeight, source, target), 4);
                 pk.TareWeight = Math.Round(UnitConverter.ConvertToUnit(pk.TareWeight, source, target), 4);
                 pk.NetWeight = pk.GrossWeight - pk.TareWeight;
+                pk.UnitOfMeasure = Transfer.UnitOfMeasure;
             }
 
             foreach (var pk in AvailablePacks)
@@ -1378,8 +1389,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 pk.TareWeight = Math.Round(UnitConverter.ConvertToUnit(pk.TareWeight, source, target), 4);
                 pk.NetWeight = pk.GrossWeight - pk.TareWeight;
                 // Available packs take the transfer unit after conversion, so converting them
-                // again is a no-op. Only the existing-pack loop above leaves the source unit in
-                // place.
+                // again is a no-op.
                 pk.UnitOfMeasure = Transfer.UnitOfMeasure;
             }
 
