@@ -356,7 +356,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                                     "Id", "CreatedByUserId", "DateCreated", "TransferNumber",
                                     "DateShipped", "DateDelivered", "TransferStatus",
                                     "TicketHeadId", "LockedByUserId", "LockedOn", "LockedWorkstation",
-                                    "InternalTransferNumber"
+                                    "InternalTransferNumber", "IsSaved"
                                 }
                             });
                             // The template's items are copied into a separate list first because
