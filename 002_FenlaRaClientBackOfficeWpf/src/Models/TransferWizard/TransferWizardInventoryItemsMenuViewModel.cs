@@ -408,9 +408,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
 
         void TouchActionButtonClicked(TouchViewAction action)
         {
-            // The menu is disabled on every click; RefreshItemView turns it back on, and a
-            // navigate click leaves it disabled until that happens.
-            MenuEnabled = false;
+            // The menu is disabled only while a new inventory line is being added; RefreshItemView
+            // turns it back on.
             SelectedTouchActionButton = action;
             if (SelectedTouchActionButton.BehaviorType == TouchViewActionBehavior.GoToMenu)
             {
@@ -425,6 +424,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 SelectedTouchActionButton.InventoryId != null &&
                 SelectedTouchActionButton.InventoryId != Guid.Empty &&  !Transfer.SummaryItems.Any(itm => itm.InventoryId == SelectedTouchActionButton.InventoryId))
             {
+                MenuEnabled = false;
                 SelectedInventoryId = SelectedTouchActionButton.InventoryId.Value;
                 LoadInventory();
             }
@@ -504,9 +504,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
         void RefreshItemView()
         {
             TakeWeightVisibility = Transfer.ShipmentType == ContractShipmentType.Inbound ? Visibility.Visible : Visibility.Hidden;
-            // Selection always moves back to the first line, even when another line was selected
-            // or has just been added.
-            SelectedTransferItem = Transfer.Items.FirstOrDefault();
+            // Selection moves to the last line, which is the one just added.
+            SelectedTransferItem = Transfer.Items.LastOrDefault();
+            NotifyChanged("SelectedTransferItem");
 
             if (Transfer.Items.Count > 0)
             {
@@ -523,9 +523,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 DisclaimerVisibility = Visibility.Visible;
             }
 
-            // There is no TotalTransferCount property, so this notification updates nothing;
-            // TotalItemCount and the totals are not refreshed from here.
-            NotifyChanged("TotalTransferCount");
+            // TotalItemCount and the totals are refreshed from here.
+            NotifyChanged("TotalItemCount");
+            RefreshTotalView();
         }
 
         /// <summary>
@@ -534,9 +534,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
         void RefreshTotalView()
         {
             NotifyChanged("TotalNetWeightDisplay");
-            // TotalExtendedDisplay does not exist either; TotalCostDisplay is not raised, so a
-            // view bound to it keeps the old value until some other refresh.
-            NotifyChanged("TotalExtendedDisplay");
+            NotifyChanged("TotalCostDisplay");
         }
 
         /// <summary>
@@ -672,9 +670,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
             // Weights are taken only for inbound transfers, which matches TakeWeightVisibility.
             if (Transfer.ShipmentType != ContractShipmentType.Inbound) return;
 
-            // The scale can still be opened with no selection if the list is empty, and
-            // SelectedTransferItem is then null when the ticket data is built below.
+            // The scale is not opened when the list is empty and nothing can be selected.
             if (SelectedTransferItem == null) SelectedTransferItem = Transfer.Items.FirstOrDefault();
+            if (SelectedTransferItem == null) return;
 
             if (ComputerSettings.ScaleDataList.Count == 0)
             {
@@ -797,10 +795,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
 
             Transfer.ItemGrossWeight = UnitConverter.ConvertToUnit(Transfer.Items.Sum(itm => itm.GrossWeight), itemUOM, convTo, false);
             Transfer.ItemTareWeight = UnitConverter.ConvertToUnit(Transfer.Items.Sum(itm => itm.TareWeight), itemUOM, convTo, false);
-            // ItemTareWeight has already been converted to the transfer unit on the line above, so
-            // it is passed through ConvertToUnit a second time here; any change to this line must
-            // keep both operands in the same unit.
-            Transfer.ItemNetWeight = Transfer.ItemGrossWeight - UnitConverter.ConvertToUnit(Transfer.ItemTareWeight, itemUOM, convTo, false);
+            // ItemTareWeight has already been converted to the transfer unit on the line above; any
+            // change to this line must keep both operands in the same unit.
+            Transfer.ItemNetWeight = Transfer.ItemGrossWeight - Transfer.ItemTareWeight;
         }
         #region Save Transfer
 
