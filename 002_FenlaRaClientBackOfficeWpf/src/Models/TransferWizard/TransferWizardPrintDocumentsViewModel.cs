@@ -538,13 +538,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
                 UniqueIdentifier = identifier
             };
 
-            // A failed save shows its message and returns without throwing, so the worker still
-            // counts this document as a success.
+            // A failed save shows its message and throws, so the worker counts the archive as
+            // failed and a later Refresh tries again.
             var reportResponse = ReportHelper.SaveReportAsPdf(reportRequest);
             if (!reportResponse.Success)
             {
                 StatusMessageHelper.Show(reportResponse.FailureInformation, ApplicationStatus.Error);
-                return;
+                throw new InvalidOperationException(reportResponse.FailureInformation);
             }
 
             SingleFileCapture(new JpeggerInformation
