@@ -52,9 +52,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnitsOfMeasure
             set
             {
                 _isDisabled = value;
-                // Only an active unit is flipped here, so setting IsDisabled on an inactive unit
-                // changes the backing field but leaves IsActive false.
-                if (IsActive)
+                // IsActive is flipped whenever it does not already match the new flag, so the two
+                // stay opposites.
+                if (IsActive == value)
                     IsActive = !value;
                 NotifyChanged("IsDisabled");
             }
