@@ -247,17 +247,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 				{
 					if(!result.IsSystemLocked)
 					{
-						// Captured before registering so a database version change made during
-						// registration resets the "what's new" flag for all computers.
-						var versionBefore = VersionHelper.GetDatabaseVersion();
-
 						RegisterAndUpdate();
-
-						var versionAfter = VersionHelper.GetDatabaseVersion();
-
-						if(versionBefore != versionAfter)
-							//Before check in for update notification, update database and reset local show flag
-							ResetLocalComputerSettingsShowWhatsNew(new ResetLocalComputerSettingsShowWhatsNewRequest { ResetAll = true });
 					}
 					else
 					{
@@ -286,8 +276,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 			var version = new Version();
 
 			var response = GetEarliestServerVersion(new GetEarliestServerVersionRequest());
-			if(response.Success && response.VersionInformation != null)
-				Version.TryParse(response.VersionInformation.Name, out version);
+			Version parsedVersion;
+			if(response.Success && response.VersionInformation != null && Version.TryParse(response.VersionInformation.Name, out parsedVersion))
+				version = parsedVersion;
 
 			return version;
 		}
@@ -350,6 +341,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 			// The handler is added on every call and never removed.
 			RegistryHelper.StatusEventHandler += RegistryHelper_StatusEventHandler;
 
+			// Captured before registering so a database version change made during
+			// registration resets the "what's new" flag for all computers.
+			var versionBefore = VersionHelper.GetDatabaseVersion();
+
 			//Registers and checks for an update
 			var del = new Action(RegistryHelper.Register);
 			del.BeginInvoke(ar =>
@@ -357,6 +352,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 				try
 				{
 					del.EndInvoke(ar);
+
+					var versionAfter = VersionHelper.GetDatabaseVersion();
+
+					if(versionBefore != versionAfter)
+						//Before check in for update notification, update database and reset local show flag
+						ResetLocalComputerSettingsShowWhatsNew(new ResetLocalComputerSettingsShowWhatsNewRequest { ResetAll = true });
 
 					//Instead of running it synchronously, we'll run it on the queue
 					//If the owner (WPF Window) is disposed of, calling back into the
@@ -429,7 +430,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 
 			var earliestServerVersion = GetEarliestServerVersion();
 			// Skips the data update when the earliest server version is unknown (0.0). In that
-			// case nothing closes the view.
+			// case the view is closed without running it.
 			if(earliestServerVersion != new Version())
 			{
 				AsyncWorker.Execute(() =>
@@ -445,6 +446,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Update
 				},
 				response => Controller.CloseViewForModel(this), this);
 			}
+			else
+				Controller.CloseViewForModel(this);
 		}
 
 		/// <summary>
