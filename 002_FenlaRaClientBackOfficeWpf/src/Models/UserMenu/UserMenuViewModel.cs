@@ -445,16 +445,21 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UserMenu
                         // back to SelectedUserMenuItem.
                         SaveUserMenuAccessData();
                         // The new position is read once, before the loop, so the shifting below
-                        // uses one fixed boundary. For example, if the edited item moves to 3, the
-                        // items at 4 and 5 become 5 and 6, while the item at 999 stays at 999.
+                        // uses fixed boundaries. For example, if the edited item moves from 5 to 3,
+                        // the items at 3 and 4 become 4 and 5, while the item at 999 stays at 999.
                         int workingPosition = SelectedUserMenuItem.PositionInList;
-                        // Every entry placed after the edited one moves down by one and is saved
-                        // one at a time. Entries at 999 or above are left in place, so they stay
-                        // at the end of the list in the Default sort.
-                        foreach (var userMenuItem in UserMenuItems.Where(x => x.PositionInList > workingPosition
+                        int step = workingPosition < originalPosition ? 1 : -1;
+                        int low = Math.Min(workingPosition, originalPosition);
+                        int high = Math.Max(workingPosition, originalPosition);
+                        // Every other entry between the old and new positions moves by one toward
+                        // the old position and is saved one at a time. Entries at 999 or above are
+                        // left in place, so they stay at the end of the list in the Default sort.
+                        foreach (var userMenuItem in UserMenuItems.Where(x => x != SelectedUserMenuItem
+                                                                              && x.PositionInList >= low
+                                                                              && x.PositionInList <= high
                                                                               && x.PositionInList < 999))
                         {
-                            userMenuItem.PositionInList++;
+                            userMenuItem.PositionInList += step;
                             SaveUserMenuAccessData(userMenuItem);
                         }
 
