@@ -60,9 +60,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VehicleMakeModel
                 {
                     if (response.Success)
                     {
-                        // Clearing first keeps entries from being duplicated if the load runs
+                        // A fresh list keeps entries from being duplicated if the load runs
                         // again.
-                        VehicleModelList.Clear();
+                        VehicleModelList = new List<VehicleModelInformation>();
                         foreach (var vehicle in response.Vehicle)
                         {
                             var data = new VehicleModelInformation();
@@ -70,7 +70,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VehicleMakeModel
                             VehicleModelList.Add(data);
                         }
 
-                        // The list is refilled in place rather than replaced, so the change must
+                        // The list is replaced rather than refilled in place, so the change must
                         // be announced for the bindings to refresh.
                         NotifyChanged("VehicleModelList");
                         NotifyChanged("SelectedVehicleModel");
