@@ -340,14 +340,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
                 _selectedPriceListItem = value;
 
-                // value must not be null here, since ListName is read before any null check.
-                if (string.IsNullOrEmpty(value.ListName))
+                // A null value, such as a cleared combo box selection, stops here before ListName is read.
+                if (value == null || string.IsNullOrEmpty(value.ListName))
                     return;
 
                 SetTextValue(_selectedPriceListItem.Price.ToString(CultureInfo.InvariantCulture));
 
-                SelectedCommodityUnit.CodeValue = value.Uom;
-                SelectedCommodityUnit.Id = value.UnitOfMeasureId;
+                var unit = CommodityUnitList.FirstOrDefault(cu => cu.Id == value.UnitOfMeasureId);
+                if (unit != null)
+                    SelectedCommodityUnit = unit;
             }
         }
 
@@ -377,7 +378,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     else
                     {
                         decimal res;
-                        if (!decimal.TryParse(_priceDisplay, out res))
+                        if (!decimal.TryParse(_priceDisplay, NumberStyles.Number, CultureInfo.InvariantCulture, out res))
                         {
                             StatusMessageHelper.Show("Value is an invalid number.");
                             return;
@@ -446,7 +447,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     Price = _selectedQuoteCommodity.Price;
                     SetTextValue(_selectedQuoteCommodity.Price.ToString(CultureInfo.InvariantCulture));
 
-                    SelectedCommodityUnit.CodeValue = _selectedQuoteCommodity.UnitOfMeasure;
+                    if (SelectedCommodityUnit != null)
+                        SelectedCommodityUnit.CodeValue = _selectedQuoteCommodity.UnitOfMeasure;
                 }
             }
         }
@@ -665,16 +667,18 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
         /// <summary>
         /// A ceiling of zero means no limit. Any other value is compared after converting the price
-        /// per selected unit into a price per pound. The unit code must parse as a ConversionWeight
-        /// name, or Enum.Parse throws. SelectedCommodityUnit must also be set, which OkExecution
-        /// tries to arrange by falling back to "lb".
+        /// per selected unit into a price per pound. A missing unit, which OkExecution tries to
+        /// avoid by falling back to "lb", or a unit code that is not a ConversionWeight name
+        /// (ignoring case) fails the check.
         /// </summary>
         private bool CheckMaxPrice()
         {
             if (_maxPriceInLb == 0)
                 return true;
 
-            var selectedValue = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), SelectedCommodityUnit.CodeValue);
+            ConversionWeight selectedValue;
+            if (SelectedCommodityUnit == null || !Enum.TryParse(SelectedCommodityUnit.CodeValue, true, out selectedValue))
+                return false;
             var priceInDecimal = UnitConverter.ConvertToUnit(Price, selectedValue, ConversionWeight.LB);
 
             return priceInDecimal <= _maxPriceInLb;
