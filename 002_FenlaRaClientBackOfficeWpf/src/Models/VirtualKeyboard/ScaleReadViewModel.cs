@@ -231,7 +231,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     {
                         Mapper.Map(response.AttachedScale, this);
                         // These settings take effect on the next Open. A port that is already open
-                        // keeps the settings it was opened with.
+                        // is closed first, so the next poll reopens it with these settings.
+                        if (comPort.IsOpen)
+                            comPort.Close();
                         comPort.BaudRate = (int)BaudRate;
                         // DataBits and StopBits both parse DataStop. For example, "8/1" gives 8
                         // data bits and 1 stop bit. A null DataStop, or one without a "/", throws
@@ -429,6 +431,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             // while polling is active.
             if (_cancelRead)
             {
+                _cancelRead = false;
                 AsyncWorker.StopContinuousProcess(_processId);
                 return;
             }
