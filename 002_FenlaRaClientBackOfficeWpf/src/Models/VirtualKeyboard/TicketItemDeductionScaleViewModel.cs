@@ -236,7 +236,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     // The option is matched by its display name. When nothing matches, the first
                     // configured option is used, which then overwrites the deduction's description
                     // through the SelectedOption setter.
-                    var optionmatch = OptionCollection.FirstOrDefault(o => o.Name == _selectedDeduction.DeductDescriptionDisplay);
+                    var optionmatch = OptionCollection.FirstOrDefault(o => _selectedDeduction.DeductDescriptionDisplay != null && o.Name == _selectedDeduction.DeductDescriptionDisplay.Trim());
                     if (optionmatch != null)
                     {
                         SelectedOption = optionmatch;
@@ -350,7 +350,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             NotifyChanged("DeductionCollection");
             NotifyChanged("DisplayDeductionCollection");
             // Selecting the new row resets the keypad amount from its display value.
-            SelectedDeduction = DeductionCollection.First();
+            SelectedDeduction = DeductionCollection.FirstOrDefault(d => d.DeductionVisibility == Visibility.Visible && d.TicketItemDeductionStatus != (int)TicketItemDeductionStatus.Void);
         }
 
         private void ClearAll()
@@ -487,7 +487,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             decimal amount;
             // A failed parse leaves amount at zero, so an empty or unreadable entry is applied as
             // a zero deduction rather than being rejected.
-            decimal.TryParse(Amount, out amount);
+            decimal.TryParse(Amount, NumberStyles.Number, CultureInfo.InvariantCulture, out amount);
 
             switch (SelectedDeduction.DeductionType)
             {
@@ -538,16 +538,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
                         SelectedDeduction.DeductDollarAmount = 0;
                         // Math.Round on a decimal rounds midpoints to the even integer by default,
-                        // so 12.5 is stored as 12 and 13.5 as 14. This can differ from the
+                        // so 12.5 is stored as 12 and 13.5 as 14. This matches the
                         // whole-number display set two lines below.
                         SelectedDeduction.PercentageAmount = (int)Math.Round(amount);
                         SelectedDeduction.DeductWeightDescription = SelectedOption.Name + " (Percent)";
                         SelectedDeduction.DeductDollarAmountDescription = "";
-                        // This converts the raw Amount text, not the parsed value. A string that
-                        // Convert.ToInt32 cannot read throws, and the catch below shows the
-                        // invalid-amount message. The fields assigned before this line keep their
-                        // new values.
-                        SelectedDeduction.DeductValueDisplay = Convert.ToInt32(Amount);
+                        // This converts the parsed value to a whole number for display.
+                        SelectedDeduction.DeductValueDisplay = Convert.ToInt32(amount);
                         SelectedDeduction.DeductDescriptionDisplay = SelectedOption.Name;
                     }
                     catch (Exception)
@@ -649,14 +646,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             if (SelectedDeduction == null) { return; }
 
             // The row is voided and hidden but stays in the collection, so its status is sent with
-            // the update. Selection then moves to the first row that is not voided, or to null.
+            // the update. Selection then moves to the first visible row that is not voided, or to null.
             var selecteddeduction = DeductionCollection.First(ded => ded.Id == SelectedDeduction.Id);
             selecteddeduction.TicketItemDeductionStatus = (int)TicketItemDeductionStatus.Void;
             selecteddeduction.DeductionVisibility = Visibility.Collapsed;
 
             NotifyChanged("DeductionCollection");
             NotifyChanged("DisplayDeductionCollection");
-            SelectedDeduction = DeductionCollection.FirstOrDefault(d => d.TicketItemDeductionStatus != (int)TicketItemDeductionStatus.Void);
+            SelectedDeduction = DeductionCollection.FirstOrDefault(d => d.TicketItemDeductionStatus != (int)TicketItemDeductionStatus.Void && d.DeductionVisibility == Visibility.Visible);
         }
 
         private void Update()
