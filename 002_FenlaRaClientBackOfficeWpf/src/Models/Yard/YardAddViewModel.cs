@@ -2523,9 +2523,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
 					SalesTaxTypesList = new ObservableCollection<SalesTaxTypeInformation>();
 					response.SalesTaxTypes.ForEach(SalesTaxTypesList.Add);
 					NotifyChanged("SalesTaxTypesList");
-					// Counted only on success. A failure shows no message.
+					// Counted only on success.
 					IncrementLoadCount();
 				}
+				else
+				{ MessageBoxHelper.ShowError(response.FailureInformation); }
 			}, this);
 		}
 
