@@ -345,7 +345,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Yard
     {
       foreach (var y in Yards)
       {
-        SelectedYards.Add(y);
+        if (!SelectedYards.Any(s => s.Id == y.Id))
+          SelectedYards.Add(y);
       }
     }
     #endregion Select All Command Methods
