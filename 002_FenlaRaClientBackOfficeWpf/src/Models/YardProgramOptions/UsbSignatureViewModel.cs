@@ -165,6 +165,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.YardProgramOptions
 
                     try
                     {
+                        // Remove any log left by an earlier run so only this run's result is read.
+                        if (File.Exists(logPath))
+                            File.Delete(logPath);
+
                         //Run the Command
                         using (var proc = Process.Start(startInfo))
                         {
