@@ -58,8 +58,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
             getFirstDataSet.ReportData.Collection.AddRange(concurrentBag.SelectMany(x => x.ReportData.Collection));
 
             // This swaps in the unit conversion list from an arbitrary response in the bag,
-            // because a ConcurrentBag has no page order. First() throws if the bag is empty.
-            if (getFirstDataSet.ReportData.ReportUnitConversionList.Any())
+            // because a ConcurrentBag has no page order. The swap is skipped if the bag is empty.
+            if (getFirstDataSet.ReportData.ReportUnitConversionList.Any() && !concurrentBag.IsEmpty)
             {
                 getFirstDataSet.ReportData.ReportUnitConversionList = concurrentBag.First().ReportData.ReportUnitConversionList;
             }
