@@ -40,11 +40,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
 				// ConcurrentBag is used because many threads add to it at once.
 				stateByCountyOrZipReportResponses.Add(this.GetReportInformation(p, take, false));
 			});
-			// This merge reads reportInformation before the null and Success check below, and it
-			// reads every page response without checking it.
-			reportInformation.ReportData.Collection.AddRange(stateByCountyOrZipReportResponses.SelectMany((StateByCountyOrZipExtendedResponse x) => x.ReportData.Collection));
-			if (reportInformation != null && reportInformation.Success)
+			// The merge runs only after the first response and every page response succeeded.
+			if (reportInformation != null && reportInformation.Success && stateByCountyOrZipReportResponses.All((StateByCountyOrZipExtendedResponse x) => x != null && x.Success))
 			{
+				reportInformation.ReportData.Collection.AddRange(stateByCountyOrZipReportResponses.SelectMany((StateByCountyOrZipExtendedResponse x) => x.ReportData.Collection));
 				StateByCountyOrZipExtendedResponse stateByCountyOrZipExtendedResponse = reportInformation;
 				// The request parameters are stored with the merged rows before the CSV step and
 				// the database write.
