@@ -25,8 +25,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers
                     AllowNull = true
                 };
 
-                // A null value throws here, because GetType is called on it.
-                switch (valuePair.Value.GetType().Name)
+                // A null value matches no case below, so its pair is skipped.
+                switch (valuePair.Value?.GetType().Name)
                 {
                     case "Boolean":
                         reportParameter.Type = ReportParameterType.Boolean;
@@ -36,10 +36,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Helpers
                         reportParameter.Type = ReportParameterType.DateTime;
                         visible = true;
                         break;
+                    case "Single":
+                    case "Double":
                     case "Float":
                         reportParameter.Type = ReportParameterType.Float;
                         visible = true;
                         break;
+                    case "Int32":
                     case "Integer":
                         reportParameter.Type = ReportParameterType.Integer;
                         visible = true;
