@@ -106,6 +106,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Utilities
                 throw new InvalidCastException(string.Format("ItemsControlDragDecorator cannot have child of type {0}", Child.GetType()));
             }
 
+            // Drop handlers left from an earlier Loaded so each one is attached only once.
+            Dispose();
+
             if (DecoratedUIElement is TouchActionPanel)
             {
                 var _decoratedUIElement = (TouchActionPanel)DecoratedUIElement;
