@@ -14,12 +14,19 @@ namespace FenlaRa.Client.Helpers
     public static class FenlaRaMapper
     {
         /// <summary>
-        /// The name-match helpers read this instead of receiving a parameter. Every Map call
-        /// replaces it, the recursive calls for nested objects and list items included, and those
-        /// calls pass null. After the first nested map, the remaining members of the outer object
-        /// are matched by their own names only.
+        /// The name-match helpers read this instead of receiving a parameter. Each Map call sets
+        /// it for the current thread while it maps and then restores the previous value, so the
+        /// recursive calls for nested objects and list items, which pass null, leave the outer
+        /// object's overrides in place.
         /// </summary>
-        public static Dictionary<string, string> NameMatchOverrides { get; set; }
+        public static Dictionary<string, string> NameMatchOverrides
+        {
+            get { return nameMatchOverrides; }
+            set { nameMatchOverrides = value; }
+        }
+
+        [ThreadStatic]
+        private static Dictionary<string, string> nameMatchOverrides;
 
         /// <summary>
         /// Maps the specified object.
@@ -28,7 +35,6 @@ namespace FenlaRa.Client.Helpers
         /// <param name="nameMatchOverrides">The field name overrides.</param>
         public static T Map<T>(object from, Dictionary<string, string> nameMatchOverrides = null)
         {
-            NameMatchOverrides = nameMatchOverrides ?? new Dictionary<string, string>();
             // T needs a public parameterless constructor. A null source returns this default
             // instance, never null.
             var to = Activator.CreateInstance(typeof(T));
@@ -41,8 +47,11 @@ namespace FenlaRa.Client.Helpers
             // Properties come first, then fields. The field pass includes non-public fields, so
             // compiler backing fields of auto-properties can be copied there again and overwrite
             // what the property pass set.
+            var previousOverrides = NameMatchOverrides;
+            NameMatchOverrides = nameMatchOverrides ?? new Dictionary<string, string>();
             SetProperties(from, to);
             SetFields(from, to);
+            NameMatchOverrides = previousOverrides;
 
             return (T)to;
         }
@@ -188,24 +197,27 @@ namespace FenlaRa.Client.Helpers
         private static bool AssignIfFieldIsListType(MapperObjectInformation info)
         {
             // Needs an override-aware name match and a generic declared type. The new list is
-            // created from the source list's runtime type, not the target member's type.
+            // created from the source list's runtime type when the target member accepts it,
+            // otherwise from the target member's type.
             if (IsFieldNameMatch(info) && info.CurrentFromFieldInfo.FieldType.IsGenericType)
             {
                 var fromObject = info.CurrentFromFieldInfo.GetValue(info.From);
                 var fromList = fromObject as IList;
                 if (fromList != null)
                 {
-                    var toList = Activator.CreateInstance(fromList.GetType()) as IList;
+                    var toListType = info.CurrentToFieldInfo.FieldType.IsInstanceOfType(fromList) ? fromList.GetType() : info.CurrentToFieldInfo.FieldType;
+                    var toList = Activator.CreateInstance(toListType) as IList;
                     if (toList != null)
                     {
                         foreach (var item in fromList)
                         {
                             // The item type is the first type argument of the source member's
-                            // declared type. Classes with a parameterless constructor from outside
+                            // declared type, or of the target member's type when the list is
+                            // created from it. Classes with a parameterless constructor from outside
                             // the core library are mapped into new instances of that same type.
                             // Value types and core-library types are added as they are, and any
                             // other classes are dropped.
-                            var newItemType = info.CurrentFromFieldInfo.FieldType.GetGenericArguments()[0];
+                            var newItemType = (toListType == fromList.GetType() ? info.CurrentFromFieldInfo.FieldType : toListType).GetGenericArguments()[0];
                             if (newItemType.IsClass && newItemType.GetConstructor(Type.EmptyTypes) != null && !TypeHelper.IsSystemType(newItemType) && info.CurrentFromFieldInfo.GetValue(info.From) != null)
                             {
                                 var newItem = RunGenericFromType(newItemType, item);
@@ -248,12 +260,13 @@ namespace FenlaRa.Client.Helpers
                 var fromList = fromObject as IList;
                 if (fromList != null)
                 {
-                    var toList = Activator.CreateInstance(fromList.GetType()) as IList;
+                    var toListType = info.CurrentToPropertyInfo.PropertyType.IsInstanceOfType(fromList) ? fromList.GetType() : info.CurrentToPropertyInfo.PropertyType;
+                    var toList = Activator.CreateInstance(toListType) as IList;
                     if (toList != null)
                     {
                         foreach (var item in fromList)
                         {
-                            var newItemType = info.CurrentFromPropertyInfo.PropertyType.GetGenericArguments()[0];
+                            var newItemType = (toListType == fromList.GetType() ? info.CurrentFromPropertyInfo.PropertyType : toListType).GetGenericArguments()[0];
                             if (newItemType.IsClass && newItemType.GetConstructor(Type.EmptyTypes) != null && !TypeHelper.IsSystemType(newItemType) && !IsPropertyNull(info.CurrentFromPropertyInfo, info.From))
                             {
                                 var newItem = RunGenericFromType(newItemType, item);
@@ -462,7 +475,7 @@ namespace FenlaRa.Client.Helpers
         /// <param name="info">The info.</param>
         private static bool AssignPropertyIfSimpleType(MapperObjectInformation info)
         {
-            var isPropertyNameMatch = info.CurrentFromPropertyInfo.Name.ToLower() == info.CurrentToPropertyInfo.Name.ToLower();
+            var isPropertyNameMatch = IsPropertyNameMatch(info);
             var isPropertyTypeMatch = info.CurrentFromPropertyInfo.PropertyType == info.CurrentToPropertyInfo.PropertyType;
 
             if (isPropertyNameMatch && isPropertyTypeMatch)
