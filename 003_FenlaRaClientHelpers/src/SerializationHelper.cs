@@ -32,7 +32,10 @@ namespace FenlaRa.Client.Helpers
                 // ReadFullStream seeks back to the start, so the stream that was just written is
                 // read from its first byte.
                 var wordResFile = StreamHelper.ReadFullStream(memorystream);
-                return Encoding.Default.GetString(wordResFile);
+                using (var reader = new StreamReader(new MemoryStream(wordResFile), Encoding.UTF8, true))
+                {
+                    return reader.ReadToEnd();
+                }
             }
         }
 
