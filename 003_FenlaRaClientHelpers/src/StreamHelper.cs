@@ -116,6 +116,7 @@ namespace FenlaRa.Client.Helpers
 
                             // The terminator itself is removed from the result.
                             receivedBytes.RemoveRange(index, terminatorSequence.Length);
+                            break;
                         }
                         else
                         {
