@@ -75,8 +75,9 @@ namespace FenlaRa.Devices
         public override void StartLiveFeed()
         {
             Captured = false;
-            // A handler is added on each call, and StopLiveFeed removes one. If this runs twice
-            // without a stop in between, each frame is fetched twice.
+            // Any handler already attached is removed first, so at most one is attached and
+            // StopLiveFeed removes it.
+            VerifierCB.ImageReady -= new VerifierCallback.ImageReadyEventHandler(VerifierCB_OnImageReady);
             VerifierCB.ImageReady += new VerifierCallback.ImageReadyEventHandler(VerifierCB_OnImageReady);
             try
             {
