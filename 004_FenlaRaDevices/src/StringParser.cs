@@ -99,7 +99,7 @@ namespace FenlaRa.Devices
             return length;
         }
 
-        public static bool LengthExceedsMax => _currentPosition + MaxCharacters < Text.Length;
+        public static bool LengthExceedsMax => MaxCharacters < Text.Length;
 
         private static TextLength GetCharacterMax(string value, int maxCharacters)
         {
