@@ -189,9 +189,14 @@ namespace FenlaRa.Devices
             TopazSignaturePad.SigPlusNet.LCDRefresh((byte)BgMode.BACKGROUND_SET_FILL_CLEAR, 0, 0, DisplayWidth, DisplayHeight);
             TopazSignaturePad.SigPlusNet.SetLCDCaptureMode((int)CaptureMode.LCD_CAPTURE_KEY_MODE_HW);
 
-            // A new timer is created and started on each call, and an earlier timer is not stopped
+            // A new timer is created and started on each call, after any earlier timer is stopped
             // here; button presses are found only by polling every 200 ms, because hardware
             // hotspots raise no events.
+            if (this.PenTimer != null)
+            {
+                this.PenTimer.Tick -= this.PenTimer_Tick;
+                this.PenTimer.Stop();
+            }
             this.PenTimer = new DispatcherTimer();
             this.PenTimer.Tick += this.PenTimer_Tick;
             this.PenTimer.Interval = TimeSpan.FromMilliseconds(200);
@@ -244,9 +249,9 @@ namespace FenlaRa.Devices
         protected override void CreateClearButton(int x, int y, int width, int height)
         {
             base.CreateClearButton(x, y, width, height);
-            // The hotspot takes screen coordinates of the control, so the pad-relative rectangle
-            // is converted first; each value is narrowed to short.
-            Rectangle clearButtonRect = TopazSignaturePad.SigPlusNet.RectangleToScreen(new Rectangle(x, y, width, height));
+            // The hotspot takes pad LCD coordinates, so the pad-relative rectangle is used as
+            // given; each value is narrowed to short.
+            Rectangle clearButtonRect = new Rectangle(x, y, width, height);
             TopazSignaturePad.SigPlusNet.KeyPadAddHotSpot((short)ButtonStates.BUTTON_CLEAR_PRESSED, (short)HotSpotTypes.HOTSPOT_RECTANGLE,
                 (short)clearButtonRect.X, (short)clearButtonRect.Y, (short)clearButtonRect.Width, (short)clearButtonRect.Height);
         }
@@ -254,7 +259,7 @@ namespace FenlaRa.Devices
         protected override void CreateOKButton(int x, int y, int width, int height)
         {
             base.CreateOKButton(x, y, width, height);
-            Rectangle okButtonRect = TopazSignaturePad.SigPlusNet.RectangleToScreen(new Rectangle(x, y, width, height));
+            Rectangle okButtonRect = new Rectangle(x, y, width, height);
             TopazSignaturePad.SigPlusNet.KeyPadAddHotSpot((short)ButtonStates.BUTTON_OK_PRESSED, (short)HotSpotTypes.HOTSPOT_RECTANGLE,
                 (short)okButtonRect.X, (short)okButtonRect.Y, (short)okButtonRect.Width, (short)okButtonRect.Height);
         }
@@ -262,7 +267,7 @@ namespace FenlaRa.Devices
         protected override void CreateNextButton(int x, int y, int width, int height)
         {
             base.CreateNextButton(x, y, width, height);
-            Rectangle nextButtonRect = TopazSignaturePad.SigPlusNet.RectangleToScreen(new Rectangle(x, y, width, height));
+            Rectangle nextButtonRect = new Rectangle(x, y, width, height);
             TopazSignaturePad.SigPlusNet.KeyPadAddHotSpot((short)ButtonStates.BUTTON_NEXT_PRESSED, (short)HotSpotTypes.HOTSPOT_RECTANGLE,
                 (short)nextButtonRect.X, (short)nextButtonRect.Y, (short)nextButtonRect.Width, (short)nextButtonRect.Height);
         }
@@ -338,7 +343,10 @@ namespace FenlaRa.Devices
             {
                 using (MemoryStream ms = new MemoryStream(image))
                 {
-                    img = Image.FromStream(ms);
+                    using (Image src = Image.FromStream(ms))
+                    {
+                        img = new Bitmap(src);
+                    }
                 }
             }
 
