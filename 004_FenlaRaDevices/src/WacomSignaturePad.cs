@@ -265,7 +265,10 @@ namespace FenlaRa.Devices
             {
                 using (MemoryStream ms = new MemoryStream(image))
                 {
-                    img = Image.FromStream(ms);
+                    using (Image streamImage = Image.FromStream(ms))
+                    {
+                        img = new Bitmap(streamImage);
+                    }
                 }
             }
             this.Graphics.DrawImage(img, new Rectangle(0, 0, DisplayWidth, DisplayHeight));
