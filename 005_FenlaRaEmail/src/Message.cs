@@ -63,7 +63,7 @@ namespace FenlaRa.Email
             // Pattern as to what constitutes an email address, but we also do not 
             // allow a comma as available address in the email
             string pattern = @"\A(?:[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?)\Z";
-            return Regex.IsMatch(email, pattern);
+            return Regex.IsMatch(email, pattern, RegexOptions.IgnoreCase);
         }
 
         /// <summary>
@@ -73,6 +73,7 @@ namespace FenlaRa.Email
         public void SetBody(string body)
         {
             _mailMessage.Body = body;
+            _mailMessage.IsBodyHtml = true;
         }
 
         /// <summary>
