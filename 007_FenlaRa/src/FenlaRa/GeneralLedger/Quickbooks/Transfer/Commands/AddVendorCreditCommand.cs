@@ -17,7 +17,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
     {
         public string CommandName
         {
-            get { return "AddItemCommand"; }
+            get { return "AddVendorCreditCommand"; }
         }
 
         public string CommandDescription
@@ -28,7 +28,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
         public VendorCreditArgs ItemArgs { get; set; }
         public ICommand MakeCommand(ArgsBase args)
         {
-            var command = new AddItemCommand {ItemArgs = args as ItemArgs};
+            var command = new AddVendorCreditCommand {ItemArgs = args as VendorCreditArgs};
             return command;
         }
 
@@ -105,7 +105,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                             }
                             catch(Exception)
                             {
-                                
+                                throw;
                             }
                         }
                     });
@@ -115,7 +115,9 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                 }
             }
             catch(Exception)
-            {}
+            {
+                throw;
+            }
         }
     }
 
