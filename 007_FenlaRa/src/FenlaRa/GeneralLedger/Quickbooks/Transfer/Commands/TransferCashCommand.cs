@@ -132,9 +132,8 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                         {"Name", "Cash"}
                     });
 
-                    // Every payment adds a GLItem named "Cash", and this lookup by name may return
-                    // the first one rather than the one just added.
-                    XElement logItem = log.GetElementByAttribute("Name", "Cash");
+                    // Every payment adds a GLItem named "Cash", so the one just added is the last.
+                    XElement logItem = log.Elements("GLItem").Last(e => (string) e.Attribute("Name") == "Cash");
 
                     var success = false;
                     // A null cash account code is looked up as an empty string.
