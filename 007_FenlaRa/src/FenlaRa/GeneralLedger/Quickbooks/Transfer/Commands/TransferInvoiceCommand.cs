@@ -165,9 +165,9 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                     for (int i = 0; i < qbInvoice.ORInvoiceLineRetList.Count; i++)
                     {
                         var invItem = qbInvoice.ORInvoiceLineRetList.GetAt(i);
-                        // Lines the SDK returns as null are skipped, so the credit memo may have
-                        // fewer lines than the invoice.
-                        if (invItem == null) continue;
+                        // Lines the SDK returns as null, and group lines, are skipped, so the
+                        // credit memo may have fewer lines than the invoice.
+                        if (invItem == null || invItem.InvoiceLineRet == null) continue;
 
                         var itemAdd = creditmemoadd.ORCreditMemoLineAddList.Append().CreditMemoLineAdd;
 
@@ -175,12 +175,12 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                         {
                             Name = invItem.InvoiceLineRet.ItemRef.FullName.GetValue(),
                             Item = invItem.InvoiceLineRet.ItemRef.ListID.GetValue(),
-                            TaxCode = invItem.InvoiceLineRet.SalesTaxCodeRef.ListID.GetValue(),
-                            ClassCodeId = invItem.InvoiceLineRet.ClassRef.ListID.GetValue(),
-                            Quantity = (decimal)invItem.InvoiceLineRet.Quantity.GetValue(),
+                            TaxCode = invItem.InvoiceLineRet.SalesTaxCodeRef != null ? invItem.InvoiceLineRet.SalesTaxCodeRef.ListID.GetValue() : null,
+                            ClassCodeId = invItem.InvoiceLineRet.ClassRef != null ? invItem.InvoiceLineRet.ClassRef.ListID.GetValue() : null,
+                            Quantity = invItem.InvoiceLineRet.Quantity != null ? (decimal)invItem.InvoiceLineRet.Quantity.GetValue() : decimal.Zero,
                             Amount = (decimal)invItem.InvoiceLineRet.Amount.GetValue(),
                             Description = string.Format("{0} - Invoice :: {1}",
-                                invItem.InvoiceLineRet.Desc.GetValue(),
+                                invItem.InvoiceLineRet.Desc != null ? invItem.InvoiceLineRet.Desc.GetValue() : string.Empty,
                                 qbInvoice.RefNumber.GetValue()
                                 )
                         };
@@ -188,11 +188,11 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                         AddVoidInvoiceItemElement(element, item);
 
                         itemAdd.ItemRef.ListID.SetValue(item.Item);
-                        itemAdd.SalesTaxCodeRef.ListID.SetValue(item.TaxCode);
+                        if (!string.IsNullOrEmpty(item.TaxCode)) itemAdd.SalesTaxCodeRef.ListID.SetValue(item.TaxCode);
                         itemAdd.Amount.SetValue((double)item.Amount);
                         itemAdd.Desc.SetValue(item.Description);
-                        itemAdd.Quantity.SetValue((double)item.Quantity);
-                        itemAdd.ClassRef.ListID.SetValue(item.ClassCodeId);
+                        if (item.Quantity != decimal.Zero) itemAdd.Quantity.SetValue((double)item.Quantity);
+                        if (!string.IsNullOrEmpty(item.ClassCodeId)) itemAdd.ClassRef.ListID.SetValue(item.ClassCodeId);
                     }
 
                     // The rename is sent in the same batch after the credit memo. EditSequence
