@@ -38,7 +38,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
 
         public ICommand MakeCommand(ArgsBase args)
         {
-            var command = new TransferCashCommand {Args = args};
+            var command = new TransferPaymentMethodDeductions {Args = args};
             return command;
         }
 
