@@ -103,12 +103,11 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                     string accountPayableListId = ListIdHelper.GetAccountListId(QuickbookArgs.AccountsPayableAccountCode);
                     string vendorListId = ListIdHelper.GetVendorRefListId(tax.Vendor);
 
-                    // A missing list id for either account or for the vendor leaves the method at
-                    // once. Later taxes are not posted, and the overall "Success" attribute is not
-                    // written.
+                    // A missing list id for either account or for the vendor fails only this total,
+                    // which is logged as a failure. Later taxes are still posted.
                     if (string.IsNullOrEmpty(taxAccountId) || string.IsNullOrEmpty(accountPayableListId) || string.IsNullOrEmpty(vendorListId))
                     {
-                        return;
+                        throw new InvalidOperationException("Missing Quickbooks ListId.");
                     }
 
                     // The posted amount is always positive, and the sign only swaps the accounts.
