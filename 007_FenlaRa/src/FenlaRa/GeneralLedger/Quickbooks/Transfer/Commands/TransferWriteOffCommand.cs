@@ -110,12 +110,11 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                     // The class id is looked up again for every item, though the inputs are the
                     // same each time.
                     var classCodeListId = ListIdHelper.GetClassCodeListId(QuickbookArgs.ClassCode, element);
-                    // Every item uses the name "WriteOff", so this lookup may return an earlier
-                    // item's node rather than the one just added.
+                    // Every item uses the name "WriteOff", so the node just added is taken as the
+                    // last GLItem child rather than looked up by name.
                     XmlHelper.AddChildToElement(element, "GLItem", new Dictionary<string, string> { { "Name", "WriteOff" } });
                    
-                    var itemLog = XmlHelper.GetElementByAttribute(element, "Name",
-                                                                  "WriteOff");
+                    var itemLog = element.Elements("GLItem").Last();
                     var isInserted = false;
                     // A null write-off account code is looked up as an empty string; an unresolved
                     // id marks the item failed without calling InsertObject.
@@ -137,7 +136,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                                     Memo = item.ToString(),
                                     ReferenceNumber = QuickbookArgs.ReferenceNumber,
                                     SdkBatch = batch,
-                                    TransactionDate = DateTime.Now,
+                                    TransactionDate = QuickbookArgs.EndDate,
                                     Vendor = item.Vendor
                                 });
                         }
