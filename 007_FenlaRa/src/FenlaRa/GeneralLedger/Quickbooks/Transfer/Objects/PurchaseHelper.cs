@@ -263,11 +263,6 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
 
                 itemLog = quickbookArgs.Log.GetElementByAttribute("Name", objectName);
 
-                // Both flags are computed over all entries, not per group. A zero amount sets
-                // both, and any group can then get an empty bill or credit.
-                var isAnyBill = TransferGroupObject.Items.Any(i => i.Amount >= 0);
-                var isAnyCredit = TransferGroupObject.Items.Any(i => i.Amount <= 0);
-
                 var objectsByVendorSetNumberAndTransactionDateAndClassCodeAndExchangeRate =
                     from o in from i in TransferGroupObject.Items select i as PurchaseObject
                     group o by new
@@ -290,6 +285,10 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
                     // If parsing fails, TryParse sets the date to DateTime.MinValue, overwriting
                     // the DateTime.Now default.
                     DateTime.TryParse(grouped.Key.TransactionDate.ToString(), out date);
+                    // Both flags are computed per group. A zero amount sets both, so such a
+                    // group can still get an empty bill or credit.
+                    var isAnyBill = grouped.Any(i => i.Amount >= 0);
+                    var isAnyCredit = grouped.Any(i => i.Amount <= 0);
                     var billBase = isAnyBill
                                            ? CreateBillBase(new PurchaseInformation
                                                                 {
