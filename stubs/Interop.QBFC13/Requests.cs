@@ -177,6 +177,12 @@ namespace Interop.QBFC13
     public interface IORItemLineMod : IQBBase
     {
         IItemLineMod ItemLineMod { get; }
+        IItemGroupLineMod ItemGroupLineMod { get; }
+    }
+
+    public interface IItemGroupLineMod : IQBBase
+    {
+        IQBIDType TxnLineID { get; }
     }
 
     public interface IItemLineMod : IQBBase

@@ -160,6 +160,12 @@ namespace Interop.QBFC13
     public interface IORItemLineRet : IQBBase
     {
         IItemLineRet ItemLineRet { get; }
+        IItemGroupLineRet ItemGroupLineRet { get; }
+    }
+
+    public interface IItemGroupLineRet : IQBBase
+    {
+        IQBIDType TxnLineID { get; }
     }
 
     public interface IItemLineRet : IQBBase

@@ -73,9 +73,14 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
                 for (var i = 0; i < itemLines.Count; i++)
                 {
                     var itemLine = itemLines.GetAt(i);
-                    // Expense or group lines have no ItemLineRet and are not added to the modify
-                    // at all.
-                    if (itemLine.ItemLineRet == null) continue;
+                    // Group lines have no ItemLineRet and are sent back by their line ID only.
+                    if (itemLine.ItemLineRet == null)
+                    {
+                        if (itemLine.ItemGroupLineRet != null)
+                            billMod.ORItemLineModList.Append().ItemGroupLineMod.TxnLineID.SetValue(
+                                itemLine.ItemGroupLineRet.TxnLineID.GetValue());
+                        continue;
+                    }
                     if ((itemLine.ItemLineRet == null || itemLine.ItemLineRet.Desc == null) ||
                         itemLine.ItemLineRet.Desc.GetValue() != description)
                     {
@@ -98,8 +103,9 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
                         // Reversed - <now> :: Amount - 50 :: Quantity - 2".
                         var reversedDescription = string.Format("{0} :: Reversed - {1} :: Amount - {2} :: Quantity - {3}",
                             description,
-                            DateTime.Now, itemLine.ItemLineRet.Amount.GetValue(),
-                            itemLine.ItemLineRet.Quantity.GetValue());
+                            DateTime.Now,
+                            itemLine.ItemLineRet.Amount != null ? (object)itemLine.ItemLineRet.Amount.GetValue() : null,
+                            itemLine.ItemLineRet.Quantity != null ? (object)itemLine.ItemLineRet.Quantity.GetValue() : null);
 
                         var newItemLine = billMod.ORItemLineModList.Append().ItemLineMod;
                         newItemLine.TxnLineID.SetValue(itemLine.ItemLineRet.TxnLineID.GetValue());
