@@ -252,7 +252,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                     else
                     {
                         //if sell transaction then must have all cert types needed
-                        if (certificatesRequired.All(certsOwned.Contains))
+                        if (certificatesNeeded.All(certsOwned.Contains))
                         {
                             ruleRequest.RuleStatus = RuleEvaluationStatus.Pass;
                             ruleRequest.RuleMessage = "Copy Required Certificates";
