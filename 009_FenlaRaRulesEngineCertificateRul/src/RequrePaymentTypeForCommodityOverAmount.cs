@@ -303,10 +303,12 @@ namespace FenlaRa.RulesEngine.CertificateRules
             }
             catch (Exception ex)
             {
-                // Exceptions are logged and swallowed. The response may then hold a cleared or
-                // partly rebuilt AP list and no rule entry.
+                // Exceptions are logged and the response is marked as failed. The response may then
+                // hold a cleared or partly rebuilt AP list and no rule entry.
                 LoggingMediator.Log("Exception running Rule: " + Name + ", Id: " + Id, LogEventType.Information);
                 LoggingMediator.Log(ex, LogEventType.Exception);
+                response.Success = false;
+                response.FailureInformation = "Unable to evaluate rule: " + Name;
             }
         }
 
