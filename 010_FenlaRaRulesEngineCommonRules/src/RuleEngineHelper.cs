@@ -22,8 +22,8 @@ namespace FenlaRa.RulesEngine.CommonRules
         /// </summary>
         public static decimal GetTicketHeadCurrencyConversionFactorAtClose(Guid ticketHeadId, Guid currencyId)
         {
-            // Stays 1 when the lookup fails, because the catch below only logs, so a missing
-            // ticket, yard option or log gives a factor of 1 rather than an error.
+            // A missing ticket, yard option or log raises an error, which the catch below logs
+            // and passes on to the caller.
             decimal conversionFactor = 1;
 
             try
@@ -75,9 +75,10 @@ namespace FenlaRa.RulesEngine.CommonRules
             }
             catch (Exception ex)
             {
-                // Errors are swallowed and the default factor of 1 is returned, so callers cannot
-                // tell a real factor of 1 from a failed lookup.
+                // Errors are logged and passed on, so callers can tell a real factor of 1 from a
+                // failed lookup.
                 LoggingMediator.Log(ex, LogEventType.Error);
+                throw;
             }
 
             return conversionFactor;

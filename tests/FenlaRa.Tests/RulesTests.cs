@@ -130,6 +130,9 @@ namespace FenlaRa.Tests
                 commodities.AvailableOptions.Add(new ParameterValueInformation { Value = copperId.ToString() });
                 var request = Request(typeof(RulesEngine.MichiganRules.RequrePaymentTypeForCommodityOverAmount), Line(copperId, 1, copperAmount), Line(Guid.NewGuid(), 1, 100));
                 request.TicketInfo.CustomerId = request.TicketInfo.PayToId = customerId;
+                // The threshold is converted at the factor the ticket's yard closed it at, so the ticket and its yard are saved.
+                var yardId = Guid.NewGuid();
+                Save(new Yard { Id = yardId, Name = "Main" }, new GeneralOption { Id = Guid.NewGuid(), YardId = yardId }, new TicketHead { Id = request.TicketInfo.Id, YardId = yardId });
                 var response = new EvaluateRulesResponse();
 
                 RulesEngine.MichiganRules.RequrePaymentTypeForCommodityOverAmount.EvaluateRule(request, response,
