@@ -34,9 +34,10 @@ namespace FenlaRa.RulesEngine.DefaultCheckRules
                     if (ticketHead == null)
                         throw new Exception("Unable to find Ticket Head for the given Id");
 
-                    // The join has no filter on the ticket's yard, so this takes the general
-                    // options of whichever joined yard comes first.
+                    // The join is limited to the ticket's yard, so this takes the general
+                    // options of that yard.
                     var generalOptions = sde.Yards
+                        .Where(yard => yard.Id == ticketHead.YardId)
                         .Join(sde.GeneralOptions,
                         yard => yard.Id,
                         go => go.YardId,
