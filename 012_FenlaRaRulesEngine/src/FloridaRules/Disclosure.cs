@@ -100,10 +100,10 @@ namespace FenlaRa.RulesEngine.FloridaRules
                     var commodities = config.Parameters.FirstOrDefault(p => p.ParameterName == "Commodities");
                     if (commodities != null)
                     {
-                        // Every listed option counts as a selected commodity, whatever its
-                        // BoolValue; a Value that is not a Guid throws and lands in the catch, so
+                        // Only checked options count as selected commodities; a checked Value that
+                        // is not a Guid throws and lands in the catch, so
                         // no result is added.
-                        commodidityIds.AddRange(commodities.AvailableOptions.Select(item => Guid.Parse(item.Value)));
+                        commodidityIds.AddRange(commodities.AvailableOptions.Where(o => o.BoolValue == true).Select(item => Guid.Parse(item.Value)));
                     }
 
                     // A null ticket gives a count of zero, so with a commodity filter and no
