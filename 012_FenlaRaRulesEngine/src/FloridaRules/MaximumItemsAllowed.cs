@@ -133,8 +133,8 @@ namespace FenlaRa.RulesEngine.FloridaRules
                     var daysParam = parameterList.Parameters.FirstOrDefault(p => p.ParameterName == "Days");
                     if (daysParam != null)
                     {
-                        // A failed parse sets Days to 0, not the default of 1, which still gives a
-                        // window starting yesterday at midnight.
+                        // A failed parse sets Days to 0, not the default of 1, which gives a
+                        // window starting tomorrow at midnight, so no history is counted.
                         int.TryParse(daysParam.TextValue.Trim(), out Days);
                     }
 
@@ -190,10 +190,10 @@ namespace FenlaRa.RulesEngine.FloridaRules
 
                     #region Step 5 - Get Purchases for Commodity in Last x days
 
-                    // The window reaches Days + 1 days before today's midnight, and DateClosed
+                    // The window starts Days - 1 days before today's midnight, and DateClosed
                     // must be strictly later. Example: on the 10th with Days = 3 the start is the
-                    // 6th at 00:00, so tickets closed from just after that moment onward count.
-                    var startDate = DateTime.Now.Date.AddDays(((Days + 1) * -1));
+                    // 8th at 00:00, so tickets closed from just after that moment onward count.
+                    var startDate = DateTime.Now.Date.AddDays(((Days - 1) * -1));
 
                     // The ticket being saved is excluded by TicketHeadId because its lines were
                     // already summed from the request in step 4; counting it again from the
