@@ -132,6 +132,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                 var yardId = request.TicketInfo == null ? apInfo.First().YardId ?? Guid.Empty : request.TicketInfo.YardId;
                 var tickHeadId = request.TicketInfo == null ? apInfo.First().TicketHeadId : request.TicketInfo.Id;
                 var userId = request.TicketInfo == null ? apInfo.First().UserId : request.TicketInfo.UserId;
+                var currencyId = request.TicketInfo == null ? apInfo.First().CurrencyId : request.TicketInfo.CurrencyId;
                 using (var dbContext = new FenlaRaEntities())
                 {
                     // The base cap is what gets compared and split. The currency cap is carried
@@ -159,7 +160,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                                                              joined.cash.PaidDate >= today &&
                                                              joined.ap.PaymentStatus ==
                                                              (int) PaymentStatus.Paid)
-                            .Select(joined => joined.cash).ToList();
+                            .Select(joined => joined.cash).ToList().Distinct().ToList();
                         // Each paid row is converted with its own conversion factor and rounded to
                         // 2 places, away from zero, before summing. For example, AmountPaid
                         // 100.005 with factor 1 gives 100.01. The in-currency total sums
@@ -247,7 +248,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
 
 
                     //Get Pay To information
-                    var payToInfo = dbContext.Customers.Where(customer => customer.Id == request.TicketInfo.PayToId)
+                    var payToInfo = dbContext.Customers.Where(customer => customer.Id == payToId)
                         .Select(
                             customer =>
                             new
@@ -321,7 +322,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                             CashierId = null,
                             RequirePayMethod = (int)PaymentMethod.Check,
                             UserId = userId,
-                            CurrencyId = request.TicketInfo.CurrencyId
+                            CurrencyId = currencyId
                         };
                     // The excess Check line is placed first, followed by the non-cash and
                     // non-in-process lines kept from the request.
@@ -370,7 +371,7 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                                 CashierId = null,
                                 RequirePayMethod = payToInfo.PaymentMethodId,
                                 UserId = userId,
-                                CurrencyId = request.TicketInfo.CurrencyId
+                                CurrencyId = currencyId
                             });
                     }
 
@@ -384,8 +385,10 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
             }
             catch (Exception ex)
             {
-                // Exceptions are logged and swallowed. The response keeps whatever state it
-                // reached, including the cleared line list.
+                // Exceptions are logged and the request is marked failed. The response keeps
+                // whatever state it reached, including the cleared line list.
+                response.Success = false;
+                response.FailureInformation = "Rule " + Name + " failed: " + ex.Message;
                 LoggingMediator.Log("Exception running Rule: " + Name + ", Id: " + Id,
                                     LogEventType.Information);
                 LoggingMediator.Log(ex, LogEventType.Exception);
