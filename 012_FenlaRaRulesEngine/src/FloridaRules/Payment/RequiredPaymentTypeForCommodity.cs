@@ -89,6 +89,9 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                     if (!ids.Contains(request.TicketInfo.YardId)) return;
 		        }
 
+                // Without ticket information there is nothing to evaluate.
+                if (request.TicketInfo == null) return;
+
                 // initialize Payables Line Items
                 var ApLineItems = (request.ApLineItems).ToList();
                 // Response lines are rebuilt from the copy made above. An exit before this point
@@ -450,7 +453,9 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
 		    catch (Exception ex)
 		    {
                 // Any failure is logged and swallowed, so the caller gets no exception and no
-                // payment rule from this run.
+                // payment rule from this run. The response is marked as failed.
+                response.Success = false;
+                response.FailureInformation = "Exception running Rule: " + Name;
                 LoggingMediator.Log("Exception running Rule: " + Name + ", Id: " + Id, LogEventType.Error);
                 LoggingMediator.Log(ex, LogEventType.Information);
 		    }
