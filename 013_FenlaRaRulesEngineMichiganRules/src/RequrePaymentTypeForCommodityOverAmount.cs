@@ -245,7 +245,7 @@ namespace FenlaRa.RulesEngine.MichiganRules
                         // paid today plus 700 on this ticket gives 1100, which crosses a threshold
                         // of 1000 even though neither amount does on its own.
                         decimal totalAmountForDay = totalAmount + itemsTotalForDay;
-                        if (totalAmountForDay > amount)
+                        if (itemsTotalForDay > 0 && totalAmountForDay > amount)
                             amountCheckFailed = true;
 
                         if ((totalAmount > amount) || amountCheckFailed)
@@ -395,6 +395,8 @@ namespace FenlaRa.RulesEngine.MichiganRules
             catch (Exception ex)
             {
                     // Failures are logged, and the rule then adds no PaymentRules entry.
+                    response.Success = false;
+                    response.FailureInformation = "Exception running Rule: " + Name;
                     LoggingMediator.Log("Exception running Rule: " + Name + ", Id: " + Id, LogEventType.Information);
                     LoggingMediator.Log(ex, LogEventType.Exception);
             }
