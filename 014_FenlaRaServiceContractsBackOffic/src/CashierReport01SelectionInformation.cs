@@ -212,6 +212,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         [DataMember(IsRequired = true)]
         public bool TicketPayment { get; set; }
         
+        [DataMember(IsRequired = true)]
         public bool VoidedPayment { get; set; }
         
         [DataMember(IsRequired = true)]
