@@ -83,7 +83,7 @@ namespace FenlaRa.Service.Contracts.BackOffice.Information.Schema
         /// <summary>
         /// The underlying EDM Type of the underlying table
         /// </summary>
-        [DataMember]
+        [IgnoreDataMember]
         public EdmType EdmType { get; set; }
     }
 }
