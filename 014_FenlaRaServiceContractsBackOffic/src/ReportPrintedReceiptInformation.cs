@@ -10,6 +10,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
     /// used to print receipts
     /// </summary>
     [DataContract]
+    [KnownType(typeof(Bitmap))]
     public class ReportPrintedReceiptInformation
     {
         /// <summary>
