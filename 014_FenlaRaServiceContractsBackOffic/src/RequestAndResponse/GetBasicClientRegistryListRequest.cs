@@ -14,6 +14,7 @@ namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse
 			SearchName = string.Empty;
 		}
 
+		[DataMember]
 		public string SearchName { get; set; }
 	}
 }
