@@ -22,6 +22,7 @@ namespace FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Vehicle
             MakeId = Guid.Empty;
         }
 
+        [DataMember]
         public Guid MakeId { get; set; }
 
         /// <summary>
