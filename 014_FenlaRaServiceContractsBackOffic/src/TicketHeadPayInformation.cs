@@ -18,10 +18,13 @@ namespace FenlaRa.Service.Contracts.BackOffice
             Customer = null;
         }
 
+        [DataMember]
         public MiddleTier.TicketHead TicketHead { get; set; }
 
+        [DataMember]
         public MiddleTier.Customer PayToCustomer { get; set; }
 
+        [DataMember]
         public MiddleTier.Customer Customer { get; set; }
     }
 }
