@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -174,7 +175,9 @@ namespace FenlaRa.SqLite
                     {
                         // The property name becomes the nested table name, matching how
                         // SchemaGenerator names it.
+                        var tableName = CustomTableName;
                         RunGeneric(value, FilePath, CustomNamespace, propertyInformation.Name);
+                        CustomTableName = tableName;
                     }
                 }
             }
@@ -250,7 +253,7 @@ namespace FenlaRa.SqLite
                 else
                 {
                     // A null non-quoted value is written as 0.
-                    formattedValue = $"{(value ?? "0")}, ";
+                    formattedValue = string.Format(CultureInfo.InvariantCulture, "{0}, ", value ?? "0");
                 }
             }
 
