@@ -14,12 +14,32 @@ namespace FenlaRa.SqLite
         public static string FilePath { get; set; }
 
         public static string CustomTableName { get; set; }
+
+        [ThreadStatic]
+        private static bool _running;
         
         /// <summary>
         /// Creates the database file and folder unless bypassed; nested types pass true because the
         /// file already exists.
         /// </summary>
         public static void Run(string filePath = "", string customNamespace = "", bool bypassCreateDatabaseFile = false, string customTableName = "")
+        {
+            if (_running)
+            {
+                return;
+            }
+            _running = true;
+            try
+            {
+                RunCore(filePath, customNamespace, bypassCreateDatabaseFile, customTableName);
+            }
+            finally
+            {
+                _running = false;
+            }
+        }
+
+        private static void RunCore(string filePath, string customNamespace, bool bypassCreateDatabaseFile, string customTableName)
         {
             SetFilePath(filePath);
 
