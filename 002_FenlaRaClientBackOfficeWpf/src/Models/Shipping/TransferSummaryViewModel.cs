@@ -1314,7 +1314,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         {
             if (Transfer.FactorFreightChargeInCost)
             {
-                UpdateFreightFactoredCost();
+                // The transfer's own factoring takes off the share an earlier refresh added.
+                Transfer.UpdateFreightFactoredCost();
                 CostVisibility = Visibility.Collapsed;
                 FreightCostVisibility = Visibility.Visible;
                 return;
