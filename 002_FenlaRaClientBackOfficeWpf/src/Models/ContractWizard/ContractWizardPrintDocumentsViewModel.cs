@@ -550,12 +550,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
                 });
 
 
-            // A failed PDF save only shows a status message and returns normally, so the batch
-            // loop still counts it as success.
+            // A failed PDF save shows a status message and throws, so the batch loop counts it as
+            // failed and a later Refresh tries again.
             if (!response.Success)
             {
                 Helpers.StatusMessageHelper.Show(response.FailureInformation);
-                return;
+                throw new InvalidOperationException(response.FailureInformation);
             }
 
             SingleFileCapture(new JpeggerInformation
