@@ -12,15 +12,18 @@ namespace FenlaRa.Tests
         {
             using (var server = SimpleSmtpServer.Start())
             using (var client = new Email.Client("127.0.0.1", server.Configuration.Port))
-            using (var message = new Message("yard@example.com", "buyer@example.com"))
+            // An address with capitals is as valid as one without.
+            using (var message = new Message("yard@example.com", "Buyer@Example.com"))
             {
                 message.SetSubject("Ticket 42");
-                message.SetBody("Your ticket is ready.");
+                message.SetBody("Your ticket is <b>ready</b>.");
                 client.SendMessage(message);
 
                 var received = server.ReceivedEmail.Single();
                 Assert.Equal("Ticket 42", received.Headers["Subject"]);
-                Assert.Contains("buyer@example.com", received.ToAddresses.Select(a => a.Address));
+                Assert.Contains("Buyer@Example.com", received.ToAddresses.Select(a => a.Address));
+                // The body is sent as the HTML it is.
+                Assert.Contains("text/html", received.Data);
             }
         }
     }

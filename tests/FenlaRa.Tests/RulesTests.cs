@@ -84,11 +84,13 @@ namespace FenlaRa.Tests
             }
         }
 
-        // 50 on the ticket plus 60 bought today on an earlier ticket exceeds 100; a voided earlier ticket doesn't count.
+        // 50 on the ticket plus 60 bought today on an earlier ticket exceeds 100; a voided earlier ticket doesn't count,
+        // nor, over one day, one closed yesterday.
         [Theory]
-        [InlineData(TicketHeaderStatus.Closed, RuleEvaluationStatus.Failed)]
-        [InlineData(TicketHeaderStatus.Void, RuleEvaluationStatus.Pass)]
-        public void FloridaRuleLimitsQuantityBoughtOverDays(TicketHeaderStatus earlierTicket, RuleEvaluationStatus expected)
+        [InlineData(TicketHeaderStatus.Closed, 0, RuleEvaluationStatus.Failed)]
+        [InlineData(TicketHeaderStatus.Void, 0, RuleEvaluationStatus.Pass)]
+        [InlineData(TicketHeaderStatus.Closed, 1, RuleEvaluationStatus.Pass)]
+        public void FloridaRuleLimitsQuantityBoughtOverDays(TicketHeaderStatus earlierTicket, int daysAgo, RuleEvaluationStatus expected)
         {
             using (new TestDatabase())
             {
@@ -97,7 +99,7 @@ namespace FenlaRa.Tests
                 var earlierId = Guid.NewGuid();
                 Save(new Customer { Id = customerId },
                      new Commodity { Id = commodityId, PrintDescription = "Copper" },
-                     new TicketHead { Id = earlierId, CustomerId = customerId, TicketStatus = (int)earlierTicket, DateClosed = DateTime.Now },
+                     new TicketHead { Id = earlierId, CustomerId = customerId, TicketStatus = (int)earlierTicket, DateClosed = DateTime.Now.AddDays(-daysAgo) },
                      new TicketItem { Id = Guid.NewGuid(), TicketHeadId = earlierId, CommodityId = commodityId, Quantity = 60 });
                 var commodities = new ParameterInformation { ParameterName = "Commodities" };
                 commodities.AvailableOptions.Add(new ParameterValueInformation { Value = commodityId.ToString() });
@@ -139,6 +141,8 @@ namespace FenlaRa.Tests
                     Configure(paymentType, commodities, new ParameterInformation { ParameterName = "Amount", TextValue = "1000" }));
 
                 Assert.Equal(checkRequired, response.ApLineItems.Any(l => l.PaymentMethod == PaymentMethod.Check));
+                // With nothing paid earlier that day, only the part over the threshold goes to the check.
+                Assert.Equal(Math.Max(copperAmount - 1000, 0), response.ApLineItems.Where(l => l.PaymentMethod == PaymentMethod.Check).Sum(l => l.AmountDue));
                 Assert.Equal(copperAmount + 100, response.ApLineItems.Sum(l => l.AmountDue));
                 Assert.Equal(RuleEvaluationStatus.Success, response.PaymentRules.Single().RuleStatus);
             }

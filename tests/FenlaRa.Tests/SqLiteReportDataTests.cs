@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Globalization;
 using System.IO;
 using FenlaRa.SqLite;
 using FenlaRa.SqLite.Helpers;
@@ -32,11 +33,22 @@ namespace FenlaRa.Tests
         [Fact]
         public void GenerateDatabaseWritesTheTableAndARowPerObject()
         {
-            var path = GenerateDatabase(new List<TicketLine>
+            // A yard whose culture writes decimals with a comma gets the same numbers.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            string path;
+            try
             {
-                new TicketLine { TicketNumber = 1001, Customer = "O'Neil Metals", NetWeight = 1520.5m, PaidDate = new DateTime(2020, 1, 2, 3, 4, 5) },
-                new TicketLine { TicketNumber = 1002, Customer = "Ace Salvage", NetWeight = 80m }
-            });
+                path = GenerateDatabase(new List<TicketLine>
+                {
+                    new TicketLine { TicketNumber = 1001, Customer = "O'Neil Metals", NetWeight = 1520.5m, PaidDate = new DateTime(2020, 1, 2, 3, 4, 5) },
+                    new TicketLine { TicketNumber = 1002, Customer = "Ace Salvage", NetWeight = 80m }
+                });
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
             Assert.True(SqLiteHelper.TableExists(nameof(TicketLine), path));
             Assert.Equal(2, SqLiteHelper.GetRowCount(nameof(TicketLine), path));
