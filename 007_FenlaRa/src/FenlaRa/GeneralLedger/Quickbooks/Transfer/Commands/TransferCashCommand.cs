@@ -145,7 +145,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
 
                         // The gain or loss is recorded only when the cash account id was found. It
                         // uses the item's exchange rate rather than the rate at payment, and it is
-                        // dated now.
+                        // dated at the period end.
                         if (payment.ExchangeGainOrLoss != 0)
                         {
                             PaymentHelper.AddExchangeGainLoss(
@@ -160,7 +160,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                                     Memo = payment.ToString(),
                                     ReferenceNumber = QuickbookArgs.ReferenceNumber,
                                     SdkBatch = sdk,
-                                    TransactionDate = DateTime.Now,
+                                    TransactionDate = QuickbookArgs.EndDate,
                                     Vendor = payment.Vendor
                                 });
                         }

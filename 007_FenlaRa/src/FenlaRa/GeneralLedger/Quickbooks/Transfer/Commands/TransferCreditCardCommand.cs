@@ -137,7 +137,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                   success = PaymentHelper.InsertObject(QuickbookArgs, bill, vendorCredit, classCodeListId, payment, glItemListId, itemLog);
 
                   // This entry takes its rate from the item's ExchangeRate rather than the
-                  // payment's conversion factor, and is dated now instead of at the period end.
+                  // payment's conversion factor, and is dated at the period end.
                   if (payment.ExchangeGainOrLoss != 0)
                   {
                      //Exchange gain/loss here. Can't do this until we have a bill to reference.
@@ -152,7 +152,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                             Memo = payment.ToString(),
                             ReferenceNumber = QuickbookArgs.ReferenceNumber,
                             SdkBatch = batch,
-                            TransactionDate = DateTime.Now,
+                            TransactionDate = QuickbookArgs.EndDate,
                             Vendor = payment.Vendor
                          });
                   }

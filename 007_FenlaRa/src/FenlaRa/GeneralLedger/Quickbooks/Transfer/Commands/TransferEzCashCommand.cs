@@ -136,8 +136,8 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                   success = PaymentHelper.InsertObject(QuickbookArgs, bill, vendorCredit, classCodeListId, payment, accountListId, itemLog);
 
                   // The gain or loss entry uses the item's ExchangeRate, not the payment's
-                  // conversion factor used for the bill or credit. It is dated now rather than at
-                  // the period end.
+                  // conversion factor used for the bill or credit. It is dated at the period end,
+                  // like the bill or credit.
                   if (payment.ExchangeGainOrLoss != 0)
                   {
                      //Exchange gain/loss here. Can't do this until we have a bill to reference.
@@ -151,7 +151,7 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                         Memo = payment.ToString(),
                         ReferenceNumber = QuickbookArgs.ReferenceNumber,
                         SdkBatch = batch,
-                        TransactionDate = DateTime.Now,
+                        TransactionDate = QuickbookArgs.EndDate,
                         Vendor = payment.Vendor,
                      });
                   }
