@@ -126,7 +126,8 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                //Once the bill is built, we need to add the accounts then check for exchange gains/losses.
                var classCodeListId = ListIdHelper.GetClassCodeListId(QuickbookArgs.ClassCode, logElement);
                XmlHelper.AddChildToElement(logElement, "GLItem", new Dictionary<string, string>() { { "Name", "CreditCard" } });
-               var itemLog = XmlHelper.GetElementByAttribute(logElement, "Name", "CreditCard");
+               // Every payment adds a GLItem named "CreditCard", so the one just added is the last.
+               var itemLog = logElement.Elements("GLItem").Last();
                bool success = false;
 
                // A missing account code is looked up as an empty string. An empty ListId back

@@ -125,7 +125,8 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                //Once the bill is built, we need to add the accounts then check for exchange gains/losses.
                var classCodeListId = ListIdHelper.GetClassCodeListId(QuickbookArgs.ClassCode, logElement);
                XmlHelper.AddChildToElement(logElement, "GLItem", new Dictionary<string, string>() { { "Name", "EzCash" } });
-               var itemLog = XmlHelper.GetElementByAttribute(logElement, "Name", "EzCash");
+               // Every payment adds a GLItem named "EzCash", so the one just added is the last.
+               var itemLog = logElement.Elements("GLItem").Last();
                bool success = false;
 
                // A null account code is sent as an empty string. An empty ListId back means the

@@ -105,11 +105,10 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Commands
                     }
 
                     var classCode = Objects.ListIdHelper.GetClassCodeListId(QuickbookArgs.ClassCode, log);
-                    // A "Paymentmethod Deductions" element is added for each item, but the lookup
-                    // by name may keep returning the first one, so per-item details can pile up
-                    // under a single element.
+                    // A "Paymentmethod Deductions" element is added for each item, so the one just
+                    // added is the last and each item's details go under its own element.
                     XmlHelper.AddChildToElement(log, "GLItem", new Dictionary<string, string> { { "Name", "Paymentmethod Deductions" } });
-                    var itemElement = XmlHelper.GetElementByAttribute(log, "Name", "Paymentmethod Deductions");
+                    var itemElement = log.Elements("GLItem").Last();
                     var success = false;
                     // A null deduction code is looked up as an empty name, which comes back empty
                     // and is reported as a missing ListId for this item.
