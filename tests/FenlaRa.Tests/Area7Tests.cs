@@ -234,15 +234,19 @@ namespace FenlaRa.Tests
                     AccountsPayableAccountCode = "2000", CashAccountCode = "1000", ClassCode = "", ReferenceNumber = "R2", EndDate = DateTime.Today,
                     TransferGroupObjects = new List<GeneralLedgerGroupObject>
                     {
-                        new GeneralLedgerGroupObject { Type = GeneralledgerObjectType.Cash, Items = new List<GeneralLedgerObjectBase> { new CashPayment { Vendor = "Joe's Scrap", Amount = rows.Single().CashAmountPaid, ConversionFactorAtPayment = 1 } } }
+                        new GeneralLedgerGroupObject { Type = GeneralledgerObjectType.Cash, Items = new List<GeneralLedgerObjectBase>
+                        {
+                            new CashPayment { Vendor = "Joe's Scrap", Amount = rows.Single().CashAmountPaid, ConversionFactorAtPayment = 1 },
+                            new CashPayment { Vendor = "Joe's Scrap", Amount = 25m, ConversionFactorAtPayment = 1 }
+                        } }
                     }
                 };
                 new CommandParser(GetCommands.AllAvailable()).ParseCommand(args).Execute();
 
-                // The stand-in's company file has no accounts: the cash item is sent and fails there.
-                var cash = args.Log.Root.Elements("GLObject").Single(e => (string)e.Attribute("Name") == "Cash Payments").Element("GLItem");
-                Assert.Equal("False", (string)cash.Attribute("Success"));
-                Assert.Equal("60", (string)cash.Element("Details").Attribute("Amount"));
+                // The stand-in's company file has no accounts: each cash item is sent and fails there, logged under its own item.
+                var cash = args.Log.Root.Elements("GLObject").Single(e => (string)e.Attribute("Name") == "Cash Payments").Elements("GLItem").ToList();
+                Assert.All(cash, item => Assert.Equal("False", (string)item.Attribute("Success")));
+                Assert.Equal(new[] { "60", "25" }, cash.Select(item => (string)item.Element("Details").Attribute("Amount")));
             }
         }
 
