@@ -1335,32 +1335,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             IsValid();
         }
 
-        private void UpdateFreightFactoredCost()
-        {
-            // Nothing changes unless factoring is on, there is a non-zero freight charge and a
-            // non-zero gross weight; a null charge counts as none.
-            if (!Transfer.FactorFreightChargeInCost || Transfer.FreightCharge == null || Transfer.FreightCharge == 0 || Transfer.GrossWeight == 0)
-                return;
-
-            foreach (var item in Transfer.Items)
-            {
-                // Keeps the cost before freight on the item; Cost below then carries the freight
-                // share on top of it.
-                item.PreFreightChargeCost = item.Cost;
-                // Both unit strings must be ConversionWeight member names; Enum.Parse throws for
-                // any other text.
-                var uom = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), Transfer.UnitOfMeasure);
-                var itemUom = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), item.UnitOfMeasure);
-                // The item weight is converted into the transfer's unit so it can be compared with
-                // Transfer.GrossWeight.
-                item.TempGrossWeight = UnitConverter.ConvertToUnit(item.GrossWeight, itemUom, uom);
-                // Adds this item's share of the freight, weighted by its gross against the
-                // transfer gross, since 1 - (G - g)/G reduces to g/G. With freight 120, transfer
-                // gross 40000 and item gross 10000 (converted to the transfer unit), the share is
-                // 0.25, so 30 is added to Cost.
-                item.Cost = item.Cost + (Transfer.FreightCharge.Value * (1 - ((Transfer.GrossWeight - item.TempGrossWeight) / Transfer.GrossWeight)));
-            }
-        }
         #endregion
 
         /// <summary>
