@@ -31,17 +31,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
     /// <summary>
     /// View model for the reprint screen. It searches paid receipts by text, start date and
     /// selected yards, then previews or prints the related reports and starts the void-payment
-    /// flow. Several flows share TicketInfo, Receipt, _formDisclaimer and _barcode, so the order of
+    /// flow. Several flows share TicketInfo, Receipt and _formDisclaimer, so the order of
     /// loading and reporting affects what ends up on each report.
     /// </summary>
     public class ReprintCashierReceiptViewModel : IdentifiableViewModel
     {
         private TicketInformation _ticketInfo = new TicketInformation();
-        /// <summary>
-        /// Set back to "0" for each report and overwritten only when an EzCash reprint lookup
-        /// succeeds, so a receipt that does no lookup sends "0" as its Barcode parameter.
-        /// </summary>
-        private string _barcode = "0";
         private string _formDisclaimer;
         private string _searchText;
         private ObservableCollection<string> _printerList;
@@ -511,22 +506,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     tickets.Append(t + " ");
                 }
             }
-            _barcode = "0";
-            // The barcode lookup runs only for EzCash payments when direct EzCash is off, and only
-            // when the receipt number parses as an int.
-            if (SelectedReceipt.PaymentMethod == PaymentMethod.EZCash && !ComputerSettings.EzCashDirectEnabled)
-            {
-
-                int recieptNumber;
-                if (int.TryParse(SelectedReceipt.ReceiptNumber, out recieptNumber))
-                {
-                    var request = Jpegger.EzCash(recieptNumber, SelectedReceipt.AmountPaid, SelectedReceipt.PaidDate ?? DateTime.Now);
-                    if (request.Success && request.Reprint)
-                    {
-                        _barcode = request.Barcode;
-                    }
-                }
-            }
             var parameters = new List<ReportParameterViewModel>
                                  {
                                      new ReportParameterViewModel {ParameterName = "ReceiptNumber", ParameterType = ReportParameterControlTypes.TextBox, TextValue = SelectedReceipt.ReceiptNumber, IsFilter = true},
@@ -534,7 +513,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                                      new ReportParameterViewModel {ParameterName = "TicketNumbers", TextValue = string.IsNullOrEmpty(tickets.ToString()) ? SelectedReceipt.TicketNumbers[0].ToString() : tickets.ToString().Trim(), ParameterType = ReportParameterControlTypes.MultipleLineTextBox},
                                      new ReportParameterViewModel {ParameterName = "NumberPrintCopies", TextValue = PrintCopies.ToString(), ParameterType = ReportParameterControlTypes.TextBox},
                                      new ReportParameterViewModel {ParameterName = "Yard", GuidValue = SelectedReceipt.YardId == Guid.Empty ? YardOptions.YardId : SelectedReceipt.YardId, IsFilter = true,  ParameterType = ReportParameterControlTypes.TextBox},
-                                     new ReportParameterViewModel {ParameterName = "Barcode", TextValue = _barcode, ParameterType = ReportParameterControlTypes.TextBox},
+                                     new ReportParameterViewModel {ParameterName = "Barcode", TextValue = GetReprintBarcode(), ParameterType = ReportParameterControlTypes.TextBox},
                                  };
             var reportId = ComputerSettings.RemittanceAdviceReportId;
             // reportId was already checked against null above. This check only guards the cast.
@@ -609,10 +588,24 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     });
         }
 
+        /// <summary>
+        /// The selected receipt's EzCash reprint barcode, or "0" when there is none. The lookup
+        /// runs only for EzCash payments when direct EzCash is off, and only when the receipt
+        /// number parses as an int.
+        /// </summary>
+        private string GetReprintBarcode()
+        {
+            int recieptNumber;
+            if (SelectedReceipt.PaymentMethod != PaymentMethod.EZCash || ComputerSettings.EzCashDirectEnabled ||
+                !int.TryParse(SelectedReceipt.ReceiptNumber, out recieptNumber))
+                return "0";
+            var request = Jpegger.EzCash(recieptNumber, SelectedReceipt.AmountPaid, SelectedReceipt.PaidDate ?? DateTime.Now);
+            return request.Success && request.Reprint ? request.Barcode : "0";
+        }
+
         private void PreviewReceipt(bool isInvoice = false)
         {
             if (SelectedReceipt == null) return;
-            _barcode = "0";
             // The invoice and the cashier receipt use different templates but share the cashier
             // receipt printer check below.
             var reportId = isInvoice ? ComputerSettings.InvoiceReportId : ComputerSettings.CashierReceiptReportId;
@@ -634,17 +627,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     tickets.Append(t + " ");
                 }
             }
-            if (SelectedReceipt.PaymentMethod == PaymentMethod.EZCash && !ComputerSettings.EzCashDirectEnabled)
-            {
-
-                int recieptNumber;
-                if (int.TryParse(SelectedReceipt.ReceiptNumber, out recieptNumber))
-                {
-                    var request = Jpegger.EzCash(recieptNumber, SelectedReceipt.AmountPaid, SelectedReceipt.PaidDate ?? DateTime.Now);
-                    if (request.Success && request.Reprint)
-                    { _barcode = request.Barcode; }
-                }
-            }
             // CheckNumber comes from Receipt, which is set only by OpenReceipt and not by the
             // ticket-loading flows.
             var checkNumber = Receipt.CheckNumber;
@@ -657,7 +639,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                                      new ReportParameterViewModel {ParameterName = "IsReprint", BoolValue = true,  ParameterType = ReportParameterControlTypes.Hidden},
                                      new ReportParameterViewModel {ParameterName = "CheckNumber", TextValue = checkNumber.ToString(), ParameterType = ReportParameterControlTypes.TextBox},
                                      new ReportParameterViewModel {ParameterName = "TicketNumbers", TextValue = string.IsNullOrEmpty(tickets.ToString()) ? SelectedReceipt.TicketNumbers[0].ToString() : tickets.ToString().Trim(), ParameterType = ReportParameterControlTypes.MultipleLineTextBox},
-                                     new ReportParameterViewModel {ParameterName = "Barcode", TextValue = _barcode, ParameterType = ReportParameterControlTypes.TextBox},
+                                     new ReportParameterViewModel {ParameterName = "Barcode", TextValue = GetReprintBarcode(), ParameterType = ReportParameterControlTypes.TextBox},
                                  };
             if (reportId != null) Helper.PreviewReportById((Guid)reportId, parameters);
         }
@@ -669,7 +651,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         private void PrintReceipt()
         {
             if (SelectedReceipt == null) return;
-            _barcode = "0";
             var reportId = ComputerSettings.CashierReceiptReportId;
             if (reportId == null)
             {
@@ -684,19 +665,6 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     tickets.Append(t + " ");
                 }
             }
-            if (SelectedReceipt.PaymentMethod == PaymentMethod.EZCash && !ComputerSettings.EzCashDirectEnabled)
-            {
-
-                int recieptNumber;
-                if (int.TryParse(SelectedReceipt.ReceiptNumber, out recieptNumber))
-                {
-                    var request = Jpegger.EzCash(recieptNumber, SelectedReceipt.AmountPaid, SelectedReceipt.PaidDate ?? DateTime.Now);
-                    if (request.Success && request.Reprint)
-                    {
-                        _barcode = request.Barcode;
-                    }
-                }
-            }
             var checkNumber = Receipt.CheckNumber;
             var parameters = new List<ReportParameterViewModel>
                                  {
@@ -709,7 +677,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                                      new ReportParameterViewModel {ParameterName = "Yard", GuidValue = TicketInfo.YardId == Guid.Empty ? YardOptions.YardId : TicketInfo.YardId, IsFilter = true,  ParameterType = ReportParameterControlTypes.TextBox},
                                      new ReportParameterViewModel {ParameterName = "YardMemo", TextValue = YardOptions.YardMemo, ParameterType = ReportParameterControlTypes.TextBox},
                                      new ReportParameterViewModel {ParameterName = "CheckNumber", TextValue = checkNumber.ToString(), ParameterType = ReportParameterControlTypes.TextBox},
-                                     new ReportParameterViewModel {ParameterName = "Barcode", TextValue = _barcode, ParameterType = ReportParameterControlTypes.TextBox},
+                                     new ReportParameterViewModel {ParameterName = "Barcode", TextValue = GetReprintBarcode(), ParameterType = ReportParameterControlTypes.TextBox},
                                  };
 
             // The final true is passed through to PrintReportById.
