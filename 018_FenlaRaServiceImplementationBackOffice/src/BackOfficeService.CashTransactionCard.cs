@@ -85,7 +85,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
         #endregion
 
-        #region Cash Transaction Card helpers (area 6)
+        #region Cash Transaction Card helpers
         /// <summary>The ids a report parameter carries: its own GuidValue and those of its chosen options.</summary>
         private static List<Guid> CashCardIds(List<ReportParameterInformation> parameters, string name)
         {

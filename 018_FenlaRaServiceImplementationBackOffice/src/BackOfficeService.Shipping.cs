@@ -1544,7 +1544,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return rows;
         }
 
-        #region Shipping helpers (area 8)
+        #region Shipping helpers
         /// <summary>
         /// Copies the like-named scalar properties (numbers, text, dates, Guids, enums as their int values) from one
         /// object to another; navigation properties and lists are left alone.

@@ -999,7 +999,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
         #endregion
 
-        #region Ticket region helpers (area 6)
+        #region Ticket region helpers
         /// <summary>Log action of the items that a ticket void voided with it, so that an unvoid brings back just those.</summary>
         private const string TicketVoidedWithTicketAction = "VoidWithTicket";
 
@@ -1638,7 +1638,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
         #endregion
 
-        #region Ticket helpers (area 6)
+        #region Ticket helpers
         /// <summary>Hours after which a ticket lock counts as expired, as CheckTicketLockRequest's default time limit.</summary>
         private const double TicketLockHours = 4.00;
 

@@ -233,7 +233,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         }
         #endregion
 
-        #region TicketApproval helpers (area 6)
+        #region TicketApproval helpers
         private static void ApprovalSetStatus(ApprovalListTicketHeadXLink row, int status, DateTime? dateApproved)
         {
             row.Status = status;

@@ -22,10 +22,10 @@ using Xunit;
 namespace FenlaRa.Tests
 {
     /// <summary>
-    /// Area 7, paying: tickets paid, voided and written off, drawers, checks and the general-ledger transfer, through the
+    /// Paying: tickets paid, voided and written off, drawers, checks and the general-ledger transfer, through the
     /// service as the client calls it.
     /// </summary>
-    public class Area7Tests
+    public class PayingTests
     {
         private static readonly Guid YardId = Guid.NewGuid();
         private static readonly Guid UserId = Guid.NewGuid();

@@ -10,10 +10,10 @@ using Xunit;
 namespace FenlaRa.Tests
 {
     /// <summary>
-    /// Area 8, shipping: contracts, bookings, containers, shipments, pack lists, invoices, transfers, freight rates and
+    /// Shipping: contracts, bookings, containers, shipments, pack lists, invoices, transfers, freight rates and
     /// the shipping record locks, through IBackOfficeService as the client calls it.
     /// </summary>
-    public class Area8Tests
+    public class ShippingTests
     {
         private static readonly Guid YardA = Guid.NewGuid(), YardB = Guid.NewGuid(), Steel = Guid.NewGuid(), Copper = Guid.NewGuid(), Mill = Guid.NewGuid(), Broker = Guid.NewGuid();
 

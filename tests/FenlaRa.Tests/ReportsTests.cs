@@ -17,8 +17,8 @@ using Security = FenlaRa.Service.Contracts.Security;
 
 namespace FenlaRa.Tests
 {
-    /// <summary>Area 10: reports, their definitions, parameters, tags and templates, and government report templates.</summary>
-    public class Area10Tests
+    /// <summary>Reports, their definitions, parameters, tags and templates, and government report templates.</summary>
+    public class ReportsTests
     {
         private static readonly Guid YardId = Guid.NewGuid();
         private static readonly Guid UserId = Guid.NewGuid();

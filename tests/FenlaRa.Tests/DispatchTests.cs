@@ -10,7 +10,7 @@ using static FenlaRa.Tests.BackOffice;
 namespace FenlaRa.Tests
 {
     /// <summary>Dispatch: work orders, trips, trucks and drivers, containers and their places, record locks.</summary>
-    public class Area9Tests
+    public class DispatchTests
     {
         private static readonly Guid YardId = Guid.NewGuid();
         private static readonly Guid CustomerId = Guid.NewGuid();

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace FenlaRa.Tests
 {
-    public class Area2Tests
+    public class ProgramOptionsAndDevicesTests
     {
         private static Guid NewProfile()
         {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace FenlaRa.Tests
 {
-    public class Area5Tests
+    public class CommoditiesPricesAndInventoryTests
     {
         private static readonly Guid YardId = Guid.NewGuid();
         private static readonly Guid OtherYardId = Guid.NewGuid();

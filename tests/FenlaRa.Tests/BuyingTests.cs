@@ -8,8 +8,8 @@ using Xunit;
 
 namespace FenlaRa.Tests
 {
-    /// <summary>Area 6: buying tickets, ticket numbers, ticket record locks, ticket approvals and cash transaction cards.</summary>
-    public class Area6Tests
+    /// <summary>Buying tickets, ticket numbers, ticket record locks, ticket approvals and cash transaction cards.</summary>
+    public class BuyingTests
     {
         private static readonly Guid YardId = Guid.NewGuid();
         private static readonly Guid CustomerId = Guid.NewGuid();

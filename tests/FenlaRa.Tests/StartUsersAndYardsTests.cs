@@ -17,10 +17,10 @@ using YardInformation = FenlaRa.Service.Contracts.BackOffice.Information.Yard.Ya
 namespace FenlaRa.Tests
 {
     /// <summary>
-    /// Area 1: the first start, sessions, the workstation registry, shortcuts, user menus, yards, the yard licence
+    /// The first start, sessions, the workstation registry, shortcuts, user menus, yards, the yard licence
     /// and translations, through IBackOfficeService as the client calls it.
     /// </summary>
-    public class Area1Tests
+    public class StartUsersAndYardsTests
     {
         private static User NewUser(string name) => new User { Id = Guid.NewGuid(), UserName = name, Password = SecurityHelper.EncryptString("pw", SecurityService.PasswordKey) };
 

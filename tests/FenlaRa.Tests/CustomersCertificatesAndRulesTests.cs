@@ -14,7 +14,7 @@ using Xunit;
 
 namespace FenlaRa.Tests
 {
-    public class Area4Tests
+    public class CustomersCertificatesAndRulesTests
     {
         private const string CertificateRules = "FenlaRa.RulesEngine.CertificateRules.dll";
         private static readonly Guid CertificateItemAllowed = Guid.Parse("5aad0a81-709d-4527-90d6-9338d38fc3e3");

@@ -13,9 +13,9 @@ using Xunit;
 namespace FenlaRa.Tests
 {
     /// <summary>
-    /// Area 3: lookups, messages and email, through IBackOfficeService as the client calls it.
+    /// Lookups, messages and email, through IBackOfficeService as the client calls it.
     /// </summary>
-    public class Area3Tests
+    public class LookupsMessagesAndEmailTests
     {
         [Fact]
         public void CurrencySavedWithDenominationsAndConversionsConvertsBothWays()
