@@ -1,76 +1,48 @@
-using System;
+using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Service.Contracts.BackOffice;
+using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 
 namespace FenlaRa.Client.BackOffice.Wpf.Repositories.Items
 {
     /// <summary>
-    /// Base for cache entries. Whether an entry is stale is decided by IsItemExpired, which
-    /// subclasses may replace.
+    /// Menu cache entry whose staleness is decided by the server rather than by the cached item
+    /// alone.
     /// </summary>
-    public abstract class CachedItem<T>
+    public class MenuCacheItem : CachedItem<MenuInformation>
     {
-        /// <summary>
-        /// Gets or sets the cache item lifetime seconds. 
-        /// </summary>
-        public int ItemLifetimeSeconds { get; set; }
-        /// <summary>
-        /// Gets or sets the cache item expiration date. 
-        /// </summary>
-        public DateTime Expiration { get; set; }
-        /// <summary>
-        /// Gets or sets the cache item last queried date. 
-        /// </summary>
-        public DateTime LastQueriedDate { get; set; }
-        /// <summary>
-        /// Gets or sets if the item is automatically renewed on query use. 
-        /// </summary>
-        public bool IsAutoRenew { get; set; }
-        /// <summary>
-        /// Gets or sets the cached item. 
-        /// </summary>
-        public T Item { get; set; }
-
-        public virtual bool IsItemExpired()
-        {
-            return DateTime.Now > Expiration;
-        }
-
-        public virtual void RenewExpiration()
-        {
-            // With ItemLifetimeSeconds at 600, Expiration becomes the current time plus ten
-            // minutes.
-            Expiration = DateTime.Now.AddSeconds(ItemLifetimeSeconds);
-        }
-
-        /// <summary>
-        /// Expiration is not set here. It keeps its default until assigned or until RenewExpiration
-        /// runs.
-        /// </summary>
-        public CachedItem(T item, int itemLifetimeSeconds, bool isAutoRenew = true)
-        {
-            Item = item;
-            ItemLifetimeSeconds = itemLifetimeSeconds;
-            IsAutoRenew = isAutoRenew;
-        }
-    }
-
-    public class CurrencyCacheItem : CachedItem<CurrencyInformation>
-    {
-        public CurrencyCacheItem(
-            CurrencyInformation item,
-            int itemLifetimeSeconds = 600,
-            bool isAutoRenew = true)
+        public MenuCacheItem(MenuInformation item, int itemLifetimeSeconds = 600, bool isAutoRenew = true)
             : base(item, itemLifetimeSeconds, isAutoRenew)
         {
         }
-        
+
         /// <summary>
-        /// Currency entries ignore time and count as expired only when Item is null, so Expiration
-        /// and the lifetime do not affect them.
+        /// Every check is a service call, except that a null Item counts as expired without
+        /// calling.
         /// </summary>
         public override bool IsItemExpired()
         {
-            return Item == null;
+            if (Item == null)
+            {
+                return true;
+            }
+
+            // The server gets the menu id and the time of the last query, so it can tell whether
+            // the menu changed since then.
+            var isMenuExpiredRequest = new IsMenuExpiredRequest(){ MenuId = Item.Id, LastQueriedDate = LastQueriedDate};
+
+            var response = IsMenuExpired(isMenuExpiredRequest);
+
+            return response.IsMenuExpired;
+        }
+
+        private static IsMenuExpiredResponse IsMenuExpired(IsMenuExpiredRequest request)
+        {
+            // A result that is not an IsMenuExpiredResponse falls back to PopulateNullResponse
+            // instead of null.
+            var response = new ServiceHelper()
+                .Call<IBackOfficeService>(service => service.IsMenuExpired(request)) as IsMenuExpiredResponse
+                           ?? ServiceHelper.PopulateNullResponse<IsMenuExpiredResponse>();
+            return response;
         }
     }
 }
