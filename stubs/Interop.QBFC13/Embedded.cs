@@ -1,5 +1,5 @@
 // Stands in for QuickBooks' QBFC13 interop (a host program): the interop's own definitions of the
-// six types 007 holds as embedded copies ([TypeIdentifier]); the message sets here return them.
+// six types FenlaRa.GeneralLedger.Quickbooks holds as embedded copies ([TypeIdentifier]); the message sets here return them.
 namespace Interop.QBFC13
 {
     public interface IBSTRList : IQBBase
