@@ -129,7 +129,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                     // types from repeated certificates.
                     var customerActiveCertificates = context.CustomerCertificates
                         .Where(c => c.CustomerId == request.TicketInfo.PayToId
-                            && (c.Status == 1) && (!c.IsApplication)
+                            && (c.Status == (int)CertificateStatus.Active) && (!c.IsApplication)
                             && ((c.ExpirationDate == null) || (c.ExpirationDate > now)))
                         .Select(c => c.CertificateType).Distinct().ToList();
                     decimal purchaseAmount =

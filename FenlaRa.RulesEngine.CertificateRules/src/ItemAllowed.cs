@@ -157,7 +157,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                     // Owned means status 1, not an application, and either no expiration or
                     // expiring after now.
                     var certsOwned = (from c in context.CustomerCertificates
-                                      where c.CustomerId == customerId && c.Status == 1 && c.IsApplication == false
+                                      where c.CustomerId == customerId && c.Status == (int)CertificateStatus.Active && c.IsApplication == false
                                       && (c.ExpirationDate == null || c.ExpirationDate > now)
                                       select c.CertificateTypeId).Distinct().ToList();
 
@@ -194,10 +194,10 @@ namespace FenlaRa.RulesEngine.CertificateRules
 
                             // pending certificates do not have an expiration date, or the expiration date is greater than today, and have a pending status
                             var pendingCertificates = certsAvailable.Where(c => (c.ExpirationDate == null
-                                || c.ExpirationDate > now) && c.Status == 0);
+                                || c.ExpirationDate > now) && c.Status == (int)CertificateStatus.Pending);
 
                             // Owned certificates are ones that are for sure owned (not expired, not pending)
-                            var ownedCertificates = certsAvailable.Where(c => (c.ExpirationDate == null || c.ExpirationDate > now) && c.Status == 1);
+                            var ownedCertificates = certsAvailable.Where(c => (c.ExpirationDate == null || c.ExpirationDate > now) && c.Status == (int)CertificateStatus.Active);
 
                             var isPending = pendingCertificates.Any();
                             var isOwned = ownedCertificates.Any();

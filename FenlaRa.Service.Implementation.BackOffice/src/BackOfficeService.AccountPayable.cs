@@ -500,7 +500,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static bool ApHasCashCard(FenlaRaEntities context, Guid customerId)
         {
             var now = DateTime.Now;
-            return context.CustomerCertificates.Any(c => c.CustomerId == customerId && !c.IsApplication && c.Status != 2 && (c.ExpirationDate == null || c.ExpirationDate > now));
+            return context.CustomerCertificates.Any(c => c.CustomerId == customerId && !c.IsApplication && c.Status != (int)CertificateStatus.Inactive && (c.ExpirationDate == null || c.ExpirationDate > now));
         }
 
         private static decimal ApConversionFactor(AccountPayableLineItem line)

@@ -227,7 +227,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 return new GetInventoryAdjustmentsResponse
                 {
                     InventoryAdjustments = InventoryRegionAdjustments(context, adjustments),
-                    MovementsExist = context.InventoryAdjustments.Any(a => a.InventoryId == request.InventoryId && a.AdjustmentType == movement && a.DateOfAdjustment >= request.BeginningDate && a.AdjustmentStatus == 0),
+                    MovementsExist = context.InventoryAdjustments.Any(a => a.InventoryId == request.InventoryId && a.AdjustmentType == movement && a.DateOfAdjustment >= request.BeginningDate && a.AdjustmentStatus == (int)AdjustmentStatus.Closed),
                     Success = true
                 };
             });
@@ -415,7 +415,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     touched.AddRange(InventoryRegionVoidFor(context, a => a.TicketItemId == item.Id, request.VoidExisting));
                     if (item.TicketItemStatus == (int)TicketItemStatus.Void) continue;
-                    if (!request.VoidExisting && context.InventoryAdjustments.Any(a => a.TicketItemId == item.Id && a.AdjustmentStatus == 0)) continue;
+                    if (!request.VoidExisting && context.InventoryAdjustments.Any(a => a.TicketItemId == item.Id && a.AdjustmentStatus == (int)AdjustmentStatus.Closed)) continue;
                     var date = item.TicketHead.DateClosed ?? item.DateCreated;
                     var transactionId = Guid.NewGuid();
                     var number = InventoryRegionNextTransactionNumber(context);
@@ -445,7 +445,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var item in context.ShipmentItems.Where(s => ids.Contains(s.Id)).ToList())
                 {
                     touched.AddRange(InventoryRegionVoidFor(context, a => a.ShipmentItemId == item.Id, request.VoidExisting));
-                    if (!request.VoidExisting && context.InventoryAdjustments.Any(a => a.ShipmentItemId == item.Id && a.AdjustmentStatus == 0)) continue;
+                    if (!request.VoidExisting && context.InventoryAdjustments.Any(a => a.ShipmentItemId == item.Id && a.AdjustmentStatus == (int)AdjustmentStatus.Closed)) continue;
                     var inventoryId = item.ContractItem.InventoryId;
                     last = InventoryRegionNew(context, inventoryId, AdjustmentType.Shipment, -item.TotalNetWeight, 0m, item.UnitOfMeasure, item.DateCreated, userId, Guid.NewGuid(), InventoryRegionNextTransactionNumber(context));
                     last.ShipmentItemId = item.Id;
@@ -470,7 +470,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var item in context.TransferSentItems.Where(t => ids.Contains(t.Id)).ToList())
                 {
                     touched.AddRange(InventoryRegionVoidFor(context, a => a.TransferSentItemId == item.Id, request.VoidExisting));
-                    if (!request.VoidExisting && context.InventoryAdjustments.Any(a => a.TransferSentItemId == item.Id && a.AdjustmentStatus == 0)) continue;
+                    if (!request.VoidExisting && context.InventoryAdjustments.Any(a => a.TransferSentItemId == item.Id && a.AdjustmentStatus == (int)AdjustmentStatus.Closed)) continue;
                     var date = item.TransferSentHead.DateShipped ?? item.DateCreated;
                     var adjustment = InventoryRegionNew(context, item.InventoryId, AdjustmentType.Transfer, -item.NetWeight, -item.Cost, item.UnitOfMeasure, date, userId, Guid.NewGuid(), InventoryRegionNextTransactionNumber(context));
                     adjustment.TransferSentItemId = item.Id;
@@ -543,7 +543,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var userId = InventoryRegionUser(request);
                 var items = context.Inventories.Where(i => i.YardId == request.YardId && !i.InventoryProcessingDisabled).ToList();
                 var itemIds = items.Select(i => i.Id).ToList();
-                if (context.InventoryAdjustments.Any(a => itemIds.Contains(a.InventoryId) && a.AdjustmentType == beginning && a.DateOfAdjustment == newMonth && a.AdjustmentStatus == 0))
+                if (context.InventoryAdjustments.Any(a => itemIds.Contains(a.InventoryId) && a.AdjustmentType == beginning && a.DateOfAdjustment == newMonth && a.AdjustmentStatus == (int)AdjustmentStatus.Closed))
                     return new SaveRollInventoryMonthResponse { FailureInformation = "The inventory has already been rolled to " + newMonth.ToString("MM/yyyy") };
                 var locked = InventoryRegionForeignLock(context, itemIds, userId);
                 if (locked != null) return new SaveRollInventoryMonthResponse { FailureInformation = "Inventory item " + locked.InventoryName + " is locked for inventory calculations" };
@@ -738,7 +738,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static List<Guid> InventoryRegionVoidFor(FenlaRaEntities context, System.Linq.Expressions.Expression<Func<InventoryAdjustment, bool>> filter, bool voidExisting)
         {
             if (!voidExisting) return new List<Guid>();
-            var rows = context.InventoryAdjustments.Where(filter).Where(a => a.AdjustmentStatus == 0).ToList();
+            var rows = context.InventoryAdjustments.Where(filter).Where(a => a.AdjustmentStatus == (int)AdjustmentStatus.Closed).ToList();
             foreach (var row in rows)
             {
                 row.AdjustmentStatus = (int)AdjustmentStatus.Void;
@@ -764,7 +764,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static bool InventoryRegionCanDelete(FenlaRaEntities context, Guid inventoryId)
         {
-            return !context.InventoryAdjustments.Any(a => a.InventoryId == inventoryId && a.AdjustmentStatus == 0 && a.AdjustmentType != (int)AdjustmentType.BeginningMonth)
+            return !context.InventoryAdjustments.Any(a => a.InventoryId == inventoryId && a.AdjustmentStatus == (int)AdjustmentStatus.Closed && a.AdjustmentType != (int)AdjustmentType.BeginningMonth)
                    && !context.Packs.Any(p => p.InventoryId == inventoryId);
         }
 

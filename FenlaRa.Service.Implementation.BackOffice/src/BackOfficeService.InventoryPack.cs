@@ -243,7 +243,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (!request.CurrentOnly)
                 {
                     var beginning = (int)AdjustmentType.BeginningMonth;
-                    months.AddRange(context.InventoryAdjustments.Where(a => a.Inventory.YardId == request.YardId && a.AdjustmentType == beginning && a.AdjustmentStatus == 0)
+                    months.AddRange(context.InventoryAdjustments.Where(a => a.Inventory.YardId == request.YardId && a.AdjustmentType == beginning && a.AdjustmentStatus == (int)AdjustmentStatus.Closed)
                         .Select(a => a.DateOfAdjustment).Distinct().ToList().Select(d => new DateTime(d.Year, d.Month, 1)));
                 }
                 return new GetInventoryMonthsByYardResponse
@@ -288,7 +288,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 foreach (var item in context.TransferReceivedItems.Where(t => ids.Contains(t.Id)).ToList())
                 {
                     touched.AddRange(InventoryRegionVoidFor(context, a => a.TransferReceivedItemId == item.Id, request.VoidExisting));
-                    if (!request.VoidExisting && context.InventoryAdjustments.Any(a => a.TransferReceivedItemId == item.Id && a.AdjustmentStatus == 0)) continue;
+                    if (!request.VoidExisting && context.InventoryAdjustments.Any(a => a.TransferReceivedItemId == item.Id && a.AdjustmentStatus == (int)AdjustmentStatus.Closed)) continue;
                     var cost = item.TransferSentItem != null && item.TransferSentItem.Cost != 0 ? Math.Abs(item.TransferSentItem.Cost) : item.Price * item.NetWeight;
                     var adjustment = InventoryRegionNew(context, item.InventoryId, AdjustmentType.Transfer, item.NetWeight, cost, item.UnitOfMeasure, item.TransferReceivedHead.DateDelivered, userId, Guid.NewGuid(), InventoryRegionNextTransactionNumber(context));
                     adjustment.TransferReceivedItemId = item.Id;
@@ -688,7 +688,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static void PackRegionAdjust(FenlaRaEntities context, Pack pack, Guid userId)
         {
             var packType = (int)AdjustmentType.Pack;
-            var existing = context.InventoryAdjustments.Where(a => a.PackId == pack.Id && a.AdjustmentType == packType && a.AdjustmentStatus == 0).ToList();
+            var existing = context.InventoryAdjustments.Where(a => a.PackId == pack.Id && a.AdjustmentType == packType && a.AdjustmentStatus == (int)AdjustmentStatus.Closed).ToList();
             var touched = existing.Select(a => a.InventoryId).ToList();
             var active = pack.PackStatus != (int)PackStatus.Void;
             var current = existing.FirstOrDefault(a => a.InventoryId == pack.InventoryId && a.PackWeight == pack.NetWeight);
@@ -717,7 +717,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static DateTime PackRegionCurrentMonth(FenlaRaEntities context, Guid yardId)
         {
             var beginning = (int)AdjustmentType.BeginningMonth;
-            var rows = context.InventoryAdjustments.Where(a => a.Inventory.YardId == yardId && a.AdjustmentStatus == 0);
+            var rows = context.InventoryAdjustments.Where(a => a.Inventory.YardId == yardId && a.AdjustmentStatus == (int)AdjustmentStatus.Closed);
             var latest = rows.Where(a => a.AdjustmentType == beginning).Select(a => (DateTime?)a.DateOfAdjustment).Max();
             var date = latest ?? rows.Select(a => (DateTime?)a.DateOfAdjustment).Min() ?? DateTime.Today;
             return new DateTime(date.Year, date.Month, 1);

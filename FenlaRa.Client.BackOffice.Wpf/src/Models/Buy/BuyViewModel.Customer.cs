@@ -183,7 +183,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             {
                 // Only items whose TicketItemStatus is 0 must have a tare weight. Items with any
                 // other status are not checked.
-                if (LineItems.Any(i => i.HasTareWeightBeenEntered == false && i.TicketItemStatus == 0))
+                if (LineItems.Any(i => i.HasTareWeightBeenEntered == false && i.TicketItemStatus == (int)TicketItemStatus.Closed))
                 {
                     MessageBoxHelper.ShowWarning("All items must have a tare weight entered.", "Tare Weight Required");
                     return;

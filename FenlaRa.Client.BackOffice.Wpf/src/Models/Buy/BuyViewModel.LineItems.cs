@@ -49,7 +49,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         public void UnVoidTicketItem()
         {
-            if (SelectedLineItem.TicketItemStatus == 0)
+            if (SelectedLineItem.TicketItemStatus == (int)TicketItemStatus.Closed)
                 return;
             SelectedLineItem.TicketItemStatus = 0;
             LineItemInformation lineItemInformation = new LineItemInformation();
@@ -77,14 +77,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
         private void VoidUnvoidSaveTicketSync(SaveTicketItemRequest request)
         {
             var response = SaveTicketItem(request);
-            PostVoidUnvoidActions(response, request.TicketItem.TicketItemStatus == 1);
+            PostVoidUnvoidActions(response, request.TicketItem.TicketItemStatus == (int)TicketItemStatus.Void);
         }
 
         private void VoidUnvoidSaveTicket(SaveTicketItemRequest request)
         {
             AsyncWorker.Execute(
                () => SaveTicketItem(request),
-               response => PostVoidUnvoidActions(response, request.TicketItem.TicketItemStatus == 1));
+               response => PostVoidUnvoidActions(response, request.TicketItem.TicketItemStatus == (int)TicketItemStatus.Void));
         }
 
         private void PostVoidUnvoidActions(SaveTicketItemResponse response, bool isVoid)

@@ -37,7 +37,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                            let itmCode = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), comms.ScaleUnit)
                            let weightUsed = GetPurchaseOrderCommodityWeightUsed(qts.Id, qts.UnitOfMeasure.IsQuantity())
                            let convertQtWt = UnitConverter.ConvertToUnit(qts.WeightRemaining, uomCode, itmCode)
-                           where comms.TicketItemStatus != 1
+                           where comms.TicketItemStatus != (int)TicketItemStatus.Void
                            select new { isValid = weightUsed <= convertQtWt + weightUsed, description = comms.PrintDescription }).
                                         ToList().Where(q => !q.isValid);
 
@@ -199,7 +199,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         List<LineItemDataViewModel> GetLineItemsForRepricing(Guid commodityId)
         {
-            return LineItems.Where(l => l.TicketItemStatus != 1 &&
+            return LineItems.Where(l => l.TicketItemStatus != (int)TicketItemStatus.Void &&
                                         Equals(l.Commodity.Id, commodityId)).ToList();
         }
 
@@ -212,9 +212,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
         decimal GetQuoteCommodityWeightUsed(Guid quoteCommId, bool isQuantity)
         {
-            // Sums quantity instead of net weight for count-based units; line items with status 1
+            // Sums quantity instead of net weight for count-based units; void line items
             // are excluded.
-            return LineItems.Where(itm => itm.TicketItemStatus != 1 && itm.QuoteCommodityId == quoteCommId).Sum(i => isQuantity ? i.Quantity : i.NetWeight);
+            return LineItems.Where(itm => itm.TicketItemStatus != (int)TicketItemStatus.Void && itm.QuoteCommodityId == quoteCommId).Sum(i => isQuantity ? i.Quantity : i.NetWeight);
         }
 
         #endregion

@@ -35,9 +35,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // TicketInfo.NegativeReward, which the balance subtracts.
             CalculateRewardCommodity();
             TicketInfo.TicketRewardTotal = 0;
-            // Only lines with TicketItemStatus 0 earn points. Reward commodities are skipped here
+            // Only closed lines earn points. Reward commodities are skipped here
             // because CalculateRewardCommodity counts them as negative rewards.
-            foreach (LineItemDataViewModel item in LineItems.Where(itm => itm.TicketItemStatus == 0)) {
+            foreach (LineItemDataViewModel item in LineItems.Where(itm => itm.TicketItemStatus == (int)TicketItemStatus.Closed)) {
                 if (!string.IsNullOrEmpty(item.UnitOfMeasure) && !string.IsNullOrEmpty(item.RewardUnitOfMeasure)&& !item.Commodity.IsReward) {
                     decimal rewards = (decimal) item.RewardPerUnit;
                     rewards = rewards > 0 ? rewards : (decimal) item.RewardPerUnit;
@@ -90,7 +90,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // This is reset before summing so repeated recalculation does not keep adding the same
             // reward lines.
             TicketInfo.NegativeReward = 0.0M;
-            foreach (var item in LineItems.Where(itm => itm.TicketItemStatus == 0 && itm.Commodity.IsReward) )
+            foreach (var item in LineItems.Where(itm => itm.TicketItemStatus == (int)TicketItemStatus.Closed && itm.Commodity.IsReward) )
             {
                
                 var eachRewards = item.RewardUnitOfMeasure.Contains("EA") || item.RewardUnitOfMeasure.Contains("LD"); 
@@ -339,7 +339,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // Both values are captured before the new reading overwrites gross or tare, so the net
             // change and percentage deductions can be detected afterwards.
             decimal oldNetWeight = SelectedLineItem.GrossWeight - SelectedLineItem.TareWeight;
-            bool isDeductionChanged = SelectedLineItem.ItemDeductions.Any(deduct => deduct.DeductionType == 2 && deduct.TicketItemDeductionStatus == 0);
+            bool isDeductionChanged = SelectedLineItem.ItemDeductions.Any(deduct => deduct.DeductionType == (int)DeductionType.Percent && deduct.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed);
 
             if (scaleViewModel.ScaleStyle == ScaleStyle.Gross_Weight) {
                 SelectedLineItem.GrossWeight = scaleViewModel.TotalWeight;
@@ -362,16 +362,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // changed and at least one active percentage deduction exists.
             if (oldNetWeight != (SelectedLineItem.GrossWeight - SelectedLineItem.TareWeight)
                 && isDeductionChanged) {
-                foreach (var deduct in SelectedLineItem.ItemDeductions.Where(ded => ded.DeductionType == 2)) {
+                foreach (var deduct in SelectedLineItem.ItemDeductions.Where(ded => ded.DeductionType == (int)DeductionType.Percent)) {
                     // For example, 5 percent of a 1000 pre-deduction net gives a deduct weight of
                     // 50.
                     deduct.DeductWeight = (decimal)deduct.PercentageAmount*0.01m*SelectedLineItem.PreDeductionNetWeight;
                     deduct.IsEdited = true;
                 }
                     
-                // The total covers weight (type 0) and percentage (type 2) deductions that are not
-                // status 1, as on deduction entry.
-                SelectedLineItem.DeductWeight = SelectedLineItem.ItemDeductions.Where(d => d.TicketItemDeductionStatus != 1 && (d.DeductionType == 2 || d.DeductionType == 0)).Sum(w => w.DeductWeight);
+                // The total covers weight and percentage deductions that are not
+                // void, as on deduction entry.
+                SelectedLineItem.DeductWeight = SelectedLineItem.ItemDeductions.Where(d => d.TicketItemDeductionStatus != (int)TicketItemDeductionStatus.Void && (d.DeductionType == (int)DeductionType.Percent || d.DeductionType == (int)DeductionType.Weight)).Sum(w => w.DeductWeight);
             }
 
             if (scaleViewModel.ScaleStyle == ScaleStyle.Unit) {
@@ -448,8 +448,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                 }
             }
             else {
-                // On the first deduction entry, deductions with status 1 are not added.
-                viewModel.DeductionCollection.Where(deduct => deduct.TicketItemDeductionStatus != 1)
+                // On the first deduction entry, void deductions are not added.
+                viewModel.DeductionCollection.Where(deduct => deduct.TicketItemDeductionStatus != (int)TicketItemDeductionStatus.Void)
                     .ToList()
                     .ForEach(item => {
                         TicketCurrencyHandler.SetLineItemDeduction(item, item.DeductDollarAmount);
@@ -461,17 +461,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // With several active deductions a generic label is shown. With one, its weight
             // description is preferred over its dollar description. With none, the old text is
             // kept.
-            if (SelectedLineItem.ItemDeductions.Count(itm => itm.TicketItemDeductionStatus == 0) > 1) {
+            if (SelectedLineItem.ItemDeductions.Count(itm => itm.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed) > 1) {
                 SelectedLineItem.DeductionDescription = "*Many Items*";
-            } else if (SelectedLineItem.ItemDeductions.Count(itm => itm.TicketItemDeductionStatus == 0) == 1) {
-                var deductions = SelectedLineItem.ItemDeductions.First(itm => itm.TicketItemDeductionStatus == 0);
+            } else if (SelectedLineItem.ItemDeductions.Count(itm => itm.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed) == 1) {
+                var deductions = SelectedLineItem.ItemDeductions.First(itm => itm.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed);
                 SelectedLineItem.DeductionDescription = !string.IsNullOrEmpty(deductions.DeductWeightDescription) ? deductions.DeductWeightDescription : deductions.DeductDollarAmountDescription;
             }
 
-            // Deduct weight sums weight (type 0) and percentage (type 2) deductions that are not
-            // status 1. This happens before the pack, ticket totals, save and price refresh, which
+            // Deduct weight sums weight and percentage deductions that are not
+            // void. This happens before the pack, ticket totals, save and price refresh, which
             // all use it.
-            SelectedLineItem.DeductWeight = SelectedLineItem.ItemDeductions.Where(weights => weights.TicketItemDeductionStatus != 1 && (weights.DeductionType == 2 || weights.DeductionType == 0)).Sum(w => w.DeductWeight);
+            SelectedLineItem.DeductWeight = SelectedLineItem.ItemDeductions.Where(weights => weights.TicketItemDeductionStatus != (int)TicketItemDeductionStatus.Void && (weights.DeductionType == (int)DeductionType.Percent || weights.DeductionType == (int)DeductionType.Weight)).Sum(w => w.DeductWeight);
             UpdateInventoryPack();
             ReCalculateTicket();
             SaveLineItem();

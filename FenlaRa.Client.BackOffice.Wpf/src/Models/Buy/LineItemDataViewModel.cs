@@ -148,7 +148,7 @@ namespace FenlaRa.Client.BackOffice
         /// </summary>
         public decimal DeductDollarAmount
         {
-            get { return ItemDeductions.Where(d => d.TicketItemDeductionStatus == 0).Sum(d => d.DeductDollarAmount); }
+            get { return ItemDeductions.Where(d => d.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed).Sum(d => d.DeductDollarAmount); }
         }
         public string DeductionDescription { get; set; }
         public List<LineItemDeductionDataViewModel> ItemDeductions { get; set; }

@@ -219,7 +219,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             if (isCurrencyChange && !isTicketLoad)
             {
                 lineItem.PriceInAssignedCurrency = ConvertValueTo(lineItem.Price);
-                foreach (var deduction in lineItem.ItemDeductions.Where(d => d.TicketItemDeductionStatus == 0))
+                foreach (var deduction in lineItem.ItemDeductions.Where(d => d.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed))
                 {
                     deduction.DeductDollarAmountInAssignedCurrency = Math.Round(ConvertValueTo(deduction.DeductDollarAmount), 2, MidpointRounding.AwayFromZero);
                     if (SelectedCurrency != null)
@@ -230,7 +230,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
             var units = lineItem.UnitOfMeasure.IsQuantity()
                 ? lineItem.Quantity
                 : UnitConverter.ConvertToUnit(lineItem.NetWeight, UnitOfMeasureHelper.GetConversionWeightEnum(lineItem.ScaleUnit), UnitOfMeasureHelper.GetConversionWeightEnum(lineItem.UnitOfMeasure));
-            var activeDeductions = lineItem.ItemDeductions.Where(d => d.TicketItemDeductionStatus == 0).ToList();
+            var activeDeductions = lineItem.ItemDeductions.Where(d => d.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed).ToList();
 
             lineItem.ExtendedAmount = Math.Round(lineItem.Price * units - activeDeductions.Sum(d => d.DeductDollarAmount), 2, MidpointRounding.AwayFromZero);
             lineItem.ExtendedAmountInAssignedCurrency = Math.Round(lineItem.PriceInAssignedCurrency * units - activeDeductions.Sum(d => d.DeductDollarAmountInAssignedCurrency), 2, MidpointRounding.AwayFromZero);

@@ -99,9 +99,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
     {
       CertificateCollection.Clear();
       // Certificates are de-duplicated by Id, keeping the first occurrence. Any certificate whose
-      // Status is not 2 sorts ahead of those with Status 2, and each group is ordered by
+      // status is not Inactive sorts ahead of the inactive ones, and each group is ordered by
       // CertificateNumber, so statuses 1, 2, 3 come out as 1 and 3 first, then 2.
-      foreach (var certificate in certificateCollection.GroupBy(itm => itm.Id).Select(itm => itm.First()).OrderByDescending(c => c.Status != 2).ThenBy(c => c.CertificateNumber))
+      foreach (var certificate in certificateCollection.GroupBy(itm => itm.Id).Select(itm => itm.First()).OrderByDescending(c => c.Status != (int)CertificateStatus.Inactive).ThenBy(c => c.CertificateNumber))
       {
         // Every certificate model receives the type collection loaded earlier, which is why
         // LoadCertificateLists fetches the types before the certificates.

@@ -182,9 +182,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger
             {
                 foreach (var ticketItemInformation in ValidateTicketItemLogsModel.TicketItemInformationList)
                 {
-                    // Lines with status 1 are treated as zero, so their logs get reversed down to
+                    // Void lines are treated as zero, so their logs get reversed down to
                     // nothing. These values are changed on the in-memory objects only.
-                    if (ticketItemInformation.TicketItemStatus == 1)
+                    if (ticketItemInformation.TicketItemStatus == (int)TicketItemStatus.Void)
                     {
                         ticketItemInformation.ExtendedAmount = Decimal.Zero;
                         ticketItemInformation.GrossWeight = Decimal.Zero;

@@ -1021,7 +1021,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                         // A remote close goes ahead only when the stored status is 0, which is the
                         // same value LoadPackImplementation treats as the closed-pack case. Any
                         // other status shows the message and leaves the pack unloaded.
-                        if (remoteClose && response.Pack.PackStatus != 0)
+                        if (remoteClose && response.Pack.PackStatus != (int)PackStatus.Closed)
                         {
                             // Let the user know that the pack can't be updated because it is not closed.
                             MessageBoxHelper.Show("Pack is not in a Closed Status and can't be updated");
@@ -1048,7 +1048,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         {
             // Remembering the net weight as it was when loaded, for a stored status of 0, is what
             // allows NeedsAdjustmentReason to notice later weight edits.
-            if (pack.Pack.PackStatus == 0)
+            if (pack.Pack.PackStatus == (int)PackStatus.Closed)
             {
                 _loadedNetWeight = pack.Pack.NetWeight;
             }
@@ -1219,7 +1219,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
             // A void reason is sent only when the numeric status is 1. That has to stay in step
             // with the PackStatus enum value for Void.
-            if (PackInfo.VoidReason != null && request.Pack.PackStatus == 1)
+            if (PackInfo.VoidReason != null && request.Pack.PackStatus == (int)PackStatus.Void)
             {
                 request.Pack.VoidReason = PackInfo.VoidReason.ConvertToType<VoidReasonDataModel, VoidReasonInformation>();
             }

@@ -233,9 +233,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         private void SetContainerCollection(IEnumerable<ContainerListInformation> containerCollection)
         {
             ContainerCollection.Clear();
-            // Status 4 rows are dropped. Duplicate Ids keep their first row, and the result is
+            // Containers on a shipment are dropped. Duplicate Ids keep their first row, and the result is
             // sorted by Description.
-            foreach (var container in containerCollection.Where(c=>c.ContainerStatus!=4).GroupBy(itm=>itm.Id).Select(itm=>itm.First()).OrderBy(c=>c.Description))
+            foreach (var container in containerCollection.Where(c=>c.ContainerStatus!=(int)ContainerStatus.OnShipment).GroupBy(itm=>itm.Id).Select(itm=>itm.First()).OrderBy(c=>c.Description))
             {
                 var conVm = new ContainerListDataViewModel();
                 container.Map(conVm);

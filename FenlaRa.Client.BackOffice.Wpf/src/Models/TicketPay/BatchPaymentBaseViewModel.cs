@@ -1345,7 +1345,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             // With PayBalanceType 0 and no coin dispenser, the kiosk gets only whole dollars and
             // the cents are handed over in cash. For example, 57.83 gives CashRemainderPaid 0.83
             // and a kiosk amount of 57.00.
-            if (YardOptions.PayBalanceType == 0 && !YardOptions.EnableCoinDispenser)
+            if (YardOptions.PayBalanceType == (int)PayBalanceType.Cash && !YardOptions.EnableCoinDispenser)
             {
                 PaymentBatch.CashRemainderPaid = PaymentBatch.TotalAmount % (decimal)1.00;
                 PaymentBatch.TotalAmount = PaymentBatch.TotalAmount - PaymentBatch.CashRemainderPaid;
@@ -1480,7 +1480,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             PaymentBatch.RoundAmount = 0;
             // EzCash with PayBalanceType 0 keeps cents here, because PayByEzCashSelected rounds
             // and then splits the cents off as a cash remainder.
-            if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.EZCash && YardOptions.PayBalanceType == 0)
+            if (SelectedPaymentMethod.PaymentMethod == PaymentMethod.EZCash && YardOptions.PayBalanceType == (int)PayBalanceType.Cash)
             {
                 // do not round to even dollar
                 PaymentBatch.RoundAmount = 0;

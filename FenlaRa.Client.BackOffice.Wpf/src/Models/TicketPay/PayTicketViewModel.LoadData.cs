@@ -156,10 +156,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 if (response.Success && response.Certificates.Any())
                 {
                     // Use the most recently modified card that is not an application, does not
-                    // have status 2, and was not provided by the customer.
+                    // have the Inactive status, and was not provided by the customer.
                     var cert =
                         response.Certificates.Where(
-                            c => c.IsApplication == false && c.Status != 2 && !c.IsProvidedByCustomer)
+                            c => c.IsApplication == false && c.Status != (int)CertificateStatus.Inactive && !c.IsProvidedByCustomer)
                             .OrderByDescending(c => c.LastModifiedDate)
                             .FirstOrDefault();
                     if (cert != null)

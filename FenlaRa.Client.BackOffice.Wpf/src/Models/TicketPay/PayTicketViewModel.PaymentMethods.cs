@@ -86,14 +86,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 MessageBoxHelper.ShowError("Can't pay more than "+YardOptions.EzCashMaxPayment+" by EzCash!");
                 return;
             }
-            if (YardOptions.EnableCoinDispenser && YardOptions.PayBalanceType == 0)
+            if (YardOptions.EnableCoinDispenser && YardOptions.PayBalanceType == (int)PayBalanceType.Cash)
             {
                 // With a coin dispenser, the remainder is whatever is due beyond the rounded
                 // payment, so it can be a whole amount and not only cents. If 100.37 is due and
                 // 100.00 is rounded, the dispenser pays 0.37.
                 _cashRemainderPaid = SelectedApLineItem.AmountDueInAssignedCurrency - RoundedCashPayment;
             }
-            else if (YardOptions.PayBalanceType == 0)
+            else if (YardOptions.PayBalanceType == (int)PayBalanceType.Cash)
             {                
                 // With PayBalanceType 0 and no coin dispenser, the fraction below one unit is
                 // split off to be paid in cash. A payment of 100.37 leaves 100.00 on EzCash and
@@ -260,12 +260,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     {
                         var certsNeeded =
                             TicketInfo.CertificatesNeeded.Select(s => s.Id).ToList();
-                        // Only certificates with status 1 whose type the ticket needs are
+                        // Only active certificates whose type the ticket needs are
                         // archived, and applications are skipped.
                         foreach (
                             var c in
                             certResponse.Certificates.Where(
-                                c =>   c.Status == 1 &&
+                                c =>   c.Status == (int)CertificateStatus.Active &&
                                      certsNeeded.Contains(c.CertificateTypeId) && c.IsApplication==false))
                         {
                             var certImg = GetCertificateImage(new GetCertificateImageRequest

@@ -389,7 +389,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
                     // Only deductions with status 0 are loaded, so voided entries never reach the
                     // screen.
-                    foreach (var deduct in deducts.Where(d => d.TicketItemDeductionStatus == 0))
+                    foreach (var deduct in deducts.Where(d => d.TicketItemDeductionStatus == (int)TicketItemDeductionStatus.Closed))
                     {
                         var newdeduct = new LineItemDeductionDataViewModel(this);
                         // The remove-request event and command are excluded from the copy so the

@@ -232,14 +232,14 @@ namespace FenlaRa.RulesEngine.FloridaRules.Payment
                     //Load tax information for current Ticket Head Id
                     var ticketAmount =
                         dbContext.TicketItems.Where(
-                            line => line.TicketHeadId == tickHeadId && line.TicketItemStatus == 0).Sum(l => l.ExtendedAmount);
+                            line => line.TicketHeadId == tickHeadId && line.TicketItemStatus == (int)TicketItemStatus.Closed).Sum(l => l.ExtendedAmount);
                     var ticketAmountInCurrency =
                         dbContext.TicketItems.Where(
-                            line => line.TicketHeadId == tickHeadId && line.TicketItemStatus == 0).Sum(l => l.ExtendedAmountInAssignedCurrency);
+                            line => line.TicketHeadId == tickHeadId && line.TicketItemStatus == (int)TicketItemStatus.Closed).Sum(l => l.ExtendedAmountInAssignedCurrency);
                     // Tax is added only for active ticket items, the same filter used for the item
                     // totals.
                     var taxItems = dbContext.TicketItemTaxes.Where(
-                        taxItem => taxItem.TicketItem.TicketHeadId == tickHeadId && taxItem.TicketItem.TicketItemStatus == 0).ToList();
+                        taxItem => taxItem.TicketItem.TicketHeadId == tickHeadId && taxItem.TicketItem.TicketItemStatus == (int)TicketItemStatus.Closed).ToList();
                     if (taxItems.Any())
                     {
                         ticketAmount += taxItems.Sum(s => s.TaxAmount);
