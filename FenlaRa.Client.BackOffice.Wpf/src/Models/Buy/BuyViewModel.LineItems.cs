@@ -388,7 +388,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                    });
         }
 
-        private long GetNextNumber2()
+        private long GetNextTicketNumber()
         {
             var response = GetNextNumber(new GetNextNumberRequest { NumberType = NextNumberType.Ticket, YardId = YardOptions.YardId });
             if (response.Success)

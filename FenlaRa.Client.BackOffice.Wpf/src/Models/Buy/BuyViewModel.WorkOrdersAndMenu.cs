@@ -178,7 +178,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                         CustomerId = wo.CustomerId,
                         PayToId = wo.CustomerId,
                         YardId = YardOptions.YardId,
-                        TicketNumber = GetNextNumber2(),
+                        TicketNumber = GetNextTicketNumber(),
                         TicketStatus = (int)TicketHeaderStatus.Open,
                         TicketItemModels = tktItms,
                         RelatedWorkOrderId = wo.Id

@@ -24,10 +24,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             ContainerType = new ContainerTypeDataViewModel();
             // The handlers are attached before LoadData so that items added when the load
             // completes still refresh the bindings and the action states.
-            TruckTypesAvailableList.CollectionChanged += OnCollectionChanged1;
-            SelectedTruckTypesAvailable.CollectionChanged += OnCollectionChanged2;
-            TruckTypesNotAvailableList.CollectionChanged += OnCollectionChanged3;
-            SelectedTruckTypesNotAvailable.CollectionChanged += OnCollectionChanged4;
+            TruckTypesAvailableList.CollectionChanged += OnTruckTypesAvailableListChanged;
+            SelectedTruckTypesAvailable.CollectionChanged += OnSelectedTruckTypesAvailableChanged;
+            TruckTypesNotAvailableList.CollectionChanged += OnTruckTypesNotAvailableListChanged;
+            SelectedTruckTypesNotAvailable.CollectionChanged += OnSelectedTruckTypesNotAvailableChanged;
 
             LoadData(id);
             InitializeActions();
@@ -196,7 +196,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
     /// initializers. If a setter is later given a different collection instance, the new one has no
     /// handler attached and changes to it no longer refresh the actions.
     /// </summary>
-    private void OnCollectionChanged1(object sender, NotifyCollectionChangedEventArgs e)
+    private void OnTruckTypesAvailableListChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
       // Assigning the list to itself runs the setter, whose only effect here is
       // InvalidateAllActions, so the Remove and Select All buttons re-evaluate their canExecute
@@ -205,17 +205,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
       TruckTypesAvailableList = TruckTypesAvailableList;
       NotifyChanged("TruckTypesAvailableList");
     }
-    private void OnCollectionChanged2(object sender, NotifyCollectionChangedEventArgs e)
+    private void OnSelectedTruckTypesAvailableChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
       SelectedTruckTypesAvailable = SelectedTruckTypesAvailable;
       NotifyChanged("SelectedTruckTypesAvailable");
     }
-    private void OnCollectionChanged3(object sender, NotifyCollectionChangedEventArgs e)
+    private void OnTruckTypesNotAvailableListChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
       TruckTypesNotAvailableList = TruckTypesNotAvailableList;
       NotifyChanged("TruckTypesNotAvailableList");
     }
-    private void OnCollectionChanged4(object sender, NotifyCollectionChangedEventArgs e)
+    private void OnSelectedTruckTypesNotAvailableChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
       SelectedTruckTypesNotAvailable = SelectedTruckTypesNotAvailable;
         NotifyChanged("SelectedTruckTypesNotAvailable");

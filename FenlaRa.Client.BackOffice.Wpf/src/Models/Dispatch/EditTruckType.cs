@@ -32,10 +32,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             // These four handlers are attached before LoadData runs, so every item the
             // asynchronous load adds also refreshes the actions. Replacing a collection through
             // its setter does not move the handler to the new instance.
-            _containerTypesAvailableList.CollectionChanged += OnCollectionChanged1;
-            _selectedContainerTypesAvailable.CollectionChanged += OnCollectionChanged2;
-            _containerTypesNotAvailableList.CollectionChanged += OnCollectionChanged3;
-            _selectedContainerTypesNotAvailable.CollectionChanged += OnCollectionChanged4;
+            _containerTypesAvailableList.CollectionChanged += OnContainerTypesAvailableListChanged;
+            _selectedContainerTypesAvailable.CollectionChanged += OnSelectedContainerTypesAvailableChanged;
+            _containerTypesNotAvailableList.CollectionChanged += OnContainerTypesNotAvailableListChanged;
+            _selectedContainerTypesNotAvailable.CollectionChanged += OnSelectedContainerTypesNotAvailableChanged;
 
 
             LoadData(id);
@@ -169,7 +169,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 false, (a, o) => this.Cancel(), Icon: "CODE.Framework-Icon-ClosePane" ));
         }
 
-        private void OnCollectionChanged1(object sender, NotifyCollectionChangedEventArgs e)
+        private void OnContainerTypesAvailableListChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // Assigning the field to itself is done only to run the setter's InvalidateAllActions,
             // so the Remove/Add/Select All buttons re-evaluate their can-execute checks whenever
@@ -177,17 +177,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             ContainerTypesAvailableList = ContainerTypesAvailableList;
             NotifyChanged("ContainerTypesAvailableList");
         }
-        private void OnCollectionChanged2(object sender, NotifyCollectionChangedEventArgs e)
+        private void OnSelectedContainerTypesAvailableChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             SelectedContainerTypesAvailable = SelectedContainerTypesAvailable;
             NotifyChanged("SelectedContainerTypesAvailable");
         }
-        private void OnCollectionChanged3(object sender, NotifyCollectionChangedEventArgs e)
+        private void OnContainerTypesNotAvailableListChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             ContainerTypesNotAvailableList = ContainerTypesNotAvailableList;
             NotifyChanged("ContainerTypesNotAvailableList");
         }
-        private void OnCollectionChanged4(object sender, NotifyCollectionChangedEventArgs e)
+        private void OnSelectedContainerTypesNotAvailableChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             SelectedContainerTypesNotAvailable = SelectedContainerTypesNotAvailable;
             NotifyChanged("SelectedContainerTypesNotAvailable");
