@@ -231,12 +231,12 @@ namespace FenlaRa.Devices
                     {
                         this.SignaturePadBackgroundImage.Freeze();
                     }
-                    this.DrawingContext.DrawImage(this.SignaturePadBackgroundImage, new Rect(0.0d, 0.0d, (double)this.DisplayWidth, (double)this.DisplayHeight));
+                    this.DrawingContext.DrawImage(this.SignaturePadBackgroundImage, new Rect(0.0d, 0.0d, this.DisplayWidth, this.DisplayHeight));
                 }
                 else
                 {
                     System.Windows.Media.Brush whiteBrush = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString("White"));
-                    this.DrawingContext.DrawRectangle(whiteBrush, this.Pen, new Rect(0.0d, 0.0d, (double)this.DisplayWidth, (double)this.DisplayHeight));
+                    this.DrawingContext.DrawRectangle(whiteBrush, this.Pen, new Rect(0.0d, 0.0d, this.DisplayWidth, this.DisplayHeight));
                 }
             }
             );
@@ -292,12 +292,12 @@ namespace FenlaRa.Devices
                 {
                     this.SignaturePadBackgroundImage.Freeze();
                 }
-                this.DrawingContext.DrawImage(this.SignaturePadBackgroundImage, new Rect(0.0d, 0.0d, (double)this.DisplayWidth, (double)this.DisplayHeight));
+                this.DrawingContext.DrawImage(this.SignaturePadBackgroundImage, new Rect(0.0d, 0.0d, this.DisplayWidth, this.DisplayHeight));
             }
             else
             {
                 System.Windows.Media.Brush whiteBrush = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString("White"));
-                this.DrawingContext.DrawRectangle(whiteBrush, this.Pen, new Rect(0.0d, 0.0d, (double)this.DisplayWidth, (double)this.DisplayHeight));
+                this.DrawingContext.DrawRectangle(whiteBrush, this.Pen, new Rect(0.0d, 0.0d, this.DisplayWidth, this.DisplayHeight));
             }
 
             // Turn inking on, otherwise we won't see anything that the signer signs
@@ -427,7 +427,7 @@ namespace FenlaRa.Devices
         {
             // Scales the raw tablet coordinates to LCD pixels; for example with tabletMaxX 9600
             // and screenWidth 800, an x of 4800 maps to 400.
-            return new System.Windows.Point((double)((float)(penData.x * (uint)Capability.screenWidth) / (float)Capability.tabletMaxX), (double)((float)(penData.y * (uint)Capability.screenHeight) / (float)Capability.tabletMaxY));
+            return new System.Windows.Point((double)(penData.x * (uint)Capability.screenWidth / (float)Capability.tabletMaxX), (double)(penData.y * (uint)Capability.screenHeight / (float)Capability.tabletMaxY));
         }
         #endregion
 

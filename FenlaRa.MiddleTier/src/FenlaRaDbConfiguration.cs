@@ -23,7 +23,7 @@ namespace FenlaRa.MiddleTier
 
         public DbProviderFactory ResolveProviderFactory(DbConnection connection)
         {
-            return connection is SQLiteConnection ? SQLiteProviderFactory.Instance : (DbProviderFactory)EntityProviderFactory.Instance;
+            return connection is SQLiteConnection ? SQLiteProviderFactory.Instance : EntityProviderFactory.Instance;
         }
     }
 }

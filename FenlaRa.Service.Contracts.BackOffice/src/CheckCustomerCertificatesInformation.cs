@@ -17,7 +17,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 
             // Guid.Empty means no certificate type has been chosen yet.
             CertificateTypeId = Guid.Empty;
-            ExpirationDate = (DateTime?)null;
+            ExpirationDate = null;
             IsExpired = false;
             CertificateExist = false;
 

@@ -39,7 +39,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             CheckStatus = string.Empty;
             // VoidDate stays null until the check is voided. CheckStatus carries the matching
             // status text.
-            VoidDate = (DateTime?)null;
+            VoidDate = null;
             CheckAccountName = string.Empty;
             GroupParameter = string.Empty;
             GlAccountName = string.Empty;

@@ -113,7 +113,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
             BolNumber = string.Empty;
             CustomerReferanceNumber = string.Empty;
             // CustomerShipDate stays null when no ship date is known.
-            CustomerShipDate = (DateTime?)null;
+            CustomerShipDate = null;
             CustomerAccountType = string.Empty;
             IsFreight = false;
             

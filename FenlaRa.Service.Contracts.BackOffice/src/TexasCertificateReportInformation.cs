@@ -21,13 +21,13 @@ namespace FenlaRa.Service.Contracts.BackOffice
         public TexasCertificateReportInformation()
         {
             DefaultNumber = string.Empty;
-            ExpirationDate = (DateTime?)null;
+            ExpirationDate = null;
             YardName = string.Empty;
             StateRegistrationNumber = string.Empty;
             IsRenewal = false;
             CustomerName = string.Empty;
             IsFemale = false;
-            DateOfBirth = (DateTime?)null;
+            DateOfBirth = null;
             IdNumber = string.Empty;
             IdState = string.Empty;
             IsDlIdType = false;

@@ -2,6 +2,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
 {
     public enum WorkOrderPriorityTypes
     {
-        None = (int)PriorityType.Unknown
+        None = PriorityType.Unknown
     }
 }

@@ -2,6 +2,6 @@ namespace FenlaRa.Service.Contracts.BackOffice
 {
     public enum WorkOrderStatusType
     {
-        Scheduled = (int)WorkOrderStatus.Scheduled
+        Scheduled = WorkOrderStatus.Scheduled
     }
 }

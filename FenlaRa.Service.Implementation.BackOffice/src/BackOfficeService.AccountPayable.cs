@@ -745,7 +745,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var amount = group.Sum(l => l.PaidAmountInAssignedCurrency);
                 var method = overrideWithCash ? PaymentMethod.Cash : (PaymentMethod)paid.PaymentMethod;
                 var voidCashier = ApNewCashier(context, group.First(), method, -amount, receiptNumber, userId, paid.CurrencyConversionFactor);
-                voidCashier.CashDrawerId = cashDrawerId == Guid.Empty ? (Guid?)null : cashDrawerId;
+                voidCashier.CashDrawerId = cashDrawerId == Guid.Empty ? null : cashDrawerId;
                 voidCashier.RoundAction = paid.RoundAction;
                 var whole = group.Count() == context.AccountPayableLineItems.Count(l => l.CashierId == paid.Id);
                 if (whole)

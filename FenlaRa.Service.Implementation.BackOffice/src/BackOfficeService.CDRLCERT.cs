@@ -69,7 +69,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 };
                 var response = new TexasDpsCertificateResponse { Success = true, Report = report, UseImage = report.FullImage != null };
                 foreach (var parameter in request.Parameters)
-                    response.Parameters.Add(new KeyValuePair<string, object>(parameter.ParameterName, parameter.GuidValue != Guid.Empty ? (object)parameter.GuidValue : parameter.TextValue));
+                    response.Parameters.Add(new KeyValuePair<string, object>(parameter.ParameterName, parameter.GuidValue != Guid.Empty ? parameter.GuidValue : parameter.TextValue));
                 return response;
             });
         }

@@ -101,7 +101,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static List<KeyValuePair<string, object>> CashCardParameters(List<ReportParameterInformation> parameters)
         {
             return (parameters ?? new List<ReportParameterInformation>()).Select(p => new KeyValuePair<string, object>(p.ParameterName,
-                p.GuidValue != Guid.Empty ? p.GuidValue : (object)(p.TextValue ?? p.GenericValue))).ToList();
+                p.GuidValue != Guid.Empty ? p.GuidValue : p.TextValue ?? p.GenericValue)).ToList();
         }
 
         private static CashTransactionCardInformation CashCardInformation(FenlaRaEntities context, Guid certificateId)

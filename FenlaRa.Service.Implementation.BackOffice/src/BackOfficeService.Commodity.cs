@@ -454,8 +454,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     && (request.IncludeDisabled || !c.IsDisabled) && (!request.OnlyParentCommodities || c.IsParentItem));
                 if (request.IsBySearchTerm && term.Length > 0) query = query.Where(c => c.Code.Contains(term) || c.PrintDescription.Contains(term));
                 var total = query.Count();
-                var take = request.Take > 0 ? (int)request.Take : Math.Max(total, 1);
-                var page = request.Page > 0 ? (int)request.Page : 1;
+                var take = request.Take > 0 ? request.Take : Math.Max(total, 1);
+                var page = request.Page > 0 ? request.Page : 1;
                 var commodities = query.OrderBy(c => c.PrintDescription).Skip((page - 1) * take).Take(take).ToList();
                 var list = CommodityRegionToList(context, commodities);
                 var collection = list.Select(c =>

@@ -106,8 +106,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 if (request.YardId != Guid.Empty) yardIds.Add(request.YardId);
                 if (yardIds.Count > 0) customers = customers.Where(c => c.HomeYardId == null || yardIds.Contains(c.HomeYardId.Value));
 
-                var take = request.Take > 0 ? (int)request.Take : 50;
-                var page = request.Page > 0 ? (int)request.Page : 1;
+                var take = request.Take > 0 ? request.Take : 50;
+                var page = request.Page > 0 ? request.Page : 1;
                 var count = customers.Count();
                 var response = new SearchCustomersResponse { Success = true, Page = page, TotalPages = (count + take - 1) / take, PaginatedId = request.PaginatedId };
                 foreach (var customer in CustomerListInformationOf(context, customers.OrderBy(c => c.LastName).ThenBy(c => c.FirstName).ThenBy(c => c.Company).Skip((page - 1) * take).Take(take).ToList()))
@@ -681,7 +681,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     }
                     template.CustomerTypeUdlvId = info.CustomerTypeUdlvId;
                     template.DateModified = DateTime.Now;
-                    template.ModifiedByUser = info.ModifiedByUser ?? (request.CurrentUserId == Guid.Empty ? (Guid?)null : request.CurrentUserId);
+                    template.ModifiedByUser = info.ModifiedByUser ?? (request.CurrentUserId == Guid.Empty ? null : request.CurrentUserId);
                     foreach (var settingInfo in info.FieldSettings)
                     {
                         var setting = context.CustomerDefaultFieldSettings.FirstOrDefault(s => s.CustomerTemplateId == template.Id && s.CustomerDefaultFieldId == settingInfo.CustomerDefaultFieldId);
@@ -834,7 +834,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var response = new GetCustomerTaxesResponse { Success = true };
-                response.Taxes.AddRange(CustomerTaxesOf(context, request.CustomerId, request.YardId == Guid.Empty ? (Guid?)null : request.YardId, request.IsBuy));
+                response.Taxes.AddRange(CustomerTaxesOf(context, request.CustomerId, request.YardId == Guid.Empty ? null : request.YardId, request.IsBuy));
                 return response;
             });
         }

@@ -57,7 +57,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         public GetCustomerRewardPointsBalanceResponse GetCustomerRewardPointsBalance(GetCustomerRewardPointsBalanceRequest request)
         {
-            return Run(request as BaseRequest, context =>
+            return Run(request, context =>
             {
                 var customer = context.Customers.FirstOrDefault(c => c.Id == request.CustomerId);
                 if (customer == null) return new GetCustomerRewardPointsBalanceResponse { FailureInformation = "Customer not found" };

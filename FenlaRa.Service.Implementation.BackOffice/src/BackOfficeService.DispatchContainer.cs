@@ -60,7 +60,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var saved = SaveDispatchContainer(new SaveDispatchContainerRequest { Container = request.Container, UserId = request.UserId, Context = context });
-                return new ApiAddDispatchContainerResponse { ContainerId = saved.Success ? request.Container.Id : (Guid?)null, Success = saved.Success, FailureInformation = saved.FailureInformation };
+                return new ApiAddDispatchContainerResponse { ContainerId = saved.Success ? request.Container.Id : null, Success = saved.Success, FailureInformation = saved.FailureInformation };
             });
         }
 
@@ -126,7 +126,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     response.Containers.Add(new DispatchContainerListForCustomerInformation
                     {
                         Container = info, LocationId = container.LocationId, Location = container.Location,
-                        WorkOrderId = workOrder != null ? workOrder.Id : (Guid?)null, TaskTypeFunctionId = workOrder != null ? workOrder.TaskTypeFunctionId : (Guid?)null
+                        WorkOrderId = workOrder != null ? workOrder.Id : null, TaskTypeFunctionId = workOrder != null ? workOrder.TaskTypeFunctionId : null
                     });
                 }
                 return response;
@@ -189,7 +189,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         /// </summary>
         private static bool DispatchContainerMove(FenlaRaEntities context, DispatchContainer container, Guid locationId, Guid? taskId, Guid userId)
         {
-            var log = new DispatchContainerMovementLog { Id = Guid.NewGuid(), DispatchContainerId = container.Id, LocationId = locationId, TaskId = taskId, EntryDate = DateTime.Now, DateAdded = DateTime.Now, UserId = userId == Guid.Empty ? (Guid?)null : userId };
+            var log = new DispatchContainerMovementLog { Id = Guid.NewGuid(), DispatchContainerId = container.Id, LocationId = locationId, TaskId = taskId, EntryDate = DateTime.Now, DateAdded = DateTime.Now, UserId = userId == Guid.Empty ? null : userId };
             var address = context.CustomerAddresses.FirstOrDefault(a => a.Id == locationId);
             var yardLocation = address == null ? context.YardLocations.FirstOrDefault(y => y.Id == locationId) : null;
             if (address != null)

@@ -214,7 +214,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var info = new MobileWorkOrderInformation();
             Mapper.Map(workOrder, info);
             info.CreatedBy = workOrder.User != null ? workOrder.User.UserName : string.Empty;
-            info.CommodityYardId = workOrder.Commodity != null ? workOrder.Commodity.YardId : (Guid?)null;
+            info.CommodityYardId = workOrder.Commodity != null ? workOrder.Commodity.YardId : null;
             info.DispatchContainer = workOrder.DispatchContainer != null ? workOrder.DispatchContainer.UserDispatchContainerNumber : string.Empty;
             return info;
         }

@@ -68,7 +68,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.Commodity = c.Commodity != null ? c.Commodity.PrintDescription : string.Empty;
                     row.Status = ((DispatchContainerStatus)c.Container.DispatchContainerStatus).ToString();
                     row.Yard = c.Yard != null ? c.Yard.YardName : string.Empty;
-                    row.LastMove = last != null ? last.EntryDate : (DateTime?)null;
+                    row.LastMove = last != null ? last.EntryDate : null;
                     row.Company = last != null && last.Customer != null ? last.Customer.Company : string.Empty;
                     row.CustomerNumber = last != null && last.Customer != null ? last.Customer.CustomerNumber : string.Empty;
                     row.GroupId = c.Container.DispatchContainerTypeId;
@@ -154,8 +154,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.Customer = ReportPersonNameOf(m.Customer);
                     row.ContainerStatus = ((DispatchContainerStatus)m.Move.ContainerStatus).ToString();
                     row.FullAddress = string.Join(" ", new[] { m.Move.Address1, m.Move.Address2, m.Move.City, m.Move.State, m.Move.Zip }.Where(s => !string.IsNullOrEmpty(s)));
-                    row.WorkOrderNumber = m.Task != null && orders.ContainsKey(m.Task.WorkOrderId) ? orders[m.Task.WorkOrderId].WorkOrderNumber : (long?)null;
-                    row.TripNumber = m.Task != null && trips.ContainsKey(m.Task.DispatchTripId) ? trips[m.Task.DispatchTripId].TripNumber : (long?)null;
+                    row.WorkOrderNumber = m.Task != null && orders.ContainsKey(m.Task.WorkOrderId) ? orders[m.Task.WorkOrderId].WorkOrderNumber : null;
+                    row.TripNumber = m.Task != null && trips.ContainsKey(m.Task.DispatchTripId) ? trips[m.Task.DispatchTripId].TripNumber : null;
                     row.Task = m.Task != null ? m.Task.Notes : string.Empty;
                     return row;
                 });
@@ -184,14 +184,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.ContainerNumber = c.Container.DispatchContainerNumber.ToString();
                     row.ContainerType = c.Type != null ? c.Type.Type : string.Empty;
                     row.Commodity = c.Commodity != null ? c.Commodity.PrintDescription : string.Empty;
-                    row.ServiceAgreement = agreement != null ? agreement.DispatchAgreementNumber : (long?)null;
+                    row.ServiceAgreement = agreement != null ? agreement.DispatchAgreementNumber : null;
                     row.LocationId = last != null ? last.Move.LocationId : c.Container.LocationId;
                     row.LocationIsCustomer = last != null && last.Customer != null;
                     row.LocationName = last != null ? (last.Customer != null ? ReportPersonNameOf(last.Customer) : last.Move.Location) : c.Container.Location;
                     row.LocationType = row.LocationIsCustomer ? "Customer" : "Yard";
                     row.CustomerNumber = last != null && last.Customer != null ? last.Customer.CustomerNumber : string.Empty;
-                    row.LastMoveDate = last != null ? last.Move.EntryDate : (DateTime?)null;
-                    row.DaysSince = last != null ? (int)(DateTime.Now - last.Move.EntryDate).TotalDays : (int?)null;
+                    row.LastMoveDate = last != null ? last.Move.EntryDate : null;
+                    row.DaysSince = last != null ? (int)(DateTime.Now - last.Move.EntryDate).TotalDays : null;
                     row.LocationAddress = last != null ? last.Move.Address1 : c.Container.Address1;
                     row.FullAddress = last != null ? string.Join(" ", new[] { last.Move.Address1, last.Move.City, last.Move.State, last.Move.Zip }.Where(s => !string.IsNullOrEmpty(s))) : string.Empty;
                     return row;

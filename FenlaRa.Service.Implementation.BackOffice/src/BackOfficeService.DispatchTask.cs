@@ -243,7 +243,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 TaskType = task.DispatchTaskType != null ? task.DispatchTaskType.InternalTaskType : 0,
                 TaskDescription = task.DispatchTaskType != null ? ((InternalTaskType)task.DispatchTaskType.InternalTaskType).ToString() : string.Empty,
                 WorkOrderNumber = task.DispatchWorkOrder != null ? task.DispatchWorkOrder.WorkOrderNumber : 0, TripNumber = task.DispatchTrip != null ? task.DispatchTrip.TripNumber : 0,
-                ExpectedDurationInMinutes = task.Route != null ? task.Route.EstimatedDurationInMinutes : (decimal?)null,
+                ExpectedDurationInMinutes = task.Route != null ? task.Route.EstimatedDurationInMinutes : null,
                 Containers = task.DispatchTaskContainerXLinks.Select(x => x.ContainerId).ToList(),
                 ContainerNumbers = task.DispatchTaskContainerXLinks.Where(x => x.DispatchContainer != null).Select(x => x.DispatchContainer.UserDispatchContainerNumber).ToList()
             };

@@ -100,8 +100,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var info = request.Trip;
                 var trip = context.DispatchTrips.FirstOrDefault(t => t.Id == info.Id);
                 if (trip == null) return new UpdateTripQuickResponse { FailureInformation = "Trip not found" };
-                trip.DriverId = info.DriverId == Guid.Empty ? (Guid?)null : info.DriverId;
-                trip.TruckId = info.TruckId == Guid.Empty ? (Guid?)null : info.TruckId;
+                trip.DriverId = info.DriverId == Guid.Empty ? null : info.DriverId;
+                trip.TruckId = info.TruckId == Guid.Empty ? null : info.TruckId;
                 trip.BeginDate = info.BeginDate; trip.EndDate = info.EndDate; trip.TripStatus = info.TripStatus;
                 trip.IsCompleted = info.IsCompleted || info.TripStatus == (int)TripStatus.Completed;
                 context.SaveChanges();
@@ -247,7 +247,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var trip = context.DispatchTrips.FirstOrDefault(t => t.Id == request.TripId);
                 if (trip == null) return new UpdateTripDriverResponse { FailureInformation = "Trip not found" };
-                trip.DriverId = request.DriverId == Guid.Empty ? (Guid?)null : request.DriverId;
+                trip.DriverId = request.DriverId == Guid.Empty ? null : request.DriverId;
                 context.SaveChanges();
                 return new UpdateTripDriverResponse { Success = true };
             });
@@ -259,7 +259,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var trip = context.DispatchTrips.FirstOrDefault(t => t.Id == request.TripId);
                 if (trip == null) return new UpdateTripTruckResponse { FailureInformation = "Trip not found" };
-                trip.TruckId = request.TruckId == Guid.Empty ? (Guid?)null : request.TruckId;
+                trip.TruckId = request.TruckId == Guid.Empty ? null : request.TruckId;
                 context.SaveChanges();
                 return new UpdateTripTruckResponse { Success = true };
             });
@@ -319,7 +319,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             var current = trips.FirstOrDefault(t => t.TripStatus == (int)TripStatus.Started || t.TripStatus == (int)TripStatus.InProgress);
             return new AvailableForTripInformation
             {
-                IsAvailable = trips.Count == 0, CurrentTripNumber = current != null ? current.TripNumber : (long?)null,
+                IsAvailable = trips.Count == 0, CurrentTripNumber = current != null ? current.TripNumber : null,
                 ScheduledTripNumbers = trips.Where(t => t != current).Select(t => t.TripNumber).OrderBy(n => n).ToList()
             };
         }

@@ -163,7 +163,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
                 var now = DateTime.Now;
                 cashDrawer.DateClosed = now;
-                cashDrawer.CloseOutUserId = request.CurrentUserId == Guid.Empty ? (Guid?)null : request.CurrentUserId;
+                cashDrawer.CloseOutUserId = request.CurrentUserId == Guid.Empty ? null : request.CurrentUserId;
                 var next = new CashDrawer
                 {
                     Id = Guid.NewGuid(),

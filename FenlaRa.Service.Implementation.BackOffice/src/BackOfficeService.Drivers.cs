@@ -56,7 +56,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     context.Drivers.Add(driver);
                 }
                 Mapper.Map(info, driver);
-                driver.UserId = info.UserId == Guid.Empty ? (Guid?)null : info.UserId;
+                driver.UserId = info.UserId == Guid.Empty ? null : info.UserId;
                 if (!request.BypassSave) context.SaveChanges();
                 return new SaveDriverResponse { Success = true };
             });

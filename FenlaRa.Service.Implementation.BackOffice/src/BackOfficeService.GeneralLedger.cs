@@ -316,7 +316,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var invoice = context.InvoiceHeads.FirstOrDefault(i => i.Id == request.InvoiceId);
                 if (invoice == null) return new SetGeneralLedgerInvoiceTransferResponse { FailureInformation = "Invoice not found" };
                 invoice.IsTransferred = request.IsTransfered;
-                invoice.TransferDate = request.IsTransfered ? request.TransferedDate : (DateTime?)null;
+                invoice.TransferDate = request.IsTransfered ? request.TransferedDate : null;
                 if (!request.BypassSave) context.SaveChanges();
                 return new SetGeneralLedgerInvoiceTransferResponse { Success = true };
             });
@@ -419,8 +419,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var vendor = context.GeneralLedgerVendors.FirstOrDefault(v => v.Id == info.Id);
                 if (vendor == null) return new FenlaRa.Service.Contracts.BackOffice.Information.UpdateGeneralLedgerVendorResponse { FailureInformation = "Vendor not found" };
                 vendor.Name = info.Name;
-                vendor.YardId = info.YardId == Guid.Empty ? (Guid?)null : info.YardId;
-                vendor.CurrencyId = info.CurrencyId == Guid.Empty ? (Guid?)null : info.CurrencyId;
+                vendor.YardId = info.YardId == Guid.Empty ? null : info.YardId;
+                vendor.CurrencyId = info.CurrencyId == Guid.Empty ? null : info.CurrencyId;
                 if (!request.BypassSave) context.SaveChanges();
                 return new FenlaRa.Service.Contracts.BackOffice.Information.UpdateGeneralLedgerVendorResponse { Success = true };
             });
@@ -438,8 +438,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 {
                     Id = info.Id == Guid.Empty ? Guid.NewGuid() : info.Id,
                     Name = info.Name,
-                    YardId = info.YardId == Guid.Empty ? (Guid?)null : info.YardId,
-                    CurrencyId = info.CurrencyId == Guid.Empty ? (Guid?)null : info.CurrencyId
+                    YardId = info.YardId == Guid.Empty ? null : info.YardId,
+                    CurrencyId = info.CurrencyId == Guid.Empty ? null : info.CurrencyId
                 });
                 if (!request.BypassSave) context.SaveChanges();
                 return new AddGeneralLedgerVendorResponse { Success = true };
@@ -863,7 +863,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 rows.Add(row);
             }
 
-            var take = request.Take > 0 ? (int)request.Take : Math.Max(rows.Count, 1);
+            var take = request.Take > 0 ? request.Take : Math.Max(rows.Count, 1);
             var page = Math.Max((int)request.Page, 1);
             var response = new GetGeneralLedgerPurchasesResponse { Success = true };
             response.ReportInformationList = rows.Skip((page - 1) * take).Take(take).ToList();

@@ -170,7 +170,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         tax.TaxPercent = information.TaxPercent;
                         tax.TaxName = information.TaxName;
                         tax.GlAccountUdlvId = information.GlAccountUdlvId;
-                        tax.SalesTaxTypeId = information.SalesTaxTypeId == Guid.Empty ? (Guid?)null : information.SalesTaxTypeId;
+                        tax.SalesTaxTypeId = information.SalesTaxTypeId == Guid.Empty ? null : information.SalesTaxTypeId;
                     }
                 }
 

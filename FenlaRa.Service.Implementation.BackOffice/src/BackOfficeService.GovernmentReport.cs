@@ -170,8 +170,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 var logs = context.GovernmentReportGenerationLogs.Where(l => l.GovernmentReportTemplateId == request.TemplateId);
-                var take = request.Take > 0 ? (int)request.Take : 50;
-                var page = request.Page > 0 ? (int)request.Page : 1;
+                var take = request.Take > 0 ? request.Take : 50;
+                var page = request.Page > 0 ? request.Page : 1;
                 var count = logs.Count();
                 var response = new GetGovernmentReportGenerationLogListResponse { Success = true, Page = page, TotalPages = (count + take - 1) / take, PaginatedId = request.PaginatedId };
                 foreach (var log in logs.OrderByDescending(l => l.DateCreated).Skip((page - 1) * take).Take(take).ToList())

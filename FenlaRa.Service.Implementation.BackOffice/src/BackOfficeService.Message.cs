@@ -110,10 +110,10 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var text = request.SearchText;
                     query = query.Where(a => a.Customer.Company.Contains(text) || a.Customer.FirstName.Contains(text) || a.Customer.LastName.Contains(text));
                 }
-                var take = request.Take > 0 ? (int)request.Take : 30;
+                var take = request.Take > 0 ? request.Take : 30;
                 var count = query.Count();
                 var totalPages = (count + take - 1) / take;
-                var page = Math.Max(1, Math.Min((int)request.Page, Math.Max(totalPages, 1)));
+                var page = Math.Max(1, Math.Min(request.Page, Math.Max(totalPages, 1)));
                 return new GetMessageAssignmentsResponse
                 {
                     Success = true,

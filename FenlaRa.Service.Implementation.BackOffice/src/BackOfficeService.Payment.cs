@@ -168,7 +168,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var check = context.AccountsPayableChecks.FirstOrDefault(c => c.CheckAccountId == account.Id && c.CheckNumber == number);
                 if (check == null) return new PrepaidPosiCheckResponse { Success = true };
                 check.PosiPayTransferred = !request.IsVoid;
-                check.PosiPayTransferredDate = request.IsVoid ? (DateTime?)null : DateTime.Now;
+                check.PosiPayTransferredDate = request.IsVoid ? null : DateTime.Now;
                 if (!request.BypassSave) context.SaveChanges();
                 return new PrepaidPosiCheckResponse { Success = true };
             });

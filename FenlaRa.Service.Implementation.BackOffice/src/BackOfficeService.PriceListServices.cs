@@ -116,8 +116,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 var terms = request.IsShowAll ? new List<string>() : (request.SearchTerms ?? new List<string>()).Where(t => !string.IsNullOrWhiteSpace(t)).ToList();
                 var lists = context.PriceLists.Where(p => yards.Count == 0 || yards.Contains(p.YardId)).OrderBy(p => p.Name).ToList()
                     .Where(p => terms.All(t => (p.Name ?? string.Empty).IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0 || (p.Description ?? string.Empty).IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
-                var take = request.Take > 0 ? (int)request.Take : Math.Max(lists.Count, 1);
-                var page = request.Page > 0 ? (int)request.Page : 1;
+                var take = request.Take > 0 ? request.Take : Math.Max(lists.Count, 1);
+                var page = request.Page > 0 ? request.Page : 1;
                 return new FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.PriceList.GetPriceListCollectionResponse
                 {
                     Collection = lists.Skip((page - 1) * take).Take(take).Select(p => new FenlaRa.Service.Contracts.BackOffice.Information.PriceList.BasicPriceListInformation { Id = p.Id, Name = p.Name, Description = p.Description, IsPopupPrice = p.IsPopUpPrice, YardId = p.YardId }).ToList(),

@@ -155,8 +155,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     orders = orders.Where(p => p.Description.Contains(text) || p.CustomerOrderNumber.Contains(text) || p.ShipToOrderNumber.Contains(text) || (isNumber && p.OrderNumber == number) ||
                                                context.Customers.Any(c => c.Id == p.CustomerId && (c.Company.Contains(text) || c.LastName.Contains(text) || c.FirstName.Contains(text))));
                 }
-                var take = request.Take > 0 ? (int)request.Take : 50;
-                var page = request.Page > 0 ? (int)request.Page : 1;
+                var take = request.Take > 0 ? request.Take : 50;
+                var page = request.Page > 0 ? request.Page : 1;
                 var count = orders.Count();
                 var response = new SearchPurchaseOrderResponse { Success = true, Page = page, TotalPages = (count + take - 1) / take, PaginatedId = request.PaginatedId };
                 foreach (var order in PurchaseOrderListOf(context, orders.OrderByDescending(p => p.OrderNumber).Skip((page - 1) * take).Take(take).ToList(), request.FullData))

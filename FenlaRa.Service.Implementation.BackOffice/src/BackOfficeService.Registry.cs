@@ -362,7 +362,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 // An empty id takes the workstation off its settings.
                 if (request.SettingsId != Guid.Empty && !context.Settings.Any(s => s.Id == request.SettingsId))
                     return new UpdateClientRegistrySettingsIdResponse { FailureInformation = "Settings not found" };
-                client.SettingsId = request.SettingsId == Guid.Empty ? (Guid?)null : request.SettingsId;
+                client.SettingsId = request.SettingsId == Guid.Empty ? null : request.SettingsId;
                 client.DateModified = DateTime.Now;
                 context.SaveChanges();
                 return new UpdateClientRegistrySettingsIdResponse { Success = true };

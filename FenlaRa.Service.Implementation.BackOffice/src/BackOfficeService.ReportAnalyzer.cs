@@ -104,7 +104,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.Payto = c.PayTo;
                     row.AccountTypeId = c.AccountUdlvId;
                     row.AccountType = c.AccountUdlvId.HasValue && codes.TryGetValue(c.AccountUdlvId.Value, out type) ? type.CodeValue : string.Empty;
-                    row.PayToCustomerNumber = payToNumbers.ContainsKey(c.PayToId) && int.TryParse(payToNumbers[c.PayToId], out number) ? number : (int?)null;
+                    row.PayToCustomerNumber = payToNumbers.ContainsKey(c.PayToId) && int.TryParse(payToNumbers[c.PayToId], out number) ? number : null;
                     row.Status = c.IsDisabled ? "Disabled" : "Active";
                     row.BuyFromType = c.BuyFrom ? "Buy From" : string.Empty;
                     row.SellToType = c.SellTo ? "Sell To" : string.Empty;
@@ -189,8 +189,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 report.Definition = request.Definition;
                 report.TypeName = request.TypeName;
                 report.UserCreated = request.UserCreated;
-                report.FormType = request.FormType.HasValue ? (int)request.FormType.Value : (int?)null;
-                report.Parameters = request.Parameters != Guid.Empty ? request.Parameters : (Guid?)null;
+                report.FormType = request.FormType.HasValue ? (int)request.FormType.Value : null;
+                report.Parameters = request.Parameters != Guid.Empty ? request.Parameters : null;
                 report.LastUpdate = request.LastUpdated != DateTime.MinValue ? request.LastUpdated : DateTime.Now;
                 if (!request.BypassSave) context.SaveChanges();
                 return new SaveReportDefinitionResponse { Id = report.Id, Success = true };

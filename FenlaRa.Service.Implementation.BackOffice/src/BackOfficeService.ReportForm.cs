@@ -57,7 +57,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     var info = new ReportFormInformation();
                     Mapper.Map(form, info);
                     var category = categories.FirstOrDefault(c => c.FormType == form.FormType);
-                    info.Category = category != null ? category.Catergory : (int?)null;
+                    info.Category = category != null ? category.Catergory : null;
                     info.ParameterTypes = category != null ? category.FormParameters.Select(p => p.ParameterType).ToList() : new List<int>();
                     if (request.LocalComputerSettingsId.HasValue)
                     {

@@ -689,7 +689,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         row.CheckStatus = ((CheckStatus)check.Check.CheckStatus).ToString();
                         row.CheckAccountName = check.Account.Name;
                         row.CustomerNumber = customers.ContainsKey(check.Cashier.PayToId) ? customers[check.Cashier.PayToId].CustomerNumber : string.Empty;
-                        row.VoidDate = check.Check.CheckStatus == (int)CheckStatus.Void ? check.Cashier.PaidDate : (DateTime?)null;
+                        row.VoidDate = check.Check.CheckStatus == (int)CheckStatus.Void ? check.Cashier.PaidDate : null;
                         if (line != null)
                         {
                             row.TicketNumber = line.Head.TicketNumber;
@@ -1253,7 +1253,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     row.TotalExtendedAmount = s.Items.Sum(i => i.Item.ExtendedAmount);
                     row.InvoiceAmount = s.Invoice != null ? s.Invoice.AmountDue : 0;
                     row.InvoiceHeadId = s.Shipment.InvoiceHeadId;
-                    row.InvoiceNumber = s.Invoice != null ? s.Invoice.InvoiceNumber : (long?)null;
+                    row.InvoiceNumber = s.Invoice != null ? s.Invoice.InvoiceNumber : null;
                     row.IsInvoiced = s.Invoice != null;
                     row.AdjustmentAmount = s.Invoice != null ? s.Invoice.AdjustmentAmount ?? 0 : 0;
                     row.ShipmentCost = s.Cost;
@@ -1728,7 +1728,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             public DateTime? Date(params ReportParameterControlTypes[] types)
             {
                 var parameter = Of(types).FirstOrDefault(p => p.DateValue != DateTime.MinValue);
-                return parameter != null ? parameter.DateValue : (DateTime?)null;
+                return parameter != null ? parameter.DateValue : null;
             }
 
             public DateTime Start { get { return Date(ReportParameterControlTypes.StartDate, ReportParameterControlTypes.DateFieldControl, ReportParameterControlTypes.StandardDatePicker) ?? MinDate; } }
@@ -1752,7 +1752,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             /// <summary>The parameters by name with their values, as the printed forms are given them.</summary>
             public List<KeyValuePair<string, object>> NamedValues
             {
-                get { return _parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? (object)p.TextValue)).ToList(); }
+                get { return _parameters.Select(p => new KeyValuePair<string, object>(p.ParameterName, p.GenericValue ?? p.TextValue)).ToList(); }
             }
 
             public List<Guid> Yards { get { return Ids(ReportParameterControlTypes.PickYard, ReportParameterControlTypes.PickSingleYard, ReportParameterControlTypes.CurrentYard, ReportParameterControlTypes.Yard, ReportParameterControlTypes.YardId, ReportParameterControlTypes.YardList, ReportParameterControlTypes.YardSelector, ReportParameterControlTypes.YardCheckbox); } }

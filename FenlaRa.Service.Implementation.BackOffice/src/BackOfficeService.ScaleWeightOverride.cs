@@ -97,7 +97,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         ShipmentNumber = shipment.ShipmentNumber,
                         ShipmentNumberDisplay = string.IsNullOrEmpty(shipment.InternalShipmentNumber) ? shipment.ShipmentNumber.ToString() : shipment.InternalShipmentNumber,
                         ContractNumber = contract != null ? contract.ContractNumber : 0,
-                        PackListNumber = packList != null ? packList.PackListNumber : (long?)null,
+                        PackListNumber = packList != null ? packList.PackListNumber : null,
                         BookingNumber = shipment.BookingNumber ?? string.Empty,
                         ShipmentStatus = shipment.ShipmentStatus,
                         Status = ((ShipmentStatus)shipment.ShipmentStatus).ToString(),

@@ -133,7 +133,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 if (request.NumberType == NextNumberType.None) return new SaveSystemNumbersResponse { FailureInformation = "No number type was given" };
-                SystemVariableStoreNumber(context, request.NumberType == NextNumberType.Customer || request.YardId == Guid.Empty ? (Guid?)null : request.YardId, request.NumberType, request.NextNumber);
+                SystemVariableStoreNumber(context, request.NumberType == NextNumberType.Customer || request.YardId == Guid.Empty ? null : request.YardId, request.NumberType, request.NextNumber);
                 if (!request.BypassSave) context.SaveChanges();
                 return new SaveSystemNumbersResponse { Success = true };
             });

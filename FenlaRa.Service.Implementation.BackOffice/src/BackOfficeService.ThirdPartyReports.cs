@@ -498,7 +498,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     rows.Add(new GLSalesReportInformation
                     {
                         TransactionType = "Invoice", InvoiceId = i.Invoice.Id, InvoiceNumber = i.Invoice.InvoiceNumber, InvoiceDate = i.Invoice.InvoiceDate, Company = ReportPersonNameOf(i.Customer),
-                        ItemDescription = "Accounts receivable", GLAccountId = receivable != null ? receivable.Id : (Guid?)null, GLAccountNumber = receivable != null ? receivable.CodeValue : string.Empty,
+                        ItemDescription = "Accounts receivable", GLAccountId = receivable != null ? receivable.Id : null, GLAccountNumber = receivable != null ? receivable.CodeValue : string.Empty,
                         GLAccountDescription = receivable != null ? receivable.ReportDescription : string.Empty, DebitAmount = i.Invoice.AmountDue
                     });
                     foreach (var item in sold[i.Invoice.Id])
@@ -507,7 +507,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         rows.Add(new GLSalesReportInformation
                         {
                             TransactionType = "Sale", InvoiceId = i.Invoice.Id, InvoiceNumber = i.Invoice.InvoiceNumber, InvoiceDate = i.Invoice.InvoiceDate, Company = ReportPersonNameOf(i.Customer),
-                            ItemDescription = item.Description ?? item.Inventory.PrintDescription, GLAccountId = sales != null ? sales.Id : (Guid?)null, GLAccountNumber = sales != null ? sales.CodeValue : item.Inventory.GeneralLedgerIdCode,
+                            ItemDescription = item.Description ?? item.Inventory.PrintDescription, GLAccountId = sales != null ? sales.Id : null, GLAccountNumber = sales != null ? sales.CodeValue : item.Inventory.GeneralLedgerIdCode,
                             GLAccountDescription = sales != null ? sales.ReportDescription : string.Empty, CreditAmount = item.ExtendedAmount
                         });
                     }

@@ -276,7 +276,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                         receipt.LineItems.Add(new QuickReceiptLineItemInformation
                         {
                             TicketNumber = lineHead == null ? 0 : lineHead.TicketNumber,
-                            TicketDate = lineHead == null ? (DateTime?)null : lineHead.DateCreated,
+                            TicketDate = lineHead == null ? null : lineHead.DateCreated,
                             PaidAmount = line.PaidAmount
                         });
                     }
@@ -738,7 +738,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var head = context.TicketHeads.FirstOrDefault(t => t.Id == request.TicketHeadId);
                 if (head == null) return new FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Ticket.UpdateTicketHeadCurrencyResponse { FailureInformation = "Ticket not found" };
-                head.CurrencyId = request.CurrencyId == Guid.Empty ? (Guid?)null : request.CurrencyId;
+                head.CurrencyId = request.CurrencyId == Guid.Empty ? null : request.CurrencyId;
                 foreach (var item in context.TicketItems.Where(i => i.TicketHeadId == head.Id).ToList()) item.CurrencyId = head.CurrencyId;
                 if (!request.BypassSave) context.SaveChanges();
                 return new FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Ticket.UpdateTicketHeadCurrencyResponse { Success = true };
@@ -1019,7 +1019,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
 
         private static Guid? TicketOptionalId(Guid id)
         {
-            return id == Guid.Empty ? (Guid?)null : id;
+            return id == Guid.Empty ? null : id;
         }
 
         private static bool TicketSearchMatches(string term, params string[] values)

@@ -237,7 +237,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
         private static void ApprovalSetStatus(ApprovalListTicketHeadXLink row, int status, DateTime? dateApproved)
         {
             row.Status = status;
-            row.DateApproved = status == (int)TicketApprovalStatus.Approved ? (dateApproved ?? DateTime.Now) : (DateTime?)null;
+            row.DateApproved = status == (int)TicketApprovalStatus.Approved ? (dateApproved ?? DateTime.Now) : null;
         }
 
         /// <summary>

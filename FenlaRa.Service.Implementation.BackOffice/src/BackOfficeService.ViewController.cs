@@ -168,7 +168,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     if (field.HaveRequiredFieldsBeenEdited)
                     {
                         context.GovernmentReportTemplateFieldItemRequiredFields.RemoveRange(context.GovernmentReportTemplateFieldItemRequiredFields.Where(r => r.GovernmentReportFieldItemReportTemplateXLinkId == linkId));
-                        foreach (var required in field.GovernmentReportTemplateFieldItemRequiredFieldCollection ?? (ICollection<FenlaRa.Service.Contracts.BackOffice.Information.GovernmentReport.GovernmentReportTemplateFieldItemRequiredFieldInformation>)new List<FenlaRa.Service.Contracts.BackOffice.Information.GovernmentReport.GovernmentReportTemplateFieldItemRequiredFieldInformation>())
+                        foreach (var required in field.GovernmentReportTemplateFieldItemRequiredFieldCollection ?? new List<FenlaRa.Service.Contracts.BackOffice.Information.GovernmentReport.GovernmentReportTemplateFieldItemRequiredFieldInformation>())
                         {
                             var row = new GovernmentReportTemplateFieldItemRequiredField();
                             Mapper.Map(required, row);

@@ -356,7 +356,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             Mapper.Map(workOrder, info);
             info.CreatedBy = workOrder.User != null ? workOrder.User.UserName : string.Empty;
             info.Commodity = workOrder.Commodity != null ? workOrder.Commodity.PrintDescription : string.Empty;
-            info.CommodityYardId = workOrder.Commodity != null ? workOrder.Commodity.YardId : (Guid?)null;
+            info.CommodityYardId = workOrder.Commodity != null ? workOrder.Commodity.YardId : null;
             info.DispatchContainer = workOrder.DispatchContainer != null ? workOrder.DispatchContainer.UserDispatchContainerNumber : string.Empty;
             info.Agreement = workOrder.DispatchAgreement != null ? workOrder.DispatchAgreement.DispatchAgreementNumber.ToString() : string.Empty;
             info.AgreementContainerType = workOrder.DispatchAgreement != null && workOrder.DispatchAgreement.DispatchContainerType != null ? workOrder.DispatchAgreement.DispatchContainerType.Type : string.Empty;
@@ -379,9 +379,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
                 Commodity = w.Commodity != null ? w.Commodity.PrintDescription : string.Empty,
                 CommodityIds = w.CommodityId.HasValue ? new List<Guid> { w.CommodityId.Value } : new List<Guid>(),
                 ContainerDescription = w.DispatchContainer != null ? w.DispatchContainer.Description : string.Empty,
-                ContainerNumber = w.DispatchContainer != null ? w.DispatchContainer.DispatchContainerNumber : (long?)null,
-                RelatedAgreementNumber = w.DispatchAgreement != null ? w.DispatchAgreement.DispatchAgreementNumber : (long?)null,
-                HaulingFee = w.DispatchAgreement != null ? w.DispatchAgreement.HaulingFee : (decimal?)null,
+                ContainerNumber = w.DispatchContainer != null ? w.DispatchContainer.DispatchContainerNumber : null,
+                RelatedAgreementNumber = w.DispatchAgreement != null ? w.DispatchAgreement.DispatchAgreementNumber : null,
+                HaulingFee = w.DispatchAgreement != null ? w.DispatchAgreement.HaulingFee : null,
                 HaulingFreightRateId = w.DispatchAgreement != null ? w.DispatchAgreement.HaulingFreightRateId : null,
                 WorkOrderNumber = w.WorkOrderNumber, WorkOrderStatus = w.WorkOrderStatus, Contact = w.Contact, WorkOrderDate = w.WorkOrderDate, PriorityType = w.PriorityType,
                 UserWorkOrderNumber = w.UserWorkOrderNumber, SourceYard = w.Yard1 != null ? w.Yard1.Name : string.Empty, WorkOrderType = w.WorkOrderType,
@@ -396,14 +396,14 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return new WorkOrderTripRelatedListInformation
             {
-                Id = w.Id, YardId = w.SourceYardId, TripId = w.TripId, TripNumber = w.DispatchTrip != null ? w.DispatchTrip.TripNumber : (long?)null,
+                Id = w.Id, YardId = w.SourceYardId, TripId = w.TripId, TripNumber = w.DispatchTrip != null ? w.DispatchTrip.TripNumber : null,
                 TruckTypeIds = w.DispatchContainerType != null ? w.DispatchContainerType.TruckContainerTypesXLinks.Select(x => x.TruckTypeId).ToList() : new List<Guid>(),
                 Customer = w.Customer != null ? DispatchCustomerName(w.Customer) : string.Empty, CustomerId = w.CustomerId, CustomerAddressId = w.CustomerAddressId,
                 TaskType = w.DispatchTaskTypeFunction != null ? w.DispatchTaskTypeFunction.Name : string.Empty,
                 ContainerType = w.DispatchContainerType != null ? w.DispatchContainerType.Type : string.Empty,
                 Commodity = w.Commodity != null ? w.Commodity.PrintDescription : string.Empty, ContainerId = w.DispatchContainerId,
                 ContainerDescription = w.DispatchContainer != null ? w.DispatchContainer.Description : string.Empty,
-                RelatedAgreementNumber = w.DispatchAgreement != null ? w.DispatchAgreement.DispatchAgreementNumber : (long?)null,
+                RelatedAgreementNumber = w.DispatchAgreement != null ? w.DispatchAgreement.DispatchAgreementNumber : null,
                 WorkOrderNumber = w.WorkOrderNumber, WorkOrderStatus = w.WorkOrderStatus, Contact = w.Contact, WorkOrderDate = w.WorkOrderDate, PriorityType = w.PriorityType,
                 UserWorkOrderNumber = w.UserWorkOrderNumber, SourceYard = w.Yard1 != null ? w.Yard1.Name : string.Empty, WorkOrderType = w.WorkOrderType,
                 TaskTypes = w.DispatchTaskTypeFunction != null ? w.DispatchTaskTypeFunction.DispatchTaskTypes.OrderBy(t => t.Sequence).Select(t =>

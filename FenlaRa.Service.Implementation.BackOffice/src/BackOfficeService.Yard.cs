@@ -138,7 +138,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     if (tax == null) context.SalesTaxes.Add(tax = new SalesTax { Id = information.Id == Guid.Empty ? Guid.NewGuid() : information.Id });
                     Mapper.Map(information, tax, keepId);
                     tax.YardId = yardId;
-                    tax.SalesTaxTypeId = information.SalesTaxTypeId == Guid.Empty ? (Guid?)null : information.SalesTaxTypeId;
+                    tax.SalesTaxTypeId = information.SalesTaxTypeId == Guid.Empty ? null : information.SalesTaxTypeId;
                 }
 
                 if (request.BelmeVexService != null) YardSaveBelmeVexYard(context, yardId, request.BelmeVexService);
@@ -157,7 +157,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
                     if (vendor == null) context.GeneralLedgerVendors.Add(vendor = new GeneralLedgerVendor { Id = information.Id == Guid.Empty ? Guid.NewGuid() : information.Id });
                     vendor.YardId = yardId;
                     vendor.Name = information.Name;
-                    vendor.CurrencyId = information.CurrencyId == Guid.Empty ? (Guid?)null : information.CurrencyId;
+                    vendor.CurrencyId = information.CurrencyId == Guid.Empty ? null : information.CurrencyId;
                 }
 
                 var exempt = request.LiveFeedCameraExemptList ?? new List<LiveFeedCameraExemptInformation>();

@@ -118,7 +118,7 @@ namespace GovernmentServicesStandIn
         private static DateTime? ParseDate(string text)
         {
             DateTime date;
-            return DateTime.TryParseExact((text ?? string.Empty).Trim(), new[] { "yyyy-MM-dd", "MM/dd/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date : (DateTime?)null;
+            return DateTime.TryParseExact((text ?? string.Empty).Trim(), new[] { "yyyy-MM-dd", "MM/dd/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date : null;
         }
     }
 }

@@ -45,9 +45,9 @@ namespace FenlaRa.Tests
 
         private static Guid AddTicket(long number, DateTime closed, TicketHeaderStatus status, decimal net, decimal amount, decimal paid, DateTime? paidDate = null, PaymentMethod method = PaymentMethod.Cash)
         {
-            var head = new TicketHead { Id = Guid.NewGuid(), TicketNumber = number, YardId = YardId, UserId = UserId, CustomerId = SellerId, PayToId = PayToId, TicketStatus = (int)status, DateCreated = closed.AddHours(-1), DateClosed = closed, VoidedDate = status == TicketHeaderStatus.Void ? closed : (DateTime?)null };
+            var head = new TicketHead { Id = Guid.NewGuid(), TicketNumber = number, YardId = YardId, UserId = UserId, CustomerId = SellerId, PayToId = PayToId, TicketStatus = (int)status, DateCreated = closed.AddHours(-1), DateClosed = closed, VoidedDate = status == TicketHeaderStatus.Void ? closed : null };
             var item = new TicketItem { Id = Guid.NewGuid(), TicketHeadId = head.Id, CommodityId = CopperId, Sequence = 1, PrintDescription = "Copper #1", Price = 3m, GrossWeight = net + 20m, TareWeight = 20m, NetWeight = net, ExtendedAmount = amount, ScaleUnit = "LB", UnitOfMeasure = "LB", DateCreated = closed };
-            var payable = new AccountPayableLineItem { Id = Guid.NewGuid(), TicketHeadId = head.Id, PayToId = PayToId, AmountDue = amount, PaidAmount = paid, PaidDate = paid > 0 ? paidDate ?? closed.AddHours(1) : (DateTime?)null, PaymentMethod = (int)method, PaymentStatus = (int)PaymentStatus.Open, CreatedDate = closed };
+            var payable = new AccountPayableLineItem { Id = Guid.NewGuid(), TicketHeadId = head.Id, PayToId = PayToId, AmountDue = amount, PaidAmount = paid, PaidDate = paid > 0 ? paidDate ?? closed.AddHours(1) : null, PaymentMethod = (int)method, PaymentStatus = (int)PaymentStatus.Open, CreatedDate = closed };
             BackOffice.Add(head, item, payable);
             return head.Id;
         }

@@ -24,7 +24,7 @@ namespace FenlaRa.Tests
             {
                 Save(new LocalComputerSetting { Id = Guid.NewGuid(), SettingsId = SettingsId, WarnNoDeliveryVehicle = true });
                 var request = Request(typeof(WarnIfNoDeliveryVehicle));
-                request.TicketInfo.VehicleMakeId = hasVehicle ? Guid.NewGuid() : (Guid?)null;
+                request.TicketInfo.VehicleMakeId = hasVehicle ? Guid.NewGuid() : null;
                 var response = new EvaluateRulesResponse();
 
                 WarnIfNoDeliveryVehicle.EvaluateRule(request, response, Guid.Empty);

@@ -323,7 +323,7 @@ namespace FenlaRa.Tests
                 var moved = BackOffice.Call(s => s.GetPacksByTransferSentItem(new GetPacksByTransferSentItemRequest { TransferSentItemId = item.Id })).PackInformationList.Single();
                 Assert.Equal(YardB, moved.YardId);
                 Assert.Equal((int)PackStatus.Closed, moved.PackStatus);
-                Assert.Equal((int)TransferSentStatus.Arrived, (int)BackOffice.Call(s => s.GetTransferSent(new GetTransferSentRequest { TransferId = transfer.Id })).Transfer.TransferStatus);
+                Assert.Equal((int)TransferSentStatus.Arrived, BackOffice.Call(s => s.GetTransferSent(new GetTransferSentRequest { TransferId = transfer.Id })).Transfer.TransferStatus);
                 Assert.Equal("Transfer 1 has been received and cannot be voided", BackOffice.Call(s => s.VoidTransferSent(new VoidTransferSentRequest { TransferId = transfer.Id })).FailureInformation);
             }
         }

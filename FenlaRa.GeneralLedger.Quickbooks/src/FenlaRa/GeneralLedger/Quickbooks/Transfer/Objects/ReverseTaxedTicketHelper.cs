@@ -104,8 +104,8 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
                         var reversedDescription = string.Format("{0} :: Reversed - {1} :: Amount - {2} :: Quantity - {3}",
                             description,
                             DateTime.Now,
-                            itemLine.ItemLineRet.Amount != null ? (object)itemLine.ItemLineRet.Amount.GetValue() : null,
-                            itemLine.ItemLineRet.Quantity != null ? (object)itemLine.ItemLineRet.Quantity.GetValue() : null);
+                            itemLine.ItemLineRet.Amount != null ? itemLine.ItemLineRet.Amount.GetValue() : null,
+                            itemLine.ItemLineRet.Quantity != null ? itemLine.ItemLineRet.Quantity.GetValue() : null);
 
                         var newItemLine = billMod.ORItemLineModList.Append().ItemLineMod;
                         newItemLine.TxnLineID.SetValue(itemLine.ItemLineRet.TxnLineID.GetValue());
