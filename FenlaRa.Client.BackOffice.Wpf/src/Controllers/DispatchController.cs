@@ -214,7 +214,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
     {
       // The cast to MapDataModel is needed because a bare null would not pick a single
       // MapViewModel constructor overload. Passing null starts the routing map with no map data.
-      return ViewModal("MapViewRouting", new MapViewModel((MapDataModel)null), ViewLevel.Popup, ViewScope.Global);
+      return ViewModal("MapViewRouting", new MapViewModel(null), ViewLevel.Popup, ViewScope.Global);
     }
 
     public ActionResult RouteMapExisting(MapDataModel mapData)
@@ -306,7 +306,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
     {
       // The cast to CurrentSession tells the compiler which EditTripViewModel constructor to call,
       // since null alone would be ambiguous. The null second argument means no yard is preset.
-      return View(new EditTripViewModel(id, null, skipLock, (CurrentSession)null), false);
+      return View(new EditTripViewModel(id, null, skipLock, null), false);
     }
 
     public ActionResult TripEditSession(Guid id, CurrentSession session)
@@ -318,13 +318,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Controllers
 
     public ActionResult TripAdd()
     {
-      return View("TripEdit", new EditTripViewModel(Guid.Empty, null, false, (CurrentSession)null), ViewLevel.Normal, false);
+      return View("TripEdit", new EditTripViewModel(Guid.Empty, null, false, null), ViewLevel.Normal, false);
     }
 
     public ActionResult TripAdd(Guid yardId)
     {
       // This starts a new trip with the given yard already preset.
-      return View("TripEdit", new EditTripViewModel(Guid.Empty, yardId, false, (CurrentSession)null), ViewLevel.Normal, false);
+      return View("TripEdit", new EditTripViewModel(Guid.Empty, yardId, false, null), ViewLevel.Normal, false);
     }
 
     public ActionResult TripEditFromSchedule(DispatchTripInformation trip)

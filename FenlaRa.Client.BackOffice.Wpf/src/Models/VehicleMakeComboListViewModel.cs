@@ -30,7 +30,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                 _isDisabled = value;
                 // IsActive always mirrors IsDisabled inverted, and a null IsDisabled gives a null
                 // IsActive; IsActive's own setter raises no notice.
-                IsActive = value == null ? (bool?)null : !value.Value;
+                IsActive = value == null ? null : !value.Value;
                 NotifyChanged("IsActive");
             }
         }

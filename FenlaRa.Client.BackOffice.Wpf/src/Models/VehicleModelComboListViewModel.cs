@@ -36,7 +36,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models
                 _isDisabled = value;
                 // IsDisabled false makes IsActive true, true makes it false, and null makes it
                 // null; only IsActive is announced.
-                IsActive = value == null ? (bool?)null : !value.Value;
+                IsActive = value == null ? null : !value.Value;
                 NotifyChanged("IsActive");
             }
         }

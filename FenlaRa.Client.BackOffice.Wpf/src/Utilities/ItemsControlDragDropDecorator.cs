@@ -327,9 +327,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Utilities
                     {
                         var draggedItem = new TouchMenuButton
                         {
-                            Background = (System.Windows.Media.Brush)((System.Windows.Media.SolidColorBrush)
+                            Background = ((System.Windows.Media.SolidColorBrush)
                                 System.Windows.Application.Current.FindResource("Item-Background-2")),
-                            Foreground = (System.Windows.Media.Brush)((System.Windows.Media.SolidColorBrush)
+                            Foreground = ((System.Windows.Media.SolidColorBrush)
                                 System.Windows.Application.Current.FindResource("Item-Foreground-2")),
                             FontSize = (double)System.Windows.Application.Current.FindResource("FontSize-Larger"),
                             Content = submenu.Name
@@ -363,8 +363,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Utilities
                             var draggedItem = new CommodityListDataViewModel()
                             {
                                 MenuText = commodity.Content.ToString(),
-                                TileBackgroundBrush = commodity.Background as System.Windows.Media.Brush,
-                                Foreground = commodity.Foreground as System.Windows.Media.Brush,
+                                TileBackgroundBrush = commodity.Background,
+                                Foreground = commodity.Foreground,
                                 TextSize = (int)commodity.FontSize
                             };
                             InitializeDragAdorner(decoratedUIElement, draggedItem, e.GetPosition(decoratedUIElement));
@@ -380,8 +380,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Utilities
                             var draggedItem = new InventoryListDataViewModel()
                             {
                                 MenuText = inventory.Content.ToString(),
-                                TileBackgroundBrush = inventory.Background as System.Windows.Media.Brush,
-                                Foreground = inventory.Foreground as System.Windows.Media.Brush,
+                                TileBackgroundBrush = inventory.Background,
+                                Foreground = inventory.Foreground,
                                 TextSize = (int)inventory.FontSize
                             };
                             InitializeDragAdorner(decoratedUIElement, draggedItem, e.GetPosition(decoratedUIElement));

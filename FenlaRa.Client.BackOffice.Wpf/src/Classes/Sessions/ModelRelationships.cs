@@ -49,7 +49,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Classes.Sessions
         public Guid? Get(Guid modelId)
         {
             // Null marks the top of the chain and ends the walk in GetModelSession.
-            return _relationshipDictionary.ContainsKey(modelId) ? (Guid?)_relationshipDictionary[modelId] : null;
+            return _relationshipDictionary.ContainsKey(modelId) ? _relationshipDictionary[modelId] : null;
         }
     }
 }

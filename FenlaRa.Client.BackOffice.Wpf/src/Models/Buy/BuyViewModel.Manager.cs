@@ -426,7 +426,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                 // zero counts as one unit. For example, a RewardPerUnit of 50 and a quantity of 2
                 // returns 100, and a quantity of 0 returns 50.
                 if (SelectedLineItem != null && SelectedLineItem.Commodity.IsReward)
-                    TicketInfo.AwardBalance += ((decimal)SelectedLineItem.RewardPerUnit * (SelectedLineItem.Quantity.Equals(decimal.Zero) ? Decimal.One : SelectedLineItem.Quantity));
+                    TicketInfo.AwardBalance += (SelectedLineItem.RewardPerUnit * (SelectedLineItem.Quantity.Equals(decimal.Zero) ? Decimal.One : SelectedLineItem.Quantity));
                 CheckPackItemForVoidItem(synced: synced);
             }
         }

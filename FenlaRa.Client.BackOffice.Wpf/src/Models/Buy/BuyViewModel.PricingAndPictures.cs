@@ -361,7 +361,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
                         TicketCurrencyHandler.SetLineItemPrice(item, model.Price, true, false, true);
                         // In this branch only the quote link changes. The remaining quote weight
                         // is not adjusted.
-                        item.QuoteCommodityId = quoteCommodity == null ? null : (Guid?)quoteCommodity.Id;
+                        item.QuoteCommodityId = quoteCommodity == null ? null : quoteCommodity.Id;
                         item.Commodity.UnitOfMeasure = model.SelectedCommodityUnit.CodeValue;
                         item.PriceList = priceListText;
                         TicketCurrencyHandler.RecalculateTicketItem(item, false, false);

@@ -90,7 +90,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 
             // Clearing the purchase order also clears the link on the ticket. A PO carrier, when
             // present, replaces the ticket carrier.
-            tkt.RelatedPurchaseOrderId = selectedPurchaseOrder != null ? selectedPurchaseOrder.Id : (Guid?)null;
+            tkt.RelatedPurchaseOrderId = selectedPurchaseOrder != null ? selectedPurchaseOrder.Id : null;
             // Making sure that the ticket has the carrier of the po
             if (selectedPurchaseOrder != null && selectedPurchaseOrder.CarrierId != null)
                 tkt.CarrierId = (Guid)selectedPurchaseOrder.CarrierId;

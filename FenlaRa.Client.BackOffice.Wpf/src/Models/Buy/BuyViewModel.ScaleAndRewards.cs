@@ -39,8 +39,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             // because CalculateRewardCommodity counts them as negative rewards.
             foreach (LineItemDataViewModel item in LineItems.Where(itm => itm.TicketItemStatus == (int)TicketItemStatus.Closed)) {
                 if (!string.IsNullOrEmpty(item.UnitOfMeasure) && !string.IsNullOrEmpty(item.RewardUnitOfMeasure)&& !item.Commodity.IsReward) {
-                    decimal rewards = (decimal) item.RewardPerUnit;
-                    rewards = rewards > 0 ? rewards : (decimal) item.RewardPerUnit;
+                    decimal rewards = item.RewardPerUnit;
+                    rewards = rewards > 0 ? rewards : item.RewardPerUnit;
 
                     var result = default(decimal);
                     // A reward unit containing "$" pays per dollar of ExtendedAmount. One
@@ -94,7 +94,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
             {
                
                 var eachRewards = item.RewardUnitOfMeasure.Contains("EA") || item.RewardUnitOfMeasure.Contains("LD"); 
-                decimal rewards = (decimal)item.RewardPerUnit;
+                decimal rewards = item.RewardPerUnit;
                 if (eachRewards)
                 {
                     // For each-based reward commodities the amount is the per-unit value times
@@ -102,7 +102,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                     // example, 5 per unit with quantity 3 gives 15, and with quantity 0 gives 5.
                     if (!item.Quantity.Equals(0))
                     {
-                        rewards = (decimal) item.RewardPerUnit*item.Quantity;
+                        rewards = item.RewardPerUnit*item.Quantity;
                     }
                 }
                 TicketInfo.NegativeReward += rewards;
@@ -365,7 +365,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy {
                 foreach (var deduct in SelectedLineItem.ItemDeductions.Where(ded => ded.DeductionType == (int)DeductionType.Percent)) {
                     // For example, 5 percent of a 1000 pre-deduction net gives a deduct weight of
                     // 50.
-                    deduct.DeductWeight = (decimal)deduct.PercentageAmount*0.01m*SelectedLineItem.PreDeductionNetWeight;
+                    deduct.DeductWeight = deduct.PercentageAmount*0.01m*SelectedLineItem.PreDeductionNetWeight;
                     deduct.IsEdited = true;
                 }
                     

@@ -185,7 +185,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 Parameters.First().AvailableOptions.Add(new ReportParameterOptionViewModel
                                                         {
                                                             Value = ct.Display,
-                                                            Sequence = (int)ct.Value,
+                                                            Sequence = ct.Value,
                                                             BoolValue = ct.IsChecked
                                                         });
             }

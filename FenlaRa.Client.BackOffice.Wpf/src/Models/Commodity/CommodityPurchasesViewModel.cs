@@ -297,7 +297,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Commodity
             // The list is built once; later calls keep the existing quick dates.
             if (QuickDates == null)
             {
-                QuickDates = new QuickDate().GetDefaultList(this as ViewModel).ConvertToObservableType<QuickDate, QuickDate>();
+                QuickDates = new QuickDate().GetDefaultList(this).ConvertToObservableType<QuickDate, QuickDate>();
 
             }
         }

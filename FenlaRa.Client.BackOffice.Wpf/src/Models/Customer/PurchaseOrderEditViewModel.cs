@@ -120,7 +120,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Customer
                             {
                                 // On OK, every row's commodity is cleared, including rows whose
                                 // commodity matched the new yard.
-                                if (((MessageBoxResult) r).ModelMessageBox.Result == MessageBoxResults.Ok)
+                                if (r.ModelMessageBox.Result == MessageBoxResults.Ok)
                                 {
                                     foreach (var item in Items)
                                         item.SelectedCommodity = null;

@@ -330,8 +330,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
           State = CustomerMapDirections.State,
           Zip = CustomerMapDirections.Zip, 
           Country = CustomerMapDirections.Country,
-          Latitude = CustomerMapDirections.Latitude.Equals(0.0M) ? (decimal?)null : CustomerMapDirections.Latitude,
-          Longitude = CustomerMapDirections.Longitude.Equals(0.0M) ? (decimal?)null : CustomerMapDirections.Longitude,
+          Latitude = CustomerMapDirections.Latitude.Equals(0.0M) ? null : CustomerMapDirections.Latitude,
+          Longitude = CustomerMapDirections.Longitude.Equals(0.0M) ? null : CustomerMapDirections.Longitude,
           IconModel = new IconDataViewModel(AddressType.Customer)
         }
       };
@@ -549,7 +549,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         var customerAddress = new CustomerAddressDataViewModel();
         Mapper.Map(loc, customerAddress);
         // An empty Guid becomes null, so SetAddressInformation will ignore that entry.
-        customerAddress.Id = (customerAddress.Id != Guid.Empty) ? customerAddress.Id : (Guid?)null;
+        customerAddress.Id = (customerAddress.Id != Guid.Empty) ? customerAddress.Id : null;
         CustomerAddressList.Add(customerAddress);
       }
 

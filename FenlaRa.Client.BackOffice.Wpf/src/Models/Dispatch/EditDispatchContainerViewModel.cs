@@ -769,8 +769,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         State = State,
         Zip = Zip,
         Country = Country,
-        Latitude = Latitude.Equals(decimal.Zero) ? null : (decimal?)Latitude,
-        Longitude = Longitude.Equals(decimal.Zero) ? null : (decimal?)Longitude,
+        Latitude = Latitude.Equals(decimal.Zero) ? null : Latitude,
+        Longitude = Longitude.Equals(decimal.Zero) ? null : Longitude,
         IconModel = new IconDataViewModel(AddressType.Container)
       });
       

@@ -311,7 +311,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 			if (SelectedTask == null) return;
 
 			var viewSinks = new ViewResultEventSinks {ViewClosed = (a, o) => 
-				GetYardLocationClosed(isFrom, (ViewResultEventArgs) o)};
+				GetYardLocationClosed(isFrom, o)};
 
 			Controller.Action("Dispatch", "YardLocationLookup", null, viewSinks);
 		}
@@ -349,7 +349,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 			}
 
 			var viewSinks = new ViewResultEventSinks();
-			viewSinks.ViewClosed = (a, o) => GetCustomerLocationClosed(isFrom, (ViewResultEventArgs) o);
+			viewSinks.ViewClosed = (a, o) => GetCustomerLocationClosed(isFrom, o);
 
 			// The list is built from TasksView, so tasks marked Complete (removed) are not
 			// counted. Visible tasks without a SelectedWorkOrder are skipped.

@@ -498,7 +498,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             // Cancel goes through the IViewModelExtended interface with a null argument; this is
             // the path that is expected to set IsCancel for whoever opened the view.
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.CancelButtonText), false,
-                (a, o) => ((IViewModelExtended) this).Cancel(null),
+                (a, o) => this.Cancel(null),
                 null, iconName: "CODE.Framework-Icon-ClosePane"));
         }
 

@@ -258,8 +258,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 State = State,
                 Zip = Zip,
                 Country = Country,
-                Latitude = Latitude.Equals(0) ? (decimal?)null : Latitude,
-                Longitude = Longitude.Equals(0) ? (decimal?)null : Longitude,
+                Latitude = Latitude.Equals(0) ? null : Latitude,
+                Longitude = Longitude.Equals(0) ? null : Longitude,
                 IconModel = new IconDataViewModel(AddressType.YardLocation)
             });
 

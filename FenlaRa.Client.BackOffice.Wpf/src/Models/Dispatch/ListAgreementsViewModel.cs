@@ -167,7 +167,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 											// otherwise the address Id is also sent so the new
 											// agreement belongs to that address.
 											var viewResult =
-												Controller.Action("Dispatch", "AgreementAdd", !CustomerAddressId.HasValue ? (object)new { Id = CustomerId } : (object)new { Id = CustomerId, CustomerAddressId }).Result as ViewResult;
+												Controller.Action("Dispatch", "AgreementAdd", !CustomerAddressId.HasValue ? new { Id = CustomerId } : new { Id = CustomerId, CustomerAddressId }).Result as ViewResult;
 
 											// The list is reloaded once the add view closes, so a
 											// saved agreement appears without a manual search.

@@ -33,11 +33,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         {
             // Each display label takes the first text entry with the matching binding code; First
             // throws if that entry is missing from TextOptions.
-            get { return TextOptions.TextList.First(t => (TextBindingName)t.BindingCodeEnum == TextBindingName.Include).Text + "?"; }
+            get { return TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Include).Text + "?"; }
         }
         public string ViewTitle
         {
-            get { return TextOptions.TextList.First(t => (TextBindingName)t.BindingCodeEnum == TextBindingName.Trucks).Text; }
+            get { return TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Trucks).Text; }
         }
 
         public string FilterDisplay
@@ -47,12 +47,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
         public string StatusDisplay
         {
-            get { return TextOptions.TextList.First(t => (TextBindingName)t.BindingCodeEnum == TextBindingName.Status).Text; }
+            get { return TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Status).Text; }
         }
 
         public string TypeDisplay
         {
-            get { return TextOptions.TextList.First(t => (TextBindingName)t.BindingCodeEnum == TextBindingName.Type).Text; }
+            get { return TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Type).Text; }
         }
 
         private ObservableCollection<TruckListDataViewModel> _truckCollection = new ObservableCollection<TruckListDataViewModel>();
@@ -122,7 +122,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
             // Zero coordinates are sent as null, so a truck at exactly 0,0 is treated as having no
             // known location and the map must resolve it itself.
-            var addressList = TruckCollection.Select(tk => new MapAddressDataModel() { Type = AddressType.Truck, ReferenceId = tk.Id, MapReferenceId = tk.Id, Description = tk.Description, Latitude = (tk.Latitude.Equals(decimal.Zero) ? null : (Decimal?)tk.Latitude), Longitude = (tk.Longitude.Equals(decimal.Zero) ? null : (Decimal?)tk.Longitude), IconModel = new IconDataViewModel(AddressType.Truck) }).ToList();
+            var addressList = TruckCollection.Select(tk => new MapAddressDataModel() { Type = AddressType.Truck, ReferenceId = tk.Id, MapReferenceId = tk.Id, Description = tk.Description, Latitude = (tk.Latitude.Equals(decimal.Zero) ? null : tk.Latitude), Longitude = (tk.Longitude.Equals(decimal.Zero) ? null : tk.Longitude), IconModel = new IconDataViewModel(AddressType.Truck) }).ToList();
             // The refresh flag only picks the controller action, GeolocationMapRefresh or
             // GeolocationMap; both receive the same address list.
             var view = ((refresh ? Controller.Action("Dispatch", "GeolocationMapRefresh", new { addresses = addressList }, null) : Controller.Action("Dispatch", "GeolocationMap", new { addresses = addressList }, null)).Result) as ViewResult;
@@ -164,7 +164,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                     {
                         RefreshData();
                     };
-            }, null, "", "", "", 0, false, false, ViewActionSignificance.Normal, (string[])null, "CODE.Framework-Icon-Add", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
+            }, null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Add", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
 
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Edit).Text, false, (a, o) =>
             {
@@ -176,24 +176,24 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                     {
                         RefreshData();
                     };
-            }, (a, o) => SelectedTruck != null, "", "", "", 0, false, false, ViewActionSignificance.Normal, (string[])null, "CODE.Framework-Icon-Edit", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
+            }, (a, o) => SelectedTruck != null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Edit", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
 
             // Both map actions are available only when the user has mapping rights, read once at
             // construction.
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.GoToMap), false, (a, o) =>
             {
                 GetLocations(false);
-            }, (a, o) => _hasMapping, "", "", "", 0, false, false, ViewActionSignificance.Normal, (string[])null, "CODE.Framework-Icon-Globe", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
+            }, (a, o) => _hasMapping, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Globe", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
 
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.GoToMapRefresh), false, (a, o) =>
             {
                 GetLocations(true);
-            }, (a, o) => _hasMapping, "", "", "", 0, false, false, ViewActionSignificance.Normal, (string[])null, "CODE.Framework-Icon-Globe", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
+            }, (a, o) => _hasMapping, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-Globe", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
 
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Close), false, (a, o) =>
             {
                 Controller.CloseViewForModel(this);
-            }, null, "", "", "", 0, false, false, ViewActionSignificance.Normal, (string[])null, "CODE.Framework-Icon-ClosePane", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
+            }, null, "", "", "", 0, false, false, ViewActionSignificance.Normal, null, "CODE.Framework-Icon-ClosePane", "", "", 10000, ' ', System.Windows.Input.Key.None, System.Windows.Input.ModifierKeys.None, ' ', false, false, ""));
         }
 
         /// <summary>

@@ -145,7 +145,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                             delegate { Select(); }) { BrushResourceKey = "CODE.Framework-Icon-ClosePane" });
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, delegate //Cancel
                          {
-                             ((IViewModelExtended)this).Cancel();//Request to dismiss of this pane
+                             this.Cancel();//Request to dismiss of this pane
                          }
                 ) { BrushResourceKey = "CODE.Framework-Icon-ClosePane" });
             Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.CustomerRefresh), false, delegate
@@ -196,7 +196,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         {
             // Only the checked priority types are sent to the service.
             var types = PriorityTypeList
-                .Where(itm => itm.IsChecked).Select(itm => (int)itm.Value).ToList(); 
+                .Where(itm => itm.IsChecked).Select(itm => itm.Value).ToList(); 
             // The service call runs in the background, and the result handler then fills the list
             // or shows the failure in the status bar.
             AsyncWorker.Execute(
@@ -241,7 +241,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                     return;
             }
             var types = PriorityTypeList
-                .Where(itm => itm.IsChecked).Select(itm => (int)itm.Value).ToList(); 
+                .Where(itm => itm.IsChecked).Select(itm => itm.Value).ToList(); 
             AsyncWorker.Execute(
                 () =>
                     SearchDispatchAgreement(new SearchDispatchAgreementRequest

@@ -399,8 +399,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             AsyncWorker.Execute(() =>  UpdateYardLocation(new UpdateYardLocationRequest
                                                           {
                                                               YardId = add.ReferenceId,
-                                                              Latitude = (decimal)add.Latitude.Value,
-                                                              Longitude = (decimal)add.Longitude.Value
+                                                              Latitude = add.Latitude.Value,
+                                                              Longitude = add.Longitude.Value
                                                           }), (response) =>
             {
                 if (!response.Success)
@@ -429,8 +429,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             AsyncWorker.Execute(() => UpdateDispatchLocation(new UpdateDispatchLocationRequest
                                                              {
                                                                     YardLocationId = add.ReferenceId,
-                                                                    Latitude = (decimal) add.Latitude.Value,
-                                                                    Longitude = (decimal) add.Longitude.Value
+                                                                    Latitude = add.Latitude.Value,
+                                                                    Longitude = add.Longitude.Value
                                                              }), (response) =>
             {
                 if (!response.Success)
@@ -455,8 +455,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             AsyncWorker.Execute(() => UpdateCustomerLocation(new UpdateCustomerLocationRequest
                                                              {
                                                                  CustomerAddressId = add.ReferenceId,
-                                                                 Latitude = (decimal) add.Latitude.Value,
-                                                                 Longitude = (decimal) add.Longitude.Value
+                                                                 Latitude = add.Latitude.Value,
+                                                                 Longitude = add.Longitude.Value
                                                              }), (response) =>
             {
                 if (!response.Success)
@@ -481,8 +481,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
             AsyncWorker.Execute(() => UpdateContainerLocation(new UpdateContainerLocationRequest
                                                               {
                                                                   ContainerId = add.ReferenceId,
-                                                                  Latitude = (decimal) add.Latitude.Value,
-                                                                  Longitude = (decimal) add.Longitude.Value
+                                                                  Latitude = add.Latitude.Value,
+                                                                  Longitude = add.Longitude.Value
                                                               }), (response) =>
             {
                 if (!response.Success)

@@ -166,7 +166,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                     // there are no tasks, shows "N/A". For example, tasks of 30 and 45 minutes
                     // give 75.
                     decimal? duration = TasksView.Cast<DispatchTaskDataModel>().Where(x => x.ExpectedDurationInMinutes.HasValue).Sum(y => y.ExpectedDurationInMinutes);
-                    if (duration != (decimal?)0)
+                    if (duration != 0)
                         return MapHelper.GetMapDurationDisplay(false, (double)duration.Value);
                 }
                 return "N/A";

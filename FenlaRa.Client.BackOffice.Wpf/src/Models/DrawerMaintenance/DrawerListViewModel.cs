@@ -121,7 +121,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
             foreach (var yard in SelectedYardCollection)
             {
                 var yardInformation = new YardListInformation();
-                Mapper.Map((YardListDataViewModel)yard, yardInformation);
+                Mapper.Map(yard, yardInformation);
                 yardList.Add(yardInformation);
             }
 
@@ -184,7 +184,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
             foreach (var yard in SelectedYardCollection)
             {
                 var yardInformation = new YardListInformation();
-                Mapper.Map((YardListDataViewModel)yard, yardInformation);
+                Mapper.Map(yard, yardInformation);
                 yardList.Add(yardInformation);
             }
 

@@ -385,7 +385,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
                 {
                     var request = new GetSpecialPriceListRequest
                         {
-                            YardId = _multiyardAccess ? null : (Guid?)YardOptions.YardId,
+                            YardId = _multiyardAccess ? null : YardOptions.YardId,
                         }; return GetSpecialPriceList(request);
                 },
                                 response =>
@@ -466,7 +466,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
         private void GetAllCommoditiesAndLists()
         {
             CommodityPriceList.Clear();
-            var request = new GetAllCommoditiesAndPriceRequest {YardId = _multiyardAccess ? null : (Guid?)YardOptions.YardId};
+            var request = new GetAllCommoditiesAndPriceRequest {YardId = _multiyardAccess ? null : YardOptions.YardId};
             var response = GetAllCommoditiesAndPrice(request);
             if (response.Success)
             {
@@ -575,7 +575,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
         private void GetCommoditiesByScalePriceList()
         {
             CommodityPriceList.Clear();
-            var request = new GetCommoditiesForScalePriceOnlyRequest { YardId = _multiyardAccess ? null : (Guid?)YardOptions.YardId };
+            var request = new GetCommoditiesForScalePriceOnlyRequest { YardId = _multiyardAccess ? null : YardOptions.YardId };
             var response = GetCommoditiesForScalePriceOnly(request);
             if (response.Success)
             {
@@ -603,7 +603,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
         private void GetCommoditiesByTierPriceList()
         {
             CommodityTierPriceList.Clear();
-            var request = new GetCommoditiesForTierPriceRequest { YardId = _multiyardAccess ? null : (Guid?)YardOptions.YardId };
+            var request = new GetCommoditiesForTierPriceRequest { YardId = _multiyardAccess ? null : YardOptions.YardId };
             var response = GetCommoditiesForTierPrice(request);
             if (response.Success)
             {
@@ -633,7 +633,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
         private void GetInventoryByPrice()
         {
             InventoryPriceList.Clear();
-            var request = new GetInventoryForPriceOnlyRequest { YardId = _multiyardAccess ? null : (Guid?)YardOptions.YardId };
+            var request = new GetInventoryForPriceOnlyRequest { YardId = _multiyardAccess ? null : YardOptions.YardId };
             var response = GetInventoryForPriceOnly(request);
             if (response.Success)
             {
@@ -1052,15 +1052,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ExportImportData
                                                   // Guid.Empty too. Both go back to null here, so a
                                                   // "Scale" or default row saves as having no price
                                                   // list value.
-                                                  PriceListValueId = priceListValueId == Guid.Empty ? (Guid?)null : priceListValueId,
+                                                  PriceListValueId = priceListValueId == Guid.Empty ? null : priceListValueId,
                                                   CommodityId = commId,
                                                   CommodityCode = row["CommodityCode"].ToString(),
                                                   TicketDescription = row["TicketDescription"].ToString(),
                                                   PriceList = row["PriceList"].ToString(),
                                                   Price = Convert.ToDecimal(row["Price"].ToString()),
                                                   UnitOfMeasure = row["UnitOfMeasure"].ToString(),
-                                                  BeginDate = bdate == edate ? (DateTime?)null : bdate,
-                                                  EndDate = bdate == edate ? (DateTime?)null : edate,
+                                                  BeginDate = bdate == edate ? null : bdate,
+                                                  EndDate = bdate == edate ? null : edate,
                                                   MaxPrice = Convert.ToDecimal(row["MaxPrice"].ToString()),
                                                   MaxUnitOfMeasure = row["MaxUnitOfMeasure"].ToString(),
                                                   YardId = yardId,

@@ -1024,7 +1024,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
             IncludeVoidedChecks = false;
             IgnoreVoidedCheckTransferStatus = false;
             PosiPayReportRange = TemplateType != GovernmentReportTemplateType.PosiPayCheck
-                                     ? (PosiPayReportRangeType?) null
+                                     ? null
                                      : PosiPayReportRangeType.Date_Range;
             PosiPayCheckTemplateTypeVisibility = _templateType == GovernmentReportTemplateType.PosiPayCheck
                                                      ? Visibility.Visible

@@ -487,7 +487,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
                 // The converted required-field list is cast to the contract collection type. The
                 // cast fails at run time if ConvertListType returns a type that does not implement
                 // that interface.
-                field.GovernmentReportTemplateFieldItemRequiredFieldCollection = (ICollection<GovernmentReportTemplateFieldItemRequiredFieldInformation>)selectedField.ReportFieldItems.GovernmentReportTemplateFieldItemRequiredFieldCollection.ConvertListType<GovernmentReportTemplateFieldItemRequiredFieldModel, GovernmentReportTemplateFieldItemRequiredFieldInformation>();
+                field.GovernmentReportTemplateFieldItemRequiredFieldCollection = selectedField.ReportFieldItems.GovernmentReportTemplateFieldItemRequiredFieldCollection.ConvertListType<GovernmentReportTemplateFieldItemRequiredFieldModel, GovernmentReportTemplateFieldItemRequiredFieldInformation>();
                 saveFieldRequest.FieldsToSave.Add(field);
             }
             // The service call runs through AsyncWorker. The callback turns off the edit flags and

@@ -19,20 +19,20 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 			InventoryId = Guid.Empty;
 			Code = string.Empty;
 			PrintDescription = string.Empty;
-			InitialCumulativeLoose = (decimal?)null;
+			InitialCumulativeLoose = null;
 			CurrentCumulativeLoose = decimal.Zero;
-			LowestCumulativeLoose = (decimal?)null;
-			LowestLooseDateOfAdjustment = (DateTime?)null;
-			InitialLooseDateOfAdjustment = (DateTime?)null;
-			InitialLooseAdjustmentId = (Guid?)null;
-			LowestLooseAdjustmentId = (Guid?)null;
-			InitialCumulativeCost = (decimal?)null;
+			LowestCumulativeLoose = null;
+			LowestLooseDateOfAdjustment = null;
+			InitialLooseDateOfAdjustment = null;
+			InitialLooseAdjustmentId = null;
+			LowestLooseAdjustmentId = null;
+			InitialCumulativeCost = null;
 			CurrentCumulativeCost = decimal.Zero;
-			LowestCumulativeCost = (decimal?)null;
-			LowestCostDateOfAdjustment = (DateTime?)null;
-			InitialCostDateOfAdjustment = (DateTime?)null;
-			InitialCostAdjustmentId = (Guid?)null;
-			LowestCostAdjustmentId = (Guid?)null;
+			LowestCumulativeCost = null;
+			LowestCostDateOfAdjustment = null;
+			InitialCostDateOfAdjustment = null;
+			InitialCostAdjustmentId = null;
+			LowestCostAdjustmentId = null;
 			CurrentUnitOfMeasure = string.Empty;
 		}
 

@@ -150,7 +150,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                             {
                                 // Guid.Parse throws on malformed text, and the catch below shows
                                 // the same invalid message for that case.
-                                var guidId = !string.IsNullOrEmpty(_inventoryIdBox.Text) ? (Guid?)Guid.Parse(_inventoryIdBox.Text) : (Guid?)null;
+                                var guidId = !string.IsNullOrEmpty(_inventoryIdBox.Text) ? Guid.Parse(_inventoryIdBox.Text) : (Guid?)null;
                                 if (guidId.HasValue)
                                 {
                                     TestPreRoll(guidId.Value);

@@ -419,7 +419,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         public void Accept(IWeightConversionVisitor visitor)
         {
             // The explicit cast selects the IWeightConvertable overload of Visit.
-            visitor.Visit((IWeightConvertable)this);
+            visitor.Visit(this);
         }
         
 

@@ -143,7 +143,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Location
                     var r = closeResult.Result as ViewResult;
                     if (r != null) r.ViewClosed += (s,e) => { RefreshData();};
                 }));
-                Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, (a,o) => ((IViewModelExtended)this).Cancel()));
+                Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, (a,o) => this.Cancel()));
             }
             else
             {

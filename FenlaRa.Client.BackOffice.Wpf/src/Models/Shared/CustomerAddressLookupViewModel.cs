@@ -319,7 +319,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shared
                             newAdd.CustomerName = string.IsNullOrEmpty(Company) ? newAdd.CustomerName : Company;
                             // An empty address id is stored as null, so GetLocations yields null
                             // for that address instead of a map record.
-                            newAdd.Id = ad.Id == Guid.Empty ? null : (Guid?)ad.Id;
+                            newAdd.Id = ad.Id == Guid.Empty ? null : ad.Id;
                             Addresses.Add(newAdd);
                         }                        
                     }

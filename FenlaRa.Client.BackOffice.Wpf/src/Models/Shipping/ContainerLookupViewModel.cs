@@ -68,7 +68,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
             // container, unlike Select, which keeps the current one.
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.BtnClear).Text,imageResourceName:"CODE.Framework-Icon-ClosePane", execute: ((a, o) => ClearSelection())));
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.MenuSelect).Text,imageResourceName:"CODE.Framework-Icon-ClosePane", execute: ((a, o) => Select())));
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, imageResourceName: "CODE.Framework-Icon-ClosePane", execute: ((a, o) => (this as IViewModelExtended).Cancel(null))));
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, imageResourceName: "CODE.Framework-Icon-ClosePane", execute: ((a, o) => this.Cancel(null))));
         }
 
         public Visibility CheckVoidedVisibility

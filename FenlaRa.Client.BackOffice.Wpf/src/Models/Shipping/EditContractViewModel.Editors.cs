@@ -33,7 +33,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
 
                 return;
             }
-            var results = new ViewResultEventSinks { ViewClosed = (EventHandler<ViewResultEventArgs>) ((sender, args) => {
+            var results = new ViewResultEventSinks { ViewClosed = ((sender, args) => {
                  // The contract is changed only when the dialog returns its own model type and was
                  // not cancelled.
                  if (args.ViewResult.Model is ChangeShipmentContractViewModel model && !model.IsCancel) {
@@ -182,7 +182,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
                 });
             });
 
-            var results = new ViewResultEventSinks { ViewClosed = (EventHandler<ViewResultEventArgs>) ((sender, args) => {
+            var results = new ViewResultEventSinks { ViewClosed = ((sender, args) => {
                 if (args.ViewResult.Model is EditPackListViewModel model) {
                     // A cancelled dialog still refreshes when it asks for a forced reload, because
                     // it may have saved changes before cancelling.
@@ -213,7 +213,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
         }
 
         private void EditShipment() {
-            var results = new ViewResultEventSinks { ViewClosed = (EventHandler<ViewResultEventArgs>) ((sender, args) => {
+            var results = new ViewResultEventSinks { ViewClosed = ((sender, args) => {
                 if (args.ViewResult.Model is EditShipmentViewModel model && !model.IsCancel) {
                     RefreshContract();
                 }
@@ -235,7 +235,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
                 var xLinkList = Helper.GetReportToEntityXLinkInformationList(_contractId);
                 // Invoices are offered for email only when the contract has the sales-invoice
                 // report linked. Without that link, the prompt is skipped.
-                var reportXLink = xLinkList.FirstOrDefault(r => r.ReportId == ComputerSettings.SalesInvoiceReportId) as ReportToEntityXLinkInformation;
+                var reportXLink = xLinkList.FirstOrDefault(r => r.ReportId == ComputerSettings.SalesInvoiceReportId);
                 if (reportXLink != null) {
                     MessageBoxHelper.Show("Email Invoice to assigned recipients?", "Email", MessageBoxButtons.YesNo, MessageBoxImages.Question, m => EmailInvoiceResult(m, reportXLink, invoiceId));
                 }

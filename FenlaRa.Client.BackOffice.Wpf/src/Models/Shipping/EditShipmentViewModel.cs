@@ -351,7 +351,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
         return DayManifest != null && TimeManifest != null
                  ? new DateTime(DayManifest.Value.Year, DayManifest.Value.Month, DayManifest.Value.Day,
                                 TimeManifest.Value.TimeOfDay.Hours, TimeManifest.Value.TimeOfDay.Minutes, TimeManifest.Value.TimeOfDay.Seconds)
-                 : (DateTime?) null;
+                 : null;
 
       }
     }
@@ -704,7 +704,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                  ? new DateTime(DayDelivered.Value.Year, DayDelivered.Value.Month, DayDelivered.Value.Day,
                                 TimeDelivered.Value.TimeOfDay.Hours, TimeDelivered.Value.TimeOfDay.Minutes,
                                 TimeDelivered.Value.TimeOfDay.Seconds)
-                 : (DateTime?) null;
+                 : null;
       }
     }
 
@@ -716,7 +716,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
                  ? new DateTime(DayShipped.Value.Year, DayShipped.Value.Month, DayShipped.Value.Day,
                                 TimeShipped.Value.TimeOfDay.Hours, TimeShipped.Value.TimeOfDay.Minutes,
                                 TimeShipped.Value.TimeOfDay.Seconds)
-                 : (DateTime?) null;
+                 : null;
       }
     }
 

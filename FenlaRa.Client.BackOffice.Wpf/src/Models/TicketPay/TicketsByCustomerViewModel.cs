@@ -449,7 +449,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
             // Falls back to the yard's default currency when none is selected.
             DrawerHelper.LoadCashDrawer(HandleLoadCashDrawerResponse, SelectedCurrency != null
-                                ? (Guid?)SelectedCurrency.Id
+                                ? SelectedCurrency.Id
                                 : YardOptions.CurrencyId);  
         }
 

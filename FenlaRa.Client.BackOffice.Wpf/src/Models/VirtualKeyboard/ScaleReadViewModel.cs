@@ -234,11 +234,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                         // is closed first, so the next poll reopens it with these settings.
                         if (comPort.IsOpen)
                             comPort.Close();
-                        comPort.BaudRate = (int)BaudRate;
+                        comPort.BaudRate = BaudRate;
                         // DataBits and StopBits both parse DataStop. For example, "8/1" gives 8
                         // data bits and 1 stop bit. A null DataStop, or one without a "/", throws
                         // here.
-                        comPort.DataBits = (int)DataBits;
+                        comPort.DataBits = DataBits;
                         // The stored numbers are cast straight to the System.IO.Ports enums, so
                         // they must use the enum's numbering. For Parity that is 0 None, 1 Odd, 2
                         // Even, 3 Mark and 4 Space.
@@ -360,7 +360,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
                 // The port is closed only when OpenClose is set. Otherwise it stays open between
                 // polls.
-                if ((bool)OpenClose)
+                if (OpenClose)
                     comPort.Close();
 
                 // The weight is formatted only after the port has been handled.
@@ -384,9 +384,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
         private string FormatWeight(List<int> charlist)
         {
             // Configured positions are 1-based, so 1 is subtracted to get the list index.
-            int unitsCharLoc = (int)UnitsPosition - 1;
-            int modeCharLoc = (int)ModePosition - 1;
-            int motionCharLoc = (int)MotionPosition - 1;
+            int unitsCharLoc = UnitsPosition - 1;
+            int modeCharLoc = ModePosition - 1;
+            int motionCharLoc = MotionPosition - 1;
 
             string weight = string.Empty;
 
@@ -401,7 +401,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
                     // This takes the range from the begin position to the end position, both
                     // inclusive. For example, positions 2 to 8 give GetRange(1, 7).
-                    foreach (int chips in charlist.GetRange((int)WeightBeginPosition - 1, ((int)WeightEndPosition + 1) - (int)WeightBeginPosition))
+                    foreach (int chips in charlist.GetRange(WeightBeginPosition - 1, (WeightEndPosition + 1) - WeightBeginPosition))
                     {
                         // The builder keeps growing, so after the last character weight holds the
                         // whole field, padding included. An empty range leaves weight empty.

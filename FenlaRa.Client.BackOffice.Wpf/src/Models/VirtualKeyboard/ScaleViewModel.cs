@@ -990,7 +990,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                             {
                                 Id = item.Id,
                                 Name = item.ScaleName,
-                                Value = (decimal)item.ScaleNumber
+                                Value = item.ScaleNumber
                             });
                     }
                     ReadScaleVisibility = Visibility.Visible;

@@ -89,7 +89,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
         private void AddHoldDescription(object o)
         {
             if (o is string)
-            { DescriptionString = DescriptionString + " " + o as string; }
+            { DescriptionString = DescriptionString + " " + o; }
         }
 
         private void AddSpace()

@@ -27,7 +27,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
 
             // A null or wrongly typed result becomes a populated null response, so Execute has a
             // response object to check for Success.
-            if (result == null) result = (GetInventoryAdjustmentsReportResponse)ServiceHelper.PopulateNullResponse<GetInventoryAdjustmentsReportResponse>();
+            if (result == null) result = ServiceHelper.PopulateNullResponse<GetInventoryAdjustmentsReportResponse>();
 
             return result;
         }

@@ -24,7 +24,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
 
             // A null or wrongly typed service result is replaced by a populated null response
             // before it is returned.
-            if (result == null) result = (InventoryPackHistoryReportResponse)ServiceHelper.PopulateNullResponse<InventoryPackHistoryReportResponse>();
+            if (result == null) result = ServiceHelper.PopulateNullResponse<InventoryPackHistoryReportResponse>();
 
             return result;
         }

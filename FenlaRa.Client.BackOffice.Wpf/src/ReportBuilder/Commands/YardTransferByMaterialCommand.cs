@@ -26,7 +26,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
 
             // A null or wrongly typed service result is replaced by a populated null response, so
             // callers get a response object back instead of null.
-            if (result == null) result = (YardTransferReportResponse)ServiceHelper.PopulateNullResponse<YardTransferReportResponse>();
+            if (result == null) result = ServiceHelper.PopulateNullResponse<YardTransferReportResponse>();
 
             return result;
         }

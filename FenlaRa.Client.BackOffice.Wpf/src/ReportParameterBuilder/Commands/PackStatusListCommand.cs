@@ -86,7 +86,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
                         //This is the value field, which determines what the text value will be when we save the report parameters, and what will show
                         //with the report is rendered (for those reports that REQUIRE an commodity, which right now doesn't appear to be any, but we
                         //might want to refactor them later).
-                        return ((dynamic)o).Display;
+                        return o.Display;
                     }
                 );
             //Now capture the text data.

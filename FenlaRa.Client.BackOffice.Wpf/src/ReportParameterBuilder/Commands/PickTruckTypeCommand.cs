@@ -39,7 +39,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             // The option list is rebuilt from the incoming collection, shown by Description; a
             // value of another type arrives as null through the as cast.
             ParameterValue.SetGuidAvailableOptions(propertyChangedEventArgs.Value as ICollection<UserDefinedValuesDataModel>, reportParameterViewModel.Parameters, CommandEnum, Classes.Helper.GetTextOptionsText(TextBindingName.PickTruckTypeLimitation)
-                , o => ((dynamic)o).Description);
+                , o => o.Description);
 
             // Re-read after the options change so the view model matches the parameter list.
             reportParameterViewModel.TruckTypes = ParameterValue.GetFirstTextValue(reportParameterViewModel.Parameters, CommandEnum);

@@ -35,7 +35,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             // Users are keyed by CodeValue, unlike truck types and yard locations, which display
             // Description.
             ParameterValue.SetGuidAvailableOptions(propertyChangedEventArgs.Value as ICollection<UserDefinedValuesDataModel>, reportParameterViewModel.Parameters, CommandEnum, Classes.Helper.GetTextOptionsText(TextBindingName.PickUserLimitation)
-                , o => ((dynamic)o).CodeValue);
+                , o => o.CodeValue);
 
             // Copied back after the options change so UserName follows the rebuilt list.
             reportParameterViewModel.UserName = ParameterValue.GetFirstTextValue(reportParameterViewModel.Parameters, CommandEnum);

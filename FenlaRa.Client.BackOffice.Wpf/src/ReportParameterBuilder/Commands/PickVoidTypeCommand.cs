@@ -36,7 +36,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             // Enum options are shown by Display; the limitation text reuses the truck type text
             // binding.
             ParameterValue.SetEnumAvailableOptions(propertyChangedEventArgs.Value as ICollection<VoidTypeDataModel>, reportParameterViewModel.Parameters, CommandEnum, Classes.Helper.GetTextOptionsText(TextBindingName.PickTruckTypeLimitation)
-                , o => ((dynamic)o).Display);
+                , o => o.Display);
 
             // Re-read so VoidTypes matches the options just set.
             reportParameterViewModel.VoidTypes = ParameterValue.GetFirstTextValue(reportParameterViewModel.Parameters, CommandEnum);

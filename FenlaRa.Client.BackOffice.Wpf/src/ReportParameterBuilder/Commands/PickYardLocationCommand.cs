@@ -35,7 +35,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportParameterBuilder.Commands
             // Yard locations are Guid-keyed user defined values shown by Description; the
             // limitation text reuses the inventory group binding.
             ParameterValue.SetGuidAvailableOptions(propertyChangedEventArgs.Value as ICollection<UserDefinedValuesDataModel>, reportParameterViewModel.Parameters, CommandEnum, Classes.Helper.GetTextOptionsText(TextBindingName.PickInventoryGroupLimitation)
-                , o => ((dynamic)o).Description);
+                , o => o.Description);
 
             // Copied back after the options change so YardLocations follows the new list.
             reportParameterViewModel.YardLocations = ParameterValue.GetFirstTextValue(reportParameterViewModel.Parameters, CommandEnum);
