@@ -398,24 +398,24 @@ namespace FenlaRa.Service.Contracts.BackOffice
         ComparativeEndDate,
         SameAsStartDate = 36,
         SameAsEndDate,
-        CurrentUser, //scrap bumper #14924
+        CurrentUser,
         CurrentYard,
         CommoditySort,
         GroupYardParent,
-        PackStatusFilter, //Bumper #9494,
+        PackStatusFilter,
         MultiInventoryPicker,
-        PickInventoryGroup, //bumper #9335
-        PickInventoryPeriod, //bumper #9335
-        InventoryActivityFilter, //bumper #2307
-        ShipmentInvoiceStatusFilter, //bumper #9704
+        PickInventoryGroup,
+        PickInventoryPeriod,
+        InventoryActivityFilter,
+        ShipmentInvoiceStatusFilter,
         GlPostPurchasesTo,
         GlPostPurchasesBy,
         GlChecks,
-        InvoiceTransferStatusFilter, //bumper #9040
-        GraphTimeScaleFilter, //bumper #12025
-        PickSingleBooking, //bumper #9335
-        GenericObject, //bumper #9335
-        PackStatusList, /*bumper #9206 #9724*/
+        InvoiceTransferStatusFilter,
+        GraphTimeScaleFilter,
+        PickSingleBooking,
+        GenericObject,
+        PackStatusList,
         PickVoidType,
         IsCsv,
         PickContainerType,

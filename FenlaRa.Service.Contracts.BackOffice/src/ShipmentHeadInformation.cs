@@ -448,7 +448,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
         [DataMember(IsRequired = true)]
         public Guid YardId { get; set; }
 
-        #region SRCMT-1041
+        #region Ship-to order number and contact
 
         /// <summary>
         ///   Gets or sets the ship to location order number.
@@ -465,7 +465,7 @@ namespace FenlaRa.Service.Contracts.BackOffice
 
         #endregion
 
-        #region SRCMT-956
+        #region Material
 
         /// <summary>
         ///   Gets or sets the Material type

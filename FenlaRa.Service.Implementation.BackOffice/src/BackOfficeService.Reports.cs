@@ -655,8 +655,7 @@ namespace FenlaRa.Service.Implementation.BackOffice
             {
                 var filter = new ReportFilter(request.Parameters);
                 var report = ReportCashierOf(context, filter, false);
-                var response = new CashierReport01SelectionResponse { ReportItems = report, Success = true };
-                return response;
+                return new CashierReport01SelectionResponse { ReportItems = report, Success = true };
             });
         }
 

@@ -223,10 +223,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
             get
             {
                 // Uses the current user's application state; with no state the name is empty.
-                UserStateDataViewModel uazi = LockScreenDetails.UserApplicationInfo(FenlaRaPrincipal.CurrentUserId);
-                if(uazi != null)
+                UserStateDataViewModel userState = LockScreenDetails.UserApplicationInfo(FenlaRaPrincipal.CurrentUserId);
+                if(userState != null)
                 {
-                    return uazi.DrawerName;
+                    return userState.DrawerName;
                 }
                 return String.Empty;
             }

@@ -228,9 +228,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
             var signatureEnabled = ComputerSettings.SignatureAtClose || ComputerSettings.SignatureAtPay;
             var signatureCaptureEnabled = signatureEnabled && ComputerSettings.UsbSignatureEnabled;
 
-            // Bug 1610 Fix
             // We only enable buying pictures if the image for pay is a valid camera
-            // Bug 1894 Fix
             //      We will only enable picture via the Cashier Camera if the Cashier Camera pauses
             var cashierCamera = !string.IsNullOrEmpty(ComputerSettings.PayTicketCamera) && ComputerSettings.AllowBuyPictureAccess && ComputerSettings.DoesCashierCameraPause;
 
