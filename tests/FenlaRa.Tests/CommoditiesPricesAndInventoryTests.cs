@@ -4,8 +4,6 @@ using System.Linq;
 using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Commodity;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.PriceList;
 using Xunit;
 
 namespace FenlaRa.Tests

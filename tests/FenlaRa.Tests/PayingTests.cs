@@ -11,7 +11,6 @@ using FenlaRa.GeneralLedger.Objects.Enumerations;
 using FenlaRa.GeneralLedger.Objects.Helpers;
 using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Check;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Drawer;

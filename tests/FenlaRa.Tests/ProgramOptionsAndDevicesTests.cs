@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
 using FenlaRa.Service.Contracts.BackOffice.Information.Settings;
-using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Schema;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.Setting;
 using Xunit;

@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using CODE.Framework.Services.Client;
 using FenlaRa.MiddleTier;
 using FenlaRa.Service.Contracts.BackOffice;
-using FenlaRa.Service.Contracts.BackOffice.Information;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse;
 using FenlaRa.Service.Contracts.BackOffice.RequestAndResponse.GovernmentReportInvalidRequiredFieldLog;
 using FenlaRa.SqLite;
