@@ -515,8 +515,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     ListName = p.ListName,
                     PriceType = p.PriceType
                 };
-                // Only rows of type 1 carry their description through.
-                if (p.PriceType == 1 && !string.IsNullOrEmpty(p.Description))
+                // Only price-list rows carry their description through.
+                if (p.PriceType == (int)PriceType.PriceList && !string.IsNullOrEmpty(p.Description))
                 {
                     result.Description = p.Description;
                 }

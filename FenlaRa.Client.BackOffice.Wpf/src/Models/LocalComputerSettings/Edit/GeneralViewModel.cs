@@ -67,10 +67,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit {
             // of appending duplicates.
             Model.BuyMenuList.Clear();
 
-            // Only home-screen menus are listed. MenuType 0 fills the buy menu choices and
-            // MenuType 1 fills the inventory choices; menus with other types appear in neither
+            // Only home-screen menus are listed. Commodity menus fill the buy menu choices and
+            // Inventory menus fill the inventory choices; menus with other types appear in neither
             // list.
-            foreach (var menu in res.Menus.Where(m => m.Type == "Home screen" && m.MenuType == 0)) {
+            foreach (var menu in res.Menus.Where(m => m.Type == "Home screen" && m.MenuType == (int)MenuType.Commodity)) {
                 Model.BuyMenuList.Add(new MenuDataViewModel {
                     Id = menu.Id,
                     Name = menu.Description
@@ -79,7 +79,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.LocalComputerSettings.Edit {
 
             Model.InventoryMenuList.Clear();
 
-            foreach (var menu in res.Menus.Where(m => m.Type == "Home screen" && m.MenuType == 1)) {
+            foreach (var menu in res.Menus.Where(m => m.Type == "Home screen" && m.MenuType == (int)MenuType.Inventory)) {
                 Model.InventoryMenuList.Add(new MenuDataViewModel {
                     Id = menu.Id,
                     Name = menu.Description
