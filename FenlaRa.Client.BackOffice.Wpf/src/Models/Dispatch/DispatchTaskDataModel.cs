@@ -264,14 +264,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
                 // Assigned". An empty list gives an empty string.
                 if (ContainersDisplay.Any())
                 {
-                    var ctdisp = ContainersDisplay.Count();
-                    if (ctdisp == 1)
+                    var containerCount = ContainersDisplay.Count();
+                    if (containerCount == 1)
                     {
                         returnstring = ContainersDisplay.First();
                     }
                     else
                     {
-                        returnstring = string.Format("{0} Assigned", ctdisp);
+                        returnstring = string.Format("{0} Assigned", containerCount);
                     }
                 }
 
@@ -310,14 +310,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
                 if (ContainerTypes.Any())
                 {
-                    var cttdisp = ContainerTypes.Count();
-                    if (cttdisp == 1)
+                    var containerTypeCount = ContainerTypes.Count();
+                    if (containerTypeCount == 1)
                     {
                         returnstring = ContainerTypes.First();
                     }
                     else
                     {
-                        returnstring = string.Format("{0} Assigned", cttdisp);
+                        returnstring = string.Format("{0} Assigned", containerTypeCount);
                     }
                 }
                 return returnstring;
@@ -334,14 +334,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
                 if (Commodities.Any())
                 {
-                    var cttdisp = Commodities.Count();
-                    if (cttdisp == 1)
+                    var commodityCount = Commodities.Count();
+                    if (commodityCount == 1)
                     {
                         returnstring = Commodities.First();
                     }
                     else
                     {
-                        returnstring = string.Format("{0} Assigned", cttdisp);
+                        returnstring = string.Format("{0} Assigned", commodityCount);
                     }
                 }
                 return returnstring;
