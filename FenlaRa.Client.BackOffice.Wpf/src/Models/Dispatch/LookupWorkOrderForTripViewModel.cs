@@ -218,38 +218,38 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
         private void LoadActions()
         {
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Add).Text, false, ((a, o) =>
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Add).Text, false, (a, o) =>
             {
                 var result = Controller.Action("Dispatch", "WorkOrderAddModal", new { customerId = CustomerId }).Result as ViewResult;
                 if (result != null) result.ViewClosed += (s, e) =>
                 {
                     RefreshData();
                 };
-            }), iconName: "CODE.Framework-Icon-Add", displayPriority: 10000));
+            }, iconName: "CODE.Framework-Icon-Add", displayPriority: 10000));
 
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Edit).Text, false, ((a, o) =>
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Edit).Text, false, (a, o) =>
             {
                 var result = Controller.Action("Dispatch", "WorkOrderEditModal", new { workOrderId = SelectedWorkOrder.Id, customerId = CustomerId }).Result as ViewResult;
                 if (result != null) result.ViewClosed += (s, e) =>
                 {
                     RefreshData();
                 };
-            }), canBeExecuted: ((a, o) => SelectedWorkOrder != null), iconName: "CODE.Framework-Icon-Edit", displayPriority: 10000));
+            }, canBeExecuted: (a, o) => SelectedWorkOrder != null, iconName: "CODE.Framework-Icon-Edit", displayPriority: 10000));
 
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Select).Text, false, ((a, o) =>
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Select).Text, false, (a, o) =>
             {
                 Select();
-            }), iconName: "CODE.Framework-Icon-ClosePane", displayPriority: 10000));
+            }, iconName: "CODE.Framework-Icon-ClosePane", displayPriority: 10000));
 
-            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, ((a, o) =>
+            Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Cancel).Text, false, (a, o) =>
             {
                 this.Cancel(null);
-            }), iconName: "CODE.Framework-Icon-ClosePane", displayPriority: 10000));
+            }, iconName: "CODE.Framework-Icon-ClosePane", displayPriority: 10000));
 
-            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Close), false, ((a, o) =>
+            Actions.Add(new ViewAction(Helper.GetTextOptionsText(TextBindingName.Close), false, (a, o) =>
             {
                 Controller.CloseViewForModel(this);
-            }), iconName: "CODE.Framework-Icon-ClosePane", displayPriority: 10000));
+            }, iconName: "CODE.Framework-Icon-ClosePane", displayPriority: 10000));
         }
 
         private void LoadLists()

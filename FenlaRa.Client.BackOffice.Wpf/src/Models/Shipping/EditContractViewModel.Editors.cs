@@ -33,13 +33,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
 
                 return;
             }
-            var results = new ViewResultEventSinks { ViewClosed = ((sender, args) => {
+            var results = new ViewResultEventSinks { ViewClosed = (sender, args) => {
                  // The contract is changed only when the dialog returns its own model type and was
                  // not cancelled.
                  if (args.ViewResult.Model is ChangeShipmentContractViewModel model && !model.IsCancel) {
                     HandleChangeShipmentContractModel(model);
                 }
-            })};
+            }};
             Controller.Action("Shipping", "ChangeShipmentContract", new { currentContractId = ContractHeadData.Id, shipmentIdCollection = bolList.ToList() }, results);
         }
 
@@ -182,7 +182,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
                 });
             });
 
-            var results = new ViewResultEventSinks { ViewClosed = ((sender, args) => {
+            var results = new ViewResultEventSinks { ViewClosed = (sender, args) => {
                 if (args.ViewResult.Model is EditPackListViewModel model) {
                     // A cancelled dialog still refreshes when it asks for a forced reload, because
                     // it may have saved changes before cancelling.
@@ -190,7 +190,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
                         RefreshContract();
                     }
                 }
-            })};
+            }};
 
             Controller.Action("Shipping", "EditPackListModal", new { id = SelectedPackList.Id, contractInfo = new PackListContractInfo {
                 ContractId = ContractHeadData.Id,
@@ -213,11 +213,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
         }
 
         private void EditShipment() {
-            var results = new ViewResultEventSinks { ViewClosed = ((sender, args) => {
+            var results = new ViewResultEventSinks { ViewClosed = (sender, args) => {
                 if (args.ViewResult.Model is EditShipmentViewModel model && !model.IsCancel) {
                     RefreshContract();
                 }
-            })};
+            }};
             // This call goes through FenlaRaController and passes this view model, unlike the
             // other dialogs here, which use Controller.
             FenlaRaController.Action("Shipping", "EditShipmentModal", new { id = SelectedShipment.Id, contractId = ContractHeadData.Id }, results, this);
