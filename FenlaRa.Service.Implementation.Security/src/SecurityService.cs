@@ -65,7 +65,7 @@ namespace FenlaRa.Service.Implementation.Security
 
                 using (var context = new FenlaRaEntities())
                 {
-                    var user = context.Users.Where(u => u.LockPinNumber == encryptedPassword && u.IsDisabled == false).FirstOrDefault();
+                    var user = string.IsNullOrEmpty(request.Password) ? null : context.Users.Where(u => u.LockPinNumber == encryptedPassword && u.IsDisabled == false).FirstOrDefault();
                     if (user == null || user.Id == Guid.Empty)
                     {
                         response.FailureInformation = "The user name or pin does not match and/or this account is disabled.\nPlease contact your administrator.";

@@ -68,6 +68,10 @@ namespace FenlaRa.Tests
                 Assert.Equal("jdoe", unlocked.UserName);
                 Assert.False(Call(s => s.UserHasValidPin(new UserHasValidPinRequest { Password = "1111" })).Success);
                 Assert.False(Call(s => s.UserHasValidPin(new UserHasValidPinRequest { Password = "9999" })).Success);
+
+                // A user saved without a pin is not unlocked by an empty pin.
+                Assert.True(Call(s => s.SaveUserAndPositions(new SaveUserAndPositionsRequest { UserInfo = new UserInformation { UserName = "nopin" } })).Success);
+                Assert.False(Call(s => s.UserHasValidPin(new UserHasValidPinRequest { Password = string.Empty })).Success);
             }
         }
 
