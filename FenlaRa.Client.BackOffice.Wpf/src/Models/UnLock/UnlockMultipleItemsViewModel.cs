@@ -798,9 +798,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                 null,
                 "CODE.Framework-Icon-Login"));
 
-            // Unlock All has no can-execute check, so it stays enabled whatever the _unlockAll
-            // permission value is. A confirmation in Reset stands between the click and the
-            // service calls.
+            // Unlock All is enabled only while _unlockAll holds every unlock permission. A
+            // confirmation in Reset stands between the click and the service calls.
             Actions.Add(new ViewAction(
                 "Unlock All",
                 false,
@@ -808,7 +807,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                 {
                     Reset();
                 },
-                null,
+                (a, o) => _unlockAll,
                 string.Empty,
                 string.Empty,
                 string.Empty,
@@ -1553,11 +1552,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
         /// </summary>
         private void UnLock()
         {
-            // Only the current type is processed. Selected items of other types are filtered out
-            // by the "as" checks and stay locked.
+            // Only the current type is processed, and only with that type's unlock permission.
+            // Selected items of other types are filtered out by the "as" checks and stay locked.
             switch (LockingItem)
             {
                 case LockingItems.Tickets:
+                    if (!_canUnlockTickets) break;
                     // The typed selection list is rebuilt from SelectedList on every unlock, so
                     // entries from an earlier unlock are never sent again.
                     SelectedTicketList.Clear();
@@ -1575,6 +1575,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     UnlockTickets();
                     break;
                 case LockingItems.Shipments:
+                    if (!_canUnlockShipments) break;
                     SelectedShipmentList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1588,6 +1589,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     UnlockShipments();
                     break;
                 case LockingItems.Packs:
+                    if (!_canUnlockPacks) break;
                     SelectedPackList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1601,6 +1603,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     UnlockPacks();
                     break;
                 case LockingItems.Transfer_Sent:
+                    if (!_canUnlockTransfers) break;
                     SelectedTransferSentList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1614,6 +1617,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     UnlockTransferSent();
                     break;
                 case LockingItems.Bookings:
+                    if (!_canUnlockBookings) break;
                     SelectedBookingList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1627,6 +1631,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     UnlockBookings();
                     break;
                 case LockingItems.PackList:
+                    if (!_canUnlockPackList) break;
                     SelectedPackListList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1640,6 +1645,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     UnlockPackLists();
                     break;
                 case LockingItems.Work_Orders:
+                    if (!_canUnlockWorkOrders) break;
                     SelectedWorkOrderList.Clear();
                     foreach (var item in SelectedList)
                     {
@@ -1653,6 +1659,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
                     UnlockWorkOrders();
                     break;
                 case LockingItems.Trips:
+                    if (!_canUnlockTrips) break;
                     SelectedTripList.Clear();
                     foreach (var item in SelectedList)
                     {
