@@ -80,6 +80,10 @@ namespace FenlaRa.Tests
                 Assert.Equal(300m, row.AmountDue);
                 Assert.Equal(100m, row.NetWeight);
 
+                // The scale ticket printed for a ticket number has that ticket's line.
+                var scaleTicket = new GetScaleTicketReportRequest { Parameters = { new ReportParameterInformation { ParameterName = "TicketNumber", TextValue = "1002" } } };
+                Assert.Equal(1002L, Assert.Single(BackOffice.Call(s => s.GetScaleTicketReport(scaleTicket)).ReportItems).TicketNumber);
+
                 var byCommodity = BackOffice.Call(s => s.PurchasesbyCommodityReport(new GetPurchasesbyCommodityExtendedRequest { Parameters = Dates(Day2, Day2) }));
                 var purchase = Assert.Single(byCommodity.ReportData.Collection);
                 Assert.Equal(1002L, purchase.TicketNumber);

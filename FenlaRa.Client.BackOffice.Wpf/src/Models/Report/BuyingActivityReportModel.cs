@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CODE.Framework.Core.Utilities;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
@@ -110,13 +111,20 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 
         private void LoadData(DateTime startDate, DateTime endDate)
         {
-            var response = BuyingActivityReport(new BuyingActivityReportRequest());
+            var response = BuyingActivityReport(new BuyingActivityReportRequest
+            {
+                Parameters =
+                {
+                    new ReportParameterInformation { ParameterType = ReportParameterControlTypes.StartDate, DateValue = startDate },
+                    new ReportParameterInformation { ParameterType = ReportParameterControlTypes.EndDate, DateValue = endDate }
+                }
+            });
 
             if (response.Success)
             {
-                // Maps the service result onto the existing instance. Fields the result does not
+                // Maps the result's row onto the existing instance. Fields the result does not
                 // supply keep their zero defaults.
-                Mapper.Map(response.BuyingActivityReport, BuyingActivityDataSource);
+                Mapper.Map(response.BuyingActivityReport.Collection.FirstOrDefault(), BuyingActivityDataSource);
             }
             else
             {

@@ -71,7 +71,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 
             var getReceiptReportResponse = GetReceiptReport(new GetReceiptReportRequest
             {
-                YardId = YardOptions.YardId
+                YardId = YardOptions.YardId,
+                Parameters = { new ReportParameterInformation { ParameterName = "ReceiptNumber", TextValue = _receiptNumber } }
             });
 
             // On failure the error is shown and the data source is replaced with an empty list, so

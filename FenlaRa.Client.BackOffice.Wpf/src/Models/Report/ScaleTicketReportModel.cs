@@ -129,7 +129,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
         {
             // The source is cleared first so that a reload does not add to the rows already there.
             ScaleTicketReportDataSource.Clear();
-            var getScaleTicketReportResponse = GetScaleTicketReport(new GetScaleTicketReportRequest { AllowSort = ComputerSettings.ScalePurchaseTicketAllowSort });
+            var getScaleTicketReportResponse = GetScaleTicketReport(new GetScaleTicketReportRequest { AllowSort = ComputerSettings.ScalePurchaseTicketAllowSort, Parameters = { new ReportParameterInformation { ParameterName = "TicketNumber", TextValue = _ticketNumber.ToString() } } });
             if (getScaleTicketReportResponse.Success)
             {
                 if (getScaleTicketReportResponse.ReportItems.Any())
