@@ -198,17 +198,17 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             {
                 CertificatePayEnforceTypeList.Add(new EnumExtendedClass<CertificatePayEnforceType>(item.ItemType));
             }
-            // ItemChecked is assigned on the generic type, not on an instance, so the most
-            // recently built view model receives check changes from every EnumExtendedClass of
-            // this enum.
-            EnumExtendedClass<CertificatePayEnforceType>.ItemChecked = ItemCheck;
+            // ItemChecked is shared by the generic type, not kept per instance, so every view
+            // model adds its handler and ItemCheck keeps to the items of its own list.
+            EnumExtendedClass<CertificatePayEnforceType>.ItemChecked += ItemCheck;
         }
         /// <summary>
-        /// Copies a checked or unchecked pay enforce type into the matching RequiredFor flag. Any
-        /// enum value not listed here is ignored.
+        /// Copies a checked or unchecked pay enforce type of this view model's list into the
+        /// matching RequiredFor flag. Any enum value not listed here is ignored.
         /// </summary>
         private void ItemCheck(EnumExtendedClass<CertificatePayEnforceType> obj)
         {
+            if (!CertificatePayEnforceTypeList.Contains(obj)) return;
             switch (obj.ItemType)
             {
                 case CertificatePayEnforceType.Purchase:

@@ -1086,7 +1086,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
             var selectedCertificateType = certificate.SelectedCertificateType;
 
             // Numbering rules. The ID-number rule needs an ID type and an ID number. The Cert rule
-            // takes a fresh number on every save, which replaces any number already set.
+            // takes a fresh number only while the certificate has none.
             if (selectedCertificateType.DefaultNumberType != null)
             {
                 if (selectedCertificateType.DefaultNumberType == (int)CertificateNumberType.Drivers_License)
@@ -1109,7 +1109,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 
             if (selectedCertificateType.DefaultNumberType != null)
             {
-                if (selectedCertificateType.DefaultNumberType == (int) CertificateNumberType.Auto_Generate)
+                if (selectedCertificateType.DefaultNumberType == (int) CertificateNumberType.Auto_Generate && string.IsNullOrEmpty(certificate.CertificateNumber))
                 {
                     certificate.CertificateNumber = Classes.Helper.GetNextNumber(
                         NextNumberType.Certificate).ToString();

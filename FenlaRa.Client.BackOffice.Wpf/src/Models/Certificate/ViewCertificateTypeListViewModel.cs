@@ -215,19 +215,19 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
         }
 
         /// <summary>
-        /// The result model checked is EditCertificateViewModel when isCustomer is true and
-        /// EditCustomerCertificateViewModel otherwise; a null or cancelled result skips the reload.
+        /// The result model checked is EditCustomerCertificateViewModel when isCustomer is true and
+        /// EditCertificateViewModel otherwise; a null or cancelled result skips the reload.
         /// </summary>
         private void EditCertificateClosed(bool isCustomer, ViewResultEventArgs args)
         {
             if (isCustomer)
             {
-                var result = args.ViewResult.Model as EditCertificateViewModel;
+                var result = args.ViewResult.Model as EditCustomerCertificateViewModel;
                 if (result == null || result.IsCancel) return;
             }
             else
             {
-                var result = args.ViewResult.Model as EditCustomerCertificateViewModel;
+                var result = args.ViewResult.Model as EditCertificateViewModel;
                 if (result == null || result.IsCancel) return;
             }
 
