@@ -24,7 +24,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Admin
             // spaces plus its number; any other count, including zero, gives "N Items", for
             // example "3 Items".
             description = this.SessionData.SessionItems.Count == 1
-                ? this.SessionData.SessionItems.First().SessionItemType.ToString().Replace("_", " ") + " " + this.SessionData.SessionItems.First().ItemNumber
+                ? ((SessionItemType)this.SessionData.SessionItems.First().SessionItemType).ToString().Replace("_", " ") + " " + this.SessionData.SessionItems.First().ItemNumber
                 : this.SessionData.SessionItems.Count + " Items";
         }
 

@@ -283,14 +283,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Buy
 								BodyId = Model.TransportationInfo.TrailerBodyId,
 								Plate = Model.TransportationInfo.TrailerPlate,
 								State = Model.TransportationInfo.TrailerState,
-								Color = Model.TransportationInfo.VehicleColor,
-								Body = Model.TransportationInfo.VehicleBody,
-								Make = Model.TransportationInfo.VehicleMake,
-								Model = Model.TransportationInfo.VehicleModel
+								Body = Model.TransportationInfo.TrailerBody,
+								Make = Model.TransportationInfo.TrailerMake,
+								Model = Model.TransportationInfo.TrailerModel
 							};
 							newVehicle.Alert += Model.OnAlert;
-							newVehicle.MakeId = Model.TransportationInfo.VehicleMakeId;
-							newVehicle.ModelId = Model.TransportationInfo.VehicleModelId;
+							newVehicle.MakeId = Model.TransportationInfo.TrailerMakeId;
+							newVehicle.ModelId = Model.TransportationInfo.TrailerModelId;
 							Model.TrailerCollection.Add(newVehicle);
 						}
 					// The entry named in the transportation info becomes the selection. Otherwise

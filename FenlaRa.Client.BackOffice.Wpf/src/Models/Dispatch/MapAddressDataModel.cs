@@ -97,9 +97,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
         }
 
         private void SetContainerIconColor(string brushColor) {
-            // An empty colour from the service leaves the current icon colour unchanged; IconModel
-            // must be non-null when a colour arrives.
-            if (!string.IsNullOrEmpty(brushColor))
+            // An empty colour from the service, or a stop with no icon model, leaves the icon as
+            // it is.
+            if (!string.IsNullOrEmpty(brushColor) && IconModel != null)
                 IconModel.IconColor = brushColor;
         }
     }

@@ -51,8 +51,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.DrawerMaintenance
                     // 1.75.
                     DollarValue = Math.Round((value * Factor), 2);
                     NotifyChanged("DollarValue");
-                    _updateFromDollar = false;
                 }
+                _updateFromDollar = false;
                 _count = value;
             }
         }

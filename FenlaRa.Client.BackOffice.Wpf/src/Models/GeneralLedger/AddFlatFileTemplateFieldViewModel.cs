@@ -63,7 +63,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GeneralLedger {
 
                 Close(false);
             }, text: Helper.GetTextOptionsText(TextBindingName.Ok));
-            CancelCommand = new ViewActionLite(a => { Close(true); }, text: Helper.GetTextOptionsText(TextBindingName.Ok));
+            CancelCommand = new ViewActionLite(a => { Close(true); }, text: Helper.GetTextOptionsText(TextBindingName.Cancel));
         }
 
         /// <summary>

@@ -353,12 +353,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.GovernmentReporting
 
         private void MoveAllFields()
         {
-            SelectedFields.Clear();
             foreach (var field in OriginalFields)
             {
                 SelectedFields.Add(field);
-                // Each moved field's order is its new index, so after Move All the orders run
-                // 0..n-1 in the available list's collection order, not the sorted view's order.
+                // Each moved field's order is its new index, so the moved fields follow those
+                // already selected in the available list's collection order, not the sorted view's
+                // order.
                 field.ReportFieldItems.FieldOrder = SelectedFields.IndexOf(field);
             }
             OriginalFields.Clear();

@@ -110,14 +110,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         {
             get { return _selectedPack; }
             // Selecting a pack re-evaluates whether it may be restored, but only when the pack has
-            // both a void date and a closed date; otherwise the previous flag value is kept.
+            // a void date; otherwise the previous flag value is kept.
             set
             {
                _selectedPack = value;
                   
                if(_selectedPack == null) return;
                if(_selectedPack.VoidDate == null) return;
-               if (_selectedPack.DateClosed == null) return;
 
                // Builds the first day of the current inventory period as "month-01-year" text,
                // e.g. month 3 and year 2024 give "3-01-2024"; the parse follows the machine's

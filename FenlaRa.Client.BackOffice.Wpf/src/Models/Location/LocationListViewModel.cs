@@ -238,14 +238,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Location
             // Blank or whitespace-only text sends no request and leaves the current list as it is;
             // a null SearchString would throw here.
             if (string.IsNullOrEmpty(SearchString.Trim())) return;
-            // Search sends no active-only flag, so a lookup search can return locations that Show
+            // Search sends no active-only flag, so a lookup drops the disabled locations that Show
             // all would hide.
             AsyncWorker.Execute(() => SearchLocation(new SearchLocationRequest{SearchText = SearchString, Yards = yardList}),
                 response =>
                 {
                     if (response.Success)
                     {
-                        SetLocationCollection(response.Locations.OrderBy(l => l.Name));
+                        SetLocationCollection(response.Locations.Where(l => !_activeOnly || !l.IsDisabled).OrderBy(l => l.Name));
                     }
                     else StatusMessageHelper.Show(response.FailureInformation, ApplicationStatus.BusyInformation);
                 },

@@ -300,9 +300,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Maintenance
         public Guid Id { get; set; }
 
         /// <summary>
-        /// Private and never changed after construction, so IsVisible is always Visible.
+        /// Mapped from and back to the list information; a disabled list is collapsed.
         /// </summary>
-        private bool IsDisabled { get; set; }
+        public bool IsDisabled { get; set; }
 
         public DateTime LastUpdate { get; set; }
 

@@ -73,9 +73,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Quote
         public ObservableCollection<QuoteListDataModel> QuoteCollection
         {
             get { return _quoteCollection; }
-            // No change notice is raised here, so a view sees a replaced list only if it reads the
-            // property again.
-            set { _quoteCollection = value; }
+            set { _quoteCollection = value; NotifyChanged("QuoteCollection"); }
         }
 
         public ObservableCollection<QuoteCommodityDataModel> QuoteCommodityCollection
@@ -466,8 +464,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Quote
             }
             else
             {
-            // The list object is replaced rather than filled, with no change notice, unlike the
-            // price lookup branch which fills the existing one.
+            // The list object is replaced rather than filled, unlike the price lookup branch which
+            // fills the existing one.
             QuoteCollection = new ObservableCollection<QuoteListDataModel>(response.QuoteList.ConvertListType<QuoteListInformation, QuoteListDataModel>());
             }
         }

@@ -58,12 +58,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Scrap {
     public void AddRowtoGrid()
     {
       RowCounter++;
-      // Each call appends RowCounter more columns, so the growth speeds up: from "*,*,*" the first
-      // call gives "*,*,*,*", and the second adds two more for "*,*,*,*,*,*".
-      for (int i = 0; i < RowCounter; i++)
-      {
-        _AddRow += ",*";
-      }
+      // Each call appends one more row: from "*,*,*" the first call gives "*,*,*,*".
+      _AddRow += ",*";
       NotifyChanged("AddRow");
     }
 
