@@ -246,8 +246,9 @@ namespace FenlaRa.Service.Implementation.BackOffice
             return Run(request, context =>
             {
                 // The lines of the tickets chosen by id (GuidValue parameters) or by number (TicketNumber parameters).
-                var ids = new ReportFilter(request.Parameters).Parameters.Select(p => p.GuidValue).Where(g => g != Guid.Empty).ToList();
-                var numbers = new ReportFilter(request.Parameters).Parameters.Where(p => p.ParameterName == "TicketNumber").Select(p => Convert.ToInt64(p.TextValue)).ToList();
+                var filter = new ReportFilter(request.Parameters);
+                var ids = filter.Parameters.Select(p => p.GuidValue).Where(g => g != Guid.Empty).ToList();
+                var numbers = filter.Parameters.Where(p => p.ParameterName == "TicketNumber").Select(p => Convert.ToInt64(p.TextValue)).ToList();
                 ids.AddRange(context.TicketHeads.Where(t => numbers.Contains(t.TicketNumber)).Select(t => t.Id));
                 var lines = ReportTicketLinesOf(context, new ReportFilter(null), context.TicketItems.Where(i => ids.Contains(i.TicketHeadId)));
                 var response = new GetScaleTicketReportResponse { Success = true };
