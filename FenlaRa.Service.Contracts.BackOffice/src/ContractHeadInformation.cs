@@ -333,13 +333,13 @@ namespace FenlaRa.Service.Contracts.BackOffice
         /// The date that the contract was voided
         /// </summary>
         [DataMember(IsRequired = true)]
-        public System.Guid? VoidDate { get; set; }
+        public System.DateTime? VoidDate { get; set; }
 
         /// <summary>
         /// The id of the user who voided the contract
         /// </summary>
         [DataMember(IsRequired = true)]
-        public System.DateTime? VoidedByUserId { get; set; }
+        public System.Guid? VoidedByUserId { get; set; }
 
         /// <summary>
         /// The reason why the contract was voided

@@ -150,6 +150,7 @@ namespace FenlaRa.Tests
                 Assert.True(BackOffice.Call(s => s.VoidSpotContract(new VoidSpotContractRequest { ContractId = contract.Id, VoidReason = new VoidReasonInformation { Description = "Cancelled" } })).Success);
                 var voided = BackOffice.Call(s => s.GetContract(new GetContractRequest { Id = contract.Id }));
                 Assert.Equal((int)ContractStatus.Void, voided.Contract.ContractStatus);
+                Assert.Equal(DateTime.Today, voided.Contract.VoidDate.Value.Date);
                 Assert.Equal((int)ShipmentStatus.Void, voided.Shipments.Single().ShipmentStatus);
                 Assert.Equal((int)PackListStatus.Void, voided.PackLists.Single().PackListStatus);
                 Assert.Equal(new long[] { 901 }, BackOffice.Call(s => s.GetPacksByContractItem(new GetPacksByContractItemRequest { PackListId = Guid.NewGuid(), ContractItemIds = new List<Guid> { contract.ContractItems[0].Id } })).AvailablePacks.Select(p => p.TagNumber));

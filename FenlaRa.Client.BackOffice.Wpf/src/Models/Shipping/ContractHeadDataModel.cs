@@ -1224,7 +1224,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
 		/// Gets the date the contract was voided
 		/// </summary>
 		/// <value>The void date.</value>
-		public Guid? VoidDate { get; set; }
+		public DateTime? VoidDate { get; set; }
 		#endregion VoidDate
 
 		#region VoidedByUserId
@@ -1233,7 +1233,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
 		/// Gets or sets the voided by userid.
 		/// </summary>
 		/// <value>The voided by user id.</value>
-		public DateTime? VoidedByUserId { get; set; }
+		public Guid? VoidedByUserId { get; set; }
 		#endregion VoidedByUserId
 
 		#region VoidReason
@@ -1286,13 +1286,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
 		/// </summary>
 		public void CalculateTotals() {
 			try {
-				// Each material's order weight is converted from the contract's UnitOfMeasure into
-				// that item's own unit. The argument order is the reverse of the shipment and pack
-				// list conversions below, which convert into the contract unit. Every unit string
-				// must parse as a ConversionWeight name, or Enum.Parse throws and the whole
+				// Each material's order weight is converted from that item's own unit into the
+				// contract's UnitOfMeasure, like the conversions below and the save. Every unit
+				// string must parse as a ConversionWeight name, or Enum.Parse throws and the whole
 				// calculation stops in the catch block.
-				TotalOrderWeight = ContractItems.Select(item => new { item, fromWeight = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), UnitOfMeasure) })
-					.Select(a => new { a.item, a.fromWeight, toWeight = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), a.item.UnitOfMeasure) })
+				TotalOrderWeight = ContractItems.Select(item => new { item, fromWeight = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), item.UnitOfMeasure) })
+					.Select(a => new { a.item, a.fromWeight, toWeight = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), UnitOfMeasure) })
 					 .Sum(a => UnitConverter.ConvertToUnit(a.item.OrderWeight, a.fromWeight, a.toWeight, false));
 
 				// "Manifest" weight counts only item lines that are not void and belong to shipments
@@ -1351,13 +1350,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
 						// own unit. Both are parsed again for each item.
 						ConversionWeight toweight = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), UnitOfMeasure);
 						ConversionWeight fromweight = (ConversionWeight)Enum.Parse(typeof(ConversionWeight), item.PackInfo.UnitOfMeasure);
-						// GrossWeight and TareWeight are overwritten in place, but
-						// PackInfo.UnitOfMeasure is not changed. A second call converts the
-						// already converted values again. For example, 2000 in one unit becomes 1
-						// in the contract unit on the first call and is converted again on the
-						// second. It stays unchanged only when the two units are the same.
+						// GrossWeight and TareWeight are overwritten in place and the pack then
+						// takes the contract unit, so a second call leaves them as they are.
 						item.PackInfo.GrossWeight = UnitConverter.ConvertToUnit(item.PackInfo.GrossWeight, fromweight, toweight, false);
 						item.PackInfo.TareWeight = UnitConverter.ConvertToUnit(item.PackInfo.TareWeight, fromweight, toweight, false);
+						item.PackInfo.UnitOfMeasure = UnitOfMeasure;
 					}
 					// The list totals are taken after the conversion, so they are in the contract
 					// unit.

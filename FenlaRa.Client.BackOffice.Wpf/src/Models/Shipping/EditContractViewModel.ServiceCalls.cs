@@ -275,10 +275,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping {
                     var amount = price * shipmentItem.TotalNetWeight * (contractItem.RecoveryPercentage / 100m);
                     total += Math.Round(amount, 2, MidpointRounding.AwayFromZero);
                 }
-                // Freight is added inside the item loop, so it is added once for each item that
-                // matched a contract item. A shipment with no matching items carries no freight.
-                total += shipmentHead.FreightCost;
             }
+            // Freight is added once for the shipment, after its items.
+            total += shipmentHead.FreightCost;
             return total;
         }
 

@@ -110,7 +110,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Shipping
 
             Actions.Add(new ViewAction(TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.Edit).Text,
                                        false,
-                                       (a, o) => EditTransfer(shippingMenu, (SelectedTransfer.Status == TransferSentStatus.Submitted)),
+                                       (a, o) => EditTransfer(shippingMenu),
                                        (a, o) => SelectedTransfer != null,
                                        string.Empty,
                                        string.Empty,
