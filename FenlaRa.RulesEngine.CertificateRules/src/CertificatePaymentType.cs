@@ -84,7 +84,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                 var parameters = RuleEngineHelper.GetConfiguredRuleParameters(ruleConfigurationId);
                 var typeIds = new List<Guid>();
                 // Only the first Multi parameter is read. Each option value must parse as a Guid,
-                // and a bad value throws and is only logged. With no such parameter, typeIds stays
+                // and a bad value throws and fails the response. With no such parameter, typeIds stays
                 // empty and no certificate types are needed.
                 var parameterType = parameters.Parameters.FirstOrDefault(p => p.ParameterControlType == ReportParameterControlTypes.Multi);
                 if (parameterType != null)
@@ -96,7 +96,7 @@ namespace FenlaRa.RulesEngine.CertificateRules
                 {
                     // An exempt payee gets only an Allow purchase-item rule. response.ApLineItems
                     // was already cleared above, so no AP items and no payment rule are returned.
-                    // First throws when PayToId is not found, and the catch below only logs it.
+                    // First throws when PayToId is not found, and the catch below fails the response.
                     if (context.Customers.First(x => x.Id == request.TicketInfo.PayToId).ExemptPayLimit)
                     {
                         var purchaseRuleExempt = new RulePurchaseItemInformation
@@ -401,6 +401,8 @@ namespace FenlaRa.RulesEngine.CertificateRules
                 LoggingMediator.Log(
                     "Exception running Rule: " + Name + ", Id: " + Id, LogEventType.Information);
                 LoggingMediator.Log(ex, LogEventType.Exception);
+                response.Success = false;
+                response.FailureInformation = "Unable to evaluate rule: " + Name;
             }
         }
 

@@ -131,7 +131,8 @@ namespace FenlaRa.Service.Implementation.BackOffice
         {
             return Run(request, context =>
             {
-                var response = new EvaluateRulesResponse();
+                // Success is set before the rules run, so a rule that fails the response keeps it failed.
+                var response = new EvaluateRulesResponse { Success = true };
                 var rules = RulesCatalog(request.RuleFileName);
                 var eventValue = (int)request.EventType;
                 var allEvents = (int)RuleEventType.All;
@@ -149,7 +150,6 @@ namespace FenlaRa.Service.Implementation.BackOffice
                                        response.PrintDocumentRules.Count(r => r.RuleStatus == RuleEvaluationStatus.Failed) +
                                        response.DisplayMessageRules.Count(r => r.RuleStatus == RuleEvaluationStatus.Failed) +
                                        response.PurchaseItemRules.Count(r => r.RuleStatus == RuleEvaluationStatus.Failed);
-                response.Success = true;
                 return response;
             });
         }

@@ -73,6 +73,25 @@ namespace FenlaRa.Tests
             }
         }
 
+        // A rule that fails while it runs, here for a pay-to customer that is not on file, fails the whole evaluation.
+        [Fact]
+        public void EvaluateRulesFailsWhenARuleFails()
+        {
+            using (new TestDatabase())
+            {
+                BackOffice.Add(new RuleConfiguration { Id = Guid.NewGuid(), RuleId = Guid.Parse("91dde917-9179-41c0-876f-080696192442"), RuleEventType = (int)RuleEventType.EvaluateCertificatePaymentType, ParameterValue = Xml() });
+                Assert.Contains(BackOffice.Call(s => s.GetRulesFiles(new GetRulesFilesRequest())).Files, f => f.Name == CertificateRules);
+                var request = new EvaluateRulesRequest { EventType = RuleEventType.EvaluateCertificatePaymentType, RuleFileName = CertificateRules };
+                request.TicketInfo.PayToId = Guid.NewGuid();
+
+                var response = BackOffice.Call(s => s.EvaluateRules(request));
+
+                Assert.Equal(1, response.RulesFound);
+                Assert.False(response.Success);
+                Assert.Empty(response.ApLineItems);
+            }
+        }
+
         // A rule configured for a category is listed with its rule's name, reordered, and deleted.
         [Fact]
         public void ConfiguredRulesByCategoryAreSavedReorderedAndDeleted()
