@@ -15,7 +15,7 @@ namespace FenlaRa.Devices
     public class DeviceManager
     {
         /// <summary>
-        /// Detection threads and callers read and change this one list.
+        /// Detection threads and callers read and change this one list, each under a lock on it.
         /// </summary>
         private List<IDevice> Devices;
         private static DeviceManager instance;
@@ -53,7 +53,7 @@ namespace FenlaRa.Devices
             return Task.Run(() =>
             {
                 // Only clears the list. The devices in it are not closed here.
-                Devices.Clear();
+                lock (Devices) Devices.Clear();
 
                 if (UsbSignatureEnabled)
                 {
@@ -84,7 +84,7 @@ namespace FenlaRa.Devices
         {
             // Drops the old pad entries before the new thread starts, so no stale pad is found
             // while detection runs.
-            this.Devices.RemoveAll(d => d.Type == DeviceType.SignaturePad);
+            lock (Devices) this.Devices.RemoveAll(d => d.Type == DeviceType.SignaturePad);
             CancellationTokenSource sigPadCTS = new CancellationTokenSource();
             // The ten-second limit starts counting here, before the thread is started.
             sigPadCTS.CancelAfter(TimeSpan.FromSeconds(10));
@@ -124,7 +124,7 @@ namespace FenlaRa.Devices
                     token.ThrowIfCancellationRequested();
                     token.ThrowIfCancellationRequested();
                     wacom.Active = true;
-                    this.Devices.Add(wacom);
+                    lock (Devices) this.Devices.Add(wacom);
                 }
                 else
                 {
@@ -155,7 +155,7 @@ namespace FenlaRa.Devices
                         token.ThrowIfCancellationRequested();
                         token.ThrowIfCancellationRequested();
                         topaz.Active = true;
-                        this.Devices.Add(topaz);
+                        lock (Devices) this.Devices.Add(topaz);
                     }
                     else
                     {
@@ -231,7 +231,7 @@ namespace FenlaRa.Devices
                 if (wacom.IsConnected())
                 {
                     wacom.Active = true;
-                    this.Devices.Add(wacom);
+                    lock (Devices) this.Devices.Add(wacom);
                 }
                 else
                 {
@@ -252,7 +252,7 @@ namespace FenlaRa.Devices
                     if (topaz.IsConnected())
                     {
                         topaz.Active = true;
-                        this.Devices.Add(topaz);
+                        lock (Devices) this.Devices.Add(topaz);
                     }
                     else
                     {
@@ -298,7 +298,7 @@ namespace FenlaRa.Devices
         {
             // Drops the old reader entries before the new thread starts, so no stale reader is
             // found while detection runs.
-            this.Devices.RemoveAll(d => d.Type == DeviceType.FingerPrintReader);
+            lock (Devices) this.Devices.RemoveAll(d => d.Type == DeviceType.FingerPrintReader);
             CancellationTokenSource fingerprintCTS = new CancellationTokenSource();
             fingerprintCTS.CancelAfter(TimeSpan.FromSeconds(10));
             CancellationToken fingerprintToken = fingerprintCTS.Token;
@@ -333,7 +333,7 @@ namespace FenlaRa.Devices
                     token.ThrowIfCancellationRequested();
                     LoggingMediator.Log("Crossmatch fingerprint reader is connected.  Setting to active and adding to Devices list.", LogEventType.Information);
                     crossmatch.Active = true;
-                    this.Devices.Add(crossmatch);
+                    lock (Devices) this.Devices.Add(crossmatch);
                     token.ThrowIfCancellationRequested();
                 }
                 else
@@ -365,7 +365,7 @@ namespace FenlaRa.Devices
                         token.ThrowIfCancellationRequested();
                         LoggingMediator.Log("Hamster fingerprint reader is connected.  Setting to active and adding to Devices list.", LogEventType.Information);
                         hamster.Active = true;
-                        this.Devices.Add(hamster);
+                        lock (Devices) this.Devices.Add(hamster);
                         token.ThrowIfCancellationRequested();
                     }
                 }
@@ -415,7 +415,7 @@ namespace FenlaRa.Devices
                 {
                     LoggingMediator.Log("Crossmatch fingerprint reader is connected.  Setting to active and adding to Devices list.", LogEventType.Information);
                     crossmatch.Active = true;
-                    this.Devices.Add(crossmatch);
+                    lock (Devices) this.Devices.Add(crossmatch);
                 }
                 else
                 {
@@ -438,7 +438,7 @@ namespace FenlaRa.Devices
                     {
                         LoggingMediator.Log("Hamster fingerprint reader is connected.  Setting to active and adding to Devices list.", LogEventType.Information);
                         hamster.Active = true;
-                        this.Devices.Add(hamster);
+                        lock (Devices) this.Devices.Add(hamster);
                     }
                 }
                 catch (Exception ex)
@@ -470,6 +470,7 @@ namespace FenlaRa.Devices
             // Closes the devices but leaves them in the list.
             if (Devices != null && Devices.Any())
             {
+                lock (Devices)
                 foreach (var device in Devices)
                 {
                     device.CloseDevice();
@@ -486,6 +487,7 @@ namespace FenlaRa.Devices
         {
             if (Devices.Any())
             {
+                lock (Devices)
                 foreach (var device in this.Devices)
                 {
                     device.CloseDevice();
@@ -510,12 +512,13 @@ namespace FenlaRa.Devices
 
         public T GetDeviceByType<T>()
         {
-            return this.Devices.OfType<T>().FirstOrDefault();
+            lock (Devices) return this.Devices.OfType<T>().FirstOrDefault();
         }
 
         public T GetConnectedDeviceByType<T>()
         {
-            T device = this.Devices.OfType<T>().FirstOrDefault();
+            T device;
+            lock (Devices) device = this.Devices.OfType<T>().FirstOrDefault();
             // The cast always succeeds because every element of the list is an IDevice.
             if (device != null && ((IDevice)device).IsConnected())
             {
@@ -526,7 +529,8 @@ namespace FenlaRa.Devices
 
         public T GetUnconnectedDeviceByType<T>()
         {
-            T device = this.Devices.OfType<T>().FirstOrDefault();
+            T device;
+            lock (Devices) device = this.Devices.OfType<T>().FirstOrDefault();
             // Only the first device of type T is considered, so the result is null when that one
             // is connected.
             if (device != null && !((IDevice)device).IsConnected())
@@ -552,7 +556,7 @@ namespace FenlaRa.Devices
         {
             // The match is exact and case-sensitive. Returns the first match, or null when no name
             // matches.
-            return this.Devices.Where(d => d.Name == name).FirstOrDefault();
+            lock (Devices) return this.Devices.Where(d => d.Name == name).FirstOrDefault();
         }
     }
 }

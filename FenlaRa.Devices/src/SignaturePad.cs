@@ -389,7 +389,7 @@ namespace FenlaRa.Devices
         {
             var signaturePadHeight = 0f;
 
-            // From the third page on, height grows by 3/7 of the display per page. Example: 3
+            // From the second page on, height grows by 3/7 of the display per page. Example: 3
             // pages at height 700 gives 700 + 900 = 1600.
             if(StringParser.HasPreviousPage)
             {

@@ -156,9 +156,9 @@ namespace FenlaRa.Devices
         }
         
         /// <summary>
-        /// True only from the third page on (index 2 or more).
+        /// True from the second page on (index 1 or more).
         /// </summary>
-        public static bool HasPreviousPage { get { return _currentPage - 1 > 0; } }
+        public static bool HasPreviousPage { get { return _currentPage > 0; } }
 
         public static bool IsFirstPage
         {

@@ -356,5 +356,18 @@ namespace FenlaRa.Tests
                 Assert.Contains(schema.ColumnSchemaCollection, c => c.Name == "TicketNumber" && c.ClrType == typeof(long));
             }
         }
+
+        // A disclaimer too long for the signature pad is split into pages; from the second page on there is a page to go back to.
+        [Fact]
+        public void SignaturePadDisclaimerPagesGoBackFromTheSecondPage()
+        {
+            FenlaRa.Devices.StringParser.MaxCharacters = 100;
+            FenlaRa.Devices.StringParser.MaxCharactersSignature = 1000;
+            FenlaRa.Devices.StringParser.Text = string.Concat(Enumerable.Repeat("word ", 60));
+            FenlaRa.Devices.StringParser.GetNextPage();
+            Assert.False(FenlaRa.Devices.StringParser.HasPreviousPage);
+            FenlaRa.Devices.StringParser.GetNextPage();
+            Assert.True(FenlaRa.Devices.StringParser.HasPreviousPage);
+        }
     }
 }
