@@ -1290,7 +1290,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
 
         /// <summary>
         /// Asks for the card authorization and a memo, and saves with no deduction only when the
-        /// cashier confirms. On Cancel the screen lock is not released here.
+        /// cashier confirms. On Cancel the screen lock is released.
         /// </summary>
         private void PayByCreditCardSelected()
         {
@@ -1317,6 +1317,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                    if (r.ModelMessageBox.Result == MessageBoxResults.OK)
                    {
                        SavePaymentBatch(0, auth.Text, memo.Text);
+                   }
+                   else
+                   {
+                       LockScreenHelper.UnlockScreen();
                    }
                }), 15, null, _ccPanel);
         }

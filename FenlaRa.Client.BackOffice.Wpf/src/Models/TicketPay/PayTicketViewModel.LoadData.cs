@@ -90,6 +90,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                         StatusMessageHelper.Show(
                             Helper.GetTextOptionsText(TextBindingName.TicketPayModelLineItemsNull));
                         Controller.CloseViewForModel(this);
+                        return;
                     }
 
                     // Preselect the first line whose status is Open. If there is none, the selection

@@ -250,11 +250,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     if (isErrorEx)
                         return;
 
-                    // Certificates are fetched before TicketInfo is checked for null, so this call
-                    // reads TicketInfo.PayToId first.
+                    // Certificates are fetched before TicketInfo is checked for null; without
+                    // ticket info no customer is asked for.
                     var certResponse = GetCertificatesByCustomer(new GetCertificatesByCustomerRequest
                     {
-                        CustomerId= TicketInfo.PayToId
+                        CustomerId= TicketInfo == null ? Guid.Empty : TicketInfo.PayToId
                     });
                     if (TicketInfo != null && TicketInfo.CertificatesNeeded != null && TicketInfo.CertificatesNeeded.Any())
                     {
