@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using CODE.Framework.Core.Utilities;
 using CODE.Framework.Wpf.Mvvm;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
@@ -25,9 +26,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             CustomerId = new List<Guid>();
 
             // The start date parameter is looked up by a case-insensitive name, but the value
-            // found is never read afterwards.
+            // found is never read afterwards. All the parameters are sent with the request.
             var startDate =
                 parameters.FirstOrDefault(t => t.ParameterName.ToLower() == "startdate");
+            Parameters = parameters;
 
             LoadData();
         }
@@ -68,10 +70,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 
         private void LoadData()
         {
-            // The request is sent without any filters, so the yard, customer and date lists do not
-            // limit what comes back.
+            // The report parameters are the request's filters, so the chosen dates, yards and
+            // customers limit what comes back.
             HeldTicketByDateDataSource.Clear();
             var request = new GetHeldTicketByDateExtendedRequest();
+            foreach (var parameter in Parameters)
+            {
+                var information = new ReportParameterInformation();
+                Mapper.Map(parameter, information);
+                request.Parameters.Add(information);
+            }
             var response = GetHeldTicketByDate(request);
             if (response.Success)
             {
@@ -82,6 +90,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 
                 foreach (var info in response.HeldTicketsInfo.Collection)
                 {
+                    var row = new HeldTicketByTicketDateDataModel();
+                    Mapper.Map(info, row);
+                    HeldTicketByDateDataSource.Add(row);
                 }
             }
             else

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CODE.Framework.Core.Utilities;
 using FenlaRa.Client.BackOffice.Wpf.Classes;
 using FenlaRa.Client.BackOffice.Wpf.Classes.Helpers;
 using CODE.Framework.Wpf.Mvvm;
@@ -28,7 +29,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 			// stays Guid.Empty.
 			var param = parameters.FirstOrDefault(t => t.ParameterName.ToLower() == "checkid");
 			if (param != null)
-				_checkId = param.Id;
+				_checkId = param.GuidValue;
 
 			LoadData();
 		}
@@ -62,8 +63,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 		{
 			PrintCheckDataSource.Clear();
 
-			// The request is sent without the check id read from the parameters.
-			var response = PrintCheckReport(new PrintCheckReportRequest());
+			// The request carries the check id read from the parameters.
+			var response = PrintCheckReport(new PrintCheckReportRequest { Parameters = { new ReportParameterInformation { ParameterName = "CheckId", GuidValue = _checkId } } });
 
 			if (!response.Success)
 			{
@@ -71,6 +72,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
 				PrintCheckDataSource = new List<PrintCheckDataViewModel>();
 				return;
 			}
+			var row = new PrintCheckDataViewModel();
+			Mapper.Map(response.ReportItems, row);
+			PrintCheckDataSource.Add(row);
 		}
 
 		/// <summary>

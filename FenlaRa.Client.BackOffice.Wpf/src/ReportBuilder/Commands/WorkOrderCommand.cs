@@ -50,7 +50,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.ReportBuilder.Commands
                 // This reaches through Report, so it assumes a successful response always has a
                 // Report set.
                 CsvHelper.HandleParameterIfExists(Args.ReportParameterInformationList,
-                    workOrder.Report.ReportParameterCollection);
+                    workOrder.Report.Collection);
 
                 var sqlResponse = SqLiteHelper.GenerateDatabase(CommandName, workOrder);
                 if (sqlResponse.Success)
