@@ -133,6 +133,13 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
         }
         public static void AddExchangeGainLoss(ExchangeGainLossInformation info)
         {
+            var exchangeGainLossListId = ListIdHelper.GetAccountListId(info.ExchangeGainLossAccount, null);
+            var accountsPayableListId = ListIdHelper.GetAccountListId(info.AccountsPayableAccount, null);
+            var vendorListId = ListIdHelper.GetVendorRefListId(info.Vendor, null);
+            // All three list IDs are resolved before the journal entry is added; if one is
+            // missing the method returns early and adds nothing to the batch.
+            if (string.IsNullOrEmpty(exchangeGainLossListId) || string.IsNullOrEmpty(accountsPayableListId) || string.IsNullOrEmpty(vendorListId))return;
+
             var journalEntryAdd = info.SdkBatch.MsgSet.AppendJournalEntryAddRq();
             journalEntryAdd.Memo.SetValue(info.Memo);
             journalEntryAdd.TxnDate.SetValue(info.TransactionDate);
@@ -143,13 +150,6 @@ namespace FenlaRa.GeneralLedger.Quickbooks.Transfer.Objects
             var debitORJournalLine = journalEntryAdd.ORJournalLineList.Append();
             var creditORJournalLine = journalEntryAdd.ORJournalLineList.Append();
 
-            var exchangeGainLossListId = ListIdHelper.GetAccountListId(info.ExchangeGainLossAccount, null);
-            var accountsPayableListId = ListIdHelper.GetAccountListId(info.AccountsPayableAccount, null);
-            var vendorListId = ListIdHelper.GetVendorRefListId(info.Vendor, null);
-            // All three list IDs are resolved before any line is filled; if one is missing the
-            // method returns early, leaving the journal entry request already appended to the
-            // batch with two empty lines.
-            if (string.IsNullOrEmpty(exchangeGainLossListId) || string.IsNullOrEmpty(accountsPayableListId) || string.IsNullOrEmpty(vendorListId))return;
 
             // Both lines carry the same rounded absolute amount so the entry balances, e.g.
             // -12.345 becomes 12.35 using away-from-zero midpoint rounding.
