@@ -708,9 +708,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ButtonMaker
             Inventories = new ObservableCollection<InventoryListDataViewModel>();
             CommodityGroups = new ObservableCollection<UserDefinedComboListViewModel>();
             InventoryGroups = new ObservableCollection<UserDefinedComboListViewModel>();
-            // This subscribes to a static event, so the decorator keeps this view model alive, and
-            // every drag in any designer instance triggers this instance's Save.
+            // This subscribes to a static event while the view is open; closing the view
+            // unsubscribes, so a closed designer no longer saves on a drag.
             ItemsControlDragDropDecorator.TouchActionPanelChanged += ItemsControlDragDropDecoratorOnTouchActionPanelChanged;
+            Closed += (sender, args) => ItemsControlDragDropDecorator.TouchActionPanelChanged -= ItemsControlDragDropDecoratorOnTouchActionPanelChanged;
             _clickCount = 0;
         }
 

@@ -534,7 +534,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                 switch ((CertificateNumberType)_selectedCertificateType.DefaultNumberType.Value)
                 {
                     case CertificateNumberType.Auto_Generate:
-                        Application.CertificateNumber = Classes.Helper.GetNextNumber(NextNumberType.Certificate).ToString();
+                        // A loaded certificate keeps its stored number; only one without a number takes the next.
+                        if (string.IsNullOrEmpty(Application.CertificateNumber))
+                            Application.CertificateNumber = Classes.Helper.GetNextNumber(NextNumberType.Certificate).ToString();
                         break;
                     case CertificateNumberType.Customer_Number:
                         // SelectedCustomer is read here. It is set by the preliminary load, so

@@ -328,15 +328,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Quote
 
         private void ClearSelection()
         {
-            // Each branch clears the selection the current mode does not use, so the one the
-            // caller reads is left as it was.
+            // Each branch clears the selection the current mode uses, so the caller reads no
+            // selection.
             if (!_isPriceLookup)
             {
-                SelectedQuoteCommodity = null;
+                SelectedQuote = null;
             }
             else if (_isPriceLookup)
             {
-                SelectedQuote = null;
+                SelectedQuoteCommodity = null;
             }
 
             Controller.CloseViewForModel(this);

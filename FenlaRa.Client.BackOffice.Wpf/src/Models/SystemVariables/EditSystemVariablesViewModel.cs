@@ -446,6 +446,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
 
             request.SystemVariables.Add( new SystemVariablesInformation
             {
+                Value = SystemVariablesModel.UpdateUrl,
+                VariableType = ( int ) SystemVariableType.Update_Url,
+                ModifiedByUserId = FenlaRaPrincipal.CurrentUserId
+            } );
+
+            request.SystemVariables.Add( new SystemVariablesInformation
+            {
                 Value = SystemVariablesModel.GeneralLedgerFileName,
                 VariableType = ( int ) SystemVariableType.General_Ledger_FileName,
                 ModifiedByUserId = FenlaRaPrincipal.CurrentUserId

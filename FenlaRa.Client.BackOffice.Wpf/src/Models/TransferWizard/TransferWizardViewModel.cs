@@ -355,9 +355,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TransferWizard
 
         private void CloseWizardImplementation() //need to close the wizard and refresh
         {
-            // The page's Update result is not checked here, so inventory is adjusted and the view
-            // closes even when the last save fails.
-            CurrentPage.Update();
+            // A failed save of the last page keeps the wizard open, as Hold does, so inventory is
+            // adjusted only for a saved transfer.
+            if (!CurrentPage.Update())
+            {
+                Controller.Notification(
+                    TextOptions.TextList.First(t => t.BindingCodeEnum == TextBindingName.CorrectErrors).Text);
+                return;
+            }
             UpdateInventory();
             Controller.CloseViewForModel(this);
         }

@@ -21,7 +21,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Validation
         {
             get
             {
-                return Helper.GetTextOptionsText(TextBindingName.VoidDebtBidNoLabel);
+                return Helper.GetTextOptionsText(TextBindingName.PrintScaleTicketLabel);
             }
         }
     }

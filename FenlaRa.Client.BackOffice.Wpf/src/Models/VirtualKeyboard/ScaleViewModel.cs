@@ -1947,12 +1947,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                                 c = comPort.ReadChar();
 
                                 // A new start-of-text char closes the frame in charList. charList
-                                // is never cleared, so FormatWeight reads the fixed positions of
-                                // the first frame each time. Only charCount limits this inner
-                                // loop.
+                                // is cleared after each frame, so the next frame starts at its
+                                // own start-of-text char. Only charCount limits this inner loop.
                                 if (c == StartOfText)
                                 {
                                     var weight = FormatWeight(charList);
+                                    charList.Clear();
                                     // The streak counter counts repeats, not reads. With
                                     // NumberOfMatchingRead = 2, the same weight must show up in
                                     // three frames in a row (0, 1, 2). A value of 0 takes the

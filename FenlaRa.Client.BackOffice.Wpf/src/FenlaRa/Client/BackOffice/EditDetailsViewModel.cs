@@ -755,11 +755,24 @@ namespace FenlaRa.Client.BackOffice
         /// </summary>
         public void VoidTicketItem()
         {
-            // The line is marked voided and kept in VoidItems, but it leaves LineItems, so totals
-            // and allocation no longer count it.
+            // The line is marked voided and kept in VoidItems, but it leaves LineItems, and the
+            // allocated and unallocated weight or percentage are worked out again without it.
             SelectedLineItem.TicketItemStatus = (int)TicketItemStatus.Void;
             VoidItems.Add(SelectedLineItem);
             LineItems.Remove(SelectedLineItem);
+            if (!IsPercent)
+            {
+                HandleItemWeightChange();
+            }
+            else if (LineItems.Any())
+            {
+                HandleItemPercentageChange(LineItems.First().Id);
+            }
+            else
+            {
+                UnallocatedPercentage = 100M;
+                AllocatedPercentage = 0M;
+            }
             NotifyChanged(string.Empty);
         }
 
