@@ -517,8 +517,7 @@ namespace FenlaRa.Devices
 
         public T GetConnectedDeviceByType<T>()
         {
-            T device;
-            lock (Devices) device = this.Devices.OfType<T>().FirstOrDefault();
+            T device = GetDeviceByType<T>();
             // The cast always succeeds because every element of the list is an IDevice.
             if (device != null && ((IDevice)device).IsConnected())
             {
@@ -529,8 +528,7 @@ namespace FenlaRa.Devices
 
         public T GetUnconnectedDeviceByType<T>()
         {
-            T device;
-            lock (Devices) device = this.Devices.OfType<T>().FirstOrDefault();
+            T device = GetDeviceByType<T>();
             // Only the first device of type T is considered, so the result is null when that one
             // is connected.
             if (device != null && !((IDevice)device).IsConnected())

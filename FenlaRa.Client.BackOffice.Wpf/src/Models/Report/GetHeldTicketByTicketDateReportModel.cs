@@ -74,12 +74,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
             // customers limit what comes back.
             HeldTicketByDateDataSource.Clear();
             var request = new GetHeldTicketByDateExtendedRequest();
-            foreach (var parameter in Parameters)
-            {
-                var information = new ReportParameterInformation();
-                Mapper.Map(parameter, information);
-                request.Parameters.Add(information);
-            }
+            request.Parameters.AddRange(Parameters.ConvertListType<ReportParameterViewModel, ReportParameterInformation>());
             var response = GetHeldTicketByDate(request);
             if (response.Success)
             {
