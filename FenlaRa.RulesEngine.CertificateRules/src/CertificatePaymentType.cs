@@ -94,8 +94,8 @@ namespace FenlaRa.RulesEngine.CertificateRules
 
                 using (var context = new FenlaRaEntities())
                 {
-                    // An exempt payee gets only an Allow purchase-item rule. response.ApLineItems
-                    // was already cleared above, so no AP items and no payment rule are returned.
+                    // An exempt payee gets an Allow purchase-item rule, its incoming AP items back
+                    // unchanged and the Allow payment rule.
                     // First throws when PayToId is not found, and the catch below fails the response.
                     if (context.Customers.First(x => x.Id == request.TicketInfo.PayToId).ExemptPayLimit)
                     {
@@ -104,6 +104,8 @@ namespace FenlaRa.RulesEngine.CertificateRules
                             RuleStatus = RuleEvaluationStatus.Allow
                         };
                         response.PurchaseItemRules.Add(purchaseRuleExempt);
+                        response.ApLineItems.AddRange(currentItems);
+                        response.PaymentRules.Add(ruleInformation);
                         return;
                     }
 

@@ -92,6 +92,28 @@ namespace FenlaRa.Tests
             }
         }
 
+        // A pay-to customer exempt from the pay limit keeps the AP items it came with and gets the Allow payment rule.
+        [Fact]
+        public void EvaluateRulesKeepsTheApItemsOfAnExemptPayee()
+        {
+            using (new TestDatabase())
+            {
+                var customerId = Guid.NewGuid();
+                BackOffice.Add(new Customer { Id = customerId, ExemptPayLimit = true },
+                    new RuleConfiguration { Id = Guid.NewGuid(), RuleId = Guid.Parse("91dde917-9179-41c0-876f-080696192442"), RuleEventType = (int)RuleEventType.EvaluateCertificatePaymentType, ParameterValue = Xml() });
+                Assert.Contains(BackOffice.Call(s => s.GetRulesFiles(new GetRulesFilesRequest())).Files, f => f.Name == CertificateRules);
+                var request = new EvaluateRulesRequest { EventType = RuleEventType.EvaluateCertificatePaymentType, RuleFileName = CertificateRules };
+                request.TicketInfo.PayToId = customerId;
+                request.ApLineItems.Add(new AccountPayableLineItemInformation { AmountDue = 40, PaymentMethod = PaymentMethod.Check });
+
+                var response = BackOffice.Call(s => s.EvaluateRules(request));
+
+                Assert.True(response.Success);
+                Assert.Equal(40, response.ApLineItems.Single().AmountDue);
+                Assert.Equal(RuleEvaluationStatus.Allow, response.PaymentRules.Single().RuleStatus);
+            }
+        }
+
         // A rule configured for a category is listed with its rule's name, reordered, and deleted.
         [Fact]
         public void ConfiguredRulesByCategoryAreSavedReorderedAndDeleted()
