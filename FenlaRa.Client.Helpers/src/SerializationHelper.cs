@@ -24,7 +24,9 @@ namespace FenlaRa.Client.Helpers
         /// <param name="overrides">The overrides.</param>
         public static string XmlSerialize<T>(this T obj, XmlAttributeOverrides overrides)
         {
-            var ser = new XmlSerializer(typeof(T), overrides);
+            // Only the type-only constructor reuses its generated serializer, so it is taken when
+            // there are no overrides.
+            var ser = overrides == null ? new XmlSerializer(typeof(T)) : new XmlSerializer(typeof(T), overrides);
 
             using (var memorystream = new MemoryStream())
             {

@@ -198,8 +198,7 @@ namespace FenlaRa.Devices
             var signaturePad = this.GetConnectedDeviceByType<ISignaturePad>();
             if(signaturePad == null)
             {
-                // Runs detection synchronously on the calling thread. Existing entries are not
-                // removed first.
+                // Runs detection synchronously on the calling thread, in place of the old entries.
                 this.InitializeSignaturePads();
                 signaturePad = this.GetConnectedDeviceByType<ISignaturePad>();
             }
@@ -217,11 +216,12 @@ namespace FenlaRa.Devices
         }
 
         /// <summary>
-        /// This is the same detection as the threaded variant, without the cancellation checks or
-        /// the removal of old pad entries.
+        /// This is the same detection as the threaded variant, without the cancellation checks.
         /// </summary>
         private void InitializeSignaturePads()
         {
+            // Old pad entries are dropped first, so the lookup finds the pad detected now.
+            lock (Devices) this.Devices.RemoveAll(d => d.Type == DeviceType.SignaturePad);
             LoggingMediator.Log("Initializing signature pads.", LogEventType.Information);
             WacomSignaturePad wacom = new WacomSignaturePad();
             try
