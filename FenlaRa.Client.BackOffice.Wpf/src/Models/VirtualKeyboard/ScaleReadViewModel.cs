@@ -19,7 +19,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
         bool _cancelRead;
         int _parity;
 
-        SerialPort comPort = new SerialPort();
+        // A read that gets no character within a second throws a TimeoutException, so a silent
+        // scale ends the poll instead of blocking it.
+        SerialPort comPort = new SerialPort { ReadTimeout = 1000 };
 
         int _baudRate = 9600;
         int _commPort = 2;

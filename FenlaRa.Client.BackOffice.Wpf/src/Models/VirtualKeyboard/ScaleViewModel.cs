@@ -116,6 +116,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     IsWeight = true;
                 }
             }
+            LastScaleSelected = lastScaleSelected ?? LastScaleSelected;
             LoadData();
         }
 
@@ -168,6 +169,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                     IsWeight = true;
                 }
             }
+            LastScaleSelected = scaleParameters.LastScaleSelected ?? LastScaleSelected;
             LoadData();
             // This runs after LoadData, because selecting a scale there may clear or replace
             // CurrentWeight.
@@ -823,7 +825,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             SetIsTareFocusedCommand = new ViewActionLite(o => SetIsTareFocused());
             KeyDownCommand = new ViewActionLite(o =>
             {
-                ClearWeight();
+                // A locked keypad ignores the key, so the read weight stays.
+                if (!IsReadOnly) ClearWeight();
                 AppendKeyValue(o);
             });
         }
@@ -1007,6 +1010,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 }
                 else
                 {
+                    // With no scale attached the weight is typed in, so no scale picker is shown.
+                    OptionSelectionVisibility = Visibility.Hidden;
                     EnableKeypad = true;
                     AllowActions = true;
                     EnableOkButton = true;
@@ -1203,7 +1208,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
         {
             if (CurrentText != null)
             {
-                CurrentText.Text = string.Empty;
+                // A keypad clear runs on a background worker, so the box is cleared on its own
+                // thread.
+                CurrentText.Dispatcher.Invoke(() => CurrentText.Text = string.Empty);
             }
             CurrentWeight = string.Empty;
             ClearTextBeforeEntry = true; //  reset clear flag
