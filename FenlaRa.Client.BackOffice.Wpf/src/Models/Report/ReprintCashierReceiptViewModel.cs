@@ -353,6 +353,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                                     ReceiptNumber = receiptsInformation.ReceiptNumber,
                                     PaidDate = receiptsInformation.PaidDate,
                                     TicketNumbers = receiptsInformation.TicketNumbers,
+                                    TicketHeadId = receiptsInformation.TicketHeadId,
                                     YardId = receiptsInformation.YardId,
                                     FirstName = receiptsInformation.FirstName,
                                     MiddleName = receiptsInformation.MiddleName,
@@ -432,10 +433,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                 {
                     var request = new GetTicketRequest
                     {
-                        Id = SelectedReceipt.Id,
+                        Id = SelectedReceipt.TicketHeadId,
                         LockTicket = false
                     };
                     request.SkipSessionValidation = true;
+                    // The check number on the receipt is read from the receipt itself.
+                    Receipt.CheckNumber = GetCustomerReceipt(new GetCustomerReceiptRequest { Id = SelectedReceipt.Id }).Receipt.CheckNumber;
                     return GetTicket(request);
                 }, response =>
                 {
@@ -533,6 +536,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                         LockTicket = false
                     };
                     request.SkipSessionValidation = true;
+                    // The check number on the receipt is read from the receipt itself.
+                    Receipt.CheckNumber = GetCustomerReceipt(new GetCustomerReceiptRequest { Id = SelectedReceipt.Id }).Receipt.CheckNumber;
                     return GetTicket(request);
                 }, response =>
                 {
@@ -627,8 +632,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Report
                     tickets.Append(t + " ");
                 }
             }
-            // CheckNumber comes from Receipt, which is set only by OpenReceipt and not by the
-            // ticket-loading flows.
+            // CheckNumber comes from Receipt, which the ticket-loading flows fill.
             var checkNumber = Receipt.CheckNumber;
             var parameters = new List<ReportParameterViewModel>
                                  {

@@ -169,6 +169,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketApproval
 
         private void ApproveTicket()
         {
+            if (SelectedTicket == null)
+                return;
             // The save runs in the background, and the result is handled in the callback.
             var approved = SelectedTicket;
             AsyncWorker.Execute(() =>

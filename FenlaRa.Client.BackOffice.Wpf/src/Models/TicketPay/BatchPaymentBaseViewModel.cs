@@ -1340,10 +1340,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 return;
             }
             // This rounds a total that may already have been rounded in
-            // PaySelectedPaymentMethodImplementation. RoundAmount is then overwritten with only
-            // this step's difference.
+            // PaySelectedPaymentMethodImplementation. This step's difference is added to the
+            // RoundAmount of that earlier rounding.
             var nearestPayout = Helper.RoundPayment(PaymentMethod.EZCash, PaymentBatch.TotalAmount);
-            PaymentBatch.RoundAmount = nearestPayout - PaymentBatch.TotalAmount;
+            PaymentBatch.RoundAmount += nearestPayout - PaymentBatch.TotalAmount;
             PaymentBatch.TotalAmount = nearestPayout;
 
             // With PayBalanceType 0 and no coin dispenser, the kiosk gets only whole dollars and
@@ -1427,10 +1427,11 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 {
                     StatusMessageHelper.Show(
                         "Negative amounts can only be received as cash, credit card, invoice, or write off.", ApplicationStatus.Error);
-                    // The selection is switched to Cash and the method returns without paying, so
-                    // the cashier has to start payment again. The screen lock is not released
-                    // here.
-                    SelectedPaymentMethod.PaymentMethod = PaymentMethod.Cash;
+                    // The selection is switched to the Cash entry, when the yard offers one, and
+                    // the method returns without paying, so the cashier has to start payment
+                    // again. The screen lock is released for that.
+                    SelectedPaymentMethod = PaymentMethodCollection.FirstOrDefault(p => p.PaymentMethod == PaymentMethod.Cash) ?? SelectedPaymentMethod;
+                    LockScreenHelper.UnlockScreen();
                     return;
                 }
             }

@@ -295,7 +295,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                     MessageBoxHelper.Show("Configuration for Signature jpegger ip address and port is invalid");
                     return;
                 }
-                if (Jpegger.SignatureCapture(0, "", -1))
+                if (Jpegger.SignatureCapture(ticketNumber, PadDisclaimer, -1))
                 {
                     StatusMessageHelper.Show(Helper.GetTextOptionsText(TextBindingName.SignatureCaptureSuccessText));
                 }
