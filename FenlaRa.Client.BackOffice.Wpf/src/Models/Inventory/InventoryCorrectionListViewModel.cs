@@ -724,14 +724,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                     mv.AdjustmentDescription = string.Empty;
                 }
 
-                // The sign is flipped on the movement object itself, so the list now holds the
-                // negated values.
-                mv.LooseWeight = (-1 * mv.LooseWeight);
-                mv.Cost = (-1 * mv.Cost);
                 mv.FromMovement = true;
 
                 var inventoryAdjustmentInformation = new InventoryAdjustmentInformation();
                 Mapper.Map(mv, inventoryAdjustmentInformation);
+                // The sign is flipped on the adjustment, so the movement keeps what was entered and
+                // a failed save can be tried again.
+                inventoryAdjustmentInformation.LooseWeight = (-1 * mv.LooseWeight);
+                inventoryAdjustmentInformation.Cost = (-1 * mv.Cost);
                 inventoryAdjustmentInformation.AdjustmentType = (int)InventoryAdjustmentType.Transfer;
                 inventoryAdjustmentInformation.UserId = FenlaRaPrincipal.CurrentUserId;
                 request.InventoryAdjustments.Add(inventoryAdjustmentInformation);

@@ -569,10 +569,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
                 return;
 
             Model.DefaultLocationId = viewModel.SelectedLocation.Id;
-            // SelectedLocationRow is read without a null check, unlike SelectedLocation.
-            Model.DefaultLocationRowId = viewModel.SelectedLocationRow.Id;
+            // A location chosen without a row clears the default row.
+            Model.DefaultLocationRowId = viewModel.SelectedLocationRow?.Id;
             Model.DefaultLocation = viewModel.SelectedLocation.Name;
-            Model.DefaultRow = viewModel.SelectedLocationRow.Description;
+            Model.DefaultRow = viewModel.SelectedLocationRow?.Description;
         }
 
         private DefaultScaleWeight GetYardDefaultUnit()

@@ -44,8 +44,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
     #endregion
 
     #region constructor
-    public InventoryMultipleMovementViewModel()
+    public InventoryMultipleMovementViewModel(bool isEditMovement = false)
     {
+      IsEditMovement = isEditMovement;
       InitializeComponents();
       InitializeCloseElements();
       Closed += ClosedEvent;
@@ -286,7 +287,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
       Reset();
 
       // IsEditMovement is read only here, during construction, to choose between the Edit/Cancel
-      // actions and the Void action.
+      // actions and the Void action, so it is taken from the constructor.
       if (!IsEditMovement)
       {
         Actions.Add(new ViewAction("Edit Movements ", HasChanges: false, Action: (a, o) => EditMovements(), CanExecute: (a, o) => !EnableMovement, ImageUrl: "CODE.Framework-Icon-Edit"));

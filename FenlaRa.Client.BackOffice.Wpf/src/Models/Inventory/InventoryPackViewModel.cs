@@ -862,8 +862,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
         private void EditLocationClosed(object sender, ViewResultEventArgs args)
         {
             var model = args.ViewResult.Model as LocationRowSelectViewModel;
-            // Choosing a location without a row keeps the previous RowId on the pack, while the
-            // display shows only the location.
+            // Choosing a location without a row clears the RowId on the pack, and the display
+            // shows only the location.
             if (model == null || model.IsCancel || model.SelectedLocation == null)
             {
                 return;
@@ -871,6 +871,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Inventory
 
             // Location Was Selected
             PackInfo.LocationId = model.SelectedLocation.Id;
+            PackInfo.RowId = null;
             LocationDisplay = model.SelectedLocation.Name;
             //Row Was Selected
             if (model.SelectedLocationRow != null)
