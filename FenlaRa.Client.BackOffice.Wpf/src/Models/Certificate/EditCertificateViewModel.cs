@@ -1150,9 +1150,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
 
         private bool Presave(CertificateDataViewModel certificate)
         {
-            // Lists the required customer fields that are null or empty strings. This runs before
-            // the null check on SelectedCustomer, so a null customer makes GetValue throw first.
-            var required = typeof (CustomerListInformation).GetProperties().
+            // Lists the required customer fields that are null or empty strings. With no customer
+            // the list is empty, so the null check below shows the invalid customer message.
+            var required = typeof (CustomerListInformation).GetProperties().Where(prop => SelectedCustomer != null).
                 Select(prop => new
                                {
                                    value = prop.GetValue(SelectedCustomer, null),
@@ -1481,14 +1481,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                     fileImage.Save(jpgName, System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
 
-                if (!Classes.Jpegger.JpeggerCamera(captureInfo, false, false))
-                {
-                    MessageBoxHelper.Show(Classes.Helper.GetTextOptionsText(TextBindingName.CaptureImageFailed));
-                }
-                else
-                {
-                    GetJpeggerFaceImage(captureInfo);
-                }
+                // GetJpeggerFaceImage files the capture once, shows a failed capture and loads the
+                // image.
+                GetJpeggerFaceImage(captureInfo);
             }
             catch (Exception e)
             {

@@ -534,11 +534,12 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.RulesEngine
         {
 
             var finishedModel = args.ViewResult.Model as YardLookupMultiSelectViewModel;
-            if (finishedModel == null)
+            if (finishedModel == null || finishedModel.IsCancel)
                 return;
             var selectedCluster = finishedModel.SelectedYards;
-            // A closed picker with no selection empties the yard list. Otherwise the new yards are
-            // added to the ones already there, skipping duplicate ids.
+            // A cancelled picker changes nothing. A closed picker with no selection empties the
+            // yard list. Otherwise the new yards are added to the ones already there, skipping
+            // duplicate ids.
             if (selectedCluster==null ||!selectedCluster.Any())
             {
                 Yards.Clear();

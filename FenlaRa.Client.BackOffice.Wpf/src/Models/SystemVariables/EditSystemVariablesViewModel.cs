@@ -45,6 +45,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
         /// refresh is running.
         /// </summary>
         private Timer _timer;
+        /// <summary>
+        /// Set on close, so a first yard load that finishes later starts no refresh.
+        /// </summary>
+        private bool _closed;
 
         #endregion
 
@@ -99,6 +103,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
 
         private void OnClose( object sender, EventArgs eventArgs )
         {
+            _closed = true;
             if ( _timer == null ) return;
 
             _timer.Stop();
@@ -354,16 +359,16 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
                                                  };
 
                                                  // Numbers are matched by type within a yard.
-                                                 // CurrentNumber and OldNumber are both set to the
-                                                 // server value, which overwrites any unsaved edit
-                                                 // each time a refresh runs.
+                                                 // OldNumber takes the server value. CurrentNumber
+                                                 // takes it too, unless it holds an unsaved edit.
                                                  var number = vm.Numbers.FirstOrDefault( n => n.NumberType == no.NumberType );
 
                                                  if ( number == null )
                                                      vm.Numbers.Add( newNumber );
                                                  else
                                                  {
-                                                     number.CurrentNumber = no.NextNumber;
+                                                     if ( number.CurrentNumber == number.OldNumber )
+                                                         number.CurrentNumber = no.NextNumber;
                                                      number.OldNumber = no.NextNumber;
                                                  }
                                              }
@@ -374,9 +379,10 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
                                                  YardVariableList.Add( vm );
                                          }
 
-                                         // A refresh also overwrites any unsaved customer number
-                                         // edit.
-                                         SystemVariablesModel.CurrentCustomerNumber = response.CustomerNumber;
+                                         // The customer number keeps an unsaved edit in the same
+                                         // way.
+                                         if ( SystemVariablesModel.CurrentCustomerNumber == _oldCustomerNumber )
+                                             SystemVariablesModel.CurrentCustomerNumber = response.CustomerNumber;
                                          _oldCustomerNumber = response.CustomerNumber;
 
                                          if ( YardVariableList.Any() )
@@ -393,7 +399,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.SystemVariables
                                          // NumbersDisplayList do not raise their own
                                          // notifications.
                                          NotifyChanged("");
-                                         if (isInitialLoad)
+                                         if (isInitialLoad && !_closed)
                                             AutoLoadNumbers();
                                      }
                                      else

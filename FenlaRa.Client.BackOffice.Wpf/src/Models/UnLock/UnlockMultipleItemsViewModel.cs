@@ -314,8 +314,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
             {
                 _lockingItem = value;
                 // Re-runs ItemFilter over every item, so the grid shows only records of the newly
-                // chosen type.
-                ItemView.View.Refresh();
+                // chosen type. Before LoadView sets Source there is no view and nothing to filter.
+                ItemView.View?.Refresh();
             }
         }
 
@@ -1040,7 +1040,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UnLock
         private void LoadItem()
         {
             // Nothing is fetched again here. Use the Refresh action to reload from the service.
-            ItemView.View.Refresh();
+            ItemView.View?.Refresh();
         }
 
         /// <summary>

@@ -142,12 +142,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.UserMenu
         /// <summary>
         /// Rebuilds both lists for the new position. Clear raises a reset with no NewItems, so it
         /// skips the handlers. Each later Add does run them, but the link list is already in
-        /// agreement, so no link is added or removed.
+        /// agreement, so no link is added or removed. With no position selected, both lists stay
+        /// empty.
         /// </summary>
         public void SelectedPositionChanged()
         {
             AssignedUserMenuItems.Clear();
             AvailableUserMenuItems.Clear();
+            if (SelectedPosition == null) return;
 
             // An entry is assigned only if a link exists for both the selected position and the
             // entry's id. Otherwise it goes to the available list.

@@ -1223,9 +1223,10 @@ namespace FenlaRa.Client.BackOffice
             ApplyPercentageToLineItem(TruckWeight.Gross, TruckWeight.Tare, lineItem);
             // Percent mode: the unallocated share is the truck net minus the summed line nets, as
             // a percentage of the truck net. Example: truck net 1,000, lines netting 600 gives 40
-            // unallocated and 60 allocated. A truck net of zero makes this divide by zero.
-            UnallocatedPercentage = ((TruckWeight.Net - LineItems.Sum(i => i.NetWeight)) / TruckWeight.Net) * 100m;
-            AllocatedPercentage = (LineItems.Sum(i => i.NetWeight) / TruckWeight.Net) * 100m;
+            // unallocated and 60 allocated. A truck net of zero has no weight to divide by, so the
+            // lines' own percentages are summed instead.
+            UnallocatedPercentage = TruckWeight.Net == 0 ? 100m - PercentageAllocated : ((TruckWeight.Net - LineItems.Sum(i => i.NetWeight)) / TruckWeight.Net) * 100m;
+            AllocatedPercentage = TruckWeight.Net == 0 ? PercentageAllocated : (LineItems.Sum(i => i.NetWeight) / TruckWeight.Net) * 100m;
         }
 
 

@@ -243,21 +243,19 @@ namespace FenlaRa.Client.BackOffice
                         this.DeductDescriptionDisplay = this.DeductDollarAmountDescription;
                         break;
                     case 2:
-                        // The percent is turned into a fraction rounded to 2 places, and then into
-                        // a whole weight. Example: 12.5 becomes 0.125, which rounds to 0.12
-                        // because the default rounding goes to even. On a pre-deduction net of
-                        // 1000 that gives 120. A percent below 0.5 gives a fraction of 0.00 and a
-                        // weight of 0.
+                        // The percent as entered is turned into a fraction and then into a whole
+                        // weight. Example: 12.5 becomes 0.125, and on a pre-deduction net of 1000
+                        // that gives 125.
                         this.DeductWeight = _parent == null
                             ? 0
                             : Math.Round(
-                                _parent.TicketItem.PreDeductionNetWeight * Math.Round((amount / 100),2),
+                                _parent.TicketItem.PreDeductionNetWeight * (amount / 100),
                                 0, MidpointRounding.AwayFromZero);
                         this.DeductDollarAmount = 0;
                         this.DeductDollarAmountInAssignedCurrency = 0;
                         // The whole-number percent is kept apart from the weight. It rounds half
                         // away from zero, so 12.5 is stored as 13, while the weight above was
-                        // worked from 12%.
+                        // worked from 12.5%.
                         this.PercentageAmount = _parent == null
                             ? 0
                             : (int) Math.Round(amount, 0, MidpointRounding.AwayFromZero);
