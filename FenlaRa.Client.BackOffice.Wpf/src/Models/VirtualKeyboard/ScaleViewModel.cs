@@ -823,12 +823,9 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             NegativeCmd = new ViewAction("", false, (a, o) => InverseWeight());
             SetIsGrossFocusedCommand = new ViewActionLite(o => SetIsGrossFocused());
             SetIsTareFocusedCommand = new ViewActionLite(o => SetIsTareFocused());
-            KeyDownCommand = new ViewActionLite(o =>
-            {
-                // A locked keypad ignores the key, so the read weight stays.
-                if (!IsReadOnly) ClearWeight();
-                AppendKeyValue(o);
-            });
+            // AppendKeyValue clears the weight only after its read-only check, so a locked keypad
+            // keeps the read weight.
+            KeyDownCommand = new ViewActionLite(o => AppendKeyValue(o));
         }
 
         /// <summary>
