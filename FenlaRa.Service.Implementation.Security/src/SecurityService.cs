@@ -394,6 +394,11 @@ namespace FenlaRa.Service.Implementation.Security
                     {
                         if (position.UserIsInPosition)
                         {
+                            // A position the user is already in keeps its one link.
+                            if (context.UserAndPositionXLinks.Any(x => x.PositionId == position.Id && x.UserId == request.UserInfo.Id))
+                            {
+                                continue;
+                            }
                             UserAndPositionXLink xlink = new UserAndPositionXLink
                             {
                                 Id = Guid.NewGuid(),
@@ -902,6 +907,11 @@ namespace FenlaRa.Service.Implementation.Security
                     {
                         if (position.RoleIsInPosition)
                         {
+                            // A position the role is already in keeps its one link.
+                            if (context.RoleAndPositionXLinks.Any(x => x.PositionId == position.Id && x.RoleId == request.Role.Id))
+                            {
+                                return;
+                            }
                             var xLink = new RoleAndPositionXLink
                             {
                                 Id = Guid.NewGuid(),

@@ -142,6 +142,11 @@ namespace FenlaRa.Tests
                 var reread = Call(s => s.GetUserAndPositionsAndYard(new GetUserAndPositionsAndYardRequest { UserId = user.Id }));
                 Assert.Equal(new[] { south.Id }, reread.Positions.Single(p => p.Id == scale.Id).Yards);
 
+                // Saved twice with its positions alone, the user keeps one link to each.
+                var positions = new SaveUserAndPositionsRequest { UserInfo = edited, Positions = new List<PositionInformation> { new PositionInformation { Id = scale.Id, UserIsInPosition = true } } };
+                Assert.True(Call(s => s.SaveUserAndPositions(positions)).Success);
+                Assert.True(Call(s => s.SaveUserAndPositions(positions)).Success);
+                using (var context = new FenlaRaEntities()) Assert.Equal(1, context.UserAndPositionXLinks.Count(x => x.UserId == user.Id));
                 Assert.Equal("Existing Password is not valid for this user. Try again.",
                     Call(s => s.ResetUserPassword(new ResetUserPasswordRequest { UserId = user.Id, OldPassword = "wrong", NewPassword = "second" })).FailureInformation);
                 Assert.True(Call(s => s.ResetUserPassword(new ResetUserPasswordRequest { UserId = user.Id, OldPassword = "first", NewPassword = "second" })).Success);
@@ -169,6 +174,8 @@ namespace FenlaRa.Tests
                 var role = Call(s => s.GetRoleAndPositions(new GetRoleAndPositionsRequest { RoleId = voidRole.Id }));
                 Assert.Equal("Void tickets", role.Role.Description);
                 Assert.Equal(new[] { "Clerk:False", "Manager:True" }, role.Positions.Where(p => p.Name != "Administrator").Select(p => p.Name + ":" + p.RoleIsInPosition));
+                Assert.True(Call(s => s.SaveRoleAndPositions(saveRole)).Success);
+                using (var context = new FenlaRaEntities()) Assert.Equal(1, context.RoleAndPositionXLinks.Count(x => x.RoleId == voidRole.Id));
 
                 // A position with exactly its current roles, as EditPositionViewModel.Save sends it.
                 var savePosition = new SavePositionAndRolesRequest { Position = new PositionInformation { Id = clerk.Id, Name = "Clerk" }, Roles = new List<RoleInformation> { new RoleInformation { Id = pay.Id } } };
