@@ -53,6 +53,14 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                         , iconPath: "CODE.Framework-Icon-No"));
 
             Actions.Add(new CloseCurrentViewAction(this));
+
+            // Closing the view ends the poll and releases the port, which stays open between polls
+            // when OpenClose is off.
+            Closed += (sender, args) =>
+            {
+                StopRead();
+                comPort.Close();
+            };
         }
 
         #region Model properties

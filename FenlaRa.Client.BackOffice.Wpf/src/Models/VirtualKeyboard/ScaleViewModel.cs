@@ -1239,13 +1239,13 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             decimal.TryParse(CurrentWeight, out scaleWeight);
 
             // The camera fires only when the entered weight differs from the last scale reading,
-            // meaning the value was typed or changed. skipPic lets OkExecution fire the camera
-            // itself later.
+            // meaning the value was typed or changed. It records the total with this entry added.
+            // skipPic lets OkExecution fire the camera itself later.
             if (scaleWeight != ScaleWeight)
             {
                 if (!skipPic)
                 {
-                    CallJpeggerCamera(TotalWeight.ToString(), true);
+                    CallJpeggerCamera((TotalWeight + scaleWeight).ToString(), true);
                 }
             }
             decimal res;
@@ -1435,7 +1435,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
 
         private void CallJpeggerCamera(string weight, bool isManual)
         {
-            if (ScaleData.CameraName == string.Empty)
+            // Without scale or ticket data there is no camera or ticket to file the picture under.
+            if (ScaleData == null || TicketData == null || ScaleData.CameraName == string.Empty)
             {
                 return;
             }
@@ -1734,6 +1735,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
                 (ScaleWeight < 0))
             {
                 MessageBoxHelper.ShowError("Weight is not valid", "Error");
+                AllowActions = true;
                 return;
             }
 
@@ -1799,8 +1801,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.VirtualKeyboard
             }
             NotifyChanged("TruckLoadNetWeight");
 
-            // This turns the buttons back on after ReadScale turned them off. The invalid-weight
-            // return above skips it.
+            // This turns the buttons back on after ReadScale turned them off, as the invalid-weight
+            // return above does.
             AllowActions = true;
         }
         #endregion
