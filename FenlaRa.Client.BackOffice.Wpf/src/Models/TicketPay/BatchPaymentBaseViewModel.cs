@@ -1355,15 +1355,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 PaymentBatch.TotalAmount = PaymentBatch.TotalAmount - PaymentBatch.CashRemainderPaid;
             }
 
-            // The kiosk voucher is issued before the batch is saved. If the cashier then cancels
-            // the cash-remainder prompt, the voucher already exists but no batch is saved.
+            // The kiosk voucher is issued before the batch is saved, so the cash-remainder prompt
+            // offers only OK and the batch is always saved with the voucher.
             EzCashResponse ezCashResponse = Jpegger.EzCash(ReceiptNumber, this.PaymentBatch.TotalAmount, DateTime.Now);
 
             if (ezCashResponse.Success)
             {
                 if (PaymentBatch.CashRemainderPaid != 0)
                 {
-                    MessageBoxHelper.ShowInformation("Please pay out in CASH\r\n" + PaymentBatch.CashRemainderPaid.ToString("C2"), "Payment", MessageBoxButtons.OKCancel, r =>
+                    MessageBoxHelper.ShowInformation("Please pay out in CASH\r\n" + PaymentBatch.CashRemainderPaid.ToString("C2"), "Payment", MessageBoxButtons.OK, r =>
                     {
                         if (r.ModelMessageBox.Result == MessageBoxResults.OK)
                         {
@@ -1745,6 +1745,7 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.TicketPay
                 return;
 
             var settlement = model.SelectedSettlement;
+            if (Settlement == null) Settlement = new SettlementInformation();
             Mapper.Map(settlement, Settlement);
             foreach (var item in settlement.SettlementHeadAccountPayableLineItemXLinkInformationList)
             {
