@@ -539,14 +539,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Certificate
                             Application.CertificateNumber = Classes.Helper.GetNextNumber(NextNumberType.Certificate).ToString();
                         break;
                     case CertificateNumberType.Customer_Number:
-                        // SelectedCustomer is read here. It is set by the preliminary load, so
-                        // choosing a type before that load finishes finds it null.
-                        Application.CertificateNumber = SelectedCustomer.CustomerNumber;
+                        // SelectedCustomer is read here. It is set by the preliminary load, so a
+                        // type chosen before that load finishes keeps the previous number.
+                        if (SelectedCustomer != null)
+                            Application.CertificateNumber = SelectedCustomer.CustomerNumber;
                         break;
                     case CertificateNumberType.Drivers_License:
                         // The ID number is used only when the customer has both an ID type and an
                         // ID number. Otherwise the previous certificate number is kept.
-                        if (SelectedCustomer.IdTypeUdlvId != null && !string.IsNullOrEmpty(SelectedCustomer.IdNumber))
+                        if (SelectedCustomer?.IdTypeUdlvId != null && !string.IsNullOrEmpty(SelectedCustomer.IdNumber))
                             Application.CertificateNumber = SelectedCustomer.IdNumber;
                         break;
                 }

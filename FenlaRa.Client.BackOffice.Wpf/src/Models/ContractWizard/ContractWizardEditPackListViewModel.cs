@@ -666,16 +666,15 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.ContractWizard
         }
 
         /// <summary>
-        /// Only active in material view. It adds every available pack, not just the filtered ones,
-        /// and assigns all of them to the selected contract item, even packs whose inventory
-        /// belongs to another item.
+        /// Only active in material view. It adds every available pack of the selected contract
+        /// item's inventory and assigns them to that item.
         /// </summary>
         private void AddAlltoPackList()
         {
             if (!MaterialViewEnabled)
                 return;
             var addedPacks = new List<PackDataViewModel>();
-            foreach (var pk in AvailablePacks)
+            foreach (var pk in AvailablePacks.Where(pack => pack.InventoryId == SelectedContractItem.InventoryId))
             {
                 PackList.Items.Add(new PackListItemDataModel
                 {

@@ -267,7 +267,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 
 		/// <summary>
 		/// Removal marks the task Complete instead of deleting it. The view filter hides it, the
-		/// remaining tasks are renumbered from 1, and the task is still sent on save.
+		/// remaining tasks are renumbered from 1, and the task is still sent on save. A task added
+		/// here without a work order was never stored, so it is dropped from the collection.
 		/// </summary>
 		private void RemoveTask(object arg)
 		{
@@ -278,7 +279,8 @@ namespace FenlaRa.Client.BackOffice.Wpf.Models.Dispatch
 				{
 					if (result.ModelMessageBox.Result != MessageBoxResults.Yes) return;
 
-					task.TaskStatus = TaskStatus.Completed;
+					if (task.WorkOrderId == Guid.Empty) TaskCollection.Remove(task);
+					else task.TaskStatus = TaskStatus.Completed;
 
 					ReorderTaskCollection();
 
